@@ -1,0 +1,30 @@
+using CropRecordsClientDB_Standard.Classes.Errors;
+using System;
+
+namespace CropRecordsClientDB
+{
+    using System;
+    using System.Data.SQLite;
+    using Newtonsoft.Json;
+    using System.IO.Compression;
+    using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
+    using CropRecordsPCL;
+    using CropRecordsPCL.Services;
+    using CropRecordsPCL.Helper;
+    using CropRecordsPCL.Interfaces;
+    using CropRecordsPCL.Logic;
+    using CropRecordsPCL.Models;
+    using CropRecordsPCL.Sync;
+    using CropRecordsPCL.Sync.SyncLogic;
+    using CropRecordsPCL.Sync.SyncLogic.Enums;
+    using CropRecordsClientDB;
+
+    /// <summary>
+    /// Empty GUIDs mean no crop or disease was given.
+    /// </summary>
+    public class CropDisease_EventArgs : CR_EventArgs
+    {
+        public Guid CropID = Guid.Empty;
+        public Guid CropDiseaseID = Guid.Empty;
+    }
+}

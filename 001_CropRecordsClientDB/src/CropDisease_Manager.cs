@@ -1,0 +1,70 @@
+namespace CropRecordsClientDB
+{
+    using System;
+    using System.Data;
+    using System.Data.SQLite;
+    using System.Collections.Generic;
+    using Newtonsoft.Json;
+    using CropRecordsClientDB_Standard.Classes.Errors;
+    using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
+    using CropRecordsClientDB_Standard.Classes.Search;
+    using CropRecordsClientDB_Standard.Classes.UI;
+    using CropRecordsPCL;
+    using CropRecordsPCL.Helper;
+    using System.Net.NetworkInformation;
+    using CropRecordsPCL.Interfaces;
+    using CropRecordsPCL.Models;
+    using CropRecordsPCL.Sync;
+    using CropRecordsPCL.Sync.SyncLogic;
+    using CropRecordsClientDB;
+    using CropRecordsPCL.Sync.SyncLogic.Enums;
+
+    /// <summary>
+    /// Extension methods that read disease data which does not live on the CropDisease row itself.
+    /// </summary>
+    public static class CropDisease_Manager
+    {
+        /// <summary>
+        /// Returns the live severity levels in sortorder; soft-deleted rows are left out, and no
+        /// match gives an empty list.
+        /// </summary>
+        public static List<CropDiseaseSeverity> CropDiseaseSeverities(this CropDisease cropDisease)
+        {
+            List<CropDiseaseSeverity> list = new List<CropDiseaseSeverity>();
+            List<Guid> list2 = new List<Guid>();
+            string cmdText = "SELECT * FROM cropdiseaseseverities WHERE cropdiseaseid=@cropdiseaseid and (deleted=0) ORDER BY sortorder";
+            using (SQLiteConnection sQLiteConnection = new SQLiteConnection(cropDisease.DBInfo.ConnectionString))
+            {
+                sQLiteConnection.Open();
+                using (SQLiteCommand sQLiteCommand = new SQLiteCommand(cmdText, sQLiteConnection))
+                {
+                    sQLiteCommand.Parameters.AddWithValue("@cropdiseaseid", cropDisease.CropDiseaseID);
+                    using (DataTable dataTable = new DataTable())
+                    {
+                        using (SRSQLiteDataAdapter sRSQLiteDataAdapter = new SRSQLiteDataAdapter(sQLiteCommand, cropDisease.TimingLogger))
+                        {
+                            sRSQLiteDataAdapter.Fill(dataTable);
+                            if (dataTable != null && dataTable.Rows.Count > 0)
+                            {
+                                foreach (DataRow row in dataTable.Rows)
+                                {
+                                    // Only the IDs are collected while the connection is open;
+                                    // each severity then loads itself on its own connection once
+                                    // this one is closed.
+                                    Guid item = (Guid)row["cropdiseaseseverityid"];
+                                    list2.Add(item);
+                                }
+                            }
+                        }
+                    }
+                }
+                sQLiteConnection.Close();
+            }
+            foreach (Guid item2 in list2)
+            {
+                list.Add(new CropDiseaseSeverity(cropDisease.DBInfo, item2));
+            }
+            return list;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsClientDB;
+using CropRecordsPCL.Models.CropType;
+
+namespace CropRecordsClientDB_Standard.FileSyncService
+{
+    public class FileSyncServiceMessageProcessorArgs
+    {
+        public bool InAppOnly { get; set; }
+        public bool StartedFromWindowsService { get; set; }
+
+        public FileSyncGlobal FileSyncGlobal { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
+{
+    public class FileSyncDirectoryOrFileRequestDTO
+    {
+        public string Path { get; set; } = "";
+    }
+}

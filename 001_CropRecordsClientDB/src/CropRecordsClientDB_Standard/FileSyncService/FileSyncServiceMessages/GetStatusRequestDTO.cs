@@ -1,0 +1,9 @@
+using System;
+
+namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
+{
+    public class GetStatusRequestDTO
+    {
+        public Guid ClientDeviceUserID { get; set; } = Guid.Empty;
+    }
+}

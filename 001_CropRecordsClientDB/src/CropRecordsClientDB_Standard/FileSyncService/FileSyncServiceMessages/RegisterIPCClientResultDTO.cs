@@ -1,0 +1,7 @@
+namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
+{
+    public class RegisterIPCClientResultDTO
+    {
+        public bool Succeeded { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using CropRecordsPCL.Models;
+using CropRecordsPCL.WebAPIs;
+using Newtonsoft.Json;
+using System.Collections.Concurrent;
+
+
+namespace CropRecordsPCL.FileSync
+{
+    public enum DownloadFilesTransfererState
+    {
+        Finished = 0,
+        Running = 1,
+        Finishing = 2
+    }
+}

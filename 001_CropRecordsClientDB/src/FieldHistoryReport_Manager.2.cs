@@ -1,0 +1,6 @@
+using CropRecordsCore;
+using CropRecordsPCL.Models;
+
+namespace CropRecordsClientDB
+{
+}

@@ -1,0 +1,9 @@
+using CropRecordsClientDB;
+
+namespace CropRecordsClientDB
+{
+    public interface IPasswordEntry
+    {
+        string GetUserToEnterPassword(string caption);
+    }
+}

@@ -1,0 +1,8 @@
+namespace CropRecordsClientDB
+{
+    public interface IVariableRateYieldDefault_Data
+    {
+        string YieldDefaultVersion { get; set; }
+        string ToJson();
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using CropRecordsUtilities;
+using CropRecordsPCL.Models;
+using System.Data.SQLite;
+using Newtonsoft.Json;
+using CropRecordsPCL.Models.PotatoProgram.Containers;
+using CropRecordsClientDB_Standard.Models;
+
+namespace CropRecordsClientDB.Models
+{
+	/// <summary>
+	/// Notes per company farm and season.
+	/// </summary>
+	public static class CompanyFarmSwatMapsNote_DB
+	{
+		public static void CreateTable(List<string> ChangesToMake)
+		{
+			ChangesToMake.Add("CREATE TABLE companyfarmswatmapsnotes(" +
+			"companyfarmswatmapsnoteid GUID NOT NULL," +
+			"companyid GUID NOT NULL," +
+			"farmid GUID NOT NULL," +
+			"season TEXT," +
+			"note TEXT," +
+			"deleted INTEGER DEFAULT 0," +
+			"CONSTRAINT companyfarmswatmapsnotes_pkey PRIMARY KEY (companyfarmswatmapsnoteid));");
+		}
+
+		public static void InitializeData(DBInfo dbinfo)
+		{
+		}
+
+		/// <summary>
+		/// Queues a full re-download from sequence 0; existing requests of this type are not
+		/// removed first.
+		/// </summary>
+		public static void ReDownloadData(ClientDeviceUser clientDeviceUser)
+		{
+			TableDataRequest groups = new TableDataRequest(clientDeviceUser.LoginDBInfo);
+			groups.ClientDeviceID = clientDeviceUser.ClientDeviceID;
+			groups.ObjectType = "companyfarmswatmapsnote";
+			groups.QueueSeq = "0";
+			groups.Errors = false;
+			groups.Save();
+		}
+
+		public static void Update1(List<string> ChangesToMake)
+		{
+		}
+	}
+}

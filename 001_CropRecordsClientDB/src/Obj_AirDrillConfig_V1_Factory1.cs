@@ -1,0 +1,27 @@
+using CropRecordsClient;
+using CropRecordsCore_Standard;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models_Special;
+using JalmeDor.Core_Standard;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    #region Factory
+
+    /// <summary>
+    /// Registers this handler for "airdrillconfig" revisions.
+    /// </summary>
+    [Attribute_SyncObjectName_Received(tablename: "airdrillconfig")]
+    class Obj_AirDrillConfig_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            // Every object version is passed to the V1 handler unchanged.
+            return Obj_AirDrillConfig_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,41 @@
+using CropRecordsClient;
+using CropRecordsCore_Standard;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models_Special;
+using Newtonsoft.Json;
+using JalmeDor.Core_Standard;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    #region Factory
+
+    /// <summary>
+    /// Registers this handler for "blend" revisions, choosing the handler by record version.
+    /// </summary>
+    [Attribute_SyncObjectName_Received(tablename: "blend")]
+    class Obj_Blend_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            // Versions 1 and 2 each go to their own handler.
+            if (revision.ObjectVersion == 1)
+            {
+                return Obj_Blend_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            }
+            else if (revision.ObjectVersion == 2)
+            {
+                return Obj_Blend_V2_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            }
+            else
+            {
+                // Any other version, including 0, negative values or anything above 3, is handled
+                // as V3.
+                return Obj_Blend_V3_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            }
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,22 @@
+using CropRecordsClientDB.Model;
+using CropRecordsPCL.Models;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Routes received sync revisions for the <see cref="CompanyCropSetting"/> table to the versioned factory for that table.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("companycropsetting")]
+    class Obj_CompanyCropSetting_V1_Factory1 : IObj_Factory
+    {
+        /// <summary>
+        /// This passes every revision on to the V1 handler without checking ObjectVersion. The
+        /// FastUpdates list is shared through the ref.
+        /// </summary>
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_CompanyCropSetting_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using CropRecordsClientDB.Model;
+using CropRecordsPCL.Models;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Routes received sync revisions for the <see cref="CompanyGrowerGroup"/> table to the versioned factory for that table.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("companygrowergroup")]
+    class Obj_CompanyGrowerGroup_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            // This passes every revision on to the V1 handler without checking ObjectVersion. The
+            // FastUpdates list is shared through the ref.
+            return Obj_CompanyGrowerGroup_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

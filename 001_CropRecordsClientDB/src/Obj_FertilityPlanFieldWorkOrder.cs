@@ -1,0 +1,48 @@
+using CropRecordsClient;
+using CropRecordsCore_Standard;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models_Special;
+using JalmeDor.Core_Standard;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    public static class FertilityPlanFieldWorkOrder_Manager
+    {
+        /// <summary>
+        /// Edit rights for this record come from a Field loaded with the record's FieldWorkOrderID
+        /// from the same database.
+        /// </summary>
+        public static bool UserHasWriteAccess(this FertilityPlanFieldWorkOrder fertilityplanfieldworkorder, Contact contact)
+        {
+            bool returnValue_Result = false;
+
+            // The answer is whatever FieldManager returns for that Field and contact, with no
+            // existence check made here first.
+            if (FieldManager.UserHasWriteAccess(new Field(fertilityplanfieldworkorder.DBInfo, fertilityplanfieldworkorder.FieldWorkOrderID), contact)) //contact has write access    
+            {
+                returnValue_Result = true;
+            }
+
+            return returnValue_Result;
+        }
+    }
+
+    #region Factory
+
+    /// <summary>
+    /// Registers this handler for "fertilityplanfieldworkorder" revisions.
+    /// </summary>
+    [Attribute_SyncObjectName_Received(tablename: "fertilityplanfieldworkorder")]
+    class Obj_FertilityPlanFieldWorkOrder_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            // Every object version is passed to the V1 handler unchanged.
+            return Obj_FertilityPlanFieldWorkOrder_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+
+    #endregion
+}

@@ -1,0 +1,150 @@
+using CropRecordsClientDB.Sync;
+using CropRecordsPCL.Sync;
+using System;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+	[CropRecordsPCL.SRDISingleton]
+	internal class Obj_Fertilizer_V1_Factory
+	{
+		/// <summary>
+		/// Saves immediately through Fertilizer.Save. A deleted revision still saves, keeping
+		/// stored fields and setting only Deleted.
+		/// </summary>
+		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
+		{
+			ProcessRevisionResult pr = new ProcessRevisionResult();
+			try
+			{
+				Obj_Fertilizer_V1 obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_Fertilizer_V1>(revision.ObjectData);
+				Fertilizer core = new Fertilizer(revision.DBInfo, obj.FertilizerID);
+				core.FertilizerID = obj.FertilizerID;
+
+				if (revision.Deleted == false)
+				{
+					core.FertilizerName = obj.FertilizerName;
+					core.Description = obj.Description;
+
+					int Nint = 0;
+					// A value that fails to parse leaves the stored value unchanged instead of
+					// writing 0.
+					if (Int32.TryParse(obj.N, out Nint))
+					{
+						core.N = Nint;
+					}
+
+					int Pint = 0;
+					if (Int32.TryParse(obj.P, out Pint))
+					{
+						core.P = Pint;
+					}
+
+					int Kint = 0;
+					if (Int32.TryParse(obj.K, out Kint))
+					{
+						core.K = Kint;
+					}
+
+					int Sint = 0;
+					if (Int32.TryParse(obj.S, out Sint))
+					{
+						core.S = Sint;
+					}
+
+					double GallonsPerTonneDouble = 0;
+					if (Double.TryParse(obj.GallonsUSPerTonne, out GallonsPerTonneDouble))
+					{
+						core.GallonsUSPerTonne = GallonsPerTonneDouble;
+					}
+
+
+					core.Obsolete = obj.Obsolete;
+				}
+
+				core.Deleted = revision.Deleted;
+
+				Revision DBRevision = revision.ToDatabaseRevision(obj.FertilizerID, core);
+				core.Save(DBRevision);
+				pr.Success = true;
+			}
+			catch (Exception ex)
+			{
+				pr.Success = false;
+				pr.ErrorMessage = "Obj_Fertilizer_V1_Factory.ProcessRevision Failed: " + ex.ToString();
+			}
+			// Failures are reported through pr with the exception text. Nothing is thrown to the
+			// caller.
+			return pr;
+		}
+
+		/// <summary>
+		/// Batched variant that adds the row and then its revision to FastUpdates for a later
+		/// write. A deleted revision adds nothing and leaves Success false.
+		/// </summary>
+		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+		{
+			ProcessRevisionResult pr = new ProcessRevisionResult();
+			try
+			{
+				Obj_Fertilizer_V1 obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_Fertilizer_V1>(revision.ObjectData);
+				// A fresh object, not loaded from the database, so fields with unparsable values
+				// keep the object's defaults rather than stored values.
+				Fertilizer_FastUpdate core = new Fertilizer_FastUpdate();
+				core.FertilizerID = obj.FertilizerID;
+
+				if (revision.Deleted == false)
+				{
+					core.FertilizerName = obj.FertilizerName;
+					core.Description = obj.Description;
+
+					int Nint = 0;
+					if (Int32.TryParse(obj.N, out Nint))
+					{
+						core.N = Nint;
+					}
+
+					int Pint = 0;
+					if (Int32.TryParse(obj.P, out Pint))
+					{
+						core.P = Pint;
+					}
+
+					int Kint = 0;
+					if (Int32.TryParse(obj.K, out Kint))
+					{
+						core.K = Kint;
+					}
+
+					int Sint = 0;
+					if (Int32.TryParse(obj.S, out Sint))
+					{
+						core.S = Sint;
+					}
+
+					double GallonsPerTonneDouble = 0;
+					if (Double.TryParse(obj.GallonsUSPerTonne, out GallonsPerTonneDouble))
+					{
+						core.GallonsUSPerTonne = GallonsPerTonneDouble;
+					}
+
+					core.Obsolete = obj.Obsolete;
+					core.Deleted = revision.Deleted;
+
+					Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
+					// The row is added before its revision, and both are added together or neither
+					// is.
+					FastUpdates.Add(core);
+					FastUpdates.Add(DBRevision);
+					pr.Success = true;
+				}
+			}
+			catch (Exception ex)
+			{
+				pr.Success = false;
+				pr.ErrorMessage = "Obj_Fertilizer_V1_Factory.ProcessRevision Failed: " + ex.ToString();
+			}
+			return pr;
+		}
+	}
+}

@@ -1,0 +1,145 @@
+using CropRecordsClientDB.Sync;
+using CropRecordsPCL.Sync;
+using System;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+	[CropRecordsPCL.SRDISingleton]
+	internal class Obj_Fertilizer_V2_Factory
+	{
+		/// <summary>
+		/// Same flow as version 1, adding the Liquid field.
+		/// </summary>
+		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
+		{
+			ProcessRevisionResult pr = new ProcessRevisionResult();
+			try
+			{
+				Obj_Fertilizer_V2 obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_Fertilizer_V2>(revision.ObjectData);
+				Fertilizer core = new Fertilizer(revision.DBInfo, obj.FertilizerID);
+				core.FertilizerID = obj.FertilizerID;
+
+				// Deleted revisions skip every field, so only the Deleted flag changes on the
+				// saved row.
+				if (revision.Deleted == false)
+				{
+					core.FertilizerName = obj.FertilizerName;
+					core.Description = obj.Description;
+
+					int Nint = 0;
+					if (Int32.TryParse(obj.N, out Nint))
+					{
+						core.N = Nint;
+					}
+
+					int Pint = 0;
+					if (Int32.TryParse(obj.P, out Pint))
+					{
+						core.P = Pint;
+					}
+
+					int Kint = 0;
+					if (Int32.TryParse(obj.K, out Kint))
+					{
+						core.K = Kint;
+					}
+
+					int Sint = 0;
+					if (Int32.TryParse(obj.S, out Sint))
+					{
+						core.S = Sint;
+					}
+
+					double GallonsPerTonneDouble = 0;
+					if (Double.TryParse(obj.GallonsUSPerTonne, out GallonsPerTonneDouble))
+					{
+						core.GallonsUSPerTonne = GallonsPerTonneDouble;
+					}
+
+
+					core.Obsolete = obj.Obsolete;
+					core.Liquid = obj.Liquid;
+				}
+
+				core.Deleted = revision.Deleted;
+
+				Revision DBRevision = revision.ToDatabaseRevision(obj.FertilizerID, core);
+				core.Save(DBRevision);
+				pr.Success = true;
+			}
+			catch (Exception ex)
+			{
+				pr.Success = false;
+				pr.ErrorMessage = "Obj_Fertilizer_V2_Factory.ProcessRevision Failed: " + ex.ToString();
+			}
+			return pr;
+		}
+
+		/// <summary>
+		/// Batched form. A deleted revision yields no updates and Success stays false.
+		/// </summary>
+		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+		{
+			ProcessRevisionResult pr = new ProcessRevisionResult();
+			try
+			{
+				Obj_Fertilizer_V2 obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_Fertilizer_V2>(revision.ObjectData);
+				Fertilizer_FastUpdate core = new Fertilizer_FastUpdate();
+				core.FertilizerID = obj.FertilizerID;
+
+				if (revision.Deleted == false)
+				{
+					core.FertilizerName = obj.FertilizerName;
+					core.Description = obj.Description;
+
+					int Nint = 0;
+					if (Int32.TryParse(obj.N, out Nint))
+					{
+						core.N = Nint;
+					}
+
+					int Pint = 0;
+					if (Int32.TryParse(obj.P, out Pint))
+					{
+						core.P = Pint;
+					}
+
+					int Kint = 0;
+					if (Int32.TryParse(obj.K, out Kint))
+					{
+						core.K = Kint;
+					}
+
+					int Sint = 0;
+					if (Int32.TryParse(obj.S, out Sint))
+					{
+						core.S = Sint;
+					}
+
+					double GallonsPerTonneDouble = 0;
+					if (Double.TryParse(obj.GallonsUSPerTonne, out GallonsPerTonneDouble))
+					{
+						core.GallonsUSPerTonne = GallonsPerTonneDouble;
+					}
+
+					core.Obsolete = obj.Obsolete;
+					core.Liquid = obj.Liquid;
+					// Set inside the non-deleted branch, so the value is always false here.
+					core.Deleted = revision.Deleted;
+
+					Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
+					FastUpdates.Add(core);
+					FastUpdates.Add(DBRevision);
+					pr.Success = true;
+				}
+			}
+			catch (Exception ex)
+			{
+				pr.Success = false;
+				pr.ErrorMessage = "Obj_Fertilizer_V2_Factory.ProcessRevision Failed: " + ex.ToString();
+			}
+			return pr;
+		}
+	}
+}

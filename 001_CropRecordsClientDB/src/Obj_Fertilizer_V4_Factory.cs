@@ -1,0 +1,174 @@
+using CropRecordsClientDB.Sync;
+using CropRecordsPCL.Sync;
+using System;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+	[CropRecordsPCL.SRDISingleton]
+	internal class Obj_Fertilizer_V4_Factory
+	{
+		/// <summary>
+		/// Version 4 adds the trace elements and Packaging. DefaultUnitsMetric is not read from
+		/// this version.
+		/// </summary>
+		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
+		{
+			ProcessRevisionResult pr = new ProcessRevisionResult();
+			try
+			{
+				Obj_Fertilizer_V4 obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_Fertilizer_V4>(revision.ObjectData);
+				Fertilizer core = new Fertilizer(revision.DBInfo, obj.FertilizerID);
+				core.FertilizerID = obj.FertilizerID;
+
+				if (revision.Deleted == false)
+				{
+					core.FertilizerName = obj.FertilizerName;
+					core.Description = obj.Description;
+
+					int Nint = 0;
+					if (Int32.TryParse(obj.N, out Nint))
+					{
+						core.N = Nint;
+					}
+
+					int Pint = 0;
+					if (Int32.TryParse(obj.P, out Pint))
+					{
+						core.P = Pint;
+					}
+
+					int Kint = 0;
+					if (Int32.TryParse(obj.K, out Kint))
+					{
+						core.K = Kint;
+					}
+
+					int Sint = 0;
+					if (Int32.TryParse(obj.S, out Sint))
+					{
+						core.S = Sint;
+					}
+
+					// Trace elements are assigned directly, with no parsing, unlike N, P, K and S.
+					core.Cu = obj.Cu;
+					core.B = obj.B;
+					core.Zn = obj.Zn;
+					core.Mn = obj.Mn;
+					core.Fe = obj.Fe;
+					core.Mg = obj.Mg;
+					core.Ca = obj.Ca;
+
+
+					double GallonsPerTonneDouble = 0;
+					if (Double.TryParse(obj.GallonsUSPerTonne, out GallonsPerTonneDouble))
+					{
+						core.GallonsUSPerTonne = GallonsPerTonneDouble;
+					}
+
+					core.Obsolete = obj.Obsolete;
+					core.Liquid = obj.Liquid;
+					core.ColDescLine1 = obj.ColDescLine1;
+					core.ColDescLine2 = obj.ColDescLine2;
+					core.DefaultUnits = obj.DefaultUnits;
+					core.VRShortName = obj.VRShortName;
+					core.Packaging = obj.Packaging;
+				}
+
+				// Applied to both the delete and update paths before the save.
+				core.Deleted = revision.Deleted;
+
+				Revision DBRevision = revision.ToDatabaseRevision(obj.FertilizerID, core);
+				core.Save(DBRevision);
+				pr.Success = true;
+			}
+			catch (Exception ex)
+			{
+				pr.Success = false;
+				pr.ErrorMessage = "Obj_Fertilizer_V4_Factory.ProcessRevision Failed: " + ex.ToString();
+			}
+			return pr;
+		}
+
+		/// <summary>
+		/// Batched form of version 4. A deleted revision queues nothing and leaves Success false.
+		/// </summary>
+		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+		{
+			ProcessRevisionResult pr = new ProcessRevisionResult();
+			try
+			{
+				Obj_Fertilizer_V4 obj = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_Fertilizer_V4>(revision.ObjectData);
+				Fertilizer_FastUpdate core = new Fertilizer_FastUpdate();
+				core.FertilizerID = obj.FertilizerID;
+
+				if (revision.Deleted == false)
+				{
+					core.FertilizerName = obj.FertilizerName;
+					core.Description = obj.Description;
+
+					int Nint = 0;
+					if (Int32.TryParse(obj.N, out Nint))
+					{
+						core.N = Nint;
+					}
+
+					int Pint = 0;
+					if (Int32.TryParse(obj.P, out Pint))
+					{
+						core.P = Pint;
+					}
+
+					int Kint = 0;
+					if (Int32.TryParse(obj.K, out Kint))
+					{
+						core.K = Kint;
+					}
+
+					int Sint = 0;
+					if (Int32.TryParse(obj.S, out Sint))
+					{
+						core.S = Sint;
+					}
+
+					core.Cu = obj.Cu;
+					core.B = obj.B;
+					core.Zn = obj.Zn;
+					core.Mn = obj.Mn;
+					core.Fe = obj.Fe;
+					core.Mg = obj.Mg;
+					core.Ca = obj.Ca;
+
+
+					double GallonsPerTonneDouble = 0;
+					if (Double.TryParse(obj.GallonsUSPerTonne, out GallonsPerTonneDouble))
+					{
+						core.GallonsUSPerTonne = GallonsPerTonneDouble;
+					}
+
+					core.Obsolete = obj.Obsolete;
+					core.Liquid = obj.Liquid;
+					core.ColDescLine1 = obj.ColDescLine1;
+					core.ColDescLine2 = obj.ColDescLine2;
+					core.DefaultUnits = obj.DefaultUnits;
+					core.VRShortName = obj.VRShortName;
+					core.Packaging = obj.Packaging;
+
+					// Inside the non-deleted branch, so this always stores false.
+					core.Deleted = revision.Deleted;
+
+					Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
+					FastUpdates.Add(core);
+					FastUpdates.Add(DBRevision);
+					pr.Success = true;
+				}
+			}
+			catch (Exception ex)
+			{
+				pr.Success = false;
+				pr.ErrorMessage = "Obj_Fertilizer_V4_Factory.ProcessRevision Failed: " + ex.ToString();
+			}
+			return pr;
+		}
+	}
+}

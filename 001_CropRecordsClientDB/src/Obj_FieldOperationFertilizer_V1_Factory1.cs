@@ -1,0 +1,51 @@
+using CropRecordsCore.Rows;
+using CropRecordsCore.Utilities;
+using CropRecordsPCL.Models;
+using CropRecordsDraft.GlobalUtilities.Extensions;
+using CropRecordsClientDB.Tools;
+using JalmeDor.Core.FileManagement;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Write access for a fertilizer entry on a field operation is inherited from that operation.
+    /// </summary>
+    public static class FieldOperationFertilizer_Manager
+    {
+        /// <summary>
+        /// User has write access if they have write access to the parent FieldOperation
+        /// </summary>
+        /// <param name="fieldoperationfertilizer"></param>
+        /// <param name="contact"></param>
+        /// <returns></returns>
+        public static bool UserHasWriteAccess(this FieldOperationFertilizer fieldoperationfertilizer, Contact contact)
+        {
+            bool ret = false;
+            // The parent operation is loaded from the same database as the entry.
+            var fieldOperation = new FieldOperation(fieldoperationfertilizer.DBInfo, fieldoperationfertilizer.FieldOperationID);
+
+            // If the parent row is missing, access is denied rather than passed on to the
+            // operation check.
+            if (fieldOperation.ExistsInDatabase)
+            {
+                ret = FieldOperation_Manager.UserHasWriteAccess(fieldOperation, contact);
+            }
+
+            return ret;
+        }
+    }
+
+    /// <summary>
+    /// Registers this factory for "fieldoperationfertilizer". Every object version goes to the V1
+    /// processor.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("fieldoperationfertilizer")]
+    internal class Obj_FieldOperationFertilizer_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_FieldOperationFertilizer_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using CropRecordsCore.Rows;
+using CropRecordsCore.Utilities;
+using CropRecordsPCL.Models;
+using CropRecordsDraft.GlobalUtilities.Extensions;
+using CropRecordsClientDB.Tools;
+using JalmeDor.Core.FileManagement;
+using System;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Write access for ground truth data is inherited from its parent field operation.
+    /// </summary>
+    public static class FieldOperationGroundTruthData_Manager
+    {
+        public static bool UserHasWriteAccess(this FieldOperationGroundTruthData fieldOperationGroundTruthData, Contact contact)
+        {
+            // An empty parent ID leaves this false, so records with no parent are never writable.
+            bool ret = false;
+
+            //Write access depends on the parent-id field
+            if (fieldOperationGroundTruthData.FieldOperationID != Guid.Empty)
+            {
+                // Unlike the blend and fertilizer helpers, this does not check ExistsInDatabase
+                // first, so a non-empty ID that matches no row is passed straight to the operation
+                // check.
+                ret = FieldOperation_Manager.UserHasWriteAccess(new FieldOperation(fieldOperationGroundTruthData.DBInfo, fieldOperationGroundTruthData.FieldOperationID), contact);
+            }
+
+            return ret;
+        }
+    }
+
+    /// <summary>
+    /// Registers this factory for "fieldoperationgroundtruthdata". Every object version goes to the
+    /// V1 processor.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("fieldoperationgroundtruthdata")]
+    internal class Obj_FieldOperationGroundTruthData_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_FieldOperationGroundTruthData_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

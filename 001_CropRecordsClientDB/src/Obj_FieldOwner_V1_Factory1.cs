@@ -1,0 +1,42 @@
+using CropRecordsCore.Rows;
+using CropRecordsCore.Utilities;
+using CropRecordsPCL.Models;
+using CropRecordsDraft.GlobalUtilities.Extensions;
+using CropRecordsClientDB.Tools;
+using JalmeDor.Core.FileManagement;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Write access for a field owner record is inherited from the parent field.
+    /// </summary>
+    public static class FieldOwner_Manager
+    {
+        public static bool UserHasWriteAccess(this FieldOwner fieldowner, Contact contact)
+        {
+            bool ret = false;
+
+            // No existence or empty-ID check is made, so FieldManager alone decides, even for an
+            // unknown FieldID.
+            if (FieldManager.UserHasWriteAccess(new Field(fieldowner.DBInfo, fieldowner.FieldID), contact))
+            {
+                ret = true;
+            }
+
+            return ret;
+        }
+    }
+
+    /// <summary>
+    /// Registers this factory for "fieldowner". Every object version goes to the V1 processor.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("fieldowner")]
+    internal class Obj_FieldOwner_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_FieldOwner_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using CropRecordsCore.Rows;
+using CropRecordsCore.Utilities;
+using CropRecordsPCL.Models;
+using CropRecordsDraft.GlobalUtilities.Extensions;
+using CropRecordsClientDB.Tools;
+using JalmeDor.Core.FileManagement;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Write access for a work order fertilizer entry is inherited from its parent work order.
+    /// </summary>
+    public static class FieldWorkOrderFertilizer_Manager
+    {
+        /// <summary>
+        /// User has write access if they have write access to the parent FieldWorkOrder
+        /// </summary>
+        /// <param name="fieldworkorderfertilizer"></param>
+        /// <param name="contact"></param>
+        /// <returns></returns>
+        public static bool UserHasWriteAccess(this FieldWorkOrderFertilizer fieldworkorderfertilizer, Contact contact)
+        {
+            bool ret = false;
+            // The parent work order is loaded from the same database as the entry.
+            FieldWorkOrder fieldWorkOrder = new FieldWorkOrder(fieldworkorderfertilizer.DBInfo, fieldworkorderfertilizer.FieldWorkOrderID);
+
+            // If the parent work order does not exist, access stays false, so orphaned entries are
+            // never writable.
+            if (fieldWorkOrder.ExistsInDatabase)
+            {
+                ret = FieldWorkOrder_Manager.UserHasWriteAccess(fieldWorkOrder, contact);
+            }
+
+            return ret;
+        }
+    }
+
+    /// <summary>
+    /// Registers this factory for "fieldworkorderfertilizer". Every object version goes to the V1
+    /// processor.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("fieldworkorderfertilizer")]
+    internal class Obj_FieldWorkOrderFertilizer_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_FieldWorkOrderFertilizer_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

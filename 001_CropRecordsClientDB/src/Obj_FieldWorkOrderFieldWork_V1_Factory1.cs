@@ -1,0 +1,53 @@
+using CropRecordsCore.Rows;
+using CropRecordsCore.Utilities;
+using CropRecordsPCL.Models;
+using CropRecordsDraft.GlobalUtilities.Extensions;
+using CropRecordsClientDB.Tools;
+using JalmeDor.Core.FileManagement;
+using System;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Write access for field work on a work order is inherited from that work order.
+    /// </summary>
+    public static class FieldWorkOrderFieldWork_Manager
+    {
+        /// <summary>
+        /// User has write access if they have write access to the parent FieldWorkOrder
+        /// </summary>
+        /// <param name="fieldworkorderfieldwork"></param>
+        /// <param name="contact"></param>
+        /// <returns></returns>
+        public static bool UserHasWriteAccess(this FieldWorkOrderFieldWork fieldworkorderfieldwork, Contact contact)
+        {
+            // An empty FieldWorkOrderID leaves this false, so unparented field work is never
+            // writable.
+            bool ret = false;
+
+            //Write access depends on the parent-id field
+            if (fieldworkorderfieldwork.FieldWorkOrderID != Guid.Empty)
+            {
+                // Unlike the priority and role helpers, this skips the ExistsInDatabase check
+                // before asking the work order.
+                ret = FieldWorkOrder_Manager.UserHasWriteAccess(new FieldWorkOrder(fieldworkorderfieldwork.DBInfo, fieldworkorderfieldwork.FieldWorkOrderID), contact);
+            }
+
+            return ret;
+        }
+    }
+
+    /// <summary>
+    /// Registers this factory for "fieldworkorderfieldwork". Every object version goes to the V1
+    /// processor.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("fieldworkorderfieldwork")]
+    internal class Obj_FieldWorkOrderFieldWork_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_FieldWorkOrderFieldWork_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using CropRecordsClientDB_Standard.Attributes;
+using CropRecordsPCL.Models;
+using System.Collections.Generic;
+
+namespace CropRecordsClientDB
+{
+  /// <summary>
+  /// Registers this class as the handler for received sync records named
+  /// "variableratelayerdefault"; the name must match the incoming object name.
+  /// </summary>
+  [Attribute_SyncObjectName_Received("variableratelayerdefault")]
+  class Obj_VariableRateLayerDefault_V1_Factory1 : IObj_Factory
+  {
+    public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+    {
+      // Hands every object version to the V1 processor, with no version check.
+      return Obj_VariableRateLayerDefault_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+    }
+  }
+}

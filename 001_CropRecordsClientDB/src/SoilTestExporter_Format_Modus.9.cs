@@ -1,0 +1,12 @@
+using MigraDoc.DocumentObjectModel;
+using MigraDoc.DocumentObjectModel.Shapes;
+using System.Dynamic;
+using CropRecordsPCL;
+using CropRecordsPCL.Helper;
+
+namespace CropRecordsClientDB
+{
+    public static partial class SoilTestExporter_Format_Modus
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using CropRecordsPCL.Models;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Handles "companystoragelocation" revisions; ObjectVersion is ignored and the V1 processor
+    /// always runs.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("companystoragelocation")]
+    internal class Obj_CompanyStorageLocation_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_CompanyStorageLocation_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using CropRecordsPCL.Models;
+
+namespace CropRecordsClientDB
+{
+    /// <summary>
+    /// Handles "surfactant" revisions; all versions go to the single V1 processor.
+    /// </summary>
+    [Attribute_SyncObjectName_Received("surfactant")]
+    internal class Obj_Surfactant_V1_Factory1 : IObj_Factory
+    {
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        {
+            return Obj_Surfactant_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        }
+    }
+}

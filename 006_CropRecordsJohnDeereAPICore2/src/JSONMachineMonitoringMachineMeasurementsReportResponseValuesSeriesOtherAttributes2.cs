@@ -1,0 +1,9 @@
+namespace CropRecordsJohnDeereAPICore2
+{
+    /// <summary>
+    /// Empty type; "otherAttributes" content is dropped.
+    /// </summary>
+    public class JSONMachineMonitoringMachineMeasurementsReportResponseValuesSeriesOtherAttributes2
+    {
+    }
+}

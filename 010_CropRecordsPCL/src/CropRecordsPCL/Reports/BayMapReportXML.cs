@@ -1,0 +1,44 @@
+using CropRecordsPCL;
+using CropRecordsPCL.Crypto;
+using System.Collections.Generic;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.ServerConnection;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.Sync.Manager;
+
+using System.Xml.Serialization;
+
+namespace CropRecordsPCL.Reports
+{
+    /// <summary>
+    /// XML root for the bay maps report, with one observation element per bay map.
+    /// </summary>
+    [XmlType("Report")]
+    public class BayMapReportXML: GenericReport
+    {
+        public BayMapReportHeader ReportHeader { get; set; } = new BayMapReportHeader();
+        public BayMapReportFooter ReportFooter { get; set; } = new BayMapReportFooter();
+
+        /// <summary>
+        /// A public field is still serialized by XmlSerializer, so observations appear in the XML.
+        /// </summary>
+        public List<BayMapReportCreation> BayMapReports = new List<BayMapReportCreation>();
+
+        public BayMapReportXML()
+        {
+
+            xslFileName = "";//ie, BayMapReport.xsl
+
+            this.ReportName = "BayMapsReport";
+            this.xslIsGenerated = false;
+            xslFileResources.Add("BayMapReport/BayMapsReport.xsl");
+        }
+
+
+        public override string toXML()
+        {
+
+            return this.SerializeObject(typeof(BayMapReportXML));
+        }
+    }
+}

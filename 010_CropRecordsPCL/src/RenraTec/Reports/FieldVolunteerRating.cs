@@ -1,0 +1,8 @@
+#nullable disable
+namespace RenraTec.Reports
+{
+  public class FieldVolunteerRating
+  {
+    public string FieldVolunteerRatingName { get; set; } = "";
+  }
+}

@@ -1,0 +1,20 @@
+using Microsoft.Extensions.DependencyInjection;
+using CropRecordsWPF;
+using System.Windows;
+using System.Windows.Controls;
+using CropRecordsClientDB;
+using CropRecordsPCL.ViewModels;
+
+namespace DalbeZo.Views.Admin.AdminTaskBusMessages
+{
+    /// <summary>
+    /// Interaction logic for AdminTaskBusMessages_View.xaml
+    /// </summary>
+    public partial class AdminTaskBusMessages_View : UserControl
+    {
+        public AdminTaskBusMessages_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

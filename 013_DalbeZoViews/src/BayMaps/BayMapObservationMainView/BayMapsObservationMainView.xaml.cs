@@ -1,0 +1,26 @@
+using JalmeDor.Core.Reports.SoilMaps;
+using System.Windows;
+using NetTopologySuite.Geometries;
+using CropRecordsPCL.Models;
+using CropRecordsClientDB.PLWeather;
+using System.Windows.Controls;
+using Size = System.Drawing.Size;
+using JalmeDor.Views;
+using CropRecordsWPF;
+
+namespace DalbeZo.Views.BayMaps.BayMapObservationMainView
+{
+	/// <summary>
+	/// Interaction logic for BayMapsObservationMainView.xaml
+	/// </summary>
+	public partial class BayMapsObservationMainView : System.Windows.Controls.UserControl
+    {
+		/// <summary>
+		/// The view has no logic of its own; the named controls come from the XAML.
+		/// </summary>
+		public BayMapsObservationMainView()
+		{
+			this.InitializeComponent();
+		}
+	}
+}

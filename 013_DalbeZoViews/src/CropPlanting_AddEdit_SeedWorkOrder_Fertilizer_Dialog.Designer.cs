@@ -1,0 +1,233 @@
+namespace DalbeZo.Views
+{
+    partial class CropPlanting_AddEdit_SeedWorkOrder_Fertilizer_Dialog
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.splitContainerTopBottom = new System.Windows.Forms.SplitContainer();
+            this.textBoxTotalQuantityUnit = new System.Windows.Forms.TextBox();
+            this.label2 = new System.Windows.Forms.Label();
+            this.textBoxTotalRequired = new System.Windows.Forms.TextBox();
+            this.labelTotalRequired = new System.Windows.Forms.Label();
+            this.label1 = new System.Windows.Forms.Label();
+            this.textBoxRate = new System.Windows.Forms.TextBox();
+            this.labelRate = new System.Windows.Forms.Label();
+            this.buttonUpdate = new System.Windows.Forms.Button();
+            this.labelPickCrop = new System.Windows.Forms.Label();
+            this.textBoxFertilizer = new System.Windows.Forms.TextBox();
+            this.buttonCancel = new System.Windows.Forms.Button();
+            this.buttonAdd = new System.Windows.Forms.Button();
+            this.listViewPickFertilizer = new System.Windows.Forms.ListView();
+            this.comboBoxRateUnit = new System.Windows.Forms.ComboBox();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainerTopBottom)).BeginInit();
+            this.splitContainerTopBottom.Panel1.SuspendLayout();
+            this.splitContainerTopBottom.Panel2.SuspendLayout();
+            this.splitContainerTopBottom.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // splitContainerTopBottom
+            // 
+            this.splitContainerTopBottom.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainerTopBottom.FixedPanel = System.Windows.Forms.FixedPanel.Panel1;
+            this.splitContainerTopBottom.IsSplitterFixed = true;
+            this.splitContainerTopBottom.Location = new System.Drawing.Point(0, 0);
+            this.splitContainerTopBottom.Name = "splitContainerTopBottom";
+            this.splitContainerTopBottom.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            // 
+            // splitContainerTopBottom.Panel1
+            // 
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.comboBoxRateUnit);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.textBoxTotalQuantityUnit);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.label2);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.textBoxTotalRequired);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.labelTotalRequired);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.label1);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.textBoxRate);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.labelRate);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.buttonUpdate);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.labelPickCrop);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.textBoxFertilizer);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.buttonCancel);
+            this.splitContainerTopBottom.Panel1.Controls.Add(this.buttonAdd);
+            // 
+            // splitContainerTopBottom.Panel2
+            // 
+            this.splitContainerTopBottom.Panel2.Controls.Add(this.listViewPickFertilizer);
+            this.splitContainerTopBottom.Size = new System.Drawing.Size(779, 400);
+            this.splitContainerTopBottom.SplitterDistance = 110;
+            this.splitContainerTopBottom.TabIndex = 0;
+            // 
+            // textBoxTotalQuantityUnit
+            // 
+            this.textBoxTotalQuantityUnit.Location = new System.Drawing.Point(304, 68);
+            this.textBoxTotalQuantityUnit.Name = "textBoxTotalQuantityUnit";
+            this.textBoxTotalQuantityUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTotalQuantityUnit.TabIndex = 12;
+            // 
+            // label2
+            // 
+            this.label2.AutoSize = true;
+            this.label2.Location = new System.Drawing.Point(203, 71);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(99, 13);
+            this.label2.TabIndex = 11;
+            this.label2.Text = "Total Required Unit";
+            // 
+            // textBoxTotalRequired
+            // 
+            this.textBoxTotalRequired.Location = new System.Drawing.Point(99, 68);
+            this.textBoxTotalRequired.Name = "textBoxTotalRequired";
+            this.textBoxTotalRequired.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTotalRequired.TabIndex = 10;
+            // 
+            // labelTotalRequired
+            // 
+            this.labelTotalRequired.AutoSize = true;
+            this.labelTotalRequired.Location = new System.Drawing.Point(21, 71);
+            this.labelTotalRequired.Name = "labelTotalRequired";
+            this.labelTotalRequired.Size = new System.Drawing.Size(77, 13);
+            this.labelTotalRequired.TabIndex = 9;
+            this.labelTotalRequired.Text = "Total Required";
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(205, 45);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(52, 13);
+            this.label1.TabIndex = 7;
+            this.label1.Text = "Rate Unit";
+            // 
+            // textBoxRate
+            // 
+            this.textBoxRate.Location = new System.Drawing.Point(99, 42);
+            this.textBoxRate.Name = "textBoxRate";
+            this.textBoxRate.Size = new System.Drawing.Size(100, 20);
+            this.textBoxRate.TabIndex = 6;
+            // 
+            // labelRate
+            // 
+            this.labelRate.AutoSize = true;
+            this.labelRate.Location = new System.Drawing.Point(21, 45);
+            this.labelRate.Name = "labelRate";
+            this.labelRate.Size = new System.Drawing.Size(71, 13);
+            this.labelRate.TabIndex = 5;
+            this.labelRate.Text = "Fertilizer Rate";
+            // 
+            // buttonUpdate
+            // 
+            this.buttonUpdate.Image = global::DalbeZo.Properties.Resources.disk;
+            this.buttonUpdate.Location = new System.Drawing.Point(461, 13);
+            this.buttonUpdate.Name = "buttonUpdate";
+            this.buttonUpdate.Size = new System.Drawing.Size(75, 34);
+            this.buttonUpdate.TabIndex = 4;
+            this.buttonUpdate.Text = "Update";
+            this.buttonUpdate.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.buttonUpdate.UseVisualStyleBackColor = true;
+            this.buttonUpdate.Click += new System.EventHandler(this.buttonUpdate_Click);
+            // 
+            // labelPickCrop
+            // 
+            this.labelPickCrop.AutoSize = true;
+            this.labelPickCrop.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelPickCrop.Location = new System.Drawing.Point(3, 97);
+            this.labelPickCrop.Name = "labelPickCrop";
+            this.labelPickCrop.Size = new System.Drawing.Size(84, 13);
+            this.labelPickCrop.TabIndex = 3;
+            this.labelPickCrop.Text = "Pick Fertilizer";
+            // 
+            // textBoxFertilizer
+            // 
+            this.textBoxFertilizer.Location = new System.Drawing.Point(24, 13);
+            this.textBoxFertilizer.Name = "textBoxFertilizer";
+            this.textBoxFertilizer.ReadOnly = true;
+            this.textBoxFertilizer.Size = new System.Drawing.Size(357, 20);
+            this.textBoxFertilizer.TabIndex = 2;
+            // 
+            // buttonCancel
+            // 
+            this.buttonCancel.Image = global::DalbeZo.Properties.Resources.cross;
+            this.buttonCancel.Location = new System.Drawing.Point(542, 13);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(75, 34);
+            this.buttonCancel.TabIndex = 1;
+            this.buttonCancel.Text = "Cancel";
+            this.buttonCancel.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            // 
+            // buttonAdd
+            // 
+            this.buttonAdd.Image = global::DalbeZo.Properties.Resources.plus1;
+            this.buttonAdd.Location = new System.Drawing.Point(461, 13);
+            this.buttonAdd.Name = "buttonAdd";
+            this.buttonAdd.Size = new System.Drawing.Size(75, 34);
+            this.buttonAdd.TabIndex = 0;
+            this.buttonAdd.Text = "Add";
+            this.buttonAdd.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.buttonAdd.UseVisualStyleBackColor = true;
+            this.buttonAdd.Click += new System.EventHandler(this.buttonAdd_Click);
+            // 
+            // listViewPickFertilizer
+            // 
+            this.listViewPickFertilizer.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listViewPickFertilizer.Location = new System.Drawing.Point(0, 0);
+            this.listViewPickFertilizer.Name = "listViewPickFertilizer";
+            this.listViewPickFertilizer.Size = new System.Drawing.Size(779, 286);
+            this.listViewPickFertilizer.TabIndex = 0;
+            this.listViewPickFertilizer.UseCompatibleStateImageBehavior = false;
+            this.listViewPickFertilizer.View = System.Windows.Forms.View.List;
+            this.listViewPickFertilizer.SelectedIndexChanged += new System.EventHandler(this.listView1_SelectedIndexChanged);
+            // 
+            // comboBoxRateUnit
+            // 
+            this.comboBoxRateUnit.FormattingEnabled = true;
+            this.comboBoxRateUnit.Location = new System.Drawing.Point(304, 41);
+            this.comboBoxRateUnit.Name = "comboBoxRateUnit";
+            this.comboBoxRateUnit.Size = new System.Drawing.Size(100, 21);
+            this.comboBoxRateUnit.TabIndex = 13;
+            // 
+            // CropPlanting_AddEdit_SeedWorkOrder_Fertilizer_Dialog
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(779, 400);
+            this.Controls.Add(this.splitContainerTopBottom);
+            this.Name = "CropPlanting_AddEdit_SeedWorkOrder_Fertilizer_Dialog";
+            this.Text = "Fertilizer(with seed)";
+            this.splitContainerTopBottom.Panel1.ResumeLayout(false);
+            this.splitContainerTopBottom.Panel1.PerformLayout();
+            this.splitContainerTopBottom.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainerTopBottom)).EndInit();
+            this.splitContainerTopBottom.ResumeLayout(false);
+            this.ResumeLayout(false);
+        }
+
+        private System.Windows.Forms.SplitContainer splitContainerTopBottom;
+        private System.Windows.Forms.Button buttonCancel;
+        private System.Windows.Forms.Button buttonAdd;
+        private System.Windows.Forms.TextBox textBoxFertilizer;
+        private System.Windows.Forms.ListView listViewPickFertilizer;
+        private System.Windows.Forms.Label labelPickCrop;
+        private System.Windows.Forms.Button buttonUpdate;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.TextBox textBoxRate;
+        private System.Windows.Forms.Label labelRate;
+        private System.Windows.Forms.TextBox textBoxTotalQuantityUnit;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.TextBox textBoxTotalRequired;
+        private System.Windows.Forms.Label labelTotalRequired;
+        private System.Windows.Forms.ComboBox comboBoxRateUnit;
+    }
+}

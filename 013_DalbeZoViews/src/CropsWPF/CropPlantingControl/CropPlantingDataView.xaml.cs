@@ -1,0 +1,17 @@
+using CropRecordsWPF.Helper;
+using Wpf.Ui.Appearance;
+
+namespace DalbeZo.Views.CropsWPF.CropPlantingControl;
+
+/// <summary>
+/// Interaction logic for CropPlantingDataView.xaml
+/// </summary>
+public partial class CropPlantingDataView
+{
+    public CropPlantingDataView()
+    {
+        InitializeComponent();
+        InterfaceColourHelper.EnsureAccentColorInitialized();
+        ApplicationThemeManager.Apply(this);
+    }
+}

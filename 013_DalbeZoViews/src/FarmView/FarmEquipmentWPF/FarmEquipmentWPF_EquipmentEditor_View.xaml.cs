@@ -1,0 +1,31 @@
+using DalbeZo.Controls;
+using DalbeZo.Views.Controls.DesktopControlsPrinting;
+using CropRecordsClientDB;
+using CropRecordsClientDB.Equipments;
+using CropRecordsWPF;
+using Microsoft.Extensions.DependencyInjection;
+using OxyPlot;
+using OxyPlot.Annotations;
+using OxyPlot.Axes;
+using OxyPlot.Series;
+using Xceed.Wpf.Toolkit;
+using static DalbeZo.Views.Controls.DesktopControlsPrinting.HelperClasses.PrintHelper;
+using CropRecordsWPF.Helper;
+
+namespace DalbeZo.Views.FarmView.FarmEquipmentWPF;
+
+/// <summary>
+/// Interaction logic for FarmEquipmentWPF_EquipmentEditor_View.xaml
+/// </summary>
+public partial class FarmEquipmentWPF_EquipmentEditor_View
+{
+    /// <summary>
+    /// Code-behind only; all editing logic lives in the view models.
+    /// </summary>
+    public FarmEquipmentWPF_EquipmentEditor_View()
+    {
+        InitializeComponent();
+    }
+
+ 
+}

@@ -1,0 +1,65 @@
+using CropRecordsClientDB;
+using CropRecordsWPF;
+using CropRecordsPCL.Models;
+using CropRecordsWPF.Models;
+using DalbeZo.Users;
+using DalbeZo.Views.Controls.DesktopControlsPrinting;
+using DalbeZo.Views.IconsView;
+using CropRecordsClientDB.Equipments;
+using CropRecordsWPF.Helper;
+using OxyPlot;
+using OxyPlot.Axes;
+using OxyPlot.Series;
+using DalbeZo.Users.Operators.OperatorTabbedView;
+using DalbeZo.Views.MainWPF.TabbedView;
+using DalbeZo.Controls;
+using DalbeZo.Controls.Helper;
+using DalbeZo.Views.DialogScreensView;
+using DalbeZo.Views.MainWPF.DialogScreensView;
+using DalbeZo.Views.Controls.DesktopControlsPrinting.HelperClasses;
+using CropRecordsWPF.Helper;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace DalbeZo.Views.FarmView.FarmEquipmentWPF;
+
+/// <summary>
+/// Maps an equipment type text to a category, ignoring case.
+/// </summary>
+public static class FarmEquipmentWpfViewExtensisons
+{
+    const string AirSeeder = "AIR SEEDER";
+    const string AirDrill = "AIR DRILL";
+    const string Planter = "PLANTER";
+    const string FertilizerApplicator = "FERTILIZER APPLICATOR";
+    const string Sprayer = "SPRAYER";
+    const string Spreader = "SPREADER";
+    const string Tillage = "TILLAGE";
+
+    public static FarmEquipmentCatergory GetEquipmentCategory(this string equipmentType)
+    {
+        // A null type throws here; any type not listed falls through to Other.
+        switch (equipmentType.ToUpperInvariant())
+        {
+            case AirSeeder:
+            case AirDrill:
+            case Planter:
+                {
+                    return FarmEquipmentCatergory.Seeder;
+                }
+
+            case Sprayer:
+            case Tillage:
+            case FertilizerApplicator:
+            case Spreader:
+                {
+                    return FarmEquipmentCatergory.Fertlizer;
+                }
+            default:
+                {
+                    return FarmEquipmentCatergory.Other;
+                }
+
+        }
+    }
+                
+}

@@ -1,0 +1,23 @@
+using WelteToPCL;
+using WelteToPCL.Models;
+using WelteToPCL.Models.FileSync;
+using WelteToWPF;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.FieldView.FieldFileSyncFilter
+{
+    /// <summary>
+    /// Interaction logic for FieldFileSyncFilters_View.xaml
+    /// </summary>
+    public partial class FieldFileSyncFilters_View : UserControl
+    {
+        /// <summary>
+        /// The view is bound to FieldFileSyncFilters_View_ViewModel and holds no logic of its own.
+        /// </summary>
+        public FieldFileSyncFilters_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.JD.MyJohnDeereBrowser
+{
+	public partial class MyJohnDeere_Browser_View_Farm_Field_FieldBoundary : UserControl
+	{
+		/// <summary>
+		/// Field boundary view; it only loads its XAML.
+		/// </summary>
+		public MyJohnDeere_Browser_View_Farm_Field_FieldBoundary()
+		{
+			this.InitializeComponent();
+		}
+	}
+}

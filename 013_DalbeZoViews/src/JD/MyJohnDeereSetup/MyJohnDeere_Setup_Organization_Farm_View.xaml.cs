@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.JD.MyJohnDeereSetup
+{
+    /// <summary>
+    /// Interaction logic for MyJohnDeere_Setup_Organization_Farm_View.xaml
+    /// </summary>
+    public partial class MyJohnDeere_Setup_Organization_Farm_View : UserControl
+    {
+
+        /// <summary>
+        /// Builds the visual tree declared in the paired XAML for one cloud farm row and its
+        /// fields.
+        /// </summary>
+        public MyJohnDeere_Setup_Organization_Farm_View()
+        {
+            InitializeComponent();
+            
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using DalbeZo.Views.EditDropDowns.AirDrillTemplates;
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using Microsoft.Extensions.DependencyInjection;
+
+
+namespace DalbeZo.Views.MainWPF.TabbedView
+{
+	/// <summary>
+	/// Singleton navigator for the admin-only air drill template list.
+	/// </summary>
+	[SRDISingleton]
+	public class AirDrillTemplatesEditor_TabNavigator
+	{
+		private ClientDeviceUser _clientDeviceUser;
+		private IServiceProvider _ServiceProvider;
+
+        public AirDrillTemplatesEditor_TabNavigator(ClientDeviceUser clientDeviceUser, IServiceProvider serviceProvider)
+		{
+			_clientDeviceUser = clientDeviceUser;
+			_ServiceProvider = serviceProvider;
+		}
+
+		#region DisplayAirDrillTemplatesView
+		public void DisplayAirDrillTemplatesView(TabbedView_ViewModel tabbedView)
+		{
+
+			// Users who are not administrators get nothing opened.
+			if (_clientDeviceUser.IsAdministrator == false) { return; }
+
+			// One tab per device user, keyed by its user ID.
+			string screenID;
+
+			////	Setup the id for the new screen.
+			screenID = $"AirDrillTemplates {_clientDeviceUser.ClientDeviceUserID}";
+
+			////	Does the new screen already exist?
+			if (tabbedView.ScreenAlreadyExists(screenID) == true)
+			{
+				////	Tell the tab view to move the window forward but DO NOT create a new window.
+				tabbedView.FocusTab(screenID);
+				return;
+			}
+			else
+			{
+
+				AirDrillTemplatesEditor_ViewModel vm = _ServiceProvider.GetRequiredService<AirDrillTemplatesEditor_ViewModel>();
+				// Set before SetApp so the view model holds the tab view while loading.
+				vm.TabbedView = tabbedView;
+				vm.SetApp(tabbedView.App);
+				tabbedView.AddDocument(vm, screenID);
+
+			}
+
+		}
+		#endregion
+	}
+}

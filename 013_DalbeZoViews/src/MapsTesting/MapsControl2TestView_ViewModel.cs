@@ -1,0 +1,93 @@
+using System;
+using System.Reflection.Emit;
+using System.Windows.Input;
+using DalbeZo.Maps;
+using WelteToClientDB.Models;
+using WelteToPCL;
+using WelteToPCL.GIS;
+using WelteToPCL.GIS.MultiKMZExport;
+using WelteToPCL.Helper;
+using WelteToWPF;
+using WelteToWPF.Helper;
+using Newtonsoft.Json;
+using NLog.Targets.Wrappers;
+
+namespace DalbeZo.Views.MapsTesting
+{
+    /// <summary>
+    /// Registered as transient, so each resolve gets a new test view model around the injected map
+    /// control view model.
+    /// </summary>
+    [SRDITransient]
+    public class MapsControl2TestView_ViewModel : ViewModelBase
+    {
+        public override Type WPFViewType()
+        {
+            return typeof(MapsControl2TestView);
+        }
+
+        public WelteToMapControl2_ViewModel WelteToMapControl2ViewModel { get; set; }
+
+        public MapsControl2TestView_ViewModel(WelteToMapControl2_ViewModel welteToMapControl2ViewModel)
+        {
+            HeaderText = "Maps 2 Test";
+            WelteToMapControl2ViewModel = welteToMapControl2ViewModel;
+        }
+
+        public void SetApp(WelteToApp app)
+        {
+            App = app;
+        }
+
+        public ICommand Test1Command
+        {
+            get
+            {
+                // Turns on the layer viewer, debug tools and land locations, then adds test
+                // rectangles and overlays.
+                return new WelteToWPF.DelegateCommand(() =>
+                {
+                    WelteToMapControl2ViewModel.ShowLayersViewer = true;
+                    WelteToMapControl2ViewModel.ShowDebugTools = true;
+                    WelteToMapControl2ViewModel.ShowLandLocations = true;
+                    WelteToMapControl2ViewModel.TestAddingRectangles();
+                    WelteToMapControl2ViewModel.TestAddingOverlays();
+                });
+            }
+        }
+
+        public ICommand Test3Command
+        {
+            get
+            {
+                // Same panels as Test1, but loads test land locations in place of the shapes.
+                return new WelteToWPF.DelegateCommand(() =>
+                {
+                    WelteToMapControl2ViewModel.ShowLayersViewer = true;
+                    WelteToMapControl2ViewModel.ShowDebugTools = true;
+                    WelteToMapControl2ViewModel.ShowLandLocations = true;
+                    WelteToMapControl2ViewModel.TestLandLocations();
+                });
+            }
+        }
+
+
+        public ICommand ClearLayersCommand
+        {
+            get
+            {
+                return new WelteToWPF.DelegateCommand(() =>
+                {
+                    // Removes every layer from the map control, including ones added by earlier
+                    // tests.
+                    WelteToMapControl2ViewModel.RemoveAllLayers();
+                });
+            }
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using DalbeZo.Views.FieldFileSelector;
+using CropRecordsClientDB;
+using CropRecordsClientDB.Models;
+using CropRecordsPCL;
+using CropRecordsPCL.FileManagement;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.MultipleKMZExport;
+using CropRecordsPCL.Models.MultipleKMZExport.ConversionFile;
+using CropRecordsWPF.FileManagement;
+using CropRecordsWPF.Helper;
+using CropRecordsWPF.Xceed.Theme;
+using GDAL;
+using Microsoft.WindowsAPICodePack.Dialogs;
+using NetTopologySuite.Geometries;
+using System.Diagnostics.CodeAnalysis;
+using System.Timers;
+using System.Windows.Controls;
+using static OSGeo.OGR.ogr;
+
+namespace DalbeZo.Views.MultiKMZExport
+{
+    /// <summary>
+    /// Interaction logic for MultiKMZExport_View.xaml
+    /// </summary>
+    public partial class MultiKMZExport_View : UserControl
+    {
+        /// <summary>
+        /// The file picking, conversion and zone logic live in the view models; this control only
+        /// builds the scroll area and the options popup declared in its markup.
+        /// </summary>
+        public MultiKMZExport_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

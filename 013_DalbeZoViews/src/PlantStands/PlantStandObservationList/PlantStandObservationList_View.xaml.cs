@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using DalbeZo.Views.PlantStands.PlantStandObservationList.ViewModel;
+
+namespace DalbeZo.Views.PlantStands.PlantStandObservationList
+{
+    public partial class PlantStandObservationList_View : UserControl
+    {
+        /// <summary>
+        /// Holds only the generated component setup; no data context is assigned here.
+        /// </summary>
+        public PlantStandObservationList_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

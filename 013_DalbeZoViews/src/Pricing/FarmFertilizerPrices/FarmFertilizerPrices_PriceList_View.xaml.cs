@@ -1,0 +1,19 @@
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.Pricing.FarmFertilizerPrices
+{
+    /// <summary>
+    /// Interaction logic for FarmFertilizerPrices_PriceList_View.xaml
+    /// </summary>
+    public partial class FarmFertilizerPrices_PriceList_View : UserControl
+    {
+        /// <summary>
+        /// Code-behind only; the bound view model supplies all behaviour.
+        /// </summary>
+        public FarmFertilizerPrices_PriceList_View()
+        {
+            InitializeComponent();
+        }
+    }
+
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using GongSolutions.Wpf.DragDrop;
+using DalbeZo.ViewModels.SWATMaps.SWATMapsBuilder;
+
+namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
+{
+    /// <summary>
+    /// Interaction logic for SWATMapsBuilder_View.xaml
+    /// </summary>
+    public partial class SWATMapsBuilder_View : UserControl
+    {
+        public SWATMapsBuilder_View()
+        {
+            // Must run before anything touches _builderContentList, which stays null until the
+            // XAML has been loaded here.
+            InitializeComponent();
+        }
+    }
+}

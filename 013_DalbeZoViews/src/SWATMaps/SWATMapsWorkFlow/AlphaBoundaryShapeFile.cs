@@ -1,0 +1,27 @@
+using CropRecordsPCL.GIS;
+using GeoAPI.Geometries;
+using GeoLibrary;
+using CropRecordsWPF.MyGeoAPIExtensions;
+using NetTopologySuite.Geometries;
+using NodaTime;
+using OxyPlot;
+using OxyPlot.Wpf;
+using System.Windows;
+using System.Windows.Controls;
+using BitFaster.Caching;
+using DalbeZo.Views.SWATFiles;
+using CropRecordsPCL;
+using CropRecordsPCL.SentryHandler;
+using CropRecordsWPF;
+using System.Printing;
+using System.Windows.Markup;
+
+namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
+{
+    /// <summary>
+    /// This class has no members, so any use of it can rely only on its type.
+    /// </summary>
+    public class AlphaBoundaryShapeFile
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
+
+public interface IQualeVexStatusUpdater
+{
+    void UpdateStatusMessage(string statusMessage);
+}

@@ -1,0 +1,6 @@
+namespace DalbeZo.Views.Sentinel;
+
+public enum SentinelViewMode
+{
+    GroupedByDate, FullList
+}

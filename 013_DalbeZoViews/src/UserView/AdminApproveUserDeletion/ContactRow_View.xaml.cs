@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.UserView.AdminApproveUserDeletion
+{
+    /// <summary>
+    /// Interaction logic for ContactRow_View.xaml
+    /// </summary>
+    public partial class ContactRow_View : UserControl
+    {
+        /// <summary>
+        /// The layout is defined in the XAML; this code-behind only loads it.
+        /// </summary>
+        public ContactRow_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+using DalbeZo.Views.MainWPF.TabbedView;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.ServerConnection;
+using CropRecordsWPF;
+using CropRecordsWPF.Resources;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace DalbeZo.Views.UserView.AdminQualeVex;
+
+/// <summary>
+/// Interaction logic for AdminQualeVexFields_Row_View.xaml
+/// </summary>
+public partial class AdminQualeVexFields_Row_View : UserControl
+{
+	public AdminQualeVexFields_Row_View()
+	{
+		InitializeComponent();
+	}
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.UserView.CompanyProductMixes
+{
+    public partial class CompanyProductMixes_Mix_View : UserControl
+    {
+        /// <summary>
+        /// Code-behind that only loads the XAML layout.
+        /// </summary>
+        public CompanyProductMixes_Mix_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DalbeZo.Views.VariableRate.LandForms;
+
+public interface ILandFormModifier
+{
+    void RemoveLandForm(string id);
+    void AddLandForm(string id);
+}

@@ -1,0 +1,10 @@
+using DalbeZo.Views.VariableRate.RxExportWizard.Models;
+
+namespace DalbeZo.Views.VariableRate.RxExportWizard;
+
+public enum RxExportStatus
+{
+    Success,
+    PartialSuccess,
+    Failed
+}

@@ -1,0 +1,20 @@
+using CropRecordsClientDB;
+using CropRecordsWPF;
+using CropRecordsWPF.Helper;
+using OxyPlot;
+using SkiaSharp;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.VariableRate
+{
+    using System.Windows.Controls;
+
+    public partial class VariableRatePrescriptionControlAssignToJob_View : UserControl
+    {
+        public VariableRatePrescriptionControlAssignToJob_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using DalbeZo.Controls.SearchTextBox;
+using DalbeZo.Controls.SelectMaps;
+using DalbeZo.Steps;
+using DalbeZo.Views.YPPPrices;
+using CropRecordsPCL;
+using CropRecordsWPF;
+using GongSolutions.Wpf.DragDrop.Utilities;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.YieldPotentialProgram.YPPIncomeExpenseRates
+{
+    /// <summary>
+    /// Interaction logic for YPPIncomeExpenseRates_View.xaml
+    /// </summary>
+    public partial class YPPIncomeExpenseRates_View : UserControl
+    {
+        /// <summary>
+        /// Code-behind only initializes the XAML; behaviour lives in the bound view model.
+        /// </summary>
+        public YPPIncomeExpenseRates_View()
+        {
+            InitializeComponent();
+        }
+        
+    }
+}

@@ -1,0 +1,20 @@
+using CropRecordsPCL.Models.YieldPotentialProgram;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DalbeZo.Views.YieldPotentialProgram
+{
+    /// <summary>
+    /// Interaction logic for YieldPotentialProgramViewOnly_WaterReferenceMaps_View.xaml
+    /// </summary>
+    public partial class YieldPotentialProgramViewOnly_WaterReferenceMaps_View : UserControl
+    {
+        /// <summary>
+        /// This view only calls InitializeComponent. Its XAML declares no content.
+        /// </summary>
+        public YieldPotentialProgramViewOnly_WaterReferenceMaps_View()
+        {
+            InitializeComponent();
+        }
+    }
+}

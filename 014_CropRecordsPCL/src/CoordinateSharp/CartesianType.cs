@@ -1,0 +1,9 @@
+namespace CoordinateSharp;
+/// <summary>
+/// Distinguishes plain Cartesian coordinates from Earth-centred, Earth-fixed (ECEF) coordinates.
+/// </summary>
+public enum CartesianType
+{
+    Cartesian,
+    ECEF
+}

@@ -1,0 +1,25 @@
+using RtfPipe;
+
+namespace CropRecordsPCL.GIS.SwatMaps;
+
+public static class SwatZones0to254ZoneLimitsFinder
+{
+    /// <summary>
+    /// Both methods return -1 when no index holds the zone.
+    /// </summary>
+    public static int FindMinIndexForZone(this SwatZones0to254 swatZones0To254, int zoneNumber)
+    {
+        return swatZones0To254.IndexOf(t => t.Value == zoneNumber);
+    }
+    public static int FindMaxIndexForZone(this SwatZones0to254 swatZones0To254, int zoneNumber)
+    {
+        for (int i = swatZones0To254.Count - 1; i >= 0; i--)
+        {
+            if (swatZones0To254[i].Value == zoneNumber)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }    
+}

@@ -1,0 +1,44 @@
+using Microsoft.Extensions.DependencyInjection;
+using Scrutor;
+
+namespace CropRecordsPCL
+{
+    public static class GenericServiceProviderLoader
+    {
+        /// <summary>
+        /// Registers every class in the marker's assembly that carries one of the four SRDI
+        /// attributes, each with the lifetime and service types that attribute names.
+        /// </summary>
+        public static void ScanAssemblyForSRDIAttributes<TAssemblyMarker>(this IServiceCollection serviceCollection)
+        {
+            serviceCollection.Scan(scan => scan
+                .FromAssemblyOf<TAssemblyMarker>()
+                .AddClasses(classes => classes.WithAttribute<SRDISingleton>())
+                .AsSelf()
+                .WithSingletonLifetime());
+
+            // Classes with this attribute resolve only through their interfaces, not as their own
+            // concrete type.
+            serviceCollection.Scan(scan => scan
+                .FromAssemblyOf<TAssemblyMarker>()
+                .AddClasses(classes => classes.WithAttribute<SRDISingletonAsInterfaces>())
+                .AsImplementedInterfaces()
+                .WithSingletonLifetime());
+
+            serviceCollection.Scan(scan => scan
+                .FromAssemblyOf<TAssemblyMarker>()
+                .AddClasses(classes => classes.WithAttribute<SRDITransient>())
+                .AsSelf()
+                .WithTransientLifetime());
+
+            // A class marked with more than one of these attributes is registered once per
+            // matching scan.
+            serviceCollection.Scan(scan => scan
+                .FromAssemblyOf<TAssemblyMarker>()
+                .AddClasses(classes => classes.WithAttribute<SRDITransientAsInterfaces>())
+                .AsImplementedInterfaces()
+                .WithTransientLifetime());
+        }
+
+    }
+}

@@ -1,0 +1,8 @@
+namespace CropRecordsPCL.Models;
+
+/// <summary>
+/// Used for Dynamics planning
+/// </summary>
+public class FarmUpdateDto : FarmDto
+{
+}

@@ -1,0 +1,5 @@
+namespace CropRecordsPCL.Models.Fertilizer.Blend;
+
+public static class IBlend_RatePerAreaConverter
+{
+}

@@ -1,0 +1,34 @@
+using System;
+using SQLite;
+using Newtonsoft.Json;
+using CropRecordsPCL.Helpers.ValueTypes;
+using System.Threading.Tasks;
+using CropRecordsPCL.ModelLoggers.FileSync;
+
+namespace CropRecordsPCL.Models.FileSync
+{
+    /// <summary>
+    /// A named folder constant whose value is a path.
+    /// </summary>
+    [JsonObject(MemberSerialization.Fields)]
+    [Table("FileSyncFolderConstant")]
+    public interface IFileSyncFolderConstant
+    {
+        [PrimaryKey]
+        [Column("FileSyncFolderConstantID")]
+        Guid FileSyncFolderConstantID { get; set; }
+
+        string FolderConstantName { get; set; }
+
+        /// <summary>
+        /// FolderConstantValue is a FilePathApp value type, not a plain string.
+        /// </summary>
+        FilePathApp FolderConstantValue { get; set; }
+
+        [Ignore]
+        bool ExistsInDatabase { get; set; }
+
+        Task Save();
+        Task Delete();
+    }
+}

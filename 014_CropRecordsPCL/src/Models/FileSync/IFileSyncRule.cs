@@ -1,0 +1,34 @@
+using System;
+using SQLite;
+using Newtonsoft.Json;
+using CropRecordsPCL.Interfaces;
+using System.Threading.Tasks;
+
+namespace CropRecordsPCL.Models.FileSync
+{
+    /// <summary>
+    /// An exclusion rule; FileSyncRuleType says which exclusion list the rule belongs to.
+    /// </summary>
+    [JsonObject(MemberSerialization.Fields)]
+    [Table("FileSyncRule")]
+    public interface IFileSyncRule
+    {
+        [PrimaryKey]
+        Guid FileSyncRuleID { get; set; }
+
+        [Ignore]
+        bool ExistsInDatabase { get; set; }
+
+        string FileSyncRuleType { get; set; }
+        
+        string FileSyncRuleDetails { get; set; }
+
+        /// <summary>
+        /// Locked is stored with the rule.
+        /// </summary>
+        bool Locked { get; set; }
+
+        Task Save();
+        Task Delete();
+    }
+}

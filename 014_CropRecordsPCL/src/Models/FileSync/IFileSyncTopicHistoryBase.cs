@@ -1,0 +1,29 @@
+using SQLite;
+using Newtonsoft.Json;
+using CropRecordsPCL.Interfaces;
+using CropRecordsPCL.Helpers.ValueTypes;
+using CropRecordsPCL.ModelLoggers.FileSync;
+using System.Threading.Tasks;
+
+namespace CropRecordsPCL.Models.FileSync
+{
+    /// <summary>
+    /// A history record with Save and Delete, mapped to the FileSyncTopicHistory table.
+    /// </summary>
+    [JsonObject(MemberSerialization.Fields)]
+    [Table("FileSyncTopicHistory")]
+    public interface IFileSyncTopicHistoryBase : IFileSyncTopicHistoryProperties
+    {
+        /// <summary>
+        /// ContactName is not stored.
+        /// </summary>
+        [Ignore]
+        string ContactName { get; set; }
+
+        Task Save();
+        Task Delete();
+
+        [Ignore]
+        bool ExistsInDatabase { get; set; }
+    }
+}

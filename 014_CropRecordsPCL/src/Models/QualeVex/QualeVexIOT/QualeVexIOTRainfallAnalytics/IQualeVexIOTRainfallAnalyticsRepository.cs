@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTRainfallAnalytics;
+
+public interface IQualeVexIOTRainfallAnalyticsRepository
+{
+    /// <summary>
+    /// Last rainfall event as of the given tick value.
+    /// </summary>
+    Task<QualeVexIOTRainfallAnalyticsDto> GetLastRainfallEventAsync(int systemSerialNumber, long asOfTicks);
+}

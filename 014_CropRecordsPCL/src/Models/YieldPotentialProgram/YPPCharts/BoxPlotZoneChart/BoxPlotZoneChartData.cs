@@ -1,0 +1,34 @@
+namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.BoxPlotZoneChart;
+
+public class BoxPlotZoneChartData
+{
+	public IReadOnlyDictionary<string, List<double>> Data { get; set; }
+	public string Title { get; set; }
+	public string SubTitle { get; set; }
+	public string XAxisTitle { get; set; }
+	public string YAxisTitle { get; set; }
+
+	public BoxPlotZoneChartData(string title, string subTitle, string xAxisTitle, string yAxisTitle, IReadOnlyDictionary<string, List<double>> data)
+	{
+		Title = title;
+		SubTitle = subTitle;
+		XAxisTitle = xAxisTitle;
+		YAxisTitle = yAxisTitle;
+		Data = data;
+	}
+
+	/// <summary>
+	/// Valid only when at least one zone has a value. Zones with empty lists still pass, so later
+	/// Min and Max calls can throw on them.
+	/// </summary>
+	public bool IsValid()
+	{
+		if (Data == null || Data.Count == 0)
+			return false;
+
+		if (Data.All(x => x.Value.Count == 0))
+			return false;
+
+		return true;
+	}
+}

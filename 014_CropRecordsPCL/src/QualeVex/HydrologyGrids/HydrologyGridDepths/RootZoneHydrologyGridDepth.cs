@@ -1,0 +1,8 @@
+namespace CropRecordsPCL.QualeVex.HydrologyGrids.HydrologyGridDepths;
+
+/// <summary>
+/// Carries no data. The type alone selects the developed root zone.
+/// </summary>
+public class RootZoneHydrologyGridDepth : IHydrologyGridDepth
+{
+}

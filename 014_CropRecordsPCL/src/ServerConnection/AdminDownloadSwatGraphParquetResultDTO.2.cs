@@ -1,0 +1,9 @@
+using CropRecordsPCL.ServerConnection;
+
+namespace CropRecordsPCL.ServerConnection
+{
+    public class AdminDownloadSwatGraphParquetResultDTO
+    {
+        public string TemporaryDownloadUrl { get; set; } = "";
+    }
+}

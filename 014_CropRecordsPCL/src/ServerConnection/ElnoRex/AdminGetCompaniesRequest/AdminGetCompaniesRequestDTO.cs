@@ -1,0 +1,6 @@
+namespace CropRecordsPCL.ServerConnection.ElnoRex.AdminGetCompaniesRequest
+{
+    public class AdminGetCompaniesRequestDto
+    {
+    }
+}

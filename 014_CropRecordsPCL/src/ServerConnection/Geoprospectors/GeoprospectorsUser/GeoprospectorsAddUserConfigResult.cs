@@ -1,0 +1,7 @@
+namespace CropRecordsPCL.ServerConnection.Geoprospectors.GeoprospectorsUser
+{
+    public class GeoprospectorsAddUserConfigResult
+    {
+        public bool Success;
+    }
+}

@@ -1,0 +1,7 @@
+namespace CropRecordsPCL.ServerConnection.Geoprospectors.GeoprospectorsUser
+{
+    public class GeoprospectorsDeleteUserConfigResult
+    {
+        public bool Success { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace CropRecordsPCL.ServerConnection.InvoicesServerRequests.PriceLists
+{
+    public class GetBeldavioPriceListsRequestDTO
+    {
+    }
+}

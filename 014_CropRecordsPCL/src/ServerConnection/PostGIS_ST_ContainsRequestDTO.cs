@@ -1,0 +1,11 @@
+namespace CropRecordsPCL.ServerConnection
+{
+    /// <summary>
+    /// Request body holding two WKT geometries.
+    /// </summary>
+    public class PostGIS_ST_ContainsRequestDTO
+    {
+        public string Wkt_A { get; set; } = string.Empty;
+        public string Wkt_B { get; set; } = string.Empty;
+    }
+}

@@ -1,0 +1,14 @@
+using NLog;
+using ELLETOR.Common.Logic;
+using CropRecordsPCL.Models;
+
+namespace CropRecordsPCL.ServerConnection
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class UserEulaHistoryResultDto
+    {
+        
+    }
+}

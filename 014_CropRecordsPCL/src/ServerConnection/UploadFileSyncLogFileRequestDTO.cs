@@ -1,0 +1,11 @@
+namespace CropRecordsPCL.ServerConnection
+{
+    /// <summary>
+    /// Request body holding the log text and its description.
+    /// </summary>
+    public class UploadFileSyncLogFileRequestDTO
+    {
+        public string LogFileText { get; set; } = "";
+        public string Description { get; set; } = "";
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Threading.Tasks;
+using CropRecordsPCL.Sync;
+
+namespace CropRecordsPCL.ServerConnection
+{
+    public static class UploadStandardMaps2Request
+    {
+        /// <summary>
+        /// Takes both local and linked IDs for the farm and field. AllFields is false, yet no field
+        /// entry is added to the request here.
+        /// </summary>
+        public static async Task<JDUploadStandardMaps2ResultDTO?> UploadStandardMaps2(
+            this MELLAREXServerConnection serverConnection,
+            Guid companyID,
+            Guid farmID,
+            string jdFarmID,
+            string jdOrgID,
+            Guid fieldID,
+            string jdFieldID
+            )
+        {
+            var request = new JDUploadStandardMaps2RequestDTO()
+            {
+                CompanyID = companyID,
+                AllFields = false,
+                FarmID = farmID,
+                JDFarmID = jdFarmID,
+                JDOrgID = jdOrgID
+            };
+
+            var result = await serverConnection.SimpleServerRequest<JDUploadStandardMaps2RequestDTO,JDUploadStandardMaps2ResultDTO>(request).ConfigureAwait(false);
+
+            if(!result.Success)
+                return null;
+
+            return result.Result;
+        }
+    }
+}

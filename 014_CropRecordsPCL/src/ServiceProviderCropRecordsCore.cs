@@ -1,0 +1,14 @@
+using Microsoft.Extensions.DependencyInjection;
+using Scrutor;
+
+namespace CropRecordsPCL
+{
+    public static class ServiceProviderCropRecordsCore
+    {
+        public static void RegisterDIForCropRecordsCore(this IServiceCollection serviceCollection)
+        {
+            // Uses the marker type so the scan covers only this library's assembly.
+            serviceCollection.ScanAssemblyForSRDIAttributes<CropRecordsCoreAssemblyMarker>();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
+
+namespace CropRecordsPCL.SoilTestInterpretation;
+
+/// <summary>
+/// Returns a range with no bands, so CCE gets no value bands for this provider.
+/// </summary>
+public class GridThematicRangeForNutrientCreatorCCEBeldavio : GridThematicRangeForNutrientCreator
+{
+    public static GridThematicRange CreateGridThematicRange()
+    {
+        return new GridThematicRange();
+    }
+}

@@ -1,0 +1,17 @@
+using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
+
+namespace CropRecordsPCL.SoilTestInterpretation;
+
+/// <summary>
+/// Adds no bands, so the range comes back empty.
+/// </summary>
+public class GridThematicRangeForNutrientCreatorMnEldafen : GridThematicRangeForNutrientCreator
+{
+    public static GridThematicRange CreateGridThematicRange()
+    {
+        var result = new GridThematicRange();
+
+
+        return result;
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using Newtonsoft.Json;
+
+namespace CropRecordsPCL.Sync
+{
+    /// <summary>
+    /// This adds MapSupplementaryText to V4. Only JsonProperty members are serialized, so RowID is
+    /// omitted.
+    /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
+    public class Obj_CropPlantingHydrology_V5 : ISyncObject
+    {
+        /// <summary>
+        /// RowID mirrors CropPlantingID, so the planting ID is the key.
+        /// </summary>
+        public Guid RowID
+        {
+            get
+            {
+                return CropPlantingID;
+            }
+            set
+            {
+                CropPlantingID = value;
+            }
+        }
+
+        /// <summary>
+        /// This is unique to each CropPlanting column
+        /// </summary>
+        [JsonProperty]
+        public Guid CropPlantingID { get; set; } = System.Guid.Empty;
+
+        /// <summary>
+        /// This determines the EtcPM. No value for miscellaneous plantings
+        /// </summary>
+        [JsonProperty]
+        public String CropSeedType { get; set; } = "";
+
+        /// <summary>
+        /// This determines the EtcPM
+        /// </summary>
+        [JsonProperty]
+        public DateTime CropSeedDate { get; set; } = DateTime.MinValue;
+
+        /// <summary>
+        /// ET of Crop relative to Reference Evapotranspiration  (pM stands for Penman-Monteith 
+        /// (e.g, Evapotranspiration*EtcPM=(BC+IC))
+        /// </summary>
+        [JsonProperty]
+        public Double EtcPM { get; set; }
+
+        /// <summary>
+        /// daily evaporation in inches
+        /// </summary>
+        [JsonProperty]
+        public Double Dei { get; set; }
+
+        /// <summary>
+        /// depth to water in inches. Note: Water will move from lower to higher ET if DS less than 60 inches
+        /// </summary>
+        [JsonProperty]
+        public Double DS { get; set; }
+
+        /// <summary>
+        /// VMC might still exist and it could be used for fallow, but it is not used in maps etc.
+        /// </summary>
+        [JsonProperty]
+        public Double VMC { get; set; }
+
+        /// <summary>
+        /// EC of the soil water. If it is higher than the ECe_Threshold_dS_per_m, Et will be decreased by Et*ECe_tRmin/(ECe Threshold)
+        /// </summary>
+        [JsonProperty]
+        public Double ECe_Assumed_EC_of_soil_water_dS_per_m { get; set; }
+
+        /// <summary>
+        /// EC of the soil water when the crop will be gin to have stress. Et will be decreased by Et*ECe_tRmin/(ECe Threshold) is sali soil water exceeds this
+        /// </summary>
+        [JsonProperty]
+        public Double ECe_Threshold_dS_per_m { get; set; }
+
+        /// <summary>
+        /// This value has no attribute default, so it is 0 until it is assigned.
+        /// </summary>
+        [JsonProperty]
+        public Double Maximum_theoretical_yield_corresponding_to_Etc_bushels_per_acre { get; set; }
+
+        /// <summary>
+        /// The soil moisture now...  AWC not currently used (22/07/2025).
+        /// </summary>
+        [JsonProperty]
+        public Double CurrentSoilMoistureContent_Guess_fraction { get; set; }
+
+        /// <summary>
+        /// The unit is metres, unlike the inch-based Dei and DS.
+        /// </summary>
+        [JsonProperty]
+        public Double RootZoneDepthOnFirstDay_m { get; set; }
+
+        /// <summary>
+        /// The scaling factors start at 0, not 1, when nothing sets them.
+        /// </summary>
+        [JsonProperty]
+        public Double ETScalingFactor__unitless { get; set; }
+        [JsonProperty]
+        public Double GridScalingFactor__unitless { get; set; }
+
+        /// <summary>
+        /// This defaults to "" rather than null, so a new record serializes as an empty string.
+        /// </summary>
+        [JsonProperty]
+        public String MapSupplementaryText { get; set; } = "";
+    }
+}

@@ -1,0 +1,11 @@
+using Newtonsoft.Json;
+
+namespace CropRecordsPCL.Sync;
+
+/// <summary>
+/// Empty body; the request sends no filter.
+/// </summary>
+[JsonObject(MemberSerialization.OptOut)]
+public class ServerSync_Admin_GetElnoRexs_Request_V1
+{
+}

@@ -1,0 +1,34 @@
+using Newtonsoft.Json;
+
+namespace CropRecordsPCL.Sync
+{
+#pragma warning disable CS1591, SYSLIB0050
+
+	[JsonObject(MemberSerialization.OptIn)]
+	public class ServerSync_GetCompanyEldafenSettingsRequest_V1
+	{
+		[JsonProperty()]
+		public System.Guid CompanyID { get; set; } = System.Guid.Empty;
+	}
+
+
+	/// <summary>
+	/// Opt-in serialization; Success stays false unless the response sets it.
+	/// </summary>
+	[JsonObject(MemberSerialization.OptIn)]
+	public class ServerSync_GetCompanyEldafenSettingsResult_V1
+	{
+		[JsonProperty()]
+		public bool Success { get; set; } = false;
+		[JsonProperty()]
+		public bool Active { get; set; }
+		/// <summary>
+		/// Defaults to an empty string, so an omitted key reads as empty rather than null.
+		/// </summary>
+		[JsonProperty()]
+		public string APIKey { get; set; } = "";
+	}
+
+
+#pragma warning restore CS1591, SYSLIB0050
+}

@@ -1,0 +1,43 @@
+using CropRecordsPCL.GIS;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.QualeVex.HydrologyGrids.HydrologyGridDepths;
+using CropRecordsPCL.WaterModel;
+using System.ComponentModel.DataAnnotations;
+
+namespace CropRecordsPCL.WaterModel
+{
+    /// <summary>
+    /// Infiltration on the chosen date, taken as effective rain, in millimetres. The depth zone is
+    /// not used.
+    /// </summary>
+    public class HydrologyGridType_Dynamic_Infiltration_at_date__mm : HydrologyGridType_Dynamic
+    {
+        public HydrologyGridType_Dynamic_Infiltration_at_date__mm()
+        {
+            Title = "Infiltration [at date] (mm)";
+            GridUnits = "mm";
+            StandardGrid = false;
+            EvapoTranspirationConfigured = true;
+            FileName = "Infiltration-mm";
+            ProductionGrid = true;
+            TotalGridOperation = CropRecordsPCL.WaterModel.TotalGridOperation.Sum;
+            LegendSettings.ColorMap = GridColorMapTypes.Desert;
+            UsesPercentAvailableWaterDate = false;
+            UseMultiLayerWaterModel = true;
+        }
+
+        public override double GetWaterModelValuesFromEvapotranspiration(GetWaterModelValuesFromEvapotranspirationArgs args)
+        {
+            var hgd = args.HydrologyGridDepth;
+            var e = args.Evapotranspiration;
+
+            // Returned as stored, with no unit conversion.
+            return e.EffectiveRain__mm;
+        }
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
+        {
+            // Fixed legend range in mm.
+            return (0, 50);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using CropRecordsPCL.GIS.ShapefileMapping;
+using CropRecordsPCL.GIS.SurferGrid;
+using System.Threading.Tasks;
+
+namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
+{
+    public class StepContinue39To40 : LayerPrepStep
+    {
+        WelsaRexGenerator _welsaRexGenerator;
+
+        public StepContinue39To40(WelsaRexGenerator welsaRexGenerator)
+        {
+            _welsaRexGenerator = welsaRexGenerator;
+        }
+
+        public override async Task<bool> RunCommand()
+        {
+            StatusUpdater.UpdateStatusMessage("Overlaying Salinity on (BRANELOR on EMC)...");
+            LayerPrepDto.LayerPrepLogger.Log("ProcessContinueCommand: Overlaying Salinity on (BRANELOR on EMC)...");
+
+            // Salinity comes from the RLT merge grid and is layered on the BRANELOR overlay built by
+            // StepContinue38, so that step must run first.
+            LayerPrepDto.OverlayEMCLMFSalinity.Grid = _welsaRexGenerator.OverlayOrMerge(LayerPrepDto.OverlayEMCLMF.Grid, LayerPrepDto.EMCShallowEmcDeepMergeRLTGrid.Grid, LayerPrepDto.OverlayEMCLMFSalinity.IsChecked);
+            StatusUpdater.UpdateProgress(1);
+
+            return true;
+        }
+    }
+}

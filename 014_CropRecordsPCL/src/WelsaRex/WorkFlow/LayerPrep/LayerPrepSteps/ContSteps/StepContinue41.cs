@@ -1,0 +1,18 @@
+using CropRecordsPCL.GIS.ShapefileMapping;
+using CropRecordsPCL.GIS.SurferGrid;
+using System.Threading.Tasks;
+
+namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
+{
+    public class StepContinue41 : LayerPrepStep
+    {
+        public override async Task<bool> RunCommand()
+        {
+            // Saves the salinity-on-BRANELOR overlay to its own save target.
+            LayerPrepEngine.SaveGrid2(LayerPrepDto, LayerPrepDto.OverlayEMCLMFSalinitySave, LayerPrepDto.OverlayEMCLMFSalinity.Grid);
+            StatusUpdater.UpdateProgress(1);
+
+            return true;
+        }
+    }
+}
