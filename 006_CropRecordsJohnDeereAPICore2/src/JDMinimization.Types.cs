@@ -57,4 +57,30 @@ namespace CropRecordsJohnDeereAPICore2
         }
 
     }
+
+    public class JdBoundaryArea
+    {
+        public string? AtType { get; set; }
+        public double ValueAsDouble { get; set; }
+        public string? Unit { get; set; }
+    }
+
+    //one multipolygon: its rings, each a list of [ lon, lat ] points
+    public class JdBoundaryMultipolygon
+    {
+        public string? AtType { get; set; }
+        public List<List<double[]>> Rings { get; set; }
+
+        public JdBoundaryMultipolygon()
+        {
+            Rings = new List<List<double[]>>();
+        }
+    }
+
+    public class JdBoundaryExtent
+    {
+        public string? AtType { get; set; }
+        public JSONResponseBoundaryMultipolygonPointData TopLeft { get; set; }
+        public JSONResponseBoundaryMultipolygonPointData BottomRight { get; set; }
+    }
 }

@@ -38,4 +38,15 @@ namespace CropRecordsJohnDeereAPICore2
         }
 
     }
+
+    public class JDFarmFull
+    {
+        public string? Name { get; set; }
+        public string? FarmID { get; set; }
+
+        public JDFarmFull()
+        {
+        }
+
+    }
 }

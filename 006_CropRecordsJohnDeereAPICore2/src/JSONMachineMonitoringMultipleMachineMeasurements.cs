@@ -9,4 +9,13 @@ namespace CropRecordsJohnDeereAPICore2
         public PossibleMeasurementDefinitions measurement { get; set; }
         public JSONMachineMonitoringMachineMeasurementsMeasurementDefinitionReportResponseValue MachineMeasurementDefinition { get; set; }
     }
+
+    /// <summary>
+    /// A measurement that can be requested: its definition name and id.
+    /// </summary>
+    public class PossibleMeasurementDefinitions
+    {
+        public string Name { get; set; }
+        public string Id { get; set; }
+    }
 }

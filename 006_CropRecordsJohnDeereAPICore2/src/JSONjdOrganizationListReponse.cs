@@ -19,4 +19,23 @@ namespace CropRecordsJohnDeereAPICore2
         public List<JSONResponseOrgData> OrgData { get; set; }
     }
 
+
+    /// <summary>
+    /// One organisation from an organisations reply; the id is kept as a string.
+    /// </summary>
+    public class JSONResponseOrgData
+    {
+        [JsonProperty("@type")]
+        public string AtType { get; set; }
+        [JsonProperty("name")]
+        public string Name { get; set; }
+        [JsonProperty("type")]
+        public string Type { get; set; }
+        [JsonProperty("member")]
+        public bool Member { get; set; }
+        [JsonProperty("id")]
+        public string OrgID { get; set; }
+        [JsonProperty("links")]
+        public List<JSONResponseLink> links { get; set; }
+    }
 }

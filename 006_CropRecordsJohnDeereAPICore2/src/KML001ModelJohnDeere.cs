@@ -150,4 +150,68 @@ namespace CropRecordsJohnDeereAPICore2
         [XmlElement(ElementName = "west", Namespace = "http://earth.google.com/kml/2.1")]
         public string West { get; set; }
     }
+
+    [XmlRoot(ElementName = "LatLonAltBox", Namespace = "http://www.opengis.net/kml/2.2")]
+    public class KML001LatLonAltBox
+    {
+        [XmlElement(ElementName = "north", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string North { get; set; }
+        [XmlElement(ElementName = "south", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string South { get; set; }
+        [XmlElement(ElementName = "east", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string East { get; set; }
+        [XmlElement(ElementName = "west", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string West { get; set; }
+    }
+
+    [XmlRoot(ElementName = "LatLonBox", Namespace = "http://www.opengis.net/kml/2.2")]
+    public class KML001LatLonBox
+    {
+        [XmlElement(ElementName = "north", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string North { get; set; }
+        [XmlElement(ElementName = "south", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string South { get; set; }
+        [XmlElement(ElementName = "east", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string East { get; set; }
+        [XmlElement(ElementName = "west", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string West { get; set; }
+    }
+
+    [XmlRoot(ElementName = "LookAt", Namespace = "http://www.opengis.net/kml/2.2")]
+    public class KML001LookAt
+    {
+        [XmlElement(ElementName = "longitude", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string Longitude { get; set; }
+        [XmlElement(ElementName = "latitude", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string Latitude { get; set; }
+        [XmlElement(ElementName = "altitude", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string Altitude { get; set; }
+        [XmlElement(ElementName = "range", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string Range { get; set; }
+        [XmlElement(ElementName = "tilt", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string Tilt { get; set; }
+        [XmlElement(ElementName = "heading", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string Heading { get; set; }
+    }
+
+    [XmlRoot(ElementName = "Icon", Namespace = "http://www.opengis.net/kml/2.2")]
+    public class KML001Icon
+    {
+        [XmlElement(ElementName = "href", Namespace = "http://www.opengis.net/kml/2.2")]
+        public string Href { get; set; }
+    }
+
+    [XmlRoot(ElementName = "LineString", Namespace = "http://earth.google.com/kml/2.1")]
+    public class KML001LineString
+    {
+        [XmlElement(ElementName = "coordinates", Namespace = "http://earth.google.com/kml/2.1")]
+        public string Coordinates { get; set; }
+    }
+
+    [XmlRoot(ElementName = "Style", Namespace = "http://www.opengis.net/kml/2.2")]
+    public class KML001Style
+    {
+        [XmlAttribute(AttributeName = "id")]
+        public string Id { get; set; }
+    }
 }

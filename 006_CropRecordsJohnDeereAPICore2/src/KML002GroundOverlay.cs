@@ -18,3 +18,10 @@ public class KML002GroundOverlay
     [XmlElement(ElementName = "LatLonBox", Namespace = "http://earth.google.com/kml/2.1")]
     public KML002LatLonBox LatLonBox { get; set; }
 }
+
+[XmlRoot(ElementName = "Icon", Namespace = "http://earth.google.com/kml/2.1")]
+public class KML002Icon
+{
+    [XmlElement(ElementName = "href", Namespace = "http://earth.google.com/kml/2.1")]
+    public string Href { get; set; }
+}

@@ -21,7 +21,7 @@ public static class NetCdfFile
         string path,
         NetCdfFormat format = NetCdfFormat.NetCdf4) => format switch
         {
-            NetCdfFormat.Classic or NetCdfFormat.Offset64Bit =>
+            NetCdfFormat.Classic or NetCdfFormat.Classic64BitOffset =>
                 new NetCdf3FileWriter(path, format),
             NetCdfFormat.NetCdf4 =>
                 new NetCdf4FileWriter(path),

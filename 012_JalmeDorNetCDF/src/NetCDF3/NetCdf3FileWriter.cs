@@ -177,7 +177,7 @@ internal sealed class NetCdf3FileWriter : INetCdfFileBuilder
             return;
         }
 
-        WriteInt32(s, NetCdf3Constants.NC_DIMENSION);
+        WriteInt32(s, NetCdf3Constants.TagDimension);
         WriteInt32(s, _dimensions.Count);
 
         foreach (WriterDimension d in _dimensions)
@@ -193,12 +193,12 @@ internal sealed class NetCdf3FileWriter : INetCdfFileBuilder
     {
         if (attrs.Count == 0)
         {
-            WriteInt32(s, NetCdf3Constants.NC_ABSENT);
+            WriteInt32(s, NetCdf3Constants.TagZero);
             WriteInt32(s, 0);
             return;
         }
 
-        WriteInt32(s, NetCdf3Constants.NC_ATTRIBUTE);
+        WriteInt32(s, NetCdf3Constants.TagAttribute);
         WriteInt32(s, attrs.Count);
 
         foreach (WriterAttribute a in attrs)
@@ -270,7 +270,7 @@ internal sealed class NetCdf3FileWriter : INetCdfFileBuilder
     private static (int typeCode, byte[] bytes, long nelems) EncodeString(string str)
     {
         byte[] bytes = Encoding.UTF8.GetBytes(str);
-        return (NetCdf3Constants.NC_CHAR, bytes, bytes.Length);
+        return (NetCdf3Constants.TypeChar, bytes, bytes.Length);
     }
 
     private static (int typeCode, byte[] bytes, long nelems) EncodeScalar(
@@ -304,7 +304,7 @@ internal sealed class NetCdf3FileWriter : INetCdfFileBuilder
     {
         if (_variables.Count == 0)
         {
-            WriteInt32(s, NetCdf3Constants.NC_ABSENT);
+            WriteInt32(s, NetCdf3Constants.TagZero);
             WriteInt32(s, 0);
             return;
         }
@@ -387,7 +387,7 @@ internal sealed class NetCdf3FileWriter : INetCdfFileBuilder
         }
 
         // Phase 3: Write variable descriptors
-        WriteInt32(s, NetCdf3Constants.NC_VARIABLE);
+        WriteInt32(s, NetCdf3Constants.TagVariable);
         WriteInt32(s, _variables.Count);
 
         for (int i = 0; i < _variables.Count; i++)
@@ -606,17 +606,17 @@ internal sealed class NetCdf3FileWriter : INetCdfFileBuilder
     {
         return dataType switch
         {
-            NetCdfDataType.Byte => NetCdf3Constants.NC_BYTE,
-            NetCdfDataType.Char => NetCdf3Constants.NC_CHAR,
-            NetCdfDataType.Short => NetCdf3Constants.NC_SHORT,
-            NetCdfDataType.Int => NetCdf3Constants.NC_INT,
-            NetCdfDataType.Float => NetCdf3Constants.NC_FLOAT,
-            NetCdfDataType.Double => NetCdf3Constants.NC_DOUBLE,
-            NetCdfDataType.UByte => NetCdf3Constants.NC_UBYTE,
-            NetCdfDataType.UShort => NetCdf3Constants.NC_USHORT,
-            NetCdfDataType.UInt => NetCdf3Constants.NC_UINT,
-            NetCdfDataType.Int64 => NetCdf3Constants.NC_INT64,
-            NetCdfDataType.UInt64 => NetCdf3Constants.NC_UINT64,
+            NetCdfDataType.Byte => NetCdf3Constants.TypeByte,
+            NetCdfDataType.Char => NetCdf3Constants.TypeChar,
+            NetCdfDataType.Short => NetCdf3Constants.TypeShort,
+            NetCdfDataType.Int => NetCdf3Constants.TypeInt,
+            NetCdfDataType.Float => NetCdf3Constants.TypeFloat,
+            NetCdfDataType.Double => NetCdf3Constants.TypeDouble,
+            NetCdfDataType.UByte => NetCdf3Constants.TypeUByte,
+            NetCdfDataType.UShort => NetCdf3Constants.TypeUShort,
+            NetCdfDataType.UInt => NetCdf3Constants.TypeUInt,
+            NetCdfDataType.Int64 => NetCdf3Constants.TypeInt64,
+            NetCdfDataType.UInt64 => NetCdf3Constants.TypeUInt64,
             _ => throw new NotSupportedException($"Data type {dataType} is not supported for NC3.")
         };
     }

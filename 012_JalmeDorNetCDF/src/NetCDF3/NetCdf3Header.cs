@@ -66,7 +66,7 @@ internal sealed class NetCdf3Header
         // empty.
         if (tag is 0 && count is 0) return;   // ABSENT
 
-        if (tag != NetCdf3Constants.NcDimension)
+        if (tag != NetCdf3Constants.TagDimension)
             throw new InvalidDataException($"Expected DIMENSION tag, got 0x{tag:X8}");
 
         for (long i = 0; i < count; i++)
@@ -87,7 +87,7 @@ internal sealed class NetCdf3Header
         var (tag, count) = ReadTagCount(stream);
         if (tag is 0 && count is 0) return;
 
-        if (tag != NetCdf3Constants.NcAttribute)
+        if (tag != NetCdf3Constants.TagAttribute)
             throw new InvalidDataException($"Expected ATTRIBUTE tag, got 0x{tag:X8}");
 
         for (long i = 0; i < count; i++)
@@ -117,7 +117,7 @@ internal sealed class NetCdf3Header
         var (tag, count) = ReadTagCount(stream);
         if (tag is 0 && count is 0) return;
 
-        if (tag != NetCdf3Constants.NcVariable)
+        if (tag != NetCdf3Constants.TagVariable)
             throw new InvalidDataException($"Expected VARIABLE tag, got 0x{tag:X8}");
 
         for (long i = 0; i < count; i++)
