@@ -1,6 +1,5 @@
 using System.Data.SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Scouting;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -1,7 +1,5 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Error;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.DataZip;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;

@@ -2,11 +2,6 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsCore.Helper;
-using CropRecordsCore.Identifiers;
-using CropRecordsCore.Models;
-using CropRecordsCore.ViewModels;
-using CropRecordsPCL.Identifiers;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

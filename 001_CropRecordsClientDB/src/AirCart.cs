@@ -5,9 +5,7 @@ using System.Data.SQLite;
 using System.Collections.Generic;
 using System.Linq;
 using CropRecordsPCL;
-using CropRecordsPCL.CROPXRelayClient;
 using SkiaSharp;
-using JalmeDor.Core.Logging;
 using Database = CropRecordsClientDB_Standard.Database;
 
 namespace CropRecordsClientDB

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using System;
 

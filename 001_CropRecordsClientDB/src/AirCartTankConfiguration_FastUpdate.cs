@@ -1,11 +1,9 @@
 using System;
-using LandMapR;
 using System.ComponentModel;
 using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Interfaces;
 using System.Text.Json;
 using CropRecordsPCL.Helper;
 using System.Data.SQLite;

@@ -1,8 +1,5 @@
-using CropRecordsPCL.Extensions;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using LandMapR;
 
 namespace CropRecordsClientDB
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SQLite;
-using CropRecordsPCL.Database.Common;
 using CR = CropRecordsPCL;
 using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;

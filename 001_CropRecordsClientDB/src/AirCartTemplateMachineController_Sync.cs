@@ -1,7 +1,6 @@
 using System;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Database.Common;
 
 namespace CropRecordsClientDB
 {

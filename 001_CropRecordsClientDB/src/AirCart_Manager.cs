@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System.Data;
 using System.Data.SQLite;
-using CropRecordsPCL.CROPXRelayClient;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
 using Database = CropRecordsClientDB_Standard.Database;

@@ -4,11 +4,8 @@ using CropRecordsPCL;
 using System.Data.SQLite;
 using Newtonsoft.Json;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.APIs.Client;
 using JalmeDor.Core.Reports;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Security;
-using CropRecordsPCL.Log;
 using CropRecordsPCL.Logging;
 
 namespace CropRecordsClientDB

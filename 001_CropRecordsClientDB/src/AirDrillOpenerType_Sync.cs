@@ -1,4 +1,3 @@
-using CropRecordsPCL.APIs.Client;
 using CropRecordsPCL.Sync;
 using System;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Data;
 using System.Data.SQLite;
-using CropRecordsPCL.Attributes;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using System.Collections.Concurrent;
 

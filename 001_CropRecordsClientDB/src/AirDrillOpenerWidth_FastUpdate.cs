@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;

@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
-
-using CropRecordsPCL.Attributes;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using Newtonsoft.Json;
-using CropRecordsClientDB.Files.Images;
 using SkiaSharp;
 using System.Net.Http;
-using CropRecordsPCL.Operations;
-using CropRecordsPCL.Database;
 using System.Collections.Concurrent;
 using System.Threading.Tasks.Dataflow;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB

@@ -2,10 +2,8 @@ using System;
 using System.IO;
 using System.Data;
 using System.Data.SQLite;
-using CropRecordsPCL.Attributes;
 using JalmeDor.Core;
 using System.Collections.Concurrent;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB

@@ -1,4 +1,3 @@
-using CropRecordsPCL.DataZip;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 

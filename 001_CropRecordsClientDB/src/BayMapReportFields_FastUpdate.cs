@@ -5,8 +5,6 @@ using System.Data.SQLite;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using CropRecordsPCL.DataZip;
-using CropRecordsPCL.Error;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsPCL.Helper;
 

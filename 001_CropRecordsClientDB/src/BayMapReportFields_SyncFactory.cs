@@ -1,6 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.DataZip;
-using CropRecordsPCL.Error;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;

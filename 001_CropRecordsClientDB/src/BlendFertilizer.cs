@@ -1,8 +1,6 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SubClasses;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Database.Models.BlendFertilizers;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsClientDB.Database.Models.BlendFertilizers;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SQLite;
-using CropRecordsClientDB.NonDataModels;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 

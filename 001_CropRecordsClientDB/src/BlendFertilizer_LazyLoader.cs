@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsClientDB.Database.Models.BlendFertilizers;
-using CropRecordsClientDB.Database.Models.Blends;
 
 namespace CropRecordsClientDB
 {

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Database.Models.BlendFertilizers;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
 using System;

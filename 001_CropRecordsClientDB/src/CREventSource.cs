@@ -1,3 +1,4 @@
+using CropRecordsClientDB.EventArguments;
 namespace CropRecordsClientDB;
 
 /// <summary>

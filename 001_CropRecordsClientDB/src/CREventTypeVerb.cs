@@ -1,8 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.FileSync;
-using CropRecordsPCL.Localization;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Settings;
 using NLog;
 using System.Net.Http;
 using System.Net.Http.Headers;

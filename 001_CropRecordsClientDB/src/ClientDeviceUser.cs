@@ -14,14 +14,12 @@ using CropRecordsCore;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.Sync.CropRecordsServerStatic;
 using CropRecordsPCL.Sync.UserSettings;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using static CropRecordsCore.CommonFunctions.Enums;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;
-using CropRecordsPCL.Models.DBInfos;
 
 
 namespace CropRecordsClientDB

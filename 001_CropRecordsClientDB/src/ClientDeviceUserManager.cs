@@ -1,12 +1,9 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsClientDB_Standard.Models.UserDeletion;
 using CropRecordsPCL;
-using CropRecordsPCL.DataItems;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.ReportUtility;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using CropRecordsServerConnection;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Sync.UserSettings;
 using CropRecordsPCL.Sync.UserSettings;
 using System.Linq;
 

@@ -1,4 +1,3 @@
-using CropRecordsClientDB_Standard.Json;
 using CropRecordsPCL;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Threading;
 using System.Threading.Tasks;
-using CropRecordsClientDB.Client;
 using Newtonsoft.Json;
-using CropRecordsClientDB.Client.Sync;
 using Microsoft.Extensions.DependencyInjection;
-using CropRecordsClientDB_Desktop.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using Microsoft.Extensions.Logging;
@@ -16,7 +13,6 @@ using CropRecordsPCL.Sync;
 using CropRecordsPCL.Sync.UserSettings;
 using CropRecordsClientDB_Standard.Models;
 using CropRecordsPCL.Models;
-using CropRecordsClientDB_Standard.Models.DTO;
 using Microsoft.Extensions.Logging.Abstractions;
 
 namespace CropRecordsClientDB

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Root;
 using Newtonsoft.Json;
 using System;
 using System.Reflection;

@@ -6,10 +6,7 @@ using Newtonsoft.Json;
 using CropRecordsPCL.Sync;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-
-using SRCropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Datatypes;
 
 namespace CropRecordsClientDB
 {    

@@ -1,5 +1,4 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsCore.Exceptions;
 using CropRecordsPCL.Models;
 using System;
 using System.Data.SQLite;

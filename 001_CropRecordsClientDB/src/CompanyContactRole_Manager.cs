@@ -1,6 +1,5 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
-using CropRecordsPCL.Security.Client;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,6 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Security.Server.ServerDatabase;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsClientDB

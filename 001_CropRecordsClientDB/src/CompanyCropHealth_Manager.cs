@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Model;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB

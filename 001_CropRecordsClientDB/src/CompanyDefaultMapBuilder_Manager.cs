@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Model;
 
 namespace CropRecordsClientDB
 {

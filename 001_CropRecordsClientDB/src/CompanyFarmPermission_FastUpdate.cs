@@ -1,4 +1,3 @@
-using BRAMETOR.Database.Records;
 using System;
 using System.Collections.Concurrent;
 using System.Data.SQLite;

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Model;
 using System;
 
 namespace CropRecordsClientDB

@@ -1,6 +1,5 @@
 using CropRecordsClientDB.Database;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;
 using System;

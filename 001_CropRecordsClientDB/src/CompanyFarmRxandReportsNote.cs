@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SQLite;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using LoggerDateRange_PCL;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB

@@ -5,7 +5,6 @@ using System.Data.SQLite;
 using Newtonsoft.Json;
 using NLog;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB.Attributes;
 using CropRecordsClientDB.Sync;
 using CropRecordsPCL.Models;
 

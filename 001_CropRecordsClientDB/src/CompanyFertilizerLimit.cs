@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using CropRecordsClientDB.Data;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.Log;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Extensions;
 using NLog;
 
 namespace CropRecordsClientDB

@@ -1,6 +1,4 @@
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsPCL.Sync;
-using CropRecordsClientDB.Data;
 
 
 namespace CropRecordsClientDB

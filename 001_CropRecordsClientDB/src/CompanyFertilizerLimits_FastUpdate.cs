@@ -1,5 +1,4 @@
 using System;
-using CropRecordsClientDB.Data;
 using CropRecordsPCL.Models;
 using System.Data.SQLite;
 using CropRecordsPCL.Helper;  //Logical String Comparison

@@ -1,5 +1,4 @@
 using CropRecordsClientDB.Sync;
-using CropRecordsPCL.Helper.Sync;
 
 namespace CropRecordsClientDB;
 

@@ -1,9 +1,7 @@
-using CropRecordsClientDB.Interface;
 using CropRecordsClientDB.Sync;
 using CropRecordsPCL;
 using CropRecordsPCL.Enums;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.Sync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;

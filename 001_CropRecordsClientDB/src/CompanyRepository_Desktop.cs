@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using CropRecordsPCL.Models;
 using System.Threading.Tasks;
-using CropRecordsPCL.Helper.Business_Logic;
 using CropRecordsPCL;
-using CropRecordsPCL.DataSynchronization.Synchronizables;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.ServerConnection.ServerConnectionPostResult;
 using CropRecordsPCL.Models.Invoices;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges;
 

@@ -1,8 +1,5 @@
 using CropRecordsClientDB;
-
-using SRCropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Datatypes;
 
 
 namespace CropRecordsClientDB

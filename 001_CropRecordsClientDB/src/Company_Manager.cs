@@ -1,12 +1,8 @@
 using CropRecordsClientDB.Models;
 using CropRecordsClientDB.Models.VariableRate;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB_Standard.Models.VariableRate;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Companies;
 using CropRecordsPCL.Models.Invoices;
-using CropRecordsPCL.Models.SRVirtualFile;
-using CropRecordsPCL.Models.VariableRate.CompanyMapSetting;
 using CropRecordsPCL.ServerConnection;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using CropRecordsClientDB_Standard.Classes.Errors;
 using System;
 
 namespace CropRecordsClientDB
@@ -11,12 +10,8 @@ namespace CropRecordsClientDB
     using CropRecordsPCL;
     using CropRecordsPCL.Services;
     using CropRecordsPCL.Helper;
-    using CropRecordsPCL.Interfaces;
-    using CropRecordsPCL.Logic;
     using CropRecordsPCL.Models;
     using CropRecordsPCL.Sync;
-    using CropRecordsPCL.Sync.SyncLogic;
-    using CropRecordsPCL.Sync.SyncLogic.Enums;
     using CropRecordsClientDB;
 
     /// <summary>

@@ -4,7 +4,6 @@ namespace CropRecordsClientDB
     using System.Data.SQLite;
     using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
     using CropRecordsPCL;
-    using CropRecordsPCL.Interfaces;
     using CropRecordsPCL.Models;
     using CropRecordsClientDB;
 

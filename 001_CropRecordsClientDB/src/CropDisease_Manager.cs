@@ -5,19 +5,13 @@ namespace CropRecordsClientDB
     using System.Data.SQLite;
     using System.Collections.Generic;
     using Newtonsoft.Json;
-    using CropRecordsClientDB_Standard.Classes.Errors;
     using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-    using CropRecordsClientDB_Standard.Classes.Search;
-    using CropRecordsClientDB_Standard.Classes.UI;
     using CropRecordsPCL;
     using CropRecordsPCL.Helper;
     using System.Net.NetworkInformation;
-    using CropRecordsPCL.Interfaces;
     using CropRecordsPCL.Models;
     using CropRecordsPCL.Sync;
-    using CropRecordsPCL.Sync.SyncLogic;
     using CropRecordsClientDB;
-    using CropRecordsPCL.Sync.SyncLogic.Enums;
 
     /// <summary>
     /// Extension methods that read disease data which does not live on the CropDisease row itself.

@@ -8,10 +8,7 @@ namespace CropRecordsClientDB
     using CropRecordsPCL;
     using CropRecordsPCL.Services;
     using CropRecordsPCL.Helper;
-    using CropRecordsPCL.Interfaces;
-    using CropRecordsPCL.Logic;
     using CropRecordsPCL.Models;
-    using CropRecordsPCL.Sync.SyncLogic.Enums;
     using CropRecordsClientDB;
 
     public static class CropGroup_DB

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Clustering;
 using System;
 using System.Collections.Generic;
 

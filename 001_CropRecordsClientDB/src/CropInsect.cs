@@ -1,8 +1,5 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.ExtensionMethods;
-using CropRecordsPCL.Helper.Attribute;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SyncObject;
 using NLog;
 using System;
 using System.Data;

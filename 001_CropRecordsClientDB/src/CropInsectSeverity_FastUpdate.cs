@@ -1,7 +1,4 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.Enum;
-using CropRecordsPCL.ExtensionMethods;
-using CropRecordsPCL.Helper.Attribute;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;

@@ -1,6 +1,4 @@
 using System;
-using CropRecordsPCL.Helper.Attribute;
-using CropRecordsPCL.SyncObject;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 

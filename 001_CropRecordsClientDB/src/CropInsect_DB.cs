@@ -1,5 +1,3 @@
-using CropRecordsPCL.Helper.Attribute;
-using CropRecordsPCL.SyncObject;
 using NLog;
 using System.Collections.Generic;
 

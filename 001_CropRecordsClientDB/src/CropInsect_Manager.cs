@@ -1,5 +1,4 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,8 +1,5 @@
 using CropRecordsClientDB_Standard.Models;
 using CropRecordsCore;
-using CropRecordsCore.Database.SQLiteWrapper;
-using CropRecordsCore.Interfaces;
-using CropRecordsCore.Logging.Infrastructure;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;

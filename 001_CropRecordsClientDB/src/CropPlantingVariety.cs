@@ -8,7 +8,6 @@ using System.Linq;
 using System.Net.Http;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SyncModels;
 
 namespace CropRecordsClientDB
 {

@@ -3,8 +3,6 @@ namespace CropRecordsClientDB
     using System;
     using CropRecordsClientDB;
     using CropRecordsCore;
-    using CropRecordsCore.ClientDB;
-    using CropRecordsCore.Models;
     using CropRecordsPCL;
     using CropRecordsPCL.Models;
     using Newtonsoft.Json;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SQLite;
 using CropRecordsCore;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Shared;
 using Newtonsoft.Json;
 
 namespace CropRecordsClientDB

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization.Json;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
-using CropRecordsPCL.Helpers;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.JalmeDorCloud;
 using Newtonsoft.Json;
 
 namespace CropRecordsClientDB

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using NLog;
-using CropRecordsPCL.Repository;
 using CropRecordsPCL.Helper;
 
 namespace CropRecordsClientDB

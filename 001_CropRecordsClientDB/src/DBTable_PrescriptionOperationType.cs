@@ -6,7 +6,6 @@ using System.Data.SQLite;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using CropRecordsClientDB.Database.DBClasses;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.IO;
 
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB.Helpers;
 using CropRecordsClientDB.EventArguments;
 using System.Data.Common;
 using CropRecordsPCL.Models;

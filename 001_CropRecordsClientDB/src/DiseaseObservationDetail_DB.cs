@@ -1,4 +1,3 @@
-using CropRecordsClientDB.ObjectsDBDirect;
 using CropRecordsClientDB.EventArguments;
 using System.Data.SQLite;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using System;
 using System.Data.SQLite;
-
-using CropRecordsClientDB.Helpers;
 using System.Data.Common;
 using CropRecordsPCL.Models;
 

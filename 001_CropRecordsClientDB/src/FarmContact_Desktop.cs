@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
+using CropRecordsPCL;
 
 namespace CropRecordsClientDB
 {

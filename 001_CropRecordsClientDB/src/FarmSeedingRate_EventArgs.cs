@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.Interface.EventArgs;
 using CropRecordsPCL.Enums;
 
 namespace CropRecordsClientDB

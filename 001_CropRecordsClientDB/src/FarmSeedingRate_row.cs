@@ -6,9 +6,7 @@ using CropRecordsPCL.Enums;
 using CropRecordsPCL.Sync;
 using System.ComponentModel;
 using Newtonsoft.Json;
-using CropRecordsLoggingPCL;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsCore.Models;
 
 namespace CropRecordsClientDB
 {

@@ -7,7 +7,6 @@ using System.Text.Json;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Helper.SettingsDictionaryHelpers;
-using CropRecordsPCL.Library.Conversions;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.SoilSamples;
 

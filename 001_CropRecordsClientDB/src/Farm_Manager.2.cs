@@ -1,5 +1,4 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.Data;
 using CropRecordsPCL.Helper;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB.Sync_Ops;
 using CropRecordsClientDB.YieldPotentialProgram;
 using CropRecordsClientDB.YieldPotentialProgram.FarmSummaryImages;
 using CropRecordsPCL;

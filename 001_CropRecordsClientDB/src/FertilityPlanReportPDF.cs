@@ -1,13 +1,9 @@
-using CropRecordsClientDB.Database.SQLiteWrapper;
-using CropRecordsClientDB.Database.SQLiteWrapper.Exceptions;
-using CropRecordsClientDB.Database.Revision;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using System;
 using System.Data;
 using System.Data.SQLite;
-using CropRecordsClientDB.Mapping_Desktop;
 
 namespace CropRecordsClientDB
 {

@@ -1,16 +1,8 @@
-using CropRecordsClientDB.Communication.SyncObj.Internal;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Sync;
-using CropRecordsClientDB.Communication.RevisionQuery;
-using CropRecordsClientDB.Database.SQLiteWrapper;
-using CropRecordsClientDB.Database.Revision;
 using System;
 using System.ComponentModel.Design.Serialization;
-using CropRecordsClientDB.Mapping_Desktop;
-using CropRecordsClientDB.Database.PlannedActivity.Compute;
-using CropRecordsClientDB.Migrations;
 using Microsoft.Extensions.DependencyInjection;
-using CropRecordsClientDB.Database.RowLock;
 
 namespace CropRecordsClientDB
 {

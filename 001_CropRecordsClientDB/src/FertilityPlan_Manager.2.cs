@@ -1,4 +1,3 @@
-using CropRecordsCore.Data_Access;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Data.SQLite;
 using System.Data;
-using CropRecordsPCL.Database;
 
 namespace CropRecordsClientDB
 {

@@ -6,6 +6,7 @@ using System.Data;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Helper;
+using CropRecordsPCL;
 
 namespace CropRecordsClientDB
 {

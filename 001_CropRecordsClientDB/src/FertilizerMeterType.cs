@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data.SQLite;
 using System.Data;
 using System.ComponentModel;
-using CropRecordsPCL.Database;
 
 namespace CropRecordsClientDB
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using JalmeDor.Core.Database;
 using System.Data.SQLite;
 using CropRecordsPCL.Models;
 

@@ -1,6 +1,5 @@
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using JalmeDor.Core.Database;
 
 namespace CropRecordsClientDB
 {

@@ -2,11 +2,8 @@ using System;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using System.Data;
-using SRExportService.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Meters;
-using CropRecordsPCL.CRDIEnforced;
 
 namespace CropRecordsClientDB
 {

@@ -1,8 +1,6 @@
 using System;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using SwatCommonCoreStandard;
-using CropRecordsPCL.CRDIEnforced;
 
 namespace CropRecordsClientDB
 {

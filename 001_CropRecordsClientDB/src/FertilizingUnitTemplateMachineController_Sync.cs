@@ -1,4 +1,3 @@
-using CropRecordsClientDBIntegration;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;

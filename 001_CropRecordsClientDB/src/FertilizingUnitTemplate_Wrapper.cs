@@ -1,4 +1,3 @@
-using CropRecordsCore.Device;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;

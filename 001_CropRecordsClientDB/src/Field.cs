@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.Collections.Generic;
 using CropRecordsCore;
-using CropRecordsCore.Database;
 using JalmeDor.Core.Login;
 using CropRecordsPCL.Helper;
 using System.Linq;

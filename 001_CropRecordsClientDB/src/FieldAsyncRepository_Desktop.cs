@@ -4,7 +4,6 @@ using Microsoft.Extensions.Logging;
 using System.Data.SQLite;
 using System.Data;
 using System.Security.Cryptography;
-using CropRecordsPCL.Models.ContractData;
 
 namespace CropRecordsClientDB;
 

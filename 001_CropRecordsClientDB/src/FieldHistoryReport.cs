@@ -6,14 +6,12 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NLog;
-using CropRecordsPCL.Resources;
 using System.Data.SQLite;
 using CropRecords;
 using CropRecordsClientDB.Helper;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.FileSystem;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Sync;
 

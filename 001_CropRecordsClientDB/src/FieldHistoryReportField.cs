@@ -4,7 +4,6 @@ using NLog;
 using System.Data.SQLite;
 using CropRecords;
 using CropRecordsClientDB.Helper;
-using CropRecordsPCL.FileSystem;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Helper;

@@ -1,7 +1,5 @@
 using System;
 using System.Data.SQLite;
-using CropRecordsPCL.Framework.Almanac;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Types;
 
 namespace CropRecordsClientDB
 {

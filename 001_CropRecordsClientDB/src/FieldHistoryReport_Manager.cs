@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using JalmeDor.Core.Login;
 using System.Drawing.Imaging;
-using Crop_Records.PCLFiles;
 
 namespace CropRecordsClientDB
 {

@@ -1,6 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Messages;
-using CropRecordsPCL.SignalRMessages;
 using JalmeDor.Core.Login;
 using System.Net.Http;
 using System.Net.Http.Headers;

@@ -1,5 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Exceptions;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;

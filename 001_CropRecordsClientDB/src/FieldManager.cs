@@ -1,16 +1,11 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
-using CropRecordsPCL.FieldWorkOrder;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.LogFilter;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.Field.FieldRegion;
 using CropRecordsPCL.Models.FieldWorkOrder;
-using CropRecordsPCL.Models.Map;
-using CropRecordsPCL.Models.Map3D;
-using CropRecordsPCL.Models.SampleResult.RangeDateRange;
 using CropRecordsPCL.Nutrients;
 using CropRecordsPCL.NutrientPPM;
 using LandMapRLibrary;

@@ -1,7 +1,6 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Settings;
 using System;
 using System.Collections.Concurrent;
 using System.Data;

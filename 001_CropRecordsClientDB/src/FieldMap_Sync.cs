@@ -1,12 +1,11 @@
-using CropRecordsPCL.Exceptions;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync_Remote;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Runtime.Serialization.Json;
 using static CropRecordsPCL.Contact;
+using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB
 {

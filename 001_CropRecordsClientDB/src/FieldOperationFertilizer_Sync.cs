@@ -2,13 +2,9 @@ using System.Data.SQLite;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Connection;
-using CropRecordsPCL.Logs;
 using CropRecordsPCL.Models.Fertilizer;
 using CropRecordsPCL.Models.Fertilizer.FieldOperationFertilizer;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.Sync;
-using CropRecordsPCL.UserEvents;
 using Newtonsoft.Json;
 using Microsoft.Extensions.DependencyInjection;
 

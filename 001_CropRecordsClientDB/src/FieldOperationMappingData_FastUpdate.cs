@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Logic.FastSync2;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;

@@ -1,6 +1,5 @@
 using System;
 using CropRecordsPCL;
-using CropRecordsPCL.DBTableInterfaces;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Seed.FieldOperationSeedRate;
-using CropRecordsPCL.Extensions;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.Seed;

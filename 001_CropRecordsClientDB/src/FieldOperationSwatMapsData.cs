@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.Collections.Generic;
 using CropRecordsPCL;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperationSwatMapsData;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using CropRecordsClientDB_Standard;
-using CropRecordsClientDB_Standard.Database.Managers.Attributes;
 
 namespace CropRecordsClientDB
 {

@@ -1,5 +1,3 @@
-using CropRecordsClientDB.Fields;
-using CropRecordsClientDB.Users;
 using CropRecordsClientDB_Standard;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;

@@ -1,9 +1,5 @@
-using CropRecordsClientDB.Fields;
 using CropRecordsClientDB.FileSync;
-using CropRecordsClientDB.Users;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB_Standard.Shapefile;
-using CropRecordsLAND;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using ExcelDataReader;
@@ -12,6 +8,7 @@ using NLog;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using CropRecordsPCL;
 
 namespace CropRecordsClientDB
 {

@@ -10,7 +10,6 @@ namespace CropRecordsClientDB
     using CropRecordsPCL;
     using CropRecordsPCL.Helper;
     using CropRecordsPCL.Models;
-    using CropRecordsPCL.Shared;
     using System.Data;
 
     [SRDISingletonAsInterfaces]

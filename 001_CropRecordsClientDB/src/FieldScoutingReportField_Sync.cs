@@ -1,7 +1,6 @@
 using CropRecordsClientDB.Database;
 using Newtonsoft.Json;
 using System.Data.SQLite;
-using CropRecordsPCL.Synchronization;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsClientDB

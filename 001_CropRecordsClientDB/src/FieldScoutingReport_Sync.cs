@@ -1,6 +1,5 @@
 using System.Data.SQLite;
 using CropRecordsClientDB.Database;
-using CropRecordsPCL.Synchronization;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 

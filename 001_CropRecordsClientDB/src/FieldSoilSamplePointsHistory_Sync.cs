@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.Fields_and_Plantings;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsClientDB

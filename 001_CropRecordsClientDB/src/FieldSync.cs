@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Services.System;
 using CropRecordsPCL.Enums;
 using CropRecordsPCL.Sync;
 

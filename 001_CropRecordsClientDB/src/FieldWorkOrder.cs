@@ -1,8 +1,5 @@
 using CropRecordsClientDB_Standard.Database;
-using CropRecordsClientDB_Standard.Database.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB_Standard.Helpers;
-using CropRecordsClientDB_Standard.Interfaces;
 using CropRecordsPCL.Models;
 using System.Data;
 using System.Data.SQLite;

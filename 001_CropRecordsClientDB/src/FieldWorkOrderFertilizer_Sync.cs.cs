@@ -1,4 +1,3 @@
-using Common.ServerClient;
 using Newtonsoft.Json;
 
 namespace CropRecordsClientDB

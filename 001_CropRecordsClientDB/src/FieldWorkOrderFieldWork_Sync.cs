@@ -1,8 +1,6 @@
 using System;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.LastRequests;
 using Newtonsoft.Json;
-using CropRecordsPCL.Models.Data;
 using CropRecordsPCL.Helper;
 using Newtonsoft.Json.Linq;
 

@@ -1,4 +1,3 @@
-using Attribute;
 using Newtonsoft.Json;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;

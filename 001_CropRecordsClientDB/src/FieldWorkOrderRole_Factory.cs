@@ -4,7 +4,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using GarneNor.Shared.Sync.v3;
 using System;
 
 namespace CropRecordsClientDB

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Sync;
-using GarneNor.Shared.Sync.v3;
 
 namespace CropRecordsClientDB
 {

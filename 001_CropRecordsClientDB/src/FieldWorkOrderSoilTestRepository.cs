@@ -1,5 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models;
 using System;
 

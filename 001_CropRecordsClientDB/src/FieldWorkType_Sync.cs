@@ -1,4 +1,3 @@
-using CropRecordsDatabase;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsClientDB {

@@ -8,7 +8,6 @@ namespace CropRecordsClientDB
 {
     using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
     using CropRecordsPCL.Helper;
-    using CropRecordsPCL.Shared;
     using Newtonsoft.Json;
     using System.Text.Json;
     using SkiaSharp;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using CropRecordsPCL.Repositories;
 using CropRecordsPCL.Models;
 using System.Threading;
 

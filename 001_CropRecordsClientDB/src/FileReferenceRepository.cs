@@ -1,6 +1,5 @@
 using CropRecordsPCL.Models;
 using System;
-using CropRecordsPCL.Repositories;
 using CropRecordsPCL;
 
 namespace CropRecordsClientDB

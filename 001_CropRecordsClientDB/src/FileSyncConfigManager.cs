@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB_Standard.RemoteServer.SignalR;
 using NLog;
 using System;
 using System.Xml.Serialization;

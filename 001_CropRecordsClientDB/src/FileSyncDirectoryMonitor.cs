@@ -1,8 +1,4 @@
-using CropRecordsClientDB_Standard.ImportFile;
 using CropRecordsPCL.FileSync;
-using CropRecordsPCL.FileSync.ProcessFileSync;
-using CropRecordsPCL.FileSync.ProcessLocalFileSyncChanges;
-using CropRecordsPCL.FileSync.ProcessRemoteFileSyncChanges;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.DependencyInjection;
 using System;

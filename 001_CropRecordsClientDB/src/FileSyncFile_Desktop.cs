@@ -1,10 +1,6 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB.Extensions;
-using CropRecordsClientDB.Services;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Serialization;
-using CropRecordsPCL.Serialization.Settings;
 using Newtonsoft.Json;
 using Scrutor;
 using System;

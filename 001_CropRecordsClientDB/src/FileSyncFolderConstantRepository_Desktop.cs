@@ -5,7 +5,6 @@ using System.Data.SQLite;
 using CropRecordsClientDB.Database;
 using CropRecordsClientDB_Standard.Database;
 using CropRecordsPCL;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 

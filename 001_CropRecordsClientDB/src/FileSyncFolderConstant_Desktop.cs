@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SQLite;
 using CropRecordsClientDB.Database;
 using CropRecordsClientDB_Standard.Database;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 

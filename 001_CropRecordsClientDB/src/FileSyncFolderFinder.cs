@@ -3,8 +3,6 @@ using System.IO;
 using System.Threading.Tasks;
 using CropRecordsPCL;
 using CropRecordsPCL.FileSync;
-using CropRecordsPCL.FileSync.Helpers;
-using CropRecordsPCL.FileSync.TopicConfig7;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 

@@ -1,8 +1,6 @@
-using CropRecordsCore.IPC;
 using CropRecordsClientDB_Standard.DependencyInjection;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Services;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.FileSync.Database;
 using CropRecordsClientDB.Database;
 using CropRecordsPCL;
 using System.Data;

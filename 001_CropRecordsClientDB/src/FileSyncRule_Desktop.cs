@@ -5,7 +5,6 @@ using System.Data;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsClientDB.Database;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.FileSync.Database;
 
 namespace CropRecordsClientDB
 {

@@ -2,7 +2,6 @@ using CropRecordsClientDB.Database;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.SignalR;
 using System;
 using System.Collections.Generic;
 using System.Data;

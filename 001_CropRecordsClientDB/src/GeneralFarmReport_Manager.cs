@@ -1,4 +1,3 @@
-using CropRecordsClientDB.CropPlanSync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
 using CropRecordsPCL.Sync;

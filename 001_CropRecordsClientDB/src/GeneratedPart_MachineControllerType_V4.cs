@@ -7,8 +7,6 @@ using Newtonsoft.Json.Linq;
 
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsClientDB_Standard;
-
-using CropRecordsPCL.Error;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
 

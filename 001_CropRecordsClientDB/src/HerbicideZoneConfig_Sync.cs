@@ -1,9 +1,6 @@
-using CropRecordsClientDB.Attribute;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Enum;
 using CropRecordsPCL.Sync;
-using SRNetworkLayer.WebServices.Protocols;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;

@@ -1,6 +1,5 @@
 using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages;
-using CropRecordsClientDB_Standard.RemoteServer.SignalR;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using File = System.IO.File;
 using Directory = System.IO.Directory;
 using CropRecordsPCL;
-using CropRecordsClientDB.Interface;
 using CropRecordsPCL.Sync;
 using CropRecordsClientDB.Sync;
 

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.Controls;
 using System;
 
 namespace CropRecordsClientDB

@@ -1,7 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using CropRecordsSyncPCL;
-using CropRecordsSyncPCL.Modules;
 using System;
 
 namespace CropRecordsClientDB

@@ -1,5 +1,4 @@
 using System;
-using SRDI.CropRecordsPCL.Model.Email;
 using System.Data.SQLite;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;

@@ -1,4 +1,3 @@
-using CropRecordsCore.Models;
 using NLog.Common;
 using System;
 using System.Collections.Generic;

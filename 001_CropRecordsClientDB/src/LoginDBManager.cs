@@ -1,6 +1,5 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsCore;
-using CropRecordsCore.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using System;
@@ -10,12 +9,9 @@ using System.Data.SQLite;
 
 #if NET9_0_WINDOWS10_0_17763_0
 using DalbeZo.Views.Login;
-using ClientSiteDataModulePCL.Database.Objects;
 #endif
 
 #if __ANDROID__
-using CropRecords.Droid.Login;
-using ClientSiteDataModulePCL.Database.Objects;
 #else
 #endif
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsCore.Events;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

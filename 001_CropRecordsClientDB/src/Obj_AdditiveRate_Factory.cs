@@ -1,6 +1,5 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Scouting;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using JalmeDor.Core.Login;

@@ -1,9 +1,7 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using LandMapR;
 using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
 

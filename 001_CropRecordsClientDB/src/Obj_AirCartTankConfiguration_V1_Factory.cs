@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Sync;
-using LandMapR;
 using System.Collections.Generic;
 using CropRecordsPCL.Models;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.v1Objects;
 using CropRecordsPCL.Models;
 using NLog;
 

@@ -1,10 +1,7 @@
-using CropRecordsClientDB.Tables;
 using CropRecordsPCL;
-using CropRecordsPCL.APIs.Client;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Revision;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

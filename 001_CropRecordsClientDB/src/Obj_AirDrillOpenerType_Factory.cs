@@ -1,9 +1,6 @@
-using CropRecordsClientDB.Tables;
 using CropRecordsPCL;
-using CropRecordsPCL.APIs.Client;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Revision;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

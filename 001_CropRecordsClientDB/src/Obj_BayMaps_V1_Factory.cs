@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interface;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
 

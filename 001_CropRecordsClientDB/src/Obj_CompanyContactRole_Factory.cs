@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Security.Server.ServerDatabase;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.Logging.Abstractions;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Model;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
 

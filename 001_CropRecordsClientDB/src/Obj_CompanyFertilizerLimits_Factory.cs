@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Data.SQLite;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Data;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using NLog;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;

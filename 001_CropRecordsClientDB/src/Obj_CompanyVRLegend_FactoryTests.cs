@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-
-using SRCropRecordsPCL;
-using CropRecordsPCL.Datatypes;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CropRecordsPCL;
 using Newtonsoft.Json;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Factory;
 using CropRecordsPCL.Helper;
 using System.Data.SQLite;
 using NLog;

@@ -9,12 +9,8 @@ namespace CropRecordsClientDB
     using CropRecordsPCL;
     using CropRecordsPCL.Services;
     using CropRecordsPCL.Helper;
-    using CropRecordsPCL.Interfaces;
-    using CropRecordsPCL.Logic;
     using CropRecordsPCL.Models;
     using CropRecordsPCL.Sync;
-    using CropRecordsPCL.Sync.SyncLogic;
-    using CropRecordsPCL.Sync.SyncLogic.Enums;
     using CropRecordsClientDB;
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Data.SQLite;
 using Newtonsoft.Json;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Helpers;
 
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;

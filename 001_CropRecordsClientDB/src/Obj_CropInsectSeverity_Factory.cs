@@ -1,6 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.Attribute;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
-using CropRecordsPCL.Controller;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;

@@ -4,13 +4,7 @@ using Microsoft.Extensions.Logging;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.IRepositories;
-using CropRecordsPCL.Repositories;
 using CropRecordsPCL.Services;
-using CropRecordsPCL.CropDatabaseSync;
-using CropRecordsPCL.Constants;
-using CropRecordsPCL.Utilities;
-using CropRecordsPCL.Network;
 using System.Transactions;
 
 namespace CropRecordsClientDB

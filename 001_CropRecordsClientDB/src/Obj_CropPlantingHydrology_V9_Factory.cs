@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
 

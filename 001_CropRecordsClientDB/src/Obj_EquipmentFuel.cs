@@ -1,10 +1,8 @@
-using CropRecordsClient;
-using CropRecordsCore_Standard;
+using CropRecordsCore;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models_Special;
 using Newtonsoft.Json;
-using JalmeDor.Core_Standard;
+using JalmeDor.Core;
 using System;
 using System.Collections.Generic;
 

@@ -1,9 +1,7 @@
-using CropRecordsClient;
-using CropRecordsCore_Standard;
+using CropRecordsCore;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models_Special;
-using JalmeDor.Core_Standard;
+using JalmeDor.Core;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CropRecordsPCL;
 using CropRecordsPCL.Models.Seed;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Api.Contracts.Sync;
 using CropRecordsPCL.Helper;
 using Newtonsoft.Json;
 using Microsoft.Extensions.Logging;

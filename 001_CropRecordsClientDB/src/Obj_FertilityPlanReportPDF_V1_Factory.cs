@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CropRecordsClientDB.Database.Revision;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsClientDB.Models;
-using CropRecordsClientDB.Internal_Database.Comms.Revision;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;

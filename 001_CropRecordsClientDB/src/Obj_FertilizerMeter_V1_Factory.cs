@@ -2,7 +2,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using JalmeDor.Core.Database;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,3 @@
-using CropRecordsClientDB.FastReadOnly;
-using CropRecordsClientDB.RevisionUtils;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;

@@ -1,8 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using JalmeDor.Core.Database;
-using JalmeDor.Core.Logging;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB

@@ -2,9 +2,7 @@ using CropRecordsPCL;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using CropRecordsPCL.Sync;
-using SwatCommonCoreStandard;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.CRDIEnforced;
 
 namespace CropRecordsClientDB
 {

@@ -3,7 +3,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.CRDIEnforced;
 
 namespace CropRecordsClientDB
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using CropRecordsClientDBIntegration;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

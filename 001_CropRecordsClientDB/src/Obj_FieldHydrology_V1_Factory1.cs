@@ -1,8 +1,4 @@
-using CropRecordsCore.Rows;
-using CropRecordsCore.Utilities;
 using CropRecordsPCL.Models;
-using CropRecordsDraft.GlobalUtilities.Extensions;
-using JalmeDor.Core.FileManagement;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB

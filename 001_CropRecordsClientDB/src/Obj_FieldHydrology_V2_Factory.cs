@@ -1,4 +1,3 @@
-using CropRecordsClientDB.ClientDeviceUsers;
 using CropRecordsCore;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

@@ -2,7 +2,6 @@ using System;
 using System.Data.SQLite;
 using System.Collections.Generic;
 using CropRecordsPCL;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperationMappingData;
 using CropRecordsPCL.Sync;

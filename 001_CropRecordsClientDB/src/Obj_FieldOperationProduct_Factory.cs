@@ -1,4 +1,3 @@
-using CropRecordsPCL.Enumerations.Sync;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;

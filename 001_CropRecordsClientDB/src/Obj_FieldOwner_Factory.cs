@@ -2,6 +2,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using CropRecordsPCL;
 
 namespace CropRecordsClientDB
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;
+using CropRecordsPCL;
 
 namespace CropRecordsClientDB
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.ServerClient;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Utilities;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 

@@ -1,16 +1,9 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using JalmeDor.Core.Reports;
-using JalmeDor.Core.WorkOrders;
 using CropRecordsPCL;
-using CropRecordsPCL.Configuration;
-using CropRecordsPCL.Helpers;
-using CropRecordsPCL.Localization;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Session;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.WorkOrders;
-using CropRecordsPCL.WorkOrders.ArcGIS;
 using static CropRecordsClientDB.ClientDbRowValidator;
 using static CropRecordsPCL.Constants.API;
 using static CropRecordsPCL.Models.FieldWorkOrder;

@@ -1,4 +1,3 @@
-using CropRecordsDatabase;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;

@@ -1,6 +1,5 @@
 using CropRecordsClientDB.Database;
 using CropRecordsPCL;
-using CropRecordsPCL.CropPlanSync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.Logging;

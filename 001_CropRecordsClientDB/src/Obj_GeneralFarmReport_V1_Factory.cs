@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Digests;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

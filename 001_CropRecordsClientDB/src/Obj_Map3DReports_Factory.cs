@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CropRecordsPCL;
-using CropRecordsPCL.Components.IRepository;
 using Microsoft.Extensions.DependencyInjection;
 
 

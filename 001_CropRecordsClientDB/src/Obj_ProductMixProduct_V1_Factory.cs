@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Database.TableUpdate;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 namespace CropRecordsClientDB

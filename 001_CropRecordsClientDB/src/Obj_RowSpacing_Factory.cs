@@ -1,8 +1,5 @@
-using CropRecordsClientDB.Data;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Surveys;
-using LandMapR.SyncFramework.Adapters;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System;

@@ -1,4 +1,3 @@
-using CropRecordsClientDB_Standard.Attributes;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Job;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,13 +1,7 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.ClientBusiness.ClientDBExtensions;
 using CropRecordsPCL;
-using CropRecordsPCL.Constants;
-using CropRecordsPCL.Constants.Enums;
-using CropRecordsPCL.Exceptions;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.SummaryReport;
 using Microsoft.Extensions.Logging;
 using NLog;
 using Scrutor;

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.WebSite;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;

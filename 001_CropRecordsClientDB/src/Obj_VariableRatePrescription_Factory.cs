@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Utilities;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System;

@@ -1,11 +1,7 @@
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models;
-using CropRecordsClientDB.Models.Sync;
 using CropRecordsCore;
 using CropRecordsPCL;
-using CropRecordsPCL.ClientDB;
-using CropRecordsPCL.Controllers;
-using CropRecordsPCL.Managers;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.Logging;

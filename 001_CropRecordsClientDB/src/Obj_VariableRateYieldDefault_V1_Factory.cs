@@ -1,8 +1,6 @@
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
-
-using CropRecordsClientDB.Models.Credentials;
 using Newtonsoft.Json;
 using System;
 

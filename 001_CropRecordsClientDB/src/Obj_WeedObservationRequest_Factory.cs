@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Microsoft.Extensions.Logging;
 
-using JalmeDor.Core.Models;
-
 using CropRecordsPCL;
-using CropRecordsPCL.DBStuff;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Helper;
 

@@ -1,12 +1,8 @@
 using CropRecordsClientDB.Sync;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Requests;
-using CropRecordsPCL.Results;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using RevisionHandler;
-using SatelliteRevisionReceiver;
 using System;
 using System.Collections.Generic;
 

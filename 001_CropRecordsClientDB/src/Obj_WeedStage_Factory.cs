@@ -3,6 +3,7 @@ using CropRecordsClientDB;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using CropRecordsPCL;
 
 namespace CropRecordsClientDB
 {

@@ -4,6 +4,7 @@ using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using CropRecordsPCL;
 namespace CropRecordsClientDB
 {
     [SRDISingleton]

@@ -4,7 +4,6 @@ using CropRecordsClientDB.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using LandMapRLibrary.Utils.Math;
 using Newtonsoft.Json;
 using SkiaSharp;
 using System;

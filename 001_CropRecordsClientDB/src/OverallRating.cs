@@ -1,5 +1,4 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsClientDB_Standard.Database.SQLiteWrapper.Common;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Dtos;
 
 namespace CropRecordsClientDB
 {

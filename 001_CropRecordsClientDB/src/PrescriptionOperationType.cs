@@ -3,7 +3,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using CropRecordsPCL.Logic;
 
 namespace CropRecordsClientDB
 {

@@ -5,12 +5,8 @@ using System.Diagnostics;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL;
 using CropRecordsPCL.Logging;
-using CropRecordsPCL.Utilities;
-using CRClientDB;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using SRLib.Database;
 using CropRecordsPCL.Models;
-using CropRecordsClientDB.Core;
 
 namespace CropRecordsClientDB
 {

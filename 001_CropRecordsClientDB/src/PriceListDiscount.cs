@@ -1,6 +1,5 @@
 using CropRecordsCore;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Shared;
 using Newtonsoft.Json;
 using System;
 using System.Data;

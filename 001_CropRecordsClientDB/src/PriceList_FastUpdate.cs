@@ -4,11 +4,9 @@ using System.Data.SQLite;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using SRLib.Database;
 using System.Data.Common;
 
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.Utilities;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -3,11 +3,7 @@ using System;
 using Newtonsoft.Json.Linq;
 
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Attributes;
 using System.Data.SQLite;
-
-using CropRecordsClientDB_Standard.Core.Sync;
-using CropRecordsPCL.Sync.Objects2;
 
 namespace CropRecordsClientDB
 {

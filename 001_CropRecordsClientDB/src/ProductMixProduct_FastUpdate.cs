@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsClientDB.Database.TableAttributes;
 #if (NETFX_CORE)
 using Windows.System.Threading;
 #else

@@ -1,6 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using CropRecordsClientDB.Database.TableAttributes;
 
 namespace CropRecordsClientDB
 {

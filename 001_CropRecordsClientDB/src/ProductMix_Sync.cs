@@ -1,4 +1,3 @@
-using CropRecordsClientDB.IObjHandler;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsClientDB

@@ -1,7 +1,5 @@
 using System;
 using System.Data.SQLite;
-using CropRecordsCore.Identifiers;
-using CropRecordsCore.Models;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 

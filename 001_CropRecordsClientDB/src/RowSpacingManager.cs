@@ -2,8 +2,6 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Sync.Legacy;
-using LandMapR.SyncFramework.Adapters;
 using System;
 using System.Collections.Generic;
 using System.Data;

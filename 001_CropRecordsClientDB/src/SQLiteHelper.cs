@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using CropRecordsPCL.Models.SQLite;
-using CropRecordsPCL.Repository;
 using NLog;
 using System;
 

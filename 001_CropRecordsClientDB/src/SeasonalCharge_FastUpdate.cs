@@ -3,7 +3,6 @@ using System.Data.SQLite;
 using Newtonsoft.Json;
 using CropRecordsCore;
 using CropRecordsPCL.Sync;
-using CropRecordsCore.Sync;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -1,4 +1,3 @@
-using CropRecordsCore.Sync;
 using CropRecordsCore;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.Support_Planting_Post_Harvest_and_Finish;
 using CropRecordsPCL.Sync;
 using System;
 

@@ -7,9 +7,7 @@ using System.Dynamic;
 using SkiaSharp;
 using System.Collections.Generic;
 using System.Globalization;
-using JalmeDor.Core.DAL;
 using Record = System.Collections.Generic.Dictionary<string, object>;
-using CropData;
 
 namespace CropRecordsClientDB
 {

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.CropRecordsJsonAPI020;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

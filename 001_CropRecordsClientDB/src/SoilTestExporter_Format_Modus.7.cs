@@ -1,4 +1,3 @@
-using CropRecordsCore.Helpers;
 using Newtonsoft.Json.Linq;
 using System.Xml.Serialization;
 

@@ -1,6 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Interfaces;
-using CropRecordsPCL.Requests;
 using LandMapRLibrary;
 using System;
 using System.Collections.Generic;

@@ -1,16 +1,11 @@
-using CropRecordsDB_Standard;
-using CropRecordsPCL.Log;
 using CropRecordsPCL.Login;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Outcome;
-using CropRecordsPCL.RegexUtil;
-using CropRecordsPCL.SRDIUtil;
-using CropRecordsPCL.Utility;
 using ExcelDataReader;
 using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Dynamic;
+using CropRecordsPCL;
 
 namespace CropRecordsClientDB
 {

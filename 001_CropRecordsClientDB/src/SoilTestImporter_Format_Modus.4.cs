@@ -1,7 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Logger;
-using CropRecordsPCL.ClientDBmodels;
 using Microsoft.Extensions.Logging;
 using static CropRecordsPCL.Utility;
 

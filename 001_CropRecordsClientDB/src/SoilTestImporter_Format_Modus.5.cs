@@ -4,7 +4,6 @@ using System.Dynamic;
 using CropRecordsPCL.Models;
 using NLog;
 using JalmeDor.Core.Reports;
-using JalmeDor.Core.Utilities;
 
 namespace CropRecordsClientDB
 {

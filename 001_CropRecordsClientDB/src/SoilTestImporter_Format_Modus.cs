@@ -1,4 +1,3 @@
-using CropRecordsCore.Objects;
 
 namespace CropRecordsClientDB
 {

@@ -1,4 +1,3 @@
-using ATL.Logging;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;

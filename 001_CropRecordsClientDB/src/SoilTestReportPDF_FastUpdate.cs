@@ -1,4 +1,3 @@
-using ATL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using System;

@@ -1,6 +1,3 @@
-using CropRecords.Models;
-using CropRecordsCore.Models;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;

@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Warnings;
 using System.Data;
 using System.Data.SQLite;
 

@@ -1,7 +1,6 @@
 #if DESKTOP
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Data;

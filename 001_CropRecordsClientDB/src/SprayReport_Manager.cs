@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;

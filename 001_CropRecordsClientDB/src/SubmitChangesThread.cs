@@ -1,6 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.Utilities;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using System.Collections.Concurrent;

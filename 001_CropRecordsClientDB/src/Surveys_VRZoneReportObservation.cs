@@ -1,8 +1,6 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Legacy;
-using LandMapR.SyncFramework.Adapters;
 using System;
 using System.Data.SQLite;
 

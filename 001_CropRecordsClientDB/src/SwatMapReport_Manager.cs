@@ -1,6 +1,3 @@
-using CropRecordsPCL.SyncResult;
-using CropRecordsPCL.Util;
-using FarmCalendar.Database.SQLite;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -5,10 +5,9 @@ using CropRecordsPCL;
 using System.IO;
 using System.Data.SQLite;
 using System.Data;
-using CropRecordsPCL.Essentials_File_Download;
 using System.Data.Common;
 using CropRecordsPCL.Sync;
-using CropRecordsCore.Ag.Analytics;
+using CropRecordsPCL.Models;
 
 
 namespace CropRecordsClientDB

@@ -1,4 +1,3 @@
-using CropRecordsClientDB.Database.Sqlite;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;
 using System;

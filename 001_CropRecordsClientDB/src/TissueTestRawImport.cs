@@ -4,8 +4,6 @@ using System.Data.SQLite;
 using System.Text.RegularExpressions;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Imports.GenericCSV;
-using CropRecordsPCL.Imports.Truparser73D;
 
 namespace CropRecordsClientDB
 {

@@ -1,7 +1,5 @@
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CREnums;
-using DataTools;
 using System;
 using System.Collections.Generic;
 using System.Data;

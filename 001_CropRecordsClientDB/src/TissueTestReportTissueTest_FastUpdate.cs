@@ -9,10 +9,7 @@ using ExcelDataReader;
 using System.Collections.Concurrent;
 using System.Runtime.InteropServices;
 using SkiaSharp;
-using CropRecordsCore.Report_Processing;
-using LandMapR;
 using System.Data.Common;
-using CropRecordsCore.Helper;
 
 namespace CropRecordsClientDB
 {

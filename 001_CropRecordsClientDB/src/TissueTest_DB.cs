@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CurrentRecordsPCL.RecordsPCLNet;
 
 namespace CropRecordsClientDB
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Data;
-using CropRecordsPCL.Log;
 using CropRecordsPCL.Models;
 using System.Data.SQLite;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Data.SQLite;
-using CropRecordsClientDB.Data;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using NLog;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CropRecordsClientDB.Database;
 using CropRecordsClientDB;
-using CropRecordsPCL.Synchronization;
 using CropRecordsPCL.Models;
 using System.Collections.Concurrent;
 using System.Data.SQLite;

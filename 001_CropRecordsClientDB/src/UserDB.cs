@@ -1,5 +1,4 @@
 using CropRecordsClientDB.Models;
-using CropRecordsClientDB.Models.Autocommit;
 using CropRecordsClientDB.Models.Login;
 using CropRecordsClientDB.Models.Messaging;
 using CropRecordsClientDB.Models.VariableRate;

@@ -1,6 +1,4 @@
 using CropRecordsClientDB.Models;
-using CropRecordsClientDB.Models.AirCartTemplates;
-using CropRecordsClientDB.Models.AirDrillTemplates;
 using CropRecordsClientDB.Models.Login;
 using CropRecordsClientDB.Models.Messaging;
 using CropRecordsClientDB.Models.VariableRate;

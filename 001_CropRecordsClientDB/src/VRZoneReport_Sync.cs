@@ -1,6 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Surveys;
-using LandMapR.SyncFramework.Adapters;
 
 namespace CropRecordsClientDB
 {

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.LoggerSupport;
 using System;
 using System.ComponentModel;
 using System.Data.SQLite;

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.Extensions;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

@@ -1,8 +1,6 @@
-using CropRecordsClientDB.ClientBusiness.ClientDBExtensions;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Interfaces.ClientDB.ClientDBExtensions;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;
 using NLog;

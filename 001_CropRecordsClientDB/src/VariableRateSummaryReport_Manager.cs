@@ -1,4 +1,3 @@
-using CropRecordsClientDB.ClientBusiness.ClientDBExtensions;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Helper;
 using System;

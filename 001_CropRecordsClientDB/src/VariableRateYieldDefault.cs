@@ -11,10 +11,7 @@ using CropRecordsPCL.Models;
 using CropRecordsClientDB.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsClientDB.Models.Credentials;
-using CropRecordsClientDB.Models.Server;
 using CropRecordsClientDB.Helper;
-using CropRecordsPCL.WebAPI.Models.User;
 
 
 namespace CropRecordsClientDB

@@ -1,4 +1,3 @@
-using CropRecordsPCL.WebAPI.Models.User;
 using Newtonsoft.Json;
 
 namespace CropRecordsClientDB

@@ -1,4 +1,3 @@
-using CropRecordsPCL.WebAPI.Models.User;
 
 namespace CropRecordsClientDB
 {

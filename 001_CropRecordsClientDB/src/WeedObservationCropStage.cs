@@ -1,11 +1,8 @@
-using CropRecordsPCL.Changes.Weeds;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models;
 using System;
 using System.Data;
 using System.IO;
 using System.Xml.Serialization;
-using SwatReports;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 

@@ -1,19 +1,14 @@
 using System;
-using SwatReports;
 
 using System.Data.SQLite;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using CropRecordsPCL.Database;
 using CropRecordsPCL;
-using CropRecordsPCL.Changes.Weeds;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Exceptions;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
-using CropRecordsPCL.Sync.Managers;
 using CropRecordsPCL.Helper;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 

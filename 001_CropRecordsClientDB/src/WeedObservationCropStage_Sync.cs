@@ -4,10 +4,7 @@ using CropRecordsPCL;
 using System.Data.SQLite;
 using Newtonsoft.Json;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Exceptions;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Database;
-using CropRecordsPCL.Sync.Validation;
 
 namespace CropRecordsClientDB
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL;
-using CropRecordsPCL.DBStuff;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
 

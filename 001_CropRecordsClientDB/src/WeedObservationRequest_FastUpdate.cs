@@ -1,7 +1,6 @@
 using CropRecordsPCL.Models;
 using System;
 using System.Data.SQLite;
-using RevisionHandler;
 
 namespace CropRecordsClientDB
 {

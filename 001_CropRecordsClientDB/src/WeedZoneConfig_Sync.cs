@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using CropRecordsClientDB.Attribute;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.Enum;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using SRNetworkLayer.WebServices.Protocols;
 using System.Data.SQLite;
 namespace CropRecordsClientDB
 {

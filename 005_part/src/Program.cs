@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using WelteToClientDB;
-using WelteToPCL.Models;
+using CropRecordsClientDB;
+using CropRecordsPCL.Models;
 
 class Program
 {

@@ -10,7 +10,6 @@ namespace DalbeZo.Views
     using DalbeZo.Helper;
     using System.Collections.Concurrent;
     using Microsoft.Extensions.DependencyInjection;
-    using DalbeZo.ViewModels;
 
     public class AddEdit_VRFertilizerWorkOrder_Dialog : Form
     {

@@ -3,7 +3,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models.Spraying;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,12 +1,10 @@
 using DalbeZo.Views;
-using DalbeZo.Views.CropPlanting.Spray.Forms;
 using CropRecordsPCL;
 using CropRecordsClientDB;
 using DalbeZo.Views.MainWPF.TabbedView;
 using System.Windows.Input;
 using System.Windows.Controls;
 using CropRecordsWPF;
-using DalbeZo.Views.CropPlanting.Operations.FieldOperations.AddSprayToMultiple.RecommandedHerbicidesCalc;
 
 namespace DalbeZo.Views
 {

@@ -1,5 +1,4 @@
 using DalbeZo.Views;
-using DalbeZo.Views.CropPlanting.Spray.Forms;
 using CropRecordsPCL;
 using CropRecordsClientDB;
 using System.ComponentModel;

@@ -5,8 +5,6 @@ using CropRecordsPCL;
 using CropRecordsClientDB;
 using System.ComponentModel;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.CropPlanting.Spray.Forms;
-using CropRecordsClientDB.EDF.Spray;
 using CropRecordsWPF;
 using System.Windows.Input;
 using System.Windows.Controls;

@@ -1,12 +1,10 @@
 using DalbeZo.Services;
-using DalbeZo.Services.Abstractions;
 using DalbeZo.Views.SwatMapObservation;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
-using CropRecordsWPF.Views;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Windows;

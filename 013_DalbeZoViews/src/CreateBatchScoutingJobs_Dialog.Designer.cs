@@ -1,6 +1,5 @@
 namespace DalbeZo.Views
 {
-    using DalbeZo.Utilities;
 
     partial class CreateBatchScoutingJobs_Dialog
     {

@@ -5,11 +5,7 @@ namespace DalbeZo.Views
     using System.Windows.Forms;
 
     using NLog;
-
-    using DalbeZo.Utilities;
     using CropRecordsClientDB;
-    using CropRecordsClientDB._Manager;
-    using DalbeZo.Interfaces;
     using CropRecordsPCL.Models;
 
     // Dialog creates one scouting job for each checked field planted in the crop year

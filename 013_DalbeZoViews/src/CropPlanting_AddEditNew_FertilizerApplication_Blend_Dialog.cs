@@ -1,4 +1,3 @@
-using DalbeZo.Properties;
 using CropRecordsClientDB;
 using System;
 using System.Collections.Generic;

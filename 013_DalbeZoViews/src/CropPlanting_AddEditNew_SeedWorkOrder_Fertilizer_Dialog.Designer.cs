@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using DalbeZo.Properties;
 
 namespace DalbeZo.Views
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using CropRecordsClientDB;
-using DalbeZo.Properties;
 
 #pragma warning disable CS0618 // Type or member is obsolete
 

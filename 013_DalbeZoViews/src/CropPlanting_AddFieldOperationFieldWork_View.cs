@@ -1,4 +1,3 @@
-using DalbeZo.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,4 +1,3 @@
-using DalbeZo.Properties;
 using CropRecordsClientDB;
 using static DalbeZo.CropPlanting_View;
 

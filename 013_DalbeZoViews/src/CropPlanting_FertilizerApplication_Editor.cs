@@ -1,4 +1,3 @@
-using JalmeDor_Standard.Records;
 using System;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using DalbeZo.Properties;
 
 namespace DalbeZo.Views
 {

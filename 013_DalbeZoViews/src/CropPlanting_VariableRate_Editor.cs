@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using CropRecordsClientDB.Models;
 using CropRecordsClientDB;
 
-using DalbeZo.Presenter;
-
 
 namespace DalbeZo.Views
 {

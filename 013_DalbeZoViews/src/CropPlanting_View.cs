@@ -11,8 +11,6 @@ using DalbeZo.Views.ObservationsWPF.WeedObservations;
 using DalbeZo.Views.Reports.FieldHistoryReportWPF;
 using DalbeZo.Views.Reports.VariableRateMapReportWPF;
 using DalbeZo.Views.SoilTests.SoilTestMenu;
-using DalbeZo.Views.VariableRate.FieldVolumeRecommendedPoints;
-using DalbeZo.Views.VariableRate.FieldVolumeRecommendedPointsWPF;
 using DalbeZo.Views.VariableRate.FieldVRDefaults;
 using DalbeZo.Views.YieldPotentialProgram;
 using CropRecordsClientDB;

@@ -1,5 +1,4 @@
 using DalbeZo.Services;
-using DalbeZo.Services.Abstractions;
 using DalbeZo.Views.SwatMapObservation;
 using CropRecordsClientDB;
 using CropRecordsPCL;

@@ -5,16 +5,9 @@ using CropRecordsWPF;
 
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Convert.JalmeDorLocalDBConvert;
-using CropRecordsClientDB.Database.ConvertSQLite;
-using CropRecordsClientDB.FieldAnalyzer;
-using CropRecordsClientDB.Fields;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Reports;
-using CropRecordsPCL.Reports.GreenSight;
-using CropRecordsPCL.Reports.GreenSight.LevelFertilityOrg;
-using CropRecordsPCL.Reports.GreenSight.SoilRate;
 
 namespace DalbeZo.Views
 {

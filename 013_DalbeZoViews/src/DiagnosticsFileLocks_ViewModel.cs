@@ -8,19 +8,11 @@ using CropRecordsWPF;
 
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Database.ConvertSQLite;
-using CropRecordsClientDB.FieldAnalyzer;
 using CropRecordsClientDB.Files;
-using CropRecordsClientDB.Fields;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Reports;
-using CropRecordsPCL.Reports.GreenSight;
-using CropRecordsPCL.Reports.GreenSight.LevelFertilityOrg;
-using CropRecordsPCL.Reports.GreenSight.SoilRate;
-
-using DalbeZo.Views.MainWPF.UserActions.UploadUserLogs;
 using SrdbFile = CropRecordsClientDB.Database.ConvertSQLite.SrdbFile;
 
 namespace DalbeZo.Views

@@ -9,7 +9,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsPCL.Reports;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Extensions;
 
 namespace DalbeZo.Views
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using DalbeZo.Views.ClientDevices;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;

@@ -1,4 +1,3 @@
-using CropRecordsClient;
 using CropRecordsClientDB;
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Windows.Forms;
 using System.Data.Common;
 using System.Drawing.Drawing2D;
 using DalbeZo.Views.FarmView.WorkOrderViewer2;
-using DalbeZo.Controls;
 
 namespace DalbeZo.Views
 {

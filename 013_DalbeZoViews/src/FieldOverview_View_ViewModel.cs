@@ -7,7 +7,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views
 {

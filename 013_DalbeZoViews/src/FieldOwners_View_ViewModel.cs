@@ -6,7 +6,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views
 {

@@ -6,7 +6,6 @@ using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using static CropRecordsPCL.Helper.SWAT;
 using CropRecordsPCL.Logging;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SwatConstants;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.DependencyInjection;
 using SkiaSharp;

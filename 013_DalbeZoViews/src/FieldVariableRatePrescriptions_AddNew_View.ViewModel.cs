@@ -1,7 +1,6 @@
 using DalbeZo.Helper.VariableRate;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Helpers;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.Datasets;
 using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Input;

@@ -1,9 +1,5 @@
 using CropRecordsCore.FieldWorkOrder;
-using CropRecordsPCL.FetchData;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Payloads;
-using CropRecordsPCL.SwatConstants;
-using CropRecordsPCL.SwatConstants.SummaryConstants;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
 using Microsoft.Win32;

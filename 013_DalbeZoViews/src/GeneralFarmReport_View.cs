@@ -4,7 +4,6 @@ using CropRecordsClientDB;
 using DalbeZo.Views;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
-using CropRecordsPCL.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views

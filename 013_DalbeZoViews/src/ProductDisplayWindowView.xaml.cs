@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using DalbeZo.Views.ViewObjects;
 using DalbeZo.Views.MainWPF.TabbedView;
 
 namespace DalbeZo.Views;

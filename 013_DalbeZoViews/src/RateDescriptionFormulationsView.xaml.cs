@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CropRecordsWPF;
-using DalbeZo.Views.ViewObjects;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 

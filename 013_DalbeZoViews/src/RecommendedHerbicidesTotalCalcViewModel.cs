@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsPCL.Models.Spraying;
-using CropRecordsTools;
 using CropRecordsWPF;
 using System;
 using System.Collections.Generic;

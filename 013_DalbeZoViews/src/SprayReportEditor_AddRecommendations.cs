@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DalbeZo.Properties;
 using CropRecordsClientDB;
 using System.Windows.Forms;
 

@@ -10,7 +10,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
 using DalbeZo.Views.FarmView.WorkOrderViewer2;
-using DalbeZo.Views.SprayingView;
 
 namespace DalbeZo.Views
 {

@@ -6,7 +6,6 @@ using System.Data.SQLite;
 using CropRecordsWPF;
 using CropRecordsPCL;
 using CropRecordsClientDB;
-using DalbeZo.Models;
 using CropRecordsPCL.Models;
 using NetTopologySuite.Features;
 using NetTopologySuite.Geometries;using DalbeZo.Services.Abstractions;
@@ -20,19 +19,7 @@ using DalbeZo.Services;
 using CropRecordsPCL.Services;
 using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.Admin;
-using DalbeZo.Views.BackupRestore;
-using DalbeZo.Views.CropPosting;
-using DalbeZo.Views.FarmfieldSelect;
-using DalbeZo.Views.FarmFieldSelect;
-using DalbeZo.Views.FieldWorkOrder;
-using DalbeZo.Views.Inventory;
-using DalbeZo.Views.JobFile;
-using DalbeZo.Views.NutrientApplication;
-using DalbeZo.Views.PlantTissueTest;
-using DalbeZo.Views.Soil;
-using DalbeZo.Views.SWAT;
 using DalbeZo.Views.SwatMapObservation;
-using DalbeZo.Views.WeatherReport;
 
 namespace DalbeZo.Views
 {

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using CropRecordsClientDB;
 using System.Windows;
-using DalbeZo.Models;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Controls;
 using CropRecordsClientDB;
 using System.Windows;
-using DalbeZo.Models;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views

@@ -1,6 +1,5 @@
 using DalbeZo.Helper;
 using DalbeZo.Updates;
-using DalbeZo.ViewModels;
 using DalbeZo.Views.AutoUpdate;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;

@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SwatConstants;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
 using System;

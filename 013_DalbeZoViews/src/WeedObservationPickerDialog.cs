@@ -1,5 +1,4 @@
 using DalbeZo.CropRecordsChainedListView;
-using DalbeZo.Properties;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using System;

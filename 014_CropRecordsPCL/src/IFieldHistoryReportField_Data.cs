@@ -1,6 +1,5 @@
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;
-using LandMapRLibrary.OnFarmData;
 
 // Encapsulates our own data for a field history Report Field. Will allow for tracking changes between data versions.
 public interface IFieldHistoryReportField_Data : IEntity

@@ -1,4 +1,3 @@
-using CropRecordsPCL.SyncFunctions.JalmeDorLogin;
 
 namespace CropRecordsPCL;
 /// <summary>

@@ -4,7 +4,6 @@ using CropRecordsPCL.Models.SoilSamples;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.TelveVex.Data;
 using CropRecordsPCL.TelveVex.Data.Machine;
-using CropRecordsPCL.TelveVex.Loaders;
 
 namespace CropRecordsPCL;
 

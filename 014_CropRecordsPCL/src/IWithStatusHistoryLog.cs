@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.StatusHistoryLogs;
 
 namespace CropRecordsPCL;
 

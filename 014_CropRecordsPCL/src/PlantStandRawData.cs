@@ -1,4 +1,3 @@
-using CropRecordsPCL.MassFileActions;
 using LandMapRLibrary;
 using Newtonsoft.Json;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using CropRecordsClientDB.FileSync;
-using CropRecordsPCL.Helpers;
 using CropRecordsPCL.LandMapRLibrary;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using CropRecordsUtilities;
 using CropRecordsPCL.Models;
 using System.Data.SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Models.PotatoProgram.Containers;
 using CropRecordsClientDB_Standard.Models;
 
 namespace CropRecordsClientDB.Models

@@ -1,4 +1,3 @@
-using CropRecordsCore.EquipmentToClients;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB.Models

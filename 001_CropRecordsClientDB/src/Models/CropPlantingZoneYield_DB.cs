@@ -1,5 +1,3 @@
-using CropRecordsCore.CropPlantingToClients;
-using CropRecordsCore.FieldToClients;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB.Models

@@ -1,6 +1,3 @@
-using CropRecordsCore.CropPlantingToClients;
-using CropRecordsCore.EquipmentToClients;
-using CropRecordsCore.FieldToClients;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB.Models

@@ -2,7 +2,6 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using System.Collections.Generic;
 using System.Linq;
 using CropRecordsCore;
-using CropRecordsCore_Standard.Config;
 using Microsoft.Extensions.Logging;
 
 namespace CropRecordsClientDB.Models

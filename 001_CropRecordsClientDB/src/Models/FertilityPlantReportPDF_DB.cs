@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CropRecordsCore;
-using CropRecordsCore.Data;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Models;
 using Microsoft.AspNetCore.SignalR.Client;

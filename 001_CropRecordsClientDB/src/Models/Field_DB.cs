@@ -3,8 +3,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Enums;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.FieldPlanner;
-using CropRecordsPCL.Models.Interfaces_DB;
 
 namespace CropRecordsClientDB.Models;
 

@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using System.Data;
 using System;
 using CropRecordsCore;
-using CropRecordsCore_Standard.Config;
 using System.Linq;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Models.MachineControllerType;

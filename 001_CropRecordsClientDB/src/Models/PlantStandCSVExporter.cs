@@ -1,5 +1,3 @@
-using CropRecordsCore.Data;
-using CropRecordsPCL.CSV;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -15,8 +13,6 @@ using System.Linq;
 using System.Net.Http;
 using CropRecordsCore;
 using CropRecordsPCL;
-using CropRecordsPCL.Crop_Unit_Conversion;
-using CropRecordsCore.Interface;
 using CropRecordsPCL.Models;
 using Microsoft.AspNetCore.SignalR.Client;
 using System.Text.Json;

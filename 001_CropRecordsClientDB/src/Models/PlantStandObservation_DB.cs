@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using CropRecordsCore;
-using CropRecordsCore.Data;
-using CropRecordsPCL.Crop_Unit_Conversion;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Models;
 using Microsoft.AspNetCore.SignalR.Client;

@@ -1,4 +1,3 @@
-using CropRecordsCore.Data;
 using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
 using System.Net.Http;

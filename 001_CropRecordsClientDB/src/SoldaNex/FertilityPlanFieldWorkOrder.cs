@@ -3,14 +3,14 @@ namespace SoldaNex
     using System;
     using System.Data;
     using System.Data.SQLite;
-    using WelteToPCL.Models;
-    using JaldaRen.Database.SQLiteWrapper;
+    using CropRecordsPCL.Models;
+using CropRecordsClientDB;
 
     /// <summary>
     /// Row linking one fertility plan to one field work order, stored in the
     /// fertilityplanfieldworkorders table and soft-deleted through the deleted column.
     /// </summary>
-    public class FertilityPlanFieldWorkOrder : BaseRow, WelteToPCL.Models.IFertilityPlanFieldWorkOrder
+    public class FertilityPlanFieldWorkOrder : BaseRow, CropRecordsPCL.Models.IFertilityPlanFieldWorkOrder
     {
         /**
          * Member data 

@@ -3,14 +3,15 @@ namespace SoldaNex
     using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
-    using WelteToPCL.Models;
+    using CropRecordsPCL.Models;
 
-    using WelteToPCL.Sync;
+    using CropRecordsPCL.Sync;
     using Microsoft.Extensions.Logging;
     using Newtonsoft.Json;
+using CropRecordsClientDB;
 
     [Attribute_SyncObjectName_Received("fertilityplanfieldworkorder")]
-    [WelteToPCL.SRDISingleton]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_FertilityPlanFieldWorkOrder_Factory : IObj_Factory
     {
         private Obj_FertilityPlanFieldWorkOrder_V1_Factory adv;
@@ -20,14 +21,14 @@ namespace SoldaNex
             adv = obj_FertilityPlanFieldWorkOrder_V1_Factory;
         }
 
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<WelteToPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
         {
             return adv.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
 
     }
 
-    [WelteToPCL.SRDISingleton]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_FertilityPlanFieldWorkOrder_V1_Factory
     {
         private ILogger<Obj_FertilityPlanFieldWorkOrder_V1_Factory> logger;
@@ -85,7 +86,7 @@ namespace SoldaNex
         /// Queues the row and its revision rather than writing them; both are added in that order
         /// so they are written together later.
         /// </summary>
-        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<WelteToPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
         {
             ProcessRevisionResult Result = new ProcessRevisionResult();
 

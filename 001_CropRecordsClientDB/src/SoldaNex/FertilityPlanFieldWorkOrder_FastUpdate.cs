@@ -3,15 +3,15 @@ namespace SoldaNex
     using System;
     using System.Collections.Concurrent;
     using System.Data.SQLite;
-    using WelteToPCL.Helper;
-    using WelteToPCL.Models;
-    using WelteToPCL.Sync;
+    using CropRecordsPCL.Helper;
+    using CropRecordsPCL.Models;
+    using CropRecordsPCL.Sync;
 
     /// <summary>
     /// Lightweight copy of a link row used for queued bulk writes during sync, without the database
     /// lookups done by the full row class.
     /// </summary>
-    public class FertilityPlanFieldWorkOrder_FastUpdate : WelteToPCL.Models.IBaseRow_FastUpdate, IComparable<IBaseRow_FastUpdate>
+    public class FertilityPlanFieldWorkOrder_FastUpdate : CropRecordsPCL.Models.IBaseRow_FastUpdate, IComparable<IBaseRow_FastUpdate>
     {
         public Guid FertilityPlanFieldWorkOrderID = Guid.Empty;
         public Guid FieldWorkOrderID = Guid.Empty;
@@ -38,7 +38,7 @@ namespace SoldaNex
         /// Reuse Command to save cpu 
         /// </summary>
         /// <param name="commandWrapper"></param>
-        public void FastInsert2(WelteToPCL.Models.ICommandWrapper commandWrapper, bool ReuseCommand)
+        public void FastInsert2(CropRecordsPCL.Models.ICommandWrapper commandWrapper, bool ReuseCommand)
         {
             CommandWrapperSQLite commandWrapper2 = (CommandWrapperSQLite)commandWrapper;
             SQLiteCommand cmd = commandWrapper2.Cmd1;

@@ -1,6 +1,7 @@
 namespace SoldaNex
 {
-    using WelteToPCL.Sync;
+    using CropRecordsPCL.Sync;
+using CropRecordsClientDB;
 
     [Attribute_SyncObjectName_Revision("fertilityplanfieldworkorders")]
     public class FertilityPlanFieldWorkOrder_Sync : IObj_Sync

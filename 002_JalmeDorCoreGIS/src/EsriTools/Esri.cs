@@ -1,9 +1,7 @@
 using CropRecordsPCL.GIS;
 using JalmeDor.Core.GIS.Features;
-using JalmeDor.Core.GIS.Models.Polygrids;
 using JalmeDor.Core.GIS.NTS;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
-using JalmeDor.Core.GIS.Rasters.Vectorization;
 
 namespace JalmeDor.Core.GIS.EsriTools
 {

@@ -1,6 +1,5 @@
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.SwatSoils;
-using CropRecordsPCL.Models.SwatZone;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,24 +1,16 @@
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.Models.Rasters;
-using JalmeDor.Core.GIS.Configurations;
 using JalmeDor.Core.GIS.KML;
-using JalmeDor.Core.GIS.Models.Rasters;
 using JalmeDor.Core.GIS.Rasters;
-using JalmeDor.Core.GIS.Rasters.ColorRasterToPartitionZoneIDRasterConvertors;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning;
-using JalmeDor.Core.GIS.Serialization;
 using JalmeDor.Core.GIS.SwatMaps;
 using JalmeDor.Core.GIS.SwatMaps.ColorTranslators;
 using System.Collections.Generic;
 using JalmeDor.Core.GIS;
-using CropRecordsPCL.GIS.MultiKMZExport.TDmapConverters;
-using JalmeDor.Core.GIS.Models.Polygrids;
-using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.StandAlone.SWATmapFixing;
 using CropRecordsPCL.SwatMaps.WorkFlow;
 using CropRecordsPCL.Helper;
 using CropRecordsSwatMapsVectorized;
-using JalmeDor.Core.GIS.Polygrids;
 
 namespace JalmeDor.Core.GIS.Maps;
 

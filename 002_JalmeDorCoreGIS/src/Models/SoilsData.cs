@@ -1,8 +1,3 @@
-using CropRecordsPCL.Api.Dtos;
-using CropRecordsPCL.Api.Interfaces;
-using CropRecordsPCL.Api;
-using CropRecordsPCL.Soil;
-using CropRecordsPCL.Helper.CSVReadWrite;
 
 namespace JalmeDor.Core.GIS.Models
 {

@@ -1,10 +1,6 @@
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.Models.Rasters;
 using SkiaSharp;
-using JalmeDor.Core.GIS.Models.Grids;
-using JalmeDor.Core.GIS.Models.Hydrogrids;
-using JalmeDor.Core.GIS.Models.Polygrids;
-using JalmeDor.Core.GIS.Models.Rasters;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning;
 using System;
 

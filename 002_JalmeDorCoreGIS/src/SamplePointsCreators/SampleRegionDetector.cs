@@ -1,5 +1,5 @@
-using WelteToPCL;
-using WelteToPCL.Models.Rasters;
+using CropRecordsPCL;
+using CropRecordsPCL.Models.Rasters;
 using SkiaSharp;
 using System.Collections.Concurrent;
 using System.Drawing;

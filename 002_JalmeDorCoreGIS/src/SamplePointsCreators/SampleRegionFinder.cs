@@ -1,14 +1,12 @@
 using JalmeDor.Core.GIS.SwatMaps;
-using WelteToPCL.Models.Rasters;
+using CropRecordsPCL.Models.Rasters;
 using JalmeDor.Core.GIS.Rasters.Processing;
 using JalmeDor.Core.GIS.KML;
-using WelteToPCL.GIS;
+using CropRecordsPCL.GIS;
 using SkiaSharp;
-using JalmeDor.Core.GIS.Models.Rasters;
 using System.Collections.Concurrent;
 using System.Drawing;
-using WelteToPCL;
-using JalmeDor.Core.GIS.Models.Polygrids;
+using CropRecordsPCL;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
 using NetTopologySuite.Features;

@@ -1,15 +1,14 @@
-using WelteToPCL.GIS;
-using WelteToPCL.Helper;
+using CropRecordsPCL.GIS;
+using CropRecordsPCL.Helper;
 using SkiaSharp;
 using JalmeDor.Core.GIS.Rasters;
 using JalmeDor.Core.GIS.Rasters.ArtifactRemovers;
 using System.Drawing;
-using JalmeDor.Core.GIS.Models.Rasters;
 using JalmeDor.Core.GIS.Rasters.Processing;
 using JalmeDor.Core.GIS.KML;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 using JalmeDor.Core.GIS.SwatMaps.ColorTranslators;
-using WelteToPCL.Models.Rasters;
+using CropRecordsPCL.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.SwatMaps
 {

@@ -1,5 +1,4 @@
 using JalmeDor.Core.GIS.Contracts;
-using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.WaterFlow;
 

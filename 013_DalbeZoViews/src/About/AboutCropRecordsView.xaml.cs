@@ -1,4 +1,3 @@
-using CropRecordsClient.Helpers;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,4 @@
 using DalbeZo.Updates;
-using DalbeZo.Views.Fields.DataFields.DataFieldLayers;
 using CropRecordsClientDB;
 using NLog;
 using System;

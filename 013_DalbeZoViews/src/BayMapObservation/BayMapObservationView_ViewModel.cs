@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using CropRecordsClientDB;
-using BRAMETOR_CropRingIrrigation.Core;
 using CropRecordsWPF;
 using Microsoft.Win32;
 using System.IO;

@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsPCL.GIS;
-using BRAMETOR_CropRingIrrigation.Core;
 using System;
 using System.Windows;
 

@@ -1,6 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.LINQ;
-using CropRecordsClientDB.PLWeather;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using Sentry;

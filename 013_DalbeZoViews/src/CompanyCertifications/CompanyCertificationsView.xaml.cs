@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsCore.Models;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;

@@ -1,4 +1,3 @@
-using CropRecordsCore.Models;
 using CropRecordsPCL.ServerConnection;
 using Microsoft.Extensions.DependencyInjection;
 using System;

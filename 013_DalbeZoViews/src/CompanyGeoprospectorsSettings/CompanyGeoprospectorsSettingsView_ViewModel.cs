@@ -1,7 +1,6 @@
 using DalbeZo.Views.Geoprospectors;
 using CropRecordsClientDB;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.ServerConnection.DeviceUsers;
 using CropRecordsPCL.ServerConnection.Geoprospectors.GeoprospectorsUser;
 using CropRecordsWPF;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using CropRecordsPCL.Contexts;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Services;
 using CropRecordsPCL.Sync;

@@ -1,11 +1,9 @@
 using System.Text.Json;
 using System.Windows.Controls;
-using DalbeZo.Controllers;
 using Microsoft.Extensions.DependencyInjection;
 
 using Wpf.Ui.Controls;
 using Wpf.Ui.Appearance;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.ElnoRex;
 

@@ -12,13 +12,10 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.ElnoRex.ElnoRexFarmFieldList;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Clients;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.ElnoRex;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Dao;
-using CropRecordsPCL.Sync.Etc;
 using CropRecordsWPF;
 using DynamicData;
 

@@ -1,7 +1,6 @@
 using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.ElnoRexFarmFieldList;
 using CropRecordsPCL.Sync;
-using CropRecordsWPF.Helper;
 using System;
 using System.Windows.Input;
 

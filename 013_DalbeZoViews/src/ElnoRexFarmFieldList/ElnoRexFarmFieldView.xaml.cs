@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using DalbeZo.Components;
 using Microsoft.AspNetCore.Components.WebView.WindowsForms;
 using Wpf.Ui.Appearance;
 

@@ -1,4 +1,3 @@
-using DalbeZo.DesignData;
 using DalbeZo.Services;
 using Wpf.Ui.Appearance;
 

@@ -1,16 +1,10 @@
 using DalbeZo.Views.ElnoRex;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Enums;
-using CropRecordsClientDB.Geometry;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
-using CropRecordsWPF.Analysis;
-using CropRecordsWPF.Mapping;
-using CropRecordsWPF.Mapping.Tracking;
-using CropRecordsWPF.Measurements;
 using NetTopologySuite.Geometries;
 using OxyPlot;
 using SkiaSharp;

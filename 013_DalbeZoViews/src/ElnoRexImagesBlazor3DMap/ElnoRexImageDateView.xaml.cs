@@ -1,5 +1,4 @@
 using CropRecordsWPF;
-using JalmeDor.Repositories;
 using System;
 using System.Collections.Generic;
 using System.Reactive.Concurrency;

@@ -1,5 +1,3 @@
-using DalbeZo.Resources;
-using CropRecordsPCL.Core;
 using CropRecordsPCL.GIS.SurferGrid;
 using System.Collections.Generic;
 

@@ -5,10 +5,8 @@ namespace DalbeZo.Views.FarmList
     using System.CodeDom.Compiler;
     using System.Windows.Controls;
     using CropRecordsClientDB;
-    using CropRecordsClientDB.Helpers;
     using CropRecordsPCL.Helper;
     using CropRecordsWPF;
-    using MainWPF.TabbedView;
 
     public partial class FarmList_Row_View
     {

@@ -3,7 +3,6 @@ using System.Windows;
 namespace DalbeZo.Views.FarmList
 {
     using System.CodeDom.Compiler;
-    using Helpers;
     using System.Windows.Controls;
 
     public partial class FarmList_View

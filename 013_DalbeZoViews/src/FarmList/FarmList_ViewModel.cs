@@ -5,7 +5,6 @@ using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.FarmList

@@ -1,11 +1,9 @@
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsClientDB.FieldWorkOrderMobilityManager;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using GMap.NET.ObjectModel;
-using JalmeDor.Core.Blazor.ViewModels.MobileMessages;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -18,7 +18,6 @@ using CropRecordsPCL.Models;
 using CropRecordsCore.FieldWorkOrder.Adapter;
 using System.Drawing.Printing;
 using System.Threading;
-using DalbeZo.Helpers;
 using System.Windows.Threading;
 
 namespace DalbeZo.Views.FieldFileSelector

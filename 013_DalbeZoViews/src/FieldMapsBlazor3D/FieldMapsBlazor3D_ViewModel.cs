@@ -1,4 +1,3 @@
-using DalbeZo.Views.ByteImages;
 using DalbeZo.Views.FieldFileSelector;
 using DalbeZo.Views.FieldMapsBlazor3D.SetSelectedSwatMap;
 using GongSolutions.Wpf.DragDrop;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.BackgroundDataManager;
 using CropRecordsPCL.Helper;
 using CropRecordsWPF;
 using System;

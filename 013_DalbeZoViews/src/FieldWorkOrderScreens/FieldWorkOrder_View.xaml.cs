@@ -1,4 +1,3 @@
-using SWATCommon;
 using System.Windows;
 using System.Windows.Controls;
 using WinForms = System.Windows.Forms;

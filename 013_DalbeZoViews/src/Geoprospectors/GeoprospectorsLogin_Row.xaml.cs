@@ -6,7 +6,6 @@ using CropRecordsPCL;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using CropRecordsClientDB;
-using CropRecordsPCL.ServerConnection.Geoprospectors.GeoprospectorsLogin;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Microsoft.WindowsAPICodePack.Shell.PropertySystem;

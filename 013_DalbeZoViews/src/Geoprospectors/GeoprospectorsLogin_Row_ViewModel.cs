@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.Logger;
 using CropRecordsPCL.ServerConnection.Geoprospectors.GeoprospectorsUser;
 using CropRecordsPCL.ServerConnection.Geoprospectors;
 using CropRecordsWPF;

@@ -2,7 +2,6 @@ using NLog;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using DalbeZo.Views.Contacts;
 using CropRecordsClientDB;
 using Microsoft.WindowsAPICodePack.Shell;
 using CropRecordsPCL;

@@ -1,7 +1,6 @@
 using DalbeZo.Views.MainWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsPCL.Extensions;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using DalbeZo.Views.MainWPF;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Extensions;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.Invoicing;
 
 using NLog;
 

@@ -1,4 +1,3 @@
-using DalbeZo.ViewModels;
 
 using CropRecordsCore;
 

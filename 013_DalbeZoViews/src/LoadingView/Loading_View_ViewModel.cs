@@ -1,4 +1,3 @@
-using CropRecordsPCL.Data.SyncCropRecords;
 using CropRecordsPCL;
 using System;
 using System.ComponentModel;

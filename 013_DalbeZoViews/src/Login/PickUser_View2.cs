@@ -1,5 +1,4 @@
 using DalbeZo.Views.MainWPF;
-using DalbeZo.Views.UserView.Windows;
 
 namespace DalbeZo.Views.Login
 {

@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using System.Collections.Concurrent;
 using System.ComponentModel;

@@ -6,17 +6,13 @@ using System.Windows;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using DalbeZo.Views.MainWPF;
-using CropRecordsClientDB.TableAdapters.FarmTableAdapters;
 using CropRecordsPCL.Reports;
 using System.Diagnostics;
 using NLog;
 using Sentry;
-using DalbeZo.Views.Grower;
 using CropRecordsPCL.Helper;
-using DalbeZo.Logging;
 using CropRecordsPCL.ServerConnection;
 using System.Linq.Expressions;
-using CropRecordsPCL.CSV;
 using Microsoft.Extensions.DependencyInjection;
 
 

@@ -1,5 +1,3 @@
-using DalbeZo.Controls;
-using DalbeZo.Views.Grower;
 using CropRecordsClientDB;
 using CropRecordsPCL.Helper;
 using System.Net.Http;

@@ -6,13 +6,11 @@ using System.Windows;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using DalbeZo.Views.MainWPF;
-using CropRecordsClientDB.TableAdapters.FarmTableAdapters;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL;
 using DalbeZo.Views.Reports;
 using CropRecordsPCL.Reports;
 using NLog;
-using DalbeZo.Logging;
 using DalbeZo.Views.MainWPF.TabbedView;
 
 

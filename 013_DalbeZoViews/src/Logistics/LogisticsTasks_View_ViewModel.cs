@@ -1,17 +1,12 @@
-using DalbeZo.Views.Seeds.NewSeeds;
-using DalbeZo.Views.Seeds.Trait;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using System.ComponentModel;
 using System.Net.Http;
 using System.Windows;
 using CropRecordsClientDB;
-using CropRecordsClientDB.TableAdapters.FarmTableAdapters;
 using CropRecordsPCL.Reports;
 using CropRecordsPCL.ServerConnection;
 using NLog;
-using DalbeZo.Logging;
-using DalbeZo.Views.Seeds.Brand;
 using NetTopologySuite.Utilities;
 using Microsoft.Extensions.DependencyInjection;
 

@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using BRAMETOR.Globals.CropRecordsPCL;
 using System.Windows.Controls;
 
 namespace DalbeZo.Views.Main

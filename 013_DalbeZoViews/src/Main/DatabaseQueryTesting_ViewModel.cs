@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using BRAMETOR.Globals.CropRecordsPCL;
 using System;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,4 +1,3 @@
-using DalbeZo.Data;
 using DalbeZo.Views;
 using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.MainWPF.MainSelectUsers;

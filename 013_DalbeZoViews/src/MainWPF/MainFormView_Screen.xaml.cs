@@ -13,7 +13,6 @@ using CropRecordsPCL.Models;
 using Microsoft.Extensions.DependencyInjection;
 using System.Windows;
 using System.Windows.Forms.Integration;
-using DalbeZo.Login;
 using CropRecordsPCL.Helper;
 
 namespace DalbeZo.Views.MainWPF

@@ -10,14 +10,11 @@ using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using DalbeZo.Login;
 using DalbeZo.Views.MainWPF.MainSelectUsers;
 using DalbeZo.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using System.Windows;
-using CropRecordsWPF.SrdiServiceLocator;
 using DalbeZo.Services;
-using DalbeZo.Sales;
 using ReactiveUI;
 using static JalmeDor.Core.Blazor.FrmMain;
 

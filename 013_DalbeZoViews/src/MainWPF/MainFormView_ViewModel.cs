@@ -5,17 +5,14 @@ using System.Threading.Tasks;
 using CropRecordsClientDB;
 
 using CropRecordsWPF;
-using DalbeZo.Login;
 using DalbeZo.Views.MainWPF.MainSelectUsers;
 
 using System.Diagnostics;
 using System.Collections.Generic;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.MainWPF.TabbedView.ViewModels;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.DependencyInjection;
-using DalbeZo.Views.MainWPF.TabbedView.ViewModels.DevelopmentTools;
 
 namespace DalbeZo.Views.MainWPF
 {

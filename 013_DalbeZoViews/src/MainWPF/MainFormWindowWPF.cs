@@ -1,7 +1,6 @@
 using DalbeZo.Helper;
 using DalbeZo.Services;
 using CropRecordsWPF;
-using CropRecordsWPF.SrdiServiceLocator;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms.Integration;

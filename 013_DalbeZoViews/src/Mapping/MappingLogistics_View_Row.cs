@@ -1,4 +1,3 @@
-using CropRecordsWPF.Helper;
 using System.Windows.Controls;
 
 namespace DalbeZo.Views.Mapping

@@ -1,4 +1,3 @@
-using DalbeZo.Views.Labeling;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json.Linq;

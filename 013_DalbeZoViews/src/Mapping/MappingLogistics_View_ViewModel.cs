@@ -1,13 +1,8 @@
-using DalbeZo.Properties;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.LorbeBexes;
-using DalbeZo.Views.ViewModelHelpers;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
-using JalmeDor.Core.Models.Api.Swat.Response;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

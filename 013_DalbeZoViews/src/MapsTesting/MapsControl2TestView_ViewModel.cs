@@ -2,13 +2,12 @@ using System;
 using System.Reflection.Emit;
 using System.Windows.Input;
 using DalbeZo.Maps;
-using WelteToClientDB.Models;
-using WelteToPCL;
-using WelteToPCL.GIS;
-using WelteToPCL.GIS.MultiKMZExport;
-using WelteToPCL.Helper;
-using WelteToWPF;
-using WelteToWPF.Helper;
+using CropRecordsClientDB.Models;
+using CropRecordsPCL;
+using CropRecordsPCL.GIS;
+using CropRecordsPCL.GIS.MultiKMZExport;
+using CropRecordsPCL.Helper;
+using CropRecordsWPF;
 using Newtonsoft.Json;
 using NLog.Targets.Wrappers;
 
@@ -45,7 +44,7 @@ namespace DalbeZo.Views.MapsTesting
             {
                 // Turns on the layer viewer, debug tools and land locations, then adds test
                 // rectangles and overlays.
-                return new WelteToWPF.DelegateCommand(() =>
+                return new CropRecordsWPF.DelegateCommand(() =>
                 {
                     WelteToMapControl2ViewModel.ShowLayersViewer = true;
                     WelteToMapControl2ViewModel.ShowDebugTools = true;
@@ -61,7 +60,7 @@ namespace DalbeZo.Views.MapsTesting
             get
             {
                 // Same panels as Test1, but loads test land locations in place of the shapes.
-                return new WelteToWPF.DelegateCommand(() =>
+                return new CropRecordsWPF.DelegateCommand(() =>
                 {
                     WelteToMapControl2ViewModel.ShowLayersViewer = true;
                     WelteToMapControl2ViewModel.ShowDebugTools = true;
@@ -76,7 +75,7 @@ namespace DalbeZo.Views.MapsTesting
         {
             get
             {
-                return new WelteToWPF.DelegateCommand(() =>
+                return new CropRecordsWPF.DelegateCommand(() =>
                 {
                     // Removes every layer from the map control, including ones added by earlier
                     // tests.

@@ -1,10 +1,6 @@
 using System.Windows.Forms;
-using CropRecordsCore.Controllers;
-using CropRecordsCore.FolderControllers;
 using CropRecordsWPF;
 using System.Windows;
-using JalmeDor.Jobs.GeoTiff;
-using JalmeDor.Raster;
 
 namespace DalbeZo.Views.MultiKMZExport
 {

@@ -7,7 +7,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.DependencyInjection;
 using System;
@@ -19,7 +18,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Xceed.Wpf.Toolkit;
-using CropRecordsClientDB.Models.SWATMaps.SWATMapsWorkFlow;
 
 namespace DalbeZo.Views.MultiKMZExport
 {

@@ -1,9 +1,7 @@
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models.MultipleKMZExport;
 using CropRecordsPCL;
-using CropRecordsPCL.Models.MultipleKMZExport;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Windows;

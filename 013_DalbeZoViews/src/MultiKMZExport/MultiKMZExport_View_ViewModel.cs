@@ -1,19 +1,15 @@
 using BitFaster.Caching;
 using BitFaster.Caching.Lru;
-using DalbeZo.Maps_2026;
 using DalbeZo.Views.Main;
-using WelteToClientDB.Models;
-using WelteToClientDB.Models.MultipleKMZExport;
-using WelteToClientDB.Models.MultipleKMZExport.Classes;
-using WelteToPCL;
-using WelteToPCL.GIS;
-using WelteToPCL.GIS.MultiKMZExport;
-using WelteToPCL.GIS.SurferGrid;
-using WelteToPCL.Helper;
-using WelteToPCL.Helpers;
-using WelteToPCL.Models.FileSync;
-using WelteToWPF;
-using WelteToWPF.Helper;
+using CropRecordsClientDB.Models;
+using CropRecordsClientDB.Models.MultipleKMZExport;
+using CropRecordsPCL;
+using CropRecordsPCL.GIS;
+using CropRecordsPCL.GIS.MultiKMZExport;
+using CropRecordsPCL.GIS.SurferGrid;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.Models.FileSync;
+using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.WindowsAPICodePack.Dialogs;
@@ -169,7 +165,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
     }
 
     private System.Windows.Input.ICommand _clearFilesCommand;
-    private WelteToWPF.AsyncCommand _convertCommand;
+    private CropRecordsWPF.AsyncCommand _convertCommand;
     private bool _canExecuteConvert = true;
 
     public MultiKMZExport_View_ViewModel(ILogger<MultiKMZExport_View_ViewModel> logger)
@@ -235,7 +231,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
     {
         get
         {
-            return new WelteToWPF.DelegateCommand(async () =>
+            return new CropRecordsWPF.DelegateCommand(async () =>
             {
                 string lastSourceFolder = GetLastSourceFolderUsedForExportingKMZs();
                 System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
@@ -378,7 +374,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
 
     public ICommand ClearFilesCommand
     {
-        get { return _clearFilesCommand ?? (_clearFilesCommand = new WelteToWPF.DelegateCommand(ClearFilesAction)); }
+        get { return _clearFilesCommand ?? (_clearFilesCommand = new CropRecordsWPF.DelegateCommand(ClearFilesAction)); }
     }
 
     protected virtual void ClearFilesAction()
@@ -388,7 +384,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
 
     public AsyncCommand ConvertCommand
     {
-        get { return _convertCommand ?? (_convertCommand = new WelteToWPF.AsyncCommand(async () =>
+        get { return _convertCommand ?? (_convertCommand = new CropRecordsWPF.AsyncCommand(async () =>
                  {
                      // Convert is disabled while checks and the prompt run, and re-enabled on
                      // every exit path.
@@ -456,7 +452,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
     {
         get
         {
-            return new WelteToWPF.DelegateCommand(async () =>
+            return new CropRecordsWPF.DelegateCommand(async () =>
             {
                 ShowConvertOptionsPopup = false;
                 ConvertNow("Overwrite");
@@ -468,7 +464,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
     {
         get
         {
-            return new WelteToWPF.DelegateCommand(async () =>
+            return new CropRecordsWPF.DelegateCommand(async () =>
             {
                 ShowConvertOptionsPopup = false;
                 ConvertNow("IgnoreExisting");
@@ -480,7 +476,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
     {
         get
         {
-            return new WelteToWPF.DelegateCommand(async () =>
+            return new CropRecordsWPF.DelegateCommand(async () =>
             {
                 ShowConvertOptionsPopup = false;
                 ConvertNow("NewFileNames");
@@ -692,7 +688,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
     {
         get
         {
-            return new WelteToWPF.DelegateCommand(async () =>
+            return new CropRecordsWPF.DelegateCommand(async () =>
             {
                 try
                 { 
@@ -728,7 +724,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
     {
         get
         {
-            return new WelteToWPF.DelegateCommand(async () =>
+            return new CropRecordsWPF.DelegateCommand(async () =>
             {
                 ShowConvertOptionsPopup = false;
             });

@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsClientDB.Models;
 using CropRecordsPCL;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using CropRecordsClientDB;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Input;
-using DalbeZo.ViewModels;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using System.Windows.Forms;

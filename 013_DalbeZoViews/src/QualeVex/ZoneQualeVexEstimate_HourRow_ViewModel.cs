@@ -1,7 +1,5 @@
 using BitFaster.Caching;
-using DalbeZo.Views.SWATFiles;
 using CropRecordsPCL;
-using CropRecordsPCL.SentryHandler;
 using CropRecordsPCL.WaterModel.WaterEstimates;
 using CropRecordsWPF;
 using System;

@@ -1,7 +1,5 @@
-using DalbeZo.Controls.PrintReport_Controls;
 using System.Windows.Controls;
 using System.Windows;
-using DalbeZo.Controls;
 
 namespace DalbeZo.Views.Reports
 {

@@ -2,25 +2,13 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Enums;
 using CropRecordsWPF;
-using DalbeZo.Views.MainScreen;
 using CropRecordsApp = DalbeZo.App;
-using CropRecordsWPF.Components;
 using CropRecordsPCL;
 using CropRecordsPCL.Enums;
 using DalbeZo.WPF;
-using DalbeZo.Helpers.WindowPopup;
-using DalbeZo.Views.DigitalSalesRow;
-using CropRecordsClientDB.Entities;
-using CropRecordsClientDB.Validation;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.ServerConnection;
-using DalbeZo.Helpers;
-using DalbeZo.Helpers.Connection;
-using DalbeZo.Views.SRGrid;
-using CropRecordsPCL.GridID;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.Reports
 {

@@ -3,7 +3,6 @@ using CropRecordsWPF;
 using System.Data.Common;
 using System.Windows;
 using System.Windows.Controls;
-using CropRecordsWPF.Controls;
 using System.Printing;
 using System.Windows.Controls.Primitives;
 

@@ -1,4 +1,3 @@
-using DalbeZo.Views.FieldWorkOrders.WorkOrderScreen;
 
 namespace DalbeZo.Views.RxandReportsLogistics;
 

@@ -1,7 +1,6 @@
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
-using DalbeZo.ViewModel;
 using Application = System.Windows.Application;
 
 namespace DalbeZo.Views.Settings;

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
-using DalbeZo.ViewModel;
 using CropRecordsWPF;
 using Microsoft.Win32;
 

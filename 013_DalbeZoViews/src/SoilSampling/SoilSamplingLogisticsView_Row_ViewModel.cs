@@ -1,5 +1,3 @@
-using DalbeZo.Helpers;
-using DalbeZo.Views.MainWPF.Popup;
 using JalmeDor.Core;
 using System.Collections.Immutable;
 using DalbeZo.Views.MainWPF.TabbedView;
@@ -8,12 +6,8 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Farm;
 using CropRecordsPCL.Models.SoilSamples;
-using CropRecordsPCL.Models.Soils;
 using CropRecordsPCL.Models.SoilTest.SoilTestFieldArea;
-using CropRecordsPCL.PCL_Core;
-using CropRecordsPCL.SwatConstants;
 using CropRecordsWPF;
-using CropRecordsWPF.Helpers;
 using CropRecordsCore.FieldWorkOrder.Adapter;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
@@ -35,11 +29,9 @@ using System.Windows;
 using System.Windows.Input;
 using CropRecordsCore.FieldWorkOrder;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperation;
-using CropRecordsPCL.Models.FieldWorkOrder.FieldWorkOrderSoilTest;
 using DalbeZo.Views.SoilSampling.SoilSamplingLogisticsScreen;
 using CropRecordsPCL.Models.SoilSamples.SoilSampleState;
 using CropRecordsPCL.Models.SoilSamples.SoilSampleState.States;
-using CropRecordsPCL.Utilities;
 
 namespace DalbeZo.Views.SoilSampling
 {

@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Input;
-using CropRecordsPCL.CSV;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.Tools

@@ -1,4 +1,3 @@
-using DalbeZo.Properties;
 using CropRecordsWPF;
 using System;
 using System.Collections.Generic;

@@ -6,8 +6,6 @@ using CropRecordsPCL.Models;
 using CropRecordsClientDB;
 using System.Windows;
 
-using CropRecordsPCL.ReportViews;
-
 namespace DalbeZo.Views.VRZones
 {
     /// <summary>

@@ -2,12 +2,9 @@ using System;
 using System.Windows;
 using System.ComponentModel;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Utilities;
 using CropRecordsClientDB;
 using CropRecordsPCL.Enums;
 using CropRecordsWPF;
-using CropRecordsPCL.FileSystems;
-using CropRecordsPCL.ProximityData;
 
 
 namespace DalbeZo.Views.VRZones

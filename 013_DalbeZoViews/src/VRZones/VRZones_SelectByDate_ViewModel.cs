@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Utilities;
 
 namespace DalbeZo.Views.VRZones
 {

@@ -13,7 +13,6 @@ using System.Windows.Input;
 namespace DalbeZo.Views.VariableRate
 {
     using CropRecordsClientDB;
-    using CropRecordsClientUtilities;
     using CropRecordsWPF;
     using System;
     using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using OxyPlot;
 using SkiaSharp;
 using System.Windows;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using BRAMETOR.Globals.CropRecordsPCL;
 using System;
 
 namespace DalbeZo.Views.WPFControlsTest

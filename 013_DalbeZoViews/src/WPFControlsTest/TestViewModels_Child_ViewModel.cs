@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using BRAMETOR.Globals.CropRecordsPCL;
 
 namespace DalbeZo.Views.WPFControlsTest
 {

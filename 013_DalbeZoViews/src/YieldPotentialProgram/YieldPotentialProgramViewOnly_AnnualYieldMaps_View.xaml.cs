@@ -2,7 +2,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.YieldPotentialProgram;
 using System.Windows;
 using System.Windows.Controls;
-using DalbeZo.Views.MapItems.MapItem_AgronomicZones;
 using DalbeZo.Views.YieldPotentialProgram;
 
 namespace DalbeZo.Views.YieldPotentialProgram

@@ -1,13 +1,11 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.SoilTests;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Windows;
 using CropRecordsWPF;
 using CropRecordsClientDB;
-using CropRecordsWPF.Map;
 using System.Windows.Forms;
 using CropRecordsPCL.Models.YieldPotentialProgram;
 using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;

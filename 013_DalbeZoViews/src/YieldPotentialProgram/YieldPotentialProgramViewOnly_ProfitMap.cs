@@ -1,7 +1,4 @@
-using DalbeZo.Common.ViewModelCommon;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Models.YieldPotentialProgramDB.Models.SoilTestDB;
-using CropRecordsClientDB.Models.YieldPotentialProgramDB.Models.TestsDB;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using GongSolutions.Wpf.DragDrop.Utilities;

@@ -1,6 +1,3 @@
-using DalbeZo.Common.ViewModelCommon;
-using CropRecordsClientDB.Models.YieldPotentialProgramDB.Models.SoilTestDB;
-using CropRecordsClientDB.Models.YieldPotentialProgramDB.Models.TestsDB;
 using CropRecordsPCL.Models;
 using GongSolutions.Wpf.DragDrop.Utilities;
 using System.Windows.Controls;

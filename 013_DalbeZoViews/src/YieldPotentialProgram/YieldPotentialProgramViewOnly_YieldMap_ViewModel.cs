@@ -4,7 +4,6 @@ using Microsoft.Extensions.DependencyInjection;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.ELNOREX;
 using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;
 using CropRecordsWPF;
 

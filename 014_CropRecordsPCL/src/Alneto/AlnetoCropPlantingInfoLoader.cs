@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SRDI;
 
 namespace CropRecordsPCL.Alneto;
 

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Reflection;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SRDI;
 
 namespace CropRecordsPCL.Alneto;
 

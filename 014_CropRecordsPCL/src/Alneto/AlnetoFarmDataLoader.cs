@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SRDI;
 
 namespace CropRecordsPCL.Alneto;
 

@@ -1,7 +1,6 @@
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Field;
 using CropRecordsPCL.Models.Field.FieldRegion;
-using CropRecordsPCL.SRDI;
 
 namespace CropRecordsPCL.Alneto;
 

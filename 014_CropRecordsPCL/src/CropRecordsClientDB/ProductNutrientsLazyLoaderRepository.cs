@@ -1,4 +1,5 @@
 using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 namespace CropRecordsClientDB
 {

@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS.ElnoRex;
-using CropRecordsPCL.GIS.StamPLimits;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.ElnoRex;
 using CropRecordsPCL.Sync;

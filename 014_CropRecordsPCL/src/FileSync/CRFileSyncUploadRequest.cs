@@ -1,6 +1,5 @@
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Helpers;
 using Newtonsoft.Json;
 using SkiaSharp;
 using System;

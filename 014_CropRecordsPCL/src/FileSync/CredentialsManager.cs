@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using CropRecordsPCL.S3;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using SRDICore.Attributes;
 
 namespace CropRecordsPCL.FileSync;
 

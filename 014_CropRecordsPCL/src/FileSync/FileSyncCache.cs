@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using CropRecordsPCL.Timing;
 using Microsoft.Identity.Client;
-using ServerAppAI2.DependencyInjection;
+using RenraTec.FileSync;
 namespace CropRecordsPCL.FileSync
 {
 	/// <summary>

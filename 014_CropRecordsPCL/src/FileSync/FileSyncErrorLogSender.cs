@@ -2,13 +2,11 @@ using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.Utilities;
 using System;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
 using CropRecordsPCL.Timing;
-using ServerAppAI2.DependencyInjection;
 
 
 namespace CropRecordsPCL.FileSync

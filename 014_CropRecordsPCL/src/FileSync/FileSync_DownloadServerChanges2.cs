@@ -1,8 +1,5 @@
-using CropRecordsPCL.Auth;
-using CropRecordsPCL.Json;
 using CropRecordsPCL.S3;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.Utils;
 using Microsoft.Extensions.Logging;
 using System.Collections.Concurrent;
 using System.Threading.Tasks.Dataflow;

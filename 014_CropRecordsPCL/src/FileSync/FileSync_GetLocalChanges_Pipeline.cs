@@ -1,11 +1,5 @@
 using CropRecordsCore;
-using CropRecordsCore.Asset;
-using CropRecordsPCL.Extensions;
-using CropRecordsPCL.FileSync.Extensions;
-using CropRecordsPCL.Models.Asset;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.FileSync.States;
-using CropRecordsPCL.Models.Sync;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Primitives;
@@ -15,6 +9,7 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
+using CropRecordsPCL.Models;
 
 namespace CropRecordsPCL.FileSync
 {

@@ -9,7 +9,6 @@ using Microsoft.Extensions.Primitives;
 using System.Threading.Tasks.Dataflow;
 using System.Text;
 using System.Collections.Generic;
-using CropRecordsPCL.Extensions;
 using System.Linq;
 
 namespace CropRecordsPCL.FileSync

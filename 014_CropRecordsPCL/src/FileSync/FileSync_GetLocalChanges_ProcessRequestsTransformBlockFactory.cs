@@ -1,6 +1,5 @@
 using CropRecordsCore;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.FileSync.States;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Primitives;
@@ -11,20 +10,12 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
-using CropRecordsPCL.Models.FileSync.Operations;
-using CropRecordsPCL.Models.Diagnostics;
-using CropRecordsPCL.Extensions;
 using LandMapRLibrary;
 using SkiaSharp;
 using BitMiracle.LibTiff.Classic;
 using System.Drawing.Imaging;
 using System.IO;
-using LandMapGeoLibrary;
-using CropRecordsPCL.Models.Asset;
-using CropRecordsCore.RasterLayer.States;
-using CropRecordsPCL.RasterLayers.Models.State;
-using CropRecordsCore.Asset;
-using CropRecordsPCL.RasterLayer;
+using CropRecordsPCL.Models;
 
 namespace CropRecordsPCL.FileSync
 {

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
 using System.Linq;
-using SRDI;
 
 namespace CropRecordsPCL.FileSync
 {

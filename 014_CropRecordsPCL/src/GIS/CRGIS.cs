@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models;
 using System;
 using System.IO;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS
 {

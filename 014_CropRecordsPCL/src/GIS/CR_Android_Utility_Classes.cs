@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SkiaSharp;
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.GIS.SurferGrid.Types;
 
 namespace CropRecordsPCL.GIS;
 

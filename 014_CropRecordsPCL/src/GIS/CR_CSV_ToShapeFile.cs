@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using SRIO2;
 using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Data.Common;

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.FileExtensions;
 using SkiaSharp;
 using System.Drawing;
 

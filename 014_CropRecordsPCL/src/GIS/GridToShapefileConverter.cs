@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using CropRecordsPCL.FileManagers;
 
 namespace CropRecordsPCL.GIS;
 

@@ -1,6 +1,7 @@
 using TriangleNet;
 using TriangleNet.Geometry;
 using TriangleNet.Topology;
+using ElreRa.Models;
 
 namespace CropRecordsPCL.GIS;
 

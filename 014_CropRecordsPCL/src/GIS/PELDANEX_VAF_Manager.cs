@@ -1,5 +1,3 @@
-using CropRecordsPCL.Database.ADODotNet12;
-using CropRecordsPCL.Database.Interfaces;
 using CropRecordsPCL.Helper;
 using System.IO;
 

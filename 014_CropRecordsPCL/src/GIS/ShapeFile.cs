@@ -7,6 +7,8 @@ using CropRecordsPCL.ServerConnection;
 using GeoLibrary.Model;
 using Newtonsoft.Json;
 using static CropRecordsPCL.GIS.SurferGrid;
+using CropRecordsPCL.GIS.SurferGrid;
+using ElreRa.Models;
 
 namespace CropRecordsPCL.GIS
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using GeoLibrary.Model;
 using System.Text.RegularExpressions;
+using ElreRa.Models;
 
 
 

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using CropRecordsPCL.Annotations;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Newtonsoft.Json;
-using CropRecordsPCL.Annotations;
 using CropRecordsPCL.ServerConnection;
 
 namespace CropRecordsPCL.JohnDeere

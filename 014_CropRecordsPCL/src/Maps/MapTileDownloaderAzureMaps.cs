@@ -1,4 +1,3 @@
-using CropRecordsCore.BackgroundTasks;
 using CropRecordsPCL.ServerConnection;
 using System;
 using System.Threading;

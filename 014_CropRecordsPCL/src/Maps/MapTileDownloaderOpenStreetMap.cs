@@ -1,4 +1,3 @@
-using CropRecordsCore.BackgroundTasks;
 using CropRecordsPCL.ServerConnection;
 
 namespace CropRecordsPCL.Maps

@@ -1,7 +1,5 @@
 using System.Diagnostics;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.ServerConnection;
-using Milevex.SoilHealth;
 using Microsoft.Extensions.Logging;
 using ValueOf.Core;
 

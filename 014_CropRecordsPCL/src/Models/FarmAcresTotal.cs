@@ -1,4 +1,3 @@
-using CropRecordsPCL.LoginManager;
 
 using NLog;
 

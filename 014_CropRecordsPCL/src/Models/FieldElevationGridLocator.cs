@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using CropRecords.RecApp.Shared;
 using Microsoft.Extensions.Logging;
 using OneOf;
 using OneOf.Types;

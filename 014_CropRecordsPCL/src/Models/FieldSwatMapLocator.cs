@@ -7,7 +7,6 @@ using CropRecordsCore.FieldWorkOrder.Adapter;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Operations;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using IServiceProvider = System.IServiceProvider;

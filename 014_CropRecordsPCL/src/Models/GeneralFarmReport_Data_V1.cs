@@ -1,6 +1,5 @@
 using CropRecordsPCL.Models;
 using Newtonsoft.Json;
-using LandMapRLibrary.OnFarmData;
 
 namespace CropRecordsPCL.Models
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CropRecordsPCL.Models.JalmeDor;
 using CropRecordsPCL.ServerConnection;
 
 namespace CropRecordsPCL.Models

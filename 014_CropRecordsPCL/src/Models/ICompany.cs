@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CropRecordsPCL.Models.Farm.Objects;
 
 namespace CropRecordsPCL.Models
 {

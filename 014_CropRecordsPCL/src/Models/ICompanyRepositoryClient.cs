@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CropRecordsPCL.Models.Invoices;
-using CropRecordsPCL.Models.Invoices.InvoiceCharges.AdditionalCharges;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges;
 using CropRecordsPCL.ServerConnection;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.CropPlanting.FertilityPlan;
 
 namespace CropRecordsPCL.Models;
 

@@ -1,7 +1,5 @@
 using System;
 
-using CropRecordsPCL.LoginManager;
-
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.DataClasses;
 using CropRecordsPCL.Models.FileSync;
 using System;
 using System.Collections.Generic;

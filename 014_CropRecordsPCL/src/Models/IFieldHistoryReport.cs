@@ -1,5 +1,3 @@
-using CropRecordsPCL.DataTable;
-using CropRecordsPCL.Static;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.DataClasses;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperation;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperationMappingData;
 using System;

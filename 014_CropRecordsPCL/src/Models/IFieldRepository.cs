@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Models.DataClasses;
 using CropRecordsPCL.Models.FileSync;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models.Field.FieldVRDefault;
 
 namespace CropRecordsPCL.Models

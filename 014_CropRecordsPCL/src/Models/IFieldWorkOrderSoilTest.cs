@@ -1,4 +1,3 @@
-using CropRecordsPCL.Database;
 using System.Text.Json;
 
 namespace CropRecordsPCL.Models

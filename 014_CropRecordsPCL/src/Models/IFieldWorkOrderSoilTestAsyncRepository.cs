@@ -1,4 +1,3 @@
-using CropRecordsPCL.Database;
 using System.Threading;
 
 namespace CropRecordsPCL.Models

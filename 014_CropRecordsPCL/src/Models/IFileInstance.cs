@@ -1,4 +1,3 @@
-using CropRecordsPCL.Database;
 
 namespace CropRecordsPCL.Models
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CropRecordsPCL.Database;
 
 namespace CropRecordsPCL.Models
 {

@@ -1,5 +1,3 @@
-using CropRecordsPCL.Communication;
-using CropRecordsPCL.Database;
 
 namespace CropRecordsPCL.Models
 {

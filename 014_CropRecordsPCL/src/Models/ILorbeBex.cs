@@ -1,8 +1,5 @@
 using System;
-
-using CropRecordsPCL.DTO;
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.Repositories;
 
 namespace CropRecordsPCL.Models
 {

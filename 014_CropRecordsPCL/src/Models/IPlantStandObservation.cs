@@ -1,4 +1,3 @@
-using LandMapRLibrary.Models.Interfaces.Recorded;
 using System;
 
 namespace CropRecordsPCL.Models

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using System.Threading.Tasks;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 namespace CropRecordsPCL.Models
 {

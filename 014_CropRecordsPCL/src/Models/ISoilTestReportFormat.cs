@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.DTO;
 using CropRecordsPCL.Reports;
 
 

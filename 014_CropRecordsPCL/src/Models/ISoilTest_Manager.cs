@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.SoilTest;
 using NLog;
 
 namespace CropRecordsPCL.Models

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.DTO;
 using CropRecordsPCL.GIS;
 
 namespace CropRecordsPCL.Models

@@ -1,7 +1,6 @@
 using System;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Interfaces;
 
 namespace CropRecordsPCL.Models
 {

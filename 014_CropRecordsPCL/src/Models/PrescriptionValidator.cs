@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
-using CropRecordsCore.DependencyInjection;
 
 namespace CropRecordsPCL.Models
 {

@@ -1,4 +1,3 @@
-using LandMapRLibrary.OnFarmData.PriceLists;
 
 namespace CropRecordsPCL.Models
 {

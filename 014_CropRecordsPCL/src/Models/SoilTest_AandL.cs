@@ -1,4 +1,3 @@
-using CropRecordsPCL.ServiceBus.Events;
 using System;
 
 namespace CropRecordsPCL.Models

@@ -1,4 +1,3 @@
-using CropRecords.RecApp.Shared;
 
 namespace CropRecordsPCL.Models;
 

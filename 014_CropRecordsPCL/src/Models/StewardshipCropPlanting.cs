@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.StewardshipReport;
 using Newtonsoft.Json;
 
 namespace CropRecordsPCL.Models

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Nutrients;
-using CropRecordsPCL.Units;
 
 namespace CropRecordsPCL.Models
 {

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CropRecordsClientDB;
 
 namespace CropRecordsPCL.Models
 {

@@ -1,5 +1,6 @@
 using CropRecordsPCL.GIS.SurferGrid;
 using System.Runtime.CompilerServices;
+using RenraTec.Prescriptions;
 
 namespace CropRecordsPCL.Prescriptions
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using CropRecordsPCL;
-using CropRecordsPCL.Messages;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsPCL.ServerConnection

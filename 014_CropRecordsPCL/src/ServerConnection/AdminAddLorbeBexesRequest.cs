@@ -2,9 +2,6 @@ using System;
 using System.Threading.Tasks;
 using CropRecords;
 using CropRecordsPCL;
-using CropRecordsPCL.DataContracts;
-using CropRecordsPCL.ErrorHandling.Exceptions;
-using CropRecordsPCL.Models.MapsWindowGeoMapView.WMS;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsPCL.ServerConnection

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CropRecordsPCL.Loggers;
 using CropRecordsPCL.ServerConnection;
 
 namespace CropRecordsPCL.ServerConnection

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Loggers;
 using CropRecordsPCL.ServerConnection;
 
 namespace CropRecordsPCL.ServerConnection

@@ -1,11 +1,7 @@
 using System.ComponentModel.DataAnnotations;
 
 using CropRecordsPCL.Enums;
-using CropRecordsPCL.ExceptionHandling;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.POCO;
-using CropRecordsPCL.ServerNotification;
-using CropRecordsPCL.UtilityClasses;
 using Newtonsoft.Json;
 
 namespace CropRecordsPCL.ServerConnection;

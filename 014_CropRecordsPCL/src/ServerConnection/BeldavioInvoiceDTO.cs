@@ -1,6 +1,4 @@
 using CropRecordsPCL.Models.Invoices;
-using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceChargePayments.PartnerInvoiceChargePayment;
-using CropRecordsPCL.Models.Invoices.Interfaces;
 
 namespace CropRecordsPCL.ServerConnection;
 

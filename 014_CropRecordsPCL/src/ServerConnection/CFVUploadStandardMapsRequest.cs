@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using CropRecordsPCL.Sync;
-using LandMapRLibrary.Landmark;
 using Newtonsoft.Json;
 
 namespace CropRecordsPCL.ServerConnection

@@ -2,7 +2,6 @@ using CropRecordsPCL.ServerConnection;
 using System;
 using System.Threading.Tasks;
 using CropRecordsPCL.Sync;
-using CropRecordsCore.Utilities;
 
 namespace CropRecordsPCL.ServerConnection
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CropRecordsPCL.Sync;
-using CropRecordsCore.Utilities;
 
 namespace CropRecordsPCL.ServerConnection
 {

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.DataObjects;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsPCL.ServerConnection

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ExtensionMethods;
-
-using CropRecordsPCL.AppServer;
 using Newtonsoft.Json;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ExtensionMethods;
 
 using System.Threading.Tasks;
-using CropRecordsPCL.AppServer;
 using Newtonsoft.Json;
-using SwatConstants;
 
 namespace CropRecordsPCL.ServerConnection
 {

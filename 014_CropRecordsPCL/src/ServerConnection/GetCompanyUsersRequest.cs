@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ExtensionMethods;
 
 using System.Threading.Tasks;
-using CropRecordsPCL.AppServer;
 using Newtonsoft.Json;
 using CropRecordsPCL.Sync;
 

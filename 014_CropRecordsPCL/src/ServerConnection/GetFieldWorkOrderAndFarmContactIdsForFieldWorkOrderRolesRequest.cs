@@ -1,5 +1,4 @@
 using System.Net.Http.Json;
-using CropRecordsPCL.NetworkConnectivity;
 
 namespace CropRecordsPCL.ServerConnection;
 

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceChargePayments;
-using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFarmCharges.InvoiceFarmAdditionalCharges;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFieldCharges.InvoiceFieldChargePayments;
 
 namespace CropRecordsPCL.ServerConnection;

@@ -3,7 +3,6 @@ using CropRecordsPCL.Models.Invoices.InvoiceCharges;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceChargePayments;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFarmCharges;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFieldCharges;
-using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceChargePayments.PartnerInvoiceChargePayment;
 
 namespace CropRecordsPCL.ServerConnection;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using CropRecordsPCL.Models.AgGateway;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsPCL.ServerConnection

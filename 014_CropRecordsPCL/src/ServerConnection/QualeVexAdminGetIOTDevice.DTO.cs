@@ -1,4 +1,3 @@
-using CropRecordsPCL.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Helpers;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using System;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace CropRecordsPCL.ServerConnection;
 

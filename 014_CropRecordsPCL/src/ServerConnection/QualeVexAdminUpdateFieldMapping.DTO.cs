@@ -1,5 +1,6 @@
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 using System.Threading.Tasks;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace CropRecordsPCL.ServerConnection;
 

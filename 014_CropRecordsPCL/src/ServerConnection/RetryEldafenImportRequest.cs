@@ -1,7 +1,5 @@
 using System;
-using ExtensionMethods;
 using System.Threading.Tasks;
-using CropRecordsPCL.AppServer;
 
 namespace CropRecordsPCL.ServerConnection
 {

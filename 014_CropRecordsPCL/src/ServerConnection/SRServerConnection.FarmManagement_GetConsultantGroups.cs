@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Threading;
 using NLog;
-using ELLETOR.Common.Logic;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsPCL.ServerConnection

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Threading;
 using NLog;
-using ELLETOR.Common.Logic;
 
 namespace CropRecordsPCL.ServerConnection
 {

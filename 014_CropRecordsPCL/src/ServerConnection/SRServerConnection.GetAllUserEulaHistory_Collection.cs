@@ -7,7 +7,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using ELLETOR.ValviNix.CropRecords.ClientServer;
 
 namespace CropRecordsPCL.ServerConnection
 {

@@ -1,5 +1,4 @@
 using NLog;
-using ELLETOR.Common.Logic;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsPCL.ServerConnection

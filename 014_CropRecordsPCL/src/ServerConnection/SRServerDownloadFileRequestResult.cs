@@ -1,6 +1,4 @@
 using System.Security.Cryptography;
-
-using CropRecordsPCL.Infra;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsPCL.ServerConnection {

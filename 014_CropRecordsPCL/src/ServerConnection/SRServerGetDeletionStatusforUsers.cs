@@ -8,8 +8,6 @@ using GeoLibrary.Maths;
 using SkiaSharp;
 
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sections;
-using CropRecordsPCL.Infra;
 using CropRecordsPCL.Models;
 
 

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using NodaTime;
 
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Infra;
 
 
 namespace CropRecordsPCL.ServerConnection 

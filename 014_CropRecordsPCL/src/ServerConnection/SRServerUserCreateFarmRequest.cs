@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using NodaTime;
 
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Infra;
 
 
 namespace CropRecordsPCL.ServerConnection 

@@ -6,8 +6,6 @@ using NodaTime;
 
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Infra;
-using CropRecordsPCL.Changes;
 
 
 namespace CropRecordsPCL.ServerConnection

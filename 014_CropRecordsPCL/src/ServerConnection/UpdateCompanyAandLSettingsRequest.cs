@@ -1,8 +1,6 @@
 using System;
-using ExtensionMethods;
 
 using System.Threading.Tasks;
-using CropRecordsPCL.AppServer;
 using Newtonsoft.Json;
 
 

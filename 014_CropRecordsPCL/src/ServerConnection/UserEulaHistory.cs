@@ -1,7 +1,6 @@
 using System;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using CropRecordsCore.Utilities;
 
 namespace CropRecordsPCL.ServerConnection
 {

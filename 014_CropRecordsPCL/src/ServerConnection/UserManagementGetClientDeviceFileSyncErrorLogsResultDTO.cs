@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using NodaTime;
 
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Infra;
 
 
 namespace CropRecordsPCL.ServerConnection 

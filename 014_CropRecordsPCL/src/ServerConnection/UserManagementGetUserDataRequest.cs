@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using NodaTime;
 
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Infra;
 
 
 namespace CropRecordsPCL.ServerConnection 

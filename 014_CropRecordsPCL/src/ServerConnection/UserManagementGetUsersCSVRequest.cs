@@ -3,7 +3,6 @@ using System.Text.Json;
 using System.Threading.Tasks;
 
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Infra;
 
 
 namespace CropRecordsPCL.ServerConnection 

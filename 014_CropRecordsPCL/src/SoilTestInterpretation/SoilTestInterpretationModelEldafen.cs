@@ -1,4 +1,3 @@
-using CropRecordsPCL.AppDependencyInjection;
 
 namespace CropRecordsPCL.SoilTestInterpretation;
 /// <summary>

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using CropRecordsPCL.GIS.LandMapr;
-using CropRecordsPCL.GIS.LandMapr.VR;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Field;
-using CropRecordsPCL.SwatJobs;
 
 namespace CropRecordsPCL.SwatMaps
 {

@@ -1,7 +1,5 @@
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.GIS.LandMapr;
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.GIS.SurferGrid.BlurGrids;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap;
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;

@@ -1,7 +1,6 @@
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
 using GeoLibrary.Model;
-using LandMapRLibrary.RestServiceClient;
 using Microsoft.Extensions.Logging;
 using Microsoft.Identity.Client;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.DataManager;
 using Newtonsoft.Json;
 
 namespace CropRecordsPCL.Sync

@@ -1,4 +1,3 @@
-using CropRecordsPCL.BusinessObjects;
 using CropRecordsPCL.Models.Reports.LivingReports;
 using Newtonsoft.Json;
 using System;

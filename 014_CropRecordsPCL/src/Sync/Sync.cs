@@ -1,6 +1,3 @@
-using CropRecordsPCL.Generated_C_Sharp;
-using BasicModelsLibrary;
-using CropRecordsPCL.GPS;
 using CropRecordsPCL;
 using CsvHelper.Configuration.Attributes;
 using LandMapRLibrary;
@@ -21,7 +18,6 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Typ = CropRecordsPCL.Script.Typ;
-using CropRecordsPCL.Script;
 using Microsoft.Extensions.Logging;
 using Microsoft.ML;
 

@@ -1,3 +1,8 @@
+using CropRecordsPCL.FileSync.FileSyncItem;
+using CropRecordsPCL.GIS;
+using CropRecordsPCL.GIS.ElnoRex;
+using CropRecordsPCL.GIS.MultiKMZExport;
+using CropRecordsPCL.Models.ElnoRex;
 namespace CropRecordsPCL.TD;
 
 public class Layer : UrhoSkiaBase

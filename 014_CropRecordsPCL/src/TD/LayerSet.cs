@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS;
-using LandMapRLibrary.ProjectionInfoTools;
 using NLog;
 using System;
 using System.Collections.Concurrent;

@@ -2,7 +2,6 @@ using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
-using LandMapR;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using System;

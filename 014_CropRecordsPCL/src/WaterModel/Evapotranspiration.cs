@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.SerializationWrappers.Converters;
 using CropRecordsPCL.WaterModel.ProbeVMC;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
 using Microsoft.Extensions.Logging;

@@ -4,6 +4,7 @@ using Microsoft.Extensions.Logging;
 using Scrutor;
 using System;
 using System.IO;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.WaterModel
 {

@@ -1,6 +1,4 @@
 using System;
-using CropRecordsPCL.Models.Plants;
-using CropRecordsPCL.QualeVex.HydrologyGrids.Grid;
 using CropRecordsPCL.WaterModel.HydrologyGrids;
 
 namespace CropRecordsPCL.WaterModel;

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.BaseCalculations;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
 
 namespace CropRecordsPCL.WaterModel;

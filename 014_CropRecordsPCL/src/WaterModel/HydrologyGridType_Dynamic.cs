@@ -1,4 +1,3 @@
-using CropRecordsPCL.BaseCalculations;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;

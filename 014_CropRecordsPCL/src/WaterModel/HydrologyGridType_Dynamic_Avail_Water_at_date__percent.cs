@@ -1,7 +1,6 @@
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.QualeVex.HydrologyGrids.HydrologyGridDepths;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
-using CropRecordsPCL.WaterModel.Utilities.DataTransferObjects;
 using System.Linq;
 
 namespace CropRecordsPCL.WaterModel

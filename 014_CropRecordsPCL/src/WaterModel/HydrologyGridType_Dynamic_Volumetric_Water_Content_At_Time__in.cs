@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.GIS.GeoLibrary;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.QualeVex.HydrologyGrids.HydrologyGridDepths;
 using System.Linq;

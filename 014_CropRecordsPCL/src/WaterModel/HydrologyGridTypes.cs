@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using CropRecordsPCL.Evapotranspirations;
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.Models.Plants;
 using CropRecordsPCL.QualeVex.HydrologyGrids;
 using CropRecordsPCL.QualeVex.HydrologyGrids.HydrologyGridDepths;
 using GridColor = System.Drawing.Color;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
-using CropRecordsPCL.BaseCalculations;
 using CropRecordsPCL.GIS;
 
 namespace CropRecordsPCL.WaterModel;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Helper.SerializationHelpers;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
 using Newtonsoft.Json;

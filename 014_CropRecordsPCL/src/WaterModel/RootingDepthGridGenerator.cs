@@ -1,7 +1,6 @@
 #nullable disable
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.Crop;
 using CropRecordsPCL.Models.FileSync;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;

@@ -7,7 +7,6 @@ using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using LandMapR.LandMapRLibrary.Extensions;
 using Microsoft.Extensions.Logging;
 using Scrutor;
 

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Threading;
 using NLog;
-using CropRecordsPCL.Models.Soils;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.DataReadWrite.Water;
 using CropRecordsPCL.Helper;
 
 using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
-using CropRecordsPCL.Databases.KeepKeysClient;
 using Microsoft.Extensions.Logging;
 
 namespace CropRecordsPCL.WaterModel

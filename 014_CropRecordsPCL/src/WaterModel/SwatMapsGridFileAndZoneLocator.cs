@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading.Tasks;
-using CropRecordsPCL.Extensions;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Models.FileSync;

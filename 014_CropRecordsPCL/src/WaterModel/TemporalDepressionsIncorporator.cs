@@ -1,16 +1,12 @@
-using CropRecordsPCL.DataReadWrite.Water;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.Helper.GridCalculator;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;
 using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
 using CropRecordsPCL.WaterModel;
-using CropRecordsPCL.Databases.KeepKeysClient;
 using CropRecordsPCL.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using OneOf.Types;
-using CropRecordsPCL.DataReadWrite.LandscapeModelReadingWriting;
 using CropRecordsPCL;
 
 namespace CropRecordsPCL.WaterModel

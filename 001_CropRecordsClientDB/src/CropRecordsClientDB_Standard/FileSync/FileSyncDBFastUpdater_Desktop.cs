@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.Image;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

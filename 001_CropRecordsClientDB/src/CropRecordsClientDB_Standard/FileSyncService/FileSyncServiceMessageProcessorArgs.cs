@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB;
-using CropRecordsPCL.Models.CropType;
 
 namespace CropRecordsClientDB_Standard.FileSyncService
 {

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using CropRecordsClientDB.Sync;
+using CropRecordsClientDB;
 
 namespace CropRecordsClientDB_Standard.FileSyncService
 {

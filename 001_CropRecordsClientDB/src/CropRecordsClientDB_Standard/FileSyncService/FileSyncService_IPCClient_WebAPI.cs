@@ -10,6 +10,7 @@ using CropRecordsPCL.Models;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
+using CropRecordsClientDB;
 
 namespace CropRecordsClientDB_Standard.FileSyncService
 {

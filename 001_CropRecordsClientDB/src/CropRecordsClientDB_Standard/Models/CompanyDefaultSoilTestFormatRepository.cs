@@ -5,7 +5,6 @@ using System;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
-using CropRecordsPCL.Models.Validation;
 
 namespace CropRecordsClientDB_Standard.Models
 {

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.WebAPIs;
 using Newtonsoft.Json;
 using System.Collections.Concurrent;
 

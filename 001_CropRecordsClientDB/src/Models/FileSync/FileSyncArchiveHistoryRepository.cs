@@ -1,7 +1,5 @@
 using CropRecordsClientDB.Database;
 using CropRecordsClientDB.Models.FileSync;
-using CropRecordsClientDB.Models.Global;
-using CropRecordsClientDB.SQLFileFunctions;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models.FileSync;
 using System;

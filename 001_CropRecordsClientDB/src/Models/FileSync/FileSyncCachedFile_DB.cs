@@ -1,6 +1,4 @@
 using CropRecordsClientDB.Database;
-using CropRecordsClientDB.Models.Locations;
-using CropRecordsClientDB.SQLFileFunctions;
 using CropRecordsPCL.Enums;
 using System.Collections.Generic;
 

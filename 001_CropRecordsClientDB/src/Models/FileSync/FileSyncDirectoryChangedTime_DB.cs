@@ -1,4 +1,3 @@
-using CropRecordsClientDB.SQLFileFunctions;
 using System.Collections.Generic;
 
 namespace CropRecordsClientDB.Models.FileSync

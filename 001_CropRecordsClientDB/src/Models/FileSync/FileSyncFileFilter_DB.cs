@@ -1,8 +1,4 @@
-using CropRecordsClientDB.Models.Locations;
-using CropRecordsClientDB.Models.System;
-using CropRecordsClientDB.SQLFileFunctions;
 using CropRecordsPCL.Enums;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
 

@@ -1,5 +1,3 @@
-using CropRecordsClientDB.Models.Locations;
-using CropRecordsClientDB.SQLFileFunctions;
 using CropRecordsPCL.Enums;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CropRecordsClientDB.Database;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Models.FileSync;
 

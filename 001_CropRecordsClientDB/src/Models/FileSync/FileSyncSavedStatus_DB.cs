@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsPCL.Models.FileSync;
 
 namespace CropRecordsClientDB.Models.FileSync

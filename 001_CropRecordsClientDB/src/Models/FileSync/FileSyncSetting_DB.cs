@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsPCL.Models.FileSync;
 
 namespace CropRecordsClientDB.Models.FileSync

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsClientDB.Models.FileSync;
 using CropRecordsClientDB.Database;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB.Models.FileSync

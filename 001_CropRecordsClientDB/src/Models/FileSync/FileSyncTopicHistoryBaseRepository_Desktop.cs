@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsClientDB.Models.FileSync;
 using CropRecordsClientDB.Database;
-using CropRecordsClientDB.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB.Models.FileSync
 {

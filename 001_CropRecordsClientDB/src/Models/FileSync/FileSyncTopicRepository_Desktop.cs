@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using CropRecordsClientDB.Database;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsCore;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Farm;

@@ -1,15 +1,9 @@
 using CropRecordsClientDB.Database;
-using CropRecordsClientDB.Models.Global;
 using CropRecordsClientDB.Models.Login;
 using CropRecordsClientDB.Models.Messaging;
-using CropRecordsClientDB.SQLFileFunctions;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using CropRecordsPCL.Branding;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Messaging;
-using CropRecordsPCL.Settings;
-using CropRecordsPCL.Utilities.BranchDataBinding;
 using System.Data;
 using System.Data.SQLite;
 

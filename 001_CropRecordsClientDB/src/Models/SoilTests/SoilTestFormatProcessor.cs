@@ -1,5 +1,3 @@
-using CropRecordsDesktop;
-using CropRecordsPCL.Models.OperationDataFormat;
 using CropRecordsPCL.Models.SoilTest.Formats;
 using System;
 using System.Collections.Generic;

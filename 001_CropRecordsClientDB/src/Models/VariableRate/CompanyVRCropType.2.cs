@@ -2,17 +2,8 @@ using System;
 using System.Linq;
 using System.Data.SQLite;
 using System.Collections.Generic;
-using CropRecordsClientDB.Classes;
 using CropRecords;
 using Newtonsoft.Json;
-
-
-using RepositoryInterfaces;
-using Repositories;
-
-
-
-using DataSources;
 
 namespace CropRecordsClientDB.Models.VariableRate
 {

@@ -3,15 +3,9 @@ using CropRecordsClientDB.Models.VariableRate.VariableRateCalculation;
 using CropRecordsClientDB.Models.VariableRate;
 using System.Collections.Generic;
 using System.Linq;
-using ModTrac.LandFormModificationTableHelper;
-using CropRecordsPCL.Models.SeedingRates.Calculator;
 using CropRecordsPCL.Models;
-using CropRecordsClientDB.Models.VariableRatePrescription;
 using CropRecordsPCL.Models.Field.FieldVRDefault;
 using Newtonsoft.Json;
-using CropRecordsClientDB.Models.VariableRate.ControllerConfiguration;
-using CropRecordsPCL.Models.VariablePrescription;
-using CropRecordsPCL.Models.ProductAmounts.Calculator;
 
 namespace CropRecordsClientDB.Models.VariableRate {
 	[JsonObject(MemberSerialization.OptIn)]

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SR2.DistributionManager;
 using System;
 
 namespace CropRecordsClientDB.YieldPotentialProgram.FarmSummaryImages

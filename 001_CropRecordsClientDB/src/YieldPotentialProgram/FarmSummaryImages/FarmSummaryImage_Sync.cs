@@ -1,7 +1,6 @@
 using CropRecordsPCL.Models;
 using CropRecordsClientDB.Sync;
 using System.Timers;
-using CropRecordsClientDB.Database.PG;
 
 namespace CropRecordsClientDB.YieldPotentialProgram.FarmSummaryImages
 {

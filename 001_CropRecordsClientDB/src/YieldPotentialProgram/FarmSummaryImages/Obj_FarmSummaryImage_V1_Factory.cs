@@ -3,11 +3,7 @@ using System.Collections.Generic;
 
 using Newtonsoft.Json;
 using CropRecordsPCL;
-using CropRecordsUtilities;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.PotatoProgram;
-using CropRecordsPCL.Models.PotatoProgram.Containers;
-using CropRecordsPCL.Models.PotatoProgram.ComputedProperties;
 using CropRecordsClientDB_Standard.Models;
 using CropRecordsPCL.Models.YieldPotentialProgram.FarmSummaryImage;
 

@@ -1,9 +1,5 @@
-using CropRecordsPCL.GIS.KML;
-using CropRecordsPCL.GIS.MultiKMZExport.ColorConversion;
-using CropRecordsPCL.GIS.MultiKMZExport.TDmapConverters;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.LandMapRLibrary;
-using CropRecordsPCL.SurferGrid;
 using NetTopologySuite.IO;
 using JalmeDor.Core.GIS.PolygridsCatena;
 using NetTopologySuite.Features;

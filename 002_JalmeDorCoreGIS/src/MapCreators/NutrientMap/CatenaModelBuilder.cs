@@ -1,6 +1,5 @@
 using MathNet.Numerics.LinearAlgebra;
 using MathNet.Numerics.LinearAlgebra.Factorization;
-using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.MapCreators.NutrientMap;
 

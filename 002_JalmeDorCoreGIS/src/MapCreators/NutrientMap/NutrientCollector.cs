@@ -1,6 +1,5 @@
 using NetTopologySuite.Features;
 using NetTopologySuite.Geometries;
-using JalmeDor.Core.GIS.Models.Identifiers;
 using JalmeDor.Core.GIS.PolygridsCatena.Models;
 using CRPointD2 = CropRecordsPCL.GIS.CRPointD2;
 using SoilTestsConsolidator = CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;

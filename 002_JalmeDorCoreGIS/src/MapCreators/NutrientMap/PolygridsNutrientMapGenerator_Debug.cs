@@ -1,4 +1,3 @@
-using JalmeDor.Core.GIS.Models.Identifiers;
 using JalmeDor.Core.GIS.PolygridsCatena.Models;
 using NetTopologySuite.Features;
 using NetTopologySuite.Geometries;

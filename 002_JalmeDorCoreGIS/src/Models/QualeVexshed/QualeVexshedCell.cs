@@ -1,5 +1,4 @@
 using JalmeDor.Core.GIS.Contracts;
-using JalmeDor.Core.GIS.Models.Identifiers;
 using System;
 
 namespace JalmeDor.Core.GIS.Models.QualeVexshed

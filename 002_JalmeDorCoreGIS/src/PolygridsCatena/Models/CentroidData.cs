@@ -1,5 +1,4 @@
 using NetTopologySuite.Geometries;
-using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.PolygridsCatena.Models
 {

@@ -1,5 +1,4 @@
 using SkiaSharp;
-using JalmeDor.Core.GIS.Models.Rasters;
 using JalmeDor.Core.GIS.PolygridsCatena.Models;
 using JalmeDor.Core.GIS.Rasters;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
@@ -11,7 +10,7 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
 {
     public class ImageGenerationService
     {
-        public void GenerateSurfaceMap(WelteToPCL.GIS.MultiKMZExport.GrdFile swatMapGrdFile,
+        public void GenerateSurfaceMap(CropRecordsPCL.GIS.MultiKMZExport.GrdFile swatMapGrdFile,
             GeoRaster<Models.Polygrids.PolygridCell> polygridGeoRaster,
             InterpolationResult interpolationResult, List<PointData> originalPoints, string outputPath, int width = 900, int height = 700)
         {
@@ -59,14 +58,14 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
                     // The grid is saved next to the PNG with the same name and a .grd extension,
                     // which overwrites any existing file of that name.
                     var grdFileSavePath = System.IO.Path.ChangeExtension(outputPath, ".grd");
-                    WelteToPCL.GIS.MultiKMZExport.GrdFileSaver.SaveAllComponents(nutrientGrdFile, grdFileSavePath);
+                    CropRecordsPCL.GIS.MultiKMZExport.GrdFileSaver.SaveAllComponents(nutrientGrdFile, grdFileSavePath);
                     Console.WriteLine($"🖼️  Surface map successfully saved to: {outputPath}");
                 }
             }
         }
 
-        private static WelteToPCL.GIS.MultiKMZExport.GrdFile CreateNutrientGrdFileFromGeoRaster(
-           WelteToPCL.GIS.MultiKMZExport.GrdFile swatMapGrdFile,
+        private static CropRecordsPCL.GIS.MultiKMZExport.GrdFile CreateNutrientGrdFileFromGeoRaster(
+           CropRecordsPCL.GIS.MultiKMZExport.GrdFile swatMapGrdFile,
            GeoRaster<float> geoRaster)
         {
             var swatFloatRaster = RasterBuilders.ToFloatGeoRaster2(swatMapGrdFile);
@@ -81,15 +80,15 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
             return nutrientGrdFile;
         }
 
-        private List<WelteToPCL.GIS.MultiKMZExport.GrdFile> CreateNutrientGrids(
-            WelteToPCL.GIS.MultiKMZExport.GrdFile elevationGrid,
+        private List<CropRecordsPCL.GIS.MultiKMZExport.GrdFile> CreateNutrientGrids(
+            CropRecordsPCL.GIS.MultiKMZExport.GrdFile elevationGrid,
             List<string> nutrients,
             int utmZoneNumber, bool isNorthernHemisphere,
             GeoRaster<uint> cleanSwatMapGeoRaster,
-            List<WelteToPCL.Models.SoilTest.SoilTestsConsolidator.ConsolidatedSoilTestResult>[] featureResults,
+            List<CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator.ConsolidatedSoilTestResult>[] featureResults,
             List<NetTopologySuite.Geometries.Prepared.IPreparedGeometry> preparedGeometryFeatures)
         {
-            var nutrientGrids = new List<WelteToPCL.GIS.MultiKMZExport.GrdFile>();
+            var nutrientGrids = new List<CropRecordsPCL.GIS.MultiKMZExport.GrdFile>();
             var nutrientValuesList = new List<float[]>();
 
             // Create nutrient grids
@@ -109,7 +108,7 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
                 nutrientValuesList.Add(nutrientGrid.Map.GetMapValues());
             }
 
-            var converter = new WelteToPCL.GIS.LatLngUTMConverter();
+            var converter = new CropRecordsPCL.GIS.LatLngUTMConverter();
 
             var elevationFloatRaster = RasterBuilders.ToFloatGeoRaster(elevationGrid);
 
@@ -135,7 +134,7 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
                         continue;
                     }
 
-                    var llaCoords = new WelteToPCL.SRVectorD3(
+                    var llaCoords = new CropRecordsPCL.SRVectorD3(
                         elevationGrid.Xlo + (elevationGrid.Xres * i),
                         northing,
                         0.0

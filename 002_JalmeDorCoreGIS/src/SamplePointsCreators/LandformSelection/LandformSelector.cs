@@ -2,7 +2,6 @@ using LandMapRLibrary;
 using Microsoft.ML;
 using Microsoft.ML.Data;
 using JalmeDor.Core.GIS.Rasters;
-using JalmeDor.Core.GIS.Clustering;
 
 
 namespace JalmeDor.Core.GIS.SamplePointsCreators.LandformSelection

@@ -1,4 +1,3 @@
-using JalmeDor.Core.GIS.Models.Polygrids;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 using System.Linq;
 

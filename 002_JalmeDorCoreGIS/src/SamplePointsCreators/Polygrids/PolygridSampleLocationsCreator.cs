@@ -1,8 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;
 using JalmeDor.Core.GIS.EsriTools;
-using JalmeDor.Core.GIS.Models.Polygrids;
-using JalmeDor.Core.GIS.Models.Rasters;
 using JalmeDor.Core.GIS.SamplePointsCreators.LandformSelection;
 using JalmeDor.Core.GIS.SamplePointsCreators.Polygrids;
 using JalmeDor.Core.GIS.WaterFlow;

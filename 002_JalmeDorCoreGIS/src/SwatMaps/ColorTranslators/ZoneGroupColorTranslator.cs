@@ -1,4 +1,4 @@
-using WelteToPCL.Helper;
+using CropRecordsPCL.Helper;
 using SkiaSharp;
 using JalmeDor.Core.GIS.KML;
 

@@ -1,4 +1,4 @@
-using WelteToPCL.Helper;
+using CropRecordsPCL.Helper;
 using JalmeDor.Core.GIS.WaterFlow;
 
 namespace JalmeDor.Core.GIS.WaterFlow.Exporters

@@ -1,4 +1,3 @@
-using JaldaRen.WelteToClientDB.Entities;
 using Microsoft.Extensions.DependencyInjection;
 using JalmeDor.Core;
 using JalmeDor.Core.Login;

@@ -1,4 +1,4 @@
-using WelteToPCL;
+using CropRecordsPCL;
 using JaldaRen.JalmeDorLogins;
 using System.Collections.Concurrent;
 using JalmeDor.Core.Login;

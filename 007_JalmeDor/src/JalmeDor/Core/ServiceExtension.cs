@@ -1,6 +1,6 @@
 using JaldaRen.JalmeDorLogins;
-using WelteToPCL;
-using WelteToPCL.Login;
+using CropRecordsPCL;
+using CropRecordsPCL.Login;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using JalmeDor.Core.Login;

@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using System;
 using System.Linq;
 using CropRecordsPCL.Nutrients;
+using RenraTec.Reports;
 
 /// <summary>
 /// Numeric fields are XmlIgnore'd and exposed as preformatted strings, so the report receives

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using CropRecordsPCL.Reports;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Models
 {

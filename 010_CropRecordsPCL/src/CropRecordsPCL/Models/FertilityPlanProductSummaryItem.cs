@@ -1,4 +1,3 @@
-using CropRecordsPCL.Constants;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Nutrients;
 using System.Xml.Serialization;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Constants;
 using CropRecordsPCL.Helper;
 using System.Xml.Serialization;
 

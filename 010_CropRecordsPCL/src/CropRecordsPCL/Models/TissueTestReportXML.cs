@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Models
 {

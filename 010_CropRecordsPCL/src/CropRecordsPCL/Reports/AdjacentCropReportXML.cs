@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Linq;
 using CropRecordsPCL.Models;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

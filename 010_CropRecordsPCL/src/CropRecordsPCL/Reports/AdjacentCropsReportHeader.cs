@@ -1,4 +1,3 @@
-using CropRecordsPCL.Crypto;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsPCL.Reports

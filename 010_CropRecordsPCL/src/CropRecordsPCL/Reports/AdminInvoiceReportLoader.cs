@@ -1,12 +1,10 @@
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CropRecordsPCL.Exceptions;
 
 namespace CropRecordsPCL.Reports
 {

@@ -1,10 +1,11 @@
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using RenraTec.CSV;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

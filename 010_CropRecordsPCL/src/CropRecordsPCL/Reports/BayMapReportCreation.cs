@@ -3,7 +3,6 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Reports;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Sync.Manager;
 
 using System.Xml.Serialization;
 

@@ -1,12 +1,11 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Crypto;
 using System.Collections.Generic;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Sync.Manager;
 
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -1,6 +1,5 @@
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Sync.Manager;
 using System;
 using System.IO;
 

@@ -1,8 +1,5 @@
-using CropRecordsPCL.Alerts.Action;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Nutrients;
-using CropRecordsPCL.Processors;
-using CropRecordsPCL.SoilSamples;
 using System;
 using System.Collections.Generic;
 

@@ -1,13 +1,9 @@
 #region Using
-
-using CropRecordsPCL.CSV;
-using CropRecordsPCL.Mapping;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
-using CropRecordsPCL.SoilSamples;
-using CropRecordsPCL.Taxonomy;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 #endregion
 
 namespace CropRecordsPCL.Reports

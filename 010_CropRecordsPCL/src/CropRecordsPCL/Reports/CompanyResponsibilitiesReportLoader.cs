@@ -1,4 +1,3 @@
-using CropRecordsPCL.Alerts.Action;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;

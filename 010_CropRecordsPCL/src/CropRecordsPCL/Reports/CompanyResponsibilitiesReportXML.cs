@@ -1,11 +1,9 @@
 #region Using
-
-
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
-using CropRecordsPCL.SwatConstants;
 using System.Xml.Serialization;
+using RenraTec.CSV;
+using RenraTec.Reports;
 
 #endregion
 

@@ -2,6 +2,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using System;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

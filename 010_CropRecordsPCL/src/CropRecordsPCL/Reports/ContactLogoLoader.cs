@@ -1,4 +1,3 @@
-using CropRecordsPCL.Alerts.Action;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using System;

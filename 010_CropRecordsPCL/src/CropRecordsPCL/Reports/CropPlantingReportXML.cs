@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Helper;
 using System.IO;
+using RenraTec.Reports;
 
 
 namespace CropRecordsPCL.Reports

@@ -8,6 +8,7 @@ using System.IO;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Reports;
 using System.Runtime.InteropServices;
+using RenraTec.Reports;
 
 
 namespace CropRecordsPCL.Reports

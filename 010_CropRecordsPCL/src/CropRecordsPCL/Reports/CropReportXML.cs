@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using CropRecordsPCL.Reports;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Helper;
+using RenraTec.Reports;
 
 
 

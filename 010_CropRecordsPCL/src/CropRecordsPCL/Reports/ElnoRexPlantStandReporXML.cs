@@ -2,6 +2,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.ElnoRex;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -2,6 +2,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 
 namespace CropRecordsPCL.Reports

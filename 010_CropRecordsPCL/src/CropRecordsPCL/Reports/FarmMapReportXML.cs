@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using CropRecordsPCL.ValueTypes;
 using System.Xml.Serialization;
 
 namespace CropRecordsPCL.Reports

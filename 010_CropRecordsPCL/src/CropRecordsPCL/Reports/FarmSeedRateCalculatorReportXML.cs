@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using System.Collections.Generic;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using CropRecordsPCL.Models;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -1,13 +1,11 @@
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperation;
-using CropRecordsPCL.PermissionChecks;
 using System.IO;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CropRecordsPCL.ErrorHandling;
 namespace CropRecordsPCL.Reports
 {
  /// <summary>

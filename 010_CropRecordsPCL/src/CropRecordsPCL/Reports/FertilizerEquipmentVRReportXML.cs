@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -7,6 +7,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperation;
 using CropRecordsPCL.Models.Spraying.FieldOperationProduct;
 using CropRecordsPCL.Helper;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

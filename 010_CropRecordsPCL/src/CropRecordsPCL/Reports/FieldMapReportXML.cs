@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
+using RenraTec.Reports;
 
 // ##XML------------------------------------------------------------------------------------##
 // ##XML When you change class, change the Resource file used.                             ##

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using CropRecordsPCL.Helper;
+using RenraTec.Reports;
 
 // ##XML------------------------------------------------------------------------------------##
 // ##XML When you change class, change the Resource file used.                             ##

@@ -1,4 +1,5 @@
 using System.Xml.Linq;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports;
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using CropRecordsPCL.Models.SoilTest;
+using CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -2,6 +2,7 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Diagnostics;
 using System.IO;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports;
 

@@ -6,6 +6,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.SoilSurvey;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

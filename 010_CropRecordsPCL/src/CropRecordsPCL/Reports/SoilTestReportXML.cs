@@ -4,6 +4,8 @@ using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using CropRecordsPCL.Models;
 using static CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
+using CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -9,6 +9,7 @@ using static CropRecordsPCL.Models.SoilTest.SoilTestFieldArea.SoilTestFieldAreaN
 using static CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
 using static CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator.SoilTestGraphGenerator;
 using static CropRecordsPCL.SwatMaps.SwatMapColors;
+using CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
 
 namespace CropRecordsPCL.Reports
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

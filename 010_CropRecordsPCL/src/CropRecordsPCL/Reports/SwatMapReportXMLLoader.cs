@@ -2,6 +2,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using System;
 using System.Collections.Generic;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

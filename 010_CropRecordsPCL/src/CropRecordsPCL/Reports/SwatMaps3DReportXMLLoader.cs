@@ -4,6 +4,7 @@ using SkiaSharp;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -1,5 +1,6 @@
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using CropRecordsPCL.Models;
 using System.Xml.Serialization;
-using CropRecordsPCL.Serializer;
+using RenraTec.Reports;
 
 
 namespace CropRecordsPCL.Reports

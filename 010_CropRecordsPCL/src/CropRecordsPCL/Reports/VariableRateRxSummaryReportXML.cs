@@ -1,5 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Nutrients;
 using CropRecordsPCL.Reports;
@@ -10,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports;
 

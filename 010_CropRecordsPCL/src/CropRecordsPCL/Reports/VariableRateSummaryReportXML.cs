@@ -4,6 +4,7 @@ using CropRecordsPCL.Reports.ReportComponents;
 using Scrutor;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports;
 

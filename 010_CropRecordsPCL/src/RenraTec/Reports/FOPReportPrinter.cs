@@ -7,6 +7,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Xml;
 using System.Xml.Xsl;
+using CropRecordsPCL;
 
 #nullable disable
 namespace RenraTec.Reports

@@ -1,9 +1,11 @@
 using RenraTec;
-using RenraTec.Helper;
 using RenraTec.Models;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Reports;
 
 #nullable disable
 namespace RenraTec.Reports

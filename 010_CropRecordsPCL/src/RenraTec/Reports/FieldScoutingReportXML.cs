@@ -1,6 +1,8 @@
 using RenraTec.Models;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Reports;
 
 #nullable disable
 namespace RenraTec.Reports

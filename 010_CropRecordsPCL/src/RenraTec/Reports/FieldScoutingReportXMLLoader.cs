@@ -1,10 +1,12 @@
 using RenraTec;
-using RenraTec.Helper;
 using RenraTec.Models;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Reports;
 
 #nullable disable
 namespace RenraTec.Reports

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
+using CropRecordsPCL.Models;
 
 #nullable disable
 namespace RenraTec.Reports

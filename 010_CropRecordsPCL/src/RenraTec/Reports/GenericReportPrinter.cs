@@ -2,6 +2,7 @@ using RenraTec;
 using System;
 using System.IO;
 using System.Reflection;
+using CropRecordsPCL;
 
 #nullable disable
 namespace RenraTec.Reports

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using WelteToWPF;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
 {

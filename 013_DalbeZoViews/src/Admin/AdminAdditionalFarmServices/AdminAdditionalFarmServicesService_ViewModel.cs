@@ -1,7 +1,7 @@
 using System;
-using WelteToPCL.ServerConnection;
+using CropRecordsPCL.ServerConnection;
 using System.Windows.Input;
-using WelteToWPF;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
 {

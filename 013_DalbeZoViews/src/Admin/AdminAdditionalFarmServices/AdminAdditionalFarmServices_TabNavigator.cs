@@ -1,10 +1,8 @@
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Quoting2025;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Windows;

@@ -12,7 +12,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Microsoft.Win32;
-using CropRecordsPCL.CSV;
 
 namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;

@@ -2,10 +2,10 @@ using NodaTime;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using WelteToPCL.ServerConnection;
-using WelteToPCL.Models;
+using CropRecordsPCL.ServerConnection;
+using CropRecordsPCL.Models;
 using System;
-using WelteToWPF;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
 {

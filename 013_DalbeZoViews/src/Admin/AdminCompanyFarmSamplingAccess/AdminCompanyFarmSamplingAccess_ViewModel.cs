@@ -1,11 +1,11 @@
-using WelteToPCL.ServerConnection;
+using CropRecordsPCL.ServerConnection;
 using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using WelteToPCL.Models;
-using WelteToWPF;
+using CropRecordsPCL.Models;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
 {

@@ -1,17 +1,10 @@
-using DalbeZo.Helpers;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.ViewBase;
-using DalbeZo.Resources.AddSend;
-using DalbeZo.Resources.LegacySync.Messaging;
 using CropRecordsClientDB;
 using CropRecordsClientDB_Standard;
 using CropRecordsPCL;
-using CropRecordsPCL.Analytics;
-using CropRecordsPCL.Helper.Logging;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync.GetFarmsForUser;
-using CropRecordsPCL.Sync.GetSchedulerTaskList;
 using CropRecordsWPF;
 using NodaTime;
 using System;

@@ -1,9 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CropRecordsClientDB;
 using DalbeZo.Views.MainWPF.TabbedView;
-using CropRecordsPCL.ErrorHandling;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.ViewModels;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Win32;

@@ -1,12 +1,8 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using DalbeZo.Views.MainWPF.DashView.AddNote;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.ViewModels;
 using CropRecordsWPF;
 using System.Windows.Input;
-using DalbeZo.Views.MainWPF.NewFieldAnalysis;
-using DalbeZo.Views.MainWPF.PrescriptionEditor;
 
 namespace DalbeZo.Views.Admin.AdminTaskBusMessages
 {

@@ -9,8 +9,6 @@ using DalbeZo.Views.Admin.AdminTaskBusMessages;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;
-using CropRecordsWPF.Filter;
-using CropRecordsPCL.Filter;
 using System.Linq;
 
 namespace DalbeZo.Views.Admin.AdminTaskBusMessages

@@ -1,14 +1,8 @@
-using DalbeZo.Views.Admin.AdminTasks;
-using DalbeZo.Views.MainWPF.AnnotationEvaluations;
-using DalbeZo.Views.MainWPF.FieldEvaluationDashboard;
-using DalbeZo.Views.MainWPF.ProgramConfiguration;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.ViewModels;
 using CropRecordsWPF;
-using CropRecordsWPF.Filter;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Windows;

@@ -3,7 +3,6 @@ using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Controls;
 using CropRecordsClientDB;
-using CropRecordsPCL.ViewModels;
 
 namespace DalbeZo.Views.Admin.AdminTaskBusMessages
 {

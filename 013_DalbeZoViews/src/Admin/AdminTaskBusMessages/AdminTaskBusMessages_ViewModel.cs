@@ -9,7 +9,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Admin;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.Models.Admin;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminTaskBusMessages

@@ -1,5 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.ServerConnection;
 using System;
 using System.Collections.Generic;

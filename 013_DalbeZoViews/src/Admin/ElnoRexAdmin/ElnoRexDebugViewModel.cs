@@ -1,6 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.Requests.ElnoRex.RetrieveDateWorkingCoordinates;
-using CropRecordsPCL.Models.Tagging;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.ElnoRex;
 using CropRecordsPCL.ServerConnection.SimpleRequestLog.GetSimpleRequestLogEntriesRequest;

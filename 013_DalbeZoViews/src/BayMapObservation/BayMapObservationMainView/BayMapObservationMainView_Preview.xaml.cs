@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using DalbeZo.Views.BayMapObservation;
 using CropRecordsClientDB;
 using CropRecordsPCL.GIS;
-using BRAMETOR_CropRingIrrigation.Core;
 
 namespace DalbeZo.Views.BayMapObservation.BayMapObservationMainView
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using CropRecordsClientDB;
-using CropRecordsClientDB.ViewModels;
 using System.Windows;
 using System.IO;
 using Microsoft.Win32;

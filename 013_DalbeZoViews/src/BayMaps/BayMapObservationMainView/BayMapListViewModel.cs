@@ -1,11 +1,8 @@
-using CropRecordsClientDB.PLWeather;
 using CropRecordsWPF;
 using NetTopologySuite.Geometries;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using JalmeDor.Views;
-using JalmeDor.Core.Reports.SoilMaps.Delineations;
 using CropRecordsClientDB;
 
 namespace DalbeZo.Views.BayMaps.BayMapObservationMainView

@@ -1,11 +1,8 @@
-using JalmeDor.Core.Reports.SoilMaps;
 using System.Windows;
 using NetTopologySuite.Geometries;
 using CropRecordsPCL.Models;
-using CropRecordsClientDB.PLWeather;
 using System.Windows.Controls;
 using Size = System.Drawing.Size;
-using JalmeDor.Views;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.BayMaps.BayMapObservationMainView

@@ -1,4 +1,3 @@
-using CropRecordsCore.Models;
 using Microsoft.Extensions.DependencyInjection;
 using Sentry;
 using System;

@@ -1,4 +1,3 @@
-using CropRecordsWPF.Helper;
 using Wpf.Ui.Appearance;
 
 namespace DalbeZo.Views.CropsWPF.CropPlantingControl;

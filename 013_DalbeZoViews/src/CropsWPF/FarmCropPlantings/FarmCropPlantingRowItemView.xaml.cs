@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CropRecordsWPF.Helper;
 using Wpf.Ui.Appearance;
 
 namespace DalbeZo.Views.CropsWPF.FarmCropPlantings

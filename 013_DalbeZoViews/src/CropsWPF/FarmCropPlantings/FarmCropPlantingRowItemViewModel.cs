@@ -4,7 +4,6 @@ using CropRecordsWPF;
 using DalbeZo.Views.CropsWPF.FarmCropPlantings;
 using System;
 using System.Linq;
-using CropRecordsPCL.Colors;
 using System.Globalization;
 
 namespace DalbeZo.Views.CropsWPF.FarmCropPlantings

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using CropRecordsWPF.Helper;
 using CropRecordsWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;

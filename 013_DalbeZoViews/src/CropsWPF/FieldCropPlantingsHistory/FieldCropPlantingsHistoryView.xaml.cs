@@ -1,4 +1,3 @@
-using CropRecordsWPF.Helper;
 using System.Windows;
 using System.Windows.Controls;
 using Wpf.Ui.Appearance;

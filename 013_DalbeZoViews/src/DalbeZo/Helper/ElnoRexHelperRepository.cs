@@ -9,7 +9,6 @@ using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.ElnoRex;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Field.FieldOperation.Dto;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.ElnoRex;
 using CropRecordsPCL.ServerConnection;

@@ -1,5 +1,4 @@
 using GongSolutions.Wpf.DragDrop.Utilities;
-using SolvaNia;
 using ReactiveUI;
 using System;
 using System.Collections.Concurrent;

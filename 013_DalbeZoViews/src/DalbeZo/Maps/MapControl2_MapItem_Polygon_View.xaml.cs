@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS;
-using JalmeDor.Core.Messaging.MapMessages;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;

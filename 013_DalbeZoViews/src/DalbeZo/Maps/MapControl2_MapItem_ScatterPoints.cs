@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS;
-using JalmeDor.Core.Messaging.MapMessages;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;

@@ -1,6 +1,5 @@
 using DalbeZo.Maps;
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.Messaging;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;

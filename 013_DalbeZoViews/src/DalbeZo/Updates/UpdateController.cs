@@ -1,10 +1,8 @@
 using DalbeZo.Views;
-using DalbeZo.Views.MsgBoxes;
 using CropRecordsClientDB;
 using CropRecordsClientDB.Files;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.PipeInformation;
 using CropRecordsPCL.Sync;
 using NLog;
 using System;

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using CropRecordsWPF;
 
 using System.ComponentModel;
-using JalmeDor.Core.Extensibility;
 using CropRecordsCore;
 
 namespace DalbeZo.Views.EditDropDowns.AirDrillTypes

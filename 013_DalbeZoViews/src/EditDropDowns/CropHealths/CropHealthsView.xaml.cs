@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using DalbeZo;
-using JalmeDor.Core.Extensibility;
 using CropRecordsCore;
 using CropRecordsWPF;
 using System.ComponentModel;

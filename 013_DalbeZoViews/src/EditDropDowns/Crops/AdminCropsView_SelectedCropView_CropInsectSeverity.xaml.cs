@@ -1,7 +1,5 @@
-using DalbeZo.CopyPaste;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.Models.T3;
 using System.Windows.Input;
 using System;
 using CropRecordsWPF;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.Base;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models.Crops;
 using CropRecordsPCL.ServerConnection;

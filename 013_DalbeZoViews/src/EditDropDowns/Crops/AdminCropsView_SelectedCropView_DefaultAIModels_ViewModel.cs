@@ -1,4 +1,3 @@
-using DalbeZo.Views.Base;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models.Crops;

@@ -6,12 +6,10 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using DalbeZo.CopyPaste;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.EditDropDowns.Crops;

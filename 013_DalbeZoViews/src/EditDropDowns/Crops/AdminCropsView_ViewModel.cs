@@ -9,11 +9,9 @@ using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Threading;
-using JalmeDor.Core.Extensibility;
 using System.ServiceProcess;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsCore;
-using CropRecordsWPF.Helper;
 
 
 namespace DalbeZo.Views.EditDropDowns.Crops

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using SRDICommon;
 
 namespace DalbeZo.Views.EditDropDowns.FertilizerMeterTypes
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using SRDICommon;
 
 namespace DalbeZo.Views.EditDropDowns.FertilizerRateUnits;
 

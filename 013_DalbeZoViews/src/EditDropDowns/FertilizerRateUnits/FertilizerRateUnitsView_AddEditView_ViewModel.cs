@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using SRDICommon;
 
 namespace DalbeZo.Views.EditDropDowns.FertilizerRateUnits
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Windows.Controls;
-using DalbeZo.Services.ProductsTree;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using DalbeZo.Core.ElnoRexConnect.ViewModels;
-using DalbeZo.Core.ElnoRexConnect.Views;
 using Wpf.Ui.Appearance;
 using UserControl = System.Windows.Controls.UserControl;
 

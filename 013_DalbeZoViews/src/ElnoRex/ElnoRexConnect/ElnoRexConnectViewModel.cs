@@ -3,7 +3,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.ElnoRex;
 using DalbeZo.Views.ElnoRex.ElnoRexSearchCompanies;
 using CropRecordsClientDB;
-using CropRecordsPCL.EventQue;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.ElnoRex;

@@ -1,11 +1,7 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Attributes;
-using CropRecordsPCL.DataTransferObjects;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.ServerConnection.Projects;
-using CropRecordsPCL.ServerConnection.SRDI;
 using CropRecordsPCL.ServerConnection.ElnoRex;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;

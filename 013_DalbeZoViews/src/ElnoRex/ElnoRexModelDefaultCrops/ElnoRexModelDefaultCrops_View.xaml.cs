@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using CropRecordsClientDB;
 using Wpf.Ui.Appearance;
 using CropRecordsPCL.ServerConnection.ElnoRex;
-using DalbeZo.ActiveUser;
 using CropRecordsPCL.Models.ElnoRex;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;

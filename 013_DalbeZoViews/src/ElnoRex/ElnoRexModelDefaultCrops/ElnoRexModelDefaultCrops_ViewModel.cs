@@ -6,7 +6,6 @@ using System.Windows.Input;
 using CropRecordsClientDB;
 using Wpf.Ui.Appearance;
 using CropRecordsPCL.ServerConnection.ElnoRex;
-using DalbeZo.ActiveUser;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using DalbeZo.WPF_Converters;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;

@@ -4,7 +4,6 @@ using CropRecordsWPF;
 using Microsoft.Win32;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL.Reports;
-using DalbeZo.ReportsWPF;
 
 namespace DalbeZo.Views.FarmView.Crops
 {

@@ -12,7 +12,6 @@ using CropRecordsWPF;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Reports;
-using DalbeZo.ReportsWPF;
 
 
 namespace DalbeZo.Views.FarmView.Crops

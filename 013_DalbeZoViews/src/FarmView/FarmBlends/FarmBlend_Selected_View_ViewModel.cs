@@ -6,7 +6,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Fertilizer.BlendFertilizer;
 using CropRecordsPCL.Nutrients;
 using CropRecordsWPF;
-using CropRecordsWPF.DataGridRows;
 using OxyPlot;
 using JalmeDor.Core.Domain.BlendSolver;
 using System;

@@ -1,11 +1,8 @@
 using System.ComponentModel;
-using DalbeZo.Controls;
-using DalbeZo.Views.Controls.DesktopControlsPrinting;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using Xceed.Wpf.Toolkit;
-using XceedViews;
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF;
 

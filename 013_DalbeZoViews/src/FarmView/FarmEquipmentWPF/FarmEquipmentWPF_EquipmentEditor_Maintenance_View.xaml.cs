@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using DalbeZo.Controls;
-using DalbeZo.Views.Controls.DesktopControlsPrinting;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;

@@ -1,7 +1,4 @@
-using DalbeZo.Controls;
-using DalbeZo.Views.Controls.DesktopControlsPrinting;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Equipments;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using OxyPlot;
@@ -10,7 +7,6 @@ using OxyPlot.Axes;
 using OxyPlot.Series;
 using Xceed.Wpf.Toolkit;
 using static DalbeZo.Views.Controls.DesktopControlsPrinting.HelperClasses.PrintHelper;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF;
 

@@ -7,13 +7,10 @@ using System.Windows.Input;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using CropRecordsClientDB;
-using DalbeZo.Views.Client;
 using Microsoft.Extensions.DependencyInjection;
-using DalbeZo.Views.FarmView.FarmOperationEditorWPF;
 using DalbeZo.Views.FarmView.FarmEquipmentWPF;
 using DalbeZo.Views.FarmView.SeedingEquipment;
 using DalbeZo.Views.FarmView.FertilizingEquipment;
-using CropRecordsClientReports;
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using CropRecordsClientReports;
 using FontAwesome.WPF;
-using SwatCommon;
 
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF

@@ -1,23 +1,10 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
 using CropRecordsPCL.Models;
-using CropRecordsWPF.Models;
-using DalbeZo.Users;
-using DalbeZo.Views.Controls.DesktopControlsPrinting;
-using DalbeZo.Views.IconsView;
-using CropRecordsClientDB.Equipments;
-using CropRecordsWPF.Helper;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using DalbeZo.Users.Operators.OperatorTabbedView;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Controls;
-using DalbeZo.Controls.Helper;
-using DalbeZo.Views.DialogScreensView;
-using DalbeZo.Views.MainWPF.DialogScreensView;
-using DalbeZo.Views.Controls.DesktopControlsPrinting.HelperClasses;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF;

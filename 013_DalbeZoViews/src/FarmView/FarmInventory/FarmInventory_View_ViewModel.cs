@@ -6,7 +6,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.FarmView.FarmInventory;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.FileSyncStatus;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using DalbeZo.Views.Placeholders;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

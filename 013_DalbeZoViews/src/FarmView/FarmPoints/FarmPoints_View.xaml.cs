@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.Controllers;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;

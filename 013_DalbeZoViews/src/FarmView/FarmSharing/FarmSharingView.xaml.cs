@@ -1,7 +1,5 @@
 using CropRecordsPCL;
-using DalbeZo.Views.FarmView.FarmPlanning;
 using CropRecordsClientDB;
-using CropRecordsClientDB.ClientDBAdapter;
 using CropRecordsPCL.ServerConnection;
 using Ogr.Net;
 using System.Timers;
@@ -9,7 +7,6 @@ using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using WpfSkeletonControl;
 using CropRecordsPCL.Sync;
 
 namespace DalbeZo.Views.FarmView.FarmSharing

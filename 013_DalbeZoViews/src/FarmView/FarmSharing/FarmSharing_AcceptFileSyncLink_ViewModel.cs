@@ -1,5 +1,3 @@
-using CropRecordsPCL.Misc;
-using DalbeZo.Views.FarmView.FarmPlanning;
 using CropRecordsClientDB;
 using GongSolutions.Wpf.DragDrop;
 using MapsUI;
@@ -29,9 +27,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using DalbeZo.Views.MainWPF.TabbedView;
-using CropRecordsClientDB.ClientDBAdapter;
 using CropRecordsPCL.Sync;
-using GP_ApplicationGateway.Utilities;
 using static CropRecordsClientDB.CropRecordsClientDBDM;
 
 namespace DalbeZo.Views.FarmView.FarmSharing

@@ -1,5 +1,3 @@
-using CropRecordsPCL.Misc;
-using DalbeZo.Views.FarmView.FarmPlanning;
 using CropRecordsClientDB;
 using GongSolutions.Wpf.DragDrop;
 using CropRecordsPCL;
@@ -13,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using DalbeZo.Views.MainWPF.TabbedView;
-using CropRecordsClientDB.ClientDBAdapter;
 
 
 namespace DalbeZo.Views.FarmView.FarmSharing

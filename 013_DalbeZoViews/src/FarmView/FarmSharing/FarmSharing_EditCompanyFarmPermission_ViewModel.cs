@@ -1,4 +1,3 @@
-using CropRecordsWPF.Helper;
 using CropRecordsPCL.Sync;
 using GongSolutions.Wpf.DragDrop;
 using CropRecordsWPF;

@@ -1,4 +1,3 @@
-using CropRecordsWPF.Helper;
 using System;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;

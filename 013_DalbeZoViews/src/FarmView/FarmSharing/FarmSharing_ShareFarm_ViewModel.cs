@@ -1,6 +1,5 @@
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,21 +1,15 @@
-using CropRecordsPCL.Debugging;
 using CropRecordsClientDB;
 using GongSolutions.Wpf.DragDrop;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Models__EntityFramework__Derived;
-using CropRecordsPCL.Models__People_Derived;
-using CropRecordsPCL.Models__Core;
 using DalbeZo.Views.MainWPF.TabbedView;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using CropRecordsWPF;
-using CropRecordsClientDB.ClientDBAdapter;
 using Microsoft.Extensions.DependencyInjection;
 using NLog;
-using JalmeDor.Views.MainWPF.TabbedView;
 
 
 namespace DalbeZo.Views.FarmView.FarmUsers

@@ -1,5 +1,3 @@
-using CropRecordsPCL.Misc;
-using DalbeZo.Views.FarmView.FarmPlanning;
 using CropRecordsClientDB;
 using Ogr.Net;
 using System.Timers;

@@ -6,12 +6,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using JalmeDor.Core.Extensions;
-using JalmeDor.Core.ViewModels;
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models;
 using CropRecordsPCL;
-using CropRecordsPCL.SwatConstants.VariableRatePrescriptions;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.FarmView.FertilizingEquipment;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using JalmeDor.Core.ViewModels;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;

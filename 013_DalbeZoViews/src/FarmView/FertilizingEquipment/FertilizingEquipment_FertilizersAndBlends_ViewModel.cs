@@ -1,4 +1,3 @@
-using JalmeDor.Core.ViewModels;
 using CropRecordsClientDB;
 
 namespace DalbeZo.Views.FarmView.FertilizingEquipment;

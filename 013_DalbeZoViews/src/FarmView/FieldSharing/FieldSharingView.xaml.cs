@@ -1,5 +1,4 @@
 using DalbeZo.Views.FarmView.Fields;
-using CropRecordsPCL.ScaleDevices;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using System.Windows.Controls;

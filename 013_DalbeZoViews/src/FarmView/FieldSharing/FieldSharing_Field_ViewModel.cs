@@ -1,6 +1,4 @@
-using DalbeZo.Views.MainWPF.Calendar;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.ScaleDevices;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using System;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.IoT.IoT_SensorsView;
 using CropRecordsClientDB;
 using System.Windows;
 

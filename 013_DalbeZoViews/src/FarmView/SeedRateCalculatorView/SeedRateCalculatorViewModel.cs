@@ -1,5 +1,3 @@
-using DalbeZo.Views.FarmView.FieldView.IoT.AddNewModem;
-using DalbeZo.Views.IoT.IoT_SensorsView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.ClientDB;
 using System.ComponentModel;
 
 namespace DalbeZo.Views.FarmView.SeedingEquipment

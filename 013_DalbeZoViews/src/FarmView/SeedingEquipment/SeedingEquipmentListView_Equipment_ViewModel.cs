@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CropRecordsClientDB;
-using CropRecordsApp_Globals.Resources;
 using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Input;

@@ -3,7 +3,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
-using CropRecordsSWATRS;
 using CropRecordsWPF;
 using System;
 using System.Collections.Generic;

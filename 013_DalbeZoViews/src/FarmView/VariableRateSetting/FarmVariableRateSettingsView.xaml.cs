@@ -1,5 +1,3 @@
-using CropRecordsWPF.Views.Helpers;
-using JalmeDor.Core.Helpers;
 using System.Windows;
 using System.Windows.Controls;
 

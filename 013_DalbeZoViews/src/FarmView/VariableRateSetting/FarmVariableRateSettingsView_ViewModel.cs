@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsNotifications;
 using CropRecordsWPF;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.FertilityPlanWPF.FertilityPlanReport;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
@@ -8,11 +7,9 @@ using CropRecordsPCL.Reports;
 using CropRecordsPCL.Reports.CropFertilityPlanReport;
 using CropRecordsPCL.Reports.FertilityPlanReport;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
-using JalmeDor.Core.Reports.Reports.AppliedProductReport;
 using JalmeDor.Core.Reports.Reports.CropFertilityPlanReport;
 using JalmeDor.Core.Reports.Reports.FertilityPlanReport;
 using System;

@@ -1,8 +1,5 @@
-using DalbeZo.Applications.FileSystemApp;
-using DalbeZo.Views.ReportsListWPF;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using SkiaSharp;
 using System.Windows;
 using System.Windows.Controls;
@@ -11,9 +8,6 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 {
     using System.Windows;
     using System.Windows.Controls;
-    using CropRecordsFrameworkDataContexts;
-    using DalbeZo.Applications;
-    using CropRecordsWPF.FormPopout;
 
     public partial class FertilityPlanPrintMenu : UserControl
     {

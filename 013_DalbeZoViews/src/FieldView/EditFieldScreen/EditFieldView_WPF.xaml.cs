@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Device;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Win32;

@@ -1,12 +1,10 @@
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.MainWPF.WindowView;
-using WelteToPCL;
-using WelteToPCL.FileSync;
-using WelteToPCL.Helper;
-using WelteToPCL.Models;
-using WelteToPCL.Models.FileSync;
-using WelteToPCL.RDIModelMapper;
-using WelteToWPF;
+using CropRecordsPCL;
+using CropRecordsPCL.FileSync;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.FileSync;
+using CropRecordsWPF;
 using NLog.LayoutRenderers;
 
 namespace DalbeZo.Views.FieldView.FieldFileHistory

@@ -1,10 +1,9 @@
 using DalbeZo.Views.MainWPF;
-using WelteToPCL.FileSync;
-using WelteToPCL.Helper;
-using WelteToPCL.Models;
-using WelteToPCL.Models.FileSync;
-using WelteToPCL.RDIModelMapper;
-using WelteToWPF;
+using CropRecordsPCL.FileSync;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.FileSync;
+using CropRecordsWPF;
 using System;
 using System.ComponentModel;
 

@@ -1,8 +1,8 @@
-using WelteToPCL;
-using WelteToPCL.FileSync;
-using WelteToPCL.Models;
-using WelteToPCL.Models.FileSync;
-using WelteToWPF;
+using CropRecordsPCL;
+using CropRecordsPCL.FileSync;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.FileSync;
+using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,7 +1,7 @@
-using WelteToPCL;
-using WelteToPCL.Models;
-using WelteToPCL.Models.FileSync;
-using WelteToWPF;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.FileSync;
+using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Controls;
 

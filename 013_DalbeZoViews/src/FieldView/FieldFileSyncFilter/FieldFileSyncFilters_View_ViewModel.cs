@@ -1,14 +1,9 @@
-using DalbeZo.Views.FieldView.FieldWeatherView;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.MainWPF.WindowView;
-using WelteToClientDB;
-using WelteToPCL;
-using WelteToPCL.DataBase;
-using WelteToPCL.DTOConverter;
-using WelteToPCL.Models;
-using WelteToPCL.Models.FileSync;
-using WelteToPCL.RDIModelMapper;
-using WelteToWPF;
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.FileSync;
+using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using System;
@@ -18,7 +13,6 @@ using System.IO;
 using System.Windows;
 using System.Threading.Tasks;
 using DalbeZo.Views.FieldView.FieldFiles;
-using WelteToPCL.Logger;
 
 namespace DalbeZo.Views.FieldView.FieldFileSyncFilter
 {

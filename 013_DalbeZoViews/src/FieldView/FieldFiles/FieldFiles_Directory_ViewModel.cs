@@ -1,10 +1,6 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Auth0;
-using CropRecordsPCL.BLL;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Services.UserInputs.Inputs;
-using CropRecordsPCL.Services.UserInputs;
 using CropRecordsPCL.Models.FileSync;
 using System.ComponentModel;
 using System.IO.Compression;

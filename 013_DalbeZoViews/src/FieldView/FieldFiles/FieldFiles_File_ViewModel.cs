@@ -1,11 +1,7 @@
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
-using CropRecordsPCL.Auth0;
-using CropRecordsPCL.BLL;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Services.UserInputs.Inputs;
-using CropRecordsPCL.Services.UserInputs;
 using CropRecordsPCL.Models.FileSync;
 using System.IO.Compression;
 using System.Windows.Input;

@@ -1,5 +1,3 @@
-using DalbeZo.Views.FieldView.FieldTagMatching;
-using DalbeZo.Views.FieldView.FieldTemperature;
 using CropRecordsWPF;
 using Wpf.Ui.Controls;
 using Xceed.Wpf.Toolkit;

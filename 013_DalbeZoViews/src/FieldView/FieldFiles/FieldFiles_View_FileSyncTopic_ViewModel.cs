@@ -1,16 +1,7 @@
-using DalbeZo.Views.FieldView.FieldTagMatching;
-using DalbeZo.Views.FieldView.FieldTemperature;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
-using CropRecordsPCL.Auth0;
-using CropRecordsPCL.BLL;
-using CropRecordsPCL.BLL_Environmental;
-using CropRecordsPCL.Configuration;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Environmental.Contracts;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.TagMatching.Contracts;
-using CropRecordsPCL.Services.UserInputs;
 using CropRecordsWPF;
 using System.Reactive;
 using System.Reactive.Concurrency;
@@ -32,21 +23,15 @@ using System.Windows;
 using NLog;
 using CropRecordsPCL.Logging;
 using System.Windows.Forms.Integration;
-using GPXLib;
-using DalbeZo.Helpers;
 using Microsoft.AspNetCore.Components.WebView.WindowsForms;
 using CropRecordsPCL.FileSync;
 using FlowDirection = System.Windows.FlowDirection;
 using Microsoft.Extensions.Primitives;
 using Timer = System.Threading.Timer;
-using CropRecordsPCL.Models.Environmental;
 using System.Windows.Forms;
 using System.Reflection.Metadata;
 using MessageBox = System.Windows.MessageBox;
-using CropRecordsPCL.Models.TagMatching;
 using System.Collections.Concurrent;
-using CropRecordsPCL.BLL_Devices;
-using DalbeZo.Views.FieldView.FieldMap.Dialogs.MetaDataPolygonAssignment;
 using System.DirectoryServices.ActiveDirectory;
 
 namespace DalbeZo.Views.FieldView.FieldFiles

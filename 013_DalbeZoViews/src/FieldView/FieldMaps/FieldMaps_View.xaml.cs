@@ -16,7 +16,6 @@ using CropRecordsPCL.Reports;
 
 
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FieldView.FieldMaps
 {

@@ -4,19 +4,14 @@ using DalbeZo.Views.GridFileView.GDW_Analyzer;
 using DalbeZo.Views.GridFileView.GRD_Analyzer;
 using CropRecordsClientDB;
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.GIS.Locus;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Utilities;
 using CropRecordsPCL;
 using CropRecordsWPF;
-using CropRecordsWPF.SharedViews;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.ServerConnection;
 using System.Windows;
-using CropRecordsPCL.ServerConnection.DeviceUsers;
 using SkiaSharp;
-using SRMobileDataManager.Views.VarietyHybrid;
 
 namespace DalbeZo.Views.GridFileView.ColTab_Analyzer {
     [SRDITransient]

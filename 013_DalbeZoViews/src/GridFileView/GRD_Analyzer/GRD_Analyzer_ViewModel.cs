@@ -1,9 +1,6 @@
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.WaypointGrid;
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.GIS.Surfer_Xyz;
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.Utilities;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.CSV;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

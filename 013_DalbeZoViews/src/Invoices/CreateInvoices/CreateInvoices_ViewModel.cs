@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CropRecordsClient;
 using DalbeZo.Views.Invoices.ChargePayments;
 using DalbeZo.Views.Invoices.DataRows;
 using DalbeZo.Views.Invoices.HelperFunctions;
@@ -14,7 +13,6 @@ using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.BillingTiers;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.Logging;
 
 namespace DalbeZo.Views.Invoices.CreateInvoices;

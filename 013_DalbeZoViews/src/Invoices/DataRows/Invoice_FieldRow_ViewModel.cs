@@ -1,10 +1,8 @@
-using DalbeZo.Properties;
 using DalbeZo.Views.Invoices.HelperFunctions;
 using CropRecordsPCL.Enums;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using SoilEC.Client;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using DalbeZo.Views.Invoices.HelperFunctions;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
-using DalbeZo.Views.Invoices.InvoiceViews;
 using CropRecordsWPF;
 using System.Reactive.Subjects;
 using System.Windows.Input;

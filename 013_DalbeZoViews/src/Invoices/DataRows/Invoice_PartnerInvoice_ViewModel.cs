@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
 using System.Windows;
-using CropRecordsManager.ValueLists;
 using CropRecordsWPF;
 using DalbeZo.Views.Invoices.HelperFunctions;
 using CropRecordsPCL.Models;

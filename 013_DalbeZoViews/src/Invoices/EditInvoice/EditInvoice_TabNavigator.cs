@@ -1,7 +1,6 @@
 using DalbeZo.Views.Invoices.DataRows;
 using DalbeZo.Views.Invoices.HelperFunctions;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.MainWPF.TabbedView.DocumentViewModels;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;

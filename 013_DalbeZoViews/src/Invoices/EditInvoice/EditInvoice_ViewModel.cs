@@ -8,18 +8,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DalbeZo.Annotations;
 using DalbeZo.Views.Invoices.ChargePayments;
 using DalbeZo.Views.Invoices.DataRows;
 using DalbeZo.Views.Invoices.HelperFunctions;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Invoices.InvoiceCharges.FarmCharges;
-using CropRecordsPCL.Models.Invoices.InvoiceCharges.FieldCharges;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.Logging;
 
 namespace DalbeZo.Views.Invoices.EditInvoice;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using GongSolutions.Wpf.DragDrop;
 using System.Windows;
-using DalbeZo.Views.Invoices.InvoicePriceLists.EditInvoicePriceLists;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.InvoicesServerRequests.PriceLists;
 using CropRecordsPCL.ServerConnection.PriceLists;

@@ -11,7 +11,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Interface;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Invoices;
 using CropRecordsPCL.ServerConnection;

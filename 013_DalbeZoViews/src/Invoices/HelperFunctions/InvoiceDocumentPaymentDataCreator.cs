@@ -1,6 +1,5 @@
 using CropRecordsPCL.Helper;
 using CropRecordsServerDB_Standard.Models.Invoices.InvoicePricing.InvoicePriceLists;
-using CropRecordsServerDB_Standard.Modules.Tables.Invoices.Invoice._Charge;
 
 namespace DalbeZo.Views.Invoices.HelperFunctions;
 

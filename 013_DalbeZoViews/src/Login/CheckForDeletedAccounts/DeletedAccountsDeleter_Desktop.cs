@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using DalbeZo.Login;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB.Sync;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using CropRecordsClientDB;
-using DalbeZo.Views.UserView.Windows;
 using DalbeZo.Views.MainWPF;
 using CropRecordsPCL.Reports;
 

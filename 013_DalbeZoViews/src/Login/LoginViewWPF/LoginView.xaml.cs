@@ -2,15 +2,11 @@ using System.Windows;
 using System.Windows.Controls;
 
 using DalbeZo.Views.Login;
-using DalbeZo.Controls;
 using CropRecordsClientDB;
-using DalbeZo.Views.Google;
 using CropRecordsPCL;
-using DalbeZo.Views.UserView.Windows;
 
 
 using DalbeZo.Views.MainWPF;
-using DalbeZo.Views.Setup;
 using System.Security.Permissions;
 
 using CropRecordsPCL.Reports;

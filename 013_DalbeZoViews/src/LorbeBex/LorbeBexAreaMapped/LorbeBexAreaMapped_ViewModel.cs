@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync.ElnoRex.GetAdminElnoRexAreaMapped;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.MainWPF.MainWindow_ViewModel;
 using System.Windows;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexConnect

@@ -1,15 +1,13 @@
-using WelteToApp_Shared;
 using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.LorbeBex.LorbeBexConnect;
 using DalbeZo.Views.LorbeBex.LorbeBexMap;
-using DalbeZo.Views.LorbeBexViewersEditor;
-using WelteToClientDB;
-using WelteToPCL;
-using WelteToPCL.Helper;
-using WelteToPCL.Models;
-using WelteToPCL.ServerConnection;
-using WelteToPCL.Sync;
-using WelteToWPF;
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.ServerConnection;
+using CropRecordsPCL.Sync;
+using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Controls;
 

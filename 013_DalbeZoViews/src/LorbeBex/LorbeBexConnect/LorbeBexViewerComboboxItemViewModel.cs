@@ -1,8 +1,6 @@
 using DalbeZo.Views.FileDownload;
 using System;
 using GongSolutions.Wpf.DragDrop;
-using DalbeZo.Messages.CropRecordsTabbedView;
-using DalbeZo.Views.CropRecordsTabbedView.Messages;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.FileDownloads;

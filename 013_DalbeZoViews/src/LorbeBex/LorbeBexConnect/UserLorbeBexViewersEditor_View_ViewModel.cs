@@ -3,7 +3,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using CropRecordsWPF.Helper;
 using CropRecordsWPF;
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using System;
 using DalbeZo.Views.SWATMaps.ShapeFileExport;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Sync;
 using System.IO;
 using CropRecordsPCL.Models;

@@ -1,4 +1,3 @@
-using CropRecordsWPF.BaseControls;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,7 +1,6 @@
 using DalbeZo.Helper;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using BRAMETOR.Globals.CropRecordsPCL;
 using System;
 using System.ComponentModel;
 using System.Windows.Input;

@@ -1,6 +1,4 @@
 using CropRecordsClientDB;
-
-using DalbeZo.Views.PopupScreens;
 using CropRecordsWPF;
 using System;
 

@@ -1,5 +1,3 @@
-using DalbeZo.Views.Reports.TestedProductsReportScreen;
-using DalbeZo.Views.RxSheets.RxSheetReport;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 

@@ -1,6 +1,4 @@
-using DalbeZo.Views.DatabaseSync;
 using DalbeZo.Views.FarmView;
-using DalbeZo.Views.FarmView.FarmEquipment;
 using DalbeZo.Views.FarmView.FarmOverview;
 using CropRecordsClientDB;
 using CropRecordsPCL;

@@ -1,5 +1,4 @@
 using DalbeZo.Views.FarmView.FarmInventory;
-using DalbeZo.Views.FarmView.FarmInventory.Dialogs;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;

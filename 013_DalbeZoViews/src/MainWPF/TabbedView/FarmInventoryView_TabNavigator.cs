@@ -1,6 +1,4 @@
 using DalbeZo.Views.FarmView.FarmInventory;
-using DalbeZo.Views.FarmView.FarmInventory.Dialogs;
-using DalbeZo.Views.WPF.DialogView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;

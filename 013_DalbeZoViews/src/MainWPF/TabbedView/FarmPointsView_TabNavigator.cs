@@ -1,5 +1,4 @@
 using DalbeZo.Views.FarmView.FarmPoints;
-using DalbeZo.Views.WPF.DialogView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;

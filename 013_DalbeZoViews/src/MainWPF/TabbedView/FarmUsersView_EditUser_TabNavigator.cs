@@ -1,5 +1,4 @@
 using DalbeZo.Views.FarmView.FarmUsers;
-using DalbeZo.Views.FarmView.FarmUsers.Dialogs;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using GeoLibrary.Model;

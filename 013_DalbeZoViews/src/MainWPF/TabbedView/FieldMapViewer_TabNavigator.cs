@@ -1,5 +1,4 @@
 using DalbeZo;
-using DalbeZo.Views.Admin.FieldMapViewer;
 using CropRecordsClientDB;
 using Microsoft.Extensions.DependencyInjection;
 using System;

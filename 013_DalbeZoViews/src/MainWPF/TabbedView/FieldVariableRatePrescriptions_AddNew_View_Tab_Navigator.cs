@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using DalbeZo.Views.Fields.FieldVariableRatePrescriptionsView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;

@@ -1,5 +1,4 @@
 using System;
-using DalbeZo.Views.Fields.FieldVariableRatePrescriptionsView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;

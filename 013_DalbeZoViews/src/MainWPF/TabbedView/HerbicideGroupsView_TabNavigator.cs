@@ -2,7 +2,6 @@ using DalbeZo.Views.EditDropDowns.HerbicideGroups;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;
-using JalmeDor.Core.Blazor.Platforms.MapView;
 using System;
 
 namespace DalbeZo.Views.MainWPF.TabbedView

@@ -2,8 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
-using JalmeDor.Core.CropRecordsWPF.ViewModel;
-using JalmeDor.Core.Logistics.Location;
 using DalbeZo.Views.JD;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;

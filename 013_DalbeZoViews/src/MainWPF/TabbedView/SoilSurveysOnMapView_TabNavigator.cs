@@ -1,4 +1,3 @@
-using DalbeZo.Views.Sales.DistrictSalesInsightScreen;
 using DalbeZo.Views.SoilSurvey.SoilSurveyMap;
 using Microsoft.Extensions.DependencyInjection;
 using System;

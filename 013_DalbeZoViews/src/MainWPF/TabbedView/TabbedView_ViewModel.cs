@@ -5,8 +5,6 @@ using System.ComponentModel;
 using CropRecordsWPF;
 using System.Windows.Input;
 using CropRecordsClientDB;
-using DalbeZo.Views.MainWPF.HomeScreen;
-using JalmeDor.Core.CropRecordsWPF.ViewModel;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

@@ -1,5 +1,3 @@
-using DalbeZo.Classes;
-using DalbeZo.Windows;
 using DalbeZo.Views.UserView.UserEditPassword;
 
 using CropRecordsClientDB;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.VariableRate.VariableRatePrescriptionCalculationResult;
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models.VariableRate;
 using Microsoft.Extensions.Logging;

@@ -1,7 +1,4 @@
 #pragma warning disable WFO5001
-
-using DalbeZo.ViewModels;
-using CropRecordsClientDB.Structs;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,4 +1,3 @@
-using DalbeZo.Views.FarmDocumentView.FarmDocumentAddEditView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;

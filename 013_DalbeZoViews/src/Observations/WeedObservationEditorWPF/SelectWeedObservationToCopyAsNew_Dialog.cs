@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DalbeZo.Views.FileReferences;
 using DalbeZo.Views.Notes;
 
 namespace DalbeZo.Views.Observations.WeedObservationEditorWPF

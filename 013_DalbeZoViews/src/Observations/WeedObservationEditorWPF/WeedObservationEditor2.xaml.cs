@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CropRecordsWPF;
 using CropRecordsClientDB;
 using CropRecordsClientDB_Standard;
-using DalbeZo.Views.FileReferences;
 using DalbeZo.Views.Notes;
 
 

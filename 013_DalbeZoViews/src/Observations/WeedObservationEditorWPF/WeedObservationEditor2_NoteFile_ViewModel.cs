@@ -4,7 +4,6 @@ using System;
 using System.Windows.Input;
 using CropRecordsWPF;
 using CropRecordsClientDB_Standard;
-using DalbeZo.Views.FileReferences;
 using System.Windows.Forms;
 
 

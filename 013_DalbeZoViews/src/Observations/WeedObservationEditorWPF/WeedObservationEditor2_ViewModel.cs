@@ -1,4 +1,3 @@
-using DalbeZo.GPS;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;

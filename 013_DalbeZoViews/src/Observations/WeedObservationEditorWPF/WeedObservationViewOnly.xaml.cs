@@ -1,5 +1,3 @@
-using DalbeZo.Views.Calendar;
-using DalbeZo.Views.Scouting;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;

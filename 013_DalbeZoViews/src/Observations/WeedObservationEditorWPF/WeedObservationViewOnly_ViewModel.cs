@@ -1,10 +1,8 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB_Standard.Utils;
 using CropRecordsWPF;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using DalbeZo.Views.Calendar;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using DalbeZo.Views.PlantStands.PlantStandObservationList.ViewModel;
-
 namespace DalbeZo.Views.PlantStands.PlantStandObservationList
 {
     public partial class PlantStandObservationList_View : UserControl

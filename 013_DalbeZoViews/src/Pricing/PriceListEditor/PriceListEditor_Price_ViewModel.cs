@@ -1,4 +1,3 @@
-using DalbeZo.Views.Chemical;
 using DalbeZo.Views.MainWPF.TabbedView;
 using System.Windows;
 using CropRecordsClientDB;

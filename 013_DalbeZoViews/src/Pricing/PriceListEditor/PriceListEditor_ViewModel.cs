@@ -6,9 +6,7 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using GeoLibrary.Model;
-using DalbeZo.Views.Chemical;
 using DalbeZo.Views.MainWPF;
-using DalbeZo.Views.WorkOrder;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.Pricing.PriceListEditor

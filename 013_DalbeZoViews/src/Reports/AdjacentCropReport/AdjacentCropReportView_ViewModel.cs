@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using DalbeZo.Views.Map.FarmMap;
-using DalbeZo.Views.Reports.Coverage;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

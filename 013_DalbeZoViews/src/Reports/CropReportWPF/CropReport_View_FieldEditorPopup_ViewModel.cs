@@ -1,6 +1,4 @@
-using CropRecordsClient;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Reports;
 using CropRecordsPCL.Helper;
 using CropRecordsWPF;
 using System.ComponentModel;

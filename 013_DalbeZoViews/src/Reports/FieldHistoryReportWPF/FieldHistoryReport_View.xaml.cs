@@ -1,19 +1,12 @@
-using DalbeZo.Views.Reports.PlantingDateReportWPF;
-using DalbeZo.Views.Reports.WinterSurvivalAnalysisWPF.WinterSurvivalAnalysis_ViewModel;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Report;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.VisualElementModel;
 using CropRecordsWPF;
-using CropRecordsWPF.Report;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Legends;
 using OxyPlot.Series;
 using System.Windows.Controls;
-using DalbeZo.Views.Reports.WinterSurvivalAnalysisWPF;
-using DalbeZo.Views.MapTabMain.RateCalculator;
 
 
 namespace DalbeZo.Views.Reports.FieldHistoryReportWPF {

@@ -12,9 +12,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
 using CropRecordsWPF;
-using CropRecordsXamarin.Android.Views.Reports.ChemicalApplicationReportXamarin;
 using NLog;
-using BRAMETORCommon;
 
 namespace DalbeZo.Views.Reports.GeneralFarmReportWPF
 {

@@ -1,4 +1,3 @@
-using CropRecordsWPF.Helper;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.Reports.PlantStandAddNewReport;
 using DalbeZo.Views.Reports.PlantStandsWPFMainView;
 using CropRecordsClientDB;
 using CropRecordsPCL.Helper;

@@ -1,5 +1,4 @@
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.Reports.PlantStandAddNewReport;
 using DalbeZo.Views.Reports.PlantStandAddObservationToReport;
 using DalbeZo.WPF;
 using CropRecordsClientDB;

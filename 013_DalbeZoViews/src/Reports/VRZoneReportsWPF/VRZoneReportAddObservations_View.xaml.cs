@@ -1,5 +1,3 @@
-using DalbeZo.Controls;
-using DalbeZo.Controls.TaskListControl;
 using CropRecordsClientDB;
 using CropRecordsWPF;
 using System.Windows;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
-using DalbeZo.Properties;
-using CropRecordsDataStorageAccessors;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;

@@ -1,10 +1,7 @@
 #nullable enable
-
-using score.Helpers.Maui;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
-using JalmeDor.Core.Helpers;
 using System.Windows;
 using System.Windows.Controls;
 using ApplicationThemeManager = Wpf.Ui.Appearance.ApplicationThemeManager;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using CropRecordsClientDB.MyExtensions;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Services;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
@@ -17,7 +15,6 @@ using System.Collections.Concurrent;
 using CropRecordsClientDB.Models;
 using CropRecordsWPF;
 using System.Windows.Controls.Primitives;
-using CropRecordsWPF.wizard;
 
 namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
 {

@@ -1,6 +1,5 @@
 using DalbeZo.Views.Reports.VariableRateMapReportWPF;
 using CropRecordsClientDB;
-using CropRecordsPCL.DIAbstractions;
 using System;
 
 namespace DalbeZo.Views.Reports.VariableRateMapReportWPF;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.DIAbstractions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,10 +1,7 @@
 #nullable enable
-
-using score.Helpers.Maui;
 using DalbeZo.Helper;
 using CropRecordsClientDB;
 using NLog;
-using JalmeDor.Core.Helpers;
 using System;
 using System.ComponentModel;
 using System.Windows;

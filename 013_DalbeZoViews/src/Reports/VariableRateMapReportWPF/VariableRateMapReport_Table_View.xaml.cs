@@ -1,7 +1,6 @@
 namespace DalbeZo.Views.Reports.VariableRateMapReportWPF {
     using System.Windows;
     using System.Windows.Controls;
-    using CropRecordsWPF.Helper;
     using Wpf.Ui.Appearance;
 
     /// <summary>

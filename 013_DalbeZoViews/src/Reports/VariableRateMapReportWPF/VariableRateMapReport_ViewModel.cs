@@ -1,11 +1,9 @@
-using DalbeZo.Views.FarmsWPF.FarmDetailsAdmin;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using DynamicData;
 using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;

@@ -1,14 +1,11 @@
 using DalbeZo.Views.Reports.VariableRateMapReportWPF.Extensions;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.GIS.Projections;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.VariableRate.Prescriptions;
 using CropRecordsPCL.Prescriptions;
-using CropRecordsPCL.UnitConversion;
-using JalmeDor.Core.Reports.Models;
 using ElreRa.Models;
 using ElreRa.Services;
 using System;

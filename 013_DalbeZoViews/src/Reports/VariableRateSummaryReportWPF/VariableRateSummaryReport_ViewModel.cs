@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsDataStorageAccessors;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;

@@ -3,7 +3,6 @@ using DalbeZo.WPF;
 using CropRecordsClientDB;
 using System.Windows.Controls;
 using DalbeZo.Views.RxandReportsLogistics;
-using CropRecordsWPF.Components;
 using NLog;
 
 namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen

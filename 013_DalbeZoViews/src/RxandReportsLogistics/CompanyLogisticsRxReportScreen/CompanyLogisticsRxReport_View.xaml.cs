@@ -4,7 +4,6 @@ using CropRecordsApp = DalbeZo.App;
 using CropRecordsClientDB;
 using CropRecordsWPF;
 using DalbeZo.Views.RxandReportsLogistics;
-using CropRecordsWPF.Components;
 
 namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 {

@@ -6,21 +6,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using CropRecordsClientDB;
 using System;
-using DalbeZo.Views.MainScreen;
 using DalbeZo.WPF;
 using CropRecordsPCL.Enums;
 using System.Linq;
 using System.Threading.Tasks;
-using CropRecordsClientDB.Desktop;
-using DalbeZo.Helpers.WindowPopup;
-using CropRecordsWPF.Components;
 using System.Windows.Input;
 using DalbeZo.Views.RxandReportsLogistics;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;
-using CropRecordsClientDB.Enums;
-using DalbeZo.Views.EditListRecords;
-using CropRecordsWPF.Helper;
 using NLog;
 
 namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using GongSolutions.Wpf.DragDrop;
-using DalbeZo.ViewModels.SWATMaps.SWATMapsBuilder;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
 {

@@ -1,10 +1,8 @@
 using DalbeZo;
 using DalbeZo.Views;
-using DalbeZo.Views.FieldCrop;
 using DalbeZo.Views.SWATMaps.SWATMapsBuilder;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.FieldRecord;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Sync.CropRecordsServerSync;

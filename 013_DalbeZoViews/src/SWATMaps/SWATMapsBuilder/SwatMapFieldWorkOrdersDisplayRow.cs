@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Input;
-using DalbeZo.Views.Companies;
-using DalbeZo.Views.Farms;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;

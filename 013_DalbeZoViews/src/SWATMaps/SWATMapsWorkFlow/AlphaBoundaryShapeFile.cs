@@ -1,7 +1,6 @@
 using CropRecordsPCL.GIS;
 using GeoAPI.Geometries;
 using GeoLibrary;
-using CropRecordsWPF.MyGeoAPIExtensions;
 using NetTopologySuite.Geometries;
 using NodaTime;
 using OxyPlot;
@@ -9,9 +8,7 @@ using OxyPlot.Wpf;
 using System.Windows;
 using System.Windows.Controls;
 using BitFaster.Caching;
-using DalbeZo.Views.SWATFiles;
 using CropRecordsPCL;
-using CropRecordsPCL.SentryHandler;
 using CropRecordsWPF;
 using System.Printing;
 using System.Windows.Markup;

@@ -1,13 +1,11 @@
 using CropRecordsPCL.GIS;
 using GeoAPI.Geometries;
 using GeoLibrary;
-using CropRecordsWPF.MyGeoAPIExtensions;
 using NetTopologySuite.Geometries;
 using NodaTime;
 using OxyPlot;
 using OxyPlot.Wpf;
 using BitFaster.Caching;
-using DalbeZo.Views.SWATFiles;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 {

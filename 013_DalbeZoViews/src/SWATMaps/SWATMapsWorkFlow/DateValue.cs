@@ -1,7 +1,5 @@
 using CropRecordsPCL;
-using CropRecordsPCL.SentryHandler;
 using CropRecordsPCL.LorbeBex;
-using CropRecordsWPF.MyGeoAPIExtensions;
 using GeoLibrary;
 using Microsoft.Win32;
 using NetTopologySuite.Features;
@@ -11,7 +9,6 @@ using OxyPlot;
 using OxyPlot.Wpf;
 using System;
 using BitFaster.Caching;
-using DalbeZo.Views.SWATFiles;
 using CropRecordsWPF;
 using System.Printing;
 using System.Windows;
@@ -21,8 +18,6 @@ using Image = System.Windows.Controls.Image;
 using Grid = System.Windows.Controls.Grid;
 using Point = System.Windows.Point;
 using Canvas = System.Windows.Controls.Canvas;
-using DalbeZo.Views.SWATFiles.ViewModelObservationManager.PlotFunctions;
-using DalbeZo.Views.SWATFiles.ViewModelObservationManager;
 using CropRecordsPCL.GIS.SurferGrid;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow

@@ -1,5 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsWPF.Models;
 using NLog.Filters;
 using System;
 using System.ComponentModel;

@@ -1,7 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models.FileSync;
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.QualeVex;
@@ -9,7 +8,6 @@ using CropRecordsPCL.ServerConnection.QualeVex;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.WaterModel.QualeVex2;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using DynamicData;
 using Microsoft.Extensions.Logging;
 using NodaTime;

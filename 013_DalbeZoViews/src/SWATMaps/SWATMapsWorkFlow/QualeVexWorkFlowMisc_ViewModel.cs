@@ -1,13 +1,10 @@
 using DalbeZo.Helper;
 using DalbeZo.Services;
 using DalbeZo.Views.FieldFileSelector;
-using DalbeZo.Views.Helper;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.CSVReadWrite;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Administration;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;

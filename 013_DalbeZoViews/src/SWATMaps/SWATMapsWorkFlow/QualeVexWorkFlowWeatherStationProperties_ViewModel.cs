@@ -8,7 +8,6 @@ using System.Windows.Input;
 using Microsoft.Extensions.Logging;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.ServerConnection;

@@ -1,9 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.GIS.Proj;
-using CropRecordsPCL.Model;
-using CropRecordsPCL.Reports.Models;
-using CropRecordsWinformsUI.UserControlLib;
-using DalbeZo.Reports;
 using CropRecordsWPF;
 using Newtonsoft.Json;
 using System.Windows;

@@ -1,6 +1,3 @@
-using DalbeZo.Common.CustomControls;
-using DalbeZo.Models.Extensions;
-using DalbeZo.ViewModels;
 using DalbeZo.Views.FieldFileSelector;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;

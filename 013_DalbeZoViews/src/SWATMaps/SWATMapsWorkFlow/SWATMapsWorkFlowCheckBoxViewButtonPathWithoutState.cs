@@ -1,4 +1,3 @@
-using DalbeZo.GKADMS;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 {

@@ -1,5 +1,3 @@
-using DalbeZo.GKADMS;
-using GISRuntime;
 
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow

@@ -1,6 +1,4 @@
 using System;
-using GISRuntime;
-using DalbeZo.GKADMS;
 using DalbeZo.Helper;
 using CropRecordsSwatMapsVectorized;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using DalbeZo.GKADMS;
 using DalbeZo.Helper;
 using CropRecordsSwatMapsVectorized;
 using System;

@@ -20,37 +20,21 @@ using GongSolutions.Wpf.DragDrop;
 using System.IO;
 using System.Windows.Controls;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.IFieldAreaCalculator;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.LorbeBex;
 using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.BoundaryGenerator;
 using DalbeZo.Helper;
 using DalbeZo.Views.FieldFileSelector;
-using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.Converter;
-using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.Exporter;
-using CropRecordsPCL.Helper.CSVReadWrite;
-using CropRecordsPCL.Helper.DataValidation;
-using CropRecordsPCL.Helper.Geotools.GIS;
 using CropRecordsPCL.Helper.GenericClassObjects;
 using CropRecordsPCL.GIS.SurferGrid;
 using System.Windows.Media;
 using OxyPlot;
 
 using CropRecordsPCL.GIS;
-using CropRecordsPCL.CoordinateSystems;
-using CropRecordsPCL.Helper.GreatCircleDistance;
 using Xceed.Wpf.Toolkit;
 using CropRecordsClientDB_Standard;
-using DalbeZo.Views.SelectSession;
-using CropRecordsPCL.ServerConnection.WebRequestor;
 using MessageBox = System.Windows.MessageBox;
-using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.BoundaryGenerator.Model;
 using Microsoft.Extensions.DependencyInjection;
-using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.SHPExporter;
-using DalbeZo.Helper.HelperServices;
-using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.SHPExporter.Model;
-using CropRecordsClientDB_Standard.CRClientDB;
-using CropRecordsClientDB_Standard.CRClientDB.Entities;
 
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;

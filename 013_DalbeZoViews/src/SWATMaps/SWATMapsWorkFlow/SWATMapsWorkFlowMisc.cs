@@ -1,6 +1,4 @@
 using DalbeZo.Helper;
-using DalbeZo.Helper.ServiceBus;
-using DalbeZo.Helper.ServiceBus.Messages;
 using DalbeZo.Views.FieldFileSelector;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;

@@ -14,7 +14,6 @@ using CropRecordsSwatMapsVectorized;
 using CropRecordsWPF;
 using Newtonsoft.Json;
 using SkiaSharp;
-using Structure;
 using JalmeDor.Core.GIS.Rasters.ArtifactRemovers;
 using MessageBoxResult = System.Windows.MessageBoxResult;
 

@@ -5,7 +5,6 @@ using DalbeZo.Views.FieldFileSelector;
 using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep;
 using CropRecordsClientDB;
 using CropRecordsClientDB_Standard;
-using CropRecordsClientDB_Standard.SWATMaps;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Helper.MessageBox;

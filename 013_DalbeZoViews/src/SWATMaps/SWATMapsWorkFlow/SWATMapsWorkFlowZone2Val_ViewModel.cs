@@ -1,14 +1,9 @@
-using dalnetix.JalmeDor;
-using DalbeZo.ZoneModel;
 using CropRecordsPCL;
-using CropRecordsPCL.Helper.BasicTypes;
 using CropRecordsPCL.ElnoRex;
-using CropRecordsPCL.SwatMaps.GridUploaderMobile;
 using CropRecordsPCL.SwatMaps.WorkFlow;
 using CropRecordsPCL.ZoneModel;
 using CropRecordsSwatMapsVectorized;
 using Newtonsoft.Json;
-using SWATInstaller;
 using System;
 using System.ComponentModel;
 using System.IO;

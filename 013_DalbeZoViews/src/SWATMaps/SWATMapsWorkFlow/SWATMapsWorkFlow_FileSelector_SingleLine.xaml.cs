@@ -1,4 +1,3 @@
-using CropRecordsPCL.SwatMaps.WorkFlow.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;

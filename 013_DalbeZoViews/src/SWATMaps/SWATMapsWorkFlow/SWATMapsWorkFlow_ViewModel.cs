@@ -1,5 +1,3 @@
-using DalbeZo.GEOWriters;
-using DalbeZo.GlobalSettings;
 using DalbeZo.Views;
 using DalbeZo.Views.FieldFileSelector;
 using DalbeZo.Views.FieldMapsBlazor3D;
@@ -9,14 +7,9 @@ using DalbeZo.Views.Settings;
 using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.Geoprospectors;
 using CropRecordsClientDB;
 using CropRecordsCore.FieldWorkOrder.Adapter;
-using CropRecordsCore.GKStructure.Manual_Conversions;
 using CropRecordsPCL.TD;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Settings;
-using CropRecordsSQLite;
-using CropRecordsWPF.Views.FileExplorer;
-using CropRecordsWPF.Views.FileImport3.FileExplorer;
 using CropRecordsSwatMapsVectorized;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.WindowsAPICodePack.Dialogs;
@@ -30,7 +23,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using Wpf.Ui.Input;
-using CropRecordsCore.ProcessedData.EC.Adapter;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 {

@@ -1,4 +1,3 @@
-using DalbeZo.ViewModels.CropNutrientToolBoxes;
 using CropRecordsPCL.LorbeBex;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;

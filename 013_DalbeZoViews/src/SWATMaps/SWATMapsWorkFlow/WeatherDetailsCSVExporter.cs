@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.CSVReadWrite;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using DalbeZo.Properties;
 using CropRecordsPCL;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;

@@ -1,11 +1,8 @@
 using DalbeZo.Views.SoilSampling.SoilSamplingLogisticsScreen;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Common;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.Company.GetCompanySamplerStatisticsRequest;
-using CropRecordsPCL.ServerConnection.Insert.InsertFieldCheckInRequest;
-using CropRecordsPCL.ServerConnection.SamplerStatistics.GetSamplerStatisticsRequest;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.ConstrainedExecution;

@@ -1,7 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.SwatConstants;
 using CropRecordsWPF;
 using NLog;
 using System;

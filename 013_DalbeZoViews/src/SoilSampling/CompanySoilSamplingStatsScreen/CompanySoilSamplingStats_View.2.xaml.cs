@@ -1,11 +1,8 @@
 using DalbeZo.Views;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.MainWPF.TabbedView.UserControls;
 using DalbeZo.Views.SoilSampling.SoilSamplingLogisticsScreen;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Analytics;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;

@@ -7,8 +7,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.SwatConstants;
-using CropRecordsPCL.Utilities;
 using CropRecordsWPF;
 
 

@@ -2,7 +2,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.SwatConstants;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -15,7 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using NLog;
 using System.Collections.ObjectModel;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models.Login.Contact;
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using DalbeZo.View_Models;
 using DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl;
 using CropRecordsPCL.SoilSurvey;
 using CropRecordsWPF;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Enums;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl

@@ -1,6 +1,5 @@
 using System;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.Files;
 
 namespace DalbeZo.Views.SoilTests.SoilTestFormatDetails
 {

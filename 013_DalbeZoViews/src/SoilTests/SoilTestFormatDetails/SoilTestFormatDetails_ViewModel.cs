@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
-using CropRecordsPCL.Helper.Files;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.SoilTest.Formats;
-using DalbeZo.Views.Settings.ImportFormatters;
 
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsClientDB;

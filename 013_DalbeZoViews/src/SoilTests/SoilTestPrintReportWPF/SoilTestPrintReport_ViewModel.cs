@@ -1,4 +1,3 @@
-using DalbeZo.Models;
 using DalbeZo.Views.Reports;
 using DalbeZo.WPF;
 using CropRecordsClientDB;

@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.Files;
 using CropRecordsPCL.Models;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.SoilTests.SoilTestsCustomReportsWPF
 {

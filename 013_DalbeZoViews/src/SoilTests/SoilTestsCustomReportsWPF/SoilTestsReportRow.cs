@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Helper.Files;
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models;
-using CropRecordsClientDB.DataColumnRestrictions;
-using CropRecordsClientDB.Models.SoilTestsModel;
 
 
 namespace DalbeZo.Views.SoilTests.SoilTestsCustomReportsWPF

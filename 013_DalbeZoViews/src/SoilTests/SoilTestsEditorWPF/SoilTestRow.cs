@@ -1,7 +1,4 @@
-using DalbeZo.Logic;
 using CropRecordsClientDB;
-using CropRecordsDB;
-using CropRecordsLogic;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;

@@ -1,4 +1,3 @@
-using CropRecordsClient.PerformExceptionHelper;
 using CropRecordsClientDB;
 using CropRecordsWPF;
 using OxyPlot;
@@ -8,7 +7,6 @@ using System.Diagnostics;
 using System.Windows.Input;
 using System.Windows;
 using System.Windows.Controls;
-using CropRecordsClientDB.AzureBlob;
 using XCT = Xceed.Wpf.Toolkit;
 using CropRecordsPCL.Models;
 using CropRecordsPCL;

@@ -1,5 +1,3 @@
-using CropRecordsClient.Helper;
-using CropRecordsClient.PerformExceptionHelper;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

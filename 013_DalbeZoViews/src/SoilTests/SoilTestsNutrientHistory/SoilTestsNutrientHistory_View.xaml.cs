@@ -1,8 +1,6 @@
-using CropRecordsClient.PerformExceptionHelper;
 using DalbeZo.WPF;
 using CropRecordsClientDB;
 using CropRecordsPCL.Nutrients;
-using CropRecordsPCL.Nutrients.Thresholds;
 using CropRecordsWPF;
 using OxyPlot;
 using OxyPlot.Annotations;

@@ -6,7 +6,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsWPF;
-using WPFInfragistics;
 using static DalbeZo.WPF.ListColumn;
 using static CropRecordsWPF.ViewModelBase_Manager;
 

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using DalbeZo.Views.SWAT.MapGetView;
-using DalbeZo.Views.SWAT.MapList;
 using CropRecordsWPF;
 using Microsoft.Win32;
 using CropRecordsClientDB_Standard;
@@ -17,9 +15,6 @@ using System.Windows.Threading;
 
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;
-using DalbeZo.Views.Fields.FieldList;
-using CropRecordsClientDB_Standard_GRID;
-using DalbeZo.Views.Fields.MapColorListView;
 
 namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 {

@@ -4,13 +4,6 @@ using CropRecordsWPF;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using System.ComponentModel;
-using DalbeZo.Forms.SRRForms.PrintSampleResultsReportsForms;
-using DalbeZo.Forms.SRRForms;
-using DalbeZo.Forms;
-
-using DalbeZo.Forms.FarmForms_WPF;
-using DalbeZo.Forms.GeneralForms.PagedListForm;
-using DalbeZo.Forms.GeneralForms.InputForms.Irrigations;
 
 namespace DalbeZo.Views.TissueTests.TissueTestPrintReportWPF
 {

@@ -4,10 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using CropRecordsWPF;
 using System.ComponentModel;
-using CropRecords.CustomControls;
 using Settings = DalbeZo.Properties.Settings;
 using Xceed.Wpf.Toolkit;
-using CropRecordsCore.DataSetExtended;
 using Sample_Info_PrintRow = DalbeZo.Core.Presentation.Models.TissueTest.Sample_Info_PrintRow;
 
 namespace DalbeZo.Views.TissueTests.TissueTestSampleIDPrintWPF

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using JalmeDor.Core.Shared.Extensions;
 
 namespace DalbeZo.Views.TissueTests.TissueTestsEditorWPF
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsCore;
 using CropRecordsPCL.Models;

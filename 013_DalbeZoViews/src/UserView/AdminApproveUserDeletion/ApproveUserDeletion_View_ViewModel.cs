@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsCore;
 using CropRecordsPCL.Models;

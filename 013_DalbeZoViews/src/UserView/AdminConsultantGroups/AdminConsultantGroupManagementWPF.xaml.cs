@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using CropRecordsWPF.Converters;
 namespace DalbeZo.Views.UserView.AdminConsultantGroups;
 /// <summary>
 /// Interaction logic for AdminConsultantGroupManagementWPF.xaml

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Threading.Tasks;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Threading.Tasks;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;

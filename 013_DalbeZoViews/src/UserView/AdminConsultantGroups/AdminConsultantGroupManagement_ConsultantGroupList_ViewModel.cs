@@ -4,14 +4,9 @@ using System.Windows.Input;
 using DalbeZo.Views.MainWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsClientDB.WorkSync;
 using CropRecordsPCL;
-using CropRecordsPCL.DataHelpers;
-using CropRecordsPCL.DB;
-using CropRecordsPCL.DBSync;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.SyncItems;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.UserView.AdminConsultantGroups;

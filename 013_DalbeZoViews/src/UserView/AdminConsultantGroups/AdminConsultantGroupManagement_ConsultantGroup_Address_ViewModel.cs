@@ -4,10 +4,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.DBSync;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.SyncItems;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.UserView.AdminConsultantGroups;

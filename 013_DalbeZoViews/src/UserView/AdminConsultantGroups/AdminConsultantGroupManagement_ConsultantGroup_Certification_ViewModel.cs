@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.DB;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;

@@ -2,12 +2,9 @@ using System;
 using DalbeZo.Views.MainWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsClientDB.WorkSync;
 using CropRecordsPCL;
-using CropRecordsPCL.DBSync;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.SyncItems;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.UserView.AdminConsultantGroups;

@@ -3,12 +3,9 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsClientDB.WorkSync;
 using CropRecordsPCL;
-using CropRecordsPCL.DBSync;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.SyncItems;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.UserView.AdminConsultantGroups;

@@ -1,10 +1,8 @@
 using CommunityToolkit.Mvvm.Input;
-using DalbeZo.Messaging;
 using DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess;
 using DalbeZo.Views.Admin.AdminConsultantGroups.RemoveUsers;
 using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.UserView.AdminUserManagement;
-using DalbeZo.Views.UserView.AdminUserManagementV2.Companies;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;

@@ -1,5 +1,4 @@
 using System;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;

@@ -4,7 +4,6 @@ using CropRecordsPCL.Reports;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;
 using System.Text;

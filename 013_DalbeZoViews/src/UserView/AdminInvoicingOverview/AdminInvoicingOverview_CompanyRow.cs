@@ -1,6 +1,5 @@
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
-using CropRecordsPCL.Models.AdminInvoicingOverview;
 using System;
 using System.Windows.Input;
 

@@ -1,12 +1,8 @@
 using DalbeZo.Views.Invoices;
 using DalbeZo.Views.Invoices.CreateInvoices;
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
-using CropRecordsPCL.Models.Quantities.Time.Periods;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.SwatConstants;
 using CropRecordsWPF;
-using CropRecordsWPF.TunnelNavigators;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,12 +1,10 @@
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.UserView.ClimateFieldView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.JohnDeere;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Newtonsoft.Json.Serialization;
-using SyncTableObjects;
 using System;
 using System.ComponentModel;
 using System.Linq;

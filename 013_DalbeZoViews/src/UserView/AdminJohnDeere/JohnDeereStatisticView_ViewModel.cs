@@ -2,8 +2,6 @@ using System;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.Messages.VerifyUserV5;
-using CropRecordsPCL.Messages.WeatherAPI_POC;
 using DalbeZo.Views.MainWPF.TabbedView;
 
 namespace DalbeZo.Views.UserView.AdminJohnDeere

@@ -1,15 +1,9 @@
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.UserView.CropSchedule;
 using CropRecordsClientDB;
-using CropRecordsFileArchiveAccess.StorageReferences.Storables;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
-using CropRecordsWPF.JobServer;
-using CropRecordsWPF.JobServer.Job;
-using CropWPF.GoogleMaps;
 using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;
 

@@ -1,12 +1,9 @@
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.UserView.CropSchedule;
 using CropRecordsClientDB;
-using CropRecordsFileArchiveAccess.StorageReferences.Storables;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropWPF.GoogleMaps;
 using System.Windows.Input;
 
 namespace DalbeZo.Views.UserView.AdminQualeVex

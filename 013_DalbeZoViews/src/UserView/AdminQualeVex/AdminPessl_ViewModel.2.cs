@@ -9,7 +9,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.UserView.AdminQualeVex;

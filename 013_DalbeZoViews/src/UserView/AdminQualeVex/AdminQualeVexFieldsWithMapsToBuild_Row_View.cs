@@ -3,7 +3,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Resources;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.UserView.AdminQualeVex;

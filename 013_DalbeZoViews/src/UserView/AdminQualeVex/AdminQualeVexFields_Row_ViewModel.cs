@@ -3,13 +3,10 @@ using System.Windows;
 using System.Windows.Input;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
-using CropRecordsPCL.AuxiliaryClasses;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Dtos;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Resources;
 
 namespace DalbeZo.Views.UserView.AdminQualeVex;
 

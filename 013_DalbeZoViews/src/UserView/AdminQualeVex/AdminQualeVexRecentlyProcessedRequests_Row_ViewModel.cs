@@ -3,12 +3,9 @@ using System.Windows;
 using System.Windows.Input;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
-using CropRecordsPCL.AuxiliaryClasses;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Dtos;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Resources;
 
 namespace DalbeZo.Views.UserView.AdminQualeVex;
 

@@ -1,4 +1,3 @@
-using CropRecordsKMLClasses;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using System.Windows;

@@ -1,14 +1,11 @@
 using System.ComponentModel;
 using System.Windows.Input;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Views.UserView.FarmCredentials;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Message;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.SQL;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;

@@ -1,4 +1,3 @@
-using DalbeZo.Messaging;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using System;

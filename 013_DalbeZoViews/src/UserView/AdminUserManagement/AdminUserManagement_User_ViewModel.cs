@@ -1,4 +1,3 @@
-using DalbeZo.Messaging;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;

@@ -1,8 +1,5 @@
-using DalbeZo.Messaging;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Service_Code;
 using CropRecordsPCL;
-using CropRecordsPCL.Interop;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using DynamicData;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.ClientConnection;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using System.Windows;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Dynamic;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsCore;
 using CropRecordsPCL;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsCore;
 using CropRecordsPCL;

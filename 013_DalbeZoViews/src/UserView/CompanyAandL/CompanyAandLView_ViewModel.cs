@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Microsoft.Extensions.DependencyInjection;
-using DalbeZo.Resources;
 using CropRecordsClientDB;
 using CropRecordsCore;
 using CropRecordsPCL;

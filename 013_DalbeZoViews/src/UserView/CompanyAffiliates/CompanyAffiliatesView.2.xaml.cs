@@ -1,4 +1,3 @@
-using CropRecordsClient;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;

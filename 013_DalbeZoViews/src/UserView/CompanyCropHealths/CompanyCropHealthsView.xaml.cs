@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using DalbeZo.Views.MainWPF.SettingsView;
 using JalmeDor;
 
 namespace DalbeZo.Views.UserView.CompanyCropHealths

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsCore.DependencyInjection;
 using CropRecordsWPF;
 using System;
 

@@ -6,13 +6,10 @@ using System.Windows;
 using System.Windows.Input;
 using System.IO;
 using CropRecordsClientDB;
-using CropRecordsCore.Extensions;
 using CropRecordsWPF;
-using CropRecordsCore.DependencyInjection;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsCore;
-using CropRecordsCore.Utility;
 
 namespace DalbeZo.Views.UserView.CompanyCropHealths
 {

@@ -2,7 +2,6 @@ using DalbeZo.Views.MainWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsCore;
-using CropRecordsCore.DependencyInjection;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;

@@ -1,7 +1,5 @@
 using DalbeZo.Views.MainWPF;
 using CropRecordsClientDB;
-using CropRecordsCore.DependencyInjection;
-using CropRecordsCore.Utility;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;

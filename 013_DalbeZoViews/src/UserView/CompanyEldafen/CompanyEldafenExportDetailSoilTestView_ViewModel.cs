@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsCore.DependencyInjection;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using System;

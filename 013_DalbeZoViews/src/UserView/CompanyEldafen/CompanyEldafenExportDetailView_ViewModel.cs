@@ -16,7 +16,6 @@ namespace DalbeZo.Views.UserView.CompanyEldafen
 
     using static DalbeZo.Views.UserView.CompanyAccessCodes.CompanyAccessCodesView_ViewModel;
     using static DalbeZo.Views.UserView.ClientDevicePaymentTransactionSettingsView_ViewModel;
-    using DalbeZo.Views.UserView.ClientDevices;
 
     /// <summary>
     /// Transient, so each detail tab gets its own instance and its own export ID.

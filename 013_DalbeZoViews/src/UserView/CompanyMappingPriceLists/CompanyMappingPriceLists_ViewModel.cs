@@ -1,7 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using System;
 using System.ComponentModel;
 using System.Windows;

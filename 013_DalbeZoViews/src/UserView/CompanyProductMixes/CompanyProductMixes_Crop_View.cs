@@ -1,11 +1,9 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.Objects;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using CropRecordsWPF.Helper;
 
 
 namespace DalbeZo.Views.UserView.CompanyProductMixes

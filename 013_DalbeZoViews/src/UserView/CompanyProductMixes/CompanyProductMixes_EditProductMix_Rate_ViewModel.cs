@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.CompanyProductMixes
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using CropRecordsWPF;
-using CropRecordsClient2;
 using CropRecordsClientDB;
 
 namespace DalbeZo.Views.UserView.CompanyProductMixes

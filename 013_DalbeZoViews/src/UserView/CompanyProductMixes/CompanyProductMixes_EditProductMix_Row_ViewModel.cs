@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

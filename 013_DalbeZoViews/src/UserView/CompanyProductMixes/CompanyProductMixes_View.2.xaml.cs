@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using CropRecordsWPF;
-using CropRecordsClient2;
 
 namespace DalbeZo.Views.UserView.CompanyProductMixes
 {

@@ -5,7 +5,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.Company.CompanyDefaultSoilTestFormat;
 using CropRecordsPCL.Reports;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.SwatConstants.SoilTests;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using Microsoft.Win32;

@@ -7,7 +7,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using CropRecordsClientDB;
-using CropRecordsWPF.Helper;
 using CropRecordsClientDB.Models.VariableRate;
 
 namespace DalbeZo.Views.UserView.CompanyVRCropTypes;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using CropRecordsClientDB;
-using CropRecordsWPF.Helper;
 using CropRecordsWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using JalmeDor.Core.GIS.Models.Polygrids;
-using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace DalbeZo.Views.UserView.Polygrids
 {

@@ -2,8 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Enums;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using JalmeDor.Core.GIS.Models.Polygrids;
-using JalmeDor.Core.GIS.Models.Rasters;
 using JalmeDor.Core.GIS.SamplePointsCreators.Polygrids;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.EmailSupport;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using System;

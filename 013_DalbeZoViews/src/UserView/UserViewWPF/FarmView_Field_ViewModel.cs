@@ -1,10 +1,6 @@
 using System;
 using CropRecordsClientDB;
-using CropRecordsCore.States.Systems.Display;
-using CropRecordsCore.States.Systems.Selection;
-using CropRecordsCore.States.Tables;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.LoggingSystem;
 using ReactiveUI;
 
 // ReSharper disable once StringLiteralTypo

@@ -1,4 +1,3 @@
-using DalbeZo.Login;
 using CropRecordsClientDB;
 using CropRecordsClientDB.Sync;
 using CropRecordsPCL;

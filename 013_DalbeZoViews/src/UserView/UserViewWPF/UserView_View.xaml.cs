@@ -1,5 +1,4 @@
 using CropRecordsWPF;
-using CropRecordsPCL.Diff;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -23,7 +23,6 @@ using System.Windows.Threading;
 using NetTopologySuite.Geometries;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Newtonsoft.Json;
 using DalbeZo.Views.LorbeBex.LorbeBexConnect;
 using DalbeZo.Views.ElnoRex;

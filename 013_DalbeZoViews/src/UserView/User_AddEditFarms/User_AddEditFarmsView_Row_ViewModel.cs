@@ -1,4 +1,3 @@
-using DalbeZo.Protocol.RequestAndResponse;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsClientDB_Standard.Models;

@@ -5,7 +5,6 @@ using CropRecordsClientDB.Helper;
 using CropRecordsClientDB.Models;
 using CropRecordsPCL;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.ComponentModel;

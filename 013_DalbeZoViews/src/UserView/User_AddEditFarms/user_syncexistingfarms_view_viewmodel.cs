@@ -3,7 +3,6 @@ using CropRecordsClientDB.Helper;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using System;

@@ -1,4 +1,3 @@
-using DalbeZo.Protocol.RequestAndResponse;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CropRecordsWPF.CropRecordsWPFBackport;
 
 namespace DalbeZo.Views.UserView.User_EditFarm
 {

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using System.Windows.Forms;
 using CropRecordsClientDB;
 using CropRecordsPCL.FileSync;
-using CropRecordsPCL.WebAPICoreClient.V1;
 using System.Threading.Tasks;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Helper;

@@ -2,7 +2,6 @@ using DalbeZo.Helper;
 using CropRecordsClientDB;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.FileSync.SQLite;
 using CropRecordsWPF;
 using System.Windows.Input;
 

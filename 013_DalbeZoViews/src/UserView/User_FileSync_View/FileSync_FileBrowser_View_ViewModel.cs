@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.FileSync.SQLite;
 using CropRecordsWPF;
 using System.IO;
 using Microsoft.Extensions.DependencyInjection;

@@ -1,11 +1,8 @@
-using DalbeZo.ViewHelper.Desktop_Navigator;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.FileSync.SQLite;
 using CropRecordsWPF;
 using System.Management;
-using DalbeZo.GKADMS;
 using System.Windows.Input;
 
 namespace DalbeZo.Views.UserView.User_FileSync_View

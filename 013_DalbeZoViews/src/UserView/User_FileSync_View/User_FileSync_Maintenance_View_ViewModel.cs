@@ -8,7 +8,6 @@ using System.Threading;
 using System.IO;
 using System.Windows.Input;
 using CropRecordsClientDB;
-using CropRecordsOrm;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;

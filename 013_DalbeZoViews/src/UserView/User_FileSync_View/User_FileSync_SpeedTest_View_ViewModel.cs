@@ -13,7 +13,6 @@ using CropRecordsWPF;
 using Environment = System.Environment;
 using TextDataField = CropRecordsPCL.CRVP.VarieblePrescription.TextDataField;
 using NLog;
-using DalbeZo.Core;
 
 namespace DalbeZo.Views.UserView.User_FileSync_View
 {

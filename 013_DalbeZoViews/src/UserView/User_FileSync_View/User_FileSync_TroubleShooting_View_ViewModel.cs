@@ -17,7 +17,6 @@ using CropRecordsPCL.S3;
 using CropRecordsWPF;
 using Environment = System.Environment;
 using TextDataField = CropRecordsPCL.CRVP.VarieblePrescription.TextDataField;
-using DalbeZo.Core;
 
 namespace DalbeZo.Views.UserView.User_FileSync_View
 {

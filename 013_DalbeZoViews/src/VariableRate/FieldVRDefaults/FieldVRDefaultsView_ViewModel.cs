@@ -22,11 +22,9 @@ using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Field.FieldVRDefault;
-using CropRecordsPCL.GIS.Map;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 
 using Button = System.Windows.Controls.Button;
 using DataGrid = System.Windows.Controls.DataGrid;

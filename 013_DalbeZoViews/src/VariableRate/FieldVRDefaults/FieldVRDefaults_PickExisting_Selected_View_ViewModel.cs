@@ -1,6 +1,4 @@
-using DalbeZo.Views.Documents;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Models.Utility;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;

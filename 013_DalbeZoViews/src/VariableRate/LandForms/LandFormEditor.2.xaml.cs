@@ -1,4 +1,3 @@
-using DalbeZo.Views.Documents;
 using DalbeZo.Views.VariableRate.FieldVRDefaults;
 using CropRecordsClientDB;
 using CropRecordsWPF;

@@ -1,4 +1,3 @@
-using DalbeZo.Views.VariableRate.RxExportWizard.Models;
 
 namespace DalbeZo.Views.VariableRate.RxExportWizard;
 

@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 
-using CropRecordsWPF.Helper;
-
 namespace DalbeZo.Views.VariableRate.RxExportWizard
 {
 	/// <summary>

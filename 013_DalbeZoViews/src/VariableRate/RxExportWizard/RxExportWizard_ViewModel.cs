@@ -9,9 +9,6 @@ using DynamicData;
 
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models;
-
-using DalbeZo.Models.UI_Handoff;
-using DalbeZo.Views.PrescriptionScheduling.Components;
 using DalbeZo.Views.VariableRate.RxExportWizard.Service;
 
 using CropRecordsPCL;
@@ -20,7 +17,6 @@ using CropRecordsPCL.Models.VariableRate.Prescriptions;
 using CropRecordsPCL.Prescriptions;
 using CropRecordsPCL.Models.OperationType;
 using CropRecordsPCL.Models.MachineControllerType;
-using CropRecordsPCL.Models.Locale;
 
 using ExportFormat = CropRecordsPCL.SwatConstants.MachineControllers.ExportFormats.ExportFormat;
 using ShapefileFormat = CropRecordsPCL.SwatConstants.MachineControllers.ShapefileFormats.ShapefileFormat;

@@ -3,7 +3,6 @@ using CropRecordsWPF;
 
 using System.Windows;
 using System.Windows.Controls;
-using DalbeZo.Views.VariableRate.VariableRatePrescriptionCalculationResult;
 using CropRecordsClientDB.Models.VariableRate;
 
 namespace DalbeZo.Views.VariableRate.VRCalcWPF

@@ -1,5 +1,4 @@
 using System;
-using DalbeZo.Views.VariableRate.VariableRatePrescriptionCalculationResult;
 using CropRecordsClientDB;
 using CropRecordsClientDB.Models.VariableRate;
 using CropRecordsWPF;

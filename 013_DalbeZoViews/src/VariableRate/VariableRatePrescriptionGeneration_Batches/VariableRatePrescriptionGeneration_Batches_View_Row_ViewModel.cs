@@ -2,7 +2,6 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Interfaces;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using System;

@@ -1,15 +1,9 @@
-using DalbeZo.MainWindow.WPF;
-using DalbeZo.NavigationInformation;
-using DalbeZo.Res;
 using DalbeZo.Services;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Sentry;
-using CropRecordsPCL.SwatConstants.VariableRatePrescriptions.MapsPageJSONClasses;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using GeoLibrary.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.WindowsAPICodePack.Dialogs;

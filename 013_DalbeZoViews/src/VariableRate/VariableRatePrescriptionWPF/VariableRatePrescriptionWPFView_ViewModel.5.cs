@@ -1,16 +1,10 @@
 using CropRecordsClientDB;
 using DalbeZo.Views.MainWPF.TabbedView;
-using DalbeZo.Models.Desktop;
-using DalbeZo.Views.FertilizerView;
-using DalbeZo.Views.GrainView;
 using DalbeZo.Views.VariableRate.VariableRatePrescription_SoilTests_WPF;
 using DalbeZo.Views.VariableRate.VariableRatePrescriptionExportTypeView;
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
-using CropRecordsWPF.PlantingNavBar;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -8,16 +8,13 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
     using CropRecordsPCL.GIS.SurferGrid;
     using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
     using CropRecordsPCL.Helper;
-    using CropRecordsPCL.Imagery;
     using CropRecordsPCL.Models;
     using CropRecordsPCL.Nutrients;
     using CropRecordsPCL.Reports;
-    using CropRecordsPCL.Roster;
     using CropRecordsPCL.ElnoRex;
     using CropRecordsPCL.SwatMaps;
     using DalbeZo.Views.VariableRate.VariableRatePrescription_SoilTests_WPF;
     using CropRecordsWPF;
-    using CropRecordsWPF.Helper;
     using Microsoft.AspNetCore.Components;
     using Microsoft.Extensions.DependencyInjection;
     using Microsoft.Extensions.Logging;
@@ -27,7 +24,6 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
     using Newtonsoft.Json;
     using SkiaSharp;
     using Sentry;
-    using Swat.REST;
     using JalmeDor.Core.Reports;
     using System;
     using System.Collections.Generic;

@@ -1,17 +1,12 @@
 using CoordinateSharp;
 using DalbeZo.Helper.VariableRate;
 using DalbeZo.Views.Reports.VariableRateMapReportWPF;
-using CropRecordsClientDB.DTO;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsClientDB;
 using CropRecordsCore;
-using CropRecordsCore.CropRecordsExceptions;
-using CropRecordsDAL;
-using CropRecordsPCL.Extensions;
 using DocumentFormat.OpenXml.Office.CustomUI;
 using DocumentFormat.OpenXml.Wordprocessing;
 using GongSolutions.Wpf.DragDrop;
-using CropRecordsClientDB.Nutrients;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;

@@ -1,17 +1,12 @@
 using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.VariableRate.VariableRatePrescription_SoilTests_WPF;
 using DalbeZo.Views.VariableRatePrescriptionMods;
-using DalbeZo.Views.VariableRatePrescriptionMods.Validation;
-using DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF.FieldVRDefaultsPreview;
 using DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF.VariableRatePrescriptionValidator;
 using CropRecordsClientDB;
-using CropRecordsClientDB.ViewModels;
 using CropRecordsPCL;
-using CropRecordsPCL.Database;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
-using CropRecordsPCL.Reports.ViewModels;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
 using NLog;

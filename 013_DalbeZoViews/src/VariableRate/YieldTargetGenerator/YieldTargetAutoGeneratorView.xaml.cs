@@ -1,4 +1,3 @@
-using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.VariableRate.YieldTargetGenerator;
 

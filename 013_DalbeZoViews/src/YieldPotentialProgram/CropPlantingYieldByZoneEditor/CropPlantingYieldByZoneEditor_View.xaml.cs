@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using DalbeZo.Extensions;
 
 namespace DalbeZo.Views.YieldPotentialProgram.CropPlantingYieldByZoneEditor
 {

@@ -1,4 +1,3 @@
-using DalbeZo.Extensions;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

@@ -1,4 +1,3 @@
-using DalbeZo.Extensions;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;

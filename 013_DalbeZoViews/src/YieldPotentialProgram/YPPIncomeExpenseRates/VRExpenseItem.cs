@@ -1,4 +1,3 @@
-using CropRecordsPCL.SwatConstants;
 using CropRecordsWPF;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,3 @@
-using DalbeZo.Controls.SearchTextBox;
-using DalbeZo.Controls.SelectMaps;
-using DalbeZo.Steps;
-using DalbeZo.Views.YPPPrices;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using GongSolutions.Wpf.DragDrop.Utilities;

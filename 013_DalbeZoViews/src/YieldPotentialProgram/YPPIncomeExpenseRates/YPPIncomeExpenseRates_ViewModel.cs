@@ -1,5 +1,5 @@
 using CropRecordsClientDB;
-using CropRecordsClientDBstd;
+using CropRecordsClientDB_Standard;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsServerDB;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Interfaces;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.YieldPotentialProgram.YPPIncomeExpenseRates

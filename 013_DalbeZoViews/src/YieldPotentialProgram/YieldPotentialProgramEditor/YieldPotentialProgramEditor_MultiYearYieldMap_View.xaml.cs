@@ -1,4 +1,3 @@
-using DalbeZo.Models;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using DalbeZo.Views.YieldPotentialProgram.FarmYPPOverview;
 using DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Images;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;

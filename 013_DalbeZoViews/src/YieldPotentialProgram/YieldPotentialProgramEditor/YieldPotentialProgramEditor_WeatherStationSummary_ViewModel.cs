@@ -1,6 +1,5 @@
 using System;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Images;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.Models;

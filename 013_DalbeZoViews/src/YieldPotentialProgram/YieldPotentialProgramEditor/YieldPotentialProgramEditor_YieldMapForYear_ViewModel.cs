@@ -1,10 +1,6 @@
-using DalbeZo.Controls;
-using DalbeZo.Views.Fertilizer;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Blends;
-using CropRecordsPCL.Models.Fertilizers;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
 using NLog.LayoutRenderers;

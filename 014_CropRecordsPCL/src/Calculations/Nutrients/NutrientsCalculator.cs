@@ -1,5 +1,6 @@
 using CropRecordsPCL.Models;
 using System;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 namespace CropRecordsPCL.Calculations.Nutrients
 {

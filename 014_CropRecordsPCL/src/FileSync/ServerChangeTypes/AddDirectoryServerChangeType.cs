@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CropRecordsPCL.Exceptions;
 using CropRecordsPCL.FileSync.ProcessServerChanges;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;

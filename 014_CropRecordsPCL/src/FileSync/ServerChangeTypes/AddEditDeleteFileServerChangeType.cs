@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CropRecordsPCL.Exceptions;
 using CropRecordsPCL.FileSync.ProcessServerChanges;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;

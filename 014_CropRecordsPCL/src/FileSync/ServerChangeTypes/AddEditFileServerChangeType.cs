@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using CropRecordsPCL.Exceptions;
 using CropRecordsPCL.FileSync.ProcessServerChanges;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;

@@ -1,7 +1,5 @@
 using System.Globalization;
 using System.Runtime.InteropServices;
-using CropRecordsPCL.CSV;
-using CropRecordsPCL.Data.ModelData;
 using CropRecordsPCL.Models.ElnoRex;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.Logging;

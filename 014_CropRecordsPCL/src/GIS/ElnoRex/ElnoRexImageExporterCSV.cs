@@ -1,5 +1,5 @@
-using CropRecordsPCL.CSV;
 using Microsoft.Extensions.Logging;
+using RenraTec.CSV;
 
 namespace CropRecordsPCL.GIS.ElnoRex;
 

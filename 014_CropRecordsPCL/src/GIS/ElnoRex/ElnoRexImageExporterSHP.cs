@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using CropRecordsPCL.CSV;
 using Microsoft.Extensions.Logging;
 
 namespace CropRecordsPCL.GIS.ElnoRex;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.GIS.GDWExtractors;
 using SkiaSharp;
 using System.IO;
 using System.Reflection;

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 using LandMapRLibrary;
-using CropRecordsPCL.GIS.GDWExtractors;
 using SkiaSharp;
 
 namespace CropRecordsPCL.GIS.MultiKMZExport

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using LandMapRLibrary;
-using CropRecordsPCL.GIS.GDWExtractors;
 using SkiaSharp;
 
 namespace CropRecordsPCL.GIS.MultiKMZExport

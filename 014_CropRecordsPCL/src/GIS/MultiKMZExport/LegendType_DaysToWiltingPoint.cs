@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.GIS.GDWExtractors;
 using LandMapRLibrary;
 
 namespace CropRecordsPCL.GIS.MultiKMZExport

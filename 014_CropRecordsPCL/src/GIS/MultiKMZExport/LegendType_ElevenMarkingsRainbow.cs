@@ -1,6 +1,5 @@
 using System.IO;
 using System.Reflection;
-using CropRecordsPCL.GIS.GDWExtractors;
 using SkiaSharp;
 using System;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.DataManagement;
 using CropRecordsPCL.FileSync.FileSyncItem;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.TD;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Exceptions;
 using SkiaSharp;
 
 namespace CropRecordsPCL.GIS.SurferGrid

@@ -1,4 +1,3 @@
-using CropRecordsPCL.ADMSv2;
 
 namespace CropRecordsPCL.GIS.SurferGrid
 {

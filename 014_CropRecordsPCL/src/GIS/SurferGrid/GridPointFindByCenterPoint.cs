@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CropRecordsPCL.Utilities.CRLibrary.Utilities;
 using NLog;
 
 namespace CropRecordsPCL.GIS.SurferGrid;

@@ -1,5 +1,3 @@
-using CropRecordsPCL.GIS.GIS_Library.Coordinate_Systems;
-using CropRecordsPCL.GIS.GIS_Library.Coordinate_Systems.UTM;
 
 namespace CropRecordsPCL.GIS.SurferGrid;
 

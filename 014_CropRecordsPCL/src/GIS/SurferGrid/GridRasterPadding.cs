@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.Model.Table;
 
 
 using System.Threading.Tasks;

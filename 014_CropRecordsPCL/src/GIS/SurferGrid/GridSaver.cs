@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Model.Table;
 using System;
 using System.IO;
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Model.Table;
 using Newtonsoft.Json;
 
 namespace CropRecordsPCL.GIS.SurferGrid

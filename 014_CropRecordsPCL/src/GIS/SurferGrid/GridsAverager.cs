@@ -1,7 +1,6 @@
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Helper.Statistics;
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.Model.Table;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Helper.Statistics;
-using CropRecordsPCL.Model.Table;
 using System;
 using System.Collections.Generic;
 using System.Linq;

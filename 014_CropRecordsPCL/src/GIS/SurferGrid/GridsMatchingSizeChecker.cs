@@ -1,4 +1,3 @@
-using CropRecordsPCL.Model.Table;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Attributes;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Scanning;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.Helper;

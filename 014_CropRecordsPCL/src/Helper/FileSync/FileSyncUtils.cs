@@ -1,6 +1,5 @@
 using CropRecordsClientDB.Http;
 using CropRecordsPCL.Helper.SkiaSharp;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.FileSync.FileSync_GetCheckSumFromFieldAndFilename;

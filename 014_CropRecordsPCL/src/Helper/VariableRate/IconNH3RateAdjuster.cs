@@ -2,6 +2,7 @@ using CropRecordsPCL.Models.VariableRate.Prescriptions;
 using CropRecordsPCL.Prescriptions;
 using System.Collections.Generic;
 using System.Linq;
+using RenraTec.Prescriptions;
 
 namespace CropRecordsPCL.Helper.VariableRate
 {

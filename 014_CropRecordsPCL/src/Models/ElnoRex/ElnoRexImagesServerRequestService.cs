@@ -3,6 +3,7 @@ using CropRecordsPCL.Enums;
 using CropRecordsPCL.ServerConnection.ElnoRex;
 using CropRecordsPCL.ServerConnection.ElnoRex.DataTransferObjects;
 using CropRecordsPCL.Services;
+using RenraTec.Services;
 
 namespace CropRecordsPCL.Models.ElnoRex;
 

@@ -1,6 +1,5 @@
 using CropRecordsPCL.FileSync.FileSyncItem;
 using CropRecordsPCL.TD;
-using SwatConstants.VariableRatePrescriptions.BaseMaps;
 
 namespace CropRecordsPCL.Models.FieldMapFiles;
 

@@ -3,7 +3,6 @@ namespace CropRecordsPCL.Models.FileSync
     using System;
     using System.ComponentModel;
     using CropRecordsPCL.Helper;
-    using CropRecordsPCL.RowQuery;
 
     public partial class CompanyMock : ICompany
     {

@@ -1,6 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsPCL.FileSync;
-using CropRecordsPCL.OnlineUser;
 using CropRecordsPCL.S3;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;

@@ -1,10 +1,6 @@
 using System;
 using SQLite;
-using CropRecordsPCL.Interfaces;
 using Newtonsoft.Json;
-using CropRecordsPCL.Helpers.FileSync;
-using CropRecordsPCL.Helpers.ValueTypes;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System.Threading.Tasks;
 using CropRecordsPCL.Models.Invoices;
 

@@ -1,10 +1,8 @@
 using System;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL;
 using System.Threading.Tasks;
-using CropRecordsPCL.ModelLoggers.FileSync;
 
 namespace CropRecordsPCL.Models.FileSync
 {

@@ -1,8 +1,5 @@
-using CropRecordsPCL.ModelLoggers;
 using System.Collections.Generic;
 using NLog;
-using CropRecordsPCL.ModelLoggers.FileSync;
-using CropRecordsPCL.MonitoredTask.CropRecords;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.FileSync

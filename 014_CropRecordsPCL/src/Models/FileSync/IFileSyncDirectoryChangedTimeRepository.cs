@@ -1,4 +1,3 @@
-using CropRecordsPCL.ModelLoggers.FileSync;
 using SQLite;
 using System.Threading.Tasks;
 

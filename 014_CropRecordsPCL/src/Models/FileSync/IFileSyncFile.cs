@@ -1,10 +1,7 @@
 using System;
-using CropRecordsPCL.Interfaces;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Helpers.ValueTypes;
 using System.Threading.Tasks;
-using CropRecordsPCL.ModelLoggers.FileSync;
 
 namespace CropRecordsPCL.Models.FileSync
 {

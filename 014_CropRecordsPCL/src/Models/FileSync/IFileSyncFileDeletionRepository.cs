@@ -1,4 +1,3 @@
-using CropRecordsPCL.ModelLoggers.FileSync;
 using NLog;
 using System.Threading.Tasks;
 

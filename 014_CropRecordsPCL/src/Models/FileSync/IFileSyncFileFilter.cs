@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using SQLite;
 using System;
-using CropRecordsPCL.ModelLoggers.FileSync;
 
 namespace CropRecordsPCL.Models.FileSync
 {

@@ -1,5 +1,3 @@
-using CropRecordsPCL.ModelLoggers;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using SQLite;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using CropRecordsPCL.Helpers.ValueTypes;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.FileSync

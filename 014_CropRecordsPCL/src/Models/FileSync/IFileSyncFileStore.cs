@@ -1,8 +1,6 @@
 using NLog;
 using System.Collections.Generic;
 using CropRecordsPCL.FileSync;
-using CropRecordsPCL.ModelLoggers;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System.Threading;
 using System.Threading.Tasks;
 using ValueOf;

@@ -1,5 +1,4 @@
 using CropRecordsPCL;
-using CropRecordsPCL.Adapters;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Models.FileSync;
 using Microsoft.Extensions.Logging;

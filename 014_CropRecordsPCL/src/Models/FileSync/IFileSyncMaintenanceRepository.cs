@@ -1,4 +1,3 @@
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.FileSync

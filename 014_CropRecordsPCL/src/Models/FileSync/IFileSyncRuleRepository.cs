@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using CropRecordsPCL.Models.Invoices;
 
 namespace CropRecordsPCL.Models.FileSync

@@ -1,7 +1,6 @@
 using System;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.FileSync

@@ -1,7 +1,4 @@
-using CropRecordsPCL.ClassExtensionMethods;
-using CropRecordsPCL.ModelLoggers;
 using NLog;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.FileSync

@@ -1,11 +1,8 @@
 using System;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
-using CropRecordsPCL.Helpers.SyncOrganization;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CropRecordsPCL.ModelLoggers.FileSync;
 
 namespace CropRecordsPCL.Models.FileSync
 {

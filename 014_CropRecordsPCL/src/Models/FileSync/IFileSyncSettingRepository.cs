@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using CropRecordsPCL.ModelLoggers.FileSync;
 
 namespace CropRecordsPCL.Models.FileSync
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using CropRecordsPCL.Helpers.FileSync;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System;
 using System.Threading.Tasks;
 

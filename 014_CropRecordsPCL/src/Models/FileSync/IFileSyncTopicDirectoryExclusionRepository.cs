@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CropRecordsPCL.ModelLoggers.FileSync;
-using CropRecordsPCL.Interfaces;
 
 namespace CropRecordsPCL.Models.FileSync
 {

@@ -1,9 +1,6 @@
 using System;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
-using CropRecordsPCL.Helpers.ValueTypes;
-using CropRecordsPCL.ModelLoggers.FileSync;
 
 namespace CropRecordsPCL.Models.FileSync
 {

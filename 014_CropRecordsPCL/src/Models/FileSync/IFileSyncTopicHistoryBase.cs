@@ -1,8 +1,5 @@
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
-using CropRecordsPCL.Helpers.ValueTypes;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.FileSync

@@ -1,5 +1,3 @@
-using CropRecordsPCL.Helpers.ValueTypes;
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.FileSync

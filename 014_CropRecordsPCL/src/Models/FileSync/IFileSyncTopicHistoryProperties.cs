@@ -1,8 +1,6 @@
 using System;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
-using CropRecordsPCL.Helpers.ValueTypes;
 
 namespace CropRecordsPCL.Models.FileSync
 {

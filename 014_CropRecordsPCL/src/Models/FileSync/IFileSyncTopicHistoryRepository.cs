@@ -1,6 +1,4 @@
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System;
-using CropRecordsPCL.Helpers.ValueTypes;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

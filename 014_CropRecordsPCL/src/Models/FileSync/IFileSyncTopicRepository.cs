@@ -1,8 +1,5 @@
-using CropRecordsPCL.ModelLoggers.FileSync;
 using System;
 using System.Collections.Generic;
-using CropRecordsPCL.Helpers.ValueTypes;
-using CropRecordsPCL.MonitoredTask.CropRecords;
 using NetTopologySuite.Mathematics;
 using System.Threading.Tasks;
 

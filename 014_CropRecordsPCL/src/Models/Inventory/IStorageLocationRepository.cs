@@ -1,7 +1,6 @@
 using System;
 using NLog;
 using NodaTime;
-using CropRecordsPCL.ClassExtensionMethods;
 
 namespace CropRecordsPCL.Models.Inventory
 {

@@ -1,11 +1,8 @@
 using System;
-using CropRecordsPCL.Interfaces;
 using Newtonsoft.Json;
 using SQLite;
-using CropRecordsPCL.ClassExtensionMethods;
 using Newtonsoft.Json.Serialization;
 using System.Xml.Serialization;
-using CropRecordsPCL.BusinessDomain.Validation;
 
 namespace CropRecordsPCL.Models.Inventory
 {

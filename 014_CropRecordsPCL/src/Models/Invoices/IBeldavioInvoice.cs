@@ -1,6 +1,4 @@
 using CropRecordsPCL.Models.Invoices.InvoiceFarms;
-using CropRecordsPCL.Models.Invoices.InvoiceLineItems;
-using CropRecordsPCL.Models.Products;
 using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Models.Invoices

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CropRecordsPCL.ClassExtensionMethods;
-using CropRecordsPCL.ModelLoggers;
 using CropRecordsPCL.Models.Invoices.InvoiceFarms;
-using CropRecordsPCL.Models.Invoices.InvoiceLineItems;
-using CropRecordsPCL.Models.Products;
 using NLog;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
 
 namespace CropRecordsPCL.Models.Invoices
 {

@@ -1,13 +1,8 @@
 using System;
-using CropRecordsPCL.ClassExtensionMethods;
-using CropRecordsPCL.ModelLoggers;
 using CropRecordsPCL.Models.Invoices.InvoiceFarms;
-using CropRecordsPCL.Models.Invoices.InvoiceLineItems;
-using CropRecordsPCL.Models.Products;
 using NLog;
 using SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Interfaces;
 
 namespace CropRecordsPCL.Models.Invoices
 {

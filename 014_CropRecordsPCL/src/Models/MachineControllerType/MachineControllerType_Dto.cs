@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CropRecordsPCL;
-using SwatConstants.MachineControllers.ExportFormats;
-using SwatConstants.MachineControllers.ShapefileFormats;
 
 namespace CropRecordsPCL.Models.MachineControllerType
 {

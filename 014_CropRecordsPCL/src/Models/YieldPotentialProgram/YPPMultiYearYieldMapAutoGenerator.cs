@@ -1,9 +1,9 @@
 using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;
 using CropRecordsPCL.SwatMaps;
-using CropRecordsPCL.SwatMaps.MultiYearYieldByZoneChart;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.YieldPotentialProgram.MultiYearYield;
+using RenraTec.SwatMaps.MultiYearYieldByZoneChart;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;
 

@@ -6,7 +6,6 @@ using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;
 using CropRecordsPCL.SwatMaps;
-using BRAMETOR.PolygonMapLegendGenerator;
 using static CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages.ICropPlantingSummaryImagesManager;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;

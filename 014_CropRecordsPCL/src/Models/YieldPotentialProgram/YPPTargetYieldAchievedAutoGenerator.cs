@@ -4,15 +4,12 @@ using System.Threading.Tasks;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.GIS.TargetYield;
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.GPS.UTM;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;
 using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.PercentOfTargetYieldAchievedByAcresChart;
 using CropRecordsPCL.SwatMaps;
-using BRAMETOR.PolygonMapLegendGenerator;
 using static CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages.ICropPlantingSummaryImagesManager;
 using CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap;
-using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.TargetYieldAchievedChart;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BRAMETOR.PolygonMapLegendGenerator;
-using CropRecordsPCL.SolnolioGeo.Interfaces;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;
 

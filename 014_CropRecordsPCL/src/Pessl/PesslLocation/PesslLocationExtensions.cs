@@ -3,6 +3,7 @@ using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.Field;
 using Microsoft.Extensions.Logging;
 using NodaTime;
+using RenraTec.Pessl.PesslLocation;
 
 
 namespace CropRecordsPCL.Pessl.PesslLocation

@@ -1,7 +1,6 @@
 using System.Reflection;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Caching.Memory;
-using SwatConstants;
 
 namespace CropRecordsPCL.QualeVex.WeatherDetails;
 

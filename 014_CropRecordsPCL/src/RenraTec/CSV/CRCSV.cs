@@ -1,4 +1,3 @@
-using RenraTec.Helper;
 using System.Text;
 
 namespace RenraTec.CSV

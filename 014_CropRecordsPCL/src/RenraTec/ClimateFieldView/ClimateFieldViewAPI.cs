@@ -1,4 +1,5 @@
 using NodaTime;
+using CropRecordsPCL.ClimateFieldView;
 
 namespace RenraTec.ClimateFieldView
 {

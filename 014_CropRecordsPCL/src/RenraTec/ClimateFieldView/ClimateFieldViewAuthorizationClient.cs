@@ -7,7 +7,6 @@ using System.Text;
 using Microsoft.AspNetCore.WebUtilities;
 using Newtonsoft.Json;
 using NLog;
-using RenraTec.Helper;
 
 namespace RenraTec.ClimateFieldView
 {

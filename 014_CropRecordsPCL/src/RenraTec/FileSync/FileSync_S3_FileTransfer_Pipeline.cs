@@ -1,7 +1,10 @@
 using System.Threading.Tasks.Dataflow;
 using RenraTec.Models;
-using RenraTec.Models.FileSync;
 using Microsoft.Extensions.Logging;
+using CropRecordsPCL;
+using CropRecordsPCL.FileSync;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.FileSync;
 
 namespace RenraTec.FileSync
 {

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using RenraTec.GIS;
 using RenraTec.GIS.SurferGrid;
 using RenraTec.Models;
-using RenraTec.Models.StandardizedJsonOutput;
-using RenraTec.Models.VariableRate.Prescriptions.Dtos;
+using CropRecordsPCL.GIS.SurferGrid;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Models.VariableRate.Prescriptions.Dtos;
 
 namespace RenraTec.Prescriptions
 {

@@ -1,9 +1,9 @@
-using RenraTec.GIS.NTS.GeometryTransforms;
 using RenraTec.GIS.SurferGrid;
 using NetTopologySuite;
 using NetTopologySuite.Geometries;
 using System;
 using System.Collections.Generic;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace RenraTec.Prescriptions;
 

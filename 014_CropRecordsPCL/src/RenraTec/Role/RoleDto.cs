@@ -1,3 +1,4 @@
+using CropRecordsPCL.Role;
 namespace RenraTec.Role
 {
     /// <summary>

@@ -1,5 +1,5 @@
-using RenraTec.ServerConnection;
 using System.Threading.Tasks;
+using CropRecordsPCL.ServerConnection;
 
 namespace RenraTec.Services
 {

@@ -1,3 +1,4 @@
+using CropRecordsPCL.SoilSurvey;
 namespace RenraTec.SoilSurvey
 {
     /// <summary>

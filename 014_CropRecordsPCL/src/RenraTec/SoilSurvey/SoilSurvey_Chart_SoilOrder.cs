@@ -1,4 +1,5 @@
 using System;
+using CropRecordsPCL.SoilSurvey;
 
 namespace RenraTec.SoilSurvey
 {

@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using RenraTec.Services.TeamsMessageService;
 
 namespace CropRecordsPCL.Services.TeamsMessageService;
 

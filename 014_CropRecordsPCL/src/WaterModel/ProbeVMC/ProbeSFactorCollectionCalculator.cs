@@ -1,5 +1,3 @@
-using CropRecordsPCL.StoragePool;
-using CropRecordsPCL.TopLevelIsolatingStorage;
 using MathNet.Numerics;
 using Microsoft.Extensions.Logging;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
-using DalbeZo.Views.HydrologyMaps;
-using CropRecordsPCL.Framework;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.QualeVex;
 using CropRecordsPCL.ServerConnection.QualeVex;

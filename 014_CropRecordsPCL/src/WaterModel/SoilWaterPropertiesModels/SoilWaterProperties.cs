@@ -1,5 +1,3 @@
-using CropRecordsPCL.StoragePool;
-using CropRecordsPCL.TopLevelIsolatingStorage;
 using Microsoft.Extensions.Logging;
 using ValueOf;
 

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using ValueOf;
-using CropRecordsPCL.TopLevelIsolatingStorage;
 
 namespace CropRecordsPCL.WaterModel.WaterEstimates;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.TopLevelIsolatingStorage;
 
 namespace CropRecordsPCL.WaterModel.WaterEstimates;
 

@@ -1,11 +1,7 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.DataSourceInterface;
 using CropRecordsPCL.FileSync;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Models.TableRowInterfaces;
-using CropRecordsPCL.Models.Tables;
-using CropRecordsPCL.Serialization;
 using Newtonsoft.Json;
 using NLog;
 using System;

@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Serialization;
 using Newtonsoft.Json;
 using NLog;
 using System;

@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using CropRecordsPCL.Serialization;
 using Newtonsoft.Json;
 using NLog;
 using System;

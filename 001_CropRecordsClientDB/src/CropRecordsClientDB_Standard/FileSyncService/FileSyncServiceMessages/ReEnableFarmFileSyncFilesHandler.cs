@@ -1,7 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using CropRecordsPCL.Serialization;
 using Newtonsoft.Json;
 using NLog;
 using System;

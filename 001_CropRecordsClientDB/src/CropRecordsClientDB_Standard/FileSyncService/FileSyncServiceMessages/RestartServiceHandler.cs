@@ -1,4 +1,3 @@
-using CropRecordsPCL.Serialization;
 using Newtonsoft.Json;
 using NLog;
 using System;

@@ -8,14 +8,10 @@ using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
 using NetTopologySuite.IO.Esri;
 using NetTopologySuite.Operation.Polygonize;
-using JalmeDor.Core.GIS.Models.Rasters;
 using JalmeDor.Core.GIS.NTS;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.CellValueAppliers;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
-using JalmeDor.Core.GIS.Rasters.Rendering;
 using JalmeDor.Core.GIS.Rasters.Semantics;
-using JalmeDor.Core.GIS.Rasters.Vectorization;
-using JalmeDor.Core.GIS.Utilities;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 

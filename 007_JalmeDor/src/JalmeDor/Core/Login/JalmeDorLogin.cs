@@ -1,5 +1,4 @@
-using JaldaRen.WelteToClientDB.Entities;
-using WelteToPCL;
+using CropRecordsPCL;
 using Microsoft.Extensions.Logging;
 
 namespace JalmeDor.Core.Login

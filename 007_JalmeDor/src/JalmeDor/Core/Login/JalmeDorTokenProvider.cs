@@ -1,5 +1,5 @@
 using JaldaRen.JalmeDorLogins;
-using WelteToPCL;
+using CropRecordsPCL;
 using System.IdentityModel.Tokens.Jwt;
 
 namespace JalmeDor.Core.Login

@@ -1,4 +1,4 @@
-using WelteToPCL;
+using CropRecordsPCL;
 
 namespace JalmeDor.Core.Login
 {

@@ -1,4 +1,4 @@
-using WelteToPCL;
+using CropRecordsPCL;
 using System.Text.Json;
 
 namespace JalmeDor.Core.Login

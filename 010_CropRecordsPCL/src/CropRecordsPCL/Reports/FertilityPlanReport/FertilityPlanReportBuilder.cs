@@ -4,6 +4,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Farm.Farm;
 using CropRecordsPCL.Models.Fertilizer.Blend;
 using Microsoft.Extensions.Logging;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 namespace CropRecordsPCL.Reports.FertilityPlanReport;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Common;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 

@@ -1,6 +1,7 @@
 using JalmeDor.Core.Reports.Reports.YieldPotentialProgramReport.FarmReport;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Helper;
+using RenraTec.Reports;
 
 namespace CropRecordsPCL.Reports.YieldPotentialProgramReport
 {

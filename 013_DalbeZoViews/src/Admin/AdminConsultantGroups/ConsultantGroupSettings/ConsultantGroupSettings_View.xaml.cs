@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using WelteToPCL;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.Admin.AdminConsultantGroups.ConsultantGroupSettings
 {

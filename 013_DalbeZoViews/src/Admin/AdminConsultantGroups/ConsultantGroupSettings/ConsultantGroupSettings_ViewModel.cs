@@ -1,10 +1,10 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using WelteToClientDB;
-using WelteToPCL;
-using WelteToPCL.ServerConnection;
-using WelteToWPF;
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using CropRecordsPCL.ServerConnection;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminConsultantGroups.ConsultantGroupSettings
 {

@@ -1,4 +1,3 @@
-using DalbeZo.Messaging;
 using CropRecordsClientDB;
 using CropRecordsPCL.ServerConnection;
 using System;

@@ -3,7 +3,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Enums;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.Reports.LivingReports;
-using CropRecordsPCL.SpatialGeometry;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using NodaTime;

@@ -1,4 +1,3 @@
-using DalbeZo.Dialogs.PrintDialogs;
 using DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing;
 using CropRecordsClientDB;
 using CropRecordsPCL.Helper;

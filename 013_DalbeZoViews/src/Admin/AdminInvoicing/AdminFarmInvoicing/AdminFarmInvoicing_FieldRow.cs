@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using DalbeZo;
-using CropRecordsPCL.Models.LivingReports;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing

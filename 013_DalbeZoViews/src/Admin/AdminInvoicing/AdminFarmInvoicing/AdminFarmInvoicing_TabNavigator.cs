@@ -1,8 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Models.LivingReports;
-using CropRecordsWPF.Helpers;
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.MainWPF.TabbedView;

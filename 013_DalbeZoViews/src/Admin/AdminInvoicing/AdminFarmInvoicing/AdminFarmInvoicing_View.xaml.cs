@@ -1,7 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Models.DAL;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,9 +8,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using DalbeZo;
 using DalbeZo.Views;
-using DalbeZo.Views.ClientView;
-using DalbeZo.Views.Files;
-using DalbeZo.Views.Shared;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing

@@ -1,13 +1,10 @@
 using DalbeZo.Helper;
-using DalbeZo.Views.Invoices.InvoiceCompanySettings;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Microsoft.Win32;
-using JalmeDor.Core.Blazor.ViewModels.Records.Cropping.Fields;
 using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

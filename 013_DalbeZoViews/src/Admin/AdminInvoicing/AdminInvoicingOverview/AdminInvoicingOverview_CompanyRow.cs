@@ -1,13 +1,7 @@
-using DalbeZo.Resources.Accounts.UserSelect;
-using DalbeZo.Resources.AddSend;
-using DalbeZo.Resources.LegacySync.Messaging;
-using DalbeZo.Views.Admin.AdminAddSend.AdminMessageUsers;
-using DalbeZo.Views.Admin.AdminAddSend.AdminStationImporter;
 using DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Analytics;
 using CropRecordsPCL.Models.Reports.LivingReports;
 using CropRecordsWPF;
 using System;

@@ -1,14 +1,6 @@
-using DalbeZo.Views.Admin.AdminAddSend.AdminBulkAccountSetup.AdminCreateNewAccount;
-using DalbeZo.Views.Admin.AdminAddSend.AdminBulkAccountSetup.AdminDefineGroups;
-using DalbeZo.Views.Admin.AdminAddSend.AdminBulkAccountSetup.AdminEditCompany;
-using DalbeZo.Views.Admin.AdminAddSend.AdminBulkAccountSetup.AdminFarmMerger;
-using DalbeZo.Views.Admin.AdminAddSend.AdminJSONParserTool;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Analytics;
-using CropRecordsPCL.Resources;
-using CropRecordsPCL.Sync.AdminCreateNewAccount;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 

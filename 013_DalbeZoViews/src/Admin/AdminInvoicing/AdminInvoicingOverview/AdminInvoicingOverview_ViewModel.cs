@@ -8,12 +8,8 @@ using DalbeZo.Views.Invoices.CreateInvoices;
 using CropRecordsClientDB;
 
 using CropRecordsPCL;
-using CropRecordsPCL.CSV;
-using CropRecordsPCL.Containers.WrappersAndExtensions;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
-using CropRecordsPCL.Services.Active;
-using CropRecordsPCL.SwatConstants;
 
 using CropRecordsWPF;
 

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using CropRecordsWPF.Helper;
 using Wpf.Ui.Appearance;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations

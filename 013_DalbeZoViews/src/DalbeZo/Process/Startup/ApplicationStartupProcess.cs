@@ -1,41 +1,21 @@
 using System;
 using System.Security.Cryptography;
-using DalbeZo.Dialogs;
 using DalbeZo.Views;
-using DalbeZo.Views.MsgBoxes;
-using DalbeZo.Extensions;
 using CropRecordsClientDB;
 using System.Threading.Tasks;
-using DalbeZo.Files;
-using DalbeZo.Managers;
-using DalbeZo.Models;
 using CropRecordsClientDB.Sync;
-using CropRecordsDevicePCL;
-using CropRecordsDevicePCL.Settings;
-using CropRecordsDevicePCL.Sync;
 using CropRecordsPCL;
-using CropRecordsPCL.Serializer;
-using CropRecordsPCL.Serializer.SerializableEntityObjects;
 using CropRecordsPCL.Sync;
-using CropRecordsPCL.Wizards.Device.Updatev6;
-using FileSyncServicev6;
 using Newtonsoft.Json;
 using Formatting = Newtonsoft.Json.Formatting;
-using JalmeDor.Core.Shared;
 using CropRecordsClientDB.Database;
-using CropRecordsClientDB.Database.DBSettings;
-using CropRecordsClientDB.Models.ErrorLogging;
 using CropRecordsClientDB_Standard.Database;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Models;
-using DalbeZo.Extensions.Reflection;
 using CropRecordsClientDB.Files;
 using NLog;
 using Sentry;
 using CropRecordsClientDB.Models;
-using CropRecordsClientDB.Models.Settings;
-using CropRecordsClientDB.Models.TempDirectories;
-using CropRecordsClientDB.FileMigration;
 
 namespace DalbeZo.Process.Startup
 {

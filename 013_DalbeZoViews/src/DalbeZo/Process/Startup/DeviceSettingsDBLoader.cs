@@ -2,7 +2,6 @@ using DalbeZo.Helper;
 using DalbeZo.Services;
 using DalbeZo.Views;
 using DalbeZo.Views.Settings;
-using DalbeZo.Views.Util;
 using CropRecordsClientDB;
 using CropRecordsClientDB_Standard;
 using CropRecordsPCL.Services;

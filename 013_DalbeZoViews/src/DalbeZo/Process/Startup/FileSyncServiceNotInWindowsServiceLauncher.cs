@@ -5,7 +5,6 @@ using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Services;
-using CropRecordsProcesses.Startup;
 using System.Timers;
 using System.Windows;
 

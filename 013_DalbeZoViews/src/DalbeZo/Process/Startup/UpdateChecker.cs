@@ -2,7 +2,6 @@ using DalbeZo.Helper;
 using DalbeZo.Services;
 using DalbeZo.Updates;
 using DalbeZo.Views;
-using DalbeZo.Views.Update;
 using System.IO.Compression;
 using System.Windows;
 using Xceed.Wpf.Toolkit;

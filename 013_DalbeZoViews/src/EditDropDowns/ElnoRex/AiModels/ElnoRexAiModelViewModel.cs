@@ -3,7 +3,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection.ElnoRex;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL;
-using CropRecordsWPF.Extensions;
 using CropRecordsWPF;
 using System;
 using System.ComponentModel;

@@ -22,7 +22,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
-using CropRecordsWPF.Extensions;
 
 namespace DalbeZo.Views.EditDropDowns.ElnoRex.AiModels
 {

@@ -13,9 +13,6 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
     using global::CropRecordsClientDB.CropsAndVarieties;
     using global::CropRecordsClientDB.Models.SRDIEquipmentLib;
     using System.Windows;
-    using DalbeZo.Views.FarmView.GrowingSeason.Clearfields;
-    using CropRecordsClientDB.Helpers;
-    using DalbeZo.Views.FarmView.GrowingSeason.CropScouting;
     using static Newtonsoft.Json.Linq.JObject;
     using static OSGeo.OGR.FeatureFields;
     using System.ComponentModel;

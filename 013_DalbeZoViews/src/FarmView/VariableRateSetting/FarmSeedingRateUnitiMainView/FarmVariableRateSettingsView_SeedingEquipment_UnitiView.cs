@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using CropRecordsWPF;
 using System.Windows;
-using CropRecordsNotifications;
 
 
 namespace DalbeZo.Views.FarmView.VariableRateSetting.FarmSeedingRateUnitiMainView

@@ -9,13 +9,10 @@ using System.Windows.Input;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using GongSolutions.Wpf.DragDrop.Utilities;
-using CropRecordsXamarin.Android.Views.Crops.CropyearManagementWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.Reports;
-using BRAMETORCommon;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsPCL.Models;
-using SWATWPF.Components.Maps.MapInfoEditViewWPF;
 using CropRecordsClientDB.Models;
 
 namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingReportWPFMainView

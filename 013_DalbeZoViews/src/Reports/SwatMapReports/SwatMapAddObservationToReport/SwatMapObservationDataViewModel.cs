@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using CropRecordsClientDB;
-using DalbeZo.Views.ControlViews;
 using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.Reports.SwatMapReports.SwatMapReportMainViews;
 

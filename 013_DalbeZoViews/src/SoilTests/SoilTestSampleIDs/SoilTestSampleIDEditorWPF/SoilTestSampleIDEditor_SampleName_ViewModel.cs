@@ -3,13 +3,9 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using CropRecordsWPF;
 using System.Linq;
-using CropRecordsAPIv2.Models.SoilTests;
-using DalbeZo.Helpers.MessageBus;
-using DalbeZo.Views.SoilTests.ImportsWPF;
 using CropRecordsClientDB;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.Models;
-using BRAMETOR_PCL;
 using System.Windows;
 using System.Windows.Input;
 

@@ -3,8 +3,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.JobServer;
-using CropRecordsWPF.JobServer.Job;
 using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;
 using System.Windows.Input;

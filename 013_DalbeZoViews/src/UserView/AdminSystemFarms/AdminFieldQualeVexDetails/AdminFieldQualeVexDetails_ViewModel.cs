@@ -5,10 +5,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Encryption;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.UserView.AdminSystemFarms.AdminFieldQualeVexDetails

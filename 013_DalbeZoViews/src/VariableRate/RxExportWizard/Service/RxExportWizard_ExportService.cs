@@ -4,7 +4,6 @@ using CropRecordsPCL.Helper.VariableRate;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.VariableRate.Prescriptions;
 using CropRecordsPCL.Prescriptions;
-using CropRecordsPCL.SwatConstants.MachineControllers;
 using System;
 using System.Collections.Generic;
 using System.IO;

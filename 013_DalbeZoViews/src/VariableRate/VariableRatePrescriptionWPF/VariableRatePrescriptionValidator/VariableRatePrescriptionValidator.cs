@@ -2,9 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using CropRecordsPCL.Models;
-using CropRecordsWPF.Util;
-using JalmeDorPCL.Models;
-using JalmeDorPCL.Services;
 
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF.VariableRatePrescriptionValidator;

@@ -1,8 +1,5 @@
-using DalbeZo.Views.Fertilizer;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.Blends;
-using CropRecordsPCL.Models.Fertilizers;
 using CropRecordsWPF;
 using Newtonsoft.Json;
 using static DalbeZo.Controls.CropRecordsMapControl;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using CropRecordsPCL.SwatConstants;
 
 namespace CropRecordsCore.FieldWorkOrder.Adapter
 {

@@ -4,9 +4,6 @@ using System.Linq;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldWorkOrder;
-using CropRecordsPCL.SwatMaps.Enums;
-using CropRecordsPCL.Modules;
-using CropRecordsPCL.SRAttributes;
 
 namespace CropRecordsCore.FieldWorkOrder.Adapter
 {

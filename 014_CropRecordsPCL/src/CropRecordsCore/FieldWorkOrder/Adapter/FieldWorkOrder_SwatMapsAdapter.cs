@@ -5,8 +5,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperation;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldWorkOrder;
-using CropRecordsPCL.Modules;
-using CropRecordsPCL.SwatMaps.Enums;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;

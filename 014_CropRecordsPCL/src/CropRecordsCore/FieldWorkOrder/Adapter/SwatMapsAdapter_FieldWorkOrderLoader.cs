@@ -6,9 +6,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperation;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldWorkOrder;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Modules;
-using CropRecordsPCL.SRAttributes;
-using CropRecordsPCL.SwatMaps.Enums;
 
 namespace CropRecordsCore.FieldWorkOrder.Adapter
 {

@@ -2,7 +2,6 @@ using System;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldOperation;
 using CropRecordsPCL.Models.FieldWorkOrder.FieldWorkOrder;
-using CropRecordsPCL.Modules;
 
 namespace CropRecordsCore.FieldWorkOrder.Adapter
 {

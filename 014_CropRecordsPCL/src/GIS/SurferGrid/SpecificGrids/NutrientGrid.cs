@@ -1,4 +1,3 @@
-using CropRecordsPCL.GIS.SurferGrid.BoundingBoxes;
 
 namespace CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 

@@ -1,9 +1,6 @@
-using CropRecordsPCL.GIS.SurferGrid.GridRasters;
-using CropRecordsPCL.GIS.SurferGrid.GridRasters.Statistics;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.GIS.SwatMaps;
 using CropRecordsPCL.GIS.TargetYield;
-using JalveRel.SimpleIOC;
 
 namespace CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 

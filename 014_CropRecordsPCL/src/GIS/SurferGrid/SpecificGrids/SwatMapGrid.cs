@@ -1,4 +1,3 @@
-using CropRecordsPCL.GIS.SurferGrid.BoundingBoxes;
 using CropRecordsPCL.GIS.SurferGrid.GRD;
 
 namespace CropRecordsPCL.GIS.SurferGrid.SpecificGrids;

@@ -1,4 +1,3 @@
-using JalveRel.SimpleIOC;
 
 namespace CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 

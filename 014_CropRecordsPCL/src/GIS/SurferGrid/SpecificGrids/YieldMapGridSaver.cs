@@ -1,4 +1,3 @@
-using CropRecordsPCL.GIS.SurferGrid.BoundingBoxes;
 using CropRecordsPCL.GIS.SurferGrid.GridColorMaps;
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
 

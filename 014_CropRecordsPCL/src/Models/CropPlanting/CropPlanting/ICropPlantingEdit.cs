@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.Models.CropVariety;
 
 namespace CropRecordsPCL.Models.CropPlanting.CropPlanting;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Utility;
 
 namespace CropRecordsPCL.Models.Fertilizer.Blend;
 

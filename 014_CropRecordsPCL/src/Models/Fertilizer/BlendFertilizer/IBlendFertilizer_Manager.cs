@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.Fertilizer.Product;
 
 namespace CropRecordsPCL.Models.Fertilizer.BlendFertilizer;
 

@@ -1,4 +1,3 @@
-using Fertility.Models.ProductNutrients;
 
 namespace CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 

@@ -1,5 +1,3 @@
-using CropRecordsPCL.Models.Contact.CropRecordsContact;
-using CropRecordsPCL.Models.Scheduler;
 
 namespace CropRecordsPCL.Models.FieldWorkOrder.FieldWorkOrder;
 

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsPCL.Models.Harvest.FieldWorkOrderHarvest;
 using SQLite;
 
 namespace CropRecordsPCL.Models.Harvest.FieldOperationHarvest

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.Login.Security;
 using System.Diagnostics.CodeAnalysis;
 
 namespace CropRecordsPCL.Models.Login.UserData;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.Login.User;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -2,7 +2,6 @@ using CropRecordsPCL.Models.Files.FileReference;
 using CropRecordsPCL.Models.Login;
 using CropRecordsPCL.Models.Login.Contact;
 using CropRecordsPCL.Models.Messaging;
-using SwatConstants;
 using System;
 using System.Collections.Generic;
 using System.IO;

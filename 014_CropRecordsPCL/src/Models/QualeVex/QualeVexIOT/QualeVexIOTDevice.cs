@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 

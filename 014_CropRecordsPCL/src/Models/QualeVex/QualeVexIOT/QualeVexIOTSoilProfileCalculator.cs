@@ -1,4 +1,3 @@
-using CropRecordsPCL.Helpers;
 using MathNet.Numerics.Statistics;
 
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT;

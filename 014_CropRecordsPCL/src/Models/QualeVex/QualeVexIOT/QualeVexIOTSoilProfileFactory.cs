@@ -1,4 +1,3 @@
-using BRAMETOR.BRAMETORTransient;
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 
 public interface IQualeVexIOTSoilProfileFactory

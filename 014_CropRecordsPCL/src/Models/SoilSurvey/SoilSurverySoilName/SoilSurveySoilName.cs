@@ -1,5 +1,4 @@
 using CropRecordsPCL.SoilSurvey;
-using CropRecordsPCL.SoilSurvey.SoilSurvey_Charts;
 
 namespace CropRecordsPCL.Models.SoilSurvey.SoilSurverySoilName
 {

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.Generic;
 
 namespace CropRecordsPCL.Models.SoilSurvey.SoilSurverySoilName;
 

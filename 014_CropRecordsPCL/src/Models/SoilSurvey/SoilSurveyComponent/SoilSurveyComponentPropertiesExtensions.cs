@@ -1,5 +1,3 @@
-using CropRecordsPCL.Models.Generic;
-using CropRecordsPCL.SoilSurvey.SoilSurvey_Charts;
 
 namespace CropRecordsPCL.Models.SoilSurvey.SoilSurveyComponent;
 

@@ -1,6 +1,4 @@
-using CropRecordsPCL.Models.Generic;
 using CropRecordsPCL.SoilSurvey;
-using CropRecordsPCL.SoilSurvey.SoilSurvey_Charts;
 
 namespace CropRecordsPCL.Models.SoilSurvey.SoilSurveyLayer;
 

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Utilities;
 using NLog;
 using System;
 using System.Collections.Generic;

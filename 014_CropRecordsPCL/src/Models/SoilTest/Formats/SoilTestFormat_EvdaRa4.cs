@@ -1,5 +1,3 @@
-using CropRecordsPCL.Models.SoilTest.Definitions;
-using CropRecordsPCL.Models.SoilTest.Enums;
 using System;
 
 namespace CropRecordsPCL.Models.SoilTest.Formats

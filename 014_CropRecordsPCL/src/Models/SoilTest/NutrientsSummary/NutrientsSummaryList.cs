@@ -1,6 +1,5 @@
 using System;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.SoilTest;
 using CropRecordsPCL.NutrientPPM;
 
 namespace CropRecordsPCL.Models.SoilTest.NutrientsSummary

@@ -1,7 +1,5 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Interfaces;
 using CropRecordsPCL.Models.SoilTest.ImportSoftCoded;
-using SRDI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

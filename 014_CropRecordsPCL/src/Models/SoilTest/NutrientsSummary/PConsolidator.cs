@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.Interfaces;
 
 namespace CropRecordsPCL.Models.SoilTest.NutrientsSummary
 {

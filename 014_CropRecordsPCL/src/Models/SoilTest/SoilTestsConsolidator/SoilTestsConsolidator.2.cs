@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using CropRecordsPCL.Commands;
-using CropRecordsPCL.Constants;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.SoilTest;
 using CropRecordsPCL.Models.SoilTest.NutrientsSummary;

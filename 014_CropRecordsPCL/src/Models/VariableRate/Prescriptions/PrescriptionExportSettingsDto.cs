@@ -1,9 +1,5 @@
-using CropRecordsCSExtensions;
 using CropRecordsPCL.Models.MachineControllerType;
 using NetTopologySuite.Geometries;
-using SwatConstants.MachineControllers.ExportFormats;
-using SwatConstants.MachineControllers.InterpolationOptions;
-using SwatConstants.MachineControllers.ShapefileFormats;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;
 

@@ -1,13 +1,10 @@
 using CropRecordsPCL.Models.VariableRate.Prescriptions.Dtos;
-using CropRecordsPCL.SwatDatabaseEditors.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.AccessControl;
-using CropRecordsPCL.GIS.Common;
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL.Models.Fields;
 using CropRecordsPCL.Models.Rasters;
 using CropRecordsPCL.SwatMaps;
 using GeoLibrary;
@@ -22,7 +19,6 @@ using BitMiracle.LibTiff.Classic;
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.GIS.NTS;
 using CropRecordsPCL.GIS.NTS.GeometryTransforms;
-using SwatConstants.VariableRatePrescriptions;
 using Grid = CropRecordsPCL.GIS.SurferGrid.Grid;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;

@@ -1,7 +1,3 @@
-using CropRecordsCSExtensions;
-using CropRecordsPCL.VariableRatePrescriptionCalculators;
-using SwatMapSDKVariableRatePrescriptionCalculators.Helpers;
-using SwatConstants.VariableRatePrescriptions;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;
 

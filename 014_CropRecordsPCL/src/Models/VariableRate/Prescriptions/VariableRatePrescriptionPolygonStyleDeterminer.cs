@@ -1,7 +1,7 @@
-using SwatConstants.MachineControllers.ShapefileFormats;
 using CropRecordsPCL.Prescriptions;
 using CropRecordsPCL.Helper.VariableRate;
 using CropRecordsPCL.Models.VariableRate.Prescriptions.Dtos;
+using RenraTec.Prescriptions;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;
 

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models.VariableRate.VariableRatePrescription.ProductZoneNutrients;
-using CropRecordsPCL.Models.VariableRate.VariableRatePrescription.Utils;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;

@@ -1,7 +1,5 @@
-using CropRecordsPCL.Utils;
 using System;
 using System.Collections.Generic;
-using CropRecordsPCL.Interfaces.AppSync;
 using Newtonsoft.Json;
 using NLog.Layouts;
 using CropRecordsPCL.Sync;

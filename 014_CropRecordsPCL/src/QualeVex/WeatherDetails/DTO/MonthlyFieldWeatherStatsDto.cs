@@ -1,6 +1,5 @@
 using CropRecordsPCL.QualeVex.WeatherDetails.DTO;
 using CropRecordsPCL.Stat;
-using SwatConstants;
 
 namespace CropRecordsPCL.QualeVex.WeatherDetails.DTO;
 

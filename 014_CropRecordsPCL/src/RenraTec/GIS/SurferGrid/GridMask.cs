@@ -1,5 +1,6 @@
 using System;
 using RenraTec.GIS.SurferGrid;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace RenraTec.GIS.SurferGrid
 {

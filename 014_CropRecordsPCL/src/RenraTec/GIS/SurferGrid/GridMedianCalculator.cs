@@ -1,5 +1,6 @@
 using RenraTec.GIS.SurferGrid;
 using System.Linq;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace RenraTec.GIS.SurferGrid
 {

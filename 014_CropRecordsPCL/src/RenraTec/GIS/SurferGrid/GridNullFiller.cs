@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 using RenraTec.GIS.SurferGrid;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace RenraTec.GIS.SurferGrid
 {
@@ -65,7 +66,7 @@ namespace RenraTec.GIS.SurferGrid
                         {
                             // Masked-out cells get a copy set to null, so the working table entry
                             // itself is not changed.
-                            var origP = WelteToSwatMapsVectorized.ObjectCopier.Clone(lookupTableWorking[x, y]);
+                            var origP = CropRecordsSwatMapsVectorized.ObjectCopier.Clone(lookupTableWorking[x, y]);
                             origP.Value = gOut.NullValueFloat;
                             gOut.Points.Add(origP);
                         }

@@ -1,4 +1,5 @@
 using RenraTec.GIS.SurferGrid;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace RenraTec.GIS.SurferGrid
 {

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using WelteToSwatMapsVectorized;
-using RenraTec.Helper;
+using CropRecordsSwatMapsVectorized;
 using RenraTec.GIS.SurferGrid;
 using Microsoft.Extensions.Logging;
+using CropRecordsPCL;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace RenraTec.GIS.SurferGrid
 {

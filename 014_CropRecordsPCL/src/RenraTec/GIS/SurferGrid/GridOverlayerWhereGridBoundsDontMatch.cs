@@ -1,4 +1,5 @@
 using System;
+using CropRecordsPCL.GIS.SurferGrid;
 
 namespace RenraTec.GIS.SurferGrid
 {

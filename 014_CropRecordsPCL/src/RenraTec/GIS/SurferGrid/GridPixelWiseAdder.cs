@@ -1,3 +1,4 @@
+using CropRecordsPCL.GIS.SurferGrid;
 namespace RenraTec.GIS.SurferGrid
 {
     public static class GridPixelWiseAdder

@@ -1,5 +1,6 @@
 using NodaTime;
 using System;
+using CropRecordsPCL.Pessl.PesslLocation;
 
 namespace RenraTec.Pessl.PesslLocation
 {

@@ -1,4 +1,5 @@
 using NodaTime;
+using CropRecordsPCL.Pessl.PesslSensor;
 
 namespace RenraTec.Pessl.PesslSensor
 {

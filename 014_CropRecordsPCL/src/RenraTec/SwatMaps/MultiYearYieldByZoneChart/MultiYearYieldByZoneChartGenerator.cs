@@ -3,11 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-
-using RenraTec.Helper;
 using RenraTec.Models;
-using RenraTec.Models.StandardizedJsonOutput;
-using BRAMETOR.Singleton.Attributes;
 
 namespace RenraTec.SwatMaps.MultiYearYieldByZoneChart
 {

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using DTOs;
 using System.Collections.Generic;
 
 namespace CropRecordsPCL.ServerConnection.Admin.AdminCrops;

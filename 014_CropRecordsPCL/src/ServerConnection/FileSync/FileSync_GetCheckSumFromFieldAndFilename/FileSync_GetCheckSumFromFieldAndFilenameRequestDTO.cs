@@ -1,4 +1,3 @@
-using DTOs;
 using System;
 
 namespace CropRecordsPCL.ServerConnection.FileSync.FileSync_GetCheckSumFromFieldAndFilename;

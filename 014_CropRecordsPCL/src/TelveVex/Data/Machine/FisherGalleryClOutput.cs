@@ -6,7 +6,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.SoilTest.SoilTest;
 using CropRecordsPCL.TelveVex.Data.Machine.Base;
 using CropRecordsPCL.TelveVex.Data.Parser;
-using CropRecordsPCL.Utilities;
 using CsvHelper;
 using CsvHelper.Configuration;
 

@@ -7,10 +7,8 @@ using CropRecordsPCL.Models.SoilTest.SoilTest;
 using CropRecordsPCL.TelveVex.Data.Machine.Base;
 using CropRecordsPCL.TelveVex.Data.Parser;
 using CropRecordsPCL.TelveVex.Data.View;
-using CropRecordsPCL.Utilities;
 using CsvHelper;
 using CsvHelper.Configuration;
-using LandMapRLibrary.GeoData;
 
 namespace CropRecordsPCL.TelveVex.Data.Machine
 {

@@ -2,7 +2,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.TelveVex.Data.Machine.Base;
 using CropRecordsPCL.TelveVex.Data.Parser;
-using CropRecordsPCL.Utilities;
 using CsvHelper.Configuration.Attributes;
 using System;
 using System.Collections.Concurrent;

@@ -2,7 +2,6 @@ using System;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.TelveVex.Data.Parser;
 using CropRecordsPCL.TelveVex.Data.View;
-using CropRecordsPCL.Utilities;
 using CsvHelper;
 using CsvHelper.Configuration;
 using CsvHelper.TypeConversion;

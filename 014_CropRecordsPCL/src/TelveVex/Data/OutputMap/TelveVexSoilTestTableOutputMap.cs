@@ -7,10 +7,8 @@ using System.Text;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.SoilTest.SoilTest;
 using CropRecordsPCL.TelveVex.Data.Parser;
-using CropRecordsPCL.Utilities;
 using CsvHelper;
 using CsvHelper.Configuration;
-using LandMapRLibrary.GeoData;
 
 namespace CropRecordsPCL.TelveVex.Data.OutputMap
 {

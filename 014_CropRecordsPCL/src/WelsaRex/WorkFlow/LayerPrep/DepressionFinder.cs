@@ -2,6 +2,7 @@ using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.Helper;
 using System.Collections.Concurrent;
 using System.Drawing;
+using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep
 {

@@ -1,6 +1,7 @@
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.Helper;
-using CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.Dtos;
+using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep;
+using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.Dtos;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep
 {

@@ -1,7 +1,4 @@
 using JalmeDor.Core.GIS.Contracts;
-using JalmeDor.Core.GIS.Models.Hydrogrids;
-using JalmeDor.Core.GIS.Models.Identifiers;
-using JalmeDor.Core.GIS.Models.Polygrids;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators.CellValueAppliers
 {

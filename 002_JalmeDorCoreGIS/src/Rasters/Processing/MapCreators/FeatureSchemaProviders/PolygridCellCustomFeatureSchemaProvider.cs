@@ -1,5 +1,3 @@
-using JalmeDor.Core.GIS.Models.Identifiers;
-using JalmeDor.Core.GIS.Models.Polygrids;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders
 {

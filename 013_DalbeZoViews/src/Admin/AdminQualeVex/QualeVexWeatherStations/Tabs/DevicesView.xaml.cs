@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DalbeZo.Helper;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
-using CropRecordsWPF.Helper;
 using Wpf.Ui.Appearance;
 
 /// <summary>

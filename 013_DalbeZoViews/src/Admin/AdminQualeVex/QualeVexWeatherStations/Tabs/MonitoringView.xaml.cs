@@ -3,7 +3,6 @@ namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 using System.Windows.Controls;
 using DalbeZo.Helper;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
-using CropRecordsWPF.Helper;
 using Wpf.Ui.Appearance;
 
 /// <summary>

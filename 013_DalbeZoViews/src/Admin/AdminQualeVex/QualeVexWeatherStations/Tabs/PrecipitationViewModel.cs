@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using DalbeZo.Helpers;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 using CropRecordsPCL.ServerConnection;

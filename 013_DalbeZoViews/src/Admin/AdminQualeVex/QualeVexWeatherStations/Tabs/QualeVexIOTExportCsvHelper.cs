@@ -1,4 +1,3 @@
-using CropRecordsPCL.CSV;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
-using CropRecordsWPF.Helper;
 using System.Windows.Controls;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using CropRecordsPCL;
-using CropRecordsPCL.CropScouting;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps;
 

@@ -1,4 +1,5 @@
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 

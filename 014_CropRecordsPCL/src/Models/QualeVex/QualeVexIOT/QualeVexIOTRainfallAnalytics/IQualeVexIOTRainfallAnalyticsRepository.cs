@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTRainfallAnalytics;
 
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTRainfallAnalytics;
 

@@ -1,3 +1,4 @@
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTSoilMoisture;
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTSoilMoisture
 {
     /// <summary>

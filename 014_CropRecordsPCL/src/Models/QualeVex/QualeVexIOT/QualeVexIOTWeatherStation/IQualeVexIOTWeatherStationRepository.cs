@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 

@@ -3,12 +3,11 @@ using CropRecordsPCL.Models.Farm;
 using CropRecordsPCL.Models.Farm.Farm;
 
 namespace CropRecordsPCL.Models.VariableRate.VariableRatePrescription.ProductZoneNutrients;
-
-using CropRecordsPCL.Calculations.PPU.ProductBlender;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 public abstract class BaseProductZoneNutrientsRepository : IProductZoneNutrientsRepository
 {

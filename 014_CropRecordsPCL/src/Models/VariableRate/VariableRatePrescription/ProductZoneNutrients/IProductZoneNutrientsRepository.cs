@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 namespace CropRecordsPCL.Models.VariableRate.VariableRatePrescription.ProductZoneNutrients;
 

@@ -4,6 +4,7 @@ using CropRecordsPCL.Calculations.Nutrients;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 public class ProductZoneNutrientsDto
 {

@@ -1,7 +1,7 @@
 using CropRecordsClientDB;
-using CropRecordsClientDB.LazyLoaders;
 using System;
 using System.Threading.Tasks;
+using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
 namespace CropRecordsPCL.Models.VariableRate.VariableRatePrescription.ProductZoneNutrients;
 

@@ -1,5 +1,3 @@
-using CropRecordsPCL.Models.ProductZoneNutrients;
-using CropRecordsPCL.DatabaseDataLoaders.DatabaseRepositories.VariableRate.VariableRatePrescription.VariableRatePrescriptionLayer.ProductZoneNutrients;
 
 namespace CropRecordsPCL.Models.VariableRate.VariableRatePrescription.ProductZoneNutrients
 {

@@ -3,7 +3,6 @@ using System.Globalization;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.Extensions;
 using SkiaSharp;
-using BRAMETORShared.Attributes;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.ActualVsTargetByMetricChart;
 

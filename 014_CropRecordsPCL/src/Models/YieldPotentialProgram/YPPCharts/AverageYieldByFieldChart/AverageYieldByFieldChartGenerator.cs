@@ -5,7 +5,6 @@ using System.Linq;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.Extensions;
 using SkiaSharp;
-using BRAMETORShared.Attributes;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.AverageYieldByFieldChart;
 

@@ -4,7 +4,6 @@ using CropRecordsPCL.Helper;
 
 using SkiaSharp;
 using CropRecordsPCL.Models.Reports;
-using CropRecordsPCL.Models.Csb;
 
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.StabilityVsYieldByZoneChart

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Utils;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YieldGoalGenerator.AnnualBenchmarkYield
 {

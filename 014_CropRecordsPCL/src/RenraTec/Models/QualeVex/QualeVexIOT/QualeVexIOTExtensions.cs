@@ -1,3 +1,4 @@
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 namespace RenraTec.Models.QualeVex.QualeVexIOT;
 
 /// <summary>

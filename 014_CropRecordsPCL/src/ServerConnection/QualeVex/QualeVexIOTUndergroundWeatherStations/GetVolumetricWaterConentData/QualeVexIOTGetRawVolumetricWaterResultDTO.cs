@@ -1,4 +1,4 @@
-using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTRawVolumetricWaterContent;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTRawVolumetricWaterContent;
 
 namespace CropRecordsPCL.ServerConnection.QualeVex.QualeVexIOTUndergroundWeatherStations.GetVolumetricWaterConentData;
 

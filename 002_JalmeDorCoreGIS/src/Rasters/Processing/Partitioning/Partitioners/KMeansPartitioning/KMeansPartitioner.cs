@@ -2,7 +2,6 @@ using CropRecordsPCL.Models.Rasters;
 using Microsoft.ML;
 using NetTopologySuite.Features;
 using JalmeDor.Core.GIS.Contracts;
-using JalmeDor.Core.GIS.Customs.NLSL.Datasets;
 using JalmeDor.Core.GIS.KMeans;
 using JalmeDor.Core.GIS.NTS;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;

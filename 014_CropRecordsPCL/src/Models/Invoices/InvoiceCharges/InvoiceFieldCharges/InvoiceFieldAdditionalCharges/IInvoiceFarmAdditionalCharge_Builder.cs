@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models.Invoices.InvoiceCharges;
-using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFarmCharges.InvoiceFarmAdditionalCharges;
 using CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeCostTypes;
 using System;
 

@@ -1,5 +1,3 @@
-using CropRecordsPCL.Controls.Invoices.InvoiceRates;
-using CropRecordsPCL.Logic;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges;
 using CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeCostTypes;
 using CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListCharges;

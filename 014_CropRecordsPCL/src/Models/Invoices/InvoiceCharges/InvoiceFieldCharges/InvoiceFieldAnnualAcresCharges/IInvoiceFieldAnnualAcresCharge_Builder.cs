@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.Farms.FarmFieldAnnualAcres;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFieldCharges;
 

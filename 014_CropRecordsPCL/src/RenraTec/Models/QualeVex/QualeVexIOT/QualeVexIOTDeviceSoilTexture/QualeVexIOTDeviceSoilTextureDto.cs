@@ -1,4 +1,6 @@
 using System;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 
 namespace RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTSoilMoisture;
 
 namespace RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTSoilMoisture;
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTSoilMoisture;
 
 namespace RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTSoilMoisture;
 

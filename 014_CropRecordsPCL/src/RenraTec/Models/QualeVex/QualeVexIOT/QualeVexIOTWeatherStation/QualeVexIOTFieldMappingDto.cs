@@ -1,4 +1,5 @@
 using System;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 

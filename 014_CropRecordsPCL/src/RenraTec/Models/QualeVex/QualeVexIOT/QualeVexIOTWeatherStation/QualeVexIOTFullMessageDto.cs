@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 
 namespace RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 

@@ -1,3 +1,4 @@
+using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 namespace RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 public class QualeVexIOTWeatherStationDto : IQualeVexIOTWeatherStationProperties

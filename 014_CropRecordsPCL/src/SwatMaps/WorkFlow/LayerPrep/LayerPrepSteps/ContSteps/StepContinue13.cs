@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using static CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave.RHFS_Result;
 using static CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave.RHFS_Request;
-using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave;
 
 namespace CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
 {

@@ -1,4 +1,5 @@
 using CropRecordsPCL.GIS.SurferGrid;
+using RenraTec.GIS.SurferGrid;
 namespace CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.RunCommandSteps;
 
 /// <summary>

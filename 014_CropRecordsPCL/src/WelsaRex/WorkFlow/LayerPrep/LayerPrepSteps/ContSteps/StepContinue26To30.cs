@@ -1,8 +1,8 @@
-using CropRecordsPCL.GIS.ShapefileMapping;
 using CropRecordsPCL.GIS.SurferGrid;
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
 {

@@ -1,7 +1,7 @@
-using CropRecordsPCL.GIS.ShapefileMapping;
 using CropRecordsPCL.GIS.SurferGrid;
 using System;
 using System.Threading.Tasks;
+using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
 {

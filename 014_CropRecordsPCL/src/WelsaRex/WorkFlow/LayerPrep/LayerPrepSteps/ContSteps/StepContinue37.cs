@@ -1,6 +1,6 @@
-using CropRecordsPCL.GIS.ShapefileMapping;
 using CropRecordsPCL.GIS.SurferGrid;
 using System.Threading.Tasks;
+using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
 {

@@ -6,7 +6,6 @@ using CropRecordsPCL.Models.Rasters;
 using JalmeDor.Core.GIS.Contracts;
 using JalmeDor.Core.GIS.Models;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.InjectionPartioning.Models;
-using JalmeDor.Core.GIS.Utilties.Statistics.GeneralStatistics;
 using System.Linq;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.InjectionPartioning.Analysis;
 

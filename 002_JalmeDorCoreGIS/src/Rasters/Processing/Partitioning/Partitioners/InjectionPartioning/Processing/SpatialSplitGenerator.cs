@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models.Rasters;
 using JalmeDor.Core.GIS.Contracts;
-using JalmeDor.Core.GIS.Utilties.Statistics.GeneralStatistics;
 using System.Collections.Generic;
 using System.Linq;
 using System;

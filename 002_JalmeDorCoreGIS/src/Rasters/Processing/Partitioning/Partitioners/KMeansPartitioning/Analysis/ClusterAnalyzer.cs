@@ -1,6 +1,5 @@
 using CropRecordsPCL.Models.Rasters;
 using JalmeDor.Core.GIS.Contracts;
-using JalmeDor.Core.GIS.Customs.NLSL.Datasets;
 using JalmeDor.Core.GIS.KMeans;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.KMeansPartitioning.Analysis

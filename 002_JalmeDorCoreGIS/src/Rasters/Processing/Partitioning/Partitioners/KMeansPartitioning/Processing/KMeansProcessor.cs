@@ -2,7 +2,6 @@ using System.Drawing;
 using CropRecordsPCL.Models.Rasters;
 using Microsoft.ML;
 using JalmeDor.Core.GIS.Contracts;
-using JalmeDor.Core.GIS.Customs.NLSL.Datasets;
 using JalmeDor.Core.GIS.KMeans;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.KMeansPartitioning.Analysis;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.KMeansPartitioning.Management;

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.BinOperations;
 
 namespace CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFieldCharges.InvoiceFieldWorkOrderCharges.InvoiceFieldScoutingCharges
 {

@@ -1,4 +1,3 @@
-using CropRecordsPCL.Models.BinOperations;
 using System.Collections.Generic;
 
 namespace CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFieldCharges.InvoiceFieldWorkOrderCharges.InvoiceFieldWorkOrderSoilTestCharge

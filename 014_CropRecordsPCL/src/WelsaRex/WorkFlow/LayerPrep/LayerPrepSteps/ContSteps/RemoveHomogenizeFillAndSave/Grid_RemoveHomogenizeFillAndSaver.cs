@@ -1,7 +1,7 @@
-using CropRecordsPCL.GIS.GeospatialImaging;
 using CropRecordsPCL.GIS.SurferGrid;
 using System;
 using System.Reflection.Metadata.Ecma335;
+using CropRecordsPCL.SwatMaps.WorkFlow;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave
 {
