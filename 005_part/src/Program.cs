@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using CropRecordsClientDB;
+using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsPCL.Models;
 
 class Program
