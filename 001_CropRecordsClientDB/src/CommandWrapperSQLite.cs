@@ -1,5 +1,6 @@
 using System;
 using System.Data.SQLite;
+using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB
 {
@@ -7,7 +8,7 @@ namespace CropRecordsClientDB
     /// Simple wrapper around SQLite commands and db connection. When the type is disposed this includes releasing the encapulated SQLite Command and SQLite DBConnection object,
     /// greatly simplifying the use of commands on data-base.
     /// </summary>
-    public class CommandWrapperSQLite: IDisposable
+    public class CommandWrapperSQLite: IDisposable, ICommandWrapper
     {
         /// <summary>
         /// Set once the first Dispose has released the commands and connection.
@@ -24,6 +25,24 @@ namespace CropRecordsClientDB
             // can be created on it without opening it again.
             Connection = new SQLiteConnection(dbInfo.ConnectionString);
             Connection.Open();
+        }
+
+        /// <summary>
+        /// Wraps a connection (and command) the caller already holds; the caller owns both.
+        /// </summary>
+        public CommandWrapperSQLite(SQLiteConnection connection, SQLiteCommand command)
+        {
+            Connection = connection;
+            Cmd1 = command;
+        }
+
+        /// <summary>
+        /// Disposes only the command, never the connection.
+        /// </summary>
+        public void DisposeCommand()
+        {
+            if (Cmd1 == null) { return; }
+            Cmd1.Dispose();
         }
 
         /// <summary>
