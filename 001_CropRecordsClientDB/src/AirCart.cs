@@ -7,6 +7,7 @@ using System.Linq;
 using CropRecordsPCL;
 using SkiaSharp;
 using Database = CropRecordsClientDB_Standard.Database;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
 using Database = CropRecordsClientDB_Standard.Database;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models;
 using System;
 using System.Data;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

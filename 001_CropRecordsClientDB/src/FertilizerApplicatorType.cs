@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Data.SQLite;
 using System.Data;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Data.SQLite;
 using System.Data;
 using System.ComponentModel;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

@@ -1,3 +1,4 @@
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 namespace CropRecordsClientDB;
 
 /// <summary>

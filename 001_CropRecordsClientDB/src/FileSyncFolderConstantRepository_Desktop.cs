@@ -7,6 +7,7 @@ using CropRecordsClientDB_Standard.Database;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

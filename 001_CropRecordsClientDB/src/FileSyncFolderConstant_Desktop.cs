@@ -5,6 +5,7 @@ using CropRecordsClientDB.Database;
 using CropRecordsClientDB_Standard.Database;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 
 namespace CropRecordsClientDB

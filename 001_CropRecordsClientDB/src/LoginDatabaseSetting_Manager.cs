@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

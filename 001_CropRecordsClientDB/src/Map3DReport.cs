@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

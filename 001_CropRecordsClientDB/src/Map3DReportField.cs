@@ -2,6 +2,7 @@ using CropRecordsPCL.Models;
 using System;
 using System.Data;
 using System.Data.SQLite;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

@@ -31,16 +31,4 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Registers this factory for "fieldoperationblend". Every object version goes to the V1
-    /// processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fieldoperationblend")]
-    internal class Obj_FieldOperationBlend_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FieldOperationBlend_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
 }

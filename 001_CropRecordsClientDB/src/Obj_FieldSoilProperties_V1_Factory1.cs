@@ -24,16 +24,4 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// The sync name here is singular, "fieldsoilproperty", and it must match the sent name
-    /// exactly.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fieldsoilproperty")]
-    internal class Obj_FieldSoilProperties_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FieldSoilProperties_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
 }

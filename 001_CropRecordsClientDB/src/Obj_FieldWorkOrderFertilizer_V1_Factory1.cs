@@ -31,16 +31,4 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Registers this factory for "fieldworkorderfertilizer". Every object version goes to the V1
-    /// processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fieldworkorderfertilizer")]
-    internal class Obj_FieldWorkOrderFertilizer_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FieldWorkOrderFertilizer_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
 }

@@ -13,7 +13,6 @@ namespace CropRecordsClientDB
 	/// Handles Modus sample Excel file format, which itself apparently originates from a
 	/// Modus ASF instrument file.
 	/// </summary>
-	[SRDISingletonAsInterfaces]
 	public partial class SoilTestImporter_Format_Modus : ISoilTestImporter_Format_Modus
 	{
 		/// <summary>

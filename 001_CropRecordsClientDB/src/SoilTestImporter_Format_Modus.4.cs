@@ -6,7 +6,6 @@ using static CropRecordsPCL.Utility;
 
 namespace CropRecordsClientDB;
 
-[SRDISingletonAsInterfaces]
 public partial class SoilTestImporter_Format_Modus : ISoilTestImporter_Format_Modus
 {
     ISoilTestImporter  _soilTestImporter;

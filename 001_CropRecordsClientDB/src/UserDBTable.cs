@@ -10,7 +10,7 @@ namespace CropRecordsClientDB
         public bool GeneralInformation=false;
         public string TableName = "";
 
-        public UserDBTable(string TableName,bool GeneralInformation)
+        public UserDBTable(string TableName,bool GeneralInformation = false)
         {
             this.TableName = TableName;
             this.GeneralInformation = GeneralInformation;

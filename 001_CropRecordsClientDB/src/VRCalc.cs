@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using CropRecordsClientDB.Models.VariableRate;
 using CropRecordsClientDB_Standard.Database;
 using Newtonsoft.Json;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {

@@ -19,17 +19,6 @@ namespace CropRecordsClientDB
     }
 
 
-    /// <summary>
-    /// Handles "crophealthobservationdetail" revisions; all versions go to the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("crophealthobservationdetail")]
-    internal class Obj_CropHealthObservationDetail_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_CropHealthObservationDetail_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     // DiseaseObservationDetail
     #region DiseaseObservationDetail
@@ -47,17 +36,6 @@ namespace CropRecordsClientDB
     }
 
 
-    /// <summary>
-    /// Handles "diseaseobservationdetail" revisions with the V1 processor only.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("diseaseobservationdetail")]
-    internal class Obj_DiseaseObservationDetail_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_DiseaseObservationDetail_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     // InsectObservationDetail
     #region InsectObservationDetail
@@ -73,18 +51,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// This handler sits in the InsectObservationDetail region but is registered for
-    /// "weedobservationcropstage"; the sync name, not the region, decides which revisions reach it.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("weedobservationcropstage")]
-    internal class Obj_WeedObservationCropStage_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_WeedObservationCropStage_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     // WeedObservationCropStage
     #region WeedObservationCropStage
@@ -100,18 +66,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Registered for "weedobservationdetail" even though it sits in the WeedObservationCropStage
-    /// region.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("weedobservationdetail")]
-    internal class Obj_WeedObservationDetail_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_WeedObservationDetail_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     // WeedObservationDetail
     #region WeedObservationDetail
@@ -129,17 +83,6 @@ namespace CropRecordsClientDB
     #endregion
     // WeedObservationRequest
 
-    [Attribute_SyncObjectName_Received("weedobservationrequest")]
-    internal class Obj_WeedObservationRequest_V1_Factory1 : IObj_Factory
-    {
-        /// <summary>
-        /// Handles "weedobservationrequest" revisions with the V1 processor.
-        /// </summary>
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_WeedObservationRequest_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #region WeedObservationRequest
     /// <summary>
     /// Write-access check for weed observation requests, based on their field work order.
@@ -161,17 +104,5 @@ namespace CropRecordsClientDB
     }
 
 
-    /// <summary>
-    /// Handles "weedobservation" revisions; this handler is placed inside the
-    /// WeedObservationRequest region.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("weedobservation")]
-    internal class Obj_WeedObservation_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_WeedObservation_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
 }

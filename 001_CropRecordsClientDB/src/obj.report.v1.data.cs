@@ -15,17 +15,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "adjacentcropreportfile" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("adjacentcropreportfile")]
-    internal class Obj_AdjacentCropReportFile_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_AdjacentCropReportFile_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region AdjacentCropReportPDF
     public static class AdjacentCropReportPDF_Manager
@@ -39,17 +28,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "adjacentcropreportpdf" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("adjacentcropreportpdf")]
-    internal class Obj_AdjacentCropReportPDF_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_AdjacentCropReportPDF_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region AdjacentCropReport
     public static class AdjacentCropReport_Manager
@@ -73,17 +51,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "adjacentcropreport" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("adjacentcropreport")]
-    internal class Obj_AdjacentCropReport_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_AdjacentCropReport_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region CropReportField
     public static class CropReportField_Manager
@@ -160,17 +127,6 @@ namespace CropRecordsClientDB
     }
     #endregion
     #region CropReport
-    /// <summary>
-    /// Handles "cropreport" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("cropreport")]
-    internal class Obj_CropReport_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_CropReport_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FertilityPlanReportPDF
     public static class FertilityPlanReportPDF_Manager
@@ -184,17 +140,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "fertilityplanreportpdf" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fertilityplanreportpdf")]
-    internal class Obj_FertilityPlanReportPDF_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FertilityPlanReportPDF_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FieldHistoryReportField
     public static class FieldHistoryReportField_Manager
@@ -209,17 +154,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "fieldhistoryreportfield" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fieldhistoryreportfield")]
-    internal class Obj_FieldHistoryReportField_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FieldHistoryReportField_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FieldHistoryReportFile
     public static class FieldHistoryReportFile_Manager
@@ -234,17 +168,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "fieldhistoryreportfile" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fieldhistoryreportfile")]
-    internal class Obj_FieldHistoryReportFile_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FieldHistoryReportFile_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FieldHistoryReportPDF
     public static class FieldHistoryReportPDF_Manager

@@ -16,7 +16,7 @@ namespace CropRecordsClientDB_Standard.Database.SQLiteWrapper
         private ISRSQLiteTimingLogger _timingLogger;
         private string _cmdText = "";
 
-        public SRSQLiteDataAdapter(SQLiteCommand cmd, ISRSQLiteTimingLogger timingLogger)
+        public SRSQLiteDataAdapter(SQLiteCommand cmd, ISRSQLiteTimingLogger timingLogger = null)
         {
             _adapter = new SQLiteDataAdapter(cmd);
             _cmdText = cmd.CommandText;
