@@ -124,7 +124,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand command = new SQLiteCommand(SQL, connection))
                         {
                             command.Parameters.AddWithValue("@aircartid", aircartID);
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 adapter.Fill(dt);
@@ -228,7 +228,7 @@ namespace CropRecordsClientDB
                     {
                         connection.Open();
                         command.Parameters.AddWithValue("@aircartid", _AirCartID);
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                         {
                             DataTable dt = new DataTable();
                             adapter.Fill(dt);

@@ -47,7 +47,7 @@ namespace CropRecordsClientDB
                         command.Parameters.AddWithValue("@aircartid", equipment.AirCartID);
                         using (DataTable dt = new DataTable())
                         {
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
                             {
                                 adapter.Fill(dt);
                                 if (dt != null && dt.Rows.Count > 0)
@@ -108,7 +108,7 @@ namespace CropRecordsClientDB
                         command.Parameters.AddWithValue("@aircartid", equipment.AirCartID);
                         using (DataTable dt = new DataTable())
                         {
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
                             {
                                 adapter.Fill(dt);
                                 if (dt != null && dt.Rows.Count > 0)

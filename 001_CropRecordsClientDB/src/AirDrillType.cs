@@ -75,7 +75,7 @@ namespace CropRecordsClientDB
                         using (var command = new System.Data.SQLite.SQLiteCommand(sql, conn))
                         {
                             command.Parameters.AddWithValue("@airdrilltypeid", airdrillTypeID);
-                            using (var adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                            using (var adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                             {
                                 DataTable dTable = new DataTable();
                                 adapter.Fill(dTable);
@@ -157,7 +157,7 @@ namespace CropRecordsClientDB
                     {
                         conn.Open();
                         command.Parameters.AddWithValue("@airdrilltypeid", _AirDrillTypeID);
-                        using (var adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                        using (var adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                         {
                             DataTable dTable = new DataTable();
                             adapter.Fill(dTable);

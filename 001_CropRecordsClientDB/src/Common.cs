@@ -20,7 +20,7 @@ namespace CropRecordsClientDB
         /// per id after the lock and connection are released, so the lock is held only for the
         /// query itself. An empty table gives an empty list, never null.
         /// </summary>
-        public static List<AdjacentCropType> AdjacentCropTypes(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<AdjacentCropType> AdjacentCropTypes(DBInfo dbinfo)
         {
             List<AdjacentCropType> ret = [];
             List<Guid> liGuids = [];
@@ -61,7 +61,7 @@ namespace CropRecordsClientDB
         /// Returns only the names, in the same order as AdjacentCropTypes, without building any
         /// objects. A NULL name becomes an empty string, because DBNull.ToString() returns "".
         /// </summary>
-        public static List<string> AdjacentCropTypeNames(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<string> AdjacentCropTypeNames(DBInfo dbinfo)
         {
             List<string> sl = [];            
             string sCmd = "SELECT * FROM adjacentcroptypes WHERE deleted = 0 ORDER BY adjacentcroptypename";
@@ -91,7 +91,7 @@ namespace CropRecordsClientDB
         /// Rate unit names for non-deleted rows. The query has no ORDER BY, so the order comes only
         /// from the Sort call at the end.
         /// </summary>
-        public static List<string> AllHerbicideRateUnits(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<string> AllHerbicideRateUnits(DBInfo dbinfo)
         {
             List<string> ret = [];
             string sCmd = "SELECT herbiciderateunit FROM herbiciderateunits WHERE ((deleted = 0));";
@@ -124,7 +124,7 @@ namespace CropRecordsClientDB
         /// Group names ordered by SQLite's default binary collation, so upper-case names sort
         /// before lower-case ones.
         /// </summary>
-        public static List<string> CropGroupNames(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<string> CropGroupNames(DBInfo dbinfo)
         {
             List<string> liNames = [];
             string sCmd = "SELECT * FROM cropgroups WHERE deleted = 0 ORDER BY cropgroupname";
@@ -154,7 +154,7 @@ namespace CropRecordsClientDB
         /// Same two-phase pattern as AdjacentCropTypes: ids first under the lock, then one
         /// CropGroup per id outside it.
         /// </summary>
-        public static List<CropGroup> CropGroups(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<CropGroup> CropGroups(DBInfo dbinfo)
         {
             List<CropGroup> ret = [];
             List<Guid> liGuids = [];
@@ -191,7 +191,7 @@ namespace CropRecordsClientDB
         /// parameter, so quotes in it cannot change the SQL. The match is exact and case-sensitive
         /// under SQLite's default collation. A crop with no rows gives an empty list.
         /// </summary>
-        public static List<string> GetCropGroupsForCrop(CropRecordsClientDB_Standard.Database.DBInfo dbinfo, string crop)
+        public static List<string> GetCropGroupsForCrop(DBInfo dbinfo, string crop)
         {
             List<string> stl = [];
             // DISTINCT removes duplicates when the same crop is listed several times under one
@@ -225,7 +225,7 @@ namespace CropRecordsClientDB
         /// Crop health ratings in sortorder, not by name, so callers get the intended ranking
         /// order.
         /// </summary>
-        public static List<CropHealth> CropHealths(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<CropHealth> CropHealths(DBInfo dbinfo)
         {
             List<CropHealth> ret = [];
             List<Guid> guids = [];
@@ -260,7 +260,7 @@ namespace CropRecordsClientDB
         /// Current health names come first, in sortorder. When IncludeHistorical is set, names used
         /// in past observations but no longer in the list are appended after them.
         /// </summary>
-        public static List<string> CropHealthNames(CropRecordsClientDB_Standard.Database.DBInfo dbinfo, bool IncludeHistorical)
+        public static List<string> CropHealthNames(DBInfo dbinfo, bool IncludeHistorical)
         {
             List<string> ret = [];
             // This runs a separate query and takes the lock once per object constructed. The
@@ -311,7 +311,7 @@ namespace CropRecordsClientDB
         /// Crops for one country that are not obsolete. Only the obsolete flag is tested here, not
         /// deleted.
         /// </summary>
-        public static List<Crop> Crops(CropRecordsClientDB_Standard.Database.DBInfo dbinfo, string Country)
+        public static List<Crop> Crops(DBInfo dbinfo, string Country)
         {
             List<Crop> ret = [];
             List<Guid> guids = [];
@@ -358,7 +358,7 @@ namespace CropRecordsClientDB
         /// Crop stages in sortorder, which is the growth sequence the table defines, not
         /// alphabetical.
         /// </summary>
-        public static List<CropStage> CropStages(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<CropStage> CropStages(DBInfo dbinfo)
         {
             List<CropStage> ret = [];
             List<Guid> guids = [];
@@ -392,7 +392,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Years that have at least one active, non-deleted planting, newest first.
         /// </summary>
-        public static List<int> CropYearsPlanted(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<int> CropYearsPlanted(DBInfo dbinfo)
         {
             List<int> yrs = [];
             // Grouping includes farmid, so a year appears once for each farm that planted in it.
@@ -429,7 +429,7 @@ namespace CropRecordsClientDB
         /// the deleted flag. There is no WHERE clause and no transaction, and nothing here checks
         /// for rows elsewhere that still refer to the groups.
         /// </summary>
-        public static void DeleteAllCropGroups(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static void DeleteAllCropGroups(DBInfo dbinfo)
         {
             const string sCmd = "DELETE FROM cropgroups";
             lock (typeof(DatabaseLocker))
@@ -446,7 +446,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Same unconditional physical delete as DeleteAllCropGroups, for crop health ratings.
         /// </summary>
-        public static void DeleteAllCropHealths(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static void DeleteAllCropHealths(DBInfo dbinfo)
         {
             const string sCmd = "DELETE FROM crophealths";
             lock (typeof(DatabaseLocker))
@@ -463,7 +463,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Same unconditional physical delete, for overall ratings.
         /// </summary>
-        public static void DeleteAllOverallRatings(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static void DeleteAllOverallRatings(DBInfo dbinfo)
         {
             const string sCmd = "DELETE FROM overallratings";
             lock (typeof(DatabaseLocker))
@@ -480,7 +480,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Equipment types that are not deleted, ordered by name under binary collation.
         /// </summary>
-        public static List<EquipmentType> EquipmentTypes(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<EquipmentType> EquipmentTypes(DBInfo dbinfo)
         {
             List<EquipmentType> ret = [];
             List<Guid> guids = [];
@@ -514,7 +514,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Manufacturers that are not deleted, ordered by the manufacturer column.
         /// </summary>
-        public static List<EquipmentManufacturer> EquipmentManufacturers(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<EquipmentManufacturer> EquipmentManufacturers(DBInfo dbinfo)
         {
             List<EquipmentManufacturer> ret = [];
             List<Guid> guids = [];
@@ -549,7 +549,7 @@ namespace CropRecordsClientDB
         /// Fertilizers that are neither deleted nor obsolete. COLLATE NOCASE folds only ASCII
         /// letters, so "urea" and "Urea" sort together.
         /// </summary>
-        public static List<Fertilizer> Fertilizers(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<Fertilizer> Fertilizers(DBInfo dbinfo)
         {
             List<Fertilizer> ret = [];            
             string sCmd = "SELECT * FROM fertilizers WHERE deleted = 0 and obsolete = 0 ORDER BY fertilizer COLLATE NOCASE" ;
@@ -588,7 +588,7 @@ namespace CropRecordsClientDB
         /// Loads every fertilizer and then filters in memory. The cost is the full list, whichever
         /// kind is asked for, and the NOCASE name order is kept.
         /// </summary>
-        public static List<Fertilizer> Fertilizers(CropRecordsClientDB_Standard.Database.DBInfo dbinfo, bool liquid)
+        public static List<Fertilizer> Fertilizers(DBInfo dbinfo, bool liquid)
         {
             return Fertilizers(dbinfo).Where(t => t.Liquid == liquid).ToList();
         }
@@ -596,7 +596,7 @@ namespace CropRecordsClientDB
         /// Rate units in sortorder. Only the id column is selected, because the objects are built
         /// from the id.
         /// </summary>
-        public static List<FertilizerRateUnit> FertilizerRateUnits(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<FertilizerRateUnit> FertilizerRateUnits(DBInfo dbinfo)
         {
             List<FertilizerRateUnit> ret = [];
             List<Guid> liGuids = [];
@@ -632,7 +632,7 @@ namespace CropRecordsClientDB
         /// Field work types that are neither deleted nor obsolete, in sortorder. Ids are parsed
         /// from text like Fertilizers.
         /// </summary>
-        public static List<FieldWorkType> FieldWorkTypes(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<FieldWorkType> FieldWorkTypes(DBInfo dbinfo)
         {
             List<FieldWorkType> ret = [];
             List<Guid> liGuids = [];
@@ -668,7 +668,7 @@ namespace CropRecordsClientDB
         /// Harvest operation types that are neither deleted nor obsolete, in sortorder. Ids are
         /// parsed from text.
         /// </summary>
-        public static List<HarvestOperationType> HarvestOperationTypes(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<HarvestOperationType> HarvestOperationTypes(DBInfo dbinfo)
         {
             List<HarvestOperationType> ret = [];
             List<Guid> liGuids = [];
@@ -704,7 +704,7 @@ namespace CropRecordsClientDB
         /// Herbicide groups in sortorder. HerbicideGroupsOrderedByGroupName returns the same rows
         /// ordered by name instead.
         /// </summary>
-        public static List<HerbicideGroup> HerbicideGroups(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<HerbicideGroup> HerbicideGroups(DBInfo dbinfo)
         {
             List<HerbicideGroup> ret = [];
             List<Guid> liGuids = [];
@@ -740,7 +740,7 @@ namespace CropRecordsClientDB
         /// Insecticide groups in sortorder. The ids are cast directly, so they must come back as
         /// Guid values.
         /// </summary>
-        public static List<InsecticideGroup> InsecticideGroups(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<InsecticideGroup> InsecticideGroups(DBInfo dbinfo)
         {
             List<InsecticideGroup> ret = [];
             List<Guid> liGuids = [];
@@ -775,7 +775,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Same rows as HerbicideGroups, ordered by name without regard to ASCII case.
         /// </summary>
-        public static List<HerbicideGroup> HerbicideGroupsOrderedByGroupName(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<HerbicideGroup> HerbicideGroupsOrderedByGroupName(DBInfo dbinfo)
         {
             List<HerbicideGroup> ret = [];
             List<Guid> liGuids = [];
@@ -810,7 +810,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Herbicide rate units as objects, in sortorder.
         /// </summary>
-        public static List<HerbicideRateUnit> HerbicideRateUnits(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<HerbicideRateUnit> HerbicideRateUnits(DBInfo dbinfo)
         {
             List<HerbicideRateUnit> ret = [];
             List<Guid> liGuids = [];
@@ -847,7 +847,7 @@ namespace CropRecordsClientDB
         /// The result is alphabetical under the culture-sensitive default comparer, the same as
         /// AllHerbicideRateUnits.
         /// </summary>
-        public static List<string> HerbicideRateUnitNames(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<string> HerbicideRateUnitNames(DBInfo dbinfo)
         {
             List<string> ret = [];
             string sCmd = "SELECT herbiciderateunit FROM herbiciderateunits WHERE (deleted = 0) order by sortorder;";
@@ -878,7 +878,7 @@ namespace CropRecordsClientDB
         /// Herbicides that are neither deleted nor obsolete, for a country, ordered by name without
         /// regard to ASCII case. Ids are parsed from text.
         /// </summary>
-        public static List<Herbicide> Herbicides(CropRecordsClientDB_Standard.Database.DBInfo dbinfo, string Country)
+        public static List<Herbicide> Herbicides(DBInfo dbinfo, string Country)
         {
             List<Herbicide> ret = [];
             List<Guid> guids = [];
@@ -920,7 +920,7 @@ namespace CropRecordsClientDB
         /// Names of every herbicide that is neither deleted nor obsolete, with no country filter.
         /// The list can include products that Herbicides would leave out for a given country.
         /// </summary>
-        public static List<string> HerbicideNames(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<string> HerbicideNames(DBInfo dbinfo)
         {
             List<string> ret = [];            
             string sCmd = "SELECT herbicide FROM herbicides WHERE (deleted=0) and (obsolete=0) ORDER BY herbicide COLLATE NOCASE;";            
@@ -950,7 +950,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Overall ratings as objects, in ascending sortorder.
         /// </summary>
-        public static List<OverallRating> OverallRatings(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<OverallRating> OverallRatings(DBInfo dbinfo)
         {
             List<OverallRating> ret = [];
             List<Guid> guids = [];
@@ -985,7 +985,7 @@ namespace CropRecordsClientDB
         /// Rating names in descending sortorder, the reverse of OverallRatings. When there are no
         /// rows the result is null, not an empty array, so callers must check for null.
         /// </summary>
-        public static string[] OverallRatingsArray(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static string[] OverallRatingsArray(DBInfo dbinfo)
         {
             string[] ret = null;
             string sCmd = "SELECT * FROM overallratings WHERE (deleted = 0) ORDER BY sortorder DESC;";
@@ -1018,7 +1018,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Part categories that are not deleted, ordered by category name.
         /// </summary>
-        public static List<PartCategory> PartCategories(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<PartCategory> PartCategories(DBInfo dbinfo)
         {
             List<PartCategory> ret = [];
             List<Guid> liGuids = [];
@@ -1053,7 +1053,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Plant groups ordered by name without regard to ASCII case.
         /// </summary>
-        public static List<PlantGroup> PlantGroups(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<PlantGroup> PlantGroups(DBInfo dbinfo)
         {
             List<PlantGroup> ret = [];
             List<Guid> guids = [];
@@ -1088,7 +1088,7 @@ namespace CropRecordsClientDB
         /// Names ordered with binary collation, so the order can differ from PlantGroups when names
         /// differ only in case.
         /// </summary>
-        public static List<string> PlantGroupNames(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<string> PlantGroupNames(DBInfo dbinfo)
         {
             List<string> liNames = [];
             string sCmd = "SELECT * FROM plantgroups WHERE deleted = 0 ORDER BY plantgroupname";
@@ -1117,7 +1117,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Product types that are not deleted, ordered by name.
         /// </summary>
-        public static List<ProductType> ProductTypes(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<ProductType> ProductTypes(DBInfo dbinfo)
         {
             List<ProductType> ret = [];
             List<Guid> guids = [];
@@ -1224,7 +1224,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Surfactants ordered by name without regard to ASCII case. Ids are parsed from text.
         /// </summary>
-        public static List<Surfactant> Surfactants(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<Surfactant> Surfactants(DBInfo dbinfo)
         {
             List<Surfactant> ret = [];
             List<Guid> guids = [];
@@ -1259,7 +1259,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Tissue test areas that are neither deleted nor obsolete, in SortOrder.
         /// </summary>
-        public static List<TissueTestFieldArea> TissueTestFieldAreas(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<TissueTestFieldArea> TissueTestFieldAreas(DBInfo dbinfo)
         {
             List<TissueTestFieldArea> ret = [];
             List<Guid> liguids = [];
@@ -1294,7 +1294,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Weed distribution ratings in sortorder. Ids are parsed from text.
         /// </summary>
-        public static List<WeedDistribution> WeedDistributions(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<WeedDistribution> WeedDistributions(DBInfo dbinfo)
         {
             List<WeedDistribution> ret = [];
             List<Guid> guids = [];
@@ -1328,7 +1328,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Weed severity ratings in sortorder. Ids are parsed from text.
         /// </summary>
-        public static List<WeedSeverity> WeedSeverities(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static List<WeedSeverity> WeedSeverities(DBInfo dbinfo)
         {
             List<WeedSeverity> ret = [];
             List<Guid> guids = [];
@@ -1364,7 +1364,7 @@ namespace CropRecordsClientDB
         /// it. With no rows, or only zero or negative values, the result is 0. For example, values
         /// 1, 4 and 2 give 4.
         /// </summary>
-        public static long WeedSeverityMaxDisplayOrder(CropRecordsClientDB_Standard.Database.DBInfo dbinfo)
+        public static long WeedSeverityMaxDisplayOrder(DBInfo dbinfo)
         {
             long ret = 0;
             List<WeedSeverity> ws = WeedSeverities(dbinfo);
@@ -1416,7 +1416,7 @@ namespace CropRecordsClientDB
         /// rows with obsolete=0 are returned. When it is true, the query takes only rows with
         /// obsolete=1. Deleted rows are excluded in both cases.
         /// </summary>
-        public static List<AirDrillTemplate> AirDrillTemplates(CropRecordsClientDB_Standard.Database.DBInfo dbinfo, bool includeObsolete)
+        public static List<AirDrillTemplate> AirDrillTemplates(DBInfo dbinfo, bool includeObsolete)
         {
             List<AirDrillTemplate> ret = [];
 

@@ -86,7 +86,7 @@ namespace CropRecordsClientDB {
 						using (var cmdloadCompanyFarmRxOperation = new SQLiteCommand(selectSQL, cnloadCompanyFarmRxOperation)) {
 							cmdloadCompanyFarmRxOperation.Parameters.AddWithValue("@companyfarmrxoperationid", CompanyFarmRxOperationIDToLoad);
 
-							using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmdloadCompanyFarmRxOperation, TimingLogger)) {
+							using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(cmdloadCompanyFarmRxOperation, TimingLogger)) {
 								var dt = new DataTable();
 								da.Fill(dt);
 
@@ -177,7 +177,7 @@ namespace CropRecordsClientDB {
 						cnExists.Open();
 						cmdExists.Parameters.AddWithValue("@companyfarmrxoperationid", CompanyFarmRxOperationID);
 
-						using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmdExists, TimingLogger)) {
+						using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(cmdExists, TimingLogger)) {
 							var dt = new DataTable();
 							da.Fill(dt);
 

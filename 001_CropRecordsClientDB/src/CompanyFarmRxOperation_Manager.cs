@@ -36,7 +36,7 @@ namespace CropRecordsClientDB {
 					cmdGetCompanyFarmRxOperation.Parameters.AddWithValue("@season", season);
 
 					using (var dt = new DataTable()) {
-						using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmdGetCompanyFarmRxOperation, company.TimingLogger)) {
+						using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(cmdGetCompanyFarmRxOperation, company.TimingLogger)) {
 							da.Fill(dt);
 
 							if (dt != null) {

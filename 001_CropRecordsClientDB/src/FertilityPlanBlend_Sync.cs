@@ -5,7 +5,7 @@ namespace CropRecordsClientDB
     /* OBJ_FACTORY_ADD_ATTRIBUTE_BEGIN FertilityPlanBlend */
     [Attribute_SyncObjectName_Revision("fertilityplanblends")]
     /* OBJ_FACTORY_ADD_ATTRIBUTE_END FertilityPlanBlend */
-    public class FertilityPlanBlend_Sync : CropRecordsPCL.Sync.IObj_Sync
+    public class FertilityPlanBlend_Sync : IObj_Sync
     {
         /// <summary>
         /// The version number raised here has to stay in step with the Obj_FertilityPlanBlend

@@ -67,7 +67,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand sc = new SQLiteCommand(SQL, se))
                         {
                             sc.Parameters.AddWithValue("@fertilizerapplicatortypeid", airdrillTypeID);
-                            using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc,TimingLogger))
+                            using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc,TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 da.Fill(dt);
@@ -159,7 +159,7 @@ namespace CropRecordsClientDB
                     {
                         se.Open();
                         sc.Parameters.AddWithValue("@fertilizerapplicatortypeid", _FertilizerApplicatorTypeID);
-                        using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger)) {
+                        using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger)) {
                             DataTable dt = new DataTable();
                             da.Fill(dt);
                             if (dt != null && dt.Rows.Count > 0)

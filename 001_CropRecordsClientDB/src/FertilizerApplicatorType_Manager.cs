@@ -37,7 +37,7 @@ namespace CropRecordsClientDB
                     {
                         using (DataTable dt = new DataTable())
                         {
-                            using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc, null))
+                            using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc, null))
                             {
                                 da.Fill(dt);
                                 if (dt != null && dt.Rows.Count > 0)

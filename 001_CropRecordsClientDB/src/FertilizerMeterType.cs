@@ -71,7 +71,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand sc = new SQLiteCommand(SQL, se))
                         {
                             sc.Parameters.AddWithValue("@fertilizermetertypeid", fertilizermetertypeID);
-                            using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger))
+                            using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 da.Fill(dt);
@@ -177,7 +177,7 @@ namespace CropRecordsClientDB
                     {
                         se.Open();
                         sc.Parameters.AddWithValue("@fertilizermetertypeid", _FertilizerMeterTypeID);
-                        using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger)) {
+                        using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger)) {
                             DataTable dt = new DataTable();
                             da.Fill(dt);
                             if (dt != null && dt.Rows.Count > 0)

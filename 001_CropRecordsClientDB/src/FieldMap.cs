@@ -9,7 +9,7 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using static CropRecordsPCL.Utility;
-using static CropRecordsPCL.Contact;
+using static Contact;
 using DataTable = System.Data.DataTable;
 using SQLiteParameter = System.Data.SQLite.SQLiteParameter;
 using CropRecordsPCL.Models;

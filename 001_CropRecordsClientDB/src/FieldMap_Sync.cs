@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Runtime.Serialization.Json;
-using static CropRecordsPCL.Contact;
+using static Contact;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB

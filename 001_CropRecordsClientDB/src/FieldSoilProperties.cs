@@ -86,7 +86,7 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 					{
 						cmd.Parameters.AddWithValue("@fieldid", FieldIDToLoad);
 
-						using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+						using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
 						{
 							System.Data.DataTable dt = new System.Data.DataTable();
 							dataAdapter.Fill(dt);
@@ -195,7 +195,7 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 					dbcon.Open();
 					cmdExists.Parameters.AddWithValue("@fieldid", FieldID);
 
-					using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmdExists, this.TimingLogger))
+					using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmdExists, this.TimingLogger))
 					{
 						System.Data.DataTable dataTable = new System.Data.DataTable();
 						dataAdapter.Fill(dataTable);

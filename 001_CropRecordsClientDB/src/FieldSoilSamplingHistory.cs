@@ -70,7 +70,7 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
                 // stored columns to Guid; both sides have to agree on how IDs are stored.
                 cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", fieldSoilSamplingHistoryIdToLoad.ToString());
 
-				using (var dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+				using (var dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
 				{
 					System.Data.DataTable dt = new System.Data.DataTable();
 					dataAdapter.Fill(dt);
@@ -178,7 +178,7 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 					dbcon.Open();
 					cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID);
 
-					using (var dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+					using (var dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
 					{
 						System.Data.DataTable dt = new System.Data.DataTable();
 						dataAdapter.Fill(dt);

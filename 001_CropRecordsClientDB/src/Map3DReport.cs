@@ -91,7 +91,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand cmd = new SQLiteCommand(sql, cnn))
                         {
                             cmd.Parameters.AddWithValue("@map3dreportid", map3dreportID);
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 dataadapter.Fill(dt);
@@ -170,7 +170,7 @@ namespace CropRecordsClientDB
                     {
                         cnn.Open();
                         cmd.Parameters.AddWithValue("@map3dreportid", this.Map3DReportID);
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                         {
                             DataTable dt = new DataTable();
                             dataadapter.Fill(dt);

@@ -74,7 +74,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand cmd = new SQLiteCommand(sql, cnn))
                         {
                             cmd.Parameters.AddWithValue("@map3dreportfieldid", map3dreportfieldID);
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 dataadapter.Fill(dt);
@@ -145,7 +145,7 @@ namespace CropRecordsClientDB
                     {
                         cnn.Open();
                         cmd.Parameters.AddWithValue("@map3dreportfieldid", this.Map3DReportFieldID);
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                         {
                             DataTable dt = new DataTable();
                             dataadapter.Fill(dt);

@@ -33,7 +33,7 @@ namespace CropRecordsClientDB
 
                         using (DataTable dt = new DataTable())
                         {
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, swatMapReportField.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, swatMapReportField.TimingLogger))
                             {
                                 dataadapter.Fill(dt);
                                 if (dt != null && dt.Rows.Count > 0)

@@ -86,7 +86,7 @@ namespace CropRecordsClientDB
                     CompanyID = obj.CompanyID,
                     Deleted = revision.Deleted,
                 };
-                CropRecordsPCL.Models.Revision_FastUpdate revFast = revision.ToDatabaseRevisionFast(obj.ContactID, row.TableName);
+                Revision_FastUpdate revFast = revision.ToDatabaseRevisionFast(obj.ContactID, row.TableName);
                 // The row is added before its revision, keeping the pair together and in order
                 // within the batch.
                 FastUpdates.Add(row);

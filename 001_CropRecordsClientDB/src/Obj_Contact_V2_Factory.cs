@@ -41,7 +41,7 @@ namespace CropRecordsClientDB
                 };
                 // The revision is created from the populated contact and passed to Save so both
                 // are written in one call.
-                CropRecordsPCL.Models.Revision dbRevision = revision.ToDatabaseRevision(obj.ContactID, contact);
+                Revision dbRevision = revision.ToDatabaseRevision(obj.ContactID, contact);
                 contact.Save(dbRevision);
                 ret.Success = true;
             }
@@ -84,7 +84,7 @@ namespace CropRecordsClientDB
                     CompanyID = obj.CompanyID,
                     Deleted = revision.Deleted,
                 };
-                CropRecordsPCL.Models.Revision_FastUpdate revFast = revision.ToDatabaseRevisionFast(obj.ContactID, row.TableName);
+                Revision_FastUpdate revFast = revision.ToDatabaseRevisionFast(obj.ContactID, row.TableName);
                 // The contact row goes first and its revision second, matching the V1 batch order.
                 FastUpdates.Add(row);
                 FastUpdates.Add(revFast);

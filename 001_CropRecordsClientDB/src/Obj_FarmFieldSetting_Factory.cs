@@ -22,7 +22,7 @@ class Obj_FarmFieldSetting_Factory : IObj_Factory
 		this.obj_FarmFieldSetting_V1_Factory = obj_FarmFieldSetting_V1_Factory;
 		this.obj_FarmFieldSetting_V2_Factory = obj_FarmFieldSetting_V2_Factory;
 	}
-	public ProcessRevisionResult ProcessRevision(CropRecordsPCL.Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+	public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
 	{
 		// Only version 1 is singled out; every other version, including future ones, is parsed as
 		// version 2.

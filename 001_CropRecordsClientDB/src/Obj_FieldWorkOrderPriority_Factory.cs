@@ -24,7 +24,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Uses the batched path, so rows are only queued in FastUpdates and not written here.
         /// </summary>
-        public CropRecordsPCL.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref System.Collections.Generic.List<IBaseRow_FastUpdate> FastUpdates)
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref System.Collections.Generic.List<IBaseRow_FastUpdate> FastUpdates)
         {
             return v1Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }

@@ -15,9 +15,9 @@ namespace CropRecordsClientDB
         /// This one is the straightforward version for testing purposes that calls FieldWorkOrderPriority.Save()
         /// </summary>
 
-        internal CropRecordsPCL.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
+        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
         {
-            var result = new CropRecordsPCL.ProcessRevisionResult();
+            var result = new ProcessRevisionResult();
 
             try
             {
@@ -72,9 +72,9 @@ namespace CropRecordsClientDB
         /// The batched path. It queues the row and its revision for a later fast insert, and
         /// touches no database here.
         /// </summary>
-        internal CropRecordsPCL.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref System.Collections.Generic.List<IBaseRow_FastUpdate> FastUpdates)
+        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref System.Collections.Generic.List<IBaseRow_FastUpdate> FastUpdates)
         {
-            var result = new CropRecordsPCL.ProcessRevisionResult();
+            var result = new ProcessRevisionResult();
 
             try
             {

@@ -12,7 +12,7 @@ namespace CropRecordsClientDB
     /// </summary>
     [Attribute.Attribute_SyncObjectName_Received("fieldworkorderproduct")]
     [SRDISingleton()]
-    internal class Obj_FieldWorkOrderProduct_Factory : JalmeDor.Core.Login.IObj_Factory
+    internal class Obj_FieldWorkOrderProduct_Factory : IObj_Factory
     {
         private Obj_FieldWorkOrderProduct_V1_Factory obj_FieldWorkOrderProduct_V1_Factory;
 

@@ -24,7 +24,7 @@ namespace CropRecordsClientDB
         /// Only the FastUpdates overload is used here; rows are queued for the caller, not written
         /// immediately.
         /// </summary>
-        public CropRecordsPCL.Sync.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
             return v1Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }

@@ -19,7 +19,7 @@ namespace CropRecordsClientDB
         {
             this.v1Factory = obj_PlantStandReport_V1_Factory;
         }
-        public CropRecordsPCL.Sync.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
             return v1Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }

@@ -12,7 +12,7 @@ namespace CropRecordsClientDB
     /// </summary>
     [Attribute.Attribute_SyncObjectName_Received("productmixproduct")]
     [SRDISingleton()]
-    internal class Obj_ProductMixProduct_Factory : JalmeDor.Core.Login.IObj_Factory
+    internal class Obj_ProductMixProduct_Factory : IObj_Factory
     {
         private Obj_ProductMixProduct_V1_Factory obj_ProductMixProduct_V1_Factory;
 

@@ -23,7 +23,7 @@ namespace CropRecordsClientDB
         }
 
 
-        public CropRecordsPCL.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
             return apo.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
@@ -43,9 +43,9 @@ namespace CropRecordsClientDB
         /// This overload saves straight to the database. Save(Revision) does not add a new
         /// revision, so applying a server revision does not queue it to be sent back.
         /// </summary>
-        internal CropRecordsPCL.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
+        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
         {
-            CropRecordsPCL.ProcessRevisionResult ret = new CropRecordsPCL.ProcessRevisionResult();
+            ProcessRevisionResult ret = new ProcessRevisionResult();
             try
             {
                 CropRecordsPCL.Sync.Obj_RowSpacing_V1 obj = Newtonsoft.Json.JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_RowSpacing_V1>(revision.ObjectData);
@@ -84,9 +84,9 @@ namespace CropRecordsClientDB
         /// pair, and the caller writes them later in a batch. On failure nothing is added and the
         /// error is returned in the result.
         /// </summary>
-        internal CropRecordsPCL.ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            CropRecordsPCL.ProcessRevisionResult ret = new CropRecordsPCL.ProcessRevisionResult();
+            ProcessRevisionResult ret = new ProcessRevisionResult();
             try
             {
                 CropRecordsPCL.Sync.Obj_RowSpacing_V1 obj = JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_RowSpacing_V1>(revision.ObjectData);                

@@ -67,7 +67,7 @@ namespace CropRecordsClientDB
 
 
 
-            CropRecordsPCL.Sync.Revision database_rev = revision.ToDatabaseRevision(obj.TissueTestSampleNameID, ot);
+            Revision database_rev = revision.ToDatabaseRevision(obj.TissueTestSampleNameID, ot);
             // Save(Revision) saves with AddRevision false, so applying a received change does not
             // create another revision.
             ot.Save(database_rev);
@@ -108,7 +108,7 @@ namespace CropRecordsClientDB
 
             // The revision is built from the table name, and both it and the row are appended to
             // the caller's list in that order.
-            CropRecordsPCL.Sync.Revision_FastUpdate database_rev = revision.ToDatabaseRevisionFast(obj.TissueTestSampleNameID, ot.TableName);
+            Revision_FastUpdate database_rev = revision.ToDatabaseRevisionFast(obj.TissueTestSampleNameID, ot.TableName);
             FastUpdates.Add(ot);
             FastUpdates.Add(database_rev);
 

@@ -201,7 +201,7 @@ namespace CropRecordsClientDB
 	    /// Save contents to database.
 	    /// </summary>
 	    /// <param name="revision">Integration version being applied to this object</param>
-	    public void Save(CropRecordsPCL.Models.Revision revision)
+	    public void Save(Revision revision)
 	    {
 		// Save using existing revision
 		SaveObject(false);

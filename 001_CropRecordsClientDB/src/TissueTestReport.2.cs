@@ -40,7 +40,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -92,7 +92,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -143,7 +143,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -197,7 +197,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -250,7 +250,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
