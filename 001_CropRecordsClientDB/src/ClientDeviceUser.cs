@@ -17,7 +17,7 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync.UserSettings;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
-using static CropRecordsCore.CommonFunctions.Enums;
+using static CropRecordsClientDB.CommonFunctions.Enums;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -1356,7 +1356,7 @@ public class ClientDeviceUser :  CropRecordsPCL.Models.IClientDeviceUser
 
             CropRecordsClientDB.Files.CRIO crio = new CropRecordsClientDB.Files.CRIO();
             CropRecordsPCL.Models.CRHttpWrapper cRHttpWrapper = new CropRecordsPCL.Models.CRHttpWrapper(CropRecordsPCL.NLogILoggerFactory.ServiceProvider().GetRequiredService<ILogger<CropRecordsPCL.Models.CRHttpWrapper>>(), crio); 
-            this._serverConnection = new CropRecordsPCL.ServerConnection.SRServerConnectionWrapper(CropRecordsPCL.NLogILoggerFactory.ServiceProvider(),this, cRHttpWrapper, apiurl, CropRecordsClientDB_Standard.CommonFunctions.GetClientDeviceVersion(), null, ltp);
+            this._serverConnection = new CropRecordsPCL.ServerConnection.SRServerConnectionWrapper(CropRecordsPCL.NLogILoggerFactory.ServiceProvider(),this, cRHttpWrapper, apiurl, CropRecordsClientDB.CommonFunctions.GetClientDeviceVersion(), null, ltp);
             return this._serverConnection;
 
         }

@@ -500,7 +500,7 @@ namespace CropRecordsClientDB
        }
     }
     //naming convention required for probe
-    [CropRecordsPCL.Attribute_SyncObjectName_Revision("companyfarmrxandreportsnotes")]
+    [CropRecordsClientDB.Attribute_SyncObjectName_Revision("companyfarmrxandreportsnotes")]
     public class CompanyFarmRxandReportsNote_Sync : IObj_Sync
     {
         #region Constructors
@@ -555,7 +555,7 @@ namespace CropRecordsClientDB
 
     //factories are what receive the sync objects to recreate the database objects
 
-    [CropRecordsPCL.Attribute_SyncObjectName_Received("companyfarmrxandreportsnote")]
+    [CropRecordsClientDB.Attribute_SyncObjectName_Received("companyfarmrxandreportsnote")]
     [CropRecordsPCL.SRDISingleton]
     internal class Obj_CompanyFarmRxandReportsNote_Factory : IObj_Factory
     {

@@ -218,7 +218,7 @@ namespace CropRecordsClientDB
                 }
                 ExistsInDatabase = true;
             // Update events carry the region and contact ids so listeners can refresh either side.
-            DBInfo.CREventSource?.CompanySalesRegionContact_Changed(CompanySalesRegionContactID, CompanySalesRegionID, ContactID, CropRecordsPCL.Models.CREventTypeVerb.Update);
+            DBInfo.CREventSource?.CompanySalesRegionContact_Changed(CompanySalesRegionContactID, CompanySalesRegionID, ContactID, CropRecordsClientDB.CREventTypeVerb.Update);
         }
         }
 
@@ -252,7 +252,7 @@ namespace CropRecordsClientDB
                 }
                 ExistsInDatabase = true;
             // Inserts raise Create; updates raise Update.
-            DBInfo.CREventSource?.CompanySalesRegionContact_Changed(CompanySalesRegionContactID, CompanySalesRegionID, ContactID, CropRecordsPCL.Models.CREventTypeVerb.Create);
+            DBInfo.CREventSource?.CompanySalesRegionContact_Changed(CompanySalesRegionContactID, CompanySalesRegionID, ContactID, CropRecordsClientDB.CREventTypeVerb.Create);
         }
         }
 
@@ -290,7 +290,7 @@ namespace CropRecordsClientDB
             }
             // Deleted is set after clearing, since ClearObject resets it to false.
             Deleted = true;
-            DBInfo.CREventSource?.CompanySalesRegionContact_Changed(cachedCompanySalesRegionContactID, cachedCompanySalesRegionID, cachedContactID, CropRecordsPCL.Models.CREventTypeVerb.Destroy);
+            DBInfo.CREventSource?.CompanySalesRegionContact_Changed(cachedCompanySalesRegionContactID, cachedCompanySalesRegionID, cachedContactID, CropRecordsClientDB.CREventTypeVerb.Destroy);
         }
         #endregion
     }

@@ -2,7 +2,6 @@ using System;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
-using static CropRecordsPCL.Helper.DebugUtils;
 
 namespace CropRecordsClientDB
 {

@@ -3,8 +3,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using System;
 using System.Data.SQLite;
-using static CropRecordsPCL.Helper.DebugUtils;
-using static CropRecordsPCL.Sync.Obj_FieldOperationGroundTruthData;
 
 namespace CropRecordsClientDB
 {

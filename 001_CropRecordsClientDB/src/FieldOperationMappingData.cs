@@ -4,8 +4,6 @@ using CropRecordsPCL.Models.FieldWorkOrder.FieldOperationMappingData;
 using System;
 using System.Data;
 using System.Data.SQLite;
-using static CropRecordsPCL.Helper.DebugUtils;
-using static CropRecordsPCL.Sync.Obj_FieldOperationMappingData;
 
 namespace CropRecordsClientDB
 {

@@ -178,7 +178,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public int CompareTo(IBaseRow_FastUpdate baserow2)
         {
-            return Helper.StringLogicalComparer.Compare(this.TableName, baserow2.TableName);
+            return CropRecordsPCL.Helper.StringLogicalComparer.Compare(this.TableName, baserow2.TableName);
         }
     }
 }

@@ -605,7 +605,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public int CompareTo(IBaseRow_FastUpdate baserow2)
         {
-            return Helper.StringLogicalComparer.Compare(TableName, baserow2.TableName);
+            return CropRecordsPCL.Helper.StringLogicalComparer.Compare(TableName, baserow2.TableName);
         }
 
         #endregion FastInsert

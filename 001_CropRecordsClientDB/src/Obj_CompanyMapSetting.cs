@@ -228,7 +228,7 @@ namespace CropRecordsClientDB
             ExistsInDatabase = true;
             // The change event fires only after the connection is closed, and only if an event
             // source is attached.
-            DBInfo.CREventSource?.CompanyMapSetting_Changed(CompanyID, CropRecordsPCL.Models.CREventTypeVerb.Update);
+            DBInfo.CREventSource?.CompanyMapSetting_Changed(CompanyID, CropRecordsClientDB.CREventTypeVerb.Update);
         }
         /// <summary>
         /// Inserts the CompanyMapSetting into the table.
@@ -259,7 +259,7 @@ namespace CropRecordsClientDB
             }
             ExistsInDatabase = true;
             // Inserts raise Create; updates raise Update, so listeners can tell the two apart.
-            DBInfo.CREventSource?.CompanyMapSetting_Changed(CompanyID, CropRecordsPCL.Models.CREventTypeVerb.Create);
+            DBInfo.CREventSource?.CompanyMapSetting_Changed(CompanyID, CropRecordsClientDB.CREventTypeVerb.Create);
         }
 
         private void ClearObject()
@@ -302,7 +302,7 @@ namespace CropRecordsClientDB
             }
             Deleted = true;
             // The event uses the cached id; CompanyID is already Guid.Empty at this point.
-            DBInfo.CREventSource?.CompanyMapSetting_Changed(cachedCompanyID, CropRecordsPCL.Models.CREventTypeVerb.Destroy);
+            DBInfo.CREventSource?.CompanyMapSetting_Changed(cachedCompanyID, CropRecordsClientDB.CREventTypeVerb.Destroy);
 
         }
 

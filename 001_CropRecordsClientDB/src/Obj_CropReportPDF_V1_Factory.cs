@@ -50,7 +50,7 @@ namespace CropRecordsClientDB
                 }
 
                 CropReport.Deleted = revision.Deleted;
-                Database.Revision.Revision databaserevision = revision.ToDatabaseRevision(syncobj.CropReportPDFID, CropReport);
+                Revision databaserevision = revision.ToDatabaseRevision(syncobj.CropReportPDFID, CropReport);
                 // DO NOT save the CropReport with the same revision, triggers Forwarding
 
                 r.Success = true;

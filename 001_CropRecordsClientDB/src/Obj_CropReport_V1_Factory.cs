@@ -41,7 +41,7 @@ namespace CropRecordsClientDB
 
                 // Deleted is taken from the revision, not from the sync object.
                 CropReport.Deleted = revision.Deleted;
-                Database.Revision.Revision databaserevision = revision.ToDatabaseRevision(syncobj.CropReportID, CropReport);
+                Revision databaserevision = revision.ToDatabaseRevision(syncobj.CropReportID, CropReport);
                 // DO NOT save the CropReport with the same revision, triggers Forwarding
                 CropReport.Save(databaserevision);
 

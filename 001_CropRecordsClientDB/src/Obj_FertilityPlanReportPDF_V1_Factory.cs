@@ -43,7 +43,7 @@ namespace CropRecordsClientDB
                 }
 
                 FertilityPlanReport.Deleted = revision.Deleted;
-                Database.Revision.Revision databaserevision = revision.ToDatabaseRevision(syncobj.FertilityPlanReportPDFID, FertilityPlanReport);
+                Revision databaserevision = revision.ToDatabaseRevision(syncobj.FertilityPlanReportPDFID, FertilityPlanReport);
                 // DO NOT save the FertilityPlanReport with the same revision, triggers Forwarding
                 FertilityPlanReport.Save(databaserevision);
 

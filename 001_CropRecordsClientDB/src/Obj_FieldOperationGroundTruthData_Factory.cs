@@ -6,8 +6,6 @@ using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using static CropRecordsPCL.Helper.DebugUtils;
-using static CropRecordsPCL.Sync.Obj_FieldOperationGroundTruthData;
 
 
 namespace CropRecordsClientDB

@@ -5,8 +5,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using static CropRecordsPCL.Helper.DebugUtils;
-using static CropRecordsPCL.Sync.Obj_FieldOperationMappingData;
 
 
 namespace CropRecordsClientDB

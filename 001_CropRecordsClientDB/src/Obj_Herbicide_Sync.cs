@@ -22,7 +22,7 @@ namespace CropRecordsClientDB
         }
 
 
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, CropRecordsPCL.Sync.ClientDeviceUser clientDeviceUser, ref System.Collections.Generic.List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, CropRecordsClientDB.ClientDeviceUser clientDeviceUser, ref System.Collections.Generic.List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
         {
             // Only version 1 is handled as the old format. Every other version, including versions
             // newer than 2, is parsed as version 2.

@@ -40,7 +40,7 @@ public class SprayReportWorkOrder_FastUpdate : IBaseRow_FastUpdate, IComparable<
     {
         // Rows are ordered by table name only, so rows from the same table compare equal and their
         // relative order is not fixed by this comparer.
-        return Helper.StringLogicalComparer.Compare(TableName, baserow2.TableName);
+        return CropRecordsPCL.Helper.StringLogicalComparer.Compare(TableName, baserow2.TableName);
     }
 
     public void FastInsert2(ICommandWrapper commandWrapper, bool ReuseCommand)

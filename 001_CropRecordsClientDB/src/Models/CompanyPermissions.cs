@@ -376,7 +376,7 @@ namespace CropRecordsClientDB.Models
             {
                 // Sorting by table name groups batched rows per table, which lets consecutive rows
                 // of one table reuse a command.
-                return Helper.StringLogicalComparer.Compare(TableName, baserow2.TableName);
+                return CropRecordsPCL.Helper.StringLogicalComparer.Compare(TableName, baserow2.TableName);
             }
 
         }

@@ -20,7 +20,7 @@ namespace CropRecordsClientDB.Models.FileSync
     [CropRecordsPCL.SRRepo]
     public class FileSyncTopicRepository_Desktop : IFileSyncTopicRepository
     {
-        private readonly CropRecordsCore.CRDataContext _cRDataContext;
+        private readonly CropRecordsClientDB.CRDataContext _cRDataContext;
         private readonly Microsoft.Extensions.Logging.ILogger<FileSyncTopicRepository_Desktop> _ilogger;
         private readonly CropRecordsPCL.Models.ICRIO _crio;
         private readonly CropRecordsPCL.Models.FileSync.IFileSyncFile_Manager _iFileSyncFileManaer;
