@@ -1,6 +1,5 @@
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
-using static CropRecordsPCL.Constants.API;
 
 namespace CropRecordsClientDB
 {

@@ -29,18 +29,6 @@ namespace CropRecordsClientDB
 
     #region Factory
 
-    /// <summary>
-    /// Registers this handler for "equipmentfuel" revisions.
-    /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "equipmentfuel")]
-    class Obj_EquipmentFuel_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            // Every object version is passed to the V1 handler unchanged.
-            return Obj_EquipmentFuel_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
 
     #endregion
 }

@@ -32,26 +32,6 @@ namespace CropRecordsClientDB
 
     #region Factory
 
-    /// <summary>
-    /// Registers this handler for "farmfieldsetting" revisions, choosing the handler by record
-    /// version.
-    /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "farmfieldsetting")]
-    class Obj_FarmFieldSetting_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            if (revision.ObjectVersion == 1)
-            {
-                return Obj_FarmFieldSetting_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-            }
-            else //V2
-            {
-                // Any version other than 1, including 0 or values above 2, is handled as V2.
-                return Obj_FarmFieldSetting_V2_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-            }
-        }
-    }
 
     #endregion
 }

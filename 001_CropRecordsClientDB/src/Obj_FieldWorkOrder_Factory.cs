@@ -5,7 +5,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using static CropRecordsClientDB.ClientDbRowValidator;
-using static CropRecordsPCL.Constants.API;
 using static CropRecordsPCL.Models.FieldWorkOrder;
 
 #pragma warning disable IDE0090 // Use 'new(...)'
