@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "aircartmachinecontroller" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "aircartmachinecontroller")]
+    [Attribute_SyncObjectName_Received("aircartmachinecontroller")]
     class Obj_AirCartMachineController_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

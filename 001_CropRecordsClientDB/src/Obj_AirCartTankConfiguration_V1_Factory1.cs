@@ -12,7 +12,7 @@ namespace CropRecordsClientDB
     /// Registers this handler for "aircarttankconfiguration" revisions, choosing the handler by
     /// record version.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "aircarttankconfiguration")]
+    [Attribute_SyncObjectName_Received("aircarttankconfiguration")]
     class Obj_AirCartTankConfiguration_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

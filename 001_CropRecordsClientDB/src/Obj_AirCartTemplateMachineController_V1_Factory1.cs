@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "aircarttemplatemachinecontroller" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "aircarttemplatemachinecontroller")]
+    [Attribute_SyncObjectName_Received("aircarttemplatemachinecontroller")]
     class Obj_AirCartTemplateMachineController_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "aircarttemplatetankconfiguration" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "aircarttemplatetankconfiguration")]
+    [Attribute_SyncObjectName_Received("aircarttemplatetankconfiguration")]
     class Obj_AirCartTemplateTankConfiguration_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "aircarttemplate" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "aircarttemplate")]
+    [Attribute_SyncObjectName_Received("aircarttemplate")]
     class Obj_AirCartTemplate_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

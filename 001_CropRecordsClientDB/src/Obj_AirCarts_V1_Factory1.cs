@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "aircart" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "aircart")]
+    [Attribute_SyncObjectName_Received("aircart")]
     class Obj_AirCarts_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

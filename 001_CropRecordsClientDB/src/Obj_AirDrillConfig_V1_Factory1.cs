@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "airdrillconfig" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrillconfig")]
+    [Attribute_SyncObjectName_Received("airdrillconfig")]
     class Obj_AirDrillConfig_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

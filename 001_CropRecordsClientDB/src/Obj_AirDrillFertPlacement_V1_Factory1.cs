@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "airdrillfertplacement" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrillfertplacement")]
+    [Attribute_SyncObjectName_Received("airdrillfertplacement")]
     class Obj_AirDrillFertPlacement_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "airdrillopenertype" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrillopenertype")]
+    [Attribute_SyncObjectName_Received("airdrillopenertype")]
     class Obj_AirDrillOpenerType_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

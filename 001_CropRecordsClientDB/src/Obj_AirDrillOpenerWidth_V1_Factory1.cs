@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "airdrillopenerwidth" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrillopenerwidth")]
+    [Attribute_SyncObjectName_Received("airdrillopenerwidth")]
     class Obj_AirDrillOpenerWidth_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

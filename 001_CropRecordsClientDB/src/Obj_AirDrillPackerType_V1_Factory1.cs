@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "airdrillpackertype" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrillpackertype")]
+    [Attribute_SyncObjectName_Received("airdrillpackertype")]
     class Obj_AirDrillPackerType_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -12,7 +12,7 @@ namespace CropRecordsClientDB
     /// Registers this handler for "airdrilltemplate" revisions, choosing the handler by record
     /// version.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrilltemplate")]
+    [Attribute_SyncObjectName_Received("airdrilltemplate")]
     class Obj_AirDrillTemplate_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

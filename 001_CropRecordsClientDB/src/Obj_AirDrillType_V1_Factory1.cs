@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "airdrilltype" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrilltype")]
+    [Attribute_SyncObjectName_Received("airdrilltype")]
     class Obj_AirDrillType_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

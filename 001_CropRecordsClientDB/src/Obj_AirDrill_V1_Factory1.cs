@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "airdrill" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "airdrill")]
+    [Attribute_SyncObjectName_Received("airdrill")]
     class Obj_AirDrill_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "blendfertilizer" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "blendfertilizer")]
+    [Attribute_SyncObjectName_Received("blendfertilizer")]
     class Obj_BlendFertilizer_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

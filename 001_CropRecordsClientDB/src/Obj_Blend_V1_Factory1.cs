@@ -12,7 +12,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "blend" revisions, choosing the handler by record version.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "blend")]
+    [Attribute_SyncObjectName_Received("blend")]
     class Obj_Blend_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

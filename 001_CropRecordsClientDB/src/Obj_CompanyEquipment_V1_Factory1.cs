@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "companyequipment" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "companyequipment")]
+    [Attribute_SyncObjectName_Received("companyequipment")]
     class Obj_CompanyEquipment_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

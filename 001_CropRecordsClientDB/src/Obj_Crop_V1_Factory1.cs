@@ -12,7 +12,7 @@ namespace CropRecordsClientDB
     /// Registers this handler for revisions whose synced table name is "crop", and picks the
     /// handler that matches the record version.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "crop")]
+    [Attribute_SyncObjectName_Received("crop")]
     class Obj_Crop_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "equipmentmachinecontroller" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "equipmentmachinecontroller")]
+    [Attribute_SyncObjectName_Received("equipmentmachinecontroller")]
     class Obj_EquipmentMachineController_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

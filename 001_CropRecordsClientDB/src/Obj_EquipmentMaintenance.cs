@@ -27,7 +27,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "equipmentmaintenance" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "equipmentmaintenance")]
+    [Attribute_SyncObjectName_Received("equipmentmaintenance")]
     class Obj_EquipmentMaintenance_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "equipmentmanufacturer" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "equipmentmanufacturer")]
+    [Attribute_SyncObjectName_Received("equipmentmanufacturer")]
     class Obj_EquipmentManufacturer_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

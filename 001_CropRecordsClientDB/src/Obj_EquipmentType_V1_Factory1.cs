@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "equipmenttype" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "equipmenttype")]
+    [Attribute_SyncObjectName_Received("equipmenttype")]
     class Obj_EquipmentType_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "equipmentvariablerateprescription" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "equipmentvariablerateprescription")]
+    [Attribute_SyncObjectName_Received("equipmentvariablerateprescription")]
     class Obj_EquipmentVariableRatePrescription_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

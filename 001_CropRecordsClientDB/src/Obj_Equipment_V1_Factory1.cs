@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "equipment" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "equipment")]
+    [Attribute_SyncObjectName_Received("equipment")]
     class Obj_Equipment_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "farmcontactnotification" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "farmcontactnotification")]
+    [Attribute_SyncObjectName_Received("farmcontactnotification")]
     class Obj_FarmContactNotification_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "farmcontactrole" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "farmcontactrole")]
+    [Attribute_SyncObjectName_Received("farmcontactrole")]
     class Obj_FarmContactRole_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

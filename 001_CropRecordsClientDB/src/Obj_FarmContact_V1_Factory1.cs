@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "farmcontact" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "farmcontact")]
+    [Attribute_SyncObjectName_Received("farmcontact")]
     class Obj_FarmContact_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "farmequipment" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "farmequipment")]
+    [Attribute_SyncObjectName_Received("farmequipment")]
     class Obj_FarmEquipment_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

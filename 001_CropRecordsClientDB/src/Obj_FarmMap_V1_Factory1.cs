@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "farmmap" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "farmmap")]
+    [Attribute_SyncObjectName_Received("farmmap")]
     class Obj_FarmMap_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "farmsubscriber" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "farmsubscriber")]
+    [Attribute_SyncObjectName_Received("farmsubscriber")]
     class Obj_FarmSubscriber_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

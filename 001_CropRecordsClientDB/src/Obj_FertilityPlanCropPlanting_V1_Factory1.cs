@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilityplancropplanting" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilityplancropplanting")]
+    [Attribute_SyncObjectName_Received("fertilityplancropplanting")]
     class Obj_FertilityPlanCropPlanting_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizerapplicatortype" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizerapplicatortype")]
+    [Attribute_SyncObjectName_Received("fertilizerapplicatortype")]
     class Obj_FertilizerApplicatorType_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

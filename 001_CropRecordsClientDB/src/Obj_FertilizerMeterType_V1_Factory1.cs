@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizermetertype" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizermetertype")]
+    [Attribute_SyncObjectName_Received("fertilizermetertype")]
     class Obj_FertilizerMeterType_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizermeter" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizermeter")]
+    [Attribute_SyncObjectName_Received("fertilizermeter")]
     class Obj_FertilizerMeter_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

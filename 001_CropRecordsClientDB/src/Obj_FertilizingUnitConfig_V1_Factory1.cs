@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizingunitconfig" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizingunitconfig")]
+    [Attribute_SyncObjectName_Received("fertilizingunitconfig")]
     class Obj_FertilizingUnitConfig_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

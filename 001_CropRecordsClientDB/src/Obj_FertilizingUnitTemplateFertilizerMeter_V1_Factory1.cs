@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizingunittemplatefertilizermeter" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizingunittemplatefertilizermeter")]
+    [Attribute_SyncObjectName_Received("fertilizingunittemplatefertilizermeter")]
     class Obj_FertilizingUnitTemplateFertilizerMeter_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizingunittemplatemachinecontroller" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizingunittemplatemachinecontroller")]
+    [Attribute_SyncObjectName_Received("fertilizingunittemplatemachinecontroller")]
     class Obj_FertilizingUnitTemplateMachineController_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

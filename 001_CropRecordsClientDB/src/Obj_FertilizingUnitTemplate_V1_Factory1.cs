@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizingunittemplate" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizingunittemplate")]
+    [Attribute_SyncObjectName_Received("fertilizingunittemplate")]
     class Obj_FertilizingUnitTemplate_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

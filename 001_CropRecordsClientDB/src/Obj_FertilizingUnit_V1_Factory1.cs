@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fertilizingunit" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fertilizingunit")]
+    [Attribute_SyncObjectName_Received("fertilizingunit")]
     class Obj_FertilizingUnit_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

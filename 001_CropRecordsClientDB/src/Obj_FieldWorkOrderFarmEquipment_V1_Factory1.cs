@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "fieldworkorderfarmequipment" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "fieldworkorderfarmequipment")]
+    [Attribute_SyncObjectName_Received("fieldworkorderfarmequipment")]
     class Obj_FieldWorkOrderFarmEquipment_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

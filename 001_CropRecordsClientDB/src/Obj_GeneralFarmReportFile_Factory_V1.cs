@@ -14,7 +14,7 @@ namespace CropRecordsClientDB
     /// This handles incoming "generalfarmreportfile" revisions and always goes through the bulk
     /// path.
     /// </summary>
-    [Attribute_SyncObjectName_Received(syncObjectName: "generalfarmreportfile")]
+    [Attribute_SyncObjectName_Received("generalfarmreportfile")]
     [SRDISingleton]
     class Obj_GeneralFarmReportFile_Factory : IObj_Factory
     {

@@ -13,7 +13,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// This handles incoming "generalfarmreportpdf" revisions by way of the bulk path.
     /// </summary>
-    [Attribute_SyncObjectName_Received(syncObjectName: "generalfarmreportpdf")]
+    [Attribute_SyncObjectName_Received("generalfarmreportpdf")]
     [SRDISingleton]
     class Obj_GeneralFarmReportPDF_Factory : IObj_Factory
     {

@@ -13,7 +13,7 @@ namespace CropRecordsClientDB
     /// This handles incoming "generalfarmreport" revisions and sends every one through the V1
     /// factory's bulk path.
     /// </summary>
-    [Attribute_SyncObjectName_Received(syncObjectName: "generalfarmreport")]
+    [Attribute_SyncObjectName_Received("generalfarmreport")]
     [SRDISingleton]
     class Obj_GeneralFarmReport_Factory : IObj_Factory
     {

@@ -12,7 +12,7 @@ namespace CropRecordsClientDB
     /// Registers this handler for "machinecontrollertype" revisions, choosing the handler by record
     /// version.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "machinecontrollertype")]
+    [Attribute_SyncObjectName_Received("machinecontrollertype")]
     class Obj_MachineControllerType_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "partcategory" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "partcategory")]
+    [Attribute_SyncObjectName_Received("partcategory")]
     class Obj_PartCategory_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Registers this handler for "plantgroup" revisions.
     /// </summary>
-    [Attribute_SyncObjectName_Received(tablename: "plantgroup")]
+    [Attribute_SyncObjectName_Received("plantgroup")]
     class Obj_PlantGroup_V1_Factory1 : IObj_Factory
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)

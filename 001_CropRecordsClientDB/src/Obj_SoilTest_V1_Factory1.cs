@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using CropRecordsCore;
 using CropRecordsPCL.Models;
 using System.Collections.Generic;
@@ -6,8 +7,15 @@ using System.Data.SQLite;
 namespace CropRecordsClientDB
 {
     [Attribute_SyncObjectName_Received("soiltest")]
+    [CropRecordsPCL.SRDISingleton]
     class Obj_SoilTest_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_SoilTest_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         /// <summary>
         /// Sends each received soil test revision to the processor that matches its ObjectVersion.
         /// </summary>
@@ -16,11 +24,11 @@ namespace CropRecordsClientDB
             // Versions 1 and 2 are matched exactly. Every other value, including 0 and versions
             // above 3, is handled by the version 3 processor.
             if (revision.ObjectVersion == 1)
-                return Obj_SoilTest_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+                return serviceProvider.GetRequiredService<Obj_SoilTest_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
             else if (revision.ObjectVersion == 2)
-                return Obj_SoilTest_V2_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+                return serviceProvider.GetRequiredService<Obj_SoilTest_V2_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
             else
-                return Obj_SoilTest_V3_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+                return serviceProvider.GetRequiredService<Obj_SoilTest_V3_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
 }

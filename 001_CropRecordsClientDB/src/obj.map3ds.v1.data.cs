@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB
@@ -7,21 +8,28 @@ namespace CropRecordsClientDB
     /// V3.
     /// </summary>
     [Attribute_SyncObjectName_Received("map3d")]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_Map3Ds_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_Map3Ds_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
             if (revision.ObjectVersion == 1)
             {
-                return Obj_Map3Ds_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+                return serviceProvider.GetRequiredService<Obj_Map3Ds_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
             }
             else if(revision.ObjectVersion == 2)
             {
-                return Obj_Map3Ds_V2_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+                return serviceProvider.GetRequiredService<Obj_Map3Ds_V2_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
             }
             // Reached for version 3 and any other unmatched value, including 0 and versions above
             // 3.
-            return Obj_Map3Ds_V3_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return serviceProvider.GetRequiredService<Obj_Map3Ds_V3_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
 }

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB
@@ -69,11 +70,18 @@ namespace CropRecordsClientDB
     /// Handles "cropreportfield" revisions with the V1 processor.
     /// </summary>
     [Attribute_SyncObjectName_Received("cropreportfield")]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_CropReportField_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_CropReportField_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_CropReportField_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return serviceProvider.GetRequiredService<Obj_CropReportField_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
     #endregion
@@ -94,11 +102,18 @@ namespace CropRecordsClientDB
     /// Handles "cropreportfile" revisions with the V1 processor.
     /// </summary>
     [Attribute_SyncObjectName_Received("cropreportfile")]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_CropReportFile_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_CropReportFile_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_CropReportFile_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return serviceProvider.GetRequiredService<Obj_CropReportFile_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
     #endregion
@@ -118,11 +133,18 @@ namespace CropRecordsClientDB
     /// Handles "cropreportpdf" revisions with the V1 processor.
     /// </summary>
     [Attribute_SyncObjectName_Received("cropreportpdf")]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_CropReportPDF_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_CropReportPDF_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_CropReportPDF_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return serviceProvider.GetRequiredService<Obj_CropReportPDF_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
     #endregion
