@@ -5,7 +5,7 @@ using System.Dynamic;
 
 namespace CropRecordsClientDB;
 [JsonObject(MemberSerialization.OptOut)]
-public abstract class BaseRow
+public abstract class BaseRow : CropRecordsPCL.Models.IBaseRow
 {
     [JsonIgnore]
     public ISRSQLiteTimingLogger TimingLogger = SQLLiteTimingLoggerFactory.GetTimingLogger();

@@ -2,6 +2,7 @@ using CropRecordsPCL;
 using Newtonsoft.Json;
 using System;
 using CropRecordsClientDB.Models;
+using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB
 {
@@ -35,7 +36,7 @@ namespace CropRecordsClientDB
         /// This saves a new Revision row at once. The server date and the local date both take this
         /// revision's DateChangedDINT.
         /// </summary>
-        public Revision ToDatabaseRevision(Guid RowID, BaseRow Row)
+        public Revision ToDatabaseRevision(Guid RowID, IBaseRow Row)
         {
 
             var DBRevision =  new Revision(this.DBInfo, Row.TableName, RowID)

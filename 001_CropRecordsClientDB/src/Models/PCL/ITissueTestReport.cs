@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A tissue test report row.
+    /// </summary>
+    public interface ITissueTestReport
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A PDF of a tissue test report.
+    /// </summary>
+    public interface ITissueTestReportPDF
+    {
+    }
+}

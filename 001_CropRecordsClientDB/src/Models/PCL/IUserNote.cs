@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A user's note row.
+    /// </summary>
+    public interface IUserNote
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A variable-rate calculation row.
+    /// </summary>
+    public interface IVRCalc
+    {
+    }
+}

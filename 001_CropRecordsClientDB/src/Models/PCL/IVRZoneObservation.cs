@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// An observation of a variable-rate zone.
+    /// </summary>
+    public interface IVRZoneObservation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A variable-rate map report.
+    /// </summary>
+    public interface IVariableRateMapReport
+    {
+    }
+}

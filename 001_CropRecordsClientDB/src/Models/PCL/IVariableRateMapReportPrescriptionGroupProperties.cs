@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// The stored values of a prescription group of a variable-rate map report.
+    /// </summary>
+    public interface IVariableRateMapReportPrescriptionGroupProperties
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A variable-rate prescription.
+    /// </summary>
+    public interface IVariableRatePrescription
+    {
+    }
+}

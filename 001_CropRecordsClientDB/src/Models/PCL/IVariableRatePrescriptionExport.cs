@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// An export of a variable-rate prescription.
+    /// </summary>
+    public interface IVariableRatePrescriptionExport
+    {
+    }
+}

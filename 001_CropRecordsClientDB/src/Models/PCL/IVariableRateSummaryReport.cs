@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A variable-rate summary report.
+    /// </summary>
+    public interface IVariableRateSummaryReport
+    {
+    }
+}

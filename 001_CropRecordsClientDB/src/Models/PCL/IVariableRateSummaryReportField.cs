@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A field of a variable-rate summary report.
+    /// </summary>
+    public interface IVariableRateSummaryReportField
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A weed row.
+    /// </summary>
+    public interface IWeed
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A weed distribution row.
+    /// </summary>
+    public interface IWeedDistribution
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A weed observation row.
+    /// </summary>
+    public interface IWeedObservation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CropRecordsPCL.Models
+{
+    /// <summary>
+    /// A crop stage of a weed observation.
+    /// </summary>
+    public interface IWeedObservationCropStage
+    {
+    }
+}
