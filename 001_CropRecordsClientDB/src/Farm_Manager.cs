@@ -17,7 +17,7 @@ using static CropRecordsPCL.CalculationHelpers.Units;
 
 namespace CropRecordsClientDB
 {
-    public static class Farm_Manager
+    public static partial class Farm_Manager
     {
         /// <summary>
         /// Returns a list containing all of the active blends associated with this farm.

@@ -1,0 +1,79 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using CropRecordsClientDB;
+
+namespace JalmeDor.Tests.ClientDB;
+
+/// <summary>
+/// The local database through the program's own code: UserDB creates a new file, rows are saved
+/// and read back, and the managers' write-access rule refuses who it should.
+/// </summary>
+public class LocalDatabaseTests : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "jalmedor-clientdb-" + Guid.NewGuid().ToString("N"));
+    readonly UserDB userDB;
+
+    public LocalDatabaseTests()
+    {
+        Directory.CreateDirectory(folder);
+        userDB = new UserDB(Path.Combine(folder, "user.db"), null);
+        userDB.dbinfo.UserID = Guid.NewGuid();
+        userDB.dbinfo.ClientDeviceID = Guid.NewGuid();
+    }
+
+    public void Dispose()
+    {
+        SQLiteConnection.ClearAllPools();
+        try { Directory.Delete(folder, true); } catch (IOException) { }
+    }
+
+    [Fact]
+    public void NewDatabase_FarmAndField_AreSavedAndReadBackThroughTheManagers()
+    {
+        var dbinfo = userDB.dbinfo;
+        var farm = new Farm_Desktop(dbinfo) { FarmName = "North Farm" };
+        Assert.True(farm.Save());
+        var field = new Field(dbinfo) { FieldName = "Home Quarter" };
+        Assert.True(field.Save());
+        var setting = new FarmFieldSetting_Desktop(dbinfo) { FarmID = farm.FarmID, FieldID = field.FieldID };
+        Assert.True(setting.Save());
+
+        var farmAgain = new Farm_Desktop(dbinfo, farm.FarmID);
+        Assert.Equal("North Farm", farmAgain.FarmName);
+        Assert.Equal("Home Quarter", new Field(dbinfo, field.FieldID).FieldName);
+        Assert.Contains(farmAgain.FarmFieldSettings(), s => s.FieldID == field.FieldID);
+    }
+
+    [Fact]
+    public void LocalSave_QueuesARevisionForSync()
+    {
+        var farm = new Farm_Desktop(userDB.dbinfo) { FarmName = "Sync Farm" };
+        farm.Save();
+
+        var revision = new Revision(userDB.dbinfo, "farms", farm.FarmID);
+        Assert.True(revision.ExistsInDatabase);
+        Assert.True(revision.SyncRequired);
+        Assert.Equal(userDB.dbinfo.ClientDeviceID, revision.ClientDeviceID);
+    }
+
+    [Fact]
+    public void WriteAccess_IsRefusedToAContactNotOnTheFarm_AndGivenToItsFarmer()
+    {
+        var dbinfo = userDB.dbinfo;
+        var farm = new Farm_Desktop(dbinfo) { FarmName = "Access Farm" };
+        farm.Save();
+        var contact = new Contact(dbinfo) { FirstName = "Ann", LastName = "Grower" };
+        contact.Save();
+
+        Assert.False(farm.UserHasWriteAccess(contact));
+
+        var farmContact = new FarmContact(dbinfo) { FarmID = farm.FarmID, ContactID = contact.ContactID, IsSprayOperator = true };
+        farmContact.Save();
+        Assert.False(farm.UserHasWriteAccess(contact));
+
+        farmContact.IsFarmer = true;
+        farmContact.Save();
+        Assert.True(farm.UserHasWriteAccess(contact));
+    }
+}
