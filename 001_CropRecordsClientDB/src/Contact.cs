@@ -41,9 +41,14 @@ namespace CropRecordsClientDB
             get { return (FirstName + " " + LastName).Trim(); }
         }
 
-        public ICompany ICompany
+        public Company Company
         {
             get { return new Company(DBInfo, CompanyID); }
+        }
+
+        public ICompany ICompany
+        {
+            get { return Company; }
             set { CompanyID = value == null ? Guid.Empty : value.CompanyID; }
         }
 
@@ -157,27 +162,7 @@ namespace CropRecordsClientDB
                                     da.Fill(tab);
                                     if (tab.Rows.Count > 0)
                                     {
-                                        DataRow row = tab.Rows[0];
-                                        ContactID = ContactIDToLoad;
-                                        FirstName = row["firstname"].ToString();
-                                        LastName = row["lastname"].ToString();
-                                        HomePhone = row["homephone"].ToString();
-                                        BusinessPhone = row["businessphone"].ToString();
-                                        Cellular = row["cellular"].ToString();
-                                        Fax = row["fax"].ToString();
-                                        AddressLine1 = row["addressline1"].ToString();
-                                        AddressLine2 = row["addressline2"].ToString();
-                                        City = row["city"].ToString();
-                                        Province = row["province"].ToString();
-                                        PostalCode = row["postalcode"].ToString();
-                                        Email = row["email"].ToString();
-                                        Email2 = row["email2"].ToString();
-                                        UserID = new Guid(row["userid"].ToString());
-                                        CompanyID = new Guid(row["companyid"].ToString());
-                                        UserJobTitle = row["userjobtitle"].ToString();
-                                        Deleted = (Int64)row["deleted"] != 0;
-                                        Obsolete = (Int64)row["obsolete"] != 0;
-                                        ExistsInDatabase = true;
+                                        LoadFromDataRow(tab.Rows[0]);
                                         Result = true;
                                     }
                                 }
@@ -192,6 +177,30 @@ namespace CropRecordsClientDB
                 LogManager.GetCurrentClassLogger().Error(ex.ToString());
             }
             return Result;
+        }
+
+        public void LoadFromDataRow(DataRow row)
+        {
+            ContactID = new Guid(row["contactid"].ToString());
+            FirstName = row["firstname"].ToString();
+            LastName = row["lastname"].ToString();
+            HomePhone = row["homephone"].ToString();
+            BusinessPhone = row["businessphone"].ToString();
+            Cellular = row["cellular"].ToString();
+            Fax = row["fax"].ToString();
+            AddressLine1 = row["addressline1"].ToString();
+            AddressLine2 = row["addressline2"].ToString();
+            City = row["city"].ToString();
+            Province = row["province"].ToString();
+            PostalCode = row["postalcode"].ToString();
+            Email = row["email"].ToString();
+            Email2 = row["email2"].ToString();
+            UserID = new Guid(row["userid"].ToString());
+            CompanyID = new Guid(row["companyid"].ToString());
+            UserJobTitle = row["userjobtitle"].ToString();
+            Deleted = (Int64)row["deleted"] != 0;
+            Obsolete = (Int64)row["obsolete"] != 0;
+            ExistsInDatabase = true;
         }
 
         public bool Delete()

@@ -79,10 +79,10 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 			{
 				string query = "SELECT * FROM fieldsoilproperties WHERE fieldid=@fieldid";
 
-				using (SQLite.SQLiteConnection dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+				using (System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
 				{
 					dbcon.Open();
-					using (SQLite.SQLiteCommand cmd = new SQLite.SQLiteCommand(query, dbcon))
+					using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 					{
 						cmd.Parameters.AddWithValue("@fieldid", FieldIDToLoad);
 
@@ -189,8 +189,8 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 			{
 				string query = "Select fieldid From fieldsoilproperties WHERE fieldid=@fieldid";
 
-				using (SQLite.SQLiteConnection dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-				using (SQLite.SQLiteCommand cmdExists = new SQLite.SQLiteCommand(query, dbcon))
+				using (System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+				using (System.Data.SQLite.SQLiteCommand cmdExists = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 				{
 					dbcon.Open();
 					cmdExists.Parameters.AddWithValue("@fieldid", FieldID);
@@ -242,8 +242,8 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 			{
 				string query = "UPDATE fieldsoilproperties SET soilpropertiestablejson=@soilpropertiestablejson,jsonversion=@jsonversion,deleted=@deleted  WHERE fieldid=@fieldid;";
 
-				using (SQLite.SQLiteConnection dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-				using (SQLite.SQLiteCommand cmd = new SQLite.SQLiteCommand(query, dbcon))
+				using (System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+				using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 				{
 					dbcon.Open();
 
@@ -280,8 +280,8 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 			{
 				string query = "INSERT INTO fieldsoilproperties (fieldid,deleted,soilpropertiestablejson,jsonversion) VALUES (@fieldid,@deleted,@soilpropertiestablejson,@jsonversion);";
 
-				using (SQLite.SQLiteConnection dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-				using (SQLite.SQLiteCommand cmd = new SQLite.SQLiteCommand(query, dbcon))
+				using (System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+				using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 				{
 					dbcon.Open();
 
@@ -326,8 +326,8 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 			{
 				string query = "Update fieldsoilproperties set deleted=1 WHERE fieldid=@fieldid";
 
-				using (SQLite.SQLiteConnection dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-				using (SQLite.SQLiteCommand cmd = new SQLite.SQLiteCommand(query, dbcon))
+				using (System.Data.SQLite.SQLiteConnection dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+				using (System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 				{
 					dbcon.Open();
 

@@ -17,7 +17,7 @@ public class FieldSoilProperties_FastUpdate : CropRecordsPCL.Models.IBaseRow_Fas
 	public void FastInsert2(CropRecordsPCL.Models.ICommandWrapper commandWrapper, bool ReuseCommand)
     {
         var commandWrapperSQLite = (CommandWrapperSQLite)commandWrapper;
-        SQLite.SQLiteCommand cmd = commandWrapperSQLite.Cmd1;
+        System.Data.SQLite.SQLiteCommand cmd = commandWrapperSQLite.Cmd1;
 
 		// With ReuseCommand the prepared command and its four parameters are reused; the first
 		// call in a batch must pass false so Cmd1 exists and holds them.
@@ -40,10 +40,10 @@ public class FieldSoilProperties_FastUpdate : CropRecordsPCL.Models.IBaseRow_Fas
 			
 			cmd.CommandText = query;
 
-			SQLite.SQLiteParameter param1 = cmd.CreateParameter();
-			SQLite.SQLiteParameter param2 = cmd.CreateParameter();
-			SQLite.SQLiteParameter param3 = cmd.CreateParameter();
-			SQLite.SQLiteParameter param4 = cmd.CreateParameter();
+			System.Data.SQLite.SQLiteParameter param1 = cmd.CreateParameter();
+			System.Data.SQLite.SQLiteParameter param2 = cmd.CreateParameter();
+			System.Data.SQLite.SQLiteParameter param3 = cmd.CreateParameter();
+			System.Data.SQLite.SQLiteParameter param4 = cmd.CreateParameter();
 
 			param1.ParameterName = "@fieldid";
 			param2.ParameterName = "@deleted";

@@ -62,8 +62,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 		{
 			string query = "SELECT * FROM fieldsoilsamplinghistories WHERE fieldsoilsamplinghistoryid=@fieldsoilsamplinghistoryid";
 
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
                 // IDs are bound as text here and in AddParameters, while LoadFromDataRow casts the
@@ -172,8 +172,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 			{
 				string query = "SELECT fieldsoilsamplinghistoryid FROM fieldsoilsamplinghistories WHERE fieldsoilsamplinghistoryid=@fieldsoilsamplinghistoryid";
 
-				using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-				using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+				using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+				using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 				{
 					dbcon.Open();
 					cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID);
@@ -215,8 +215,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
                                 contactid=@contactid, deleted=@deleted
                                 WHERE fieldsoilsamplinghistoryid=@fieldsoilsamplinghistoryid;";
 
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
 				AddParameters(cmd);
@@ -240,8 +240,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
                                 @fieldsoilsamplinghistoryid, @fieldid, @pointnumber, @lat, @lon, 
                                 @sampled, @datecreatedticks, @label, @contactid, @deleted);";
 
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
 				AddParameters(cmd);
@@ -251,7 +251,7 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 		}
 	}
 
-	private void AddParameters(SQLite.SQLiteCommand cmd)
+	private void AddParameters(System.Data.SQLite.SQLiteCommand cmd)
 	{
 		cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID.ToString());
 		cmd.Parameters.AddWithValue("@fieldid", FieldID.ToString());
@@ -282,8 +282,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 
 		lock (typeof(DatabaseLocker))
 		{
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
 				cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID.ToString());
