@@ -313,7 +313,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static List<Note> Notes(this PlantStandObservation weedObservation)
         {
-            return Note_Manager.GetNotes(weedObservation.DBInfo, NoteType.PlantStand, weedObservation.PlantStandObservationID);
+            return Note_Manager.GetNotes(weedObservation.DBInfo, NoteType.PlantStandObservationNote, weedObservation.PlantStandObservationID);
         }
 
       

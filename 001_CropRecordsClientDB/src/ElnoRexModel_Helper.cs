@@ -20,11 +20,11 @@ namespace CropRecordsClientDB
             }
             else if (_path.Contains("narrowleaf_ps"))
             {
-                retval = ElnoRexAiModelType.PlantStandNL;
+                retval = ElnoRexAiModelType.NarrowLeaf;
             }
             else
             {
-                retval = ElnoRexAiModelType.Standard;
+                retval = ElnoRexAiModelType.CropAndWeeds;
             }
 
             return retval;

@@ -372,7 +372,7 @@ public static class Equipment_Manager
     /// <returns></returns>
     public static List<Note> EquipmentNotes(this Equipment equipment)
     {
-        return Note_Manager.GetNotes(equipment.DBInfo, NoteType.Equipment, equipment.EquipmentID);
+        return Note_Manager.GetNotes(equipment.DBInfo, NoteType.EquipmentNote, equipment.EquipmentID);
     }
 
     /// <summary>

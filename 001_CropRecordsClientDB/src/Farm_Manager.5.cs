@@ -243,7 +243,7 @@ namespace CropRecordsClientDB
         public static List<Note> FarmNotes(this Farm_Desktop farm)
         {
             // Farm notes are the notes of type Farm that are keyed by this farm's ID.
-            return Note_Manager.GetNotes(farm.DBInfo, NoteType.Farm, farm.FarmID);
+            return Note_Manager.GetNotes(farm.DBInfo, NoteType.FarmNote, farm.FarmID);
         }
 
         /// <summary>

@@ -2110,7 +2110,7 @@ ORDER BY st.reportdate Desc, st.soiltestimportid;";
         }
         public static List<Note> FieldNotes(this Field field)
         {
-            return Note_Manager.GetNotes(field.DBInfo, NoteType.Field, field.FieldID);
+            return Note_Manager.GetNotes(field.DBInfo, NoteType.FieldNote, field.FieldID);
         }
         public static List<FieldLandLocation> FieldLandLocations(this Field field)
         {

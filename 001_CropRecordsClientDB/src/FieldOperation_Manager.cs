@@ -348,7 +348,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static List<Note> NotesList(this FieldOperation fieldOperation)
         {
-            return Note_Manager.GetNotes(fieldOperation.DBInfo, CropRecordsPCL.Models.NoteType.FieldOperation, fieldOperation.FieldOperationID);
+            return Note_Manager.GetNotes(fieldOperation.DBInfo, CropRecordsPCL.Models.NoteType.FieldOperationNote, fieldOperation.FieldOperationID);
         }
 
 

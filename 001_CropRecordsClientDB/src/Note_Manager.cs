@@ -171,7 +171,7 @@ namespace CropRecordsClientDB
                         // The enum is passed without an int cast, unlike GetAllCategories. The
                         // match therefore depends on how the SQLite provider binds an enum value
                         // against the stored notetype.
-                        sqlcommand.Parameters.AddWithValue("@notetype", (CropRecordsPCL.Models.NoteType.Farm));
+                        sqlcommand.Parameters.AddWithValue("@notetype", (CropRecordsPCL.Models.NoteType.FarmNote));
                         using (DataTable dt = new DataTable())
                         {
                             using (CropRecordsClientDB_Standard.Database.SQLiteWrapper.SRSQLiteDataAdapter da = new CropRecordsClientDB_Standard.Database.SQLiteWrapper.SRSQLiteDataAdapter(sqlcommand, null))
@@ -211,7 +211,7 @@ namespace CropRecordsClientDB
                     using (var sqlcommand = new SQLiteCommand(sql, sqlconnection))
                     {
                         // Same binding as FarmNoteCategories, without an int cast.
-                        sqlcommand.Parameters.AddWithValue("@notetype", (CropRecordsPCL.Models.NoteType.Field));
+                        sqlcommand.Parameters.AddWithValue("@notetype", (CropRecordsPCL.Models.NoteType.FieldNote));
                         using (DataTable dt = new DataTable())
                         {
                             using (CropRecordsClientDB_Standard.Database.SQLiteWrapper.SRSQLiteDataAdapter da = new CropRecordsClientDB_Standard.Database.SQLiteWrapper.SRSQLiteDataAdapter(sqlcommand, null))
@@ -527,7 +527,7 @@ namespace CropRecordsClientDB
         public static bool UserHasWriteAccess(this Note note, Contact contact)
         {
             bool result = false;
-            if (note.NoteType == CropRecordsPCL.Models.NoteType.Field)
+            if (note.NoteType == CropRecordsPCL.Models.NoteType.FieldNote)
             {
                 result = FieldManager.UserHasWriteAccess(new Field(note.DBInfo, note.ParentRowID), contact);
             }

@@ -773,7 +773,7 @@ namespace CropRecordsClientDB
 
             switch (sampleNameMatch.result)
             {
-                case SampleNameSearchStatus.SampleNameFound:
+                case SampleNameSearchStatus.Found:
                 {
                     resultMessage = "Success";
                     located = true;
@@ -784,7 +784,7 @@ namespace CropRecordsClientDB
                     resultMessage = "Duplicate SampleName: " + sampleNameMatch.SoilTestSampleNameRaw;
                     break;
                 }
-                case SampleNameSearchStatus.UnknownSampleName:
+                case SampleNameSearchStatus.NotFound:
                 {
                     resultMessage = "Unknown SampleName: " + sampleNameMatch.SoilTestSampleNameRaw;
                     break;

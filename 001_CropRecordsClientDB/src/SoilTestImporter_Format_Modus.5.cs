@@ -35,10 +35,10 @@ namespace CropRecordsClientDB
 					switch (nutrientResultElement)
 					{
 						case "ph":
-							SoilTestHelper.AddResult(SoilTestDBColumn.PHSoil, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.pH_1to1Water_pH, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "bph":
-							SoilTestHelper.AddResult(SoilTestDBColumn.PHBuffer, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.pH_Buffer_pH, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						default:
 							result = false;
@@ -56,15 +56,15 @@ namespace CropRecordsClientDB
 							// guessed.
 							if (nutrientResultModusTestID == "x-reported-bray 1")
 							{
-								SoilTestHelper.AddResult(SoilTestDBColumn.BrayPI_P, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+								SoilTestHelper.AddResult(SoilTestDBColumn.P_Bray1_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							}
 							else if (nutrientResultModusTestID == "x-reported-olsen")
 							{
-								SoilTestHelper.AddResult(SoilTestDBColumn.OlsenP, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+								SoilTestHelper.AddResult(SoilTestDBColumn.P_Olsen_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							}
 							else if (nutrientResultModusTestID == "s-p-m3.01.03")
 							{
-								SoilTestHelper.AddResult(SoilTestDBColumn.MehlichIII_P, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+								SoilTestHelper.AddResult(SoilTestDBColumn.P_Mehlich3_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							}
 							else
 							{
@@ -74,37 +74,37 @@ namespace CropRecordsClientDB
 
 							break;
 						case "k":
-							SoilTestHelper.AddResult(SoilTestDBColumn.K, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.K_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "ca":
-							SoilTestHelper.AddResult(SoilTestDBColumn.CA, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.Ca_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "mg":
-							SoilTestHelper.AddResult(SoilTestDBColumn.MG, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.Mg_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "zn":
-							SoilTestHelper.AddResult(SoilTestDBColumn.ZN, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.Zn_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "b":
-							SoilTestHelper.AddResult(SoilTestDBColumn.B, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.B_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "cu":
-							SoilTestHelper.AddResult(SoilTestDBColumn.CU, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.Cu_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "fe":
-							SoilTestHelper.AddResult(SoilTestDBColumn.FE, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.Fe_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "mn":
-							SoilTestHelper.AddResult(SoilTestDBColumn.MN, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.Mn_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "na":
-							SoilTestHelper.AddResult(SoilTestDBColumn.NA, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.Na_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "s":
-							SoilTestHelper.AddResult(SoilTestDBColumn.S, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.S_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "no3-n":
-							SoilTestHelper.AddResult(SoilTestDBColumn.NO3N, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.NO3_UNK_ppm, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						default:
 							result = false;
@@ -120,22 +120,22 @@ namespace CropRecordsClientDB
 					switch (nutrientResultElement)
 					{
 						case "om":
-							SoilTestHelper.AddResult(SoilTestDBColumn.OM, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.OM_UNK_Percent, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "bs-ca":
-							SoilTestHelper.AddResult(SoilTestDBColumn.BSCA, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.BaseSatCa_UNK_Percent, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "bs-h":
-							SoilTestHelper.AddResult(SoilTestDBColumn.BSH, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.BaseSatH_UNK_Percent, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "bs-k":
-							SoilTestHelper.AddResult(SoilTestDBColumn.BSK, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.BaseSatK_UNK_Percent, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "bs-mg":
-							SoilTestHelper.AddResult(SoilTestDBColumn.BSMG, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.BaseSatMg_UNK_Percent, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "bs-na":
-							SoilTestHelper.AddResult(SoilTestDBColumn.BSNA, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.BaseSatNa_UNK_Percent, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						default:
 							result = false;
@@ -148,7 +148,7 @@ namespace CropRecordsClientDB
 					switch (nutrientResultElement)
 					{
 						case "cec":
-							SoilTestHelper.AddResult(SoilTestDBColumn.CEC, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.CEC_UNK_meq, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						default:
 							result = false;
@@ -160,7 +160,7 @@ namespace CropRecordsClientDB
 					switch (nutrientResultElement)
 					{
 						case "ss": // SatPasteEC
-							SoilTestHelper.AddResult(SoilTestDBColumn.ECSat, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.EC_SatPaste_UNK, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "ec":
 							// Only this test ID is stored in the ECSat column for an "ec" reading;
@@ -168,7 +168,7 @@ namespace CropRecordsClientDB
 							// conductivity values do not share one column.
 							if (nutrientResultModusTestID == "s-ec-1:1.03")
 							{
-								SoilTestHelper.AddResult(SoilTestDBColumn.ECSat, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+								SoilTestHelper.AddResult(SoilTestDBColumn.EC_SatPaste_UNK, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							}
 							else
 							{
@@ -189,10 +189,10 @@ namespace CropRecordsClientDB
 					switch (nutrientResultElement)
 					{
 						case "ph":
-							SoilTestHelper.AddResult(SoilTestDBColumn.PHSoil, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.pH_1to1Water_pH, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "bph":
-							SoilTestHelper.AddResult(SoilTestDBColumn.PHBuffer, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.pH_Buffer_pH, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						default:
 							result = false;
@@ -206,10 +206,10 @@ namespace CropRecordsClientDB
 					switch (nutrientResultElement)
 					{
 						case "s":
-							SoilTestHelper.AddResult(SoilTestDBColumn.food_S_PPM, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.S_UNK_lbs, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						case "no3-n":
-							SoilTestHelper.AddResult(SoilTestDBColumn.food_NO3N_PPM, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
+							SoilTestHelper.AddResult(SoilTestDBColumn.NO3_UNK_lbs, nutrientResultElement, nutrientResultValue, columnHeaders, columnValues);
 							break;
 						default:
 							result = false;

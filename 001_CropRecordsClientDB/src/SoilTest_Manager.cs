@@ -103,7 +103,7 @@ namespace CropRecordsClientDB
                                     // status is changed to Multiple, so callers must check result
                                     // before using the ids.
                                     if (dt.Rows.Count > 1) {
-                                        match.result = SampleNameSearchStatus.Multiple; //Found too many
+                                        match.result = SampleNameSearchStatus.DuplicateSampleName; //Found too many
                                     }
                                 }
                             }

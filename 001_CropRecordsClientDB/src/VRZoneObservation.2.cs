@@ -214,7 +214,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static List<Note> Notes(this VRZoneObservation weedObservation)
         {
-            return Note_Manager.GetNotes(weedObservation.DBInfo, NoteType.VRZoneObservation, weedObservation.VRZoneObservationID);
+            return Note_Manager.GetNotes(weedObservation.DBInfo, NoteType.VRZoneObservationNote, weedObservation.VRZoneObservationID);
         }
 
         /// <summary>

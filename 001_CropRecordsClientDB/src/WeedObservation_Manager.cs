@@ -503,7 +503,7 @@ namespace CropRecordsClientDB
                 if (imagefileref != null && imagefileref.ExistsInDatabase)
                 {
                     var note = new Note(weedObservation.DBInfo);
-                    note.NoteType = NoteType.WeedObservation;
+                    note.NoteType = NoteType.WeedObservationNote;
                     note.FarmContactID = FarmContactID;
                     note.NoteCategory = "Picture";
                     note.ParentRowID = weedObservation.WeedObservationID;
@@ -528,7 +528,7 @@ namespace CropRecordsClientDB
         {
             List<Note> returnlist = new List<Note>();
 
-            returnlist = Note_Manager.GetNotes(weedObservation.DBInfo, NoteType.WeedObservation, weedObservation.WeedObservationID);
+            returnlist = Note_Manager.GetNotes(weedObservation.DBInfo, NoteType.WeedObservationNote, weedObservation.WeedObservationID);
 
             return returnlist;
         }

@@ -85,7 +85,7 @@ namespace CropRecordsClientDB.Files
 
             if(!Directory.Exists(sourceDirectory))
             {
-                result.ErrorCode = MoveDirectoryError.SourceDirectoryDoesNotExist;
+                result.ErrorCode = MoveDirectoryError.SourceDirectoryNotFound;
 
                 return result;
             }
@@ -94,14 +94,14 @@ namespace CropRecordsClientDB.Files
             // count as identical.
             if(sourceDirectory == destinationDirectory)
             {
-                result.ErrorCode = MoveDirectoryError.SourceAndDestinationPathsAreIdentical;
+                result.ErrorCode = MoveDirectoryError.SourceSameAsDestination;
 
                 return result;
             }
 
             if(destinationDirectory == "")
             {
-                result.ErrorCode = MoveDirectoryError.DestinationPathIsBlank;
+                result.ErrorCode = MoveDirectoryError.DestinationPathEmpty;
 
                 return result;
             }
@@ -181,7 +181,7 @@ namespace CropRecordsClientDB.Files
 
                         // When the file already exists at the destination, a newer source replaces
                         // it; an older source is not moved and is reported as an error.
-                        MoveSingleFileResult moveSingleFileResult = MoveSingleFile(sourceFilePath, destinationFilePath, FileConflictMode.OverwriteIfSourceFileIsNewer);
+                        MoveSingleFileResult moveSingleFileResult = MoveSingleFile(sourceFilePath, destinationFilePath, FileConflictMode.OverwriteIfNewer);
 
                         if(!moveSingleFileResult.Success)
                         {
@@ -325,7 +325,7 @@ namespace CropRecordsClientDB.Files
             Stack<string> stack = new Stack<string>(20);
             if(!Directory.Exists(directoryPath.ToString()))
             {
-                result.ErrorCode = CheckForLocksError.DirectoryDoesNotExist;
+                result.ErrorCode = CheckForLocksError.DirectoryNotFound;
 
                 return result;
             }

@@ -20,7 +20,7 @@ namespace CropRecordsClientDB.Http
             crFileDownloadStatus.DestinationFileName = destinationFileName;
             crFileDownloadStatus.StartTimeStamp = DateTime.UtcNow;
             crFileDownloadStatus.Processor = processor;
-            crFileDownloadStatus.Status = CRFileDownloadStatusEnum.InProgress;
+            crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Downloading;
 
             // DownloadFileAsync returns at once, so this thread ends soon and the WebClient events
             // do the rest of the work.
@@ -63,7 +63,7 @@ namespace CropRecordsClientDB.Http
             if(e.Cancelled)
             {
                 // Download Cancelled
-                crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Cancelled;
+                crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Stopped;
             }
             else
             {
@@ -78,7 +78,7 @@ namespace CropRecordsClientDB.Http
                 {
                     // Success
                     // Download Completed successfully
-                    crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Completed;
+                    crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Done;
                 }
 
 

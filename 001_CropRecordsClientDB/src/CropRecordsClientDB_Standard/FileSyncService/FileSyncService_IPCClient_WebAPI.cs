@@ -141,7 +141,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService
                     CancellationToken = CancellationToken.None,
                     ClientDeviceUser = null,
                     ForceRelogin = false,
-                    Mode = GetTokenArgsMode.AcquireTokenSilentThenUI
+                    Mode = GetTokenArgsMode.Silent
                 };
                 var responseToken = await loginTokenProvider.GetToken(args);
 

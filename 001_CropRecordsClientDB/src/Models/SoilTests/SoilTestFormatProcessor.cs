@@ -59,7 +59,7 @@ namespace CropRecordsClientDB.Models.SoilTests
 
                         // The result of the match is read even when the match fails, so
                         // sampleNameMatch must be non-null in that case too.
-                        progress.ValidSoilTest = sampleNameMatch.result == CropRecordsPCL.Models.SampleNameSearchStatus.match;
+                        progress.ValidSoilTest = sampleNameMatch.result == CropRecordsPCL.Models.SampleNameSearchStatus.Found;
 
                         //We found a matching Sample Name
                         if (progress.ValidSoilTest)
