@@ -1,6 +1,7 @@
 using CropRecordsClientDB_Standard.Login;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using JaldaRen.Login;
 
 namespace CropRecordsClientDB;
 

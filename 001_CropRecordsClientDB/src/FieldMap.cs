@@ -14,6 +14,7 @@ using DataTable = System.Data.DataTable;
 using SQLiteParameter = System.Data.SQLite.SQLiteParameter;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB_Standard.Database;
+using CropRecordsClientDB;
 
 namespace CropRecordsClientDB
 {

@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using System.Runtime.Serialization.Json;
 using static Contact;
 using CropRecordsPCL.Models;
+using CropRecordsClientDB;
 
 namespace CropRecordsClientDB
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RenraTec.CSV;
 
 namespace CropRecordsClientDB
 {

@@ -16,6 +16,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using Microsoft.AspNetCore.SignalR.Client;
 using System.Text.Json;
+using RenraTec.CSV;
 
 namespace CropRecordsClientDB.Models
 {

@@ -5,6 +5,7 @@ namespace SoldaNex
     using System.Data.SQLite;
     using CropRecordsPCL.Models;
 using CropRecordsClientDB;
+using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
     /// <summary>
     /// Row linking one fertility plan to one field work order, stored in the

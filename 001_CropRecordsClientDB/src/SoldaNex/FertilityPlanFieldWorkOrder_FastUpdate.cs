@@ -6,6 +6,7 @@ namespace SoldaNex
     using CropRecordsPCL.Helper;
     using CropRecordsPCL.Models;
     using CropRecordsPCL.Sync;
+using CropRecordsClientDB;
 
     /// <summary>
     /// Lightweight copy of a link row used for queued bulk writes during sync, without the database

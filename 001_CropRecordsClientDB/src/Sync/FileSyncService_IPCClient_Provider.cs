@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models;
 using System;
 using System.Threading.Tasks;
+using CropRecordsClientDB_Standard.FileSyncService;
 
 namespace CropRecordsClientDB.Sync
 {
