@@ -10,7 +10,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Looks up the live note for one company, farm and season.
     /// </summary>
-    [SRDISingletonAttribute]
+    [SRDISingleton]
     public class CompanyFarmMappingNote_Manager
     {
         public CompanyFarmMappingNote GetCompanyFarmMappingNotes(Company company, Farm_Desktop farm, string season)

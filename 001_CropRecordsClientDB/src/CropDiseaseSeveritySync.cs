@@ -75,7 +75,7 @@ namespace CropRecordsClientDB
 
     #region Class Obj_CropDiseaseSeverity_Factory
     [Attribute_SyncObjectName_Received("cropdiseaseseverity")]
-    [BRAMETORSingleton]
+    [SRDISingleton]
     class Obj_CropDiseaseSeverity_Factory : IObj_Factory
     {
         public Obj_CropDiseaseSeverity_Factory(Obj_CropDiseaseSeverity_V1_Factory obj_CropDiseaseSeverity_V1_Factory)
@@ -95,7 +95,7 @@ namespace CropRecordsClientDB
 
     #region Class Obj_CropDiseaseSeverity_V1_Factory
 
-    [BRAMETORSingleton]
+    [SRDISingleton]
     class Obj_CropDiseaseSeverity_V1_Factory
     {  
         /// <summary>

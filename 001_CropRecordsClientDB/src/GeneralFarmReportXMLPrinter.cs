@@ -8,10 +8,10 @@ using System.IO;
 using System.Threading;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 
 namespace CropRecordsClientDB
 {
@@ -118,18 +118,18 @@ namespace CropRecordsClientDB
 
 
 
-        private MigraDoc.DocumentObjectModel.Font FontToPDFFont(System.Drawing.Font font, System.Drawing.Color fontcolor)
+        private MigraDocCore.DocumentObjectModel.Font FontToPDFFont(System.Drawing.Font font, System.Drawing.Color fontcolor)
         {
 
             string FontName = font.FontFamily.Name;
             // Microsoft Sans Serif is mapped to Calibri for the PDF.
             if (FontName == "Microsoft Sans Serif") { FontName = "Calibri"; }
 
-            MigraDoc.DocumentObjectModel.Font output = new MigraDoc.DocumentObjectModel.Font(FontName, font.Size);
+            MigraDocCore.DocumentObjectModel.Font output = new MigraDocCore.DocumentObjectModel.Font(FontName, font.Size);
             output.Bold = font.Bold;
             output.Italic = font.Italic;
             // The first component is 0, and the colour's own alpha is not used.
-            output.Color = new MigraDoc.DocumentObjectModel.Color(0, fontcolor.R, fontcolor.G, fontcolor.B);
+            output.Color = new MigraDocCore.DocumentObjectModel.Color(0, fontcolor.R, fontcolor.G, fontcolor.B);
 
 
 

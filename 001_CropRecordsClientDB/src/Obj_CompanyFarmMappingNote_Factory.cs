@@ -13,7 +13,7 @@ using System.Collections.Generic;
 namespace CropRecordsClientDB
 {
     [Attribute_SyncObjectName_Received("companyfarmmappingnote")]
-    [SRDISingletonAttribute]
+    [SRDISingleton]
     internal class Obj_CompanyFarmMappingNote_Factory : IObj_Factory
     {
         private Obj_CompanyFarmMappingNote_V1_Factory _obj_CompanyFarmMappingNote_V1_Factory;
@@ -29,7 +29,7 @@ namespace CropRecordsClientDB
         }
     }
 
-    [SRDISingletonAttribute]
+    [SRDISingleton]
     internal class Obj_CompanyFarmMappingNote_V1_Factory
     {
         internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)

@@ -11,7 +11,7 @@ namespace CropRecordsClientDB
 	/// which may queue rows into FastUpdates for bulk insert.
 	/// </summary>
 	[Attribute_SyncObjectName_Received("companyfarmpermission")]
-	[BRAMETORSingleton]
+	[SRDISingleton]
 	class Obj_CompanyFarmPermission_Factory : IObj_Factory
 	{
 		private Obj_CompanyFarmPermission_V1_Factory xl;

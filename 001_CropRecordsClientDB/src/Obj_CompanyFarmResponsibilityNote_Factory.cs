@@ -2,7 +2,6 @@ using CropRecordsClientDB.Database;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
-using MigraDoc.DocumentObjectModel;
 using CropRecordsClientDB;
 using System.Collections.Generic;
 using CropRecordsPCL;

@@ -86,7 +86,7 @@ namespace CropRecordsClientDB
                     cr.FarmID = syncobj.FarmID;
                 }
                 cr.Deleted = revision.Deleted;
-                Database.Revision.Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.CropReportPDFID, cr.TableName);
+                Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.CropReportPDFID, cr.TableName);
                 // The row is queued before its revision record, so both go into the list as an
                 // adjacent pair.
                 FastUpdates.Add(cr);

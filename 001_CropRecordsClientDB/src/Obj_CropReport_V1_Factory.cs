@@ -81,7 +81,7 @@ namespace CropRecordsClientDB
                     cr.ReportDate = DateTime.SpecifyKind(syncobj.ReportDate, DateTimeKind.Utc);
                     cr.CropReportTitle = syncobj.CropReportTitle;
                 cr.Deleted = revision.Deleted;
-                Database.Revision.Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.CropReportID, cr.TableName);
+                Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.CropReportID, cr.TableName);
                 FastUpdates.Add(cr);
                 FastUpdates.Add(databaserevision);
 

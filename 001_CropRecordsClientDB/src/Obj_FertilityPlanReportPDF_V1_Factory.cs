@@ -83,7 +83,7 @@ namespace CropRecordsClientDB
                     fr.FarmID = syncobj.FarmID;
                 }
                 fr.Deleted = revision.Deleted;
-                Database.Revision.Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.FertilityPlanReportPDFID, fr.TableName);
+                Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.FertilityPlanReportPDFID, fr.TableName);
                 FastUpdates.Add(fr);
                 FastUpdates.Add(databaserevision);
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace CropRecordsClientDB
 {
-    [BRAMETORSingleton]
+    [SRDISingleton]
     internal class Obj_Weed_V2_Factory
     {
         /// <summary>

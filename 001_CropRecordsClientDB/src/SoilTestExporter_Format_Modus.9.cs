@@ -1,5 +1,3 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
 using System.Dynamic;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;

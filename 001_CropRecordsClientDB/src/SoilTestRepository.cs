@@ -1,7 +1,6 @@
 using System;
 using System.Data.SQLite;
 using CropRecordsPCL;
-using PdfSharp.Pdf;
 
 using CropRecordsPCL.Models;
 

@@ -5,9 +5,6 @@ using System.Data;
 #if !TIZEN1
 using System.Data.SQLite;
 #endif
-using PdfSharp.Pdf;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
 using CropRecordsPCL.Reports;
 using System.Linq;
 using System.Net.Http;

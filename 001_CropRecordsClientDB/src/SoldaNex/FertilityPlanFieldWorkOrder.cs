@@ -11,7 +11,7 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
     /// Row linking one fertility plan to one field work order, stored in the
     /// fertilityplanfieldworkorders table and soft-deleted through the deleted column.
     /// </summary>
-    public class FertilityPlanFieldWorkOrder : BaseRow, CropRecordsPCL.Models.IFertilityPlanFieldWorkOrder
+    public class FertilityPlanFieldWorkOrder : CropRecordsClientDB.BaseRow, CropRecordsPCL.Models.IFertilityPlanFieldWorkOrder
     {
         /**
          * Member data 
