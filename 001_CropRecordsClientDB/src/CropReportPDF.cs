@@ -19,6 +19,12 @@ namespace CropRecordsClientDB
         public Guid CropReportPDFID { get; set; } = Guid.Empty;
         public Guid CropReportID { get; set; } = Guid.Empty;
         public Guid FarmID { get; set; } = Guid.Empty;
+
+        public Farm_Desktop Farm
+        {
+            get { return new Farm_Desktop(DBInfo, FarmID); }
+            set { FarmID = value == null ? Guid.Empty : value.FarmID; }
+        }
         public Guid FarmContactID { get; set; } = Guid.Empty;
         public Guid FileReferenceID { get; set; } = Guid.Empty;
         public DateTime ReportDate { get; set; } = DateTime.MinValue;

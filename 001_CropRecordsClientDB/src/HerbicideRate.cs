@@ -242,5 +242,6 @@ namespace CropRecordsClientDB
     public class HerbicideRate_EventArgs : CR_EventArgs
     {
         public Guid HerbicideRateID = Guid.Empty;
+        public Guid HerbicideID = Guid.Empty;
     }
 }

@@ -21,6 +21,12 @@ namespace CropRecordsClientDB
         public Guid LogoFileReferenceID { get; set; } = Guid.Empty;
         public string Description { get; set; } = "";
         public Guid FarmID { get; set; } = Guid.Empty;
+
+        public Farm_Desktop Farm
+        {
+            get { return new Farm_Desktop(DBInfo, FarmID); }
+            set { FarmID = value == null ? Guid.Empty : value.FarmID; }
+        }
         public DateTime ReportDate { get; set; } = DateTime.MinValue;
         public string ReportDataVersion { get; set; } = "";
         public string ReportDataJSON { get; set; } = "";

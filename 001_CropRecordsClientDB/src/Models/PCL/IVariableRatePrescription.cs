@@ -1,3 +1,5 @@
+using System;
+
 namespace CropRecordsPCL.Models
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IVariableRatePrescription
     {
+        Guid VariableRatePrescriptionID { get; set; }
     }
 }
