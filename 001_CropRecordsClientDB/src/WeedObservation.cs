@@ -25,6 +25,12 @@ namespace CropRecordsClientDB
         public string FieldVolunteerRating { get; set; } = "";
         public string Notes { get; set; } = "";
         public Guid FarmContactID { get; set; } = Guid.Empty;
+
+        public FarmContact FarmContact
+        {
+            get { return new FarmContact(DBInfo, FarmContactID); }
+            set { FarmContactID = value == null ? Guid.Empty : value.FarmContactID; }
+        }
         public bool Complete { get; set; }
         public Guid FieldID { get; set; } = Guid.Empty;
         public Guid FieldOperationID { get; set; } = Guid.Empty;
@@ -285,5 +291,7 @@ namespace CropRecordsClientDB
     public class WeedObservation_EventArgs : CR_EventArgs
     {
         public Guid WeedObservationID = Guid.Empty;
+        public Guid FieldID = Guid.Empty;
+        public Guid FieldOperationID = Guid.Empty;
     }
 }
