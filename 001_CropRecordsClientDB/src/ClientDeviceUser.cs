@@ -17,7 +17,6 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync.UserSettings;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
-using static CropRecordsClientDB.CommonFunctions.Enums;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;
 
