@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using static CropRecordsPCL.Sync;
+using CropRecordsPCL.Sync;
 using CropRecordsPCL.Sync;
 
 namespace CropRecordsClientDB

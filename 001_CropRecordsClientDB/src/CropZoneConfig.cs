@@ -6,7 +6,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using NLog;
-using static CropRecordsPCL.Helper;
+using CropRecordsPCL.Helper;
 
 namespace CropRecordsClientDB
 {

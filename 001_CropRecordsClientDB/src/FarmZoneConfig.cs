@@ -5,7 +5,7 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using static CropRecordsPCL.Helper;
+using CropRecordsPCL.Helper;
 using NLog;
 
 namespace CropRecordsClientDB
