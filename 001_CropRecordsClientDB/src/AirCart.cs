@@ -7,6 +7,7 @@ using System.Linq;
 using CropRecordsPCL;
 using SkiaSharp;
 using Database = CropRecordsClientDB_Standard.Database;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -123,7 +124,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand command = new SQLiteCommand(SQL, connection))
                         {
                             command.Parameters.AddWithValue("@aircartid", aircartID);
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 adapter.Fill(dt);
@@ -227,7 +228,7 @@ namespace CropRecordsClientDB
                     {
                         connection.Open();
                         command.Parameters.AddWithValue("@aircartid", _AirCartID);
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                         {
                             DataTable dt = new DataTable();
                             adapter.Fill(dt);

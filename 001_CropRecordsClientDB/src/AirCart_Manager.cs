@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
 using Database = CropRecordsClientDB_Standard.Database;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -46,7 +47,7 @@ namespace CropRecordsClientDB
                         command.Parameters.AddWithValue("@aircartid", equipment.AirCartID);
                         using (DataTable dt = new DataTable())
                         {
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
                             {
                                 adapter.Fill(dt);
                                 if (dt != null && dt.Rows.Count > 0)
@@ -107,7 +108,7 @@ namespace CropRecordsClientDB
                         command.Parameters.AddWithValue("@aircartid", equipment.AirCartID);
                         using (DataTable dt = new DataTable())
                         {
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, equipment.TimingLogger))
                             {
                                 adapter.Fill(dt);
                                 if (dt != null && dt.Rows.Count > 0)

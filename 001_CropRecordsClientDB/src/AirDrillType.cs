@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models;
 using System;
 using System.Data;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -74,7 +75,7 @@ namespace CropRecordsClientDB
                         using (var command = new System.Data.SQLite.SQLiteCommand(sql, conn))
                         {
                             command.Parameters.AddWithValue("@airdrilltypeid", airdrillTypeID);
-                            using (var adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                            using (var adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                             {
                                 DataTable dTable = new DataTable();
                                 adapter.Fill(dTable);
@@ -156,7 +157,7 @@ namespace CropRecordsClientDB
                     {
                         conn.Open();
                         command.Parameters.AddWithValue("@airdrilltypeid", _AirDrillTypeID);
-                        using (var adapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
+                        using (var adapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, TimingLogger))
                         {
                             DataTable dTable = new DataTable();
                             adapter.Fill(dTable);

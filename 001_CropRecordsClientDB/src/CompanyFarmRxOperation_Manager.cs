@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using Database = CropRecordsClientDB_Standard.Database;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB {
 
@@ -35,7 +36,7 @@ namespace CropRecordsClientDB {
 					cmdGetCompanyFarmRxOperation.Parameters.AddWithValue("@season", season);
 
 					using (var dt = new DataTable()) {
-						using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmdGetCompanyFarmRxOperation, company.TimingLogger)) {
+						using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(cmdGetCompanyFarmRxOperation, company.TimingLogger)) {
 							da.Fill(dt);
 
 							if (dt != null) {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Data.SQLite;
 using System.Data;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -66,7 +67,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand sc = new SQLiteCommand(SQL, se))
                         {
                             sc.Parameters.AddWithValue("@fertilizerapplicatortypeid", airdrillTypeID);
-                            using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc,TimingLogger))
+                            using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc,TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 da.Fill(dt);
@@ -158,7 +159,7 @@ namespace CropRecordsClientDB
                     {
                         se.Open();
                         sc.Parameters.AddWithValue("@fertilizerapplicatortypeid", _FertilizerApplicatorTypeID);
-                        using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger)) {
+                        using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc, TimingLogger)) {
                             DataTable dt = new DataTable();
                             da.Fill(dt);
                             if (dt != null && dt.Rows.Count > 0)

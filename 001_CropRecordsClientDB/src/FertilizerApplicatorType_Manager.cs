@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -36,7 +37,7 @@ namespace CropRecordsClientDB
                     {
                         using (DataTable dt = new DataTable())
                         {
-                            using (var da = new Database.SQLiteWrapper.SRSQLiteDataAdapter(sc, null))
+                            using (var da = new SQLiteWrapper.SRSQLiteDataAdapter(sc, null))
                             {
                                 da.Fill(dt);
                                 if (dt != null && dt.Rows.Count > 0)

@@ -9,11 +9,12 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using static CropRecordsPCL.Utility;
-using static CropRecordsPCL.Contact;
+using static Contact;
 using DataTable = System.Data.DataTable;
 using SQLiteParameter = System.Data.SQLite.SQLiteParameter;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB_Standard.Database;
+using CropRecordsClientDB;
 
 namespace CropRecordsClientDB
 {

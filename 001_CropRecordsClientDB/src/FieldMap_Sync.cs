@@ -4,8 +4,9 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Runtime.Serialization.Json;
-using static CropRecordsPCL.Contact;
+using static Contact;
 using CropRecordsPCL.Models;
+using CropRecordsClientDB;
 
 namespace CropRecordsClientDB
 {

@@ -1,3 +1,4 @@
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 namespace CropRecordsClientDB;
 
 /// <summary>
@@ -61,15 +62,15 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 		{
 			string query = "SELECT * FROM fieldsoilsamplinghistories WHERE fieldsoilsamplinghistoryid=@fieldsoilsamplinghistoryid";
 
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
                 // IDs are bound as text here and in AddParameters, while LoadFromDataRow casts the
                 // stored columns to Guid; both sides have to agree on how IDs are stored.
                 cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", fieldSoilSamplingHistoryIdToLoad.ToString());
 
-				using (var dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+				using (var dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
 				{
 					System.Data.DataTable dt = new System.Data.DataTable();
 					dataAdapter.Fill(dt);
@@ -171,13 +172,13 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 			{
 				string query = "SELECT fieldsoilsamplinghistoryid FROM fieldsoilsamplinghistories WHERE fieldsoilsamplinghistoryid=@fieldsoilsamplinghistoryid";
 
-				using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-				using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+				using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+				using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 				{
 					dbcon.Open();
 					cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID);
 
-					using (var dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+					using (var dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
 					{
 						System.Data.DataTable dt = new System.Data.DataTable();
 						dataAdapter.Fill(dt);
@@ -214,8 +215,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
                                 contactid=@contactid, deleted=@deleted
                                 WHERE fieldsoilsamplinghistoryid=@fieldsoilsamplinghistoryid;";
 
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
 				AddParameters(cmd);
@@ -239,8 +240,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
                                 @fieldsoilsamplinghistoryid, @fieldid, @pointnumber, @lat, @lon, 
                                 @sampled, @datecreatedticks, @label, @contactid, @deleted);";
 
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
 				AddParameters(cmd);
@@ -250,7 +251,7 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 		}
 	}
 
-	private void AddParameters(SQLite.SQLiteCommand cmd)
+	private void AddParameters(System.Data.SQLite.SQLiteCommand cmd)
 	{
 		cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID.ToString());
 		cmd.Parameters.AddWithValue("@fieldid", FieldID.ToString());
@@ -281,8 +282,8 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 
 		lock (typeof(DatabaseLocker))
 		{
-			using (var dbcon = new SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
-			using (var cmd = new SQLite.SQLiteCommand(query, dbcon))
+			using (var dbcon = new System.Data.SQLite.SQLiteConnection(this.DBInfo.ConnectionString))
+			using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 			{
 				dbcon.Open();
 				cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID.ToString());

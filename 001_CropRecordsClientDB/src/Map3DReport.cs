@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -90,7 +91,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand cmd = new SQLiteCommand(sql, cnn))
                         {
                             cmd.Parameters.AddWithValue("@map3dreportid", map3dreportID);
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 dataadapter.Fill(dt);
@@ -169,7 +170,7 @@ namespace CropRecordsClientDB
                     {
                         cnn.Open();
                         cmd.Parameters.AddWithValue("@map3dreportid", this.Map3DReportID);
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                         {
                             DataTable dt = new DataTable();
                             dataadapter.Fill(dt);
@@ -228,7 +229,7 @@ namespace CropRecordsClientDB
                 {
                     // The Update event is raised only when an event source is configured;
                     // otherwise the change is silent.
-                    DBInfo.CREventSource.Map3DReport_Changed((Guid)this.Map3DReportID, (Guid)this.FarmID, CropRecordsPCL.Enums.CREventTypeVerb.Update);
+                    DBInfo.CREventSource.Map3DReport_Changed((Guid)this.Map3DReportID, (Guid)this.FarmID, CropRecordsClientDB.CREventTypeVerb.Update);
                 }
             }
         }
@@ -263,7 +264,7 @@ namespace CropRecordsClientDB
                 this.ExistsInDatabase = true;
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.Map3DReport_Changed((Guid)this.Map3DReportID, (Guid)this.FarmID, CropRecordsPCL.Enums.CREventTypeVerb.Create);
+                    DBInfo.CREventSource.Map3DReport_Changed((Guid)this.Map3DReportID, (Guid)this.FarmID, CropRecordsClientDB.CREventTypeVerb.Create);
                 }
             }
         }
@@ -305,7 +306,7 @@ namespace CropRecordsClientDB
             this.Deleted = true;
             if (DBInfo.CREventSource != null)
             {
-                DBInfo.CREventSource.Map3DReport_Changed(oldmap3dreportid, (Guid)oldfarmid, CropRecordsPCL.Enums.CREventTypeVerb.Destroy);
+                DBInfo.CREventSource.Map3DReport_Changed(oldmap3dreportid, (Guid)oldfarmid, CropRecordsClientDB.CREventTypeVerb.Destroy);
             }
         }
 

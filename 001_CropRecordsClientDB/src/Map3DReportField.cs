@@ -2,6 +2,7 @@ using CropRecordsPCL.Models;
 using System;
 using System.Data;
 using System.Data.SQLite;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -73,7 +74,7 @@ namespace CropRecordsClientDB
                         using (SQLiteCommand cmd = new SQLiteCommand(sql, cnn))
                         {
                             cmd.Parameters.AddWithValue("@map3dreportfieldid", map3dreportfieldID);
-                            using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                            using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                             {
                                 DataTable dt = new DataTable();
                                 dataadapter.Fill(dt);
@@ -144,7 +145,7 @@ namespace CropRecordsClientDB
                     {
                         cnn.Open();
                         cmd.Parameters.AddWithValue("@map3dreportfieldid", this.Map3DReportFieldID);
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataadapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
                         {
                             DataTable dt = new DataTable();
                             dataadapter.Fill(dt);
@@ -201,7 +202,7 @@ namespace CropRecordsClientDB
                 this.ExistsInDatabase = true;
                 // The event carries both the report ID and the map ID so listeners can update
                 // either side.
-                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed((Guid)this.Map3DReportFieldID, (Guid)this.Map3DReportID, (Guid)this.Map3DID, CropRecordsPCL.Enums.CREventTypeVerb.Update); }
+                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed((Guid)this.Map3DReportFieldID, (Guid)this.Map3DReportID, (Guid)this.Map3DID, CropRecordsClientDB.CREventTypeVerb.Update); }
             }
         }
 
@@ -231,7 +232,7 @@ namespace CropRecordsClientDB
                     cnn.Close();
                 }
                 this.ExistsInDatabase = true;
-                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed((Guid)this.Map3DReportFieldID, (Guid)this.Map3DReportID, (Guid)this.Map3DID, CropRecordsPCL.Enums.CREventTypeVerb.Create); }
+                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed((Guid)this.Map3DReportFieldID, (Guid)this.Map3DReportID, (Guid)this.Map3DID, CropRecordsClientDB.CREventTypeVerb.Create); }
             }
         }
 
@@ -268,7 +269,7 @@ namespace CropRecordsClientDB
                 }
             }
             this.Deleted = true;
-            if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed(oldmap3dreportfieldid, (Guid)oldmap3dreportid, (Guid)oldmap3did, CropRecordsPCL.Enums.CREventTypeVerb.Destroy); }
+            if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed(oldmap3dreportfieldid, (Guid)oldmap3dreportid, (Guid)oldmap3did, CropRecordsClientDB.CREventTypeVerb.Destroy); }
         }
     }
 

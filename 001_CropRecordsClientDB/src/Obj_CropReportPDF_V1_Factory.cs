@@ -50,7 +50,7 @@ namespace CropRecordsClientDB
                 }
 
                 CropReport.Deleted = revision.Deleted;
-                Database.Revision.Revision databaserevision = revision.ToDatabaseRevision(syncobj.CropReportPDFID, CropReport);
+                Revision databaserevision = revision.ToDatabaseRevision(syncobj.CropReportPDFID, CropReport);
                 // DO NOT save the CropReport with the same revision, triggers Forwarding
 
                 r.Success = true;
@@ -86,7 +86,7 @@ namespace CropRecordsClientDB
                     cr.FarmID = syncobj.FarmID;
                 }
                 cr.Deleted = revision.Deleted;
-                Database.Revision.Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.CropReportPDFID, cr.TableName);
+                Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.CropReportPDFID, cr.TableName);
                 // The row is queued before its revision record, so both go into the list as an
                 // adjacent pair.
                 FastUpdates.Add(cr);

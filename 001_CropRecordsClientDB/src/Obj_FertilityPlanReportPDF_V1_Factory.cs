@@ -43,7 +43,7 @@ namespace CropRecordsClientDB
                 }
 
                 FertilityPlanReport.Deleted = revision.Deleted;
-                Database.Revision.Revision databaserevision = revision.ToDatabaseRevision(syncobj.FertilityPlanReportPDFID, FertilityPlanReport);
+                Revision databaserevision = revision.ToDatabaseRevision(syncobj.FertilityPlanReportPDFID, FertilityPlanReport);
                 // DO NOT save the FertilityPlanReport with the same revision, triggers Forwarding
                 FertilityPlanReport.Save(databaserevision);
 
@@ -83,7 +83,7 @@ namespace CropRecordsClientDB
                     fr.FarmID = syncobj.FarmID;
                 }
                 fr.Deleted = revision.Deleted;
-                Database.Revision.Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.FertilityPlanReportPDFID, fr.TableName);
+                Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(syncobj.FertilityPlanReportPDFID, fr.TableName);
                 FastUpdates.Add(fr);
                 FastUpdates.Add(databaserevision);
 

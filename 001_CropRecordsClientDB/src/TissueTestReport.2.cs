@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using Database = CropRecordsClientDB_Standard.Database;
+using SQLiteWrapper = CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 
 namespace CropRecordsClientDB
 {
@@ -39,7 +40,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -91,7 +92,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -142,7 +143,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -196,7 +197,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 
@@ -249,7 +250,7 @@ namespace CropRecordsClientDB
 
                     using (DataTable dataTable = new DataTable())
                     {
-                        using (Database.SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new Database.SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
+                        using (SQLiteWrapper.SRSQLiteDataAdapter dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(command, tissueTestReport.TimingLogger))
                         {
                             dataAdapter.Fill(dataTable);
 

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB
@@ -15,17 +16,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "adjacentcropreportfile" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("adjacentcropreportfile")]
-    internal class Obj_AdjacentCropReportFile_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_AdjacentCropReportFile_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region AdjacentCropReportPDF
     public static class AdjacentCropReportPDF_Manager
@@ -39,17 +29,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "adjacentcropreportpdf" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("adjacentcropreportpdf")]
-    internal class Obj_AdjacentCropReportPDF_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_AdjacentCropReportPDF_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region AdjacentCropReport
     public static class AdjacentCropReport_Manager
@@ -73,17 +52,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "adjacentcropreport" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("adjacentcropreport")]
-    internal class Obj_AdjacentCropReport_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_AdjacentCropReport_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region CropReportField
     public static class CropReportField_Manager
@@ -102,11 +70,18 @@ namespace CropRecordsClientDB
     /// Handles "cropreportfield" revisions with the V1 processor.
     /// </summary>
     [Attribute_SyncObjectName_Received("cropreportfield")]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_CropReportField_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_CropReportField_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_CropReportField_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return serviceProvider.GetRequiredService<Obj_CropReportField_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
     #endregion
@@ -127,11 +102,18 @@ namespace CropRecordsClientDB
     /// Handles "cropreportfile" revisions with the V1 processor.
     /// </summary>
     [Attribute_SyncObjectName_Received("cropreportfile")]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_CropReportFile_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_CropReportFile_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_CropReportFile_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return serviceProvider.GetRequiredService<Obj_CropReportFile_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
     #endregion
@@ -151,26 +133,22 @@ namespace CropRecordsClientDB
     /// Handles "cropreportpdf" revisions with the V1 processor.
     /// </summary>
     [Attribute_SyncObjectName_Received("cropreportpdf")]
+    [CropRecordsPCL.SRDISingleton]
     internal class Obj_CropReportPDF_V1_Factory1 : IObj_Factory
     {
+        IServiceProvider serviceProvider;
+        public Obj_CropReportPDF_V1_Factory1(IServiceProvider serviceProvider)
+        {
+            this.serviceProvider = serviceProvider;
+        }
+
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_CropReportPDF_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return serviceProvider.GetRequiredService<Obj_CropReportPDF_V1_Factory>().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
     #endregion
     #region CropReport
-    /// <summary>
-    /// Handles "cropreport" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("cropreport")]
-    internal class Obj_CropReport_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_CropReport_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FertilityPlanReportPDF
     public static class FertilityPlanReportPDF_Manager
@@ -184,17 +162,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "fertilityplanreportpdf" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fertilityplanreportpdf")]
-    internal class Obj_FertilityPlanReportPDF_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FertilityPlanReportPDF_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FieldHistoryReportField
     public static class FieldHistoryReportField_Manager
@@ -209,17 +176,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "fieldhistoryreportfield" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fieldhistoryreportfield")]
-    internal class Obj_FieldHistoryReportField_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FieldHistoryReportField_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FieldHistoryReportFile
     public static class FieldHistoryReportFile_Manager
@@ -234,17 +190,6 @@ namespace CropRecordsClientDB
         }
     }
 
-    /// <summary>
-    /// Handles "fieldhistoryreportfile" revisions with the V1 processor.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("fieldhistoryreportfile")]
-    internal class Obj_FieldHistoryReportFile_V1_Factory1 : IObj_Factory
-    {
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return Obj_FieldHistoryReportFile_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
     #endregion
     #region FieldHistoryReportPDF
     public static class FieldHistoryReportPDF_Manager
