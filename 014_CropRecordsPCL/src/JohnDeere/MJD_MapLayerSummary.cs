@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using CropRecordsPCL.ServerConnection;
+using JetBrains.Annotations;
 
 namespace CropRecordsPCL.JohnDeere
 {

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Newtonsoft.Json;
 using CropRecordsPCL.ServerConnection;
+using JetBrains.Annotations;
 
 namespace CropRecordsPCL.JohnDeere
 {

@@ -3,6 +3,7 @@ using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.ElnoRex;
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.Models.ElnoRex;
+using SkiaSharp;
 namespace CropRecordsPCL.TD;
 
 public class Layer : UrhoSkiaBase

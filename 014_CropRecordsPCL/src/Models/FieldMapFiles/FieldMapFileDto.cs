@@ -1,12 +1,4 @@
 namespace CropRecordsPCL.Models.FieldMapFiles;
-public interface IFieldMapFileProperties
-{
-    Guid FieldMapFileId { get; set; }
-    string FileHash { get; set; }
-    long FileSize { get; set; }
-    long CreateDate { get; set; }
-    Guid CreatedByContactId { get; set; }
-}
 public class FieldMapFileDto : IFieldMapFileProperties
 {
     public Guid FieldMapFileId { get; set; } = Guid.Empty;
