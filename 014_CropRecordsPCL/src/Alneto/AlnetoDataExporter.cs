@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Reflection;
 using CropRecordsPCL.Models;
+using RenraTec.CSV;
 
 namespace CropRecordsPCL.Alneto;
 

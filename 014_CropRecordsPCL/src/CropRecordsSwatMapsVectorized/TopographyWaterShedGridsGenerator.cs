@@ -6,6 +6,7 @@ using CropRecordsPCL.LandMapRLibrary;
 using CropRecordsPCL.TD;
 using System;
 using System.Collections.Generic;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsSwatMapsVectorized
 {

@@ -20,6 +20,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using RenraTec.FileSync;
 
 namespace CropRecordsPCL.FileSync
 {

@@ -1,4 +1,5 @@
 using CropRecordsPCL.Role;
+using RenraTec.Role;
 
 namespace CropRecordsPCL.Models;
 

@@ -1,4 +1,5 @@
 using CropRecordsPCL.Nutrients;
+using CropRecordsPCL.ZoneModel;
 
 namespace CropRecordsPCL.Models
 {

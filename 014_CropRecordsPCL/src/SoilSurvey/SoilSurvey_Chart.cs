@@ -3,6 +3,7 @@ using CropRecordsPCL.SoilSurvey;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RenraTec.SoilSurvey;
 
 namespace CropRecordsPCL.SoilSurvey
 {

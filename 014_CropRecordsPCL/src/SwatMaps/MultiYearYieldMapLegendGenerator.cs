@@ -1,6 +1,7 @@
 using CropRecordsPCL.Helper;
 using SkiaSharp;
 using System.Collections.Generic;
+using CropRecordsPCL.TalreVans;
 
 
 namespace CropRecordsPCL.SwatMaps

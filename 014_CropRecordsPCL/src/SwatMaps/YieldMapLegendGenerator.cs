@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics.Tracing;
 using SkiaSharp;
 using CropRecordsPCL.Helper;
+using CropRecordsPCL.TalreVans;
 
 
 namespace CropRecordsPCL.SwatMaps

@@ -4,6 +4,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using SkiaSharp;
 using System.Collections.Generic;
+using CropRecordsPCL.SwatMaps;
 
 
 namespace CropRecordsPCL.TalreVans

@@ -5,6 +5,7 @@ using CropRecordsPCL.Models;
 using SkiaSharp;
 using System.Collections.Generic;
 using System.Linq;
+using CropRecordsPCL.SwatMaps;
 
 namespace CropRecordsPCL.TalreVans
 {

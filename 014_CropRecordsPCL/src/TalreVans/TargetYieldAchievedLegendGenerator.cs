@@ -1,5 +1,6 @@
 using CropRecordsPCL.GIS;
 using System.Collections.Generic;
+using CropRecordsPCL.SwatMaps;
 
 namespace CropRecordsPCL.TalreVans
 {

@@ -5,6 +5,7 @@ using CropRecordsPCL.Helper.SerializationHelpers;
 using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using RenraTec.CSV;
 
 namespace CropRecordsPCL.WaterModel;
 

@@ -8,6 +8,7 @@ using CropRecordsPCL.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using OneOf.Types;
 using CropRecordsPCL;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.WaterModel
 {

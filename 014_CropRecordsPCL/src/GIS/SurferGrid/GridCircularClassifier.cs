@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Images;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid
 {

@@ -2,6 +2,7 @@ using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.SwatMaps;
 using SkiaSharp;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid;
 

@@ -1,4 +1,5 @@
 using System;
+using RenraTec.GIS.SurferGrid;
 
 
 namespace CropRecordsPCL.GIS.SurferGrid

@@ -4,6 +4,7 @@ using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
 using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid
 {

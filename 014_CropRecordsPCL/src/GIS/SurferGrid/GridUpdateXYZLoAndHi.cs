@@ -3,6 +3,7 @@ using CropRecordsPCL.Helper;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using RenraTec.GIS.SurferGrid;
 
 
 namespace CropRecordsPCL.GIS.SurferGrid

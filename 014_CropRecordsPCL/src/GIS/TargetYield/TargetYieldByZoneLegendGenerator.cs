@@ -1,5 +1,6 @@
 using CropRecordsPCL.SwatMaps;
 using SkiaSharp;
+using CropRecordsPCL.TalreVans;
 
 namespace CropRecordsPCL.GIS.TargetYield;
 

@@ -5,6 +5,7 @@ using Microsoft.Extensions.Logging;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.Yield
 {

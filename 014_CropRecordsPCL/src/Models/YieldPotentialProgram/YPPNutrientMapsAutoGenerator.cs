@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using CropRecordsPCL.TalreVans;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram
 {

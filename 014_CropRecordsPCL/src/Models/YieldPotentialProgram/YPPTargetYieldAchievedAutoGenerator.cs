@@ -10,6 +10,8 @@ using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.PercentOfTargetYield
 using CropRecordsPCL.SwatMaps;
 using static CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages.ICropPlantingSummaryImagesManager;
 using CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap;
+using CropRecordsPCL.TalreVans;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;
 

@@ -14,6 +14,7 @@ using CropRecordsPCL.SwatMaps;
 using static CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages.ICropPlantingSummaryImagesManager;
 using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.PercentOfTargetYieldAchievedByAcresChart;
 using Microsoft.Extensions.Logging;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;
 

@@ -1,4 +1,5 @@
 using System.Text;
+using CropRecordsPCL.Helper;
 
 namespace RenraTec.CSV
 {

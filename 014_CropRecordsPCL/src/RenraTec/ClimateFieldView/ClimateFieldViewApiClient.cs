@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 using NLog;
+using CropRecordsPCL.ClimateFieldView;
 
 namespace RenraTec.ClimateFieldView
 {

@@ -7,6 +7,7 @@ using System.Text;
 using Microsoft.AspNetCore.WebUtilities;
 using Newtonsoft.Json;
 using NLog;
+using CropRecordsPCL.ClimateFieldView;
 
 namespace RenraTec.ClimateFieldView
 {

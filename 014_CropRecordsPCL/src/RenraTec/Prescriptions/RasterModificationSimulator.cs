@@ -4,6 +4,7 @@ using NetTopologySuite.Geometries;
 using System;
 using System.Collections.Generic;
 using CropRecordsPCL.GIS.SurferGrid;
+using CropRecordsPCL.GIS.NTS.GeometryTransforms;
 
 namespace RenraTec.Prescriptions;
 

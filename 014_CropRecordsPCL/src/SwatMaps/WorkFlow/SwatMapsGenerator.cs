@@ -213,6 +213,14 @@ namespace CropRecordsPCL.SwatMaps.WorkFlow
         }
 
         /// <summary>
+        /// Plain overlay of gridMaskIn onto originalGrid (null values in the original not overlaid).
+        /// </summary>
+        public Grid OverlayOrMerge(Grid originalGrid, Grid gridMaskIn, bool enabled)
+        {
+            return OverlayOrMerge(originalGrid, gridMaskIn, enabled, false, "overlay", 0, 0, false);
+        }
+
+        /// <summary>
         /// function to manually compare the two grids and to add or subtract the intersecting points. Decided to drop the Surfer grid approach and go to a in memory appraoch so as to make it so
         /// we can work iteratively with the function versus lowering the file I/O bound approach. Now each time we change the parameters, we'll "refresh" the in memory version of the file, apply changes
         /// and then output it to the next grid for use. So nothing get saved to disk unless its ready for some external interference.
@@ -234,7 +242,7 @@ namespace CropRecordsPCL.SwatMaps.WorkFlow
             {
                 // Not overlapping is only a warning; processing goes on, and points with no match
                 // are handled as not found.
-                if (!CropRecordsPCL.GIS.SurferGrid.GridOverlapDetector.OverlapsWith(originalGrid, gridMaskIn))
+                if (!RenraTec.GIS.SurferGrid.GridOverlapDetector.OverlapsWith(originalGrid, gridMaskIn))
                 {
                     _messageBoxWrapper.Show("Warning: Two grids do not overlap. Original grid is " + originalGrid.Xlo.ToString() + "," + originalGrid.Ylo.ToString() + " to " + originalGrid.Xhi.ToString() + "," + originalGrid.Yhi.ToString() + "\nand masking grid is\n" + gridMaskIn.Xlo.ToString() + "," + gridMaskIn.Ylo.ToString() + " to " + gridMaskIn.Xhi.ToString() + "," + gridMaskIn.Yhi.ToString());
                 }

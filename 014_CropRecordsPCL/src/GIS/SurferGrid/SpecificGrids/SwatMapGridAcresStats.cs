@@ -1,4 +1,5 @@
 using CropRecordsPCL.Models;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 

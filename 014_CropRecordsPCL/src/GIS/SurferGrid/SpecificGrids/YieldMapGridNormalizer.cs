@@ -1,3 +1,4 @@
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 

@@ -3,6 +3,7 @@ using CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap;
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
 using CropRecordsPCL.Helper;
 using SkiaSharp;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap
 {

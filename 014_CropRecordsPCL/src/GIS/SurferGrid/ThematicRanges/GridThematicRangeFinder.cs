@@ -1,5 +1,6 @@
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
 using System.Linq;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges
 {

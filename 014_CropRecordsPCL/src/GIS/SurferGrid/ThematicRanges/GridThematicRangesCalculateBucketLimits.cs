@@ -1,5 +1,6 @@
 using System.Linq;
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges.BucketLimitsCalculators;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges
 {

@@ -1,3 +1,4 @@
+using RenraTec.Models.QualeVex.QualeVexIOT;
 namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using CropRecordsPCL.SoilSurvey;
+using RenraTec.SoilSurvey;
 
 namespace CropRecordsPCL.Models.SoilSurvey.SoilSurveyLayer;
 

@@ -19,6 +19,7 @@ using BitMiracle.LibTiff.Classic;
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.GIS.NTS;
 using CropRecordsPCL.GIS.NTS.GeometryTransforms;
+using CropRecordsPCL.TalreVans;
 using Grid = CropRecordsPCL.GIS.SurferGrid.Grid;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;

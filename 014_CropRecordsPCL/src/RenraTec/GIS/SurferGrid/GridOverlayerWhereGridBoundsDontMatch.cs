@@ -1,5 +1,6 @@
 using System;
 using CropRecordsPCL.GIS.SurferGrid;
+using CropRecordsPCL.GIS;
 
 namespace RenraTec.GIS.SurferGrid
 {

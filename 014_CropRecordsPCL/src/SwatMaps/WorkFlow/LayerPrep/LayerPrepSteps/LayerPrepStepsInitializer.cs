@@ -5,6 +5,7 @@ using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.RunCommandSteps;
 using CropRecordsSwatMapsVectorized;
 using Microsoft.Extensions.DependencyInjection;
 using System.Collections.Generic;
+using CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps;
 
 namespace CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps;
 

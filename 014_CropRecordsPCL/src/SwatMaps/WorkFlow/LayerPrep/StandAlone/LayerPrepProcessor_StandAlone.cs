@@ -9,6 +9,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.SwatMaps.WorkFlow;
 using Newtonsoft.Json;
 using System.IO;
+using CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep;
 
 namespace CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.StandAlone
 {

@@ -1,14 +1,15 @@
 using CropRecordsPCL.GIS.SurferGrid;
 using System.Threading.Tasks;
 using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps;
+using CropRecordsPCL.SwatMaps.WorkFlow;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
 {
     public class StepContinue39To40 : LayerPrepStep
     {
-        WelsaRexGenerator _welsaRexGenerator;
+        SwatMapsGenerator _welsaRexGenerator;
 
-        public StepContinue39To40(WelsaRexGenerator welsaRexGenerator)
+        public StepContinue39To40(SwatMapsGenerator welsaRexGenerator)
         {
             _welsaRexGenerator = welsaRexGenerator;
         }

@@ -2,14 +2,16 @@ using CropRecordsPCL.GIS.SurferGrid;
 using System;
 using System.Threading.Tasks;
 using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps;
+using CropRecordsPCL.SwatMaps.WorkFlow;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
 {
     public class StepContinue43 : LayerPrepStep
     {
-        WelsaRexGenerator _welsaRexGenerator;
+        SwatMapsGenerator _welsaRexGenerator;
 
-        public StepContinue43(WelsaRexGenerator welsaRexGenerator)
+        public StepContinue43(SwatMapsGenerator welsaRexGenerator)
         {
             _welsaRexGenerator = welsaRexGenerator;
         }
