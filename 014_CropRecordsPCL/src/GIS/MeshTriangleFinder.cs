@@ -1,7 +1,6 @@
 using TriangleNet;
 using TriangleNet.Geometry;
 using TriangleNet.Topology;
-using ElreRa.Models;
 
 namespace CropRecordsPCL.GIS;
 

@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using CropRecordsPCL.ServerConnection;
 using Microsoft.Extensions.Logging;
-using ValueOf.Core;
 
 namespace CropRecordsPCL.Models;
 

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 namespace CropRecordsPCL.Models
 {
-    [BRAMETORSingletonAsInterfaces]
+    [SRDISingletonAsInterfaces]
     public class FertilityPlanRecordCombinerService : IFertilityPlanRecordCombinerService
     {
         /// <summary>

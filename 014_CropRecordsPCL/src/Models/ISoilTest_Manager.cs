@@ -9,7 +9,7 @@ namespace CropRecordsPCL.Models
     /// Provides a manager for Soil Test, which can't be managed from the interface directly because reading
     /// a soil test requires a database call. Specifically, it provides a summary of a collection of soil tests.
     /// </summary>
-    [SRDI.SRDISingleton]
+    [SRDISingleton]
     public class ISoilTest_Manager
     {
         private readonly IFarmRepository _farmRepository;

@@ -5,7 +5,7 @@ using Microsoft.Extensions.Logging;
 
 namespace CropRecordsPCL.WaterModel
 {
-    [SRDI.SRDISingletonAsInterfaces]
+    [SRDISingletonAsInterfaces]
     public class DynamicHydrologyGridGenerator : IDynamicHydrologyGridGenerator
     {
         public DynamicHydrologyGridGenerator(

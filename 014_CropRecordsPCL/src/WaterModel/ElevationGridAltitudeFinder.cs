@@ -5,7 +5,7 @@ using CropRecordsPCL.Models.FileSync;
 
 namespace CropRecordsPCL.WaterModel
 {
-    [SRDI.SRDISingleton]
+    [SRDISingleton]
     public class ElevationGridAltitudeFinder
     {
         public double GetAltitudeInMeters(FileReadPath elevationGridFileReadPath)

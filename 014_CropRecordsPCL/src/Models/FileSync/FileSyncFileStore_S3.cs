@@ -15,7 +15,7 @@ namespace CropRecordsPCL.Models.FileSync
   /// Registered as a singleton under its interfaces, so one instance and its credentials manager
   /// are shared by every download and upload.
   /// </summary>
-  [SRDI.SRDISingletonAsInterfaces]
+  [SRDISingletonAsInterfaces]
   public class FileSyncFileStore_S3 : IFileSyncFileStore
   {
     private readonly ICRS3 _CRS3;

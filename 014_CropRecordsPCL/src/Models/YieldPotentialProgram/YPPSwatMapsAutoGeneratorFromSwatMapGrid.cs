@@ -22,7 +22,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram;
 ///
 /// SWATMAP_LEGEND includes acres information.
 /// </summary>
-[BRAMETORSingleton]
+[SRDISingleton]
 public class YPPSwatMapsAutoGeneratorFromSwatMapGrid
 {
     /// <summary>

@@ -19,7 +19,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram;
 /// Builds the target-yield-achieved legend, map and acres chart for one crop planting. It compares
 /// actual yield against the target yield for each zone.
 /// </summary>
-[BRAMETORSingleton]
+[SRDISingleton]
 public class YPPTargetYieldAchievedAutoGenerator
 {
     private readonly YPPTargetYieldAutoGenerator _yppTargetYieldAutoGenerator;

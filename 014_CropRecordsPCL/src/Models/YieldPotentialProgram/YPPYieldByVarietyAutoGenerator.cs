@@ -7,7 +7,7 @@ using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.YieldByVarietyZoneCh
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram
 {
-    [BRAMETORSingleton]
+    [SRDISingleton]
     public class YPPYieldByVarietyAutoGenerator
     {
         private YieldByVarietyZoneChartGenerator _chartGenerator;

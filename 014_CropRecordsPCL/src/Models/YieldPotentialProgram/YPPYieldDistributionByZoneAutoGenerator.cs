@@ -9,7 +9,7 @@ using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.YieldDistributionByZ
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram
 {
-    [BRAMETORSingleton]
+    [SRDISingleton]
     public class YPPYieldDistributionByZoneAutoGenerator
     {
         private YieldDistributionByZoneChartGenerator _chartGenerator;

@@ -6,7 +6,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram;
 /// <summary>
 /// Builds the farm-wide summary charts for one crop year.
 /// </summary>
-[BRAMETORSingleton]
+[SRDISingleton]
 public class YieldPotentialProgramFarmReportAutoGenertor
 {
     private YPPAcresByValueAutoGenerator _acresByValueAutoGenerator;

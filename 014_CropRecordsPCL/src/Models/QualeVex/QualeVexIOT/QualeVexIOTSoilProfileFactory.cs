@@ -10,7 +10,7 @@ public interface IQualeVexIOTSoilProfileFactory
     );
 }
 
-[BRAMETORTransientAsInterfaces]
+[SRDITransientAsInterfaces]
 public class QualeVexIOTSoilProfileFactory : IQualeVexIOTSoilProfileFactory
 {
     public List<IQualeVexIOTSoilProfileProperties> Create

@@ -11,7 +11,7 @@ namespace RenraTec.SwatMaps.MultiYearYieldByZoneChart
     /// Draws a bar chart with one bar per zone (10 zones), each labelled with its value above the bar
     /// and its zone number below, and saves it as a PNG.
     /// </summary>
-    [BRAMETORSingleton]
+    [SRDISingleton]
     public class MultiYearYieldByZoneChartGenerator
     {
         const int chartPadding = 10;

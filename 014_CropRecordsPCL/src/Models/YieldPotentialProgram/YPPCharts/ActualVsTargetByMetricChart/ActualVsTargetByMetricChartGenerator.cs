@@ -9,7 +9,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.ActualVsTargetBy
 /// <summary>
 /// Stateless apart from its inputs, so one shared instance can draw any number of charts.
 /// </summary>
-[BRAMETORSingleton]
+[SRDISingleton]
 public class ActualVsTargetByMetricChartGenerator
 {
     public bool DrawChart(string filePath, ActualVsTargetByMetricChartData data)

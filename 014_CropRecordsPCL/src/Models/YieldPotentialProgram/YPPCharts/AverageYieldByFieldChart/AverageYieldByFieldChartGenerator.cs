@@ -11,7 +11,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.AverageYieldByFi
 /// <summary>
 /// Stateless apart from its inputs, so one shared instance can draw any number of charts.
 /// </summary>
-[BRAMETORSingleton]
+[SRDISingleton]
 public class AverageYieldByFieldChartGenerator
 {
     public bool DrawChart(string filePath, AverageYieldByFieldChartData data)

@@ -5,7 +5,7 @@ using CropRecordsPCL.Helper;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.YieldByVarietyZoneChart;
 
-[SRDI.SRDISingleton]
+[SRDISingleton]
 public class YieldByVarietyZoneChartGenerator
 {
     /// <summary>

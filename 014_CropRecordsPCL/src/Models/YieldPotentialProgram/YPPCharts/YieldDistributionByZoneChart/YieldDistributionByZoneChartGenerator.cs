@@ -4,7 +4,7 @@ using SkiaSharp;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.YieldDistributionByZoneChart;
 
-[SRDI.SRDISingleton]
+[SRDISingleton]
 public class YieldDistributionByZoneChartGenerator
 {
     /// <summary>

@@ -3,7 +3,7 @@ using SkiaSharp;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.YieldPercentOfAverageByZoneChart;
 
-[SRDI.SRDISingleton]
+[SRDISingleton]
 public class YieldPercentOfAverageByZoneChartGenerator
 {
     /// <summary>
