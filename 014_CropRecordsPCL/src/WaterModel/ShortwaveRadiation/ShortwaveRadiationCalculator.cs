@@ -54,7 +54,7 @@ namespace CropRecordsPCL.WaterModel.ShortwaveRadiation
         {
             switch (annandaleRegion)
             {
-                case AnnandaleRegion.Inland:
+                case AnnandaleRegion.Interior:
                     return 0.16;
                 case AnnandaleRegion.Coastal:
                 default:
