@@ -22,7 +22,7 @@ namespace CropRecordsPCL.ServerConnection
 		/// result.
 		/// </summary>
 		Task<SRServerRequestResult<ResultType>>
-			SimpleServerRequest<RequestType, ResultType>(RequestType request, CancellationToken cancellationToken);
+			SimpleServerRequest<RequestType, ResultType>(RequestType request, CancellationToken cancellationToken = default);
 
 		// Will automatically determine the filename based on value in content disposition header.
 		Task<string>
@@ -34,7 +34,7 @@ namespace CropRecordsPCL.ServerConnection
 		/// applies.
 		/// </summary>
 		Task<bool>
-			SimpleServerDownloadFileRequest<TRequestType>(TRequestType request, CancellationToken cancellationToken,
+			SimpleServerDownloadFileRequest<TRequestType>(TRequestType request, CancellationToken cancellationToken = default,
 				CRFileDownloadProcessor processor = null)
 			where TRequestType : SRServerDownloadFileRequestBaseDTO;
 
@@ -43,7 +43,7 @@ namespace CropRecordsPCL.ServerConnection
 		/// required here.
 		/// </summary>
 		Task<CRFileDownloadStatus> SimpleServerDownloadFileWithStatusRequest<TRequestType>(TRequestType request,
-			CRFileDownloadProcessor processor, CancellationToken cancellationToken)
+			CRFileDownloadProcessor processor, CancellationToken cancellationToken = default)
 			where TRequestType : SRServerDownloadFileRequestBaseDTO;
 
 		/// <summary>

@@ -53,7 +53,7 @@ namespace CropRecordsPCL.ServerConnection
 		/// requesttype query value, which is the short type name of RequestType, so renaming a
 		/// request DTO changes what the server receives.
 		/// </summary>
-		public async Task<SRServerRequestResult<ResultType>> SimpleServerRequest<RequestType,  ResultType>(RequestType request, CancellationToken cancellationToken)
+		public async Task<SRServerRequestResult<ResultType>> SimpleServerRequest<RequestType,  ResultType>(RequestType request, CancellationToken cancellationToken = default)
 		{
 			var clientDeviceUser = this.ClientDeviceUser;
 			// The version string is URL-encoded because it can hold characters that are not
@@ -243,7 +243,7 @@ namespace CropRecordsPCL.ServerConnection
 		/// Streams the response into DestinationFilePath. It returns true only after the copy
 		/// finishes, and false for any non-success status once the single token retry is used up.
 		/// </summary>
-		public async Task<bool> SimpleServerDownloadFileRequest<TRequestType>(TRequestType request, CancellationToken cancellationToken, CRFileDownloadProcessor? processor = null) where TRequestType : SRServerDownloadFileRequestBaseDTO
+		public async Task<bool> SimpleServerDownloadFileRequest<TRequestType>(TRequestType request, CancellationToken cancellationToken = default, CRFileDownloadProcessor? processor = null) where TRequestType : SRServerDownloadFileRequestBaseDTO
 		{
 			var clientDeviceUser = this.ClientDeviceUser;
 			var urlEncodedClientDeviceVersion = WebUtility.UrlEncode(this.ClientDeviceVersion);
@@ -335,7 +335,7 @@ namespace CropRecordsPCL.ServerConnection
 		/// Fetches the token once, up front, with no retry on an invalid token. Token and
 		/// download-start errors come back to the caller as a null status.
 		/// </summary>
-		public async Task<CRFileDownloadStatus?> SimpleServerDownloadFileWithStatusRequest<TRequestType>(TRequestType request, CRFileDownloadProcessor processor, CancellationToken cancellationToken) where TRequestType : SRServerDownloadFileRequestBaseDTO
+		public async Task<CRFileDownloadStatus?> SimpleServerDownloadFileWithStatusRequest<TRequestType>(TRequestType request, CRFileDownloadProcessor processor, CancellationToken cancellationToken = default) where TRequestType : SRServerDownloadFileRequestBaseDTO
 		{
 			var clientDeviceUser = this.ClientDeviceUser;
 			var getTokenArgs = new GetTokenArgs

@@ -39,7 +39,7 @@ namespace CropRecordsPCL.ServerConnection
 			return _srServerConnection2;
 		}
 
-		public Task<SRServerRequestResult<TResultType>> SimpleServerRequest<TRequestType, TResultType>(TRequestType request, CancellationToken cancellationToken)
+		public Task<SRServerRequestResult<TResultType>> SimpleServerRequest<TRequestType, TResultType>(TRequestType request, CancellationToken cancellationToken = default)
 		{
 			return GetCurrentServerConnection().SimpleServerRequest<TRequestType, TResultType>(request, cancellationToken);
 		}
@@ -49,13 +49,13 @@ namespace CropRecordsPCL.ServerConnection
 			return GetCurrentServerConnection().SimpleServerDownloadBytesRequest(request, cancellationToken, processor);
 		}
 
-		public Task<bool> SimpleServerDownloadFileRequest<TRequestType>(TRequestType request, CancellationToken cancellationToken, CRFileDownloadProcessor? processor = null)
+		public Task<bool> SimpleServerDownloadFileRequest<TRequestType>(TRequestType request, CancellationToken cancellationToken = default, CRFileDownloadProcessor? processor = null)
 			where TRequestType : SRServerDownloadFileRequestBaseDTO
 		{
 			return GetCurrentServerConnection().SimpleServerDownloadFileRequest(request, cancellationToken, processor);
 		}
 
-		public Task<CRFileDownloadStatus?> SimpleServerDownloadFileWithStatusRequest<TRequestType>(TRequestType request, CRFileDownloadProcessor processor, CancellationToken cancellationToken)
+		public Task<CRFileDownloadStatus?> SimpleServerDownloadFileWithStatusRequest<TRequestType>(TRequestType request, CRFileDownloadProcessor processor, CancellationToken cancellationToken = default)
 			where TRequestType : SRServerDownloadFileRequestBaseDTO
 		{
 			return GetCurrentServerConnection().SimpleServerDownloadFileWithStatusRequest(request, processor, cancellationToken);
