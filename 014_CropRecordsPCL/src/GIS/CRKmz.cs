@@ -2,7 +2,6 @@ using CropRecordsPCL.Enums;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ElnoRex;
 using CropRecordsPCL.TD;
-using GeoLibrary.Model;
 using Microsoft.ML.Data;
 using Newtonsoft.Json;
 using OneOf.Types;

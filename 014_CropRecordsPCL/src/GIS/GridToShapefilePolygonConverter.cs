@@ -9,7 +9,6 @@ using CropRecordsPCL.Models.VariableRate.Prescriptions.Dtos;
 using NetTopologySuite.Features;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.Operation.Union;
-using static GeoLibrary.DataStructures.GeodeticConverter;
 
 namespace CropRecordsPCL.GIS
 {

@@ -1,4 +1,3 @@
-using GeoLibrary.Model;
 using OneOf;
 using OneOf.Types;
 using System.Threading.Tasks;

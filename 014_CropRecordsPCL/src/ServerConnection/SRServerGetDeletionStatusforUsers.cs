@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 
 using NodaTime;
-using GeoLibrary.Maths;
 using SkiaSharp;
 
 using CropRecordsPCL.Sync;

@@ -3,7 +3,6 @@ using System.Text.Json;
 using System.Threading.Tasks;
 
 using NodaTime;
-using GeoLibrary.Maths;
 using SkiaSharp;
 
 using CropRecordsPCL.Sync;

@@ -1,6 +1,5 @@
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
-using GeoLibrary.Model;
 using Microsoft.Extensions.Logging;
 using Microsoft.Identity.Client;
 using Newtonsoft.Json;

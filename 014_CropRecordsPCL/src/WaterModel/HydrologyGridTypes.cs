@@ -59,7 +59,7 @@ public abstract class HydrologyGridType
         /// <summary>
         /// The base version returns default legend bounds of 0 to 1000.
         /// </summary>
-        public virtual (double, double) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
+        public virtual (double min, double max) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
         {
             var minLowerBound = 0.0;
             var maxUpperBound = 1000.0;

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Helper;
-using GeoLibrary.Coordinates;
 using System.Reflection;
 
 namespace CropRecordsPCL.GIS.MultiKMZExport

@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS.SurferGrid.ThematicRanges;
-using GeoLibrary;
 using System;
 using System.IO;
 using System.Text;

@@ -7,7 +7,6 @@ using System.Security.AccessControl;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Models.Rasters;
 using CropRecordsPCL.SwatMaps;
-using GeoLibrary;
 using NetTopologySuite.Features;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
