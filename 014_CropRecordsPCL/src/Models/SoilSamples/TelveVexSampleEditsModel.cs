@@ -4,6 +4,7 @@ using System.ComponentModel.DataAnnotations;
 using CropRecordsPCL.Models.SoilSamples.MachineSampleState;
 using CropRecordsPCL.Models.SoilSamples.SoilSampleState;
 using CropRecordsPCL.Models.SoilSamples.SoilSampleState.States;
+using CropRecordsPCL.Models.Login.UserData;
 
 namespace CropRecordsPCL.Models.SoilSamples;
 

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.Company.InternalCompany;
+using CropRecordsPCL.Models.Login.UserData;
 
 namespace CropRecordsPCL.Models.Farm.Farm;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using RenraTec.Models;
+using CropRecordsPCL;
 
 namespace RenraTec.SwatMaps.MultiYearYieldByZoneChart
 {
