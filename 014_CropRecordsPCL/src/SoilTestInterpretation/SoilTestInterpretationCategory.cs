@@ -15,6 +15,10 @@ namespace CropRecordsPCL.SoilTestInterpretation
 		[EnumMember(Value = "Low")] Low,
 		[EnumMember(Value = "Medium")] Medium,
 		[EnumMember(Value = "High")] High,
-		[EnumMember(Value = "Very_High")] VeryHigh
+		[EnumMember(Value = "Very_High")] VeryHigh,
+		/// <summary>
+		/// The models' starting value before a category is chosen; the same as Unknown.
+		/// </summary>
+		None = Unknown
 	}
 }
