@@ -10,7 +10,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// Adds ignored runtime state to the stored topic fields; none of these flags are saved.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncTopic")]
     public interface IFileSyncTopic: IFileSyncTopicBase, IBaseRow_FastUpdate, IComparable<IBaseRow_FastUpdate>, IBaseRow_FastUpdate3, IComparable<IBaseRow_FastUpdate3>
     {
         /// <summary>
@@ -81,7 +80,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// Stored topic fields; this interface is mapped to the same FileSyncTopic table.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncTopic")]
     public interface IFileSyncTopicBase
     {
         [PrimaryKey]

@@ -9,7 +9,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// rather than its properties.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncCacheDirectory")]
     public interface IFileSyncCacheDirectory
     {
         long SortOrder { get; set; }

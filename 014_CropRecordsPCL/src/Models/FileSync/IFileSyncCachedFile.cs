@@ -11,7 +11,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// states of upload, download and directory copy.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncCachedFile")]
     public interface IFileSyncCachedFile : IBaseRow_FastUpdate, IComparable<IBaseRow_FastUpdate>, IBaseRow_FastUpdate3, IComparable<IBaseRow_FastUpdate3>
     {
         /// <summary>

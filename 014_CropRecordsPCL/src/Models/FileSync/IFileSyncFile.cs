@@ -9,7 +9,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// One synced file or directory, tied to its topic and to the history record it came from.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncFile")]
     public interface IFileSyncFile : IBaseRow_FastUpdate, IComparable<IBaseRow_FastUpdate>, IBaseRow_FastUpdate3, IComparable<IBaseRow_FastUpdate3>
     {
         [PrimaryKey]

@@ -8,7 +8,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// A download filter scoped by company, farm and field; FilterPriority orders it against the
     /// other filters.
     /// </summary>
-    [Table("FileSyncFileFilter")]
     public interface IFileSyncFileFilter
     {
         [PrimaryKey]

@@ -9,7 +9,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// A named folder constant whose value is a path.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncFolderConstant")]
     public interface IFileSyncFolderConstant
     {
         [PrimaryKey]

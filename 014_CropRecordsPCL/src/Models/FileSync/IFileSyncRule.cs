@@ -9,7 +9,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// An exclusion rule; FileSyncRuleType says which exclusion list the rule belongs to.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncRule")]
     public interface IFileSyncRule
     {
         [PrimaryKey]

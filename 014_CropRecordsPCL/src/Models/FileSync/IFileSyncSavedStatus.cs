@@ -9,7 +9,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// Holds sync timestamps and the settings for the old sync directory.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncSavedStatus")]
     public interface IFileSyncSavedStatus
     {
         /// <summary>

@@ -10,7 +10,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// File sync settings, including storage limits, auto sync and parallelism.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncSetting")]
     public interface IFileSyncSetting
     {
         bool Enabled { get; set; }

@@ -8,7 +8,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// Adds ignored values built for display and insertion on top of the stored history fields.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncTopicHistory")]
     public interface IFileSyncTopicHistory : IFileSyncTopicHistoryBase, IBaseRow_FastUpdate, IComparable<IBaseRow_FastUpdate>, IBaseRow_FastUpdate3, IComparable<IBaseRow_FastUpdate3>
     {
         [Ignore]

@@ -8,7 +8,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// A history record with Save and Delete, mapped to the FileSyncTopicHistory table.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncTopicHistory")]
     public interface IFileSyncTopicHistoryBase : IFileSyncTopicHistoryProperties
     {
         /// <summary>

@@ -9,7 +9,6 @@ namespace CropRecordsPCL.Models.FileSync
     /// the earlier entry.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("FileSyncTopicHistory")]
     public interface IFileSyncTopicHistoryProperties
     {
         Guid FileSyncTopicHistoryID { get; set; }

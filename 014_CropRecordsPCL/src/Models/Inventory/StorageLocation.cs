@@ -10,7 +10,6 @@ namespace CropRecordsPCL.Models.Inventory
     /// A grain storage location that takes part in sync.
     /// </summary>
     [JsonObject(MemberSerialization.Fields)]
-    [Table("StorageLocation")]
     public interface IStorageLocation : IStorageLocationProperties, ISyncableTable
     {
         /// <summary>
