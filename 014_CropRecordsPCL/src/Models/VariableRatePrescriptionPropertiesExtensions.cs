@@ -158,7 +158,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
             this IVariableRatePrescriptionProperties target,
             SwatConstants.VariableRatePrescriptions.BaseMaps.Values value = SwatConstants.VariableRatePrescriptions.BaseMaps.Values.SwatMap)
     {
-        const string prop = nameof(VRMRPrescription.BaseMap);
+        const string prop = nameof(VariableRatePrescription_Data_V1.BaseMap);
         var valueString = $"{(long)value}";
         const bool valueQuotes = false;
         // Every non-None enum value becomes an ignorable value, so a match on any of them makes
@@ -466,7 +466,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
 
     public static SwatConstants.VariableRatePrescriptions.BaseMaps.Values GetBaseMap(this IVariableRatePrescriptionProperties source)
     {
-        if (!source.TryGetJsonProp(nameof(VRMRPrescription.BaseMap), out var baseMap))
+        if (!source.TryGetJsonProp(nameof(VariableRatePrescription_Data_V1.BaseMap), out var baseMap))
         {
             return SwatConstants.VariableRatePrescriptions.BaseMaps.Values.None;
         }
@@ -489,7 +489,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
 
     public static bool SetBaseMap(this IVariableRatePrescriptionProperties target, SwatConstants.VariableRatePrescriptions.BaseMaps.Values value)
     {
-        const string prop = nameof(VRMRPrescription.BaseMap);
+        const string prop = nameof(VariableRatePrescription_Data_V1.BaseMap);
         var valueString = $"{(long)value}";
         const bool valueQuotes = false;
         // Unlike the creation default, this overwrites any existing value.
@@ -508,15 +508,15 @@ public static class VariableRatePrescriptionPropertiesExtensions
         {
             case SwatConstants.VariableRatePrescriptions.BaseMaps.Values.None:
             case SwatConstants.VariableRatePrescriptions.BaseMaps.Values.SwatMap:
-                changed |= target.TrySetJsonProp(nameof(VRMRPrescription.ElnoRexMapID), Null, false);
-                changed |= target.TrySetJsonProp(nameof(VRMRPrescription.ElnoRexDetectionType), Null, false);
+                changed |= target.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.ElnoRexMapID), Null, false);
+                changed |= target.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.ElnoRexDetectionType), Null, false);
                 break;
             case SwatConstants.VariableRatePrescriptions.BaseMaps.Values.ElnoRex:
                 break;
             default:
-                changed |= target.TrySetJsonProp(nameof(VRMRPrescription.MapSHA1Checksum), Null, false);
-                changed |= target.TrySetJsonProp(nameof(VRMRPrescription.ElnoRexMapID), Null, false);
-                changed |= target.TrySetJsonProp(nameof(VRMRPrescription.ElnoRexDetectionType), Null, false);
+                changed |= target.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.MapSHA1Checksum), Null, false);
+                changed |= target.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.ElnoRexMapID), Null, false);
+                changed |= target.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.ElnoRexDetectionType), Null, false);
                 break;
         }
         return changed;
@@ -525,7 +525,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
     #region MapSHA1Checksum
     public static string? GetMapSHA1Checksum(this IVariableRatePrescriptionProperties source)
     {
-        if (!source.TryGetJsonProp(nameof(VRMRPrescription.MapSHA1Checksum), out var checksum))
+        if (!source.TryGetJsonProp(nameof(VariableRatePrescription_Data_V1.MapSHA1Checksum), out var checksum))
         {
             return null;
         }
@@ -539,11 +539,11 @@ public static class VariableRatePrescriptionPropertiesExtensions
     {
         if (value == null)
         {
-            return target.TrySetJsonProp(nameof(VRMRPrescription.MapSHA1Checksum), Null, false);
+            return target.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.MapSHA1Checksum), Null, false);
         }
         else
         {
-            return target.TrySetJsonProp(nameof(VRMRPrescription.MapSHA1Checksum), value, true);
+            return target.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.MapSHA1Checksum), value, true);
         }
     }
     #endregion
@@ -551,7 +551,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
     #region PrescriptionOperationTypeID
     public static Guid GetPrescriptionOperationTypeId(this IVariableRatePrescriptionProperties source)
     {
-        if (!source.TryGetJsonProp(nameof(VRMRPrescription.PrescriptionOperationTypeID), out var id))
+        if (!source.TryGetJsonProp(nameof(VariableRatePrescription_Data_V1.PrescriptionOperationTypeID), out var id))
         {
             return Guid.Empty;
         }
@@ -568,7 +568,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
 
     public static bool SetPrescriptionOperationTypeId(this IVariableRatePrescriptionProperties source, Guid value)
     {
-        return source.TrySetJsonProp(nameof(VRMRPrescription.PrescriptionOperationTypeID), $"{value}", true);
+        return source.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.PrescriptionOperationTypeID), $"{value}", true);
     }
     #endregion
 
@@ -576,7 +576,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
     public static string? GetYieldGoalUnits(this IVariableRatePrescriptionProperties source)
     {
         // Returns null both when the property is absent and when it is JSON null.
-        source.TryGetJsonProp(nameof(VRMRPrescription.YieldGoalUnit), out var units);
+        source.TryGetJsonProp(nameof(VariableRatePrescription_Data_V1.YieldGoalUnit), out var units);
         return units;
     }
 
@@ -584,7 +584,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
     {
         // Null is stored as an empty quoted string, which CleanYieldGoals treats as unset.
         var nonNullValue = value ?? "";
-        return source.TrySetJsonProp(nameof(VRMRPrescription.YieldGoalUnit), nonNullValue, true);
+        return source.TrySetJsonProp(nameof(VariableRatePrescription_Data_V1.YieldGoalUnit), nonNullValue, true);
     }
 
     public static void CleanYieldGoals(this IVariableRatePrescriptionProperties source, bool isMetric)
@@ -599,7 +599,7 @@ public static class VariableRatePrescriptionPropertiesExtensions
     public static void RoundYieldGoals(this IVariableRatePrescriptionProperties source)
     {
         // Runs after units are defaulted in CleanYieldGoals, so normally units are present here.
-        source.TryGetJsonProp(nameof(VRMRPrescription.YieldGoalUnit), out var units);
+        source.TryGetJsonProp(nameof(VariableRatePrescription_Data_V1.YieldGoalUnit), out var units);
         if (string.IsNullOrEmpty(units))
         {
             return;

@@ -4,6 +4,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.TelveVex.Data.Machine.Base;
 using CropRecordsPCL.TelveVex.Data.Parser;
 using CsvHelper.Configuration;
+using CropRecordsPCL.Utilities;
 
 namespace CropRecordsPCL.TelveVex.Data.Machine
 {

@@ -8,6 +8,7 @@ using CropRecordsPCL.Models.SoilTest.SoilTest;
 using CropRecordsPCL.TelveVex.Data.Machine.Base;
 using CropRecordsPCL.TelveVex.Data.Parser;
 using CsvHelper.Configuration;
+using CropRecordsPCL.Utilities;
 
 namespace CropRecordsPCL.TelveVex.Data.Machine
 {

@@ -9,6 +9,7 @@ using CropRecordsPCL.TelveVex.Data.Parser;
 using CropRecordsPCL.TelveVex.Data.View;
 using CsvHelper;
 using CsvHelper.Configuration;
+using CropRecordsPCL.Utilities;
 
 namespace CropRecordsPCL.TelveVex.Data.Machine
 {

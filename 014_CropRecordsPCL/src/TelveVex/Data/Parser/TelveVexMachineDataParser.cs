@@ -4,6 +4,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.TelveVex.Data.Machine.Base;
 using CsvHelper;
 using CsvHelper.Configuration;
+using CropRecordsPCL.Utilities;
 
 namespace CropRecordsPCL.TelveVex.Data.Parser;
 
