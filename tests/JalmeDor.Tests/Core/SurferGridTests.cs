@@ -1,0 +1,51 @@
+using CropRecordsPCL.GIS.SurferGrid;
+
+namespace JalmeDor.Tests.Core;
+
+public class SurferGridTests
+{
+    [Fact]
+    public void GridWrittenAndReadBackKeepsSizeBoundsAndValues()
+    {
+        var grid = GridCreator.CreateGrid<Grid>();
+        grid.XCols = 3;
+        grid.YRows = 2;
+        grid.Xlo = 1000;
+        grid.Xhi = 1020;
+        grid.Ylo = 5000;
+        grid.Yhi = 5010;
+        var values = new double[,] { { 1.5, 2.5 }, { 3.5, 4.5 }, { 5.5, 6.5 } };
+        for (int y = 0; y < grid.YRows; y++)
+        {
+            for (int x = 0; x < grid.XCols; x++)
+            {
+                grid.Points.Add(new GridPoint(grid.Xlo + x * 10, grid.Ylo + y * 10, values[x, y], values[x, y], x, y, 5, 5));
+            }
+        }
+        string file = Path.Combine(Path.GetTempPath(), "surfer-" + Guid.NewGuid() + ".grd");
+        try
+        {
+            grid.SaveGrid(file);
+            var loaded = GridLoader.LoadGridFromFile(file);
+
+            Assert.Equal(3, loaded.XCols);
+            Assert.Equal(2, loaded.YRows);
+            Assert.Equal(1000, loaded.Xlo);
+            Assert.Equal(5010, loaded.Yhi);
+            Assert.Equal(6, loaded.Points.Count);
+            foreach (var p in loaded.Points)
+            {
+                Assert.Equal(values[p.XPos, p.YPos], p.Value, 4);
+            }
+            Assert.Equal(1.5, loaded.ValueLow, 4);
+            Assert.Equal(6.5, loaded.ValueHigh, 4);
+        }
+        finally
+        {
+            foreach (var f in Directory.GetFiles(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file) + ".*"))
+            {
+                File.Delete(f);
+            }
+        }
+    }
+}
