@@ -10,6 +10,8 @@ using CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.PercentOfTargetYield
 using CropRecordsPCL.SwatMaps;
 using static CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages.ICropPlantingSummaryImagesManager;
 using CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap;
+using CropRecordsPCL.TalreVans;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;
 
@@ -17,7 +19,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram;
 /// Builds the target-yield-achieved legend, map and acres chart for one crop planting. It compares
 /// actual yield against the target yield for each zone.
 /// </summary>
-[BRAMETORSingleton]
+[SRDISingleton]
 public class YPPTargetYieldAchievedAutoGenerator
 {
     private readonly YPPTargetYieldAutoGenerator _yppTargetYieldAutoGenerator;

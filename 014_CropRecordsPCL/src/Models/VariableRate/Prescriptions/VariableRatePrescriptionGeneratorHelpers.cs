@@ -7,7 +7,6 @@ using System.Security.AccessControl;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Models.Rasters;
 using CropRecordsPCL.SwatMaps;
-using GeoLibrary;
 using NetTopologySuite.Features;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
@@ -19,6 +18,7 @@ using BitMiracle.LibTiff.Classic;
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.GIS.NTS;
 using CropRecordsPCL.GIS.NTS.GeometryTransforms;
+using CropRecordsPCL.TalreVans;
 using Grid = CropRecordsPCL.GIS.SurferGrid.Grid;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;
