@@ -14,6 +14,16 @@ namespace CropRecordsPCL.Helper
         /// Shrinks a large image to fit the box but leaves a smaller image at its own size.
         /// </summary>
         FitInBoxShrinkDontExpand,
-        FitInBoxShrinkAndExpand
+        FitInBoxShrinkAndExpand,
+        // Other names the report loaders give these modes.
+        CutCenterOfPicture = CenterZoomAndFill,
+        Crop = CenterZoomAndFill,
+        FillOutside = CenterZoomAndFill,
+        Uniform = FitInBoxShrinkAndExpand,
+        Stretch = FitInBoxShrinkAndExpand,
+        ScaleToExactDimensions = FitInBoxShrinkAndExpand,
+        ScaleToExactAspectRatio = FitInBoxShrinkAndExpand,
+        Cubic = Normal,
+        DownScale2X = Normal
     }
 }

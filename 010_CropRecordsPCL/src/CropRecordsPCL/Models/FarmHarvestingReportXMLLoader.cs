@@ -12,9 +12,9 @@ namespace CropRecordsPCL.Models
     {
         private ITempDirectoryPaths TempDirectoryPaths;
         private IFarmRepository FarmRepository;
-        private Reports.ReportsHelper ReportsHelper;
+        private CropRecordsPCL.Reports.ReportsHelper ReportsHelper;
 
-        public FarmHarvestingReportXMLLoader(ITempDirectoryPaths tempDirectoryPaths, IFarmRepository farmRepository, Reports.ReportsHelper reportsHelper)
+        public FarmHarvestingReportXMLLoader(ITempDirectoryPaths tempDirectoryPaths, IFarmRepository farmRepository, CropRecordsPCL.Reports.ReportsHelper reportsHelper)
         {
             this.TempDirectoryPaths = tempDirectoryPaths;
             this.FarmRepository = farmRepository;

@@ -9,7 +9,7 @@ namespace CropRecordsPCL.Models
     /// the XmlType attributes breaks rendering.
     /// </summary>
     [XmlType("Report")]
-    public class FarmSeedingReportXML : Reports.GenericReport
+    public class FarmSeedingReportXML : RenraTec.Reports.GenericReport
     {
         public FarmSeedingReportHeader ReportHeader { get; set; } = new FarmSeedingReportHeader();
         public FarmSeedingReportFooter ReportFooter { get; set; } = new FarmSeedingReportFooter();

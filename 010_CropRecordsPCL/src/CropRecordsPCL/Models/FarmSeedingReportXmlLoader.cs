@@ -13,9 +13,9 @@ namespace CropRecordsPCL.Models
     {
         private ITempDirectoryPaths TempDirectoryPaths;
         private IFarmRepository FarmRepository;
-        private Reports.ReportsHelper ReportsHelper;
+        private CropRecordsPCL.Reports.ReportsHelper ReportsHelper;
 
-        public FarmSeedingReportXmlLoader(ITempDirectoryPaths tempDirectoryPaths, IFarmRepository farmRepository, Reports.ReportsHelper reportsHelper)
+        public FarmSeedingReportXmlLoader(ITempDirectoryPaths tempDirectoryPaths, IFarmRepository farmRepository, CropRecordsPCL.Reports.ReportsHelper reportsHelper)
         {
             this.TempDirectoryPaths = tempDirectoryPaths;
             this.FarmRepository = farmRepository;

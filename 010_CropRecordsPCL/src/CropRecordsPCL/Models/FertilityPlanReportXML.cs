@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 namespace CropRecordsPCL.Models
 {
     [XmlType("Report")]
-    public class FertilityPlanReportXML : Reports.GenericReport
+    public class FertilityPlanReportXML : RenraTec.Reports.GenericReport
     {
         // This is will convert the number year into a string for the report and to be compatiable with the current default constructor.
         [XmlIgnore]

@@ -7,7 +7,7 @@ namespace CropRecordsPCL.Models
     /// Root element "Report" for the soil test sample name stylesheet.
     /// </summary>
     [XmlType("Report")]
-    public class SoilTestSampleNameReportXML : Reports.GenericReport
+    public class SoilTestSampleNameReportXML : RenraTec.Reports.GenericReport
     {
         public SoilTestSampleNameReportHeader ReportHeader { get; set; } = new SoilTestSampleNameReportHeader();
         public SoilTestSampleNameReportFooter ReportFooter { get; set; } = new SoilTestSampleNameReportFooter();

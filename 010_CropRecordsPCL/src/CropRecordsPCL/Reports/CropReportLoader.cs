@@ -89,7 +89,7 @@ namespace CropRecordsPCL.Reports
 				IField field = cropreportField.IField;
 
 				String fieldName = field.FieldName;
-				String fieldID = cropreportField.FieldID;
+				String fieldID = cropreportField.FieldID.ToString();
 				String landLocation = field.LandLocation;
 
 				String nominalAcres = field.AcresNominal.ToString();

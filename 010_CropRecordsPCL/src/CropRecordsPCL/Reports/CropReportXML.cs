@@ -13,29 +13,6 @@ namespace CropRecordsPCL.Reports
 {
 	#region "Crop reporting XML"
 
-		[XmlType("Report")]
-	public class CropReportXML : GenericReport
-	{
-		public CropReportXML() : base()
-		{
-			xslFileName = "";
-			ReportName = "CropRecommendationReport";
-			xslIsGenerated = false;
-			xslFileResources.Add("CropReport/CropReport.xsl");
-		}
-
-
-		public CropReportHeader ReportHeader { get; set; } = new CropReportHeader();
-
-		//make the Page Footer..
-		public CropReportFooter ReportFooter { get; set; } = new CropReportFooter();
-
-		//make the Fields list
-		public List<CropReportFieldObj> FieldCollectionOb { get; set; } = new List<CropReportFieldObj>();
-	}
-
-
-
 	//The Page Header
 	[XmlType("PageHeader")]
 	public class CropReportHeader

@@ -105,7 +105,7 @@ namespace CropRecordsPCL.Reports
             return result;
         }
 
-        public static CRSizeLong getFOPImageSize(double widthMM, double heightMM, double dpi)
+        public static CRSizeLong getFOPImageSize(double widthMM, double heightMM, double dpi = 96)
         {
             CRSizeLong pageSize = new CRSizeLong();
             // 25.4 mm per inch, e.g. 39 mm at 96 dpi is 147 pixels.
