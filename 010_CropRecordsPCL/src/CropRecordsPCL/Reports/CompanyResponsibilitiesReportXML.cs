@@ -1,6 +1,7 @@
 #region Using
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
+using static CropRecordsPCL.SwatConstants;
 using System.Xml.Serialization;
 using RenraTec.CSV;
 using RenraTec.Reports;

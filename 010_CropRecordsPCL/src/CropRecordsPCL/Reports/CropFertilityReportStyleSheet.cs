@@ -196,7 +196,7 @@ namespace CropRecordsPCL.Reports
 					Line1 = fertilizer.ColDescLine1;
 					// A fertilizer's second line depends on the farm's area unit, unlike a
 					// blend's.
-					Line2 = fertilizer.HandleColumnDescriptionLine2(fp.IFarm.AcresUnit);
+					Line2 = IFertilizer_Manager.HandleColumnDescriptionLine2(fertilizer, fp.IFarm.AcresUnit);
 				}
 				XSLFO_TableCell BlendLine1Cell = new XSLFO_TableCell();
 				BlendLine1Cell.BorderBottomStyle = "solid";

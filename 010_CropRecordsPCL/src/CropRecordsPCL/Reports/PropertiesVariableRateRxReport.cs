@@ -172,7 +172,7 @@ namespace CropRecordsPCL.Reports
         public string N3Title { get; set; } = string.Empty;
         public string N3Year { get; set; } = string.Empty;
         public List<VariableRateMapReportSoilTest> SoilTests { get; set; } = [];
-        public SoilTestsConsolidator.FieldConsolidatedSoilTestResult CustomSoilTestRows { get; set; } = new();
+        public FieldConsolidatedSoilTestResult CustomSoilTestRows { get; set; } = new();
         
         public string PTestMethod { get; set; } = string.Empty;
         public string PercentOfFieldOff { get; set; } = string.Empty;

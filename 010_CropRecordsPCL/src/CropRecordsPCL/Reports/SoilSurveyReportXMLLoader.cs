@@ -5,6 +5,7 @@ using System.Linq;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.SoilSurvey;
+using RenraTec.SoilSurvey;
 using System.Xml.Serialization;
 using RenraTec.Reports;
 

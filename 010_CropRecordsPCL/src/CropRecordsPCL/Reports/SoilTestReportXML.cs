@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using CropRecordsPCL.Models;
-using static CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
 using CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
 using RenraTec.Reports;
 
@@ -92,7 +91,7 @@ namespace CropRecordsPCL.Reports
             xslFileResources.Clear();
             // The two fixed report types use stylesheets bundled as resources; any other type
             // generates a stylesheet from the format's columns into the temp directory.
-            if (soilTestReportType == SoilTestReportType.DefaultNutrient)
+            if (soilTestReportType == SoilTestReportType.Eldafen)
             {
                 xslFileName = "";
                 xslFileResources.Add("SoilTestReport/SoilTestReport1.xsl");

@@ -6,7 +6,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.SoilTest;
 using static CropRecordsPCL.Models.ISoilTestReportFormat_Manager;
 using static CropRecordsPCL.Models.SoilTest.SoilTestFieldArea.SoilTestFieldAreaNames;
-using static CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
 using static CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator.SoilTestGraphGenerator;
 using static CropRecordsPCL.SwatMaps.SwatMapColors;
 using CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
@@ -97,7 +96,7 @@ namespace CropRecordsPCL.Reports
 
             ( var eVariableRateDepthsCm, var eFixedRateDepthsCm, var highVariableRateNutrientTarget) = soilTest_Manager.GetDefaultSoilTestSampleDepths(company, farm.FarmID) ;
 
-            var variableRateTestNames = SoilTestFieldArea.SoilTestFieldAreaNames.GetVariableRateSoilTestFieldAreaNames() ;
+            var variableRateTestNames = GetVariableRateSoilTestFieldAreaNames() ;
 
             // Only Custom reports show individual samples. Every other report type hides them.
             var hideSamples = soilTestReportType != SoilTestReportType.Custom;

@@ -131,7 +131,7 @@ namespace CropRecordsPCL.Reports
     /// Registered as a singleton, so every field must hold only injected services and no per-report
     /// state.
     /// </summary>
-    [SRDISingletonAttribute]
+    [SRDISingleton]
     public class SprayReportLoader
     {
         private ITempDirectoryPaths _tempDirectoryPaths;

@@ -109,7 +109,7 @@ namespace CropRecordsPCL.Reports
         /// </summary>
         /// <param name="reportXml">Target StewardshipReportXML object to receive generated vertical text images for qualification level display</param>
         /// <remarks>
-        /// All four labels use black text on a white background, text size 61, width 15, height 10, padding 45, maximum width 60 and are rotated sideways.
+        /// All four labels use black text on a white background, text size 61, padding 45 above and below and 15 at the sides, and are rotated sideways.
         /// Sets RotatedNotQualifiedImagePath, RotatedBasicImagePath, RotatedIntermediateImagePath, and RotatedAdvancedImagePath properties on the provided XML object with the generated image file paths.
         /// </remarks>
         private void LoadVerticalText(StewardshipReportXML reportXml)
@@ -117,51 +117,51 @@ namespace CropRecordsPCL.Reports
             // Generate Not Qualified image with specific colors and dimensions
             reportXml.RotatedNotQualifiedImagePath = reportsHelper.GenerateImage(
                 text: "Not Qualified",
-                textSize: 61f,
+                fontSize: 61f,
                 backgroundColor: SKColors.White,        // White background
-                textColor: SKColors.Black,               // Black text
-                width: 15,
-                height: 10,
-                padding: 45,
-                maximumWidth: 60,              // Exact width
-                rotateSide: true);
+                fontColor: SKColors.Black,               // Black text
+                paddingLeft: 15,
+                paddingRight: 15,
+                paddingTop: 45,
+                paddingBottom: 45,
+                isBold: false);
 
             // Generate Basic image with specific colors
             reportXml.RotatedBasicImagePath = reportsHelper.GenerateImage(
                 text: "Basic",
-                textSize: 61f,
+                fontSize: 61f,
                 backgroundColor: SKColors.White,        // White background  
-                textColor: SKColors.Black,               // Black text
-                width: 15,
-                height: 10,
-                padding: 45,
-                maximumWidth: 60,              // Exact width
-                rotateSide: true);
+                fontColor: SKColors.Black,               // Black text
+                paddingLeft: 15,
+                paddingRight: 15,
+                paddingTop: 45,
+                paddingBottom: 45,
+                isBold: false);
 
             // Generate Intermediate image with specific colors
             reportXml.RotatedIntermediateImagePath = reportsHelper.GenerateImage(
                 text: "Intermediate",
-                textSize: 61f,
+                fontSize: 61f,
                 backgroundColor: SKColors.White,        // White background
-                textColor: SKColors.Black,               // Black text
-                width: 15,
-                height: 10,
-                padding: 45,
-                maximumWidth: 60,              // Exact width
-                rotateSide: true
+                fontColor: SKColors.Black,               // Black text
+                paddingLeft: 15,
+                paddingRight: 15,
+                paddingTop: 45,
+                paddingBottom: 45,
+                isBold: false
             );
 
             // Generate Advanced image with specific colors
             reportXml.RotatedAdvancedImagePath = reportsHelper.GenerateImage(
                 text: "Advanced",
-                textSize: 61f,
+                fontSize: 61f,
                 backgroundColor: SKColors.White,        // White background
-                textColor: SKColors.Black,               // Black text
-                width: 15,
-                height: 10,
-                padding: 45,
-                maximumWidth: 60,              // Exact width
-                rotateSide: true
+                fontColor: SKColors.Black,               // Black text
+                paddingLeft: 15,
+                paddingRight: 15,
+                paddingTop: 45,
+                paddingBottom: 45,
+                isBold: false
             );
         }
 

@@ -6,6 +6,7 @@ using System.IO;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
+using CropRecordsPCL.Helper;
 
 #nullable disable
 namespace RenraTec.Reports

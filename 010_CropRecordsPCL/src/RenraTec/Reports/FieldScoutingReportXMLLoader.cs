@@ -47,7 +47,7 @@ namespace RenraTec.Reports
       scoutingReportXml.TempDirectoryPaths = this._tempDirectoryPaths;
       IFarm ifarm = fieldScoutingReport.IFarm;
       scoutingReportXml.ReportHeader.FarmName = ifarm.FarmName;
-      if (fieldScoutingReportType == FieldScoutingReportType.Standard)
+      if (fieldScoutingReportType == FieldScoutingReportType.OriginalWithMap)
         scoutingReportXml.xslFileResources.Add("FieldScoutingReport/FieldScoutingReport.xsl");
       else
         scoutingReportXml.xslFileResources.Add("FieldScoutingReport/FieldScoutingReport2.xsl");

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using CropRecordsPCL;
+using CropRecordsPCL.Reports;
 
 #nullable disable
 namespace RenraTec.Reports

@@ -264,7 +264,7 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
                     LbsPerImperialGallon = lbsPerImperialGallon
                 };
 
-                ConvertedValue convertedValue = QuantityWithUnits_Manager.ConvertTo(toConvert, "tonne");
+                QuantityWithUnits convertedValue = QuantityWithUnits_Manager.ConvertTo(toConvert, "tonne");
 
                 quantity = QuantityFactory.CreateQuantity(convertedValue.Quantity, new Tonnes());
             }

@@ -90,13 +90,13 @@ public class FertilityPlanReportBuilder
         await LoadPriceList(plan.PriceListID);
 
         // Remove any duplicate crop planting blend rows
-        await _fertilityPlanRepo.RemoveCropPlantingBlendDuplicates(plan.FertilityPlanID);
+        await _fertilityPlanRepo.RemoveCropPlantingBlendDuplicates(plan.FertilityPlanID, null);
 
-        var fullBlends = (await _fertilityPlanRepo.FullBlends(plan.FertilityPlanID)).ToList();
-        var fullCropPlantings = (await _fertilityPlanRepo.FullCropPlantings(plan.FertilityPlanID)).ToList();
-        var fullCpBlends = (await _fertilityPlanRepo.FullCropPlantingBlends(plan.FertilityPlanID)).ToList();
+        var fullBlends = (await _fertilityPlanRepo.FullBlends(plan.FertilityPlanID, null)).ToList();
+        var fullCropPlantings = (await _fertilityPlanRepo.FullCropPlantings(plan.FertilityPlanID, null)).ToList();
+        var fullCpBlends = (await _fertilityPlanRepo.FullCropPlantingBlends(plan.FertilityPlanID, null)).ToList();
 
-        var fields = (await _fieldRepo.ActiveForFarmAsync(farm.FarmID))
+        var fields = (await _fieldRepo.ActiveForFarmAsync(farm.FarmID, null))
             .ToDictionary(f => f.FieldID);
 
         // Must run before field rows are built, since nutrient sums, densities and component
@@ -358,7 +358,7 @@ public class FertilityPlanReportBuilder
         var unitPrice = new PricePerQuantity
         {
             Price = priceEntry.Price,
-            UnitPer = CropRecordsPCL.SysaVik.FertilizerPricing.Units.ToUnitPer(priceEntry.PriceUnit),
+            UnitPer = CropRecordsPCL.SwatConstants.FertilizerPricing.Units.ToUnitPer(priceEntry.PriceUnit),
             LbsPerImperialGallon = lbsPerImpGal
         };
         var qpa = new QuantityPerArea();
@@ -666,7 +666,7 @@ public class FertilityPlanReportBuilder
             var priceEntry = await GetPriceForProduct(fertId, fertCategory);
             var formatted = priceEntry != null ? FormatPriceEntry(priceEntry) : string.Empty;
             components.Add(new BlendComponentInfo(description, pct, formatted,
-                priceEntry?.Price ?? 0, priceEntry != null ? CropRecordsPCL.SysaVik.FertilizerPricing.Units.ToUnitPer(priceEntry.PriceUnit) : string.Empty,
+                priceEntry?.Price ?? 0, priceEntry != null ? CropRecordsPCL.SwatConstants.FertilizerPricing.Units.ToUnitPer(priceEntry.PriceUnit) : string.Empty,
                 fert?.LbsPerImperialGallon() ?? 0));
         }
 
@@ -679,7 +679,7 @@ public class FertilityPlanReportBuilder
             var priceEntry = await GetPriceForProduct(bf.BlendFertilizerID, fertCategory);
             var formatted = priceEntry != null ? FormatPriceEntry(priceEntry) : string.Empty;
             components.Add(new BlendComponentInfo(bf.Description, bf.BlendPercent, formatted,
-                priceEntry?.Price ?? 0, priceEntry != null ? CropRecordsPCL.SysaVik.FertilizerPricing.Units.ToUnitPer(priceEntry.PriceUnit) : string.Empty,
+                priceEntry?.Price ?? 0, priceEntry != null ? CropRecordsPCL.SwatConstants.FertilizerPricing.Units.ToUnitPer(priceEntry.PriceUnit) : string.Empty,
                 bf.Liquid && bf.GallonsUSPerTonne > 0 ? 1.0 / bf.GallonsUSPerTonne * 2204.62 / 0.8326741881485 : 0));
         }
 
@@ -712,14 +712,14 @@ public class FertilityPlanReportBuilder
             .ToList();
         // Mixed or missing component price units fall back to $/tonne; only when all priced
         // components share one unit is that unit used for the blend price.
-        var unitPer = distinctUnits.Count == 1 ? distinctUnits[0] : CropRecordsPCL.SysaVik.FertilizerPricing.Units.ToUnitPer("$/tonne");
+        var unitPer = distinctUnits.Count == 1 ? distinctUnits[0] : CropRecordsPCL.SwatConstants.FertilizerPricing.Units.ToUnitPer("$/tonne");
 
         var computed = new BlendPriceCalculator().Calculate(unitPer, fertsWithPrices);
         // A zero or negative computed price shows as blank, not as $0.00.
         if (computed <= 0)
             return string.Empty;
 
-        var shortUnit = CropRecordsPCL.SysaVik.GetShortestUnitVariant(unitPer);
+        var shortUnit = CropRecordsPCL.SwatConstants.GetShortestUnitVariant(unitPer);
         return $"${computed:0.00}/{shortUnit}";
     }
 
@@ -730,7 +730,7 @@ public class FertilityPlanReportBuilder
         var unit = unitPer.StartsWith("$/")
             ? unitPer[2..] // strip the "$/" prefix to get just "tonne", "acre", etc.
             : unitPer;
-        var shortUnit = CropRecordsPCL.SysaVik.GetShortestUnitVariant(unit);
+        var shortUnit = CropRecordsPCL.SwatConstants.GetShortestUnitVariant(unit);
         // Without a short unit, only the price is shown.
         return !string.IsNullOrEmpty(shortUnit)
             ? $"${priceEntry.Price:0.00}/{shortUnit}"
@@ -758,7 +758,7 @@ public class FertilityPlanReportBuilder
             return cachedFallback;
 
         // 3. Fallback: highest-priced record for this product+category with Price > 0
-        var allPrices = await _productPriceRepo.GetAllPricesForProductByFarm(_farmId, productId);
+        var allPrices = await _productPriceRepo.GetAllPricesForProductByFarm(_farmId, productId, null);
         // When several farm prices exist, the highest positive price in the same category is used.
         var fallback = allPrices
             .Where(p => p.ProductCategory == productCategory && p.Price > 0)

@@ -4,7 +4,7 @@ namespace CropRecordsPCL.Reports.YieldPotentialProgramReport;
 /// Paths and headings for the actual versus target yield page. ActualYieldHeading is always
 /// replaced by the loader.
 /// </summary>
-public class ActualYieldvsTargetYieldPage : CropRecordsPCL.Reports.BaseMapPage
+public class ActualYieldvsTargetYieldPage : BaseMapPage
 {
     public string ActualYieldLegendPath { get; set; } = "";
 

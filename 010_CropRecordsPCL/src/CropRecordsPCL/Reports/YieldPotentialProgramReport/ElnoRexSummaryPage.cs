@@ -3,7 +3,7 @@ namespace CropRecordsPCL.Reports.YieldPotentialProgramReport;
 /// <summary>
 /// Paths and headings for the ElnoRex summary page, filled by ElnoRexSummaryPage_Loader.
 /// </summary>
-public class ElnoRexSummaryPage : CropRecordsPCL.Reports.BaseMapPage
+public class ElnoRexSummaryPage : BaseMapPage
 {
     public string YPPElnoRexSummaryLegendPath { get; set; } = "";
 

@@ -4,7 +4,7 @@ namespace CropRecordsPCL.Reports.YieldPotentialProgramReport;
 /// Paths and headings for the in-season imagery page: three satellite maps with a shared legend,
 /// plus the yield map, the SWAT map and the biomass versus yield chart.
 /// </summary>
-public class InSeasonImageryPage : CropRecordsPCL.Reports.BaseMapPage
+public class InSeasonImageryPage : BaseMapPage
 {
     public string InSeasonSatelliteImageryLegendPath { get; set; } = "";
     public string InSeasonSatelliteImageryMap1Path { get; set; } = "";

@@ -4,7 +4,7 @@ namespace CropRecordsPCL.Reports.YieldPotentialProgramReport;
 /// Paths for the QualeVex summary page: three seasonal maps with a shared legend, plus the
 /// storage deficit map with its own legend, and a moisture-needed image.
 /// </summary>
-public class QualeVexSummaryPage : CropRecordsPCL.Reports.BaseMapPage
+public class QualeVexSummaryPage : BaseMapPage
 {
     public string QualeVexSummaryLegendPath { get; set; } = "";
     public string QualeVexSummarySpringMapPath { get; set; } = "";

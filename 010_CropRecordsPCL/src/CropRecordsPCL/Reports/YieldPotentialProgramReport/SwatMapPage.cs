@@ -4,7 +4,7 @@ namespace CropRecordsPCL.Reports.YieldPotentialProgramReport;
 /// Paths for the SWAT map page. SwatMapHeading keeps its initial value because the loader never
 /// sets it.
 /// </summary>
-public class SwatMapPage : CropRecordsPCL.Reports.BaseMapPage
+public class SwatMapPage : BaseMapPage
 {
     public string SwatMapLegendPath { get; set; } = "";
     public string SwatMapPath { get; set; } = "";

@@ -4,7 +4,7 @@ namespace CropRecordsPCL.Reports.YieldPotentialProgramReport;
 /// Paths and headings for the yield map page. YieldMapHeading is always overwritten by the loader,
 /// so its initial value never reaches the report.
 /// </summary>
-public class YieldMapPage : CropRecordsPCL.Reports.BaseMapPage
+public class YieldMapPage : BaseMapPage
 {
     public string YieldMapLegendPath { get; set; } = "";
     public string YieldMapPath { get; set; } = "";

@@ -42,7 +42,7 @@ namespace CropRecordsPCL.Reports.YieldPotentialProgramReport
     }
 
 
-    [BRAMETORSingleton]
+    [SRDISingleton]
     public class YieldPotentialProgramFarmReportXMLLoader
     {
         private ReportsHelper reportsHelper;

@@ -14,6 +14,7 @@ namespace JalmeDor.Core.Reports.Services
     /// Copies SWAT CAM report data and zone statistics into a report object; call LoadElnoRexReport
     /// first, since every other step reads the fields it sets.
     /// </summary>
+    [CropRecordsPCL.SRDITransient]
     public class ElnoRexReportLoaderService
     {
         private ITempDirectoryPaths _tempDirectoryPaths;

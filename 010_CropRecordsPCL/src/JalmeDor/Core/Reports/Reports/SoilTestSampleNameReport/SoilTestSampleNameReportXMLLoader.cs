@@ -243,7 +243,7 @@ namespace JalmeDor.Core.Reports.Reports.SoilTestSampleNameReport
 		
 			var fieldIDs = new List<Guid>();
 
-			var fields = _farmRepository.FieldsPlanted(farm, includeAllYears: true);
+			var fields = _farmRepository.FieldsPlanted(farm, includeFieldsPlantedByOtherFarms: true);
 
 			foreach (var field in fields)
 			{
@@ -260,9 +260,8 @@ namespace JalmeDor.Core.Reports.Reports.SoilTestSampleNameReport
 		{
 			var fieldIDs = new List<Guid>();
 
-			// Restricted to the farm's most recent crop year, though includeAllYears is still
-			// passed as true.
-			var fields = _farmRepository.FieldsPlanted(farm, farm.IMostRecentCropYear(), includeAllYears: true);
+			// Restricted to the farm's most recent crop year.
+			var fields = _farmRepository.FieldsPlanted(farm, farm.IMostRecentCropYear(), includeFieldsPlantedByOtherFarms: true);
 
 			foreach (var field in fields)
 			{
