@@ -5,6 +5,7 @@ using CropRecordsPCL.Models.Farm.Farm;
 using CropRecordsPCL.Models.Fertilizer.Blend;
 using Microsoft.Extensions.Logging;
 using CropRecordsPCL.Models.Fertilizer.ProductNutrients;
+using IProductNutrientsRepository = CropRecordsPCL.Models.IProductNutrientsRepository;
 
 namespace CropRecordsPCL.Reports.FertilityPlanReport;
 
