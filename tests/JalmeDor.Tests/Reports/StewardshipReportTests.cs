@@ -40,7 +40,7 @@ public class StewardshipReportTests
             plantings, "", "", "", "", "Prairie Rose Farms", 2024, "Dana Field", "Agronomist", "Split the nitrogen", false);
         provider.GetRequiredService<ReportsLauncher>().PrintAndLaunchPDF(report);
 
-        string pdfPath = Assert.Single(Directory.GetFiles(report.TempDirectoryPath, "*.pdf"));
+        string pdfPath = Assert.Single(Directory.GetFiles(report.TempDirectoryPath, report.ReportName + "*.pdf"));
         using PdfDocument pdf = PdfDocument.Open(pdfPath);
         string text = string.Join("\n", pdf.GetPages().Select(page => page.Text));
         foreach (string value in new[] { "Stewardship Report", "Prairie Rose Farms", "Prepared by: Dana Field", "North Quarter", "Home Section", "Canola", "Durum", "158.5", "798", "Split the nitrogen" })
