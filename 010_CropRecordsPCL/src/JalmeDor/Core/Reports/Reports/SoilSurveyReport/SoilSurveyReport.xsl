@@ -31,5 +31,5 @@
 
   <xsl:template match="*"/>
 
-  <xsl:template match="*[contains(local-name(), 'Path') or contains(local-name(), 'Logo') or contains(local-name(), 'Image') or contains(local-name(), 'Source')]" priority="1"/>
+  <xsl:template match="*[substring(local-name(), string-length(local-name()) - 3) = 'Path' or substring(local-name(), string-length(local-name()) - 3) = 'Logo' or substring(local-name(), string-length(local-name()) - 5) = 'Source']" priority="1"/>
 </xsl:stylesheet>

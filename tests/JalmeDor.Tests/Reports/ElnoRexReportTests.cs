@@ -1,0 +1,53 @@
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using CropRecordsPCL.ElnoRex;
+using CropRecordsPCL.Models.ElnoRex;
+using CropRecordsPCL.Models.Reports.ElnoRex;
+using CropRecordsPCL.Sync;
+using JalmeDor.Core.Reports.Services;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using RenraTec.Reports;
+using UglyToad.PdfPig;
+
+namespace JalmeDor.Tests.Reports;
+
+public class ElnoRexReportTests
+{
+    [Fact]
+    public void SwatCamReport_PrintsTheFieldAndTheRatedZonePairsToPdf()
+    {
+        var services = new ServiceCollection();
+        services.AddLogging();
+        services.RegisterDIForCropRecordsCoreReports();
+        services.AddSingleton(new CRDataContext(NullLogger<CRDataContext>.Instance, new DBInfo(), new DBInfo(), new DBInfo()));
+        using var provider = services.BuildServiceProvider();
+
+        // Zone 0 is the whole field; zones 1 and 2 vary twice as much (CV 50 %) as the others (CV 20 %).
+        var statistics = new List<ZoneStatistics> { new(0, 100, 50, 10) };
+        for (int zone = 1; zone <= 10; zone++)
+        {
+            statistics.Add(new ZoneStatistics(zone, 10, 50, zone <= 2 ? 25 : 10));
+        }
+        var reportData = new ElnoRexReportItemsModel
+        {
+            FarmName = "Prairie Rose Farms", FieldName = "Willow Creek", FieldAcres = "156", FieldCrop = "Canola",
+            Notes = "Reseed the low spot", SelectedSwatMap = new ServerSync_ElnoRex_Map_V1 { ActivityDateStart = new DateTime(2024, 6, 5) },
+            Charts = new List<ElnoRexReportChartAndImageModel>(),
+        };
+        var report = new ElnoRexReportXml { FarmName = reportData.FarmName };
+
+        provider.GetRequiredService<ElnoRexReportLoaderService>().LoadElnoRexReport(
+            report, reportData.SelectedSwatMap, reportData, new List<string> { "", "", "", "", "" }, statistics);
+        string pdfPath = provider.GetRequiredService<GenericReportPrinter>().PrintPDF(report);
+
+        using PdfDocument pdf = PdfDocument.Open(pdfPath);
+        string text = string.Join("\n", pdf.GetPages().Select(page => page.Text));
+        // The weighted CV over zones 1 to 10 is 26 %: very low; the pair of zones 1 and 2 rates low.
+        foreach (string value in new[] { "SWAT CAM Assessment Report", "Willow Creek - June/05/2024 - Canola", "Prairie Rose Farms",
+                     "FieldCropCoverCVPercentRating: Very Low", "Zone 1 - 2", "Variability: Low", "Zone 9 - 10", "Reseed the low spot" })
+        {
+            Assert.Contains(value, text);
+        }
+    }
+}
