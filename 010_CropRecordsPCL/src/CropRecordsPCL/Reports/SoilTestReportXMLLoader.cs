@@ -7,7 +7,7 @@ using CropRecordsPCL.Models.SoilTest;
 using static CropRecordsPCL.Models.ISoilTestReportFormat_Manager;
 using static CropRecordsPCL.Models.SoilTest.SoilTestFieldArea.SoilTestFieldAreaNames;
 using static CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator.SoilTestGraphGenerator;
-using static CropRecordsPCL.SwatMaps.SwatMapColors;
+using static CropRecordsPCL.TalreVans.TalreVanColors;
 using CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
 
 namespace CropRecordsPCL.Reports

@@ -1,5 +1,6 @@
 using CropRecordsPCL.Reports.GraphGeneration.GenericBarGraphs;
 using CropRecordsPCL.SwatMaps;
+using CropRecordsPCL.TalreVans;
 using CropRecordsPCL.Helper;
 using SkiaSharp;
 
@@ -30,7 +31,7 @@ namespace CropRecordsPCL.Reports.GraphGeneration.SwatZoneGraphs
             MaxValue = getMaxValueOfData(_swatZoneGraphConfig, _swatZoneGraphConfig.ZoneValues, _swatZoneGraphConfig.ZoneCVValues);
             DataValueUnit = _swatZoneGraphConfig.ZoneValuesUnit;
 
-            SKColor[] colors = SwatMapColors.Standard10ZoneSkColors();
+            SKColor[] colors = TalreVanColors.Standard10ZoneSkColors();
             int index = 1;
 
             foreach (var dataValue in _swatZoneGraphConfig.ZoneValues)

@@ -1,6 +1,7 @@
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Reports.GraphGeneration.GenericBarGraphs;
 using CropRecordsPCL.SwatMaps;
+using CropRecordsPCL.TalreVans;
 using SkiaSharp;
 
 namespace CropRecordsPCL.Reports.GraphGeneration.SwatZoneGraphs;
@@ -28,7 +29,7 @@ public class SwatZoneGraph : GenericBarGraph
         MaxValue = getMaxValueOfData(_swatZoneGraphConfig, _swatZoneGraphConfig.ZoneValues, _swatZoneGraphConfig.ZoneCVValues);
         DataValueUnit = _swatZoneGraphConfig.ZoneValuesUnit;
 
-        SKColor[] colors = SwatMapColors.Standard10ZoneSkColors();
+        SKColor[] colors = TalreVanColors.Standard10ZoneSkColors();
         int index = 1;
 
         foreach (var dataValue in _swatZoneGraphConfig.ZoneValues)
