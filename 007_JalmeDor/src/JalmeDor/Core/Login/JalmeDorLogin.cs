@@ -66,7 +66,7 @@ namespace JalmeDor.Core.Login
                     UserName = args.UserName,
                     UserId = args.UserID             
 ,
-                    RequireUserToPressSendOTP = args.Mode == GetTokenArgsMode.Interactive,
+                    RequireUserToPressSendOTP = args.Mode == GetTokenArgsMode.RequestTokenButMakeUserPressSendOTP,
                 };
 
                 // The launcher is expected to call RequestOtp and ExchangeOtpForAccessToken on
