@@ -25,16 +25,22 @@ public class JalmeDorLoginTests : IAsyncLifetime
     public async Task InitializeAsync()
     {
         _standIn = await StandIn.StartAsync("http://127.0.0.1:0");
+        _launcher.StandIn = _standIn.Services.GetRequiredService<LoginStandIn>();
+        (_tokenProvider, _login) = NewLogin(new SRTokenCacheInMemory());
+    }
 
+    /// <summary>
+    /// Joined as the login window joins them: config, server connection, token provider, login.
+    /// </summary>
+    private (JalmeDorTokenProvider, JalmeDorLogin) NewLogin(MELLAREXTokenCache tokenCache)
+    {
         var config = JalmeDorLoginConfig_Factory.GetJalmeDorLoginConfig(DeploymentEnvironments.Local);
         config.Authority = _standIn.Urls.First();
 
-        // Joined as the login window joins them: config, server connection, token provider, login.
-        var connection = new JalmeDorLoginServerConnection(config);
-        _tokenProvider = new JalmeDorTokenProvider(connection, config, new SRTokenCacheInMemory());
-        _login = new JalmeDorLogin(new JalmeDorLoginArgs { ServerName = DeploymentEnvironments.Local, JalmeDorLoginLauncher = _launcher },
-            _tokenProvider, null);
-        _launcher.StandIn = _standIn.Services.GetRequiredService<LoginStandIn>();
+        var tokenProvider = new JalmeDorTokenProvider(new JalmeDorLoginServerConnection(config), config, tokenCache);
+        var login = new JalmeDorLogin(new JalmeDorLoginArgs { ServerName = DeploymentEnvironments.Local, JalmeDorLoginLauncher = _launcher },
+            tokenProvider, null);
+        return (tokenProvider, login);
     }
 
     public async Task DisposeAsync()
@@ -64,6 +70,19 @@ public class JalmeDorLoginTests : IAsyncLifetime
         Assert.Equal("", await _tokenProvider.GetAccessTokenAsync(Email, Guid.Empty));
     }
 
+    [Fact]
+    public async Task ATokenSavedToDiskIsHandedOutByTheNextInstance()
+    {
+        var saver = new BytesSaver();
+        var (_, login) = NewLogin(new SRTokenCacheToDisk(saver));
+        var token = await login.GetToken(new GetTokenArgs { UserName = Email });
+
+        var (nextTokenProvider, _) = NewLogin(new SRTokenCacheToDisk(saver));
+
+        Assert.NotEqual("", token);
+        Assert.Equal(token, await nextTokenProvider.GetAccessTokenAsync(Email, Guid.Empty));
+    }
+
     [Theory]
     [InlineData("https://localhost:44319", DeploymentEnvironment.Production)]
     [InlineData("http://localhost:5100", DeploymentEnvironment.Test)]
@@ -77,6 +96,19 @@ public class JalmeDorLoginTests : IAsyncLifetime
     public void AnUnknownServerNameIsRefused()
     {
         Assert.Throws<ArgumentException>(() => JalmeDorLoginConfig_Factory.GetJalmeDorLoginConfig("https://other.example"));
+    }
+
+    private class BytesSaver : MELLAREXTokenCacheSaver
+    {
+        private byte[] _bytes;
+
+        public byte[] ReadAllBytes() => _bytes;
+
+        public Task WriteAllBytesAsync(byte[] bytesToWrite)
+        {
+            _bytes = bytesToWrite;
+            return Task.CompletedTask;
+        }
     }
 
     /// <summary>
