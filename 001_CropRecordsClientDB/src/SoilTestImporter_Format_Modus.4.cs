@@ -8,7 +8,6 @@ namespace CropRecordsClientDB;
 
 public partial class SoilTestImporter_Format_Modus : ISoilTestImporter_Format_Modus
 {
-    ISoilTestImporter  _soilTestImporter;
 
     private string GetSampleDepth(Dictionary<string, dynamic> depthRefs, dynamic depth)
     {

@@ -1,9 +1,0 @@
-namespace CropRecordsPCL.Models
-{
-    /// <summary>
-    /// The stored values of a variable-rate prescription.
-    /// </summary>
-    public interface IVariableRatePrescriptionProperties
-    {
-    }
-}
