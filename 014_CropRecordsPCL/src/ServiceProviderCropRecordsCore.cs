@@ -3,7 +3,7 @@ using Scrutor;
 
 namespace CropRecordsPCL
 {
-    public static class ServiceProviderCropRecordsCore
+    public static partial class ServiceProviderCropRecordsCore
     {
         public static void RegisterDIForCropRecordsCore(this IServiceCollection serviceCollection)
         {

@@ -3,7 +3,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace CropRecordsPCL;
 
-public static class ServiceProviderCropRecordsCore
+public static partial class ServiceProviderCropRecordsCore
 {
     /// <summary>
     /// Scans only the assembly holding CropRecordsCoreReportsAssemblyMarker, so marked classes in
