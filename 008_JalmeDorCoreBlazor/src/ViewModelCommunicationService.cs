@@ -16,19 +16,20 @@ public static class ViewModelCommunicationService
     {
         lock (_lock)
         {
-            _registeredViewModels.Add(viewModel);
-            // A registered view model that satisfies a queued request stays in the list too, so a
-            // later caller can receive the same instance again.
-            NotifyWaitingRequest(viewModel);
+            // A view model that satisfies a queued request is not held as well, so no later caller
+            // receives the same instance again.
+            if (!NotifyWaitingRequest(viewModel))
+                _registeredViewModels.Add(viewModel);
         }
     }
 
-    private static void NotifyWaitingRequest(FieldViewer3DViewModel viewModel)
+    private static bool NotifyWaitingRequest(FieldViewer3DViewModel viewModel)
     {
         if (_waitingRequests.TryDequeue(out var tcs))
         {
-            tcs.TrySetResult(viewModel);
+            return tcs.TrySetResult(viewModel);
         }
+        return false;
     }
 
     public static Task<FieldViewer3DViewModel> GetViewModelAsync()

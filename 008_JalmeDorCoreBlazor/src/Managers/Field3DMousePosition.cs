@@ -43,8 +43,8 @@ public class Field3DMousePosition(JalmeDor.Core.Blazor.ValueObjects.FieldViewer3
 
         float altitude = GridGeometry.RealWorldBoundingBox.Min.Y;
 
-        // Undo vertical scaling of model
-        double elevationOffset = position.Y / verticalScaling;
+        // Undo vertical scaling of model; y is in decameters like x and z -> y meters
+        double elevationOffset = position.Y / verticalScaling * 10d;
 
         // Get mouse height (elevation above origin) in feet
         double height = (altitude + elevationOffset) * MeterToFt;

@@ -86,9 +86,9 @@ public class WebSafeTempFileService : ITempFileService
 
     public SKBitmap Base64ToSKBitmap(string base64String)
     {
-        // Accepts a data URL or bare base64: with no "base64," marker, IndexOf returns -1 and
-        // adding 7 gives 6, so the first six characters are dropped.
-        var base64Index = base64String.IndexOf("base64,", StringComparison.Ordinal) + 7;
+        // Accepts a data URL or bare base64: with no "base64," marker the whole string is read.
+        var markerIndex = base64String.IndexOf("base64,", StringComparison.Ordinal);
+        var base64Index = markerIndex < 0 ? 0 : markerIndex + 7;
         byte[] imageBytes = Convert.FromBase64String(base64String[base64Index..]);
         using var memoryStream = new SKMemoryStream(imageBytes);
         // Decode returns null for bytes that are not a recognised image.

@@ -32,7 +32,7 @@ public class FieldViewer3DViewModel : ReactiveObject, IAsyncDisposable
     private FieldViewer3DState _state;
     private float _calculatedVerticalScaling;
     private ViewportSettings _viewportSettings;
-    private Subject<(Vector3 Utm, Vector3 NonUtm, Vector3 World)> MouseMovedSubject { get; } = new();
+    private Subject<(Vector3 viewCoordinates, Vector3 modelCoordinates, Vector3 modelCoordinatesUtm)> MouseMovedSubject { get; } = new();
     private Subject<Vector3> MouseClickedSubject { get; } = new();
 
     public bool ReverseLegendOrder;
@@ -65,7 +65,7 @@ public class FieldViewer3DViewModel : ReactiveObject, IAsyncDisposable
             .DisposeWith(_disposables);
     }
 
-    public IObservable<(Vector3 Utm, Vector3 NonUtm, Vector3 World)> MouseMovedObservable => MouseMovedSubject.AsObservable();
+    public IObservable<(Vector3 viewCoordinates, Vector3 modelCoordinates, Vector3 modelCoordinatesUtm)> MouseMovedObservable => MouseMovedSubject.AsObservable();
 
     public IObservable<Vector3> MouseClickedObservable => MouseClickedSubject.AsObservable();
 
@@ -74,8 +74,8 @@ public class FieldViewer3DViewModel : ReactiveObject, IAsyncDisposable
         get => _viewer;
         set
         {
-            // Handlers are added on every assignment without removing those on the previous
-            // viewer, so setting the same viewer twice doubles each event.
+            // Handlers on the previous viewer are removed first, so each event is handled once.
+            UnsubscribeEvents();
             _viewer = value;
             SetUpEvents();
         }
