@@ -123,9 +123,8 @@ namespace CropRecordsPCL.TD {
                     int sourceY = gridArray.GetUpperBound(1) - y - zOffset;
                     float val;
 
-                    // The strict < upper bound leaves the last source row and column out, so cells
-                    // there become NullValue in the trimmed grid.
-                    if (sourceX >= 0 && sourceX < gridArray.GetUpperBound(0) && sourceY >= 0 && sourceY < gridArray.GetUpperBound(1)) {
+                    // Only the one-cell margin lies outside the source grid and becomes NullValue.
+                    if (sourceX >= 0 && sourceX <= gridArray.GetUpperBound(0) && sourceY >= 0 && sourceY <= gridArray.GetUpperBound(1)) {
                         val = gridArray[sourceX, sourceY];
                     } else {
                         val = CRLayerGrid.NullValue;
