@@ -44,6 +44,19 @@ public class FieldViewer3DViewModelTests
     }
 
     [Fact]
+    public async Task SettingTheViewerAgain_PassesEachMoveOnce()
+    {
+        var viewModel = await BuiltViewModel();
+        var moves = new List<(Vector3, Vector3, Vector3)>();
+        using var _ = viewModel.MouseMovedObservable.Subscribe(m => moves.Add(m));
+
+        viewModel.Viewer = viewModel.Viewer;
+        viewModel.Viewer.ReportMouseMove(new Vector3(1.5, 0, -2));
+
+        Assert.Single(moves);
+    }
+
+    [Fact]
     public async Task MouseClick_GivesTheUtmPosition()
     {
         var viewModel = await BuiltViewModel();
