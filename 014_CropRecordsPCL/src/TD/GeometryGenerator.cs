@@ -57,9 +57,9 @@ namespace CropRecordsPCL.TD {
             uint edges = 0;
             for (int x = 1; x <= gridArray.GetUpperBound(0); x++) {
                 for (int y = 1; y <= gridArray.GetUpperBound(1); y++) {
-                    bool above = gridArray[x - 1, y] == CRLayerGrid.NullValue;
-                    bool left = gridArray[x, y - 1] == CRLayerGrid.NullValue;
-                    bool current = gridArray[x, y] == CRLayerGrid.NullValue;
+                    bool above = gridArray[x - 1, y] == GIS.MultiKMZExport.Utils.NullValue3D;
+                    bool left = gridArray[x, y - 1] == GIS.MultiKMZExport.Utils.NullValue3D;
+                    bool current = gridArray[x, y] == GIS.MultiKMZExport.Utils.NullValue3D;
                     if (current != above) {
                         edges++;
                     }
@@ -88,7 +88,7 @@ namespace CropRecordsPCL.TD {
                 g.X = gridMin.X + (float)(x * grid.Xres);
                 for (int y = 0; y <= gridArray.GetUpperBound(1); y++) {
                     g.Z = gridMin.Z + (float)(y * grid.Yres);
-                    if (gridArray[x, gridArray.GetUpperBound(1) - y] != CRLayerGrid.NullValue) {
+                    if (gridArray[x, gridArray.GetUpperBound(1) - y] != GIS.MultiKMZExport.Utils.NullValue3D) {
                         if (g.X < realWorldBoundingBox.Min.X) {
                             realWorldBoundingBox.Min.X = g.X;
                         }
@@ -127,10 +127,10 @@ namespace CropRecordsPCL.TD {
                     if (sourceX >= 0 && sourceX <= gridArray.GetUpperBound(0) && sourceY >= 0 && sourceY <= gridArray.GetUpperBound(1)) {
                         val = gridArray[sourceX, sourceY];
                     } else {
-                        val = CRLayerGrid.NullValue;
+                        val = GIS.MultiKMZExport.Utils.NullValue3D;
                     }
-                    if (val == CRLayerGrid.NullValue) {
-                        trimmedGridArray[x, y] = CRLayerGrid.NullValue;
+                    if (val == GIS.MultiKMZExport.Utils.NullValue3D) {
+                        trimmedGridArray[x, y] = GIS.MultiKMZExport.Utils.NullValue3D;
                     } else {
                         // Heights are converted from feet to meters here, so GenerateVertices
                         // expects meter values.
@@ -315,7 +315,7 @@ namespace CropRecordsPCL.TD {
                 g.X += x * gridXres;
                 for (int y = 0; y <= gridArray.GetUpperBound(1); y++) {
                     vertexData[vertexDataLocation++] = (float)(g.X * MetersToUrhoUnits);
-                    if (gridArray[x, y] == CRLayerGrid.NullValue) {
+                    if (gridArray[x, y] == GIS.MultiKMZExport.Utils.NullValue3D) {
                         vertexData[vertexDataLocation++] = GeometryGenerator.NullValueRenderHeight;
                         viewBox.Min.Y = GeometryGenerator.NullValueRenderHeight;
                     } else {  
