@@ -2,6 +2,9 @@ namespace LandMapRLibrary.CsvMaps
 {
     public class IDem : Dem
     {
+        public double Easting { get; set; }
+        public double Northing { get; set; }
+
         public IDem() : base()
         {
         }
@@ -66,6 +69,8 @@ namespace LandMapRLibrary.CsvMaps
     /// </summary>
     public class Pond
     {
+        public double Easting { get; set; }
+        public double Northing { get; set; }
         public int ShedNo { get; set; }
         public bool Edge { get; set; }
         public bool Final { get; set; }
@@ -105,6 +110,8 @@ namespace LandMapRLibrary.CsvMaps
     /// </summary>
     public class Vold
     {
+        public double Easting { get; set; }
+        public double Northing { get; set; }
         public int SeqNo { get; set; }
         public int Ddir { get; set; }
         public int Drec { get; set; }
@@ -118,5 +125,82 @@ namespace LandMapRLibrary.CsvMaps
         public Vold()
         {
         }
+    }
+
+    /// <summary>
+    /// One cell of the form table: slope, aspect, curvatures and wetness.
+    /// </summary>
+    public class FormAll
+    {
+        public double Easting { get; set; }
+        public double Northing { get; set; }
+        public double Slope { get; set; }
+        public double Aspect { get; set; }
+        public double Prof { get; set; }
+        public double Plan { get; set; }
+        public double QArea { get; set; }
+        public double QWETI { get; set; }
+        public double LNQArea { get; set; }
+        public double NewAsp { get; set; }
+    }
+
+    /// <summary>
+    /// One cell of the slope-length table: lengths to pit, peak, stream and divide.
+    /// </summary>
+    public class Len
+    {
+        public double Easting { get; set; }
+        public double Northing { get; set; }
+        public double L2PIT { get; set; }
+        public double L2PEAK { get; set; }
+        public double LPIT2PEAK { get; set; }
+        public double PPIT2PEAKL { get; set; }
+        public double L2STR { get; set; }
+        public double L2DIV { get; set; }
+        public double LSTR2DIV { get; set; }
+        public double PSTR2DIVL { get; set; }
+    }
+
+    /// <summary>
+    /// One cell of Relz_all.csv: heights above stream and pit, below crest, peak and top, as metres,
+    /// percents and cell counts.
+    /// </summary>
+    public class RelzAll
+    {
+        public double Easting { get; set; }
+        public double Northing { get; set; }
+        public int SeqNo { get; set; }
+        public double Z2ST { get; set; }
+        public double Z2CR { get; set; }
+        public double Z2PIT { get; set; }
+        public double Z2PEAK { get; set; }
+        public double Z2TOP { get; set; }
+        public double ZCR2ST { get; set; }
+        public double ZPIT2PEAK { get; set; }
+        public double ZTOP2PIT { get; set; }
+        public double PCTZ2ST { get; set; }
+        public double PCTZ2PIT { get; set; }
+        public double PCTZ2TOP { get; set; }
+        public double PMIN2MAX { get; set; }
+        public double N2ST { get; set; }
+        public double N2CR { get; set; }
+        public double N2PEAK { get; set; }
+    }
+
+    /// <summary>
+    /// One cell of _Condensed_LSM_fuzzy_classes.csv: its likeliest landform (an F_NAME name, NA on no
+    /// data), that class's code and membership (0 to 100), and its four-way landform code.
+    /// </summary>
+    public class CondensedLSMFuzzyClasses
+    {
+        public double Easting { get; set; }
+        public double Northing { get; set; }
+        public int SeqNo { get; set; }
+        public bool Missing { get; set; }
+        public string MaxClass { get; set; }
+        public int MaxCode { get; set; }
+        public int MaxValue { get; set; }
+        public string IDNo { get; set; }
+        public int LandForms4Code { get; set; }
     }
 }

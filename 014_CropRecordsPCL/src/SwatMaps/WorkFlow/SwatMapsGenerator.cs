@@ -203,7 +203,7 @@ namespace CropRecordsPCL.SwatMaps.WorkFlow
             // The sidecar names come from replacing ".grd"; if the filename has no ".grd", both
             // sidecars get the grid's own path and overwrite the file just written.
             col_tab_filename = col_tab_filename.Replace(".grd", ".COL_TAB");
-            CropRecordsPCL.GIS.SurferGrid.GridColTab_Saver.SaveCol_Tab(fullGridVersion, col_tab_filename, fullGridVersion.LegendSettings.ColorMap);
+            CropRecordsPCL.GIS.SurferGrid.GridColTab_Saver.SaveCol_Tab(fullGridVersion, col_tab_filename, fullGridVersion.LegendSettings.ColorMap, null);
 
             var gdw_filename = filename;
             gdw_filename = gdw_filename.Replace(".grd", ".gdw");

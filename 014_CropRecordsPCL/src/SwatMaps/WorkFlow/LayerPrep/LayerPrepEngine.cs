@@ -109,7 +109,7 @@ namespace CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep
         /// </summary>
         public async Task<long> GetPolyFromLatLon(double lat, double lon)
         {
-            var loadResult = await GetSoilSurveyRequest.GetSoilSurvey(_serverConnection, lat, lon);
+            var loadResult = await GetSoilSurveyRequest.GetSoilSurvey(_serverConnection, lat, lon, 0);
             if (loadResult == null)
             {
                 return 0;

@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
-using static CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave.RHFS_Result;
-using static CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave.RHFS_Request;
+using static CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave.RHFS_Result;
+using static CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave.RHFS_Request;
 using CropRecordsPCL.WelsaRex.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps.RemoveHomogenizeFillAndSave;
 
 namespace CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
