@@ -9,7 +9,7 @@ namespace CropRecordsPCL.Helper
     /// Static lookup of named unit conversions; keys are lower-cased unit names, so any new key
     /// must be added in lower case or it will never match.
     /// </summary>
-    public class UnitConversion
+    public static class UnitConversion
     {
         /// <summary>
         /// Multiply a per-US-gallon figure by this to get per-Imperial-gallon, e.g. 10 lb/gal US
@@ -147,7 +147,7 @@ namespace CropRecordsPCL.Helper
         /// table. An empty source unit is accepted only for "nounit" or a 0-1 fraction going to
         /// "percent".
         /// </summary>
-        public static double ConvertUnits(double value, string suppliedFromUnit, string suppliedToUnit)
+        public static double ConvertUnits(this double value, string suppliedFromUnit, string suppliedToUnit)
         {
 
 

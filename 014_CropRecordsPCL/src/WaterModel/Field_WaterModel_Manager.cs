@@ -56,7 +56,7 @@ public class Field_WaterModel_Manager : IField_WaterModel_Manager
         // generating anything.
         if (_fieldSwatMapLocator != null)
         {
-            IFileSyncTopicHistoryBase zoneMapOfSwatMap = await _fieldSwatMapLocator.FindSwatMapGridFileSyncTopicHistoryAnyWayPossible(company, hydrologyMap_FieldInfo.Farm, hydrologyMap_FieldInfo.Field).ConfigureAwait(false);
+            IFileSyncTopicHistoryBase zoneMapOfSwatMap = await _fieldSwatMapLocator.FindSwatMapGridFileSyncTopicHistoryAnyWayPossible(company, hydrologyMap_FieldInfo.Farm, hydrologyMap_FieldInfo.Field, false).ConfigureAwait(false);
             if (zoneMapOfSwatMap != null)
             {
                 zoneMapPathFromFieldSwatMapLocator = zoneMapOfSwatMap.FilePath;
@@ -320,7 +320,7 @@ public class Field_WaterModel_Manager : IField_WaterModel_Manager
 
 
         System.Diagnostics.Stopwatch stopwatch1 = System.Diagnostics.Stopwatch.StartNew();
-        var returnValue = await _hydrologyMapsGenerator.ProcessGrid(cancellationToken, custom_CancellationTokenSource: null, hydrologyMaps_Generator_ProcessGrid_Args, hydrologyMapFieldInfo, fieldWaterAllocationsSCIM: null, hydrologyGridThenFloodGridProcessor: null).ConfigureAwait(false);
+        var returnValue = await _hydrologyMapsGenerator.ProcessGrid(cancellationToken, progressUpdater: null, hydrologyMaps_Generator_ProcessGrid_Args, hydrologyMapFieldInfo, promptBeforeOverwritingDelegate: null, saveGridShowWarningDelegate: null).ConfigureAwait(false);
         // Grids are cleared after processing so the returned result does not keep the grid data in
         // memory; only the saved files remain.
         returnValue.ClearGrids();

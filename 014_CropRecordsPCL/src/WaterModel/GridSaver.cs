@@ -63,11 +63,10 @@ namespace CropRecordsPCL.WaterModel
 
 			CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(
 				gridToSave, 
-				filePathToSaveTo: gridFileWritePath.FullPath,
-				warnMe: _warnMe,
+				filename: gridFileWritePath.FullPath,
+				warnOverwrite: _warnMe,
 				promptBeforeOverwritingDelegate: _promptBeforeOverwritingDelegate, 
-				showWarningDelegate: _saveGridShowWarningDelegate,
-				useNumbersForLowValuesBecauseSoilMoistureAndWaterResidenceGridsAreBeingCreated: true);
+				saveGridShowWarningDelegate: _saveGridShowWarningDelegate);
 
 			await _gkFieldTopicAdapter.FinalizeFileWrite(gridFileWritePath)
 				.ConfigureAwait(false);
@@ -76,7 +75,7 @@ namespace CropRecordsPCL.WaterModel
 			{
 				var gridColorRange = gridToSave.LegendSettings;
 
-				_kmzCreator.SaveKMZ(gridFileWritePath.FullPath, kmzFileWritePath.FullPath, _utmZone, flipArrows: true, showMinAndMaxValuesInArrows: false, gridColorRange, _mapSupplementaryText, "", "", null);
+				_kmzCreator.SaveKMZ(gridFileWritePath.FullPath, kmzFileWritePath.FullPath, _utmZone, isNorth: true, isUtmZoneOverride: false, gridColorRange, _mapSupplementaryText, "", "", null);
 				await _gkFieldTopicAdapter.FinalizeFileWrite(kmzFileWritePath)
 					.ConfigureAwait(false);
 			}

@@ -67,29 +67,29 @@ namespace CropRecordsPCL.WaterModel
 			// fields in the same folder do not overwrite each other.
 			var filenameToSave = $"{targetFolder}\\fambpRebuiltHomogenized-{viewDepthString}-{hydrologyMapFieldInfo.Field.FieldName}.grd";
 			TemporaryFilesFolders.MakeSubFoldersIfTheyDontExistOfThisFile(filenameToSave);
-			CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(streamsOnlyGrid, filenameToSave, warnMe: true);
+			CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(streamsOnlyGrid, filenameToSave, warnOverwrite: true, null, null);
 
 			filenameToSave = $"{targetFolder}\\newlyGeneratedGrid-{viewDepthString}-{hydrologyMapFieldInfo.Field.FieldName}.grd";
 			TemporaryFilesFolders.MakeSubFoldersIfTheyDontExistOfThisFile(filenameToSave);
-			CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(newlyGeneratedGrid, filenameToSave, warnMe: true);
+			CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(newlyGeneratedGrid, filenameToSave, warnOverwrite: true, null, null);
 			// overlay the homogenized streams onto the newly generated grid
 
 
 
 
 			newlyGeneratedGrid = _gridOverlayer.OverlayOrMergeGridOntoAnother(
-				primaryGrid: newlyGeneratedGrid,
-				secondaryGrid: streamsOnlyGrid,
-				warnMe: true,
-				makeSurfacePlotOutput: false,
-				reportMessage: "overlay",
-				topThreshold: 0,
-				bottomThreshold: 0,
-				interpolateNAValues: false);
+				originalGrid: newlyGeneratedGrid,
+				gridMaskIn: streamsOnlyGrid,
+				enabled: true,
+				overlayNullValuesInOriginal: false,
+				overlayOrMergeOperation: "overlay",
+				originalWeight: 0,
+				maskWeight: 0,
+				twoLayerMerge: false);
 
 			var filenameToSave2 = targetFolder + @"\" + "Overlaid" + "-" + viewDepthString + "-" + hydrologyMapFieldInfo.Field.FieldName + ".grd";
 			TemporaryFilesFolders.MakeSubFoldersIfTheyDontExistOfThisFile(filenameToSave2);
-			CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(newlyGeneratedGrid, filenameToSave2, warnMe: true);
+			CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(newlyGeneratedGrid, filenameToSave2, warnOverwrite: true, null, null);
 
 
 

@@ -53,7 +53,7 @@ public class HydrologyGridFileNameCalculator
 
         // Example: a dynamic grid with FileName "X", type Total, season end 2024-07-09 and hour 14
         // gives WaterMaps\2024\X-TG-07_09_14.grd.
-        if (finalGridType == HydrologyFinalGridType.Depth)
+        if (finalGridType == HydrologyFinalGridType.Normal)
         {
             hydrologyGridSavePath += @"-";
             hydrologyGridSavePath += selectedHydrologyDepthInInches.ToString();

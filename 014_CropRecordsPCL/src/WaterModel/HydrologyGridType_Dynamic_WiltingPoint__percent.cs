@@ -50,7 +50,7 @@ public class HydrologyGridType_Dynamic_WiltingPoint__percent : HydrologyGridType
         /// Legend runs from the lowest wilting point to the highest field capacity across all
         /// soils, in percent.
         /// </summary>
-        public override (double WaterModelValueMin, double WaterModelValueMax) GetLegendBoundsFromEvapotranspiration(
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(
             GetLegendBoundsFromEvapotranspirationArgs args)
         {
             QualeVex.HydrologyGrids.HydrologyGridDepths.IHydrologyGridDepth hydrologyGridDepth = args.HydrologyGridDepth;

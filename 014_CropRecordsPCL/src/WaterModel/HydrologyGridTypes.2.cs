@@ -81,7 +81,7 @@ namespace CropRecordsPCL.WaterModel
         /// switch, the soil list must hold at least one entry, because Min and Max on an empty list
         /// throw.
         /// </summary>
-        public override (double minValue, double maxValue) GetLegendBoundsFromEvapotranspiration(
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(
             GetLegendBoundsFromEvapotranspirationArgs args)
         {
             IHydrologyGridDepth gridDepth = args.HydrologyGridDepth;
@@ -209,7 +209,7 @@ namespace CropRecordsPCL.WaterModel
             return value;
         }
 
-        public override (double minValue, double maxValue) GetLegendBoundsFromEvapotranspiration(
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(
             GetLegendBoundsFromEvapotranspirationArgs args)
         {
             IHydrologyGridDepth gridDepth = args.HydrologyGridDepth;
@@ -318,7 +318,7 @@ namespace CropRecordsPCL.WaterModel
             return value;
         }
 
-        public override (double minValue, double maxValue) GetLegendBoundsFromEvapotranspiration(
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(
             GetLegendBoundsFromEvapotranspirationArgs args)
         {
             IHydrologyGridDepth gridDepth = args.HydrologyGridDepth;
@@ -434,7 +434,7 @@ namespace CropRecordsPCL.WaterModel
             return value;
         }
 
-        public override (double minValue, double maxValue) GetLegendBoundsFromEvapotranspiration(
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(
             GetLegendBoundsFromEvapotranspirationArgs args)
         {
             IHydrologyGridDepth gridDepth = args.HydrologyGridDepth;

@@ -58,7 +58,7 @@ namespace CropRecordsPCL.WaterModel
         /// Legend bounds scale the lowest wilting point and highest field capacity across all soils
         /// by zone thickness. Min and Max throw on an empty soil list.
         /// </summary>
-        public override (double rangeMin, double rangeMax) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
         {
             var depth = args.HydrologyGridDepth;
             var et = args.Evapotranspiration;
@@ -143,7 +143,7 @@ namespace CropRecordsPCL.WaterModel
             }
         }
 
-        public override (double rangeMin, double rangeMax) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
         {
             var depth = args.HydrologyGridDepth;
             var et = args.Evapotranspiration;

@@ -52,7 +52,7 @@ namespace CropRecordsPCL.WaterModel
         /// Bounds use thickness in inches directly with the volume fractions, so no ×10 factor is
         /// needed here, unlike the mm variants.
         /// </summary>
-        public override (double rangeMin, double rangeMax) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
         {
             var depth = args.HydrologyGridDepth;
             var et = args.Evapotranspiration;
@@ -135,7 +135,7 @@ namespace CropRecordsPCL.WaterModel
             }
         }
 
-        public override (double rangeMin, double rangeMax) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
+        public override (double min, double max) GetLegendBoundsFromEvapotranspiration(GetLegendBoundsFromEvapotranspirationArgs args)
         {
             var depth = args.HydrologyGridDepth;
             var et = args.Evapotranspiration;

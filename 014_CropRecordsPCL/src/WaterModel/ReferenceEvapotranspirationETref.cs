@@ -17,7 +17,7 @@ namespace CropRecordsPCL.WaterModel
 		/// Hourly reference evapotranspiration for one weather reading. Elevation is in metres and
 		/// defaults to 500 when not given.
 		/// </summary>
-		public static (ReferenceEvapotranspirationETref, double) Calculate(HourlyWeather wd, Coordinate coordinate, double f_cd_previous, double elevation = 500)
+		public static (ReferenceEvapotranspirationETref et_refStruct, double lastHourET_ref) Calculate(HourlyWeather wd, Coordinate coordinate, double f_cd_previous, double elevation = 500)
 		{
 			bool daytime = isDaytime(wd.IntervalDateTime, coordinate);
 
@@ -103,8 +103,8 @@ namespace CropRecordsPCL.WaterModel
 
 		private static double R_n__MJ_per_m2_per_hour(HourlyWeather wd, Coordinate coordinate, double elevation, bool daytime, double f_cd_previous)
 		{
-			double R_ns__MJ_per_m2_per_hour = R_ns__MJ_per_m2_per_hour(wd);
-			double R_nl__MJ_per_m2_per_hour = R_nl__MJ_per_m2_per_hour(wd, coordinate, elevation, daytime, f_cd_previous);
+			double R_ns__MJ_per_m2_per_hour = ReferenceEvapotranspirationETref.R_ns__MJ_per_m2_per_hour(wd);
+			double R_nl__MJ_per_m2_per_hour = ReferenceEvapotranspirationETref.R_nl__MJ_per_m2_per_hour(wd, coordinate, elevation, daytime, f_cd_previous);
 
 			return R_ns__MJ_per_m2_per_hour - R_nl__MJ_per_m2_per_hour;
 		}
@@ -133,8 +133,8 @@ namespace CropRecordsPCL.WaterModel
 
 		private static double f_cd__unitless(HourlyWeather wd, Coordinate coordinate, double elevation)
 		{
-			double R_s__MJ_per_m2_per_hour = R_s__MJ_per_m2_per_hour(wd);
-			double R_so__MJ_per_m2_per_hour = R_so__MJ_per_m2_per_hour(wd, coordinate, elevation);
+			double R_s__MJ_per_m2_per_hour = ReferenceEvapotranspirationETref.R_s__MJ_per_m2_per_hour(wd);
+			double R_so__MJ_per_m2_per_hour = ReferenceEvapotranspirationETref.R_so__MJ_per_m2_per_hour(wd, coordinate, elevation);
 
 			double x = R_s__MJ_per_m2_per_hour / R_so__MJ_per_m2_per_hour;
 			// The ratio is clamped to 0.3 to 1.0, so the result is at least 1.35 * 0.3 - 0.35 =

@@ -1,6 +1,7 @@
 #nullable disable
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Helper;
+using static CropRecordsPCL.Helper.Crop;
 using CropRecordsPCL.Models.FileSync;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;

@@ -31,7 +31,7 @@ namespace CropRecordsPCL.WaterModel
         /// and turned into a failed result with the error text and stack trace, so callers get
         /// (result, null, null, null) rather than a throw.
         /// </summary>
-        public async Task<(HydrologyMaps_Generator_Result result, Grid newlyGeneratedGrid, Grid trackedGrid, EvapotranspirationCollection evapotranspirationCollection)> ProcessRunCommandForNormalGrid(IHydrologyMaps_Generator_ProgressUpdater progressUpdater, HydrologyMaps_Generator_ProcessGrid_Args args, HydrologyMap_FieldInfo hydrologyMapFieldInfo, CancellationToken cancellationToken)
+        public async Task<(HydrologyMaps_Generator_Result resultsOfCommand, Grid probeMoistureGrid, Grid differenceGreenShootGrid, EvapotranspirationCollection evapotranspirationCollection)> ProcessRunCommandForNormalGrid(IHydrologyMaps_Generator_ProgressUpdater progressUpdater, HydrologyMaps_Generator_ProcessGrid_Args args, HydrologyMap_FieldInfo hydrologyMapFieldInfo, CancellationToken cancellationToken)
         {
             var retval = new HydrologyMaps_Generator_Result();
 
@@ -166,7 +166,7 @@ namespace CropRecordsPCL.WaterModel
 
             // The legend is replaced by the selected grid type's settings, which overrides the
             // Rainbow colour map set on the zone map grid.
-            newlyGeneratedGrid = GridHydrology_Manager.CloneAndConvertToHydrologyGrid(zoneMapGrid, zoneSoilCompositionsAtDepth, args.SelectedHydrologyGrid, args.PercentAvailableWaterZone, args.MMAvailableWaterLKG, args.PercentWaterUsedPerDay).hydrologyGrid;
+            newlyGeneratedGrid = GridHydrology_Manager.CloneAndConvertToHydrologyGrid(zoneMapGrid, zoneSoilCompositionsAtDepth, args.SelectedHydrologyGrid, args.PercentAvailableWaterZone, args.MMAvailableWaterLKG, args.PercentWaterUsedPerDay).Item1;
             newlyGeneratedGrid.LegendSettings = args.SelectedHydrologyGrid.LegendSettings;
             progressUpdater?.UpdateProgress(1);
 

@@ -83,8 +83,8 @@ namespace CropRecordsPCL.WaterModel
             // The legend limits come from the last evapotranspiration for one zone. This needs a
             // non-null collection, which the per-depth creator shown always returns as null.
             var legendBounds = args.SelectedHydrologyGrid.GetLegendBoundsFromEvapotranspiration(new GetLegendBoundsFromEvapotranspirationArgs { HydrologyGridDepth = args.HydrologyGridDepth, Evapotranspiration = evapotranspirationCollection.GetLastEvapotranspirationForZone(GridHydrology_Manager.ZoneToEvaluate), SoilWaterPropertiesList = evapotranspirationCollection.GetSoilWaterPropertiesForZone(GridHydrology_Manager.ZoneToEvaluate) });
-            var min = legendBounds.BottomOfLegend;
-            var max = legendBounds.TopOfLegend;
+            var min = legendBounds.min;
+            var max = legendBounds.max;
             // Change the color map and the values shown
             finalGrid.LegendSettings.ColorMapRange = new GridColorRange(min, max);
             // Custom limits make the legend use this range instead of the grid's own minimum and

@@ -14,6 +14,11 @@ namespace CropRecordsPCL.GIS.SurferGrid
     /// </summary>
     public static class GridHydrology_Manager
     {
+        /// <summary>
+        /// The zone whose last modelled day sets the legend of a total water grid: the middle zone.
+        /// </summary>
+        public const int ZoneToEvaluate = 5;
+
         public static GridHydrologyStats DetermineHydrologyBounds(this Grid g, HydrologyZoneSoilCompositionsAtDepth zoneDataPoints, HydrologyGridType hydrologyGridType, bool processAs5Pairs)
         {
             // This overload has no zone or available-water arguments, and this grid type needs

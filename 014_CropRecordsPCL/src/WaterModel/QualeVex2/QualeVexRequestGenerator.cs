@@ -307,5 +307,13 @@ namespace CropRecordsPCL.WaterModel.QualeVex2
             }
             return inchDepths;
         }
+
+        /// <summary>
+        /// One entry per inch depth, in the same order as inchDepths.
+        /// </summary>
+        private static List<HydrologyZoneSoilCompositionsAtDepth> GetSoilCompositionsAtDepths(CropRecordsPCL.Models.FieldSoilPropertiesTable fieldSoilPropertiesTable, List<int> inchDepths)
+        {
+            return inchDepths.Select(inchDepth => HydrologyZoneSoilCompositionsAtDepthBuilder.GetHydrologyZoneSoilCompositionsAtDepth(fieldSoilPropertiesTable, inchDepth)).ToList();
+        }
     }
 }

@@ -1,5 +1,6 @@
 using CropRecordsPCL.QualeVex.WeatherDetails.DTO;
 using CropRecordsPCL.Stat;
+using static CropRecordsPCL.SwatConstants;
 
 namespace CropRecordsPCL.QualeVex.WeatherDetails.DTO;
 
