@@ -60,9 +60,36 @@ public class CurveNumberModel
     }
 
     /// <summary>
-    /// Nothing shown fills this list, so the lookups below depend on it being set elsewhere.
+    /// Runoff curve numbers of cultivated land by hydrologic soil group A to D (USDA NRCS TR-55,
+    /// table 2-2b).
     /// </summary>
-    private List<CurveNumberRow> CurveNumberRows { get; set; }
+    private List<CurveNumberRow> CurveNumberRows { get; set; } =
+    [
+        new(CropSystem.Fallow, SurfaceManagement.BareSoil, Condition.Poor, 77, 86, 91, 94),
+        new(CropSystem.Fallow, SurfaceManagement.BareSoil, Condition.Good, 77, 86, 91, 94),
+        new(CropSystem.Fallow, SurfaceManagement.CropResidue, Condition.Poor, 76, 85, 90, 93),
+        new(CropSystem.Fallow, SurfaceManagement.CropResidue, Condition.Good, 74, 83, 88, 90),
+        new(CropSystem.RowCrops, SurfaceManagement.StraightRow, Condition.Poor, 72, 81, 88, 91),
+        new(CropSystem.RowCrops, SurfaceManagement.StraightRow, Condition.Good, 67, 78, 85, 89),
+        new(CropSystem.RowCrops, SurfaceManagement.StraightRowAndCropResidue, Condition.Poor, 71, 80, 87, 90),
+        new(CropSystem.RowCrops, SurfaceManagement.StraightRowAndCropResidue, Condition.Good, 64, 75, 82, 85),
+        new(CropSystem.RowCrops, SurfaceManagement.Contoured, Condition.Poor, 70, 79, 84, 88),
+        new(CropSystem.RowCrops, SurfaceManagement.Contoured, Condition.Good, 65, 75, 82, 86),
+        new(CropSystem.RowCrops, SurfaceManagement.ContouredAndCropResidue, Condition.Poor, 69, 78, 83, 87),
+        new(CropSystem.RowCrops, SurfaceManagement.ContouredAndCropResidue, Condition.Good, 64, 74, 81, 85),
+        new(CropSystem.SmallGrain, SurfaceManagement.StraightRow, Condition.Poor, 65, 76, 84, 88),
+        new(CropSystem.SmallGrain, SurfaceManagement.StraightRow, Condition.Good, 63, 75, 83, 87),
+        new(CropSystem.SmallGrain, SurfaceManagement.StraightRowAndCropResidue, Condition.Poor, 64, 75, 83, 86),
+        new(CropSystem.SmallGrain, SurfaceManagement.StraightRowAndCropResidue, Condition.Good, 60, 72, 80, 84),
+        new(CropSystem.SmallGrain, SurfaceManagement.Contoured, Condition.Poor, 63, 74, 82, 85),
+        new(CropSystem.SmallGrain, SurfaceManagement.Contoured, Condition.Good, 61, 73, 81, 84),
+        new(CropSystem.SmallGrain, SurfaceManagement.ContouredAndCropResidue, Condition.Poor, 62, 73, 81, 84),
+        new(CropSystem.SmallGrain, SurfaceManagement.ContouredAndCropResidue, Condition.Good, 60, 72, 80, 83),
+        new(CropSystem.CloseSeededOrBroadcastLegumes, SurfaceManagement.StraightRow, Condition.Poor, 66, 77, 85, 89),
+        new(CropSystem.CloseSeededOrBroadcastLegumes, SurfaceManagement.StraightRow, Condition.Good, 58, 72, 81, 85),
+        new(CropSystem.CloseSeededOrBroadcastLegumes, SurfaceManagement.Contoured, Condition.Poor, 64, 75, 83, 85),
+        new(CropSystem.CloseSeededOrBroadcastLegumes, SurfaceManagement.Contoured, Condition.Good, 55, 69, 78, 83),
+    ];
 
     public List<string> CroppingSystems()
     {
