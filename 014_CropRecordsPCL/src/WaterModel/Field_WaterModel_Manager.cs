@@ -150,7 +150,7 @@ public class Field_WaterModel_Manager : IField_WaterModel_Manager
         try
         {
             // The depth argument 12 matches the "12 Inches Depth" label above. It only appears in
-            // the file name when the grid type is Depth.
+            // the file name when the grid type is Normal.
             supressingExceptionHydrologyGridSavePath = _hydrologyGridFileNameCalculator.CalculateHydrologyGridFileName(hydrologyGridType, finalGridType, farmingSeasonEnd, farmingSeasonEndHour, 12);
             hydrologyKMZSavePath = _hydrologyMapsGenerator.CalculateHydrologyKMZFileNameFromGridFilePath(supressingExceptionHydrologyGridSavePath);
         }

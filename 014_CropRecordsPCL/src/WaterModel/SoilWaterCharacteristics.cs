@@ -7,11 +7,11 @@ namespace CropRecordsPCL.WaterModel
     public class SoilWaterCharacteristics
     {
         /// <summary>
-        /// wilting point as percentage, e.g. 15.09 for 15.09%
+        /// wilting point as a fraction of volume, e.g. 0.1509 for 15.09%
         /// </summary>
         public double WiltingPoint { get; set; } = double.MinValue;
         /// <summary>
-        /// field capacity as percentage, e.g. 32.30 for 32.30%
+        /// field capacity as a fraction of volume, e.g. 0.3230 for 32.30%
         /// </summary>
         public double FieldCapacity { get; set; } = double.MinValue;
         public double Saturation { get; set; } = double.MinValue;
