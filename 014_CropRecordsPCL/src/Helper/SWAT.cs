@@ -46,7 +46,7 @@ public static class SWAT
     {
         // The source array is flat with four bytes per colour; only the first three are read as
         // red, green and blue, and a trailing partial group is dropped.
-        var swatMapColors = GIS.SurferGrid.SwatColorMap.GetColorMapColors();
+        var swatMapColors = CropRecordsPCL.GIS.SurferGrid.SwatColorMap.GetColorMapColors();
         var zoneColors = new SKColor[swatMapColors.Length / 4];
         for (var i = 0; i < swatMapColors.Length / 4; i++)
             zoneColors[i] = new SKColor(swatMapColors[i * 4], swatMapColors[i * 4 + 1], swatMapColors[i * 4 + 2]);
@@ -69,7 +69,7 @@ public static class SWAT
         return new SRVectorD3 { X = color.Red / 255d, Y = color.Green / 255d, Z = color.Blue / 255d };
     }
 
-    public static int GetSWATZoneFromColor(SKColor color)
+    public static int GetSWATZoneFromColor(this SKColor color)
     {
         // Fully transparent pixels are never assigned to a zone, whatever their RGB.
         if (color.Alpha == 0) return 0;

@@ -5,7 +5,7 @@ namespace CropRecordsPCL.Helper
 {
 
 
-    public class SkiaSharpColors_Helper
+    public static class SkiaSharpColors_Helper
     {
         /// <summary>
         /// Null and empty input both give null rather than an empty array; SKColor.Parse throws on
@@ -34,7 +34,7 @@ namespace CropRecordsPCL.Helper
             return results;
         }
 
-        public static SKColor FromWebSnapColor(string webSnapColor)
+        public static SKColor FromWebSnapColor(this string webSnapColor)
         {
             int thisInt = 0;
             // Text that doesn't parse becomes 0, which gives black.
@@ -43,7 +43,7 @@ namespace CropRecordsPCL.Helper
         }
 
         // Used for getting the SKColor from WebSnap's Int32 / ARGB /Little Endian format for colors
-        public static SKColor FromWebSnapColor(int webSnapColor)
+        public static SKColor FromWebSnapColor(this int webSnapColor)
         {
             var bytes = BitConverter.GetBytes(webSnapColor);
             // On little-endian hardware bytes[0] is the lowest byte, so 0x00FF8040 becomes red

@@ -30,7 +30,7 @@ namespace CropRecordsPCL.SwatMaps
             if (cropYearAndYieldGrids.Count <= 2) { return generateYppResult; }
             var grids = GetListOfNormalizedYieldMapGrids(cropYearAndYieldGrids);
             // The years are averaged with blurring on, as the variable name marks.
-            var averageYieldsBlurred = grids.AverageGrids(true);
+            var averageYieldsBlurred = GridsAverager.AverageGrids(grids, true);
             averageYieldsBlurred.DecimalPrecision = 2;
             averageYieldsBlurred.Units = "bu/Ac";
             // Uses fixed thematic ranges, so the colours match the ten bands of the multi-year

@@ -56,7 +56,7 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
             MapSupplementaryText = args.MapSupplementaryText;
 
             // ColorMapTable stays null when the colour map is Undefined.
-            ColorMapTable = args.LegendSettings.ColorMap != CrColorMap.Undefined
+            ColorMapTable = args.LegendSettings.ColorMap != GridColorMapTypes.Unknown
                 ? new ColorMapTable(args.LegendSettings.ColorMap)
                 : null;
         }

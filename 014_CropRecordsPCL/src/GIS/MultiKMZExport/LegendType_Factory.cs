@@ -63,7 +63,7 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
             else if (args.ForceColorLegend == "ManuallyPaintColorSchemeFromGDWWithFiveAnnotations")
             {
                 //Some CottonCAM printouts are being assigned this LegendType. It's good to have the rainbow look. But we'd like it to be our proper colors.
-                if (args.LegendSettings.ColorMap.Equals("CustomElnoRexBrownToGreen")) return new LegendType_ElnoRex10EqualIntervals(args);
+                if (args.LegendSettings.ColorMap == GridColorMapTypes.CustomElnoRexBrownToGreen) return new LegendType_ElnoRex10EqualIntervals(args);
                 else return new LegendType_FiveMarkingsRainbowManuallyPaintColorSchemeFromGDWFiveAnnotations(args, null, true);
             }
             else if (args.ForceColorLegend == "ManuallyPaintColorSchemeFromGDWWithThreeAnnotations") return new LegendType_ManuallyPaintColorSchemeFromGDWWithThreeAnnotations(args, string.Empty, true);
@@ -121,9 +121,7 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
                 // "nir" is matched anywhere in the full path. This runs before the "om map" and
                 // "organic matter" tests, so a name containing both reaches this branch.
                 args.LegendTitle = "NIR";
-                // onlyNirValues: true is what separates this from the organic matter branch below.
-                // Both use the same legend class.
-                return new LegendType_OMWhiteToBlack5markingsWhiteBorderLowMedHigh(args, onlyNirValues: true);
+                return new LegendType_OMWhiteToBlack5markingsWhiteBorderLowMedHigh(args, true);
             }
             else if (args.FileName.ToLower().Contains("om map") || args.FileName.ToLower().Contains("organic matter"))
             {

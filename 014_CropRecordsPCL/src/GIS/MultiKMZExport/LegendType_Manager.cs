@@ -13,7 +13,7 @@ public static class LegendType_Manager
     /// </summary>
     public static void SetLegendMaxMin(this LegendType lt, CreateLegendTypeArgs args)
     {
-        if (args.LegendSettings.ColorMapMode == ColorMapMode.RasterMinMax)
+        if (args.LegendSettings.ColorMapMode == GridColorMapMode.UseGridData)
         {
             lt.SetLegendMaxMinToGridMaxMin(args.RasterFileSet);
         }

@@ -1,4 +1,5 @@
 using CropRecordsPCL.Helper;
+using RenraTec.GIS.SurferGrid;
 
 namespace CropRecordsPCL.GIS.SurferGrid
 {

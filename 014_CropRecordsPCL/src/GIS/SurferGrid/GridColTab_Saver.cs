@@ -118,7 +118,7 @@ public static class GridColTab_Saver
     private static void CalculateAndSaveElnoRexBrownToGreenEqualIntervalColTab(Grid grd, string filename)
     {
         var gridThematicRange = new ElnoRexEqualIntervalGridThematicRange();
-        if (grd.LegendSettings.ColorMapMode == ColorMapMode.Auto)
+        if (grd.LegendSettings.ColorMapMode == GridColorMapMode.UseGridData)
         {
             var values = grd.Points
                 .Where(t => GridNullValues.IsNullValueForThisGrid(grd, t.Value) == false)

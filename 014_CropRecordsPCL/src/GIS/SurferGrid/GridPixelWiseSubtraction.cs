@@ -1,3 +1,5 @@
+using RenraTec.GIS.SurferGrid;
+
 namespace CropRecordsPCL.GIS.SurferGrid;
 
 public static class GridPixelWiseSubtraction
@@ -21,7 +23,7 @@ public static class GridPixelWiseSubtraction
             // When sizes differ, the zone raster is rebuilt on this grid's row and column count so
             // that indexes line up cell for cell.
             lookupTableZoneGrid = GridToGridRasterConverter.MakeGridRaster(
-                grid.MakeGridWithThisManyRowsAndColumnsFromThisOtherOne(gridOfZones)
+                GridMakers.MakeGridWithThisManyRowsAndColumnsFromThisOtherOne(grid, gridOfZones)
             );
         }
         // Loop bounds are the smaller of the two grids in each direction, so cells outside the
@@ -63,7 +65,7 @@ public static class GridPixelWiseSubtraction
             }
         }
 
-        var retval = grid.PutGridPointArrayBackIntoCloneOfThisGrid(lookupTableGridResult);
+        var retval = GridMakers.PutGridPointArrayBackIntoCloneOfThisGrid(grid, lookupTableGridResult);
         
         return retval;
     }

@@ -450,7 +450,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
 
                 // Points with no yield get a fixed marker value instead of a profit. They are left
                 // out of the low/high tracking so they don't stretch the colour ranges.
-                if (GIS.SurferGrid.GridNullValues.IsNullValueForThisGrid(yieldMapGrid, point.Value))
+                if (RenraTec.GIS.SurferGrid.GridNullValues.IsNullValueForThisGrid(yieldMapGrid, point.Value))
                 {
                     profit = 1.701410009187828e+38;
                 }
@@ -505,7 +505,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
 
                 double swatValue = swatRaster[rasterX, rasterY];
 
-                if (GIS.SurferGrid.GridNullValues.IsNullValueForThisGrid(swatMapGrid, (float)swatValue))
+                if (RenraTec.GIS.SurferGrid.GridNullValues.IsNullValueForThisGrid(swatMapGrid, (float)swatValue))
                 {
                     return 0.0;
                 }
@@ -679,7 +679,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
 
                 // Null SWAT pixels get the same marker as null yield pixels and are left out of
                 // low/high.
-                if (GIS.SurferGrid.GridNullValues.IsNullValueForThisGrid(swatMapGrid, swatPoint.Value))
+                if (RenraTec.GIS.SurferGrid.GridNullValues.IsNullValueForThisGrid(swatMapGrid, swatPoint.Value))
                 {
                     profit = 1.701410009187828e+38;
                 }

@@ -25,13 +25,13 @@ namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges
             double[] wg = grid.Points.Where(t => !GridNullValues.IsNullValueForThisGrid(grid, t.Value)).Select(s => s.Value).ToArray();
             var rdc = new GridDataSorted(ref wg);
 
-            var contentLayerGridColTabColorMap = colorMapName == GridColorMapTypes.None
+            var contentLayerGridColTabColorMap = colorMapName == GridColorMapTypes.Unknown
                 ? GridColTabColorMap_Manager.GetGridColTabColorMapByName(grid.LegendSettings.ColorMap)
                 : GridColTabColorMap_Manager.GetGridColTabColorMapByName(colorMapName);
 
             var gridThematicRange = GridColTabColorMapToThemeRanges.GetThematicRange(contentLayerGridColTabColorMap, numberOfRanges);
 
-            if (grid.LegendSettings.ColorMapMode == GridColorMode.DataRange)
+            if (grid.LegendSettings.ColorMapMode == GridColorMapMode.UseGridData)
                 gridThematicRange.CalculateBucketLimits(thematicRangeType, rdc, clampMinToZero);
             else
                 gridThematicRange.CalculateBucketLimits(thematicRangeType, grid.LegendSettings.ColorMapRange, clampMinToZero);

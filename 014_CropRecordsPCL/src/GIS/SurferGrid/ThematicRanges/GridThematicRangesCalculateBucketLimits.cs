@@ -13,7 +13,7 @@ namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges
         public static bool CalculateBucketLimitsForThematicRangeType(this GridThematicRange gridThematicRange,
             ThematicRangeType thematicRangeType, Grid grid, bool clampMinToZero)
         {
-            if (grid.LegendSettings.ColorMapMode == GridColorMode.DataRange)
+            if (grid.LegendSettings.ColorMapMode == GridColorMapMode.UseGridData)
             {
                 double[] wg = grid.Points.Where(t => !GridNullValues.IsNullValueForThisGrid(grid, t.Value)).Select(s => s.Value).ToArray();
                 if (wg.Length == 0) return false;
@@ -27,7 +27,7 @@ namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges
         }
 
         public static void CalculateBucketLimits(this GridThematicRange gridThematicRange,
-            ThematicRangeType thematicRangeType, GridDataSorted gridDataSorted, bool clampMinToZero)
+            ThematicRangeType thematicRangeType, GridDataSorted gridDataSorted, bool clampMinToZero = false)
         {
             var bucketLimitsCalculator =
                 BucketLimitsCalculatorFactory.GetBucketLimitsCalculator(thematicRangeType, clampMinToZero);
@@ -42,7 +42,7 @@ namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges
         /// and EqualArea throw when given only a colour range.
         /// </summary>
         public static GridThematicRange CalculateBucketLimits(this GridThematicRange gridThematicRange,
-            ThematicRangeType thematicRangeType, GridColorRange gridColorRange, bool clampMinToZero)
+            ThematicRangeType thematicRangeType, GridColorRange gridColorRange, bool clampMinToZero = false)
         {
             var bucketLimitsCalculator =
                 BucketLimitsCalculatorFactory.GetBucketLimitsCalculator(thematicRangeType, clampMinToZero);
