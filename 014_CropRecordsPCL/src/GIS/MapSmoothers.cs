@@ -140,6 +140,11 @@ namespace CropRecordsPCL.GIS
                         coreMapValue = coreMapValue.Equals(T.Zero) ? inputMap[centerIndex] : coreMapValue;
                         outputMap[centerIndex] = inputMap[centerIndex] * (T.One - margin) + coreMapValue * margin;
                     }
+                    else
+                    {
+                        // A cell of weight 0 (the core, or beyond the fringe) keeps its input.
+                        outputMap[centerIndex] = inputMap[centerIndex];
+                    }
                 }
             });
 

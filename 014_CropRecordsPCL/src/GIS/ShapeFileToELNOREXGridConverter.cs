@@ -68,7 +68,7 @@ public class ShapeFileToElnoRexGridConverter
 
             // A cell is interpolated only when it has elevation data and its mask pixel is white;
             // every other cell becomes NaN.
-            if (elevationGridPoints[y * elevationGrid.Nx + x] != NullValuesManager.NoDataFloat && imageMaskPixels[y * elevationGrid.Nx + x] == SKColors.White)
+            if (elevationGridPoints[y * elevationGrid.Nx + x] != Utils.NullValueFloat() && imageMaskPixels[y * elevationGrid.Nx + x] == SKColors.White)
             {
                 // Check cache first
                 if (!triangleCache.TryGetValue((thisPointE, thisPointN), out var triangle))

@@ -88,7 +88,7 @@ namespace CropRecordsPCL.Helper
             }
             else
             {
-                throw new Exception(CPLogging.TimeStamped.StringMessage(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodInfo.GetCurrentMethod().Name + ": Couldn't parse the date time passed string OK. Passed dt string of " + dtString));
+                throw new Exception(TimeStamped.StringMessage(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodInfo.GetCurrentMethod().Name + ": Couldn't parse the date time passed string OK. Passed dt string of " + dtString));
             }
 
         }
@@ -117,7 +117,7 @@ namespace CropRecordsPCL.Helper
 			}
 			else
 			{
-				throw new Exception(CPLogging.TimeStamped.StringMessage(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodInfo.GetCurrentMethod().Name + ": Couldn't parse the date time passed string OK. Passed dt string of " + dtString));
+				throw new Exception(TimeStamped.StringMessage(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodInfo.GetCurrentMethod().Name + ": Couldn't parse the date time passed string OK. Passed dt string of " + dtString));
 			}
 
 		}
@@ -152,7 +152,7 @@ namespace CropRecordsPCL.Helper
             }
             else
             {
-                throw new Exception(CPLogging.TimeStamped.StringMessage(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodInfo.GetCurrentMethod().Name + ": Couldn't parse the date time passed from PostgreSQL OK. Passed dt string of " + dtString));
+                throw new Exception(TimeStamped.StringMessage(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodInfo.GetCurrentMethod().Name + ": Couldn't parse the date time passed from PostgreSQL OK. Passed dt string of " + dtString));
             }
         }
 

@@ -14,7 +14,6 @@ using System.IO;
 using System.IO.Compression;
 using SkiaSharp;
 using CropRecordsPCL.Models.ElnoRex;
-using NetTopologySuite.Shapes;
 using System.Numerics;
 using TriangleNet;
 using TriangleNet.Topology;

@@ -94,7 +94,7 @@ namespace CropRecordsPCL.GIS.ElnoRex
                         {
                             // An image spacing of 0 is read as 65 feet; the feet value is then
                             // turned into metres.
-                            var imageSpacing = currCameraImage.ImageSpacing == 0 ? 65 : currCameraImage.ImageSpacing;
+                            double imageSpacing = currCameraImage.ImageSpacing == 0 ? 65 : currCameraImage.ImageSpacing;
                             imageSpacing = UnitConversion.ConvertUnits(imageSpacing, "feet", "m");               
                             ElnoRexImageSet imgSet = new(currCameraImage.ElnoRexImageID, imageHashMaybe, maxDistanceBetweenImages, imageSpacing);
                             imageSets.Add(imgSet);

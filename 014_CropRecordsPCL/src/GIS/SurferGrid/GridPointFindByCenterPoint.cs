@@ -12,7 +12,7 @@ public static class GridPointFindByCenterPoint
     /// meter units the radius is used as is. For overlay, the box is half of one cell.
     /// </summary>
     public static List<GridPoint> FindPointsByCenterPointWithinThisDistanceOrPixels(
-        GridPoint p,
+        this GridPoint p,
         double xRadius,
         double yRadius,
         string units,

@@ -9,7 +9,7 @@ public static class GeometryTransformer
     /// ring is transformed separately, so a transform that maps equal points to equal points keeps
     /// the rings closed.
     /// </summary>
-    public static Geometry TransformCoordinates(Geometry geometry, Func<Coordinate, Coordinate> transform)
+    public static Geometry TransformCoordinates(this Geometry geometry, Func<Coordinate, Coordinate> transform)
     {
         if (geometry == null)
             throw new ArgumentNullException(nameof(geometry));
