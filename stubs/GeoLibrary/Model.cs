@@ -158,6 +158,8 @@ namespace GeoLibrary.Model
         public LineString(IEnumerable<Point> points) : base(points)
         {
         }
+
+        public IEnumerable<Point> Coordinates => this;
     }
 
     public class Polygon : Geometry

@@ -367,12 +367,12 @@ public static class ElnoRex3DHelper
                         //draw active image marker
                         canvas.DrawRect(position.X - 1.5f, position.Y - 1.5f, 3, 3, grayPaint);
                     }
-                    else if (images[i].FileSize == 0)
+                    else if (images[i] is ElnoRexImageBase { FileSize: 0 })
                     {
                         //nir
                         canvas.DrawRect(position.X - 1.5f, position.Y - 1.5f, 3, 3, cyanPaint);
                     }
-                    else if (images[i].FileSize == 2)
+                    else if (images[i] is ElnoRexImageBase { FileSize: 2 })
                     {
                         //IOT
                         canvas.DrawRect(position.X - 1.5f, position.Y - 1.5f, 3, 3, redPaint);
@@ -401,12 +401,12 @@ public static class ElnoRex3DHelper
                         //draw active image marker
                         target.SetPixel(x, y, SKColors.White);
                     }
-                    else if (images[i].FileSize == 0)
+                    else if (images[i] is ElnoRexImageBase { FileSize: 0 })
                     {
                         //nir
                         target.SetPixel(x, y, new SKColor(0, 255, 255));
                     }
-                    else if (images[i].FileSize == 2)
+                    else if (images[i] is ElnoRexImageBase { FileSize: 2 })
                     {
                         //IOT
                         target.SetPixel(x, y, SKColors.Red);

@@ -6,6 +6,11 @@ namespace CropRecordsPCL.GIS
     /// </summary>
     public class CRTilePosition
     {
+        /// <summary>
+        /// The width (and height) of a map tile image in pixels.
+        /// </summary>
+        public const int ImageWidth = 256;
+
         public CRTilePosition() { }
         public CRTilePosition(double x, double y, int z)
         {

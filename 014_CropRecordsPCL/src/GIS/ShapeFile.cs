@@ -6,9 +6,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using GeoLibrary.Model;
 using Newtonsoft.Json;
-using static CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.GIS.SurferGrid;
-using ElreRa.Models;
 
 namespace CropRecordsPCL.GIS
 {

@@ -1,6 +1,5 @@
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Images;
-using static CropRecordsPCL.GIS.KmlColor;
 
 namespace CropRecordsPCL.GIS;
 

@@ -80,7 +80,7 @@ namespace CropRecordsPCL.Helper
 		/// <summary>
 		/// Reverses the byte order, so 0x11223344 becomes 0x44332211.
 		/// </summary>
-		public static int SwapEndianness(int value)
+		public static int SwapEndianness(this int value)
 		{
 			var b1 = (value >> 0) & 0xff;
 			var b2 = (value >> 8) & 0xff;

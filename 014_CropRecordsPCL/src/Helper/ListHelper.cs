@@ -1,7 +1,6 @@
 using CropRecordsPCL.GIS;
 using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
-using static CropRecordsPCL.GIS.ESRIWellKnownText;
 
 namespace CropRecordsPCL.Helper;
 

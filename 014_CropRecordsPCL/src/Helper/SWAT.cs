@@ -96,7 +96,7 @@ public static class SWAT
         return closestZone;
     }
 
-    public static bool IsSwatMapOrZoneMapName(string filePath)
+    public static bool IsSwatMapOrZoneMapName(this string filePath)
     {
         if (filePath == null) return false;
         var name = Path.GetFileName(filePath);

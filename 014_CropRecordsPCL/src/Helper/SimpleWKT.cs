@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using GeoLibrary.Model;
 using System.Text.RegularExpressions;
-using ElreRa.Models;
 
 
 

@@ -42,7 +42,7 @@ public class TemporaryFilesFolders
         // On platforms other than these, tempFolder stays empty and the existence check below runs
         // on an empty path.
         if (OperatingSystem.IsWindows()) tempFolder = tempFolderName + @"\" + nowString + Guid.NewGuid();
-        if (OperatingSystem.IsLinux() || OperatingSystem.IsOSX() || OperatingSystem.IsAndroid()) tempFolder = tempFolderName + @"/" + nowString + Guid.NewGuid();
+        if (OperatingSystem.IsLinux() || OperatingSystem.IsMacOS() || OperatingSystem.IsAndroid()) tempFolder = tempFolderName + @"/" + nowString + Guid.NewGuid();
 
         if (!Directory.Exists(tempFolderName))
         {

@@ -2,6 +2,7 @@ using CropRecordsPCL.FileSync.FileSyncItem;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.ElnoRex;
 using CropRecordsPCL.GIS.MultiKMZExport;
+using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.ElnoRex;
 using SkiaSharp;
 namespace CropRecordsPCL.TD;
@@ -198,7 +199,7 @@ public class Layer : UrhoSkiaBase
                 LoadLayerFromTiff(image);
                 break;
             case ".grd":
-                var grid = new GrdFile(rasterFilePath, flipNSvalues: true);
+                var grid = new GrdFile(rasterFilePath, true);
                 LoadLayerFromGrd(grid);
                 break;
         }

@@ -568,7 +568,7 @@ namespace CropRecordsPCL.TD
                 // Tiles that fall fully outside the off-screen canvas are skipped.
                 if (quadPositionTrgetRect.IntersectsWith(targetBoundsRect))
                 {
-                    targetCanvas.DrawBitmap(scene[i].Value.Model, quadSKRect);
+                    targetCanvas.DrawBitmap((SKBitmap)scene[i].Value.Model, quadSKRect);
                     targetCanvas.Flush();
                 }
             }

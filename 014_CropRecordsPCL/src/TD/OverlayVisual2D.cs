@@ -22,7 +22,7 @@ namespace CropRecordsPCL.TD
             SKRect quadSKRect = new SKRect(drawOffset.X, drawOffset.Y, drawOffset.X + destImageInfo.Width, drawOffset.Y + destImageInfo.Height);
 
             // Draws nothing useful until Model has been set.
-            target.Canvas.DrawBitmap(Model, quadSKRect, paint);
+            target.Canvas.DrawBitmap((SKBitmap)Model, quadSKRect, paint);
         }
 
         ~OverlayVisual2D()

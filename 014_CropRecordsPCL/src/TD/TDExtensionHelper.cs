@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace CropRecordsPCL.TD
 {
-    public class TDExtensionHelper
+    public static class TDExtensionHelper
     {
         public static class SupportedFileTypes
         {
@@ -70,7 +70,7 @@ namespace CropRecordsPCL.TD
             return FileTypes.TryGetValue(ext, out List<string> fileSetExts) ? fileSetExts : new List<string>();
         }
 
-        public static bool IsSupportedFileType(string path)
+        public static bool IsSupportedFileType(this string path)
         {
             // A trailing .aux or .aux.xml is stripped first, so "map.tif.aux.xml" counts as a tif.
             return FileTypes.ContainsKey(Path.GetExtension(TrimExtraExtensions(path).ToLower()));
@@ -96,37 +96,37 @@ namespace CropRecordsPCL.TD
             return GetFileType(path) == SupportedFileTypes.KMZ;
         }
 
-        public static bool IsShp(string path)
+        public static bool IsShp(this string path)
         {
             return GetFileType(path) == SupportedFileTypes.SHP;
         }
 
-        public static bool IsBmp(string path)
+        public static bool IsBmp(this string path)
         {
             return GetFileType(path) == SupportedFileTypes.BMP;
         }
 
-        public static bool IsTif(string path)
+        public static bool IsTif(this string path)
         {
             return GetFileType(path) == SupportedFileTypes.TIF || GetFileType(path) == SupportedFileTypes.TIFF;
         }
 
-        public static bool IsGrd(string path)
+        public static bool IsGrd(this string path)
         {
             return GetFileType(path) == SupportedFileTypes.GRD;
         }
 
-        public static bool IsDbf(string path)
+        public static bool IsDbf(this string path)
         {
             return GetFileType(path) == SupportedCompanionFileTypes.DBF;
         }
 
-        public static bool IsPeldanexVaf(string path)
+        public static bool IsPeldanexVaf(this string path)
         {
             return GetFileType(path) == SupportedCompanionFileTypes.PELDANEX_VAF;
         }
 
-        public static bool IsColTab(string path)
+        public static bool IsColTab(this string path)
         {
             return GetFileType(path) == SupportedCompanionFileTypes.COL_TAB;
         }
@@ -136,12 +136,12 @@ namespace CropRecordsPCL.TD
             return GetFileType(path) == SupportedCompanionFileTypes.BPW;
         }
 
-        public static bool IsGdw(string path)
+        public static bool IsGdw(this string path)
         {
             return GetFileType(path) == SupportedCompanionFileTypes.GDW;
         }
 
-        public static bool IsKeyholeMarkup(string path)
+        public static bool IsKeyholeMarkup(this string path)
         {
             return IsKml(path) || IsKmz(path);
         }

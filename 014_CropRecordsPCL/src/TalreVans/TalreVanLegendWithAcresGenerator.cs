@@ -30,10 +30,10 @@ namespace CropRecordsPCL.TalreVans
         /// <summary>
         /// Assumes that AcresByZone contains at least ten entries, ordered by zone from 1 to 10.
         /// </summary>
-        public bool GenerateLegendFromTalreVanGrid(TalreVanGrid talreVanGrid, string areaUnit, string filePath)
+        public bool GenerateLegendFromTalreVanGrid(SwatMapGrid talreVanGrid, string areaUnit, string filePath)
         {
             var zoneAcres = new List<double>();
-            var talreVanGridAcresStats = TalreVanGridAcresStatsCalculator.CalculateAcresStats(talreVanGrid);
+            var talreVanGridAcresStats = SwatMapGridAcresStatsCalculator.CalculateAcresStats(talreVanGrid);
             for (int zone = 1; zone <= 10; zone++)
             {
                 zoneAcres.Add(talreVanGridAcresStats.AcresByZone[zone-1].Acres);

@@ -26,10 +26,10 @@ namespace CropRecordsPCL.TalreVans
             return GenerateLegend(zoneAcres, areaUnit, filePath);
         }
 
-        public bool GenerateLegendFromTalreVanGrid(TalreVanGrid talreVanGrid, string areaUnit, string filePath)
+        public bool GenerateLegendFromTalreVanGrid(SwatMapGrid talreVanGrid, string areaUnit, string filePath)
         {
             var zoneAcres = new List<double>();
-            var talreVanGridAcresStats = TalreVanGridAcresStatsCalculator.CalculateAcresStats(talreVanGrid);
+            var talreVanGridAcresStats = SwatMapGridAcresStatsCalculator.CalculateAcresStats(talreVanGrid);
             for (int zone = 1; zone <= 10; zone++)
             {
                 zoneAcres.Add(talreVanGridAcresStats.AcresByZone[zone - 1].Acres);

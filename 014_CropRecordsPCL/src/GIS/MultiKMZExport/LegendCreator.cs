@@ -193,8 +193,8 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
                 // reaches the last colour. A width of zero divides by zero.
                 int cIndex = Convert.ToInt32(Math.Floor((Convert.ToDouble(i) - Convert.ToDouble(xLeft)) /
                                                         Convert.ToDouble(width) * (colorGroups.Count - 1)));
-                SKPoint skPoint1;
-                SKPoint skPoint2;
+                SKPoint skPoint1 = new();
+                SKPoint skPoint2 = new();
 
                 skPoint1.X = i;
                 skPoint1.Y = yLower;

@@ -32,6 +32,6 @@ public class TargetYieldMapSaver
         );
 
         var grdGridFilePath = cau.Path.GetFilePathDevice(grdFilePath).ToString();
-        GridSaver.SaveGridWithGridThematicRange(targetYieldGrid, grdGridFilePath, useIDTran: true, gridThematicRange);
+        GridSaver.SaveGridWithGridThematicRange(targetYieldGrid, grdGridFilePath, true, gridThematicRange);
     }
 }

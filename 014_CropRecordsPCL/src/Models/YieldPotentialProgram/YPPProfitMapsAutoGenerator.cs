@@ -179,7 +179,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
                 GIS.SurferGrid.Grid profitGrid = CalculateProfitGrid(yieldMapGrid, swatMapGrid, cropPrice, flatExpensePerAcre, vrExpensesByZone);
                 GIS.SurferGrid.ThematicRanges.GridThematicRange thematicRange = CreateProfitMapThematicRange(profitGrid);
 
-                SwatMaps.MultiZoneColoredMapLegendWithLabelsGenerator legendGenerator = new SwatMaps.MultiZoneColoredMapLegendWithLabelsGenerator();
+                TalreVans.MultiZoneColoredMapLegendWithLabelsGenerator legendGenerator = new TalreVans.MultiZoneColoredMapLegendWithLabelsGenerator();
                 List<string> values = new List<string>();
                 List<string> zoneLabels = new List<string>();
                 List<SkiaSharp.SKColor> colors = new List<SkiaSharp.SKColor>();
@@ -621,7 +621,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
                 GIS.SurferGrid.Grid profitGrid = CalculateProfitGridFromSwatMap(swatMapGrid, flatExpensePerAcre, vrExpensesByZone);
                 GIS.SurferGrid.ThematicRanges.GridThematicRange thematicRange = CreateProfitMapThematicRange(profitGrid);
 
-                SwatMaps.MultiZoneColoredMapLegendWithLabelsGenerator legendGenerator = new SwatMaps.MultiZoneColoredMapLegendWithLabelsGenerator();
+                TalreVans.MultiZoneColoredMapLegendWithLabelsGenerator legendGenerator = new TalreVans.MultiZoneColoredMapLegendWithLabelsGenerator();
                 List<string> values = new List<string>();
                 List<string> zoneLabels = new List<string>();
                 List<SkiaSharp.SKColor> colors = new List<SkiaSharp.SKColor>();

@@ -6,6 +6,7 @@ using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;
 using CropRecordsPCL.SwatMaps;
+using CropRecordsPCL.TalreVans;
 using static CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages.ICropPlantingSummaryImagesManager;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram;
@@ -96,9 +97,9 @@ public class YPPSwatMapsAutoGeneratorFromSwatMapGrid
         // The acres statistics are computed before the legend is drawn, and the result is not kept
         // here. The legend's acres figures come from the grid passed to the generator.
         SwatMapGridAcresStatsCalculator.CalculateAcresStats(swatMapGrid);
-        var im = new SwatMapLegendWithAcresGenerator2();
+        var im = new TalreVanLegendWithAcresGenerator2();
         // Acres are shown in the field's own unit.
-        im.GenerateLegendFromSwatMapGrid(swatMapGrid, field.AcresUnit, localImageFilePath);
+        im.GenerateLegendFromTalreVanGrid(swatMapGrid, field.AcresUnit, localImageFilePath);
 
         if (File.Exists(localImageFilePath))
         {

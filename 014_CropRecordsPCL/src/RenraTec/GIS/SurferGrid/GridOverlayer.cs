@@ -383,7 +383,7 @@ namespace RenraTec.GIS.SurferGrid
                     continue;
                 }
                 overlapCount++;
-                var myPoints = ThematicRanges.GridCoordinateCalculators.FindPointIn2DArray(originalGridP, maskGrid, lookupTable);
+                var myPoints = CropRecordsPCL.GIS.SurferGrid.ThematicRanges.GridCoordinateCalculators.FindPointIn2DArray(originalGridP, maskGrid, lookupTable);
                 if (myPoints.Count() > 0)
                 {
                     var wa = CalcWAMergeOrOverlay(originalGridP, myPoints, maskGrid);

@@ -5,6 +5,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using RenraTec.Models;
 using CropRecordsPCL;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.SwatMaps;
 
 namespace RenraTec.SwatMaps.MultiYearYieldByZoneChart
 {
@@ -58,7 +60,7 @@ namespace RenraTec.SwatMaps.MultiYearYieldByZoneChart
                 }
 
                 //🔰🔰🔰save🔰🔰🔰
-                RenraTec.Helper.Bitmap_Helper.SaveSKBitmapAsPNG(bitmap, filePath, 100);
+                Bitmap_Helper.SaveSKBitmapAsPNG(bitmap, filePath, 100);
                 return true;
             }
         }
