@@ -57,7 +57,7 @@ public class NutrientMapsZoneRatesLoader
             string p = string.IsNullOrWhiteSpace(nutrientSummary.P_Consolidated) ? string.Empty : string.IsNullOrWhiteSpace(nutrientSummary.P_ConsolidatedSource) ? StringDoubleHelper.LimitDecimals(nutrientSummary.P_Consolidated, 0) : StringDoubleHelper.LimitDecimals(nutrientSummary.P_Consolidated, 0) + " (" + nutrientSummary.P_ConsolidatedSource + ")";
             string k = StringDoubleHelper.LimitDecimals(nutrientSummary.K, 0);
             (double sampleMinDepthIN, double sampleMaxDepthIN) sampleDepthIN = SoilTestHelper.GetSampleDepthInInches(nutrientSummary.SampleDepth, 8d, 24d);
-            double s_lb = NutrientWeightPerAcreCalculator.ConvertNutrientToPounds(nutrientSummary.S_Consolidated, nutrientSummary.S_ConsolidatedUnit, sampleDepthIN.sampleMinDepthIN, sampleDepthIN.sampleMaxDepthIN);
+            string s_lb = NutrientWeightPerAcreCalculator.ConvertNutrientToPounds(nutrientSummary.S_Consolidated, nutrientSummary.S_ConsolidatedUnit, sampleDepthIN.sampleMinDepthIN, sampleDepthIN.sampleMaxDepthIN);
             string s = StringDoubleHelper.LimitDecimals(s_lb, 0);
             string omPercent = StringDoubleHelper.LimitDecimals(nutrientSummary.OMPercent, 1);
             string pH = StringDoubleHelper.LimitDecimals(nutrientSummary.pH, 1);

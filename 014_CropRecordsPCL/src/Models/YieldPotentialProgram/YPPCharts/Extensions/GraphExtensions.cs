@@ -16,13 +16,13 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.Extensions
         /// Drops characters from the end until text plus ellipsis fits. The fitting check is made
         /// on the text with the ellipsis attached.
         /// </summary>
-        public static string TruncateLabel(double maxWidth, string field, string ellipsis, SKPaint textPaint)
+        public static string TruncateLabel(double maxWidth, string field, string ellipsis = "...", SKPaint paint = null)
         {
-            if (textPaint.MeasureText(field) <= maxWidth)
+            if (paint.MeasureText(field) <= maxWidth)
                 return field;
 
             var endPos = field.Length;
-            while (textPaint.MeasureText(field.Substring(0, endPos) + ellipsis) > maxWidth)
+            while (paint.MeasureText(field.Substring(0, endPos) + ellipsis) > maxWidth)
                 endPos--;
 
             return field.Substring(0, endPos) + ellipsis;

@@ -19,7 +19,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.Extensions
         {
             return GraphPaint(SKColors.DimGray, 2.5f);
         }
-        public static SKPaint GraphPaint(SKColor textColor, float strokeWidth)
+        public static SKPaint GraphPaint(SKColor textColor, float strokeWidth = 2.5f)
         {
             return new SKPaint
             {
@@ -48,14 +48,14 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.Extensions
         {
             return TextPaint(16, SKColors.Black, SKTextAlign.Center);
         }
-        public static SKPaint TextPaint(int textSize, SKColor textColor, SKTextAlign textAlign)
+        public static SKPaint TextPaint(int size, SKColor? color = null, SKTextAlign textAlign = SKTextAlign.Left)
         {
             return new SKPaint
             {
                 IsAntialias = true,
                 TextAlign = textAlign,
-                TextSize = textSize,
-                Color = textColor,
+                TextSize = size,
+                Color = color ?? SKColors.Black,
                 Typeface = SKTypeface.FromFamilyName("Arial", SKFontStyleWeight.Bold, SKFontStyleWidth.Normal, SKFontStyleSlant.Upright)
             };
         }

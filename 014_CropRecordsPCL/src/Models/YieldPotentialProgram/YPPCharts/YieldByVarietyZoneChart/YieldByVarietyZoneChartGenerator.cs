@@ -45,7 +45,7 @@ public class YieldByVarietyZoneChartGenerator
 
         double min = data.Data.Min(kvp => kvp.Value.Min(x => x.YieldAverage));
         double max = data.Data.Max(kvp => kvp.Value.Max(x => x.YieldAverage));
-        double yInterval = max.GetYAxisInterval();
+        double yInterval = GraphExtensions.GetYAxisInterval(max);
         // Rounds the axis range outward to whole intervals. For example, with an interval of 10,
         // 43 to 87 becomes 40 to 90.
         min = Math.Floor(min / yInterval) * yInterval;
