@@ -1,5 +1,6 @@
 using CropRecordsPCL.Helper;
 using RenraTec.GIS.SurferGrid;
+using CropRecordsSwatMapsVectorized;
 
 namespace CropRecordsPCL.GIS.SurferGrid
 {
@@ -25,7 +26,7 @@ namespace CropRecordsPCL.GIS.SurferGrid
 			TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
 				System.Reflection.MethodBase.GetCurrentMethod().Name +
 				": Before replacing values of this grid...");
-			answerGrid.PrintInfoAboutGrid();
+			GridPrintInfo.PrintInfoAboutGrid(answerGrid);
 			foreach (var point in answerGrid.Points)
 			{
 				if (answerGrid.IsNullValueForThisGrid(point.Value))
@@ -42,7 +43,7 @@ namespace CropRecordsPCL.GIS.SurferGrid
 			TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
 				System.Reflection.MethodBase.GetCurrentMethod().Name +
 				": After replacing values of this grid...");
-			answerGrid.PrintInfoAboutGrid();
+			GridPrintInfo.PrintInfoAboutGrid(answerGrid);
 			return answerGrid;
 		}
 	}

@@ -1,0 +1,69 @@
+using System.IO.Compression;
+using System.Xml.Linq;
+using CropRecordsPCL.GIS.MultiKMZExport;
+using CropRecordsPCL.GIS.SurferGrid;
+using SkiaSharp;
+
+namespace JalmeDor.Tests.Core;
+
+public class MultiKmzExportTests
+{
+    [Fact]
+    public void GridExportedAsKmzHoldsTheKmlAndItsOverlay()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "kmz-" + Guid.NewGuid());
+        Directory.CreateDirectory(folder);
+        try
+        {
+            // A 20 x 20 grid of 10 m cells in UTM zone 13N, its values rising from west to east.
+            var grid = GridCreator.CreateGrid<Grid>();
+            grid.XCols = 20;
+            grid.YRows = 20;
+            grid.Xlo = 500000;
+            grid.Xhi = 500200;
+            grid.Ylo = 5600000;
+            grid.Yhi = 5600200;
+            for (int y = 0; y < grid.YRows; y++)
+            {
+                for (int x = 0; x < grid.XCols; x++)
+                {
+                    grid.Points.Add(new GridPoint(grid.Xlo + x * 10 + 5, grid.Yhi - y * 10 - 5, x, x, x, y, 5, 5));
+                }
+            }
+            grid.SaveGrid(Path.Combine(folder, "FieldElevation.grd"));
+
+            // Joined as the multi-KMZ export does it: the grid file, its point fabric in the chosen
+            // UTM zone, then the KMZ.
+            var gridFile = new GrdFile(folder, "FieldElevation.grd", "");
+            Assert.True(gridFile.CreatePointFabric());
+            gridFile.pointfabric.LoadUTM(13, true);
+            bool utmIsCorrect = gridFile.pointfabric.IsSuppliedUTMCorrectForThisGrid(13, true);
+            KMZCreator.CreateKmz(gridFile, folder, true, "", new GridLegendSettings(), "", "Rainbow", "Elevation",
+                utmIsCorrect, utmIsCorrect ? 0 : 13, null);
+
+            string kmzPath = Path.Combine(folder, gridFile.DestinationFileName + ".kmz");
+            using var kmz = ZipFile.OpenRead(kmzPath);
+            var kmlEntry = kmz.Entries.Single(e => e.FullName == "doc.kml");
+            XNamespace ns = "http://earth.google.com/kml/2.1";
+            var kml = XDocument.Load(kmlEntry.Open());
+            var overlay = kml.Descendants(ns + "GroundOverlay").Single();
+            string href = overlay.Element(ns + "Icon")!.Element(ns + "href")!.Value.Replace('\\', '/');
+            var box = overlay.Element(ns + "LatLonBox")!;
+            double north = double.Parse(box.Element(ns + "north")!.Value, System.Globalization.CultureInfo.InvariantCulture);
+            double south = double.Parse(box.Element(ns + "south")!.Value, System.Globalization.CultureInfo.InvariantCulture);
+            Assert.InRange(south, 50.5, 50.6);
+            Assert.True(north > south);
+
+            var imageEntry = kmz.Entries.Single(e => e.FullName.Replace('\\', '/') == href);
+            using var imageStream = new MemoryStream();
+            imageEntry.Open().CopyTo(imageStream);
+            using var image = SKBitmap.Decode(imageStream.ToArray());
+            Assert.NotNull(image);
+            Assert.Contains(image.Pixels, p => p.Alpha > 0);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+}
