@@ -1,5 +1,3 @@
-using RtfPipe;
-
 namespace CropRecordsPCL.GIS.SwatMaps;
 
 public static class SwatZones0to254ZoneLimitsFinder
@@ -9,7 +7,14 @@ public static class SwatZones0to254ZoneLimitsFinder
     /// </summary>
     public static int FindMinIndexForZone(this SwatZones0to254 swatZones0To254, int zoneNumber)
     {
-        return swatZones0To254.IndexOf(t => t.Value == zoneNumber);
+        for (int i = 0; i < swatZones0To254.Count; i++)
+        {
+            if (swatZones0To254[i].Value == zoneNumber)
+            {
+                return i;
+            }
+        }
+        return -1;
     }
     public static int FindMaxIndexForZone(this SwatZones0to254 swatZones0To254, int zoneNumber)
     {
