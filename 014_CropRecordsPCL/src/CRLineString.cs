@@ -71,7 +71,7 @@ namespace CropRecordsPCL
                 SRVector2 point = GeometryHelperGeneric.GetUVAtRealWorldPosition(Points[i].X, Points[i].Y, false,
                                                                                  targetLatitudeNorth, targetLatitudeSouth,
                                                                                  targetLongitudeWest, targetLongitudeEast,
-                                                                                 false, 0.0f, false);
+                                                                                 false, 0, false);
                 // For example, with U 0.5, width 200 and scale 2, X becomes 50, which is 100
                 // pixels once scaled.
                 SKPoint skPoint = new SKPoint(point.X * targetWidth / (float)scaleFactor.X, point.Y * targetHeight / (float)scaleFactor.Y);

@@ -217,7 +217,7 @@ namespace CropRecordsPCL
                     SRVector2 point = GeometryHelperGeneric.GetUVAtRealWorldPosition(polygon.Points[i].X, polygon.Points[i].Y, false,
                                                                                      targetLatitudeNorth, targetLatitudeSouth,
                                                                                      targetLongitudeWest, targetLongitudeEast,
-                                                                                     false, 0.0f, false);
+                                                                                     false, 0, false);
                     SKPoint skPoint = new SKPoint(point.X * targetWidth / (float)scaleFactor.X, point.Y * targetHeight / (float)scaleFactor.Y);
                     if (i == 0)
                     {

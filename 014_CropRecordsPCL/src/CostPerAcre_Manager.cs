@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Fertilizer;
 using CropRecordsPCL.Models.Fertilizer.Blend;
+using CropRecordsPCL.Models.Farm.Farm;
 using System;
 
 namespace CropRecordsPCL
@@ -31,7 +32,7 @@ namespace CropRecordsPCL
 		{
 			// The farm's area unit decides whether the fertilizer quantity is expressed in metric
 			// units.
-			bool isMetric = farm.AcresUnit.IsMetric();
+			bool isMetric = farm.IsMetric();
 			var quantityPerArea = new QuantityPerArea();
 			QuantityPerArea_Manager.FromFertilizer(quantityPerArea, fertilizer, rate, isMetric);
 			var pricePerQuantity = pricePerQuantityCache != null ? pricePerQuantityCache.FetchForFertilizer(fertilizer, farm, cropYear, applicationPeriod) : fertilizer.PricePerUnit(farm, cropYear, applicationPeriod);

@@ -768,7 +768,7 @@ namespace CropRecordsPCL
             {
                 public enum ShapefileFormat
                 {
-                    BoxPolygons = 0x1, ContourPolygons = 0x2
+                    BoxPolygons = 0x1, ContourPolygons = 0x2, ShapefileSprayer = 0x4, MapShot = 0x8
                 }
 
                 /// <summary>
@@ -779,6 +779,8 @@ namespace CropRecordsPCL
                 {
                     { ShapefileFormat.BoxPolygons, "Box Polygons" },
                     { ShapefileFormat.ContourPolygons, "Contour Polygons" },
+                    { ShapefileFormat.ShapefileSprayer, "Shapefile Sprayer" },
+                    { ShapefileFormat.MapShot, "MapShot" },
                 };
 
                 /// <summary>
@@ -799,7 +801,9 @@ namespace CropRecordsPCL
                     (new HashSet<ShapefileFormat>
                     {
                         ShapefileFormat.BoxPolygons,
-                        ShapefileFormat.ContourPolygons
+                        ShapefileFormat.ContourPolygons,
+                        ShapefileFormat.ShapefileSprayer,
+                        ShapefileFormat.MapShot
                     }).ToFrozenSet();
 
                 public static System.Collections.Frozen.FrozenSet<string> AllExportTypeNames = Names.Values.ToList().ToFrozenSet();
@@ -814,7 +818,8 @@ namespace CropRecordsPCL
                 [Flags]
                 public enum ExportFormat
                 {
-                    Shapefile = 0x1, Taskdata = 0x2, GRX = 0x4, ZynxXML = 0x8, Other = 0x10
+                    Shapefile = 0x1, Taskdata = 0x2, GRX = 0x4, ZynxXML = 0x8, Other = 0x10,
+                    Csv = 0x20, Sst = 0x40, Pbf = 0x80, Mipf = 0x100, AGNav = 0x200
                 }
 
                 public static string ExportFormatName(ExportFormat format)
@@ -833,7 +838,7 @@ namespace CropRecordsPCL
                 }
 
                 /// <summary>
-                /// Each key is a single power of two: 1, 2, 4, 8, 16.
+                /// Each key is a single power of two: 1, 2, 4, ... 512.
                 /// </summary>
                 public static readonly Dictionary<ExportFormat, string> All = new()
                 {
@@ -841,7 +846,12 @@ namespace CropRecordsPCL
                     { ExportFormat.Taskdata, "Taskdata" },
                     { ExportFormat.GRX, "GRX" },
                     { ExportFormat.ZynxXML, "Zynx XML" },
-                    { ExportFormat.Other, "Other" }
+                    { ExportFormat.Other, "Other" },
+                    { ExportFormat.Csv, "CSV" },
+                    { ExportFormat.Sst, "SST" },
+                    { ExportFormat.Pbf, "PBF" },
+                    { ExportFormat.Mipf, "MIPF" },
+                    { ExportFormat.AGNav, "AGNav" }
                 };
 
                 /// <summary>
@@ -3170,13 +3180,13 @@ Low Delta T (below 2 °C) indicates high humidity or possible temperature invers
                 /// <summary>
                 /// Each grouping pairs its display text with its enum value.
                 /// </summary>
-                public static CropRecordsPCL.Class.DisplayableValue<GroupTypes> CropPlanting = new CropRecordsPCL.Class.DisplayableValue<GroupTypes>("Crop Planting", GroupTypes.CropPlanting);
+                public static RenraTec.Class.DisplayableValue<GroupTypes> CropPlanting = new RenraTec.Class.DisplayableValue<GroupTypes>("Crop Planting", GroupTypes.CropPlanting);
 
-                public static CropRecordsPCL.Class.DisplayableValue<GroupTypes> OperationType = new CropRecordsPCL.Class.DisplayableValue<GroupTypes>("Operation Type", GroupTypes.OperationType);
+                public static RenraTec.Class.DisplayableValue<GroupTypes> OperationType = new RenraTec.Class.DisplayableValue<GroupTypes>("Operation Type", GroupTypes.OperationType);
 
-                public static CropRecordsPCL.Class.DisplayableValue<GroupTypes> Description = new CropRecordsPCL.Class.DisplayableValue<GroupTypes>("Description", GroupTypes.Description);
+                public static RenraTec.Class.DisplayableValue<GroupTypes> Description = new RenraTec.Class.DisplayableValue<GroupTypes>("Description", GroupTypes.Description);
 
-                public static CropRecordsPCL.Class.DisplayableValue<GroupTypes> ExportGroup = new CropRecordsPCL.Class.DisplayableValue<GroupTypes>("Export Group", GroupTypes.ExportGroup);
+                public static RenraTec.Class.DisplayableValue<GroupTypes> ExportGroup = new RenraTec.Class.DisplayableValue<GroupTypes>("Export Group", GroupTypes.ExportGroup);
 
                 public enum GroupTypes
                 {

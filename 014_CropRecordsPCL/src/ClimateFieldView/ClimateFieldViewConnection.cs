@@ -93,7 +93,7 @@ namespace CropRecordsPCL.ClimateFieldView
 			bool retval = false;
 			try
 			{
-				var result = await GetCFVConfiguration2Request.GetCFVConfiguration2(_serverConnection, connectionInfo.CompanyID, includeCRFarms: true).ConfigureAwait(continueOnCapturedContext: true);
+				var result = await GetCFVConfiguration2Request.GetCFVConfiguration2(_serverConnection, connectionInfo.CompanyID, refreshData: true).ConfigureAwait(continueOnCapturedContext: true);
 
 				if (result == null)
 					return false;
@@ -166,7 +166,7 @@ namespace CropRecordsPCL.ClimateFieldView
 				}
 				foreach (var company in result.CropRecordsCompanies)
 				{
-					var cropRecordsCompany = new ClimateFieldView_Configuration_CropRecordsCompany();
+					var cropRecordsCompany = new RenraTec.ClimateFieldView.ClimateFieldView_Configuration_WelteToCompany();
 					cropRecordsCompany.CompanyName = company.CompanyName;
 					cropRecordsCompany.CompanyID = company.CompanyID;
 					Configuration.CropRecordsCompanies.Add(cropRecordsCompany); 
@@ -228,6 +228,6 @@ namespace CropRecordsPCL.ClimateFieldView
 	public class ClimateFieldView_Configuration
 	{
 		public List<ClimateFieldView_Configuration_Org> Organizations { get; set; } = new();
-		public List<ClimateFieldView_Configuration_CropRecordsCompany> CropRecordsCompanies { get; set; } = new();
+		public List<RenraTec.ClimateFieldView.ClimateFieldView_Configuration_WelteToCompany> CropRecordsCompanies { get; set; } = new();
 	}
 }

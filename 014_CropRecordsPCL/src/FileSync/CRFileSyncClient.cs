@@ -225,7 +225,7 @@ namespace CropRecordsPCL.FileSync
             _logger?.LogInformation("Starting FileSync");
             // A sync already in progress makes this return true at once, without waiting for it or
             // starting another.
-            if ((FileSyncStatus.FileSyncStage != FileSyncStage.Idle) && (FileSyncStatus.FileSyncStage != FileSyncStage.SyncComplete))
+            if ((FileSyncStatus.FileSyncStage != FileSyncStage.Stopped) && (FileSyncStatus.FileSyncStage != FileSyncStage.SyncComplete))
             {
                 return true;
             }
@@ -372,7 +372,7 @@ namespace CropRecordsPCL.FileSync
                 {
                     while (true)
                     {
-                        if ((FileSyncStatus.FileSyncStage == FileSyncStage.Idle) || (FileSyncStatus.FileSyncStage == FileSyncStage.SyncComplete))
+                        if ((FileSyncStatus.FileSyncStage == FileSyncStage.Stopped) || (FileSyncStatus.FileSyncStage == FileSyncStage.SyncComplete))
                         {
                             var status = await _fileSyncSavedStatusRepository.Get().ConfigureAwait(false);
                             var fileSyncSetting = await _fileSyncSettingRepository.FileSyncSettings().ConfigureAwait(false);
@@ -417,7 +417,7 @@ namespace CropRecordsPCL.FileSync
 
         public async Task StopFileSync()
         {
-            if (FileSyncStatus.FileSyncStage == FileSyncStage.Idle)
+            if (FileSyncStatus.FileSyncStage == FileSyncStage.Stopped)
             {
                 return;
             }
@@ -449,7 +449,7 @@ namespace CropRecordsPCL.FileSync
                     await FileSyncStatus.SetAutoFileSyncEnabled(fileSyncSetting.AutoSync).ConfigureAwait(false);
                 }
             }
-            if (FileSyncStatus.FileSyncStage != FileSyncStage.Idle)
+            if (FileSyncStatus.FileSyncStage != FileSyncStage.Stopped)
             {
                 if (FileSyncStatus.FileSyncStage != FileSyncStage.SyncComplete)
                 {
@@ -895,7 +895,7 @@ namespace CropRecordsPCL.FileSync
                 var timer101 = TimingAnalyzer.Start("CRFileSyncClient.FileSync Time Waiting for Transferer to finish downloading to cache ");
                 // The copy into topic folders waits until every transfer has finished, because it
                 // reads files from the cache.
-                while ((await fileTransferer.GetDownloaderState().ConfigureAwait(false)) != FileSyncFileTransfererState.Complete)
+                while ((await fileTransferer.GetDownloaderState().ConfigureAwait(false)) != FileSyncFileTransfererState.Finished)
                 {
                     if (_cancellationSource.IsCancellationRequested)
                     {
@@ -1973,7 +1973,7 @@ namespace CropRecordsPCL.FileSync
 
                 // The state is polled every 200 ms until Complete, with no cancellation check in
                 // the loop.
-                while ((await fileTransferer.GetDownloaderState()) != FileSyncFileTransfererState.Complete)
+                while ((await fileTransferer.GetDownloaderState()) != FileSyncFileTransfererState.Finished)
                 {
                     await Task.Delay(200).ConfigureAwait(false);
                 }

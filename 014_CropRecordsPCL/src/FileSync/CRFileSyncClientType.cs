@@ -9,6 +9,7 @@ namespace CropRecordsPCL.FileSync
 		iOS,
 		Android,
 		Windows64,
-		WinUI
+		WinUI,
+		NotSet
 	}
 }

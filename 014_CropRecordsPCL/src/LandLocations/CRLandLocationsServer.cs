@@ -153,6 +153,28 @@ namespace CropRecordsPCL.LandLocations
         /// </summary>
         public List<Township_Result> Fields { get; set; } = new List<Township_Result>(); 
     }
+
+    /// <summary>
+    /// One land location with its outline as WKT and its centre point.
+    /// </summary>
+    public class LandLocation_Result
+    {
+        public string LandLocation { get; set; } = "";
+        public string Country { get; set; } = "";
+        public string State { get; set; } = "";
+        public string Shape { get; set; } = "";
+        public double CenterLat { get; set; }
+        public double CenterLon { get; set; }
+    }
+
+    /// <summary>
+    /// One township with its outline as WKT.
+    /// </summary>
+    public class Township_Result
+    {
+        public string Township { get; set; } = "";
+        public string Shape { get; set; } = "";
+    }
     #endregion
 
     #region Json for PDAL Metadata and Contours
@@ -188,6 +210,16 @@ namespace CropRecordsPCL.LandLocations
         public string boundary { get; set; }
     }
 
+    public class jsonPDALInfoBbox2
+    {
+        public double maxx { get; set; }
+        public double maxy { get; set; }
+        public double maxz { get; set; }
+        public double minx { get; set; }
+        public double miny { get; set; }
+        public double minz { get; set; }
+    }
+
     public class jsonPDALInfoStatistic
     {
         public double average { get; set; }
@@ -211,6 +243,13 @@ namespace CropRecordsPCL.LandLocations
         public string filename { get; set; }
         public jsonPDALMetadata metadata { get; set; }
         public string pdal_version { get; set; }
+    }
+
+    public class jsonPDALMetadata
+    {
+        public jsonPDALMetadataUnits units { get; set; }
+        public jsonPDALMetadataVlr0 vlr_0 { get; set; }
+        public jsonPDALMetadataVlr1 vlr_1 { get; set; }
     }
 
     public class jsonPDALMetadataUnits

@@ -544,6 +544,21 @@ namespace CropRecordsPCL.Models{
          return ret;
       }
 
+      /// <summary>
+      /// The app path of the SWAT map grid found by FindSwatMapGridFileSyncTopicHistoryAnyWayPossible,
+      /// or null when there is none.
+      /// </summary>
+      public async Task<FilePathApp> FindSwatMapGrd(ICompany company, IFarm farm, IField field, bool mobile)
+      {
+         var grdHistory = await FindSwatMapGridFileSyncTopicHistoryAnyWayPossible(company, farm, field, mobile).ConfigureAwait(false);
+         if (grdHistory == null)
+         {
+            return null;
+         }
+         var topic = await _fileSyncTopicLocator.GetGKFieldTopic(company, farm, field, mobile).ConfigureAwait(false) as IFileSyncTopic;
+         return _iCRIO.Path.Combine(topic.FolderPath, new FilePathApp(grdHistory.FilePath));
+      }
+
       public async Task<FilePathApp> FindSwatMapGrdOnDisk( IField field)
       {
          //get swat map

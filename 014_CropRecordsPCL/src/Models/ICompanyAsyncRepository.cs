@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static CropRecordsPCL.Models.Company.Company;
 using CropRecordsPCL.Models.Company.Company;
 
 namespace CropRecordsPCL.Models

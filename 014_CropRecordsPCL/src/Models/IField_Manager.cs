@@ -117,10 +117,10 @@ public static class IField_Manager
                 DateTime topSoilReportDate = topSoilTestRow.ReportDate;
 
                 var topSoilSampleDepthInch = SoilTestHelper.GetSampleDepthInInches(topSoilTestRow.SampleDepth, 8, 24);
-                topSoilPSampleDepthFromInch = topSoilSampleDepthInch.inchDepthFrom;
-                topSoilPSampleDepthToInch = topSoilSampleDepthInch.inchDepthTo;
+                topSoilPSampleDepthFromInch = topSoilSampleDepthInch.start;
+                topSoilPSampleDepthToInch = topSoilSampleDepthInch.end;
                 // The deeper layer is taken to start where the top-soil sample ends.
-                topSoilNSampleDepthFromInch = topSoilSampleDepthInch.inchDepthTo;
+                topSoilNSampleDepthFromInch = topSoilSampleDepthInch.end;
 
                 if (Helper.ConvertNumbers.IsPositiveDecimal(topSoilTestRow.NO3))
                     topSoilPLbsPerAcre = float.Parse(topSoilTestRow.NO3);
@@ -134,8 +134,8 @@ public static class IField_Manager
                                          (Helper.ConvertNumbers.IsPositiveDecimal(x.NO3) || Helper.ConvertNumbers.IsPositiveDecimal(x.NO3_0_6))))
                 {
                     var laterSoilTestRowSampleDepthInch = SoilTestHelper.GetSampleDepthInInches(laterSoilTestRow.SampleDepth, 8, 24);
-                    if (laterSoilTestRowSampleDepthInch.inchDepthTo > topSoilNSampleDepthToInch)
-                        topSoilNSampleDepthToInch = laterSoilTestRowSampleDepthInch.inchDepthTo;
+                    if (laterSoilTestRowSampleDepthInch.end > topSoilNSampleDepthToInch)
+                        topSoilNSampleDepthToInch = laterSoilTestRowSampleDepthInch.end;
 
                     if (Helper.ConvertNumbers.IsPositiveDecimal(laterSoilTestRow.NO3))
                     {

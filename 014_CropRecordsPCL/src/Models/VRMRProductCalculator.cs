@@ -226,7 +226,7 @@ namespace CropRecordsPCL.Models
 
 				// The blend nutrient percentages are read before the rate conversion because the
 				// "Actual N" case needs the nitrogen percent.
-				var totalNutrientSet = blend.NPKS_Total_PercentDouble(new Units.UnknownWeightUnit(), fertilizerLazyLoader);
+				var totalNutrientSet = blend.NPKS_Total_PercentDouble(new UnknownWeightUnit(), fertilizerLazyLoader);
 
 				// Convert rate units to lbs/ac since that is what's used for nutrient totals
 				var zoneRateUnits = blend.DefaultUnits;

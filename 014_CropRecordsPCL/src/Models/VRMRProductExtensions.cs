@@ -198,7 +198,7 @@ namespace CropRecordsPCL.Models
             // so only one message is added.
             foreach (var rate in nonZeroZoneRates)
             {
-                var hasLargeDeviationForZoneRate = rate.CalculateRateDeviation(nonZeroZoneRates).hasLargeDeviation;
+                var hasLargeDeviationForZoneRate = VariableRatePrescriptionValidationRules.CalculateRateDeviation(rate, nonZeroZoneRates).IsCaution;
                 if (hasLargeDeviationForZoneRate)
                 {
                     hasLargeDeviation = true;

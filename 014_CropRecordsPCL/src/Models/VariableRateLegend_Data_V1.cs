@@ -5,6 +5,7 @@ using System.Linq;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.ElnoRex;
 using CropRecordsPCL.SwatMaps;
+using CropRecordsPCL.TalreVans;
 using Newtonsoft.Json;
 
 namespace CropRecordsPCL.Models
@@ -289,7 +290,7 @@ namespace CropRecordsPCL.Models
 				case 10:
 				default:
 				{
-					zonecolors = SwatMapColors.Standard10ZoneColors().ToArray();
+					zonecolors = TalreVanColors.Standard10ZoneColors().ToArray();
 					break;
 				}
 			}
@@ -308,7 +309,7 @@ namespace CropRecordsPCL.Models
 		private string GetImageryZoneColor(int numzones, int zone)
 		{
 			// The imagery palette is reversed, so zone 0 gets the helper's last color.
-			var zonecolors = SwatMapImageryColors.Standard10ZoneColors().Reverse().ToArray();
+			var zonecolors = TalreVanImageryColors.Standard10ZoneColors().Reverse().ToArray();
 			int index = IntHelper.Clamp(zone, 0, 9);
 			if (index < zonecolors.Length)
 			{

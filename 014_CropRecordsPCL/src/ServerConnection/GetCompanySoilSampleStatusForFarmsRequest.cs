@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using static CropRecordsPCL.SwatConstants;
 
 namespace CropRecordsPCL.ServerConnection
 {

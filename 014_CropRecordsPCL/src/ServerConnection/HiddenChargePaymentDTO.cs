@@ -1,4 +1,5 @@
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceChargePayments;
+using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFarmCharges.InvoiceFarmAdditionalCharges;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFieldCharges.InvoiceFieldChargePayments;
 
 namespace CropRecordsPCL.ServerConnection;

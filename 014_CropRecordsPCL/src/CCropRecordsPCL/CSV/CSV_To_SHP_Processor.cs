@@ -50,7 +50,7 @@ namespace CCropRecordsPCL.CSV
 					FilePathApp shapeFilepathForms = tempFilepath.Replace(".csv", ".shp");
 
 
-					_crgis.CSV_To_ShapeFile(tempFilepath, shapeFilepathForms, UnitSize: 3);
+					_crgis.CSV_To_ShapeFile(tempFilepath, shapeFilepathForms, minPointSpacing: 3);
 
 					var FinalFilesOnDisk = new List<FileInfo>();
 

@@ -66,11 +66,11 @@ namespace CropRecordsPCL.Calculations.Nutrients
         /// <returns></returns>
         /// <exception cref="ArgumentException"></exception>
         public static INutrients AsUnits(
-            INutrients nutrientsInLbsPerAcre, 
+            this INutrients nutrientsInLbsPerAcre, 
             RatePerAreaUnitOfMeasure? ratePerAreaUnits = null )
         {
             // When converting to LbsPerAcre conversion is not required
-            if (ratePerAreaUnits is null or LbsPerAcre)
+            if (ratePerAreaUnits is null or CropRecordsPCL.LbsPerAcre)
             {
                 return nutrientsInLbsPerAcre;
             }

@@ -206,7 +206,7 @@ public static class FieldFileSync
         
         /// <summary>
         /// Matches by file name, ignoring case. If several files match, a later one replaces the
-        /// KML and grid. Only DCF and PAT files are collected as companions.
+        /// KMZ and grid. Only the GDW and colour table files are collected as companions.
         /// </summary>
         public FieldSingleMapFilesDto TryGetElnoRexMapFiles(IElnoRexMap target, string detectionType, IEnumerable<IFileSyncTopicHistoryProperties> files)
         {
@@ -222,22 +222,22 @@ public static class FieldFileSync
             
             foreach (var file in files)
             {
-                if (string.Equals(file.FileName, paths.kmlFilePath, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(file.FileName, paths.KmzPath, StringComparison.OrdinalIgnoreCase))
                 {
                     result.KeyholeMarkupLayer = new FieldFileSyncItem(file.ToDto());
                 }
 
-                if (string.Equals(file.FileName, paths.gridFilePath, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(file.FileName, paths.GrdPath, StringComparison.OrdinalIgnoreCase))
                 {
                     result.Grd = new FieldFileSyncItem(file.ToDto());
                 }
 
-                if (string.Equals(file.FileName, paths.dcfFilePath, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(file.FileName, paths.GdwPath, StringComparison.OrdinalIgnoreCase))
                 {
                     companions.Add(new FieldFileSyncItem(file.ToDto()));
                 }
 
-                if (string.Equals(file.FileName, paths.patFilePath, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(file.FileName, paths.ColorFilePath, StringComparison.OrdinalIgnoreCase))
                 {
                     companions.Add(new FieldFileSyncItem(file.ToDto()));
                 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CropRecordsPCL.TD;
+using static CropRecordsPCL.FileSync.FieldFileSync.FieldFileSync;
 
 namespace CropRecordsPCL.FileSync.FieldFileSync
 {

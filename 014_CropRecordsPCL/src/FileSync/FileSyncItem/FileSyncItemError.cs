@@ -1,5 +1,4 @@
 using Microsoft.Extensions.Logging;
-using NetTopologySuite.Noding.Snapping;
 using System;
 
 namespace CropRecordsPCL.FileSync.FileSyncItem

@@ -98,7 +98,7 @@ namespace CropRecordsPCL.FileSync.ProcessServerChanges
 			var filePath = _crIO.Path.Combine(fileSyncTopic.FolderPath, fileSyncTopicHistory.FilePathApp);
 			// This guards against history paths such as "../x" or rooted paths that would write
 			// outside the topic folder.
-			if (!IsWithinFolder(fileSyncTopic.FolderPath, filePath))
+			if (!IsWithinFolder(fileSyncTopic.FolderPath.ToString(), filePath.ToString()))
 				return retval;
 
 			IFileSyncFile fsf = _fileSyncFileRepository.CreateNew();

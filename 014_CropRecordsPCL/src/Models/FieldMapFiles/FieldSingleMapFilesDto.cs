@@ -1,5 +1,6 @@
 using CropRecordsPCL.FileSync.FileSyncItem;
 using CropRecordsPCL.TD;
+using static CropRecordsPCL.SwatConstants.VariableRatePrescriptions.BaseMaps;
 
 namespace CropRecordsPCL.Models.FieldMapFiles;
 
@@ -27,8 +28,8 @@ public class FieldSingleMapFilesDto
     /// byte lengths are ignored.
     /// </summary>
     public bool Valid => KeyholeMarkupLayer != null && Grd != null &&
-                         Grd.CompanionFiles.Any(f => f.Data.FileName.IsGdw()) &&
-                         Grd.CompanionFiles.Any(f => f.Data.FileName.IsColTab());
+                         Grd.CompanionFiles.Any(f => TDExtensionHelper.IsGdw(f.Data.FileName)) &&
+                         Grd.CompanionFiles.Any(f => TDExtensionHelper.IsColTab(f.Data.FileName));
     /// <summary>
     /// Returns a new instance on every read, so callers may change it without affecting each other.
     /// </summary>

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using ValueOf;
 using OneOf;
-using StandardResult = CropRecordsPCL.StandardResult<CropRecordsPCL.Models.IBaseRow_FastUpdate3, CropRecordsPCL.Models.IBaseRow_FastUpdate3>;
 using Microsoft.VisualBasic.FileIO;
 
 namespace CropRecordsPCL.Models.FileSync

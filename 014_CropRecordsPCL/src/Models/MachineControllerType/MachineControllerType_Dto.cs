@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CropRecordsPCL;
+using static CropRecordsPCL.SwatConstants.MachineControllers.ExportFormats;
+using static CropRecordsPCL.SwatConstants.MachineControllers.ShapefileFormats;
 
 namespace CropRecordsPCL.Models.MachineControllerType
 {

@@ -378,7 +378,7 @@ namespace RenraTec.FileSync
 			// Nothing links directly to insertsBatchBlock's completion, because two producers feed
 			// it; it is completed only once both the copy block and the upload block have
 			// completed, so neither producer can close it while the other still emits rows.
-			Task.WhenAll(new Task[] { copyFilesFromCacheBlock.Completion, processUploadRequestBlock.Completion }).ContinueWith(_ => insertsBatchBlock.Complete())!;
+			Task.WhenAll(new Task[] { copyFilesFromCacheBlock.Completion, processUploadRequestBlock.Completion }).ContinueWith(_ => insertsBatchBlock.Complete());
 
 
 		}

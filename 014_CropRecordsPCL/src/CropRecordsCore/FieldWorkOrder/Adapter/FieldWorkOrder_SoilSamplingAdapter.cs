@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using static CropRecordsPCL.SwatConstants;
 
 namespace CropRecordsCore.FieldWorkOrder.Adapter
 {
@@ -899,7 +900,7 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
             var op = job.IFieldOperations().Where(x => string.IsNullOrEmpty(x.FieldOperationSubType)).OrderByDescending(x => x.StartTimeStamp).FirstOrDefault();
             if (op == null)
             {
-                op = job.AddFieldOperation_SoilSampling(_farmContact.FarmContactID, _sourceScreen);
+                op = job.AddFieldOperation_SoilSampling(_farmContact.FarmContactID, _sourceScreen, "");
                 SampledBy = _farmContact.IContact.FullName;
                 SampledDate = op.StartTimeStamp;
             }

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using static CropRecordsPCL.SwatConstants;
 
 namespace CropRecordsPCL.Models.Notes.Note
 {
@@ -43,7 +44,7 @@ namespace CropRecordsPCL.Models.Notes.Note
 	{
 		public NoteDto Note { get; set; }
 		public FarmContactDto FarmContact{ get; set; }
-		public ContactDto Contact { get; set; }
+		public Login.Contact.ContactDto Contact { get; set; }
 
 		/// <summary>
 		/// The interface setters convert to concrete DTOs, so assigning through the interface

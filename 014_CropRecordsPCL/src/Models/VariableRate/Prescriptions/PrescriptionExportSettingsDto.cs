@@ -1,5 +1,8 @@
 using CropRecordsPCL.Models.MachineControllerType;
 using NetTopologySuite.Geometries;
+using static CropRecordsPCL.SwatConstants.MachineControllers.ExportFormats;
+using static CropRecordsPCL.SwatConstants.MachineControllers.InterpolationOptions;
+using static CropRecordsPCL.SwatConstants.MachineControllers.ShapefileFormats;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;
 

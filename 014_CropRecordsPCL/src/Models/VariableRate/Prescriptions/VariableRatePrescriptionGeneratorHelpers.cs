@@ -20,6 +20,8 @@ using CropRecordsPCL.GIS.NTS;
 using CropRecordsPCL.GIS.NTS.GeometryTransforms;
 using CropRecordsPCL.TalreVans;
 using Grid = CropRecordsPCL.GIS.SurferGrid.Grid;
+using static CropRecordsPCL.SwatConstants.VariableRatePrescriptions;
+using static CropRecordsPCL.SwatConstants.MachineControllers.InterpolationOptions;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;
 

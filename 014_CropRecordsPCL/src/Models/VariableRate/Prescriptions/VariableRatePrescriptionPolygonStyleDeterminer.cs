@@ -2,6 +2,7 @@ using CropRecordsPCL.Prescriptions;
 using CropRecordsPCL.Helper.VariableRate;
 using CropRecordsPCL.Models.VariableRate.Prescriptions.Dtos;
 using RenraTec.Prescriptions;
+using static CropRecordsPCL.SwatConstants.MachineControllers.ShapefileFormats;
 
 namespace CropRecordsPCL.Models.VariableRate.Prescriptions;
 

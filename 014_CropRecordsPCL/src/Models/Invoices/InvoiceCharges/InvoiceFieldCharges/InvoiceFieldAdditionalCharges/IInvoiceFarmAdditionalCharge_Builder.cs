@@ -1,4 +1,5 @@
 using CropRecordsPCL.Models.Invoices.InvoiceCharges;
+using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceFarmCharges.InvoiceFarmAdditionalCharges;
 using CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeCostTypes;
 using System;
 
