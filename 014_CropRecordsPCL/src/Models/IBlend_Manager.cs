@@ -201,13 +201,13 @@ namespace CropRecordsPCL.Models
 
 			var blendFertilizers = blend.IBlendFertilizers();
 
-			var (fert1GalUS, fert2GalUS, fert3GalUS, fert4GalUS, fert5GalUS, fert6GalUS, totalFertGalUS) = Reports.CropFertilityPlanReport.BlendFertilizerPercentByVolume.GetFertilizerGallons(blend);
+			var (fert1GalUS, fert2GalUS, fert3GalUS, fert4GalUS, fert5GalUS, fert6GalUS, totalFertGalUS) = CropRecordsPCL.Reports.CropFertilityPlanReport.BlendFertilizerPercentByVolume.GetFertilizerGallons(blend);
 
 			double totalBlendFertGalUS = 0.0;
 
 			foreach (var blendFert in blendFertilizers)
 			{
-				var bfGalUS = Reports.CropFertilityPlanReport.BlendFertilizerPercentByVolume.GetBlendFertilizerGallons(blendFert, blendFert.BlendPercent);
+				var bfGalUS = CropRecordsPCL.Reports.CropFertilityPlanReport.BlendFertilizerPercentByVolume.GetBlendFertilizerGallons(blendFert, blendFert.BlendPercent);
 				totalBlendFertGalUS += bfGalUS;
 			}
 			;
@@ -248,7 +248,7 @@ namespace CropRecordsPCL.Models
 			{
 				// The gallons are worked out again here; this must stay the same as the earlier
 				// loop, or the shares will not match the total.
-				var bfGalUS = Reports.CropFertilityPlanReport.BlendFertilizerPercentByVolume.GetBlendFertilizerGallons(blendFert, blendFert.BlendPercent);
+				var bfGalUS = CropRecordsPCL.Reports.CropFertilityPlanReport.BlendFertilizerPercentByVolume.GetBlendFertilizerGallons(blendFert, blendFert.BlendPercent);
 				var bfPct = totalBlendGalUS > 0 ? Math.Round(100 * bfGalUS / totalBlendGalUS, 2) : 0;				
 
 				blendFertilizerQuantities.Add(CalculateSingleBlendFertilizerQuantity(blendFert, new Percentage(bfPct), blendQuantity));

@@ -55,7 +55,7 @@ namespace CropRecordsPCL.Models
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "P", soilTest.P, soilTest.ImportDate, soilTest.SampleDepth);
                 // Salinity is formatted to two decimal places before the positive check. CEC below
                 // is formatted to one decimal place.
-                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Salinity", NumericString.NumericStringFormat(soilTest.Salinity, "0.00"), soilTest.ImportDate, soilTest.SampleDepth);
+                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Salinity", DoubleString_Helper.ExactDecimals(soilTest.Salinity, 2), soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "B", soilTest.B, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Zn", soilTest.Zn, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Texture", soilTest.Texture, soilTest.ImportDate, soilTest.SampleDepth);
@@ -82,7 +82,7 @@ namespace CropRecordsPCL.Models
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Sample Depth", soilTest.SampleDepth, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Lab Number", soilTest.LabNumber, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "pH Buffer", soilTest.pH_Buffer, soilTest.ImportDate, soilTest.SampleDepth);
-                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "CEC", NumericString.NumericStringFormat(soilTest.CEC, "0.0"), soilTest.ImportDate, soilTest.SampleDepth);
+                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "CEC", DoubleString_Helper.ExactDecimals(soilTest.CEC, 1), soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "KperMg", soilTest.KperMg, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "NO3 Subsoil", soilTest.NO3SubSoil, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Salinity Subsoil", soilTest.SalinitySubSoil, soilTest.ImportDate, soilTest.SampleDepth);
@@ -519,7 +519,7 @@ namespace CropRecordsPCL.Models
 
             // This is a 'blended' soil test if it has at least one reading for a sub-soil value, so it should be cloned to store the sub-soil information.
             // Note: we don't bother to copy texture 2 into this new soil test because it's always the same as texture.
-            if (soilTest.NO3SubSoil.IsPositiveDecimal() || soilTest.NO3_6_24.IsPositiveDecimal() || soilTest.PH_SubSoil.IsPositiveDecimal() || soilTest.SalinitySubSoil.IsPositiveDecimal() || soilTest.S_SubSoil_lb.IsPositiveDecimal() || soilTest.S_SubSoil_ppm.IsPositiveDecimal() || soilTest.Cl_SubSoil.IsPositiveDecimal() || soilTest.ExcessLime_SubSoil.IsPositiveDecimal() || soilTest.H2O_Ammoniacal_SubSoil.IsPositiveDecimal())
+            if (Helper.ConvertNumbers.IsPositiveDecimal(soilTest.NO3SubSoil) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.NO3_6_24) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.PH_SubSoil) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.SalinitySubSoil) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.S_SubSoil_lb) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.S_SubSoil_ppm) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.Cl_SubSoil) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.ExcessLime_SubSoil) || Helper.ConvertNumbers.IsPositiveDecimal(soilTest.H2O_Ammoniacal_SubSoil))
             {
                 result = _soilTestRepository.CreateNew();
 

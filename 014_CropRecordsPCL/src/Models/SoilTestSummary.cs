@@ -42,7 +42,7 @@ namespace CropRecordsPCL.Models
         /// </summary>
         internal void AddIfIsPositiveDecimal(Guid soilTestFieldAreaID, string nutrientName, string nutrientValue, DateTime importDate, string sampleDepth)
         {
-            if (nutrientValue.IsPositiveDecimal())
+            if (Helper.ConvertNumbers.IsPositiveDecimal(nutrientValue))
             {
                 Add(soilTestFieldAreaID, nutrientName, nutrientValue, importDate, sampleDepth);
             }

@@ -11,7 +11,7 @@ namespace CropRecordsPCL.ServerConnection
         public static async Task<string?> GetLorbeBexPointsForFarmFieldRanged(this MELLAREXServerConnection serverConnection, string farm, string field, string source, DateTime start, DateTime end)
         {
             var dto = new GetLorbeBexPointsForFarmFieldRangedRequestDTO() { Farm = farm, Field = field, Source = source, Start = Date.ToPostgresDate(start), End = Date.ToPostgresDate(end) };
-            var resultAsBytes = await serverConnection.SimpleServerDownloadBytesRequest(dto).ConfigureAwait(false);
+            var resultAsBytes = await serverConnection.SimpleServerDownloadBytesRequest(dto, System.Threading.CancellationToken.None).ConfigureAwait(false);
             return resultAsBytes;
         }
     }

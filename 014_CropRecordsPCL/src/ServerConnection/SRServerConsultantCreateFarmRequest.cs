@@ -56,6 +56,20 @@ namespace CropRecordsPCL.ServerConnection
 			return response.Result;
 		}
 	}
+    public class ConsultantCreateFarmRequestDTO
+    {
+        public string FarmName { get; set; } = "";
+        public string Location { get; set; } = "";
+        public string TimeZone { get; set; } = "";
+        public string Country { get; set; } = "";
+        public string AcresUnit { get; set; } = "";
+        public string FileSyncDirectoryName { get; set; } = "";
+        public string FirstName { get; set; } = "";
+        public string LastName { get; set; } = "";
+        public string Email { get; set; } = "";
+        public Guid GrowerId { get; set; } = Guid.Empty;
+        public string GrowerName { get; set; } = "";
+    }
     public class ConsultantCreateFarmResultDTO 
     {
         public bool Errors { get; set; }

@@ -43,6 +43,13 @@ namespace CropRecordsPCL.ServerConnection
 			return response.Result;
 		}
 	}
+    public class UserCreateFarmRequestDTO
+    {
+        public string FarmName { get; set; } = "";
+        public string Location { get; set; } = "";
+        public string TimeZone { get; set; } = "";
+        public string Country { get; set; } = "";
+    }
     public class UserCreateFarmResultDTO 
     {
         public bool Errors { get; set; }

@@ -45,4 +45,15 @@ namespace CropRecordsPCL.ServerConnection
         public Guid UserID { get; set; } = Guid.Empty;
 		public Guid ContactID { get; set; } = Guid.Empty;
 	}
+
+	public class UserManagementGetContactDataResultDTO
+	{
+		public bool Errors { get; set; }
+		public bool Success { get; set; }
+		public string ErrorMessage { get; set; } = "";
+		public string FirstName { get; set; } = "";
+		public string LastName { get; set; } = "";
+		public string UserName { get; set; } = "";
+		public string CompanyName { get; set; } = "";
+	}
 }

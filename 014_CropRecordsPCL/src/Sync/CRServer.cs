@@ -54,7 +54,7 @@ namespace CropRecordsPCL.Sync
 
                 // Login retry is off, so a session problem comes back as an error instead of a new
                 // login attempt.
-                Http.PostRequestResult httpResult = _httpWrapper.PostRequest<ServerSync_CreateUserResult_V1>(uri, request: request, loginRetryAllowed: false, savePersistentCookiesInContainer: true);
+                Http.PostRequestResult httpResult = _httpWrapper.PostRequest<ServerSync_CreateUserResult_V1>(uri, request, false, false, false, 0);
 
                 // This cast throws if the wrapper returns another type; the catch below then
                 // reports it as an error.
@@ -111,7 +111,7 @@ namespace CropRecordsPCL.Sync
             {
                 // The response is read as a raw string and deserialized here rather than by the
                 // wrapper.
-                CropRecordsPCL.Http.PostRequestResult result = await _httpWrapper.PostRequestAsync<String>(url: url, request: request, loginRetryAllowed: false, savePersistentCookiesInContainer: false, closeAfter: true).ConfigureAwait(false);
+                CropRecordsPCL.Http.PostRequestResult result = await _httpWrapper.PostRequestAsync<String>(url, request, false, false, true, CancellationToken.None).ConfigureAwait(false);
 
                 if (!result.Errors)
                 {
@@ -207,7 +207,7 @@ namespace CropRecordsPCL.Sync
             {
                 // A null request body sends a POST with no payload; all inputs travel in the query
                 // string.
-                Http.PostRequestResult httpResult = _httpWrapper.PostRequest<CheckForUpdatesResult>(uri: uri, request: null, loginRetryAllowed: true, savePersistentCookiesInContainer: true, closeAfter:false, timeout: 0);
+                Http.PostRequestResult httpResult = _httpWrapper.PostRequest<CheckForUpdatesResult>(uri, null, false, false, false, 0);
 
                 if (httpResult == null)
                 {

@@ -17,7 +17,6 @@ using System.IO.Compression;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
-using Typ = CropRecordsPCL.Script.Typ;
 using Microsoft.Extensions.Logging;
 using Microsoft.ML;
 

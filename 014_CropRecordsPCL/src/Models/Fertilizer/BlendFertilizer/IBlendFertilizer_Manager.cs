@@ -39,7 +39,7 @@ public static class IBlendFertilizer_Manager
 		return 1 / blendFertilizer.GallonsUSPerTonne * 2204.62 / 0.8327;
 	}
 
-	public static double GetImperialGallons(IBlendFertilizer blendFertilizer)
+	public static double GetImperialGallons(this IBlendFertilizer blendFertilizer)
 	{
 		double returnValue = 0;
 		if (blendFertilizer.BlendPercent > 0)

@@ -10,5 +10,5 @@ public class JobSettingsDto : IJobSettingsProperties {
 	public string? Description { get; set; }
 	public string JobType { get; set; } = "";
 	public string Origin { get; set; } = "";
-	public DateTime CreateDate { get; set; }
+	public long CreateDate { get; set; }
 }

@@ -1,3 +1,4 @@
+using static CropRecordsPCL.SoilSurvey.SoilSurvey_Charts;
 using CropRecordsPCL.SoilSurvey;
 using RenraTec.SoilSurvey;
 

@@ -1,3 +1,4 @@
+using static CropRecordsPCL.SoilSurvey.SoilSurvey_Charts;
 
 namespace CropRecordsPCL.Models.SoilSurvey.SoilSurveyComponent;
 

@@ -129,7 +129,7 @@ namespace CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator
                 //field areas are all the same as variable rate.
                 fieldAreas = VariableRateSampleNames;
             }
-            else if (soilTestSampleType == CropRecordsPCL.Reports.SoilTestSampleType.Uniform)
+            else if (soilTestSampleType == CropRecordsPCL.Reports.SoilTestSampleType.Regular)
             {
                 // get all the field areas that are not variable rate samples
                 foreach (var sample in VariableRateSampleNames)
