@@ -64,6 +64,29 @@ public class LoginStandIn
             user_id = userId.ToString()
         };
     }
+
+    /// <summary>
+    /// The user a token was given to, or null when the token is not one this stand-in signed or
+    /// has expired.
+    /// </summary>
+    public Guid? UserIdForToken(string accessToken)
+    {
+        try
+        {
+            var handler = new JwtSecurityTokenHandler { MapInboundClaims = false };
+            var principal = handler.ValidateToken(accessToken, new TokenValidationParameters
+            {
+                ValidIssuer = "jalmedor-login-stand-in",
+                ValidateAudience = false,
+                IssuerSigningKey = _signingKey
+            }, out _);
+            return Guid.Parse(principal.FindFirst("sub")!.Value);
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+    }
 }
 
 public static class LoginRoutes

@@ -1,5 +1,6 @@
 // Stand-in for the outside servers that the program calls and that can't be had here. So far: the
-// JalmeDor login server (JalmeDorLoginConfig.Authority; see LoginStandIn.cs).
+// JalmeDor login server (JalmeDorLoginConfig.Authority; see LoginStandIn.cs) and the farm-records
+// app server (ClientDeviceUser.ServerName; see AppServerStandIn.cs).
 // Run: dotnet run --project stubs/StandInServer -- --urls http://127.0.0.1:5100
 
 namespace StandInServer;
@@ -18,9 +19,11 @@ public static class StandIn
     {
         var builder = WebApplication.CreateBuilder(args);
         builder.Services.AddSingleton<LoginStandIn>();
+        builder.Services.AddSingleton<AppServerStandIn>();
 
         var app = builder.Build();
         app.MapLoginRoutes();
+        app.MapAppServerRoutes();
         return app;
     }
 
