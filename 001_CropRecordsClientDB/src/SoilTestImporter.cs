@@ -15,6 +15,7 @@ namespace CropRecordsClientDB
     /// SetImportDetails fills in.
     /// </summary>
     [SRDITransient] // clientDeviceUser needs to be set after creation
+    [SRDITransientAsInterfaces]
     public class SoilTestImporter : ISoilTestImporter
     {
         //Services

@@ -6,8 +6,8 @@ namespace CropRecordsPCL
     public static class GenericServiceProviderLoader
     {
         /// <summary>
-        /// Registers every class in the marker's assembly that carries one of the four SRDI
-        /// attributes, each with the lifetime and service types that attribute names.
+        /// Registers every class in the marker's assembly that carries one of the SRDI attributes
+        /// or SRRepo, each with the lifetime and service types that attribute names.
         /// </summary>
         public static void ScanAssemblyForSRDIAttributes<TAssemblyMarker>(this IServiceCollection serviceCollection)
         {
@@ -23,6 +23,20 @@ namespace CropRecordsPCL
                 .FromAssemblyOf<TAssemblyMarker>()
                 .AddClasses(classes => classes.WithAttribute<SRDISingletonAsInterfaces>())
                 .AsImplementedInterfaces()
+                .WithSingletonLifetime());
+
+            // Resolved as the class itself and through its interfaces, one shared instance.
+            serviceCollection.Scan(scan => scan
+                .FromAssemblyOf<TAssemblyMarker>()
+                .AddClasses(classes => classes.WithAttribute<SRDISingletonAndAsInterfaces>())
+                .AsSelfWithInterfaces()
+                .WithSingletonLifetime());
+
+            // Repositories resolve as themselves and through their interfaces.
+            serviceCollection.Scan(scan => scan
+                .FromAssemblyOf<TAssemblyMarker>()
+                .AddClasses(classes => classes.WithAttribute<SRRepo>())
+                .AsSelfWithInterfaces()
                 .WithSingletonLifetime());
 
             serviceCollection.Scan(scan => scan

@@ -14,10 +14,7 @@ namespace CropRecordsPCL
 
     }
 
-    /// <summary>
-    /// None of the four scans in GenericServiceProviderLoader looks for this attribute, so it adds
-    /// no registration there.
-    /// </summary>
+    // registers the class as a singleton both as itself and as its interfaces
     [AttributeUsage(AttributeTargets.Class)]
     public class SRDISingletonAndAsInterfaces : Attribute
     {
@@ -42,13 +39,14 @@ namespace CropRecordsPCL
 
 
     /// <summary>
-    /// These two markers are not read by the loaders here; they only tag classes.
+    /// Only tags a class; the loaders do not read it.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class SRViewModel : Attribute
     {
 
     }
+    // a repository, registered as a singleton as itself and as its interfaces
     [AttributeUsage(AttributeTargets.Class)]
     public class SRRepo : Attribute
     {
