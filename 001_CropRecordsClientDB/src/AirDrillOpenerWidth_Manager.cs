@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using static CropRecordsClientDB.Field_Manager;
+using static CropRecordsClientDB.FieldManager;
 
 namespace CropRecordsClientDB
 {

@@ -16,7 +16,7 @@ namespace CropRecordsClientDB
         {
             // Access is decided by CompanySalesRegion_Manager for the region built from this row's
             // DBInfo. This class adds no checks of its own.
-            return CompanySalesRegion_Manager.UserHasWriteAccess(new CompanySalesRegion(companysalesregioncontact.DBInfo, companysalesregioncontact.CompanySalesRegionContactID), contact);
+            return CompanySalesRegion_Manager.UserHasWriteAccess(new CompanySalesRegion(companysalesregioncontact.DBInfo, companysalesregioncontact.CompanySalesRegionID), contact);
         }
     }
 }

@@ -13,6 +13,14 @@ namespace CropRecordsClientDB
     public static class CompanySalesRegion_Manager
     {
         /// <summary>
+        /// Write access follows the region's company.
+        /// </summary>
+        public static bool UserHasWriteAccess(this CompanySalesRegion companySalesRegion, Contact contact)
+        {
+            return Company_Manager.UserHasWriteAccess(companySalesRegion.Company, contact);
+        }
+
+        /// <summary>
         /// Returns only contacts not marked deleted. Ids are read first and each contact is loaded
         /// after the connection closes, costing one query per contact. This read takes no
         /// DatabaseLocker lock.

@@ -105,5 +105,13 @@ namespace CropRecordsClientDB
 
             return Result;
         }
+
+        /// <summary>
+        /// Write access follows the report's farm.
+        /// </summary>
+        public static bool UserHasWriteAccess(this FieldHistoryReport fieldhistoryreport, Contact contact)
+        {
+            return Farm_Manager.UserHasWriteAccess(fieldhistoryreport.Farm, contact);
+        }
     } // end FieldHistoryReport_Manager class
 } // end namespace

@@ -14,5 +14,13 @@ namespace CropRecordsClientDB
                 generalFarmReport.ReportDataJSON = ReportData.ToJson();
             }
         }
+
+        /// <summary>
+        /// Write access follows the report's farm.
+        /// </summary>
+        public static bool UserHasWriteAccess(this GeneralFarmReport generalfarmreport, Contact contact)
+        {
+            return Farm_Manager.UserHasWriteAccess(generalfarmreport.Farm, contact);
+        }
     }
 }

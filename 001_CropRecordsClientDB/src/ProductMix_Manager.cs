@@ -10,6 +10,14 @@ namespace CropRecordsClientDB
     public static class ProductMix_Manager
     {
         /// <summary>
+        /// Write access follows the mix's company.
+        /// </summary>
+        public static bool UserHasWriteAccess(this ProductMix productMix, Contact contact)
+        {
+            return Company_Manager.UserHasWriteAccess(productMix.Company, contact);
+        }
+
+        /// <summary>
         /// Joins each product's name and rate with ", ", for example "A 1 L, B 2 L". A mix with no
         /// products gives an empty string.
         /// </summary>

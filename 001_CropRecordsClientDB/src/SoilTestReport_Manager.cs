@@ -67,5 +67,13 @@ namespace CropRecordsClientDB
 
 
 
+
+        /// <summary>
+        /// Write access follows the report's farm.
+        /// </summary>
+        public static bool UserHasWriteAccess(this SoilTestReport soiltestreport, Contact contact)
+        {
+            return Farm_Manager.UserHasWriteAccess(soiltestreport.Farm, contact);
+        }
     }
 }

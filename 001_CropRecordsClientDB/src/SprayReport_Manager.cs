@@ -12,6 +12,14 @@ namespace CropRecordsClientDB;
 [SRDISingleton]
 public class SprayReport_Manager
 {
+    /// <summary>
+    /// Write access follows the report's farm.
+    /// </summary>
+    public static bool UserHasWriteAccess(SprayReport sprayReport, Contact contact)
+    {
+        return Farm_Manager.UserHasWriteAccess(new Farm_Desktop(sprayReport.DBInfo, sprayReport.FarmID), contact);
+    }
+
     ILogger<SprayReport_Manager> _logger;
 
     public SprayReport_Manager(ILogger<SprayReport_Manager> logger)

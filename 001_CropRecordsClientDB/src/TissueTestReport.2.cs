@@ -16,6 +16,14 @@ namespace CropRecordsClientDB
     public static class TissueTestReport_Manager
     {
         /// <summary>
+        /// Write access follows the report's farm.
+        /// </summary>
+        public static bool UserHasWriteAccess(this TissueTestReport tissueTestReport, Contact contact)
+        {
+            return Farm_Manager.UserHasWriteAccess(tissueTestReport.Farm, contact);
+        }
+
+        /// <summary>
         /// Returns the tests linked to this report for one field, ordered by the field area's sort
         /// order. A test with no matching field area row is dropped by the inner join. If nothing
         /// matches, the list is empty, never null.

@@ -27,6 +27,17 @@ namespace CropRecordsClientDB
             get { return new Farm_Desktop(DBInfo, FarmID); }
             set { FarmID = value == null ? Guid.Empty : value.FarmID; }
         }
+
+        public IFarm IFarm
+        {
+            get { return new Farm_Desktop(DBInfo, FarmID); }
+            set { FarmID = value == null ? Guid.Empty : value.FarmID; }
+        }
+
+        public List<IVariableRateMapReportPrescription> IVariableRateMapReportPrescriptions()
+        {
+            return VariableRateMapReport_Manager.VariableRateMapReportPrescriptions(this).Cast<IVariableRateMapReportPrescription>().ToList();
+        }
         public DateTime ReportDate { get; set; } = DateTime.MinValue;
         public string ReportDataVersion { get; set; } = "";
         public string ReportDataJSON { get; set; } = "";
@@ -58,6 +69,17 @@ namespace CropRecordsClientDB
         public bool Save(Revision rev)
         {
             return SaveObject(false);
+        }
+
+        public bool Save(Guid sourceScreen)
+        {
+            CREventTypeVerb verb = ExistsInDatabase ? CREventTypeVerb.Update : CREventTypeVerb.Create;
+            bool result = SaveObject(true);
+            if (result && DBInfo.CREventSource != null)
+            {
+                DBInfo.CREventSource.VariableRateMapReport_Changed(VariableRateMapReportID, FarmID, sourceScreen, verb);
+            }
+            return result;
         }
 
         /// <summary>
@@ -171,6 +193,16 @@ namespace CropRecordsClientDB
         public bool Delete()
         {
             return Delete(true);
+        }
+
+        public bool Delete(Guid sourceScreen)
+        {
+            bool result = Delete(true);
+            if (result && DBInfo.CREventSource != null)
+            {
+                DBInfo.CREventSource.VariableRateMapReport_Changed(VariableRateMapReportID, FarmID, sourceScreen, CREventTypeVerb.Destroy);
+            }
+            return result;
         }
 
         /// <summary>

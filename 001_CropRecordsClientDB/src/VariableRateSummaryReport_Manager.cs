@@ -52,5 +52,13 @@ namespace CropRecordsClientDB
             }
             return (VariableRateSummaryReportFields);
         }
+
+        /// <summary>
+        /// Write access follows the report's farm.
+        /// </summary>
+        public static bool UserHasWriteAccess(this VariableRateSummaryReport variableratesummaryreport, Contact contact)
+        {
+            return Farm_Manager.UserHasWriteAccess(variableratesummaryreport.Farm, contact);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Data.SQLite;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL.Models;
@@ -36,6 +38,41 @@ namespace CropRecordsClientDB
         public Guid FieldOperationID { get; set; } = Guid.Empty;
         public Guid WeedObservationRequestID { get; set; } = Guid.Empty;
         public Guid GPSLocationID { get; set; } = Guid.Empty;
+
+        public IFileReference IFieldMapFileReference
+        {
+            get { return new FileReference(DBInfo, FieldMapFileReferenceID); }
+        }
+
+        public List<IDiseaseObservationDetail> IDiseaseObservationDetails()
+        {
+            return WeedObservation_Manager.DiseaseObservationDetails(this).Cast<IDiseaseObservationDetail>().ToList();
+        }
+
+        public List<IInsectObservationDetail> IInsectObservationDetails()
+        {
+            return WeedObservation_Manager.InsectObservationDetails(this).Cast<IInsectObservationDetail>().ToList();
+        }
+
+        public List<ICropHealthObservationDetail> ICropHealthObservationDetails()
+        {
+            return WeedObservation_Manager.CropHealthObservationDetails(this).Cast<ICropHealthObservationDetail>().ToList();
+        }
+
+        public List<INote> INotes()
+        {
+            return WeedObservation_Manager.Notes(this).Cast<INote>().ToList();
+        }
+
+        public IWeedObservationCropStage IGetCropStageForCropPlantingVariety(Guid cropPlantingVarietyID)
+        {
+            return WeedObservation_Manager.GetCropStageForCropPlantingVariety(this, cropPlantingVarietyID);
+        }
+
+        public List<IWeedObservationDetail> IWeedObservationDetailsSortedByWeedType()
+        {
+            return WeedObservation_Manager.WeedObservationDetailsSortedByWeedType(this).Cast<IWeedObservationDetail>().ToList();
+        }
 
         public WeedObservation(DBInfo dbinfo)
         {

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace CropRecordsPCL.Models
 {
     /// <summary>
@@ -5,5 +8,9 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface ITissueTestReport
     {
+        IFarm IFarm { get; set; }
+        DateTime ReportDate { get; set; }
+        List<IField> IFieldsOnReport();
+        List<ITissueTest> IGetTissueTestsOnReportForField(IField field);
     }
 }

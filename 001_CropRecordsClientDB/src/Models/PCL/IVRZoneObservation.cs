@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace CropRecordsPCL.Models
 {
@@ -7,6 +8,15 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IVRZoneObservation
     {
+        long ObservationDateTicks { get; set; }
+        string Notes { get; set; }
+        ICropPlanting ICropPlanting { get; set; }
+        IFileReference IFieldFileReference { get; }
+        IFileReference IFileReferenceZone1 { get; }
+        IFileReference IFileReferenceZone2 { get; }
+        IFileReference IFileReferenceZone3 { get; }
+        IFileReference IFileReferenceZone4 { get; }
+        IFileReference IFileReferenceZone5 { get; }
         Guid VRZoneObservationID { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace CropRecordsPCL.Models
 {
     /// <summary>
@@ -5,5 +8,7 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IVRZoneReport
     {
+        IFarm IFarm { get; set; }
+        List<IVRZoneReportObservation> IVRZoneReportObservations();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace CropRecordsPCL.Models
 {
@@ -7,6 +8,8 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IVariableRateMapReport
     {
+        IFarm IFarm { get; set; }
+        List<IVariableRateMapReportPrescription> IVariableRateMapReportPrescriptions();
         Guid VariableRateMapReportID { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace CropRecordsPCL.Models
 {
     /// <summary>
@@ -5,5 +8,8 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IVariableRatePrescriptionExport
     {
+        string PrescriptionType { get; set; }
+        long ExportTimeStampTicks { get; set; }
+        IFarmContact IFarmContact { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IWeedObservationCropStage
     {
+        string CropStage { get; set; }
     }
 }
