@@ -116,12 +116,12 @@ namespace CropRecordsClientDB
             throw new NotSupportedException();
         }
 
-        public Task<(bool Status, ICropPlantingProperties Obj)> CreateFromAsync(ICropPlantingProperties instance, bool includeId = false)
+        public Task<(bool, ICropPlantingProperties)> CreateFromAsync(ICropPlantingProperties instance, bool includeId = false)
         {
             throw new NotSupportedException();
         }
 
-        public Task<(bool Status, ICropPlantingProperties Obj)> UpdateFromAsync(Guid id, ICropPlantingProperties instance)
+        public Task<(bool, ICropPlantingProperties)> UpdateFromAsync(Guid id, ICropPlantingProperties instance)
         {
             throw new NotSupportedException();
         }

@@ -15,7 +15,7 @@ namespace CropRecordsClientDB
         public static async Task<List<IElnoRexCropAIModel>> GetAllCropAIModels_byAIModelPath(MELLAREXServerConnection SRServer, string aiModelPath)
         {
             var retval = new List<IElnoRexCropAIModel>();
-            ElnoRexCropAIModel_Multiple_ResultDTO result = await ElnoRexCropAIModel_ServerRequests.GetElnoRexCropAIModel_ByAIModelPath(SRServer, aiModelPath);
+            ElnoRexCropAIModel_List_ResultDTO result = await ElnoRexCropAIModel_ServerRequests.GetElnoRexCropAIModel_ByAIModelPath(SRServer, aiModelPath);
             foreach (var row in result.ElnoRexCropAIModels)
             {
                 retval.Add(new ElnoRexCropAIModel()

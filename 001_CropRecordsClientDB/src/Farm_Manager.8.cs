@@ -466,7 +466,7 @@ namespace CropRecordsClientDB
             if (comp.FileSyncRootDirectoryName == "") { checkList.Add(string.Format("Grower File Sync Root Directory Name Missing.", comp.CompanyName)); }
             if (comp.FileSyncDirectoryName == "") { checkList.Add(string.Format("Grower File Sync Directory Name Missing.", comp.CompanyName)); }
 
-            Field[] fields = farm.Fields();
+            List<Field> fields = farm.Fields();
             // Each field with an empty sync folder name adds its own line, which names that field.
             foreach (Field f in fields) { if (f.FileSyncDirectoryName == "") { checkList.Add(string.Format("File Sync Directory Name Missing: {0}", f.FieldName)); } }
             return checkList;

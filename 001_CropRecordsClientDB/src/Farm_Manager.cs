@@ -13,7 +13,6 @@ using Newtonsoft.Json;
 using NLog;
 using SkiaSharp;
 using JalmeDor.Core.Login;
-using static CropRecordsPCL.CalculationHelpers.Units;
 
 namespace CropRecordsClientDB
 {
@@ -826,7 +825,7 @@ namespace CropRecordsClientDB
                                     // Rows are put into natural numeric order by field name before
                                     // IDs are collected, so "Field 2" comes before "Field 10", and
                                     // the returned list keeps that order.
-                                    DataTable sortedDt = dt.ToNaturalNumericOrder(ColumnName: "fieldname");
+                                    DataTable sortedDt = dt.ToNaturalNumericOrder(SortColumnName: "fieldname");
                                     //did soemthing turn up?
                                     if (sortedDt != null && sortedDt.Rows.Count > 0)
                                     {
@@ -902,7 +901,7 @@ namespace CropRecordsClientDB
                                     da.Fill(dt);
                                     // Rows are sorted naturally by field name so the list order
                                     // matches what users see, e.g. "2" before "10".
-                                    DataTable sortedDt = dt.ToNaturalNumericOrder(ColumnName: "fieldname");
+                                    DataTable sortedDt = dt.ToNaturalNumericOrder(SortColumnName: "fieldname");
                                     //did soemthing turn up?
                                     if (sortedDt != null && sortedDt.Rows.Count > 0)
                                     {
@@ -976,7 +975,7 @@ namespace CropRecordsClientDB
                                 {
                                     //load the table from the database, using an sql data adapter.
                                     da.Fill(dt);
-                                    DataTable sortedDt = dt.ToNaturalNumericOrder(ColumnName: "fieldname");
+                                    DataTable sortedDt = dt.ToNaturalNumericOrder(SortColumnName: "fieldname");
                                     //did soemthing turn up?
                                     if (sortedDt != null && sortedDt.Rows.Count > 0)
                                     {

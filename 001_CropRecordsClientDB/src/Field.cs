@@ -469,6 +469,11 @@ namespace CropRecordsClientDB
         {
             return FieldManager.FieldVRDefault(this);
         }
+
+        public List<IFileSyncTopic> IFileSyncTopicsForCompany(IFarm farm, ICompany company)
+        {
+            return FieldManager.FileSyncTopicsForCompany(this, farm, company).Cast<IFileSyncTopic>().ToList();
+        }
         #endregion Functions
 
         #region Database

@@ -2618,6 +2618,40 @@ ORDER BY st.reportdate Desc, st.soiltestimportid;";
         }
 
         /// <summary>
+        /// The file sync topics of this field on the farm that belong to the company, read from the
+        /// file sync database kept beside the user database; none when there is no such database.
+        /// </summary>
+        public static List<FileSyncTopicDesktop> FileSyncTopicsForCompany(this Field field, IFarm farm, ICompany company)
+        {
+            var retval = new List<FileSyncTopicDesktop>();
+            if (!System.IO.File.Exists(field.DBInfo.FileSyncDBPath)) { return retval; }
+
+            DBInfo dbinfo = new FileSyncDB(field.DBInfo.FileSyncDBPath, field.DBInfo.CREventSource).dbinfo;
+            const string query = "SELECT * FROM filesynctopics where fieldid=@fieldid and farmid=@farmid and companyid=@companyid";
+            using (SQLiteConnection dbConnection = new SQLiteConnection(dbinfo.ConnectionString))
+            {
+                dbConnection.Open();
+                using (SQLiteCommand dbCommand = new SQLiteCommand(query, dbConnection))
+                {
+                    dbCommand.Parameters.AddWithValue("@fieldid", field.FieldID);
+                    dbCommand.Parameters.AddWithValue("@farmid", farm.FarmID);
+                    dbCommand.Parameters.AddWithValue("@companyid", company.CompanyID);
+                    using SRSQLiteDataAdapter adapter = new(dbCommand, field.TimingLogger);
+                    DataTable myTable = new DataTable();
+                    adapter.Fill(myTable);
+                    foreach (DataRow myRow in myTable.Rows)
+                    {
+                        var fileSyncTopic = new FileSyncTopicDesktop(dbinfo);
+                        fileSyncTopic.LoadFromDataRow(myRow);
+                        retval.Add(fileSyncTopic);
+                    }
+                }
+                dbConnection.Close();
+            }
+            return retval;
+        }
+
+        /// <summary>
         /// The first active "GK-Field" topic belonging to the given farm, or null.
         /// </summary>
         public static async Task<FileSyncTopicDesktop> GKFieldTopic(this Field field, Farm_Desktop farm, ClientDeviceUser clientDeviceUser)

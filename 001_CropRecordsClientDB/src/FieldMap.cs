@@ -8,8 +8,6 @@ using System.Data.Common;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
-using static CropRecordsPCL.Utility;
-using static Contact;
 using DataTable = System.Data.DataTable;
 using SQLiteParameter = System.Data.SQLite.SQLiteParameter;
 using CropRecordsPCL.Models;

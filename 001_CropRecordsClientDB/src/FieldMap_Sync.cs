@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Runtime.Serialization.Json;
-using static Contact;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB;
 

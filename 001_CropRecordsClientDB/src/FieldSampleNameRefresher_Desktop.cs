@@ -40,7 +40,7 @@ namespace CropRecordsClientDB
                 return;
             var sampleLocationsByPointNumber = SoilTestSampleNameShapeImporter.ImportSampleLocations(sampleShapeFilePath);
             int fieldNumber = 0;
-            if (!IField_Manager.TryExtractFieldNumber(field, ref fieldNumber))
+            if (!IField_Manager.TryExtractFieldNumber(field, out fieldNumber))
                 return;
             // Sample names are this prefix plus the point number, so point 7 gives the prefix
             // followed by "7".

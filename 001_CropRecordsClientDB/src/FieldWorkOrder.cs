@@ -336,7 +336,7 @@ namespace CropRecordsClientDB
 			{
 				System.String ret = "";
 
-				CropYear year = this.CropPlanting.CropYear;
+				int year = this.CropPlanting.CropYear;
 
 				// The branch order matters. The open-bound tests must run before the Single Day
 				// and Same Month tests, because those would format the sentinel dates.

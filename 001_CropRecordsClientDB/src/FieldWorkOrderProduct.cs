@@ -66,6 +66,19 @@ namespace CropRecordsClientDB
 
         #region Public Functions
 
+        public FieldWorkOrderProduct(DBInfo dbinfo)
+        {
+            init();
+            DBInfo = dbinfo;
+        }
+
+        public FieldWorkOrderProduct(DBInfo dbinfo, Guid FieldWorkOrderProductID)
+        {
+            init();
+            DBInfo = dbinfo;
+            Load(FieldWorkOrderProductID);
+        }
+
         private void init()
         {
             this.TableName = "fieldworkorderproducts";

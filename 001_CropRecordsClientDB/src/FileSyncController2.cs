@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using CropRecordsClientDB.Sync;
+using CropRecordsClientDB_Standard;
 using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsPCL.Models;
 using NLog;
@@ -37,7 +38,7 @@ namespace CropRecordsClientDB
 
             // The config directory must exist before saved users are started, since their settings
             // are read from and written to it.
-            FileSyncConfigEncryptedSaving.FileSyncConfigDirectory.Create();
+            FileSyncConfigDirectory.Create();
 
             _logger.Debug("Starting FileSyncController2 2");
 

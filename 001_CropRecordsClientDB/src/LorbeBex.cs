@@ -22,5 +22,13 @@ namespace CropRecordsClientDB
         public LorbeBex()
         {
         }
+
+        // The boxes are read from the server and kept there; there is no local row to load, save
+        // or delete.
+        public Guid RowID() { return Guid.Empty; }
+        public bool Load(Guid FarmEquipmentIDToLoad) { return false; }
+        public bool Save() { return false; }
+        public bool Delete() { return false; }
+        public bool Delete(bool AddRevision) { return false; }
     }
 }

@@ -89,6 +89,19 @@ namespace CropRecordsClientDB
         #endregion
 
         #region Initalization
+        public ProductMixProduct(DBInfo dbinfo)
+        {
+            init();
+            DBInfo = dbinfo;
+        }
+
+        public ProductMixProduct(DBInfo dbinfo, Guid ProductMixProductID)
+        {
+            init();
+            DBInfo = dbinfo;
+            Load(ProductMixProductID);
+        }
+
         private void init()
         {
             this.TableName = "productmixproducts";

@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;
-using static CropRecordsPCL.Utility;
 
 
 namespace CropRecordsClientDB;

@@ -63,12 +63,12 @@ public class SprayReportWorkOrderAsyncRepository_Desktop : ISprayReportWorkOrder
         throw new NotImplementedException();
     }
 
-    public Task<(bool Success, ISprayReportWorkOrder Result)> CreateFromAsync(ISprayReportWorkOrder instance, bool includeId = false)
+    public Task<(bool, ISprayReportWorkOrder)> CreateFromAsync(ISprayReportWorkOrder instance, bool includeId = false)
     {
         throw new NotImplementedException();
     }
 
-    public Task<(bool Success, ISprayReportWorkOrder Result)> UpdateFromAsync(Guid id, ISprayReportWorkOrder instance)
+    public Task<(bool, ISprayReportWorkOrder)> UpdateFromAsync(Guid id, ISprayReportWorkOrder instance)
     {
         throw new NotImplementedException();
     }

@@ -140,9 +140,8 @@ namespace CropRecordsClientDB
         private async Task<bool> TryUploadFile(Guid fileReferenceID, MELLAREXServerConnection srServerConnection, CancellationToken cancellationToken)
         {
             FileReference fileReference = new(clientDeviceUser.dbinfo, fileReferenceID);
-            // Deleted instances count, so a file whose record was deleted locally can still be
-            // uploaded. Only the first instance is sent.
-            var FileInstances = FileReference_Manager.FileInstances(fileReference, IncludeDeleted: true);
+            // Only completed instances count. Only the first instance is sent.
+            var FileInstances = FileReference_Manager.FileInstances(fileReference, OnlyCompleted: true);
             if (FileInstances.Count <= 0)
             {
                 return false;

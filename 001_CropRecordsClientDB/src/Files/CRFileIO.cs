@@ -279,4 +279,21 @@ public class CRFileIO : ICRFileIO
             }
         }
     }
+
+    /// <summary>
+    /// Follows path2 under basePath one part at a time, taking the spelling of an existing entry
+    /// whose name differs only in case; parts that do not exist are kept as given.
+    /// </summary>
+    public string GetCaseInsensitivePath2(string basePath, string path2)
+    {
+        string result = basePath;
+        foreach (string part in path2.Split(new[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            string match = Directory.Exists(result)
+                ? Directory.EnumerateFileSystemEntries(result).Select(Path.GetFileName).FirstOrDefault(name => string.Equals(name, part, StringComparison.OrdinalIgnoreCase))
+                : null;
+            result = Path.Combine(result, match ?? part);
+        }
+        return result;
+    }
 }

@@ -19,7 +19,7 @@ namespace CropRecordsPCL.Models
         string NoteCategory { get; set; }
         Guid NoteID { get; set; }
         string NoteText { get; set; }
-        LandMapRLibrary.NoteType NoteType { get; set; }
+        NoteType NoteType { get; set; }
         /// <summary>
         /// ParentRowID ties the note to an owning row whose type is not fixed here.
         /// </summary>

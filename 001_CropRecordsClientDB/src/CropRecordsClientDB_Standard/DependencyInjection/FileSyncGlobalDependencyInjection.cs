@@ -2,15 +2,29 @@ using CropRecordsClientDB_Standard.Database;
 using CropRecordsPCL;
 using CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages;
 using CropRecordsPCL.AuthenticationTokens;
+using CropRecordsClientDB;
+using CropRecordsPCL.Models;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace CropRecordsClientDB_Standard.DependencyInjection
 {
     /// <summary>
-    /// Holds no state or members; the empty constructor is its only content.
+    /// Builds the services of one client device user for the file sync: the user and its data
+    /// context, the logger, and every class of the core marked for registration.
     /// </summary>
     public class FileSyncGlobalDependencyInjection
     {
         public FileSyncGlobalDependencyInjection() { }
 
+        public static IServiceProvider SetupDependencyInjectionForClientDeviceUser(ClientDeviceUser clientDeviceUser)
+        {
+            var services = new ServiceCollection();
+            services.AddNLogLogger();
+            services.AddSingleton(clientDeviceUser);
+            services.AddSingleton<IClientDeviceUser>(clientDeviceUser);
+            services.AddSingleton(clientDeviceUser.CRDataContext());
+            services.RegisterDIForCropRecordsCore();
+            return services.BuildServiceProvider();
+        }
     }
 }

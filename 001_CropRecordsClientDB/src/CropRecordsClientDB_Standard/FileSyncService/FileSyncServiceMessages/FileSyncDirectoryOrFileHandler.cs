@@ -51,7 +51,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
                                 logger.Debug(
                                     $"FileSyncDirectoryOrFileHandler - FileSyncClient.StartFileSync {getFileSyncClientAndTopicForPathResult.FileSyncClient.ClientDeviceUserID}"
                                 );
-                                await getFileSyncClientAndTopicForPathResult.FileSyncClient.StartFileSync(getFileSyncClientAndTopicForPathResult.FileSyncTopics).ConfigureAwait(false);
+                                await getFileSyncClientAndTopicForPathResult.FileSyncClient.StartFileSync(getFileSyncClientAndTopicForPathResult.FileSyncTopics, null).ConfigureAwait(false);
                             }
                             else
                             {

@@ -65,7 +65,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
                 if (fileSyncClient != null)
                 {
                     await fileSyncClient
-                       .StartFileSync()
+                       .StartFileSync(null, null)
                        .ConfigureAwait(false);
                 }
                 else

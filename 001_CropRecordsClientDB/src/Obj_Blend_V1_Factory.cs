@@ -1,0 +1,177 @@
+namespace CropRecordsClientDB
+{
+    using CropRecordsPCL.Sync;
+    using Newtonsoft.Json;
+
+    /* OBJ_FACTORY_CREATE_BEGIN Obj_Blend_V1 */
+    [CropRecordsPCL.SRDISingleton]
+    internal class Obj_Blend_V1_Factory
+    {
+        /// <summary>
+        /// Applies one synced V1 blend revision straight to the database. Any exception is caught
+        /// and returned as a failed result rather than thrown, so callers must check Success.
+        /// </summary>
+        internal ProcessRevisionResult ProcessRevision(
+            Revision_v1 revision,
+            ClientDeviceUser clientDeviceUser)
+        {
+            var result = new ProcessRevisionResult();
+            
+            try
+            {
+                // A missing or malformed ObjectData either throws or leaves objA null. The
+                // following lines then fail and the error lands in the catch below.
+                var objA = JsonConvert.DeserializeObject<Obj_Blend_V1>(revision.ObjectData);
+ 
+                // Loads any existing row for this BlendID first, so fields not assigned below keep
+                // their stored values.
+                Blend obj1 = new Blend(revision.DBInfo, objA.BlendID);
+
+                obj1.BlendID = objA.BlendID;
+                obj1.FarmID = objA.FarmID;
+                obj1.Description = objA.Description;
+                obj1.FertilizerID1 = objA.FertilizerID1;
+                obj1.FertilizerID2 = objA.FertilizerID2;
+                obj1.FertilizerID3 = objA.FertilizerID3;
+                obj1.FertilizerID4 = objA.FertilizerID4;
+                obj1.FertilizerID5 = objA.FertilizerID5;
+                obj1.FertilizerID6 = objA.FertilizerID6;
+                int fertpct1 = 0;
+                // The percentages arrive as strings. When one does not parse (null, empty or
+                // non-numeric), that property is left untouched rather than set to zero.
+                if (int.TryParse(objA.FertilizerPct1, out fertpct1))
+                {
+                    obj1.FertilizerPct1Unscaled = fertpct1;
+                }
+                int fertpct2 = 0;
+                if (int.TryParse(objA.FertilizerPct2, out fertpct2))
+                {
+                    obj1.FertilizerPct2Unscaled = fertpct2;
+                }
+                int fertpct3 = 0;
+                if (int.TryParse(objA.FertilizerPct3, out fertpct3))
+                {
+                    obj1.FertilizerPct3Unscaled = fertpct3;
+                }
+                int fertpct4 = 0;
+                if (int.TryParse(objA.FertilizerPct4, out fertpct4))
+                {
+                    obj1.FertilizerPct4Unscaled = fertpct4;
+                }
+                int fertpct5 = 0;
+                if (int.TryParse(objA.FertilizerPct5, out fertpct5))
+                {
+                    obj1.FertilizerPct5Unscaled = fertpct5;
+                }
+                int fertpct6 = 0;
+                if (int.TryParse(objA.FertilizerPct6, out fertpct6))
+                {
+                    obj1.FertilizerPct6Unscaled = fertpct6;
+                }
+                obj1.ColDescLine1 = objA.ColDescLine1;
+                obj1.ColDescLine2 = objA.ColDescLine2;
+                obj1.DefaultUnits = objA.DefaultUnits;
+                obj1.ApplicationPeriod = objA.ApplicationPeriod;
+                obj1.Obsolete = objA.Obsolete;
+                // The deleted flag comes from the revision envelope, not from the blend payload.
+                obj1.Deleted = revision.Deleted;
+
+                // The database revision is built before Save. Save(Revision) relies on the
+                // revisions already being in place.
+                Revision new_revision = revision.ToDatabaseRevision(objA.BlendID, obj1);
+
+                obj1.Save(new_revision);
+                result.Success = true;
+            }
+            catch (System.Exception e)
+            {
+                result.Success = false;
+                result.ErrorMessage = "Obj_Blend_V1_Factory.ProcessRevision Failed: " + e.ToString();
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Bulk variant. Nothing is written here; the row and its revision are appended to
+        /// FastUpdates for a later batch insert.
+        /// </summary>
+        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision,
+            ClientDeviceUser clientDeviceUser, 
+            ref System.Collections.Generic.List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
+        {
+            var result = new ProcessRevisionResult();
+
+            try
+            {
+                var objA = JsonConvert.DeserializeObject<Obj_Blend_V1>(revision.ObjectData);
+
+                // Starts from a fresh object, not the stored row. Fields that fail to parse keep
+                // the defaults of Blend_FastUpdate instead of the current database values.
+                Blend_FastUpdate obj1 = new Blend_FastUpdate();
+                obj1.BlendID = objA.BlendID;
+                obj1.FarmID = objA.FarmID;
+                obj1.Description = objA.Description;
+                obj1.FertilizerID1 = objA.FertilizerID1;
+                obj1.FertilizerID2 = objA.FertilizerID2;
+                obj1.FertilizerID3 = objA.FertilizerID3;
+                obj1.FertilizerID4 = objA.FertilizerID4;
+                obj1.FertilizerID5 = objA.FertilizerID5;
+                obj1.FertilizerID6 = objA.FertilizerID6;
+                int fertpct1 = 0;
+                if (int.TryParse(objA.FertilizerPct1, out fertpct1))
+                {
+                    // Here the parsed value goes into FertilizerPctN rather than the Unscaled
+                    // property used by the direct-save path.
+                    obj1.FertilizerPct1 = fertpct1;
+                }
+                int fertpct2 = 0;
+                if (int.TryParse(objA.FertilizerPct2, out fertpct2))
+                {
+                    obj1.FertilizerPct2 = fertpct2;
+                }
+                int fertpct3 = 0;
+                if (int.TryParse(objA.FertilizerPct3, out fertpct3))
+                {
+                    obj1.FertilizerPct3 = fertpct3;
+                }
+                int fertpct4 = 0;
+                if (int.TryParse(objA.FertilizerPct4, out fertpct4))
+                {
+                    obj1.FertilizerPct4 = fertpct4;
+                }
+                int fertpct5 = 0;
+                if (int.TryParse(objA.FertilizerPct5, out fertpct5))
+                {
+                    obj1.FertilizerPct5 = fertpct5;
+                }
+                int fertpct6 = 0;
+                if (int.TryParse(objA.FertilizerPct6, out fertpct6))
+                {
+                    obj1.FertilizerPct6 = fertpct6;
+                }
+                obj1.ColDescLine1 = objA.ColDescLine1;
+                obj1.ColDescLine2 = objA.ColDescLine2;
+                obj1.DefaultUnits = objA.DefaultUnits;
+                obj1.ApplicationPeriod = objA.ApplicationPeriod;
+                obj1.Obsolete = objA.Obsolete;
+                obj1.Deleted = revision.Deleted;
+
+                Revision_FastUpdate new_revision = revision.ToDatabaseRevisionFast(objA.BlendID, obj1.TableName);
+
+                // The row is added before its revision, so each revision follows the row it
+                // describes in the list.
+                FastUpdates.Add(obj1);
+                FastUpdates.Add(new_revision);
+
+                result.Success = true;
+            }
+            catch (System.Exception e)
+            {
+                result.Success = false;
+                result.ErrorMessage = "Obj_Blend_V1_Factory.ProcessRevision Failed: " + e.ToString();
+            }
+            return result;
+        }
+    }
+    /* OBJ_FACTORY_CREATE_END Obj_Blend_V1 */
+}
