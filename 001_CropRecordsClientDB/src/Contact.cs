@@ -335,5 +335,13 @@ namespace CropRecordsClientDB.Models
         public static void InitializeData(DBInfo dbinfo)
         {
         }
+
+        /// <summary>
+        /// The job title column, for databases made before it was in the table.
+        /// </summary>
+        public static void Update(List<string> ChangesToMake)
+        {
+            ChangesToMake.Add("ALTER TABLE contacts ADD COLUMN userjobtitle TEXT");
+        }
     }
 }

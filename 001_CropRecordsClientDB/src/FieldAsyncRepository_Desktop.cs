@@ -108,4 +108,66 @@ public partial class FieldAsyncRepository_Desktop:IFieldAsyncRepository {
             }
         }
     }
+
+    /// <summary>
+    /// True when the field has a farm-field link row for the farm.
+    /// </summary>
+    public async Task<bool> BelongsToFarmAsync(Guid fieldId, Guid farmId, CancellationToken? cancellationToken) {
+        DBInfo DBInfo = _dataContext.UserDBInfo;
+        await using var connection = new SQLiteConnection(DBInfo.ConnectionString);
+        connection.Open();
+        await using var command = new SQLiteCommand("SELECT 1 FROM farmfieldsettings WHERE fieldid = @fieldid AND farmid = @farmid LIMIT 1;", connection);
+        command.Parameters.AddWithValue("@fieldid", fieldId);
+        command.Parameters.AddWithValue("@farmid", farmId);
+        return await command.ExecuteScalarAsync() != null;
+    }
+
+    #region IAsyncRepository
+
+    public Task<IFieldProperties> ConstructAsync()
+    {
+        throw new NotSupportedException();
+    }
+
+    public Task<bool> SaveAsync(IFieldProperties obj)
+    {
+        throw new NotSupportedException();
+    }
+
+    public Task<bool> DeleteAsync(IFieldProperties obj)
+    {
+        throw new NotSupportedException();
+    }
+
+    public Task<(bool, IFieldProperties)> CreateFromAsync(IFieldProperties instance, bool includeId = false)
+    {
+        throw new NotSupportedException();
+    }
+
+    public Task<(bool, IFieldProperties)> UpdateFromAsync(Guid id, IFieldProperties instance)
+    {
+        throw new NotSupportedException();
+    }
+
+    public Task<IEnumerable<IFieldProperties>> BulkUpdateFromAsync(IEnumerable<IFieldProperties> targets)
+    {
+        throw new NotSupportedException();
+    }
+
+    public Task<IFieldProperties> GetAsync(Guid id, bool returnDeleted = false)
+    {
+        throw new NotSupportedException();
+    }
+
+    public Task<IFieldProperties> GetByIdAsync(Guid id)
+    {
+        throw new NotSupportedException();
+    }
+
+    public IAsyncEnumerable<IFieldProperties> GetManyAsyncEnumerable(IEnumerable<Guid> ids, CancellationToken? cancellationToken = null)
+    {
+        throw new NotSupportedException();
+    }
+
+    #endregion
 }

@@ -36,17 +36,17 @@ namespace CropRecordsClientDB
         public bool IncorporateTemporalDepressions;
         public double TemporalDepressionEvaporationFactor;
         public double TemporalDepressionInfiltrationFactor;
-        public long Reintroducestreamlines;
-        public long Reintroducestreamlinespixelbuffer;
-        public long Tracksoilmoisture;
-        public long Publishtrackedsoilmoisture;
-        public long Publishstandardgrid;
-        public string Schedulersettings = "";
-        public string Pesslstationid = "";
-        public string Pesslstationkey = "";
-        public long Streamlinesdemotezonesmode;
-        public long Streamlinesnumberzonestodemote;
-        public long Flowaccumulationmainminimumpixelcount;
+        public bool ReintroduceStreamLines = true;
+        public int ReintroduceStreamLinesPixelBuffer = 5;
+        public bool TrackSoilMoisture;
+        public bool PublishTrackedSoilMoisture;
+        public bool PublishStandardGrid = true;
+        public string SchedulerSettings = "";
+        public string PesslStationID = "";
+        public string PesslStationKey = "";
+        public bool StreamLinesDemoteZonesMode;
+        public int StreamlinesNumberZonesToDemote = 2;
+        public int FlowAccumulationMainMinimumPixelCount = 300;
         public bool Deleted;
 
         internal static void AddParameters(SQLiteCommand cmd, FieldHydrology_FastUpdate row)
@@ -75,17 +75,17 @@ namespace CropRecordsClientDB
             cmd.Parameters.AddWithValue("@incorporatetemporaldepressions", row.IncorporateTemporalDepressions ? 1L : 0L);
             cmd.Parameters.AddWithValue("@temporaldepressionevaporationfactor", row.TemporalDepressionEvaporationFactor);
             cmd.Parameters.AddWithValue("@temporaldepressioninfiltrationfactor", row.TemporalDepressionInfiltrationFactor);
-            cmd.Parameters.AddWithValue("@reintroducestreamlines", row.Reintroducestreamlines);
-            cmd.Parameters.AddWithValue("@reintroducestreamlinespixelbuffer", row.Reintroducestreamlinespixelbuffer);
-            cmd.Parameters.AddWithValue("@tracksoilmoisture", row.Tracksoilmoisture);
-            cmd.Parameters.AddWithValue("@publishtrackedsoilmoisture", row.Publishtrackedsoilmoisture);
-            cmd.Parameters.AddWithValue("@publishstandardgrid", row.Publishstandardgrid);
-            cmd.Parameters.AddWithValue("@schedulersettings", row.Schedulersettings ?? "");
-            cmd.Parameters.AddWithValue("@pesslstationid", row.Pesslstationid ?? "");
-            cmd.Parameters.AddWithValue("@pesslstationkey", row.Pesslstationkey ?? "");
-            cmd.Parameters.AddWithValue("@streamlinesdemotezonesmode", row.Streamlinesdemotezonesmode);
-            cmd.Parameters.AddWithValue("@streamlinesnumberzonestodemote", row.Streamlinesnumberzonestodemote);
-            cmd.Parameters.AddWithValue("@flowaccumulationmainminimumpixelcount", row.Flowaccumulationmainminimumpixelcount);
+            cmd.Parameters.AddWithValue("@reintroducestreamlines", row.ReintroduceStreamLines ? 1L : 0L);
+            cmd.Parameters.AddWithValue("@reintroducestreamlinespixelbuffer", row.ReintroduceStreamLinesPixelBuffer);
+            cmd.Parameters.AddWithValue("@tracksoilmoisture", row.TrackSoilMoisture ? 1L : 0L);
+            cmd.Parameters.AddWithValue("@publishtrackedsoilmoisture", row.PublishTrackedSoilMoisture ? 1L : 0L);
+            cmd.Parameters.AddWithValue("@publishstandardgrid", row.PublishStandardGrid ? 1L : 0L);
+            cmd.Parameters.AddWithValue("@schedulersettings", row.SchedulerSettings ?? "");
+            cmd.Parameters.AddWithValue("@pesslstationid", row.PesslStationID ?? "");
+            cmd.Parameters.AddWithValue("@pesslstationkey", row.PesslStationKey ?? "");
+            cmd.Parameters.AddWithValue("@streamlinesdemotezonesmode", row.StreamLinesDemoteZonesMode ? 1L : 0L);
+            cmd.Parameters.AddWithValue("@streamlinesnumberzonestodemote", row.StreamlinesNumberZonesToDemote);
+            cmd.Parameters.AddWithValue("@flowaccumulationmainminimumpixelcount", row.FlowAccumulationMainMinimumPixelCount);
             cmd.Parameters.AddWithValue("@deleted", row.Deleted ? 1L : 0L);
         }
 

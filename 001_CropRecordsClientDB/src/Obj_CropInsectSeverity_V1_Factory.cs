@@ -35,7 +35,7 @@ namespace CropRecordsClientDB
       // Deleted is always taken from the revision. A deleted record keeps whatever field values
       // were loaded for its ID.
       cropInsectSeverity.Deleted = revision.Deleted;
-      cropInsectSeverity.Save(revision.ToDatabaseRevision(insectSeverityV1.CropInsectSeverityID, (object) cropInsectSeverity));
+      cropInsectSeverity.Save(revision.ToDatabaseRevision(insectSeverityV1.CropInsectSeverityID, cropInsectSeverity));
       return processRevisionResult;
     }
 

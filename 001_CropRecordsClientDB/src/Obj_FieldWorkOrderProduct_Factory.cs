@@ -10,7 +10,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Routes received "fieldworkorderproduct" objects to the version 1 handler.
     /// </summary>
-    [Attribute.Attribute_SyncObjectName_Received("fieldworkorderproduct")]
+    [Attribute_SyncObjectName_Received("fieldworkorderproduct")]
     [SRDISingleton()]
     internal class Obj_FieldWorkOrderProduct_Factory : IObj_Factory
     {

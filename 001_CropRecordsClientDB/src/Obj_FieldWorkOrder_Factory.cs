@@ -4,8 +4,6 @@ using JalmeDor.Core.Reports;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using static CropRecordsClientDB.ClientDbRowValidator;
-using static CropRecordsPCL.Models.FieldWorkOrder;
 
 #pragma warning disable IDE0090 // Use 'new(...)'
 namespace CropRecordsClientDB

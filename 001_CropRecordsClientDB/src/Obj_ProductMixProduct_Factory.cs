@@ -10,7 +10,7 @@ namespace CropRecordsClientDB
     /// <summary>
     /// Routes received "productmixproduct" objects to the version 1 handler.
     /// </summary>
-    [Attribute.Attribute_SyncObjectName_Received("productmixproduct")]
+    [Attribute_SyncObjectName_Received("productmixproduct")]
     [SRDISingleton()]
     internal class Obj_ProductMixProduct_Factory : IObj_Factory
     {

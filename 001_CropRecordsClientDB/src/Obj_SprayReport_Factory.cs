@@ -5,7 +5,6 @@ using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Drawing.Printing;
-using static CropRecordsClientDB.Sync_DatabaseManager;
 
 namespace CropRecordsClientDB
 {

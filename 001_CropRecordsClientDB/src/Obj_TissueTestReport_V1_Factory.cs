@@ -37,8 +37,8 @@ internal class Obj_TissueTestReport_V1_Factory {
 
             Revision DatabaseRevision =
                 revision.ToDatabaseRevision(
-                    SyncObjectID: SyncObj.TissueTestReportID,
-                    SyncObject: TissueTestReport);
+                    RowID: SyncObj.TissueTestReportID,
+                    Row: TissueTestReport);
 
             // Save(Revision) saves with no new revision, so applying a server change never
             // produces another revision to sync back.
@@ -74,8 +74,8 @@ internal class Obj_TissueTestReport_V1_Factory {
 
             Revision_FastUpdate DatabaseRevision =
                 revision.ToDatabaseRevisionFast(
-                    SyncObjectID: SyncObj.TissueTestReportID,
-                    TableName: TissueTestReportFast.TableName);
+                    RowID: SyncObj.TissueTestReportID,
+                    RevisionTableName: TissueTestReportFast.TableName);
 
             // If the caller stops on a failed result, a failure above adds neither entry, so the
             // list never holds a row without its revision.

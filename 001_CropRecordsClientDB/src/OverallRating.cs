@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using static CropRecordsPCL.SyncFactory;
 
 namespace CropRecordsClientDB
 {

@@ -93,5 +93,67 @@ namespace CropRecordsClientDB
 
             return results;
         }
+
+        /// <summary>
+        /// The prices the farm can use for each of the products, one product after the other.
+        /// </summary>
+        public async Task<IEnumerable<IProductPriceProperties>> GetPricesForSpecificProducts(Guid farmId, IEnumerable<Guid> productIds, CancellationToken? cancellationToken)
+        {
+            var results = new List<IProductPriceProperties>();
+            foreach (var productId in productIds)
+            {
+                results.AddRange(await GetAllPricesForProductByFarm(farmId, productId, cancellationToken).ConfigureAwait(false));
+            }
+            return results;
+        }
+
+        #region IAsyncRepository
+
+        public Task<IProductPriceProperties> ConstructAsync()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<bool> SaveAsync(IProductPriceProperties obj)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<bool> DeleteAsync(IProductPriceProperties obj)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<(bool, IProductPriceProperties)> CreateFromAsync(IProductPriceProperties instance, bool includeId = false)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<(bool, IProductPriceProperties)> UpdateFromAsync(Guid id, IProductPriceProperties instance)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<IEnumerable<IProductPriceProperties>> BulkUpdateFromAsync(IEnumerable<IProductPriceProperties> targets)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<IProductPriceProperties> GetAsync(Guid id, bool returnDeleted = false)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<IProductPriceProperties> GetByIdAsync(Guid id)
+        {
+            throw new NotSupportedException();
+        }
+
+        public IAsyncEnumerable<IProductPriceProperties> GetManyAsyncEnumerable(IEnumerable<Guid> ids, CancellationToken? cancellationToken = null)
+        {
+            throw new NotSupportedException();
+        }
+
+        #endregion
     }
 }

@@ -174,7 +174,7 @@ namespace CropRecordsClientDB
                 var detector = new CropRecordsPCL.Models.SoilTest.ImportSoftCoded.FormatDetector(formats);
                 // Only the first five rows are searched for a header row. A file whose header sits
                 // lower is not detected here and goes to the legacy path.
-                var detection = detector.DetectWithHeaderSearch(allRows, searchLines: 5);
+                var detection = detector.DetectWithHeaderSearch(allRows, maxHeaderSearchRows: 5);
 
                 if (!detection.Success || detection.Format == null)
                 {

@@ -4,7 +4,6 @@ using CropRecordsPCL.Sync;
 using System;
 using System.Data;
 using System.Data.SQLite;
-using static CropRecordsClientDB.DatabaseObj;
 
 namespace CropRecordsClientDB
 {

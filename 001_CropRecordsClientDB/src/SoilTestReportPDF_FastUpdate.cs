@@ -2,7 +2,6 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using System;
 using System.Data.SQLite;
-using static CropRecordsClientDB.Sync_DatabaseManager;
 
 namespace CropRecordsClientDB
 {

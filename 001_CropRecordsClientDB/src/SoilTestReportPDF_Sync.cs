@@ -1,5 +1,4 @@
 using CropRecordsPCL.Sync;
-using static CropRecordsClientDB.Sync_DatabaseManager;
 
 namespace CropRecordsClientDB
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using static CropRecordsClientDB.DatabaseObj;
 
 namespace CropRecordsClientDB
 {

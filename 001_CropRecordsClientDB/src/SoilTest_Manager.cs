@@ -212,7 +212,7 @@ ORDER BY fa.fieldarea, s.reportdate DESC";
                 {
                     // Only top-soil samples count. Other depths would mix nutrient levels from
                     // different layers.
-                    if (row["sampledepth"].ToString().IsTopSoilSampleDepth())
+                    if (SoilTestHelper.IsTopSoilSampleDepth(row["sampledepth"].ToString()))
                     {
                         var fieldName = row["fieldname"].ToString();
                         var fieldArea = row["fieldarea"].ToString();
@@ -241,7 +241,7 @@ ORDER BY fa.fieldarea, s.reportdate DESC";
                                     }
                                 }
                             }
-                            else if (row[column.ColumnName].ToString().IsPositiveDecimal() && column.ColumnName != "reportdate")
+                            else if (ConvertNumbers.IsPositiveDecimal(row[column.ColumnName].ToString()) && column.ColumnName != "reportdate")
                             {
                                 AddOrUpdateSoilTestNutrientHistoryResult(results, fieldID, fieldName, fieldArea, reportDate, column.ColumnName, decimal.Parse(row[column.ColumnName].ToString()));
                             }
@@ -318,7 +318,7 @@ ORDER BY fld.fieldname, s.reportdate DESC";
             {
                 foreach (DataRow row in dt.Rows)
                 {
-                    if (row["sampledepth"].ToString().IsTopSoilSampleDepth())
+                    if (SoilTestHelper.IsTopSoilSampleDepth(row["sampledepth"].ToString()))
                     {
                         // This cast assumes fieldid is stored as a Guid, and reportdate in the
                         // next lines as a 64-bit integer.
@@ -344,7 +344,7 @@ ORDER BY fld.fieldname, s.reportdate DESC";
                                     }
                                 }
                             }
-                            else if (row[column.ColumnName].ToString().IsPositiveDecimal() && column.ColumnName != "reportdate")
+                            else if (ConvertNumbers.IsPositiveDecimal(row[column.ColumnName].ToString()) && column.ColumnName != "reportdate")
                             {
                                 AddOrUpdateSoilTestSummaryResult(results, fieldID, fieldName, reportDate, column.ColumnName, decimal.Parse(row[column.ColumnName].ToString()));
                             }

@@ -114,9 +114,9 @@ namespace CropRecordsClientDB
         /// </summary>
         private async Task<(bool done, int changesSubmitted)> SubmitABatchOfChangesToTheServer()
         {
-            // A batch is at most 10 changes, images included; RowIDs from this result are needed
-            // later to match confirmations.
-            GetLocalChangesResult getLocalChangesResult = this.clientDeviceUserSync.GetLocalChanges2(BatchSize: 10, DoNotIncludeImages: false);
+            // A batch is at most 10 changes, rows that failed before left out; RowIDs from this
+            // result are needed later to match confirmations.
+            GetLocalChangesResult getLocalChangesResult = this.clientDeviceUserSync.GetLocalChanges2(maxItems: 10, includeRowsWithSyncErrors: false);
             // A failed local read is treated as done with nothing sent, and no error message is
             // queued.
             if (getLocalChangesResult.Success == false)

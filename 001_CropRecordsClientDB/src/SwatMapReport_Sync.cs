@@ -1,7 +1,6 @@
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using System;
-using static CropRecordsClientDB.SyncLocal;
 
 namespace CropRecordsClientDB
 {

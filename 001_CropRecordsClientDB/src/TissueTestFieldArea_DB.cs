@@ -5,7 +5,6 @@ using System.Linq;
 using CropRecordsPCL;
 using NLog;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
-using static CropRecordsClientDB.Database_Setup;
 
 namespace CropRecordsClientDB
 {

@@ -103,7 +103,7 @@ namespace CropRecordsClientDB
         }
 
 
-        protected override object GetSyncObject(Model.Revision revision)
+        protected override object GetSyncObject(Revision revision)
         {
             //This is virtually identical to every other version of its kind, and could be made into one, but that's a time consuming job we can do later.
             WeedZoneConfig weedzoneconfig = new WeedZoneConfig(revision.DBInfo, revision.RowID); //not always actually a WeedZoneConfig object - could be deleted
@@ -112,7 +112,7 @@ namespace CropRecordsClientDB
         }
 
 
-        public object ToSyncObject(WeedZoneConfig weedzoneconfig, Model.Revision revision)
+        public object ToSyncObject(WeedZoneConfig weedzoneconfig, Revision revision)
         {
             object obj = null;
             try

@@ -131,7 +131,7 @@ namespace CropRecordsClientDB
         }
 
 
-        protected override object GetSyncObject(Model.Revision revision)
+        protected override object GetSyncObject(Revision revision)
         {
             //This is virtually identical to every other version of its kind, and could be made into one, but that's a time consuming job we can do later.
             ZoneConfig ZoneConfig = new ZoneConfig(revision.DBInfo, revision.RowID); //not always actually a ZoneConfig object - could be deleted
@@ -140,7 +140,7 @@ namespace CropRecordsClientDB
         }
 
 
-        public object ToSyncObject(ZoneConfig ZoneConfig, Model.Revision revision)
+        public object ToSyncObject(ZoneConfig ZoneConfig, Revision revision)
         {
             object obj = null;
             try

@@ -8,7 +8,7 @@ namespace CropRecordsPCL.Models;
 /// </summary>
 public static class IFileReference_Manager
 {
-    public static string CopyToTemporaryFileResized2(this IFileReference fileReference, string tempDirectoryPath, CRSizeLong maxSize, Helper.CRImageResizeMode resizeMode)
+    public static string CopyToTemporaryFileResized2(this IFileReference fileReference, string tempDirectoryPath, CRSizeLong maxSize, Helper.CRImageResizeMode resizeMode = Helper.CRImageResizeMode.Normal)
     {
         string tempFilePath = "";
 

@@ -31,7 +31,7 @@ namespace CropRecordsPCL.Models
 		/// Display format of each column, keyed by the lower-cased column name as the soil test
 		/// formatting looks it up.
 		/// </summary>
-		public static Dictionary<string, string> GetColumnDisplayFormatLookup(this ISoilTestReportFormat soilTestReportFormat)
+		public static Dictionary<string, string> GetColumnDisplayFormatLookup(ISoilTestReportFormat soilTestReportFormat)
 		{
 			var lookup = new Dictionary<string, string>();
 			foreach (var column in soilTestReportFormat.ReportColumns())

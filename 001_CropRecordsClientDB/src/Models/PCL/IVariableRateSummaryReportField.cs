@@ -5,5 +5,6 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IVariableRateSummaryReportField
     {
+        IField IField { get; set; }
     }
 }

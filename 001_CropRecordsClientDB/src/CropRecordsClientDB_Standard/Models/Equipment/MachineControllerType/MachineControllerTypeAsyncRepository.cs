@@ -58,5 +58,54 @@ namespace CropRecordsClientDB_Standard.Models.Equipment.MachineControllerType
                 }
             }
         }
+
+        #region IAsyncRepository
+
+        public Task<IMachineControllerTypeProperties> ConstructAsync()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<bool> SaveAsync(IMachineControllerTypeProperties obj)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<bool> DeleteAsync(IMachineControllerTypeProperties obj)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<(bool, IMachineControllerTypeProperties)> CreateFromAsync(IMachineControllerTypeProperties instance, bool includeId = false)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<(bool, IMachineControllerTypeProperties)> UpdateFromAsync(Guid id, IMachineControllerTypeProperties instance)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<IEnumerable<IMachineControllerTypeProperties>> BulkUpdateFromAsync(IEnumerable<IMachineControllerTypeProperties> targets)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<IMachineControllerTypeProperties> GetAsync(Guid id, bool returnDeleted = false)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Task<IMachineControllerTypeProperties> GetByIdAsync(Guid id)
+        {
+            throw new NotSupportedException();
+        }
+
+        public IAsyncEnumerable<IMachineControllerTypeProperties> GetManyAsyncEnumerable(IEnumerable<Guid> ids, CancellationToken? cancellationToken = null)
+        {
+            throw new NotSupportedException();
+        }
+
+        #endregion
     }
 }
