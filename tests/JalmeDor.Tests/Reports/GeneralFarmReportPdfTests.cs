@@ -21,8 +21,8 @@ public class GeneralFarmReportPdfTests
 
         Assert.StartsWith(folder, pdfPath);
         using PdfDocument pdf = PdfDocument.Open(pdfPath);
-        string text = string.Join("\n", pdf.GetPages().Select(page => page.Text));
-        foreach (string value in new[] { "Prairie Rose Farms", "Attention: Pat", "Spray the", "north quarter", "Café notes", "Sam Agronomist" })
+        string text = string.Join(" ", pdf.GetPages().SelectMany(page => page.GetWords()).Select(word => word.Text));
+        foreach (string value in new[] { "Prairie Rose Farms", "Attention: Pat", "Spray the north quarter", "Café notes", "Sam Agronomist" })
         {
             Assert.Contains(value, text);
         }
