@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using static CropRecordsClientDB.DatabaseObj;
 
 namespace CropRecordsClientDB
 {
@@ -67,5 +66,13 @@ namespace CropRecordsClientDB
 
 
 
+
+        /// <summary>
+        /// Write access follows the report's farm.
+        /// </summary>
+        public static bool UserHasWriteAccess(this SoilTestReport soiltestreport, Contact contact)
+        {
+            return Farm_Manager.UserHasWriteAccess(soiltestreport.Farm, contact);
+        }
     }
 }
