@@ -4,6 +4,7 @@ using SkiaSharp;
 
 namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.YieldPercentOfAverageByZoneChart
 {
+    [SRDISingleton]
     public class YieldPercentOfAverageByZoneChartGenerator
     {
         [SuppressMessage("ReSharper.DPA", "DPA0001: Memory allocation issues")]
