@@ -16,8 +16,7 @@ public static class BlendSolver
 
         // The count check short-circuits the solver call, so a null or empty product list yields
         // no solutions and no solver call.
-        bool isSuccess = products != null && products.Count > 0 && BlendSolverCore.SolverStandard.TrySolve(solver, target, products, isIgnoringPrices, out SolverNutrients? solutionNutrients, out var blendProducts);
-        if (isSuccess)
+        if (products != null && products.Count > 0 && BlendSolverCore.SolverStandard.TrySolve(solver, target, products, isIgnoringPrices, out SolverNutrients? solutionNutrients, out var blendProducts))
         {
             results.Add(new BlendSolverSolution(solutionNutrients, blendProducts));
 
