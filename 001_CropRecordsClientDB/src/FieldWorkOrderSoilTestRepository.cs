@@ -7,7 +7,7 @@ namespace CropRecordsClientDB {
     /// Hands out row objects bound to the user database from the data context.
     /// </summary>
     [SRDISingletonAsInterfaces()]
-	internal class FieldWorkOrderSoilTestRepository : IFieldWorkOrderSoilTestRepository {
+	public class FieldWorkOrderSoilTestRepository : IFieldWorkOrderSoilTestRepository {
 		private readonly CRDataContext _dataContext;
 
 		public FieldWorkOrderSoilTestRepository(CRDataContext dataContext) {

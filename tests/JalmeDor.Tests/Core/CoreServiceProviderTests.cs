@@ -10,12 +10,19 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.StandAlone;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 
 namespace JalmeDor.Tests.Core;
 
-public class CoreServiceProviderTests
+public class CoreServiceProviderTests : IDisposable
 {
+    readonly string folder = Path.Combine(Path.GetTempPath(), "jalmedor-core-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        System.Data.SQLite.SQLiteConnection.ClearAllPools();
+        try { Directory.Delete(folder, true); } catch (IOException) { }
+    }
+
     /// <summary>
     /// Every service type the core registers resolves, so each registered class has an
     /// implementation for every constructor dependency.
@@ -56,12 +63,17 @@ public class CoreServiceProviderTests
     /// <summary>
     /// What the program itself puts in beside the scan once a user has signed in: the user's
     /// databases, the user and its server connection, file access, the file sync state and the
-    /// message box (the stand-alone one that answers yes).
+    /// message box (the stand-alone one that answers yes). The user's folder and databases are
+    /// made by the program's own code under the login store's folder.
     /// </summary>
-    private static void AddWhatTheProgramSupplies(IServiceCollection services)
+    private void AddWhatTheProgramSupplies(IServiceCollection services)
     {
-        var dataContext = new CRDataContext(NullLogger<CRDataContext>.Instance, new DBInfo(), new DBInfo(), new DBInfo());
-        var user = new ClientDeviceUser(new DBInfo(), new ClientDeviceUserLoginSettings { JalmeDorLoginFactory = null });
+        var loginDB = new LoginDB(folder, null);
+        var user = new ClientDeviceUser(loginDB.dbinfo, new ClientDeviceUserLoginSettings { JalmeDorLoginFactory = null })
+        {
+            ClientDeviceUserID = Guid.NewGuid()
+        };
+        var dataContext = user.CRDataContext();
 
         services.AddSingleton(dataContext);
         services.AddSingleton(dataContext.UserDBInfo);

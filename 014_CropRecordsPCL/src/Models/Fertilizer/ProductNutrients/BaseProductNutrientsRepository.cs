@@ -11,7 +11,7 @@ public interface IProductNutrientsRepository
     Task<ProductNutrientsDto> Build(IBlendFertilizerProperties source);
 }
 
-public abstract class BaseProductNutrientsRepository : IProductNutrientsRepository
+public abstract class BaseProductNutrientsRepository : CropRecordsPCL.Models.IProductNutrientsRepository
 {
     public abstract Task<IFertilizerProperties> GetFertilizer(Guid id);
     public abstract Task<IEnumerable<IBlendFertilizerProperties>> GetCustomProducts(IBlendProperties source);
