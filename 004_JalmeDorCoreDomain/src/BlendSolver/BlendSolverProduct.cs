@@ -142,10 +142,10 @@ public class BlendSolverProduct
     {
         return new SolverNutrients
         {
-            N = npks.N / 100,
-            P = npks.P / 100,
-            K = npks.K / 100,
-            S = npks.S / 100,
+            N = (double)npks.N / 100,
+            P = (double)npks.P / 100,
+            K = (double)npks.K / 100,
+            S = (double)npks.S / 100,
             Ca = npks.Ca / 100,
             Mg = npks.Mg / 100,
             Zn = npks.Zn / 100,
