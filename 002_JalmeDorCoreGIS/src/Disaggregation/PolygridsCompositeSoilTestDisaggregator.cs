@@ -9,6 +9,8 @@ using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using JalmeDor.Core.GIS.Models.Rasters;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.Disaggregation;
 

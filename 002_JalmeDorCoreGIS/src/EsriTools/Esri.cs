@@ -2,6 +2,7 @@ using CropRecordsPCL.GIS;
 using JalmeDor.Core.GIS.Features;
 using JalmeDor.Core.GIS.NTS;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
+using JalmeDor.Core.GIS.Rasters.Vectorization;
 
 namespace JalmeDor.Core.GIS.EsriTools
 {

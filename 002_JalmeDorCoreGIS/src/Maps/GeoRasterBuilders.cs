@@ -9,6 +9,9 @@ using JalmeDor.Core.GIS.SwatMaps;
 using JalmeDor.Core.GIS.SwatMaps.ColorTranslators;
 using System.Collections.Generic;
 using System.Linq;
+using JalmeDor.Core.GIS.Models.Identifiers;
+using JalmeDor.Core.GIS.Models.Polygrids;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 
 namespace JalmeDor.Core.GIS.Maps;

@@ -11,6 +11,8 @@ using JalmeDor.Core.GIS;
 using CropRecordsPCL.SwatMaps.WorkFlow;
 using CropRecordsPCL.Helper;
 using CropRecordsSwatMapsVectorized;
+using JalmeDor.Core.GIS.Models.Polygrids;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.Maps;
 

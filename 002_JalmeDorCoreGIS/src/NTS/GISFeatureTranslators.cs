@@ -17,7 +17,7 @@ namespace JalmeDor.Core.GIS.NTS
             return result;
         }
 
-        public static FeatureCollection GetNTSFeatures(GISFeatureCollection features)
+        public static FeatureCollection GetNTSFeatures(this GISFeatureCollection features)
         {
             var featureCollection = new FeatureCollection();
             foreach (var feature in features.FeatureList)

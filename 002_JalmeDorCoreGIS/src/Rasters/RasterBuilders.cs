@@ -3,6 +3,9 @@ using CropRecordsPCL.Models.Rasters;
 using SkiaSharp;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning;
 using System;
+using JalmeDor.Core.GIS.Models.Hydrogrids;
+using JalmeDor.Core.GIS.Models.Polygrids;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.Rasters
 {

@@ -10,6 +10,8 @@ using CropRecordsPCL;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
 using NetTopologySuite.Features;
+using JalmeDor.Core.GIS.Models.Polygrids;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.SamplePointsCreators
 {

@@ -9,6 +9,7 @@ using JalmeDor.Core.GIS.KML;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 using JalmeDor.Core.GIS.SwatMaps.ColorTranslators;
 using CropRecordsPCL.Models.Rasters;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.SwatMaps
 {
@@ -36,7 +37,7 @@ namespace JalmeDor.Core.GIS.SwatMaps
         /// remove resize artefacts only if something changed, and finally drop small islands. Pure
         /// blue is never replaced.
         /// </summary>
-        public static void CleanSwatMap(GeoSKBitmap kmzGeoBitmap, int pixelSquareRemovalSize, int padding)
+        public static void CleanSwatMap(GeoSKBitmap kmzGeoBitmap, int pixelSquareRemovalSize = StandardCellSquareRemovalSize, int padding = 0)
         {
             kmzGeoBitmap.Trim(padding);
 

@@ -1,4 +1,5 @@
 using JalmeDor.Core.GIS.Contracts;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.WaterFlow;
 

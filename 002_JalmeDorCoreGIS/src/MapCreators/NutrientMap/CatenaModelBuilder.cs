@@ -1,5 +1,6 @@
 using MathNet.Numerics.LinearAlgebra;
 using MathNet.Numerics.LinearAlgebra.Factorization;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.MapCreators.NutrientMap;
 

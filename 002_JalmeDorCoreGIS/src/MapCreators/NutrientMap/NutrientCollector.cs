@@ -4,6 +4,7 @@ using JalmeDor.Core.GIS.PolygridsCatena.Models;
 using CRPointD2 = CropRecordsPCL.GIS.CRPointD2;
 using SoilTestsConsolidator = CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator;
 using UTMPoint = CropRecordsPCL.GIS.UTMPoint;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.MapCreators.NutrientMap;
 

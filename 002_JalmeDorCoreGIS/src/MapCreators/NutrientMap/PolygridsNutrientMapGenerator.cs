@@ -14,6 +14,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
 {
@@ -960,12 +961,12 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                 // The bounds passed are the requested extent, not the last grid node, which can
                 // lie beyond MaxX and MaxY.
                 SurferGrdWriter_REMOVE_ME.WriteBinaryDsbb(
-                    zValues: result.Values,
-                    outputGridPath: grdPath,
-                    minX: result.MinX,
-                    maxX: result.MaxX,
-                    minY: result.MinY,
-                    maxY: result.MaxY
+                    raster: result.Values,
+                    path: grdPath,
+                    xMin: result.MinX,
+                    xMax: result.MaxX,
+                    yMin: result.MinY,
+                    yMax: result.MaxY
                 );
 
                 Console.WriteLine($"📤 Wrote Surfer grid: {Path.GetFileName(grdPath)}");
@@ -976,12 +977,12 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                 string grdPath = Path.Combine(subfolder, $"{nutrientName}_{landform}_deviation.grd");
 
                 SurferGrdWriter_REMOVE_ME.WriteBinaryDsbb(
-                    zValues: devResult.DeviationValues,
-                    outputGridPath: grdPath,
-                    minX: devResult.MinX,
-                    maxX: devResult.MaxX,
-                    minY: devResult.MinY,
-                    maxY: devResult.MaxY
+                    raster: devResult.DeviationValues,
+                    path: grdPath,
+                    xMin: devResult.MinX,
+                    xMax: devResult.MaxX,
+                    yMin: devResult.MinY,
+                    yMax: devResult.MaxY
                 );
 
                 Console.WriteLine($"📤 Wrote deviation grid: {Path.GetFileName(grdPath)}");

@@ -3,6 +3,7 @@ using NetTopologySuite.Features;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.Geometries.Prepared;
 using NetTopologySuite.IO.Esri;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
 {
@@ -378,7 +379,7 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
             foreach (var nutrient in nutrientMapsData.Keys.ToList())
             {
                 // Create a new list with the same centroids for this nutrient
-                nutrientMapsData[nutrient] = (
+                nutrientMapsData[nutrient] = new NutrientData(
                     nutrientMapsData[nutrient].PointsData,
                     sharedCentroidsData.ToList()
                 );

@@ -1,5 +1,6 @@
 using JalmeDor.Core.GIS.Contracts;
 using System;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.Models.QualeVexshed
 {

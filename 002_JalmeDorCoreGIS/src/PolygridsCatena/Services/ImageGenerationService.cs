@@ -5,13 +5,14 @@ using JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.PolygridsCatena.Services
 {
     public class ImageGenerationService
     {
         public void GenerateSurfaceMap(CropRecordsPCL.GIS.MultiKMZExport.GrdFile swatMapGrdFile,
-            GeoRaster<Models.Polygrids.PolygridCell> polygridGeoRaster,
+            GeoRaster<GIS.Models.Polygrids.PolygridCell> polygridGeoRaster,
             InterpolationResult interpolationResult, List<PointData> originalPoints, string outputPath, int width = 900, int height = 700)
         {
             using (var surface = SKSurface.Create(new SKImageInfo(width, height, SKColorType.Rgba8888, SKAlphaType.Premul)))
@@ -72,7 +73,7 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
 
             // The interpolated raster is written onto the float copy of the field map. Which cells
             // it fills depends on where the two rasters intersect.
-            RasterIntersectionApplierFloat.ApplySampledOverlay(swatFloatRaster, geoRaster);
+            RasterIntersectionApplierFloat.ApplySampledOverlay<float>(swatFloatRaster, geoRaster);
 
             // The result keeps the header and extent of the input grid and only replaces its map
             // values, so the .grd lines up with the field map.
@@ -160,7 +161,7 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
         }
 
         private GeoRaster<float> CreateGeoRasterMap(
-    GeoRaster<Models.Polygrids.PolygridCell> polygridGeoRaster,
+    GeoRaster<GIS.Models.Polygrids.PolygridCell> polygridGeoRaster,
     InterpolationResult result,
     int width, int height)
         {

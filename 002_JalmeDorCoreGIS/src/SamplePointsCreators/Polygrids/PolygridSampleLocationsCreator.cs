@@ -9,7 +9,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using static LandMapRLibrary;
+using LandMapRLibrary;
+using JalmeDor.Core.GIS.Models.Polygrids;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
 {

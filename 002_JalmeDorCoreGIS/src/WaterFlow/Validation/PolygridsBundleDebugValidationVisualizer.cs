@@ -11,6 +11,9 @@ using JalmeDor.Core.GIS.KMeans;
 using JalmeDor.Core.GIS.SamplePointsCreators.Polygrids;
 using System.Drawing;
 using LandMapRLibrary;
+using JalmeDor.Core.GIS.Models.Hydrogrids;
+using JalmeDor.Core.GIS.Models.Polygrids;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.WaterFlow.Validation
 {

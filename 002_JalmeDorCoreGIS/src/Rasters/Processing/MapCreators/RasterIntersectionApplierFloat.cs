@@ -12,6 +12,7 @@ using JalmeDor.Core.GIS.NTS;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.CellValueAppliers;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
 using JalmeDor.Core.GIS.Rasters.Semantics;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 

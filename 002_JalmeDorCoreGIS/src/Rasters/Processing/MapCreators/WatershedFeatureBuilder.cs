@@ -12,6 +12,8 @@ using JalmeDor.Core.GIS.NTS;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.CellValueAppliers;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
 using JalmeDor.Core.GIS.Rasters.Semantics;
+using JalmeDor.Core.GIS.Models.Rasters;
+using JalmeDor.Core.GIS.Rasters.Vectorization;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators;
 

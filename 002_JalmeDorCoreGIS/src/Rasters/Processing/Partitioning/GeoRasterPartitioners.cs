@@ -8,6 +8,8 @@ using JalmeDor.Core.GIS.NTS;
 using JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.InjectionPartioning;
 using JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.KMeansPartitioning;
+using JalmeDor.Core.GIS.Models.Rasters;
+using JalmeDor.Core.GIS.Rasters.Vectorization;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.Partitioning
 {

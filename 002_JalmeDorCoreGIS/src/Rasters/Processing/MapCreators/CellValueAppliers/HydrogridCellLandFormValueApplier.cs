@@ -1,4 +1,6 @@
 using JalmeDor.Core.GIS.Contracts;
+using JalmeDor.Core.GIS.Models.Hydrogrids;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators.CellValueAppliers
 {

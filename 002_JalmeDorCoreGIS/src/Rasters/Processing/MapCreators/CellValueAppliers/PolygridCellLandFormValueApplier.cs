@@ -1,4 +1,6 @@
 using JalmeDor.Core.GIS.Contracts;
+using JalmeDor.Core.GIS.Models.Identifiers;
+using JalmeDor.Core.GIS.Models.Polygrids;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators.CellValueAppliers
 {

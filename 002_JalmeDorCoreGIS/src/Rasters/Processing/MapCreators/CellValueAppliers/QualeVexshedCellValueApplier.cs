@@ -1,5 +1,6 @@
 using JalmeDor.Core.GIS.Contracts;
 using JalmeDor.Core.GIS.Models.QualeVexshed;
+using JalmeDor.Core.GIS.Models.Identifiers;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators.CellValueAppliers
 {

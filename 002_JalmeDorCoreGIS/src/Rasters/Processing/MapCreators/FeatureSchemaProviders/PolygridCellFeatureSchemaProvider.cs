@@ -1,3 +1,4 @@
+using JalmeDor.Core.GIS.Models.Polygrids;
 
 namespace JalmeDor.Core.GIS.Rasters.Processing.MapCreators.FeatureSchemaProviders
 {
