@@ -34,8 +34,8 @@ namespace CropRecordsPCL.GIS
                 for (int x = 0; x < width; x++)
                 {
                     int centerIndex = y * width + x;
-                    T sum = nullValue;
-                    T totalValue = nullValue;
+                    T sum = T.Zero;
+                    T totalValue = T.Zero;
                     for (int kernelRow = -smoothRadius; kernelRow <= smoothRadius; kernelRow++)
                     {
                         for (int kernelColumn = -smoothRadius; kernelColumn <= smoothRadius; kernelColumn++)
@@ -53,7 +53,7 @@ namespace CropRecordsPCL.GIS
                         }
                     }
                     // A cell with no usable weighted neighbour gets nullValue.
-                    outputMap[centerIndex] = totalValue.Equals(nullValue) ? nullValue : sum / totalValue;
+                    outputMap[centerIndex] = T.IsZero(totalValue) ? nullValue : sum / totalValue;
                 }
             });
             return outputMap;
