@@ -46,7 +46,7 @@ public class JalmeDorLoginProxy : ILoginTokenProvider
 
         _jalmeDorLoginRequestCoordinator.Requests.TryAdd(jalmeDorLoginRequest.JalmeDorLoginRequestID, jalmeDorLoginRequest);
 
-        _fileSyncServiceBroadcaster?.BroadcastEntraRequiredMessage(jalmeDorLoginRequest.JalmeDorLoginRequestID);
+        _fileSyncServiceBroadcaster?.BroadcastJalmeDorLoginRequiredMessage(jalmeDorLoginRequest.JalmeDorLoginRequestID);
 
         await jalmeDorLoginRequest.WaitForCompletion(TimeSpan.FromMinutes(5), args.CancellationToken).ConfigureAwait(false);
 

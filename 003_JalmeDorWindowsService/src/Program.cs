@@ -4,7 +4,10 @@ using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using NLog;
+using JalmeDor.Core;
 using JalmeDor.Core.Login;
+using JaldaRen.JalmeDorLogins;
+using CropRecordsPCL.Login;
 using System.Diagnostics;
 using System.Reflection;
 using JalmeDorWindowsService.Hubs;
@@ -65,7 +68,9 @@ public class Program
             WebApplicationBuilder builder = WebApplication.CreateBuilder(options);
 
             builder.Services.AddSingleton<Logger>(logger);
-            builder.Services.AddSingleton<IClientDeviceUserLoginSettings>(new ClientDeviceUserLoginSettings());
+            builder.Services.AddSingleton<IClientDeviceUserLoginSettings>(provider => new ClientDeviceUserLoginSettings() { JalmeDorLoginFactory = provider.GetRequiredService<IJalmeDorLoginFactory>() });
+            builder.Services.AddSingleton(builder.Configuration.GetSection(nameof(JalmeDorLoginConfig)).Get<JalmeDorLoginConfig>() ?? JalmeDorLoginConfig_Factory.GetJalmeDorLoginConfig(DeploymentEnvironmentMapper.ToDomain(DeploymentEnvironment.Production)));
+            builder.Services.AddSingleton<MELLAREXTokenCache, SRTokenCache_None>();
             builder.Services.AddSingleton<JalmeDorLoginServerConnection>();
 
             builder.Services.AddSingleton<IFileSyncServiceBroadcaster, FileSyncServiceBroadcaster>();

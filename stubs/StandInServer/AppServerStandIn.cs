@@ -2,8 +2,9 @@
 // localhost server name) as SRServerConnection2 reaches it: POST
 // {api}/SRAuthenticatedSimple/SRSimpleRequest?...&requesttype=<request DTO type name>, with a Bearer
 // token the login stand-in gave (anything else is answered 401), the request JSON sent as a JSON
-// string, and the result JSON answered as a JSON string. One request so far:
-// GetUserEulaInformationRequestDTO, the user's standing with the licence agreement in force.
+// string, and the result JSON answered as a JSON string. Here: GetUserEulaInformationRequestDTO, the
+// user's standing with the licence agreement in force; the file-sync requests are answered by
+// FileSyncStandIn.cs.
 
 using System.Collections.Concurrent;
 using System.Text.Json;
@@ -57,10 +58,11 @@ public static class AppServerRoutes
         }
     }
 
-    private static async Task<IResult> SimpleRequest(HttpRequest request, AppServerStandIn appServer, LoginStandIn login)
+    private static async Task<IResult> SimpleRequest(HttpRequest request, AppServerStandIn appServer, LoginStandIn login, FileSyncStandIn fileSync)
     {
         string authorization = request.Headers.Authorization.ToString();
-        if (!authorization.StartsWith("Bearer ") || login.UserIdForToken(authorization.Substring("Bearer ".Length)) == null)
+        Guid? userId = authorization.StartsWith("Bearer ") ? login.UserIdForToken(authorization.Substring("Bearer ".Length)) : null;
+        if (userId == null)
             return Results.Unauthorized();
 
         string requestJson = await JsonSerializer.DeserializeAsync<string>(request.Body);
@@ -72,7 +74,10 @@ public static class AppServerRoutes
                 result = new AppServerStandIn.GetUserEulaInformationResult(appServer.EulaInformationFor(eulaRequest.UserId));
                 break;
             default:
-                return Results.BadRequest($"Unknown request type {request.Query["requesttype"]}");
+                result = fileSync.Answer(request.Query["requesttype"].ToString(), requestJson, userId.Value, $"{request.Scheme}://{request.Host}");
+                if (result == null)
+                    return Results.BadRequest($"Unknown request type {request.Query["requesttype"]}");
+                break;
         }
 
         return Results.Content(JsonSerializer.Serialize(JsonSerializer.Serialize(result)), "application/json");

@@ -1,6 +1,7 @@
 // Stand-in for the outside servers that the program calls and that can't be had here. So far: the
-// JalmeDor login server (JalmeDorLoginConfig.Authority; see LoginStandIn.cs) and the farm-records
-// app server (ClientDeviceUser.ServerName; see AppServerStandIn.cs).
+// JalmeDor login server (JalmeDorLoginConfig.Authority; see LoginStandIn.cs), the farm-records
+// app server (ClientDeviceUser.ServerName; see AppServerStandIn.cs and, for the file sync,
+// FileSyncStandIn.cs) and S3 for the synced files (S3StandIn.cs).
 // Run: dotnet run --project stubs/StandInServer -- --urls http://127.0.0.1:5100
 
 namespace StandInServer;
@@ -20,10 +21,13 @@ public static class StandIn
         var builder = WebApplication.CreateBuilder(args);
         builder.Services.AddSingleton<LoginStandIn>();
         builder.Services.AddSingleton<AppServerStandIn>();
+        builder.Services.AddSingleton<FileSyncStandIn>();
+        builder.Services.AddSingleton<S3StandIn>();
 
         var app = builder.Build();
         app.MapLoginRoutes();
         app.MapAppServerRoutes();
+        app.MapS3Routes();
         return app;
     }
 

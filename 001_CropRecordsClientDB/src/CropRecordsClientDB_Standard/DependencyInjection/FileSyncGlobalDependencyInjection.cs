@@ -4,6 +4,8 @@ using CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages;
 using CropRecordsPCL.AuthenticationTokens;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
+using CropRecordsPCL.FileSync;
+using CropRecordsClientDB.Files;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace CropRecordsClientDB_Standard.DependencyInjection
@@ -23,6 +25,13 @@ namespace CropRecordsClientDB_Standard.DependencyInjection
             services.AddSingleton(clientDeviceUser);
             services.AddSingleton<IClientDeviceUser>(clientDeviceUser);
             services.AddSingleton(clientDeviceUser.CRDataContext());
+            services.AddSingleton(clientDeviceUser.dbinfo);
+            services.AddSingleton(_ => clientDeviceUser.GetSRServerConnection());
+            services.AddSingleton<ICRIO, CRIO>();
+            services.AddSingleton<CRHttpWrapper>();
+            services.AddSingleton<CRFileSyncClientOptions>();
+            services.AddSingleton(FileSyncGlobalStatic.FileSyncGlobal);
+            services.AddSingleton(new FileSyncStatusStruct(false) { ClientDeviceID = clientDeviceUser.ClientDeviceID, ClientDeviceUserID = clientDeviceUser.ClientDeviceUserID });
             services.RegisterDIForCropRecordsCore();
             return services.BuildServiceProvider();
         }

@@ -20,7 +20,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService
     /// </summary>
     public class FileSyncService_IPCClient_WebAPI : IFileSyncService_IPCClient, IDisposable
     {
-        private static string _baseFileSyncServiceURL = "http://localhost:5000";
+        public static string BaseFileSyncServiceURL { get; set; } = "http://localhost:5000";
 
         private HubConnection _hubConnection;
         private bool _connectedOnce;
@@ -33,7 +33,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService
 
             _httpClient = new HttpClient
             {
-                BaseAddress = new Uri(_baseFileSyncServiceURL)
+                BaseAddress = new Uri(BaseFileSyncServiceURL)
             };
         }
 
@@ -69,7 +69,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService
             {
                 try
                 {
-                    var hubUrl = _baseFileSyncServiceURL + "/filesyncsignalr";
+                    var hubUrl = BaseFileSyncServiceURL + "/filesyncsignalr";
                     _hubConnection = new HubConnectionBuilder()
                         .WithUrl(hubUrl)
                         .ConfigureLogging(logging =>
