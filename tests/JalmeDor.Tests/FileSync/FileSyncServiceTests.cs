@@ -1,15 +1,7 @@
 using System.Data.SQLite;
 using System.Net.Http.Json;
-using CropRecordsClientDB;
-using CropRecordsClientDB_Standard.DependencyInjection;
 using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsPCL;
-using CropRecordsPCL.FileSync;
-using CropRecordsPCL.Models;
-using CropRecordsPCL.Models.FileSync;
-using JaldaRen.JalmeDorLogins;
-using JalmeDor.Core;
-using JalmeDor.Core.Login;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;
@@ -22,9 +14,10 @@ namespace JalmeDor.Tests.FileSync;
 
 /// <summary>
 /// The file-sync service (003) as its Program builds it, on a free port, with the app-server,
-/// login and S3 stand-ins on 127.0.0.1. The test plays the desktop program: it keeps the signed-in
-/// user's local databases (the user's ServerName points at the stand-in), registers the user with
-/// the service and hands over the user's token when the service asks for it over SignalR.
+/// login and S3 stand-ins on 127.0.0.1. The desktop stand-in plays the desktop program: the
+/// signed-in user's local databases (the user's ServerName points at the stand-in) and file-sync
+/// setup; through the program's IPC client it registers the user with the service and hands over
+/// the user's token when the service asks for it over SignalR.
 /// </summary>
 public class FileSyncServiceTests : IAsyncLifetime
 {
@@ -33,9 +26,8 @@ public class FileSyncServiceTests : IAsyncLifetime
     private readonly string _folder = Path.Combine(Path.GetTempPath(), "jalmedor-filesync-" + Guid.NewGuid().ToString("N"));
     private WebApplication _standIn;
     private WebApplicationFactory<JalmeDorWindowsService.Program> _service;
-    private FileSyncService_IPCClient_WebAPI _desktop;
-    private ClientDeviceUser _user;
-    private string _localApplicationData;
+    private DesktopStandIn.DesktopStandIn _desktop;
+    private FileSyncService_IPCClient_WebAPI _desktopClient;
 
     public async Task InitializeAsync()
     {
@@ -45,10 +37,10 @@ public class FileSyncServiceTests : IAsyncLifetime
         _standIn = await StandIn.StartAsync("http://127.0.0.1:0");
         var standInUrl = _standIn.Urls.First();
 
-        var loginSettings = new ClientDeviceUserLoginSettings { JalmeDorLoginFactory = new StandInLoginFactory(standInUrl) };
-        await SignIn(loginSettings, standInUrl);
-        SetUpTheDesktopUser(loginSettings, standInUrl);
-        await SetUpFileSync();
+        _desktop = new DesktopStandIn.DesktopStandIn(standInUrl, _folder);
+        Assert.True(await _desktop.SignIn(Email, new OtpTypingLauncher { StandIn = _standIn.Services.GetRequiredService<LoginStandIn>() }));
+        _desktop.SetUpUser(Email);
+        await _desktop.SetUpFileSync();
 
         _service = new WebApplicationFactory<JalmeDorWindowsService.Program>()
             .WithWebHostBuilder(b => b.UseSetting("JalmeDorLoginConfig:Authority", standInUrl));
@@ -57,83 +49,34 @@ public class FileSyncServiceTests : IAsyncLifetime
         FileSyncService_IPCClient_WebAPI.BaseFileSyncServiceURL = _service.Services.GetRequiredService<IServer>()
             .Features.Get<IServerAddressesFeature>().Addresses.First();
 
-        _desktop = new FileSyncService_IPCClient_WebAPI(loginSettings);
-        await _desktop.Start();
-        await _desktop.Connect();
+        _desktopClient = new FileSyncService_IPCClient_WebAPI(_desktop.LoginSettings);
+        await _desktopClient.Start();
+        await _desktopClient.Connect();
     }
 
     public async Task DisposeAsync()
     {
-        _desktop?.Dispose();
+        _desktopClient?.Dispose();
         if (_service != null) await _service.DisposeAsync();
         await _standIn.DisposeAsync();
         SQLiteConnection.ClearAllPools();
         try { Directory.Delete(_folder, true); } catch (IOException) { }
     }
 
-    /// <summary>
-    /// The desktop user signs in against the login stand-in; the token is kept in the factory's cache.
-    /// </summary>
-    private async Task SignIn(ClientDeviceUserLoginSettings loginSettings, string standInUrl)
-    {
-        var launcher = new OtpTypingLauncher { StandIn = _standIn.Services.GetRequiredService<LoginStandIn>() };
-        var login = loginSettings.JalmeDorLoginFactory.CreateJalmeDorLogin(
-            new JalmeDorLoginArgs { ServerName = standInUrl, JalmeDorLoginLauncher = launcher }, null);
-        Assert.NotEqual("", await login.GetToken(new GetTokenArgs { UserName = Email }));
-    }
-
-    private void SetUpTheDesktopUser(ClientDeviceUserLoginSettings loginSettings, string standInUrl)
-    {
-        _localApplicationData = Path.Combine(_folder, "appdata");
-        var deviceSettings = new DeviceSettingsDB(_localApplicationData);
-        deviceSettings.Load();
-        deviceSettings.SolutionFolder = Path.Combine(_folder, "solution");
-        var loginDB = new LoginDB(deviceSettings.SolutionFolder, null);
-
-        _user = new ClientDeviceUser(loginDB.dbinfo, loginSettings)
-        {
-            ServerName = standInUrl,
-            UserName = Email,
-            UserID = Guid.NewGuid(),
-            ContactID = Guid.NewGuid(),
-            ClientDeviceID = Guid.NewGuid()
-        };
-        _user.ClientDeviceUserID = _user.ClientDeviceID;
-        _user.Initialized = true;
-        _user.Save();
-        new Contact(_user.dbinfo) { ContactID = _user.ContactID, FirstName = "Ann", LastName = "Grower" }.Save();
-    }
-
-    /// <summary>
-    /// As the desktop's file-sync setup does it: the sync folder with its cache inside, "Everything"
-    /// filters and the ModData exclusion.
-    /// </summary>
-    private async Task SetUpFileSync()
-    {
-        var provider = FileSyncGlobalDependencyInjection.SetupDependencyInjectionForClientDeviceUser(_user);
-        var fileSyncClient = provider.GetRequiredService<CRFileSyncClient>();
-        await fileSyncClient.Setup(null);
-        var root = Path.Combine(_folder, "FileSync");
-        Assert.True(await fileSyncClient.SetupFileSync(Path.Combine(root, "FileSyncCache"), new FilePathApp(""), new FilePathApp(root),
-            false, 60, 2, 2, new List<string>(), "All"));
-        var filters = provider.GetRequiredService<IFileSyncFileFilterRepository>();
-        await filters.CreateDownloadEverythingFilters();
-        await filters.CreateExcludeModDataFilters();
-    }
-
     [Fact]
     public async Task AFolderSentToTheServiceIsUploaded()
     {
-        await _desktop.RegisterIPCClient(_user.ClientDeviceID, _user.ClientDeviceUserID, _localApplicationData);
-        await _desktop.StartSynching(_user.ClientDeviceUserID);
-        await WaitUntil(async () => (await _desktop.GetStatuses(_user.ClientDeviceUserID))?.FirstOrDefault()?.lastSyncCompletedTimeStamp > DateTime.MinValue);
+        Assert.True(await new HttpClient().GetFromJsonAsync<bool>(FileSyncService_IPCClient_WebAPI.BaseFileSyncServiceURL + "/SimpleIPC/IsAlive"));
+        await _desktopClient.RegisterIPCClient(_desktop.User.ClientDeviceID, _desktop.User.ClientDeviceUserID, _desktop.LocalApplicationData);
+        await _desktopClient.StartSynching(_desktop.User.ClientDeviceUserID);
+        await WaitUntil(async () => (await _desktopClient.GetStatuses(_desktop.User.ClientDeviceUserID))?.FirstOrDefault()?.lastSyncCompletedTimeStamp > DateTime.MinValue);
 
-        var farmFiles = Path.Combine(_folder, "FileSync", "Farm Files");
+        var farmFiles = Path.Combine(_desktop.FileSyncFolder, "Farm Files");
         Assert.True(Directory.Exists(farmFiles));
         await File.WriteAllTextAsync(Path.Combine(farmFiles, "yield 2024.csv"), "field,bu/ac\nHome Quarter,52\n");
         await File.WriteAllTextAsync(Path.Combine(farmFiles, "notes.txt"), "sprayed on the 3rd");
 
-        await _desktop.FileSyncDirectoryOrFile(farmFiles);
+        await _desktopClient.FileSyncDirectoryOrFile(farmFiles);
 
         var s3 = _standIn.Services.GetRequiredService<S3StandIn>();
         await WaitUntil(() => Task.FromResult(s3.Objects.Count == 2));
@@ -165,29 +108,6 @@ public class FileSyncServiceTests : IAsyncLifetime
                 return false;
 
             return await args.JalmeDorLogin.ExchangeOtpForAccessToken(args.UserName, StandIn.OtpFor(args.UserName));
-        }
-    }
-
-    /// <summary>
-    /// The program's login factory for the local login config, its Authority at the login stand-in;
-    /// tokens are kept in memory.
-    /// </summary>
-    private class StandInLoginFactory : IJalmeDorLoginFactory
-    {
-        private readonly string _authority;
-        private readonly MELLAREXTokenCache _tokenCache = new SRTokenCacheInMemory();
-
-        public StandInLoginFactory(string authority)
-        {
-            _authority = authority;
-        }
-
-        public ILoginTokenProvider CreateJalmeDorLogin(JalmeDorLoginArgs jalmeDorLoginArgs, MELLAREXTokenCache tokenCache)
-        {
-            var config = JalmeDorLoginConfig_Factory.GetJalmeDorLoginConfig(DeploymentEnvironments.Local);
-            config.Authority = _authority;
-            var tokenProvider = new JalmeDorTokenProvider(new JalmeDorLoginServerConnection(config), config, _tokenCache);
-            return new JalmeDorLogin(jalmeDorLoginArgs, tokenProvider, null);
         }
     }
 }
