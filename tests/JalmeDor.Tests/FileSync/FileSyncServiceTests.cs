@@ -19,6 +19,7 @@ namespace JalmeDor.Tests.FileSync;
 /// setup; through the program's IPC client it registers the user with the service and hands over
 /// the user's token when the service asks for it over SignalR.
 /// </summary>
+[Collection(nameof(FileSyncServiceTests))]
 public class FileSyncServiceTests : IAsyncLifetime
 {
     private const string Email = "grower@example.com";
@@ -61,6 +62,7 @@ public class FileSyncServiceTests : IAsyncLifetime
         await _standIn.DisposeAsync();
         SQLiteConnection.ClearAllPools();
         try { Directory.Delete(_folder, true); } catch (IOException) { }
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
     }
 
     [Fact]
@@ -83,6 +85,24 @@ public class FileSyncServiceTests : IAsyncLifetime
         Assert.Contains(s3.Objects.Values, o => System.Text.Encoding.UTF8.GetString(o) == "sprayed on the 3rd");
         var histories = _standIn.Services.GetRequiredService<FileSyncStandIn>().Histories;
         Assert.Contains(histories, h => h.FileName == "yield 2024.csv");
+    }
+
+    [Fact]
+    public async Task ASignInRequestIsClaimedOnceAndCompletedWithTheToken()
+    {
+        var request = new JalmeDorLoginRequest { ServerName = _desktop.User.ServerName, UserName = Email };
+        _service.Services.GetRequiredService<JalmeDorLoginRequestCoordinator>().Requests.TryAdd(request.JalmeDorLoginRequestID, request);
+
+        var claimed = await _desktopClient.ClaimJalmeDorLoginRequest(request.JalmeDorLoginRequestID);
+        var claimedAgain = await _desktopClient.ClaimJalmeDorLoginRequest(request.JalmeDorLoginRequestID);
+        var completed = await _desktopClient.CompleteJalmeDorLoginRequest(request.JalmeDorLoginRequestID, "the token");
+
+        Assert.True(claimed.Success);
+        Assert.Equal(Email, claimed.UserName);
+        Assert.False(claimedAgain.Success);
+        Assert.True(completed.Success);
+        Assert.True(await request.WaitForCompletion(TimeSpan.FromSeconds(5), CancellationToken.None));
+        Assert.Equal("the token", request.Token);
     }
 
     private static async Task WaitUntil(Func<Task<bool>> condition)
@@ -110,4 +130,13 @@ public class FileSyncServiceTests : IAsyncLifetime
             return await args.JalmeDorLogin.ExchangeOtpForAccessToken(args.UserName, StandIn.OtpFor(args.UserName));
         }
     }
+}
+
+/// <summary>
+/// The file-sync tests point LocalApplicationData (XDG_DATA_HOME) at their own folder, so they run
+/// alone.
+/// </summary>
+[CollectionDefinition(nameof(FileSyncServiceTests), DisableParallelization = true)]
+public class FileSyncServiceTestsCollection
+{
 }
