@@ -78,6 +78,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService
                             logging.SetMinimumLevel(LogLevel.Trace);
                         })
                         .WithAutomaticReconnect()
+                        .WithKeepAliveInterval(TimeSpan.FromSeconds(5))
                         .Build();
 
                     // The handler is registered before StartAsync so no message sent right after
