@@ -44,8 +44,8 @@ public class FileSyncServiceTests : IAsyncLifetime
         await _desktop.SetUpFileSync();
 
         _service = new WebApplicationFactory<JalmeDorWindowsService.Program>()
-            .WithWebHostBuilder(b => b.UseSetting("JalmeDorLoginConfig:Authority", standInUrl));
-        _service.UseKestrel(0);
+            .WithWebHostBuilder(b => b.UseSetting("JalmeDorLoginConfig:Authority", standInUrl).UseUrls("http://127.0.0.1:0"));
+        _service.UseKestrel();
         _service.StartServer();
         FileSyncService_IPCClient_WebAPI.BaseFileSyncServiceURL = _service.Services.GetRequiredService<IServer>()
             .Features.Get<IServerAddressesFeature>().Addresses.First();
