@@ -1,3 +1,4 @@
+using CropRecordsPCL;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Threading.Tasks;
@@ -5,6 +6,7 @@ using System.Windows.Input;
 
 namespace CropRecordsWPF;
 
+[SRDITransient]
 public class DelegateCommandWithTryCatchDI : ICommand
 {
     #region Constructors

@@ -1,8 +1,10 @@
+using CropRecordsPCL;
 using System;
 using System.Threading.Tasks;
 
 namespace CropRecordsWPF
 {
+    [SRDITransient]
     public class DelegateCommand_Factory
     {
         public DelegateCommand_Factory(IServiceProvider serviceProvider)

@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper;
 using System;
 using System.Text.RegularExpressions;
 

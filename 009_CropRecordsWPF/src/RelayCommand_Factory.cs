@@ -1,8 +1,10 @@
+using CropRecordsPCL;
 using System;
 using System.Threading.Tasks;
 
 namespace CropRecordsWPF;
 
+[SRDITransient]
 public class RelayCommand_Factory
 {
     public RelayCommand_Factory(IServiceProvider serviceProvider)
