@@ -1,4 +1,3 @@
-using CropRecordsPCL.Helper;
 using System;
 using System.Text.RegularExpressions;
 

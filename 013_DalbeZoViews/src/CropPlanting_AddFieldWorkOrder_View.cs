@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using CropRecordsClientDB;
 using CropRecordsPCL;
+using ElreRa.Models;
 
 namespace DalbeZo.Views
 {

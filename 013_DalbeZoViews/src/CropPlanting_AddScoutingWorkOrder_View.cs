@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using CropRecordsClientDB;
+using ElreRa.Models;
 
 namespace DalbeZo.Views
 {

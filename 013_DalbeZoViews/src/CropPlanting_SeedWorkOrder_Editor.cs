@@ -7,6 +7,7 @@ using System.Data;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using ElreRa.Models;
 
 namespace DalbeZo.Views
 {

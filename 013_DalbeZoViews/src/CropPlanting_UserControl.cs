@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 namespace DalbeZo.Views;
 
 /// <summary>

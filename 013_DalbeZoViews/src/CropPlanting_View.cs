@@ -24,6 +24,7 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
+using DalbeZo.Views.BayMaps.BayMapsObservationMainView;
 using MessageBox = System.Windows.MessageBox;
 
 

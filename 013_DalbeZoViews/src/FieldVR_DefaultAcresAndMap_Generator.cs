@@ -11,6 +11,7 @@ using Microsoft.Extensions.DependencyInjection;
 using SkiaSharp;
 using System.Drawing.Imaging;
 using CropRecordsCore.FieldWorkOrder.Adapter;
+using System.IO;
 
 namespace DalbeZo.Views;
 

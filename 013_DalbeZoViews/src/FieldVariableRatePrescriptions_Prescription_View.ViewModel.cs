@@ -2,6 +2,7 @@ using CropRecordsClientDB;
 using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views
 {

@@ -1,5 +1,8 @@
 using System.ComponentModel;
 using CropRecordsPCL.Models.Spraying;
+using ElreRa.Models;
+using Wpf.Ui.Controls;
+using System.Windows.Controls;
 
 namespace DalbeZo.Views;
 public class RecommendedHerbicideTotalsCalculator : UserControl

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using CropRecordsClientDB;
 using System.Windows;
 using CropRecordsWPF;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views
 {

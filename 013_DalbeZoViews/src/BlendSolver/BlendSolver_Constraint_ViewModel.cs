@@ -3,6 +3,7 @@ using JalmeDor.Core.Domain.BlendCalculatorViewModelSupport;
 using System.ComponentModel;
 using JalmeDor.Core.Domain.BlendSolver;
 using System.Numerics;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.BlendSolver
 {

@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using CropRecordsPCL;
 using TextBox = System.Windows.Controls.TextBox;
 
 namespace DalbeZo.Views.CompanyCertifications

@@ -2,6 +2,7 @@ using CropRecordsPCL.ServerConnection;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Threading.Tasks;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.CompanyCertifications
 {

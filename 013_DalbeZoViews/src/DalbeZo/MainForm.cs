@@ -28,6 +28,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using DalbeZo.Views.FarmAndFieldPicker;
 using System.Media;
+using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;

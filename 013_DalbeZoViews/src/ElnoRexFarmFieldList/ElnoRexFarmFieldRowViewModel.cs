@@ -3,6 +3,7 @@ using DalbeZo.Views.ElnoRexFarmFieldList;
 using CropRecordsPCL.Sync;
 using System;
 using System.Windows.Input;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.ElnoRexFarmFieldList
 {

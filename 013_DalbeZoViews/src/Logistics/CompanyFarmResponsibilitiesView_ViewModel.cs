@@ -14,6 +14,9 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using System.Linq.Expressions;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsPCL;
+using RenraTec.CSV;
+using System.IO;
 
 
 namespace DalbeZo.Views.Logistics

@@ -9,6 +9,7 @@ using CropRecordsPCL.ServerConnection;
 using NLog;
 using NetTopologySuite.Utilities;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsPCL;
 
 
 namespace DalbeZo.Views.Logistics

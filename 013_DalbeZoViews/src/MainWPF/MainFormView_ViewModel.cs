@@ -12,7 +12,9 @@ using System.Collections.Generic;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using DalbeZo.Login;
 using Microsoft.Extensions.DependencyInjection;
+using DalbeZo.Views.Login;
 
 namespace DalbeZo.Views.MainWPF
 {

@@ -10,7 +10,7 @@ using System;
 namespace DalbeZo.Views.Observations
 {
     [SRDITransient]
-    public class FieldWeedObservations_Observation_View_ViewModel : CropRecordsWPF.ViewModelBase, IComparable<FieldWeedObservations_Observation_View_ViewModel>
+    public class FieldWeedObservations_Observation_View_ViewModel : ViewModelBase, IComparable<FieldWeedObservations_Observation_View_ViewModel>
     {
         /// <summary>
         /// The ID is the weed observation's own ID, and stays empty until SetWeedObservation runs.

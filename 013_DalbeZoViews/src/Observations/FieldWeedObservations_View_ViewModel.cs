@@ -9,7 +9,7 @@ using System.ComponentModel;
 namespace DalbeZo.Views.Observations
 {
     [SRDITransient]
-    public class FieldWeedObservations_View_ViewModel : CropRecordsWPF.ViewModelBase
+    public class FieldWeedObservations_View_ViewModel : ViewModelBase
     {
         public BindingList<FieldWeedObservations_Observation_View_ViewModel> Observations { get; set; }
         private IServiceProvider ServiceProvider;

@@ -14,7 +14,7 @@ namespace DalbeZo.Views.QualeVex
     /// created per row.
     /// </summary>
     [SRDITransient]
-    public class ZoneQualeVexEstimate_HourRow_ViewModel : CropRecordsWPF.ViewModelBase
+    public class ZoneQualeVexEstimate_HourRow_ViewModel : ViewModelBase
     {
 
         #region Properties

@@ -14,7 +14,7 @@ namespace DalbeZo.Views.QualeVex
     /// Transient, so each zone that is opened gets its own view model and its own HourRows list.
     /// </summary>
     [SRDITransient]
-    public class ZoneQualeVexEstimate_ViewModel : CropRecordsWPF.ViewModelBase
+    public class ZoneQualeVexEstimate_ViewModel : ViewModelBase
     {
 
         #region Properties

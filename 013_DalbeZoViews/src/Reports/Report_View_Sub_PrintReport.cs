@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using CropRecordsApp = DalbeZo.App;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using CropRecordsPCL;
 using CropRecordsPCL.Enums;
 using DalbeZo.WPF;

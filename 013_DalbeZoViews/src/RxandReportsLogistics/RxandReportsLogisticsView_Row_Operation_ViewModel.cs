@@ -1,3 +1,8 @@
+using CropRecordsClientDB;
+using CropRecordsCore.FieldWorkOrder.Adapter;
+using CropRecordsPCL;
+using CropRecordsWPF;
+using System.Windows.Input;
 
 namespace DalbeZo.Views.RxandReportsLogistics;
 

@@ -1,3 +1,6 @@
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using System.ComponentModel;
 namespace DalbeZo.Views.RxandReportsLogistics;
 
 /// <summary>

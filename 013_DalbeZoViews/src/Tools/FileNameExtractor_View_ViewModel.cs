@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using CropRecordsWPF;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Tools
 {

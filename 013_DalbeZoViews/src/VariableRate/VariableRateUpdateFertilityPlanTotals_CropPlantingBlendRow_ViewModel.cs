@@ -7,7 +7,7 @@ using ReactiveUI;
 namespace DalbeZo.Views.VariableRate {
 
     [SRDITransient]
-    public class VariableRateUpdateFertilityPlanTotals_CropPlantingBlendRow_ViewModel : CropRecordsWPF.ViewModelBase {
+    public class VariableRateUpdateFertilityPlanTotals_CropPlantingBlendRow_ViewModel : ViewModelBase {
 
         /// <summary>
         /// Held weakly so a row never keeps its plan row alive; starts with no target, so change

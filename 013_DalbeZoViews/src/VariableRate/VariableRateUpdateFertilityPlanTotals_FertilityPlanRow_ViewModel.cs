@@ -4,12 +4,13 @@ using CropRecordsWPF;
 using ReactiveUI;
 using System.ComponentModel;
 using System.Windows.Input;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.VariableRate
 {
 
     [SRDITransient]
-    public class VariableRateUpdateFertilityPlanTotals_FertilityPlanRow_ViewModel : CropRecordsWPF.ViewModelBase
+    public class VariableRateUpdateFertilityPlanTotals_FertilityPlanRow_ViewModel : ViewModelBase
     {
 
         public Guid FertilityPlanID { get; set; }

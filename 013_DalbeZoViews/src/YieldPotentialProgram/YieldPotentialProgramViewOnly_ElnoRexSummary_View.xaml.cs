@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Windows.Controls;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.YieldPotentialProgram
 {

@@ -6,6 +6,7 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.YieldPotentialProgram
 {

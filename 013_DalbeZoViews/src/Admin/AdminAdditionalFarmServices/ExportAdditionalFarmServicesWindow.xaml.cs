@@ -10,6 +10,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Microsoft.Win32;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
 {

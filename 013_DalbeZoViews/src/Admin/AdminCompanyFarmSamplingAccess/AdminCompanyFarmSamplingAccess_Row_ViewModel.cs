@@ -6,6 +6,7 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Models;
 using System;
 using CropRecordsWPF;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
 {

@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
 {

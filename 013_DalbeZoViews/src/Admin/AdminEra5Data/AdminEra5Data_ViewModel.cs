@@ -12,6 +12,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsPCL;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminEra5Data
 {

@@ -2,6 +2,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using System;
 using System.Collections.Generic;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Admin.AdminYpp;
 

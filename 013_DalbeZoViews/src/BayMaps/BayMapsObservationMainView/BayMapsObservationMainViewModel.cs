@@ -8,6 +8,7 @@ using CropRecordsClientDB;
 using CropRecordsWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using DalbeZo.Views.BayMaps.BayMapObservationMainView;
 
 namespace DalbeZo.Views.BayMaps.BayMapsObservationMainView {
     /// <summary>

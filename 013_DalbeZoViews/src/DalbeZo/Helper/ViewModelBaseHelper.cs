@@ -1,6 +1,7 @@
 namespace DalbeZo.Helper;
 
 using System.Windows;
+using DalbeZo.Views;
 
 public static class ViewModelBaseHelper
 {

@@ -7,6 +7,7 @@ using CropRecordsPCL.Services;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using RenraTec.Services;
 
 namespace DalbeZo.Services
 {

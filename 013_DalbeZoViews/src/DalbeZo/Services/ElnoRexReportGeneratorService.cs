@@ -22,6 +22,8 @@ using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using JalmeDor.Core.Reports.Services;
 using System.Globalization;
+using RenraTec.Reports;
+using System.IO;
 
 namespace DalbeZo.Services;
 

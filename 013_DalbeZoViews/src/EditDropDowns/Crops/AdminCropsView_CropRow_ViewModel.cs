@@ -8,7 +8,7 @@ namespace DalbeZo.Views.EditDropDowns.Crops
     /// <summary>
     /// One crop row; rows sort by crop name through CompareTo.
     /// </summary>
-    public class AdminCropsView_CropRow_ViewModel : CropRecordsWPF.ViewModelBase,
+    public class AdminCropsView_CropRow_ViewModel : ViewModelBase,
         IComparable<AdminCropsView_CropRow_ViewModel>
     {
         Crop crop;

@@ -9,7 +9,7 @@ namespace DalbeZo.Views.EditDropDowns.Crops
     /// <summary>
     /// One severity row; rows sort by the stored SortOrder.
     /// </summary>
-    public class AdminCropsView_SelectedCropView_CropDiseaseSeverity_ViewModel : CropRecordsWPF.ViewModelBase,
+    public class AdminCropsView_SelectedCropView_CropDiseaseSeverity_ViewModel : ViewModelBase,
         IComparable<AdminCropsView_SelectedCropView_CropDiseaseSeverity_ViewModel>
     {
         ClientDeviceUser clientDeviceUser;

@@ -14,7 +14,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerUnitTemplateFertilizerMeters
     /// <summary>
     /// Dialog view model shared by add and edit; a null meter record means add mode.
     /// </summary>
-    public class FertilizerUnitTemplateFertilizerMeterAddProductViewModel : CropRecordsWPF.ViewModelBase
+    public class FertilizerUnitTemplateFertilizerMeterAddProductViewModel : ViewModelBase
     {
         private CropRecordsApp _App;
         private System.Windows.Window win;

@@ -22,7 +22,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerUnitTemplateFertilizerMeters
     /// <summary>
     /// Lists the meter templates that are not obsolete, one row each with Edit and Delete.
     /// </summary>
-    public class FertilizerUnitTemplateFertilizerMeterEditorViewModel : CropRecordsWPF.ViewModelBase
+    public class FertilizerUnitTemplateFertilizerMeterEditorViewModel : ViewModelBase
     {
         public System.ComponentModel.BindingList<FertilizerUnitTemplateFertilizerMeterLoadDataViewModel> ItemLists { get; set; }
         /// <summary>

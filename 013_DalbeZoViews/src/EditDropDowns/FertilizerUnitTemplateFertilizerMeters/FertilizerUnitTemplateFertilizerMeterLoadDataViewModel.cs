@@ -6,7 +6,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerUnitTemplateFertilizerMeters
     /// One row of the meter template list; it holds its record so that Edit and Delete act on that
     /// record.
     /// </summary>
-    public class FertilizerUnitTemplateFertilizerMeterLoadDataViewModel : CropRecordsWPF.ViewModelBase
+    public class FertilizerUnitTemplateFertilizerMeterLoadDataViewModel : ViewModelBase
     {
         private CropRecordsApp _App;
         private CropRecordsClientDB.FertilizingUnitTemplateFertilizerMeter fertilizingunittemplatefertilizermeter;

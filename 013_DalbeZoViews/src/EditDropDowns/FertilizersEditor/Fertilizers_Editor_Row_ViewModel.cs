@@ -7,7 +7,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
     /// One editable fertilizer. Every property setter writes straight to the record and calls Save
     /// when the value differs, so each change to a bound field is saved at once.
     /// </summary>
-    public class Fertilizers_Editor_Row_ViewModel : CropRecordsWPF.ViewModelBase
+    public class Fertilizers_Editor_Row_ViewModel : ViewModelBase
     {
         private CropRecordsClientDB.Fertilizer fertilizer;
 

@@ -3,6 +3,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using System.ComponentModel;
+using System.Windows.Controls;
 
 
 namespace DalbeZo.Views.ElnoRex.ElnoRexComponents

@@ -1,6 +1,7 @@
 using DalbeZo.Views.FarmAndFieldPicker;
 using CropRecordsWPF;
 using System.Collections.ObjectModel;
+using System.Windows.Controls;
 
 namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
 {

@@ -20,7 +20,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageTroubleshooting
     /// Registered as transient, so each resolution gets its own filters, plot points and callbacks.
     /// </summary>
     [SRDITransient]
-    public class ElnoRexImageTroubleshooting_ViewModel : CropRecordsWPF.ViewModelBase
+    public class ElnoRexImageTroubleshooting_ViewModel : ViewModelBase
     {
 
         private MELLAREXServerConnection _serverConnection = null;

@@ -6,7 +6,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImagesBlazor3DMap
     /// Row model for one AI model setting. The text/checkbx properties are second bindings over the
     /// same fields, and each raises change only under its own name.
     /// </summary>
-    public class ElnoRexAIModelViewModel : CropRecordsWPF.ViewModelBase
+    public class ElnoRexAIModelViewModel : ViewModelBase
     {
         private string _aiModelPath;
         public string AIModelPath

@@ -3,7 +3,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexWorkerStatus;
 /// <summary>
 /// One display row per worker, with its status already evaluated.
 /// </summary>
-public class ElnoRexWorkerStatus_Row_ViewModel : CropRecordsWPF.ViewModelBase
+public class ElnoRexWorkerStatus_Row_ViewModel : ViewModelBase
 {
     public ElnoRexWorkerStatus ElnoRexWorkerStatus { get; set; }
     

@@ -8,6 +8,7 @@ using CropRecordsWPF;
 using System.ComponentModel;
 using System.IO.Compression;
 using System.Windows.Input;
+using System.IO;
 
 namespace DalbeZo.Views.ElnoRexAIModelUpload.ElnoRexAIModelUploadConnect;
 [SRDITransient]

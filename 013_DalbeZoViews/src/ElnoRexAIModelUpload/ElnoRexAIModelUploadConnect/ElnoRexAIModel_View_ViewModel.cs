@@ -4,7 +4,7 @@ namespace DalbeZo.Views.ElnoRexAIModelUpload.ElnoRexAIModelUploadConnect;
 /// Holds one model's path, description and flags; the constructor sets fields directly, so no
 /// change notices are raised then.
 /// </summary>
-public class ElnoRexAIModel_View_ViewModel : CropRecordsWPF.ViewModelBase
+public class ElnoRexAIModel_View_ViewModel : ViewModelBase
 {
     private String _modelPath;
     private String _description;

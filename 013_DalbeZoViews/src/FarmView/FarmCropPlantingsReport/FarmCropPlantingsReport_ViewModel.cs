@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.FarmView.FarmCropPlantingsReport
 {

@@ -1,5 +1,6 @@
 using CropRecordsClientDB;
 using System;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF
 {

@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Transactions;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF
 {

@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using CropRecordsPCL;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.FarmView.FarmOverview
 {

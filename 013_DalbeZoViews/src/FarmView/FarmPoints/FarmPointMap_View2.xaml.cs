@@ -1,6 +1,8 @@
 using DalbeZo.Maps;
 using System.Windows;
 using System.Windows.Controls;
+using CropRecordsPCL;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.FarmView.FarmPoints
 {

@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using CropRecordsPCL;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.FarmView.FarmPoints
 {

@@ -4,6 +4,8 @@ using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using CropRecordsPCL;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.FarmView.FarmPoints
 {

@@ -1,3 +1,5 @@
+using CropRecordsWPF;
+using System.Windows.Input;
 namespace DalbeZo.Views.FarmView.SwatMaps;
 
 /// <summary>

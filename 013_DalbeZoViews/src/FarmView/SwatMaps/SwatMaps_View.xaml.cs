@@ -1,3 +1,8 @@
+using CropRecordsWPF;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 namespace DalbeZo.Views.FarmView.SwatMaps;
 
 /// <summary>

@@ -15,6 +15,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsPCL;
+using System.Collections.ObjectModel;
 
 namespace DalbeZo.Views.FieldMapsBlazor3D.SetSelectedSwatMap;
 

@@ -15,6 +15,7 @@ using Microsoft.Extensions.DependencyInjection;
 using static CropRecordsWPF.ViewModelBase_Manager;
 using CropRecordsWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
+using System.IO;
 
 namespace DalbeZo.Views.FieldView.FieldFiles
 {

@@ -17,6 +17,7 @@ using OxyPlot.Series;
 using ReactiveUI;
 using static CropRecordsWPF.ViewModelBase_Manager;
 using CropRecordsWPF;
+using System.IO;
 
 namespace DalbeZo.Views.FieldView.FieldFiles
 {

@@ -1,6 +1,7 @@
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.GridFileView.GDW_Analyzer {
     [SRDITransient]

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using Microsoft.Win32;
 using DalbeZo.Views.Invoices.DataRows;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Invoices.CreateInvoices
 {

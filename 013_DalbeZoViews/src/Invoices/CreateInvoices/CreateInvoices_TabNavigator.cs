@@ -5,6 +5,7 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.Invoices.CreateInvoices
 {

@@ -15,6 +15,7 @@ using DynamicData;
 using GMap.NET;
 using GMap.NET.ObjectModel;
 using Microsoft.Extensions.Logging;
+using System.Collections.ObjectModel;
 
 namespace DalbeZo.Views.Invoices.EditInvoicePriceLists {
     [CropRecordsPCL.SRDITransient]

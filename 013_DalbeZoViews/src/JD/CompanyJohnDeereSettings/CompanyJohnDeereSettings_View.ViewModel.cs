@@ -15,7 +15,7 @@ namespace DalbeZo.Views.JD.CompanyJohnDeereSettings
     /// Shows the link status for one company and starts sign-in, reset, browse and setup.
     /// </summary>
     [SRDITransient]
-    public class CompanyJohnDeereSettingsView_ViewModel : CropRecordsWPF.ViewModelBase
+    public class CompanyJohnDeereSettingsView_ViewModel : ViewModelBase
     {
         public JDConnection? JDConnection { get; set; }
 

@@ -6,6 +6,7 @@ using CropRecordsPCL.JohnDeere;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using System.Windows.Input;
+using System.IO;
 
 namespace DalbeZo.Views.JD.MyJohnDeereBrowser
 {

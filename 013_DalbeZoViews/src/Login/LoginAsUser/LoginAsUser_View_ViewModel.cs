@@ -22,6 +22,7 @@ using CropRecordsPCL.Sync;
 using CropRecordsPCL.Sync.GetFarmsForUser;
 using CropRecordsWPF;
 using JalmeDor.Core.Login;
+using JaldaRen.JalmeDorLogins;
 
 namespace DalbeZo.Views.Login.LoginAsUser
 {

@@ -12,6 +12,7 @@ using CropRecordsPCL.Sync.ElnoRex.GetAdminElnoRexAreaMapped;
 using CropRecordsWPF;
 using Microsoft.Win32;
 using System.IO;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexAreaMapped
 {

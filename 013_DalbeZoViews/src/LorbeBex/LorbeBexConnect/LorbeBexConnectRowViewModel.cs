@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Extensions.DependencyInjection;
 using System.Collections.ObjectModel;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 {

@@ -30,6 +30,8 @@ using CropRecordsWPF;
 using DynamicData;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Win32;
+using DalbeZo.Views.FileUpload;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 {

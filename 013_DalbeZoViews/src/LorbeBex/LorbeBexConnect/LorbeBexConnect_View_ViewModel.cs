@@ -39,6 +39,7 @@ using System.Windows.Threading;
 using NLog.Fluent;
 using CropRecordsPCL.Helper;
 using static System.Net.WebRequestMethods;
+using DalbeZo.Views.FileUpload;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexConnect;
 

@@ -18,6 +18,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync.LorbeBex;
 using CropRecordsPCL.Sync.LorbeBex.GetLorbebexPoints;
 using Microsoft.Extensions.DependencyInjection;
+using DalbeZo.Views.FileUpload;
 
 namespace DalbeZo.Views.LorbeBex.UserLorbeBex
 {

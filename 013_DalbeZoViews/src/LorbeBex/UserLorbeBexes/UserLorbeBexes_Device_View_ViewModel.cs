@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Input;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.LorbeBex.UserLorbeBexes
 {

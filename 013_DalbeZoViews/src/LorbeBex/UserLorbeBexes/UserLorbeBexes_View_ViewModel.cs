@@ -16,6 +16,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using DalbeZo.Views.FileUpload;
 
 namespace DalbeZo.Views.LorbeBex.UserLorbeBexes
 {

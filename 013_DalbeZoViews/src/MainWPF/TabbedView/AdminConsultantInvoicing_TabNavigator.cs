@@ -1,6 +1,7 @@
 using DalbeZo.Views.UserView.AdminConsultantInvoicing;
 using CropRecordsClientDB;
 using System;
+using DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing;
 
 
 namespace DalbeZo.Views.MainWPF.TabbedView

@@ -1,6 +1,7 @@
 using DalbeZo.Views.UserView.AdminFarmInvoicing;
 using CropRecordsClientDB;
 using System;
+using DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing;
 
 namespace DalbeZo.Views.MainWPF.TabbedView
 {

@@ -1,5 +1,6 @@
 using DalbeZo.Views.CompanyGeoprospectorsSettings;
 using CropRecordsClientDB;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

@@ -1,5 +1,6 @@
 using DalbeZo.Views.JD.CompanyJohnDeereSettings;
 using CropRecordsClientDB;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

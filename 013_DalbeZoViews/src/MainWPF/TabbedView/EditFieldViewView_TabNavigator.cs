@@ -1,5 +1,6 @@
 using DalbeZo.Views.FieldView.EditFieldScreen;
 using CropRecordsClientDB;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

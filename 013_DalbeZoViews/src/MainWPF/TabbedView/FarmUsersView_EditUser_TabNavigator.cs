@@ -5,6 +5,7 @@ using GeoLibrary.Model;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using static CropRecordsPCL.Sync;
+using CropRecordsPCL.Sync;
 
 namespace DalbeZo.Views.MainWPF.TabbedView
 {

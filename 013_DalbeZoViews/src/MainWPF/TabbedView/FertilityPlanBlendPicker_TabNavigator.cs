@@ -2,6 +2,7 @@ using DalbeZo.Views.FertilityPlanWPF;
 using DalbeZo.Views.VariableRate;
 using CropRecordsClientDB;
 using System.Windows;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

@@ -1,5 +1,6 @@
 using DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor;
 using CropRecordsClientDB;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

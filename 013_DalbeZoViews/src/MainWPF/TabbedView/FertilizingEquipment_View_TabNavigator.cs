@@ -1,6 +1,7 @@
 using DalbeZo.Views.FarmView.FertilizingEquipment;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

@@ -3,6 +3,7 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using System.Windows;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

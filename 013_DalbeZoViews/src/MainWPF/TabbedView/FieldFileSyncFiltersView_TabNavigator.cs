@@ -2,6 +2,7 @@ using DalbeZo.Views.FieldView.FieldFileSyncFilter;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

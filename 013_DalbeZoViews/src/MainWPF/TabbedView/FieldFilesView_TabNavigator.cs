@@ -1,6 +1,7 @@
 using DalbeZo.Views.FieldView.FieldFiles;
 using CropRecordsClientDB;
 using System;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

@@ -1,5 +1,6 @@
 using DalbeZo.Views.FieldMapsBlazor3D;
 using CropRecordsClientDB;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

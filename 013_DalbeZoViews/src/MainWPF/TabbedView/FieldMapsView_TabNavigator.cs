@@ -1,5 +1,6 @@
 using DalbeZo.Views.FieldView.FieldMaps;
 using CropRecordsClientDB;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

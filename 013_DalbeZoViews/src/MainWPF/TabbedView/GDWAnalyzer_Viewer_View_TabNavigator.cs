@@ -1,4 +1,5 @@
 using DalbeZo.Views.GridFileView.GDW_Analyzer;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

@@ -1,4 +1,5 @@
 using DalbeZo.Views.ImageViewer;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

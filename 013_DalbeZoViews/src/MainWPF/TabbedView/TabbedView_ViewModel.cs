@@ -5,6 +5,7 @@ using System.ComponentModel;
 using CropRecordsWPF;
 using System.Windows.Input;
 using CropRecordsClientDB;
+using System.Windows;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
 

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsClientDB.EventArguments;
 
 namespace DalbeZo.Views.Observations.WeedObservationEditorWPF;
 

@@ -16,7 +16,7 @@ namespace DalbeZo.Views.PlantStands.PlantStandObservationList
     /// view model and binding list.
     /// </summary>
     [SRDITransient]
-    public class PlantStandObservationList_View_ViewModel : CropRecordsWPF.ViewModelBase
+    public class PlantStandObservationList_View_ViewModel : ViewModelBase
     {
         private PlantStandObservationEditor_TabNavigator plantStandObservationEditorTabNavigator;
         private IServiceProvider ServiceProvider;

@@ -6,6 +6,7 @@ using GeoLibrary.Model;
 using System;
 using System.ComponentModel;
 using System.Windows.Input;
+using ElreRa.Models;
 
 #nullable disable
 namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport

@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using RenraTec.Reports;
 
 #nullable disable
 namespace DalbeZo.Views.Reports.PlantStandsWPFMainView

@@ -15,6 +15,7 @@ using System.Collections.Concurrent;
 using CropRecordsClientDB.Models;
 using CropRecordsWPF;
 using System.Windows.Controls.Primitives;
+using RenraTec.Prescriptions;
 
 namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
 {

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using RenraTec.Prescriptions;
 
 namespace DalbeZo.Views.Reports.VariableRateMapReportWPF;
 

@@ -1,4 +1,4 @@
-using CropRecordsApp = DalbeZo.App;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using CropRecordsWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;

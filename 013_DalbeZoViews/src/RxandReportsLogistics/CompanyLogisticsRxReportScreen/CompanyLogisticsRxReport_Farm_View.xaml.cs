@@ -1,4 +1,4 @@
-using CropRecordsApp = DalbeZo.App;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using DalbeZo.WPF;
 using CropRecordsClientDB;
 using System.Windows.Controls;

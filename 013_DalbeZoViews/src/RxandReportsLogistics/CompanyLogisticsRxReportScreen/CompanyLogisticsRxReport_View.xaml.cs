@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using DalbeZo.WPF;
-using CropRecordsApp = DalbeZo.App;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using CropRecordsClientDB;
 using CropRecordsWPF;
 using DalbeZo.Views.RxandReportsLogistics;

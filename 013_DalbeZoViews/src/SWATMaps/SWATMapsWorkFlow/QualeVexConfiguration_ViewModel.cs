@@ -27,6 +27,7 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using Microsoft.WindowsAPICodePack.Shell;
 using System.ComponentModel;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
 

@@ -3,6 +3,7 @@ using DalbeZo.Helper;
 using CropRecordsSwatMapsVectorized;
 using System.ComponentModel;
 using System.Windows.Input;
+using CropRecordsWPF;
 
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow

@@ -3,6 +3,7 @@ using CropRecordsSwatMapsVectorized;
 using System;
 using System.ComponentModel;
 using System.Windows.Input;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 {

@@ -35,6 +35,7 @@ using Xceed.Wpf.Toolkit;
 using CropRecordsClientDB_Standard;
 using MessageBox = System.Windows.MessageBox;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsPCL;
 
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;

@@ -11,6 +11,8 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.WaterModel;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
+using CropRecordsPCL;
+using System.IO;
 using MessageBox = System.Windows.MessageBox;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;

@@ -27,6 +27,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsPCL.QualeVex.HydrologyGrids.HydrologyGridDepths;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
 

@@ -17,6 +17,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using CropRecordsPCL.SwatMaps.WorkFlow;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 {

@@ -15,6 +15,7 @@ using CropRecordsWPF;
 using Newtonsoft.Json;
 using SkiaSharp;
 using JalmeDor.Core.GIS.Rasters.ArtifactRemovers;
+using CropRecordsPCL;
 using MessageBoxResult = System.Windows.MessageBoxResult;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;

@@ -16,6 +16,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.SoilSampling.CompanySoilSamplingStatsScreen
 {

@@ -16,6 +16,7 @@ using NLog;
 using System.Collections.ObjectModel;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models.Login.Contact;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.SoilSampling.SoilSamplingResponsibilitiesScreen
 {

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Windows.Navigation;
+using System.Windows.Controls;
 
 namespace DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl;
 

@@ -1,3 +1,11 @@
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Reports;
+using CropRecordsPCL.ServerConnection;
+using CropRecordsWPF;
+using System.ComponentModel;
+using System.Windows.Input;
 namespace DalbeZo.Views.SoilTests.SoilSamplesForAllFarms;
 
 /// <summary>

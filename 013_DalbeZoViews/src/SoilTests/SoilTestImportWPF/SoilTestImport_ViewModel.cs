@@ -11,6 +11,7 @@ using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using System.Reflection;
 using CropRecordsPCL.Models;
+using System.IO;
 
 namespace DalbeZo.Views.SoilTests.SoilTestImportWPF
 {

@@ -10,6 +10,7 @@ using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
 using Sentry;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.UserView.AdminApproveUserDeletion
 {

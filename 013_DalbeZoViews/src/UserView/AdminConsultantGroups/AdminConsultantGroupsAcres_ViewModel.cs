@@ -8,6 +8,7 @@ using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;
 using System.Text;
 using System.Windows.Input;
+using System.IO;
 
 namespace DalbeZo.Views.UserView.AdminConsultantGroups
 {

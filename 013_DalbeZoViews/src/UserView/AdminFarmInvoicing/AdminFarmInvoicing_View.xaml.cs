@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing;
 
 namespace DalbeZo.Views.UserView.AdminFarmInvoicing
 {

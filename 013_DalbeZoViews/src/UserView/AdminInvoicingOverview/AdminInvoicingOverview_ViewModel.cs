@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows;
 using System.Windows.Input;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.UserView.AdminInvoicingOverview
 {

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
+using JalmeDor.Core.GIS.Models.Polygrids;
+using JalmeDor.Core.GIS.Models.Rasters;
 
 namespace DalbeZo.Views.UserView.Polygrids
 {

@@ -4,6 +4,7 @@ using CropRecordsPCL.Models.FileSync;
 using CropRecordsWPF;
 using System.Management;
 using System.Windows.Input;
+using System.IO;
 
 namespace DalbeZo.Views.UserView.User_FileSync_View
 {

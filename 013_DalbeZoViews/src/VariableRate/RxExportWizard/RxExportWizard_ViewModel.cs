@@ -25,6 +25,7 @@ using InterpolationOptionValue = CropRecordsPCL.SwatConstants.MachineControllers
 
 using NLog;
 using CropRecordsWPF;
+using RenraTec.Prescriptions;
 namespace DalbeZo.Views.VariableRate.RxExportWizard;
 
 [SRDITransient]

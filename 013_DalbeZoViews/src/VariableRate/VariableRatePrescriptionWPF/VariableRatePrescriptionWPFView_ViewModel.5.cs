@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 {

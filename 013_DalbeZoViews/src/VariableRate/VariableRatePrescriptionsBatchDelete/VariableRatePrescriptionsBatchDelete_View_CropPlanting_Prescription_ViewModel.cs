@@ -1,8 +1,9 @@
 using System.Windows.Input;
-using CropRecordsApp = CropRecordsWPF.CropRecordsApp;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
 using System;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionsBatchDelete;
 

@@ -1,6 +1,6 @@
 using System.Collections.Concurrent;
 using System.ComponentModel;
-using CropRecordsApp = CropRecordsWPF.CropRecordsApp;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using System.Windows;

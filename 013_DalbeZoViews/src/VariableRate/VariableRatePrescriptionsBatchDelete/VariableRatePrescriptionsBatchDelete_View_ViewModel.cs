@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionsBatchDelete;
 

@@ -3,6 +3,8 @@ using CropRecordsPCL.ServerConnection;
 using System;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsPCL;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.Admin.AdminConsultantGroups.RemoveUsers
 {

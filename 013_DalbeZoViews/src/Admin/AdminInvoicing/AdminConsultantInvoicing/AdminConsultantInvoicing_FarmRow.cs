@@ -12,6 +12,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using DalbeZo.Views.UserView.AdminConsultantInvoicing;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing
 {

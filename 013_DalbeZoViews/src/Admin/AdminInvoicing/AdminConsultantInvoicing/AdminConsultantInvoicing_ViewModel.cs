@@ -20,6 +20,8 @@ using CropRecordsPCL.ServerConnection.BillingTiersRequests;
 using CropRecordsWPF;
 using Microsoft.Win32;
 using static CropRecordsPCL.ServerConnection.GetLivingReportFarmsRequest;
+using DalbeZo.Views.UserView.AdminConsultantInvoicing;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using DalbeZo;
 using CropRecordsWPF;
+using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing
 {

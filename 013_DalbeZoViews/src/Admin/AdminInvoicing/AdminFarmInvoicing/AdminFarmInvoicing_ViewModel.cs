@@ -11,6 +11,8 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows;
 using System.Windows.Input;
+using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing
 {

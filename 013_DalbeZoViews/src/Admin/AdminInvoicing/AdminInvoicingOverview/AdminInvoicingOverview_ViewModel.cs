@@ -17,6 +17,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Win32;
 
 using System.IO;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminInvoicingOverview;
 

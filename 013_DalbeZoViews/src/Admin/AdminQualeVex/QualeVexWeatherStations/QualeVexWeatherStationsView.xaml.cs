@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations;
 

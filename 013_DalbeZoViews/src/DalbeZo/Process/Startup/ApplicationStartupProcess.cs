@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using DalbeZo.Views;
+using static DalbeZo.App;
 using CropRecordsClientDB;
 using System.Threading.Tasks;
 using CropRecordsClientDB.Sync;

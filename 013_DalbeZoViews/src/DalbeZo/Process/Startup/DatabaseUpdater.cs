@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using CropRecordsClientDB;
+using static DalbeZo.App;
 
 namespace DalbeZo.Process.Startup
 {

@@ -1,3 +1,7 @@
+using CropRecordsWPF;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using CropRecordsWPF;
+using System.Windows;
+using System.Windows.Input;
 namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapMainView;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapMainView;
 
 /// <summary>

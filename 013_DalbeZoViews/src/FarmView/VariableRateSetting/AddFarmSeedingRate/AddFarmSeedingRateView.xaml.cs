@@ -1,3 +1,6 @@
+using CropRecordsWPF;
+using System.Windows.Controls;
+using System.Windows.Input;
 namespace DalbeZo.Views.FarmView.VariableRateSetting.AddFarmSeedingRate;
 
 /// <summary>

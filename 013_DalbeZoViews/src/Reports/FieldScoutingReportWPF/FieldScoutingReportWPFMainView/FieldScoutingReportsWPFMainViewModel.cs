@@ -14,6 +14,7 @@ using CropRecordsPCL.Reports;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB.Models;
+using RenraTec.Reports;
 
 namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingReportWPFMainView
 {

@@ -1,3 +1,4 @@
+using System.IO;
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep;
 
 /// <summary>

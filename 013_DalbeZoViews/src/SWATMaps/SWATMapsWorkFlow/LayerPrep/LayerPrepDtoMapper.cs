@@ -3,6 +3,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.Dtos;
 using CropRecordsPCL.SwatMaps.WorkFlow;
+using System.IO;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep;
 

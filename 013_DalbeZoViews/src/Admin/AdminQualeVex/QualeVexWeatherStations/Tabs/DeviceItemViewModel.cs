@@ -7,6 +7,7 @@ using System.Linq;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 using CropRecordsWPF;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 
 
 /// <summary>

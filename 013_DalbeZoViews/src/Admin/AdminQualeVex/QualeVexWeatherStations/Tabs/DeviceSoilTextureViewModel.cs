@@ -4,6 +4,7 @@ using System;
 using CropRecordsWPF;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 
 
 

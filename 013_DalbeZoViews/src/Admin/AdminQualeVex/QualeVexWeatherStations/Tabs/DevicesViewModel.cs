@@ -14,6 +14,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTDeviceSoilTexture;
 
 /// <summary>
 /// Lists a station's sensors; every watched edit to a sensor or its soil layers is sent to the

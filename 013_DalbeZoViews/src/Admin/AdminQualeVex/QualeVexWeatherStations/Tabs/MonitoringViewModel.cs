@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;

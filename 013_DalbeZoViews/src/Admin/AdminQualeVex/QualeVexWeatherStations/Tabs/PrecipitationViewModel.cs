@@ -10,6 +10,7 @@ using OxyPlot;
 using OxyPlot.Annotations;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 

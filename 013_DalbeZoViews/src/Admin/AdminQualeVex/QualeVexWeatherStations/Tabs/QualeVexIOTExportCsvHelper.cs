@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using System.Collections.Generic;
 using System.Globalization;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs
 {

@@ -1,6 +1,11 @@
 using Newtonsoft.Json.Linq;
 using DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 using CropRecordsPCL.Helper;
+using CropRecordsWPF;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 

@@ -13,6 +13,7 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using DynamicData;
 using Microsoft.Extensions.Logging;
+using RenraTec.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 
