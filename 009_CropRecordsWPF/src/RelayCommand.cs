@@ -1,25 +1,37 @@
 using NLog;
 using System;
+using System.Threading.Tasks;
 using System.Windows.Input;
 
 namespace CropRecordsWPF;
 
 /// <summary>
-/// Command that hands its parameter, as T, to the action; any exception is logged through NLog,
-/// as DelegateCommand does.
+/// Command that hands its parameter, as T, to its function or action; any exception is logged
+/// through NLog, as DelegateCommand does.
 /// </summary>
 public class RelayCommand<T> : ICommand
 {
+    public RelayCommand(Func<T, Task> func)
+    {
+        _func = func;
+    }
+
     public RelayCommand(Action<T> action)
     {
         _action = action;
     }
 
-    public void Execute(object? parameter)
+    public async void Execute(object? parameter)
     {
         try
         {
-            _action(parameter is T value ? value : default);
+            T value = parameter is T t ? t : default;
+
+            if (_func != null)
+                await _func(value);
+
+            if (_action != null)
+                _action(value);
         }
         catch (Exception e)
         {
@@ -40,5 +52,6 @@ public class RelayCommand<T> : ICommand
         CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
-    private readonly Action<T> _action;
+    private readonly Func<T, Task>? _func;
+    private readonly Action<T>? _action;
 }

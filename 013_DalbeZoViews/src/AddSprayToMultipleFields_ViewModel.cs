@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views
 {

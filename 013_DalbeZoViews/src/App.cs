@@ -56,7 +56,7 @@ namespace DalbeZo
             LogManager.Setup().SetupExtensions(extensions => extensions.RegisterTarget<CRLoggingTarget>("CRLoggingTarget"));
 
             var candidateFilePaths = LogManager.LogFactory.GetCandidateConfigFilePaths().ToList();
-            candidateFilePaths.Insert(0, Process.GetCurrentProcess().MainModule.FileName + ".nlog");
+            candidateFilePaths.Insert(0, System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName + ".nlog");
             LogManager.LogFactory.SetCandidateConfigFilePaths(candidateFilePaths);
         }
     }

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using DalbeZo.Properties;
 
 namespace DalbeZo.Views
 {

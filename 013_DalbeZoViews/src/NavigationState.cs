@@ -16,7 +16,7 @@ namespace DalbeZo.Views
 		public CropRecordsClientDB.DBInfo logindbinfo { get; set; }
 		public bool VREnabled { get; set; } = false;
 
-		public AppReleaseState AppReleaseState => AppReleaseState.Release;
+		public ReleaseState AppReleaseState => ReleaseState.Release;
 
 		private ClientDeviceUser _ClientDeviceUser;
 		public ClientDeviceUser ClientDeviceUser

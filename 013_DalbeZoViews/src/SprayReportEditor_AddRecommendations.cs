@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CropRecordsClientDB;
 using System.Windows.Forms;
+using DalbeZo.Properties;
 
 namespace DalbeZo.Views
 {

@@ -15,7 +15,7 @@ namespace DalbeZo.Views.About
         private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
             // UseShellExecute is required on .NET to open a URL in the default browser.
-            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
+            System.Diagnostics.Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri) { UseShellExecute = true });
             // Marking it handled stops the hyperlink from also trying to navigate inside the WPF
             // host.
             e.Handled = true;

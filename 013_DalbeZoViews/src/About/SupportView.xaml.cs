@@ -25,7 +25,7 @@ namespace DalbeZo.Views.About
         /// </summary>
         public ICommand SupportEmailCommand => new DelegateCommand(async () =>
         {
-            Process.Start(new ProcessStartInfo
+            System.Diagnostics.Process.Start(new ProcessStartInfo
             {
                 FileName = "mailto://support@records-help.example",
                 UseShellExecute = true

@@ -29,6 +29,8 @@ using System.Windows.Media.Imaging;
 using DalbeZo.Views.FarmAndFieldPicker;
 using System.Media;
 using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
+using CropRecordsWPF.Views.Main.MemoryLeakTesting;
+using DalbeZo.Properties;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
@@ -213,7 +215,7 @@ namespace DalbeZo
                     // expected to block until it is closed.
                     App.DisplayWPFWindow(null, true, "JalmeDor License Agreement", ResizeMode.CanResizeWithGrip, new DisplayLicenseView(), viewModel, 600, 600);
 
-                    if (viewModel.AcceptLicenseChecked)
+                    if (viewModel.AcceptedLicense)
                     {
                         returnValue = true;
                     }
@@ -493,7 +495,7 @@ namespace DalbeZo
                 FileName = installerScriptUrl,
                 UseShellExecute = true // Use the system shell to start the process
             };
-            Process.Start(psi);
+            System.Diagnostics.Process.Start(psi);
         }
 
         private void wPFControlsTestingToolStripMenuItem_Click(object sender, EventArgs e)
@@ -541,7 +543,7 @@ namespace DalbeZo
                 FileName = "https://support.example",
                 UseShellExecute = true // Use the system shell to start the process
             };
-            Process.Start(psi);
+            System.Diagnostics.Process.Start(psi);
         }
 
         private void cropRecordsConferenceToolStripMenuItem_Click(object sender, EventArgs e)

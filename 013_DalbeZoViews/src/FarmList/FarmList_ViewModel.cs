@@ -6,6 +6,7 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FarmList
 {

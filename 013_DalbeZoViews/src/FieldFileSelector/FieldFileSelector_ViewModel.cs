@@ -867,7 +867,7 @@ namespace DalbeZo.Views.FieldFileSelector
                 FileName = GKFieldFolderPath,
                 UseShellExecute = true,
             };
-            Process.Start(startInfo);
+            System.Diagnostics.Process.Start(startInfo);
         });
 
         public ICommand DeleteSelectedCommand

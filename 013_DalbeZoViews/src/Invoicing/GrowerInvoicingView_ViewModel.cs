@@ -12,6 +12,7 @@ using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.Invoicing
 {

@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.Logistics;
 

@@ -354,7 +354,7 @@ namespace DalbeZo.Views.Logistics
 								csv.Save(filenamePath);
 								// UseShellExecute opens the CSV with its associated application
 								// instead of trying to run it.
-								Process.Start(new ProcessStartInfo { FileName = filenamePath, UseShellExecute = true });
+								System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = filenamePath, UseShellExecute = true });
 							}
 							catch (Exception ex)
 							{

@@ -408,6 +408,7 @@ namespace DalbeZo.Views.MainWPF
             // TabbedView.TabbedView_View is never null.
             TabbedView.TabbedView_View = tabbedView_View ?? new TabbedView.TabbedView_View();
             TabbedView.ParentWindow = parentWindow;
+            TabbedView.CurrentUser = _clientDeviceUser.CurrentUser;
 
             navigator = new Tab_Navigator(App);
             // The navigator opens screens into the tabbed views in this list, so this TabbedView
@@ -1448,7 +1449,7 @@ namespace DalbeZo.Views.MainWPF
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Insert:
+                case CREventTypeVerb.Create:
                     {
                     }
                     break;
@@ -1456,7 +1457,7 @@ namespace DalbeZo.Views.MainWPF
                     {
                     }
                     break;
-                case CREventTypeVerb.Delete:
+                case CREventTypeVerb.Destroy:
                     {
                     }
                     break;
@@ -1470,7 +1471,7 @@ namespace DalbeZo.Views.MainWPF
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Insert:
+                case CREventTypeVerb.Create:
                     {
                     }
                     break;
@@ -1488,7 +1489,7 @@ namespace DalbeZo.Views.MainWPF
                         }
                     }
                     break;
-                case CREventTypeVerb.Delete:
+                case CREventTypeVerb.Destroy:
                     {
                         // Removes the deleted grower's option. If it was the selected grower,
                         // setting Grower to null relabels the header and rebuilds the farm list.
@@ -1509,7 +1510,7 @@ namespace DalbeZo.Views.MainWPF
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Insert:
+                case CREventTypeVerb.Create:
                     {
                     }
                     break;
@@ -1525,7 +1526,7 @@ namespace DalbeZo.Views.MainWPF
                         }
                     }
                     break;
-                case CREventTypeVerb.Delete:
+                case CREventTypeVerb.Destroy:
                     {
                         ViewModelBase_Manager.RemoveMatchingItems<MainFormView_SelectionGroup_Option_ViewModel>(this.farmSelectionGroup.Options, args.FarmID);
 
@@ -1544,7 +1545,7 @@ namespace DalbeZo.Views.MainWPF
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Insert:
+                case CREventTypeVerb.Create:
                     {
                     }
                     break;
@@ -1552,7 +1553,7 @@ namespace DalbeZo.Views.MainWPF
                     {
                     }
                     break;
-                case CREventTypeVerb.Delete:
+                case CREventTypeVerb.Destroy:
                     {
                     }
                     break;
@@ -1563,7 +1564,7 @@ namespace DalbeZo.Views.MainWPF
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Insert:
+                case CREventTypeVerb.Create:
                     {
                     }
                     break;
@@ -1571,7 +1572,7 @@ namespace DalbeZo.Views.MainWPF
                     {
                     }
                     break;
-                case CREventTypeVerb.Delete:
+                case CREventTypeVerb.Destroy:
                     {
                     }
                     break;
@@ -1585,7 +1586,7 @@ namespace DalbeZo.Views.MainWPF
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Insert:
+                case CREventTypeVerb.Create:
                     {
                         break;
                     }
@@ -1601,7 +1602,7 @@ namespace DalbeZo.Views.MainWPF
                         }
                     }
                     break;
-                case CREventTypeVerb.Delete:
+                case CREventTypeVerb.Destroy:
                     {
                         ViewModelBase_Manager.RemoveMatchingItems<MainFormView_SelectionGroup_Option_ViewModel>(this.fieldSelectionGroup.Options, args.FieldID);
 

@@ -16,7 +16,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Windows;
 using DalbeZo.Services;
 using ReactiveUI;
-using static JalmeDor.Core.Blazor.FrmMain;
 
 namespace DalbeZo.Views.MainWPF
 {

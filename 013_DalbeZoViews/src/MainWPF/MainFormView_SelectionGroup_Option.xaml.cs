@@ -1,6 +1,5 @@
 using CropRecordsWPF;
 using CropRecordsPCL.Helper;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using System;
 using System.Collections.Concurrent;
 using System.Windows;

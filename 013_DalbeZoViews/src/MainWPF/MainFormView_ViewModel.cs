@@ -132,7 +132,7 @@ namespace DalbeZo.Views.MainWPF
         {
             get
             {
-                return new DelegateCommand(() => { Process.Start(new ProcessStartInfo { FileName = "https://wiki.example/wiki/x/CoBPB", UseShellExecute = true }); });
+                return new DelegateCommand(() => { System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = "https://wiki.example/wiki/x/CoBPB", UseShellExecute = true }); });
             }
 
         }
@@ -140,7 +140,7 @@ namespace DalbeZo.Views.MainWPF
         {
             get
             {
-                return new DelegateCommand(() => { Process.Start(new ProcessStartInfo { FileName = "https://support.example", UseShellExecute = true }); });
+                return new DelegateCommand(() => { System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = "https://support.example", UseShellExecute = true }); });
             }
 
         }

@@ -33,7 +33,7 @@ namespace DalbeZo.Views.MapsTesting
             WelteToMapControl2ViewModel = welteToMapControl2ViewModel;
         }
 
-        public void SetApp(WelteToApp app)
+        public void SetApp(CropRecordsApp app)
         {
             App = app;
         }

@@ -23,7 +23,7 @@ namespace DalbeZo.Views.MultiKMZExport
                 FileName = e.Uri.AbsoluteUri,
                 UseShellExecute = true
             };
-            Process.Start(psi);
+            System.Diagnostics.Process.Start(psi);
             e.Handled = true;
         }
     }

@@ -36,6 +36,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.TextFormatting;
+using CropRecordsWPF.Helper;
 using DateTime = System.DateTime;
 using MessageBox = System.Windows.MessageBox;
 
@@ -207,7 +208,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
         return dict;
     }
 
-    protected void SetApp(WelteToApp app)
+    protected void SetApp(CropRecordsApp app)
     {
         App = app;
 

@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsWPF.Helper;
 namespace DalbeZo.Views.Notes;
 
 [SRDITransient]

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.Notes
 {

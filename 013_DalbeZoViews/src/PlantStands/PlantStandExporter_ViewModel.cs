@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.PlantStands
 {

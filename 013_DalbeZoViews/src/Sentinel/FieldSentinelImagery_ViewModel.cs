@@ -252,7 +252,7 @@ namespace DalbeZo.Views.Sentinel
                         await File.WriteAllBytesAsync(dest, await response.Content.ReadAsByteArrayAsync());
                         localFilePath = dest;
                     }
-                    if (localFilePath != null) Process.Start(new ProcessStartInfo { FileName = downloadsFolder, UseShellExecute = true });
+                    if (localFilePath != null) System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = downloadsFolder, UseShellExecute = true });
                 }
                 catch (Exception ex) { MessageBox.Show("Error downloading tar: " + ex.Message, "Download Error", MessageBoxButton.OK, MessageBoxImage.Error); }
                 finally { IsDownloading = false; }
@@ -451,7 +451,7 @@ namespace DalbeZo.Views.Sentinel
                 File.Copy(localPath, dest, overwrite: true);
                 // Opens the copied file, not the cached one, so changes made by the opening
                 // program do not touch the cache.
-                Process.Start(new ProcessStartInfo { FileName = dest, UseShellExecute = true });
+                System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = dest, UseShellExecute = true });
             }
             catch (Exception ex) { MessageBox.Show("Error opening file: " + ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
@@ -486,7 +486,7 @@ namespace DalbeZo.Views.Sentinel
                     System.Formats.Tar.TarFile.ExtractToDirectory(localFilePath, extractDir, overwriteFiles: true);
                     pathToOpen = extractDir;
                 }
-                Process.Start(new ProcessStartInfo { FileName = pathToOpen, UseShellExecute = true });
+                System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = pathToOpen, UseShellExecute = true });
             }
             catch (Exception ex) { MessageBox.Show("Error downloading file: " + ex.Message, "Download Error", MessageBoxButton.OK, MessageBoxImage.Error); }
             finally { IsDownloading = false; }
@@ -525,7 +525,7 @@ namespace DalbeZo.Views.Sentinel
                 await File.WriteAllBytesAsync(filePath, fileBytes);
 
                 // Open the file
-                Process.Start(new ProcessStartInfo
+                System.Diagnostics.Process.Start(new ProcessStartInfo
                 {
                     FileName = filePath,
                     UseShellExecute = true

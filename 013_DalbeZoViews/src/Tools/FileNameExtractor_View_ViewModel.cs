@@ -113,7 +113,7 @@ namespace DalbeZo.Views.Tools
                             FileName = csvPath,
                             UseShellExecute = true
                         };
-                        Process.Start(info);
+                        System.Diagnostics.Process.Start(info);
                     }
                 }
                 catch { }

@@ -26,7 +26,7 @@ namespace DalbeZo.Views.Tools
                 FileName = e.Uri.AbsoluteUri,
                 UseShellExecute = true
             };
-            Process.Start(info);
+            System.Diagnostics.Process.Start(info);
             e.Handled = true;
         }
     }

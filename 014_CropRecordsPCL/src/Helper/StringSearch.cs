@@ -9,7 +9,7 @@ namespace CropRecordsPCL.Helper
         /// True when every word of searchFor is a substring of some word of searchIn, ignoring case
         /// and punctuation: "n. field" matches "North Field".
         /// </summary>
-        public static bool LooseCompare(string searchIn, string searchFor)
+        public static bool LooseCompare(this string searchIn, string searchFor)
         {
 
             if (string.IsNullOrEmpty(searchIn))

@@ -59,7 +59,7 @@ namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
         /// Farms is copied into a new collection, so later changes to the passed list do not reach
         /// this row.
         /// </summary>
-        public AdminCompanyFarmSamplingAccess_Row_ViewModel(WelteToApp app, string ownerCompanyName, List<FarmDto> farms)
+        public AdminCompanyFarmSamplingAccess_Row_ViewModel(CropRecordsApp app, string ownerCompanyName, List<FarmDto> farms)
         {
             App = app;
             CompanyName = ownerCompanyName;

@@ -65,7 +65,7 @@ namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
         {
             _serverConnection = serverConnection;
         }
-        public void SetApp(WelteToApp app, Guid companyId, string companyName)
+        public void SetApp(CropRecordsApp app, Guid companyId, string companyName)
         {
             App = app;
             _companyID = companyId;

@@ -666,7 +666,7 @@ namespace DalbeZo.Views.Admin.AdminTaskBusMessages
         {
             // UseShellExecute is required to open a document with its associated application
             // rather than run it as an executable.
-            Process.Start(new ProcessStartInfo { FileName = filePath, UseShellExecute = true });
+            System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = filePath, UseShellExecute = true });
         }
 
         private static void SetAllSelected(ObservableCollection<TaskBusFileItem> files, bool selected)

@@ -266,7 +266,7 @@ public class CompanyClimateFieldViewSettingsView_ViewModel : ViewModelBase {
             return;
         }
         // UseShellExecute is needed on .NET Core and later to open a URL in the default browser.
-        Process.Start(new ProcessStartInfo
+        System.Diagnostics.Process.Start(new ProcessStartInfo
         {
             FileName = googleUrl,
             UseShellExecute = true

@@ -23,7 +23,7 @@ namespace DalbeZo.Helper
 
             try
             {
-                Process proc = new Process();
+                System.Diagnostics.Process proc = new System.Diagnostics.Process();
                 proc.StartInfo = new ProcessStartInfo(filePath)
                 {
                     UseShellExecute = true,
@@ -43,7 +43,7 @@ namespace DalbeZo.Helper
         /// </summary>
         public void OpenDirectoryWithWindowsExplorer(string directoryPath)
         {
-            Process.Start(new ProcessStartInfo
+            System.Diagnostics.Process.Start(new ProcessStartInfo
             {
                 FileName = directoryPath,
                 UseShellExecute = true
@@ -64,7 +64,7 @@ namespace DalbeZo.Helper
             // The quotes keep paths with spaces as one argument; explorer expects "/select,"
             // before the path.
             var argument = "/select, \"" + filePath + "\"";
-            Process.Start("explorer.exe", argument);
+            System.Diagnostics.Process.Start("explorer.exe", argument);
         }
     }
 }

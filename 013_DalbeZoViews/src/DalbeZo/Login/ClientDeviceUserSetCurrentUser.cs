@@ -10,7 +10,6 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.TelveVex;
 using CropRecordsWPF;
 using DalbeZo.Views;
-using DalbeZo.Views.Login;
 using JalmeDor.Core;
 using JalmeDor.Core.GIS.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection;

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.EditDropDowns.Crops {
     /// <summary>

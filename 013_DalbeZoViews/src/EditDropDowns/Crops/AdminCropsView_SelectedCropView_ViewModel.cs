@@ -11,6 +11,7 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsClientDB;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.EditDropDowns.Crops;
 

@@ -12,6 +12,7 @@ using System.Windows.Threading;
 using System.ServiceProcess;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsCore;
+using CropRecordsWPF.Helper;
 
 
 namespace DalbeZo.Views.EditDropDowns.Crops

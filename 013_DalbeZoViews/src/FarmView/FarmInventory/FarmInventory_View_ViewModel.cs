@@ -7,6 +7,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FarmView.FarmInventory;
 

@@ -7,6 +7,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Reports;
 using System.Windows.Input;
 using System.IO;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FarmView.FarmMaps
 {

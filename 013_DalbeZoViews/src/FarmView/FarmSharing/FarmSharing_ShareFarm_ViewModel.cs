@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FarmView.FarmSharing
 {

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 {

@@ -90,7 +90,7 @@ namespace DalbeZo.Views.FieldView.FieldFileSyncFilter
             }
         }
 
-        public FieldFileSyncFilters_View_ViewModel(WelteToApp app,
+        public FieldFileSyncFilters_View_ViewModel(CropRecordsApp app,
             IClientDeviceUser clientDeviceUser,
             IFileSyncFileFilterRepository fileSyncFileFilterRepository)
         {

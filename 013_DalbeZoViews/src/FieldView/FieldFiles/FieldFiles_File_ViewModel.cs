@@ -289,13 +289,13 @@ namespace DalbeZo.Views.FieldView.FieldFiles
 							// The "/select," switch opens the containing folder with the file
 							// highlighted. The quotes keep a path with spaces together as one
 							// argument.
-							Process.Start("explorer.exe", $"/select,\"{fileSyncFile.FilePath}\"");
+							System.Diagnostics.Process.Start("explorer.exe", $"/select,\"{fileSyncFile.FilePath}\"");
 
 						}
 					}
 					else
 					{
-						Process.Start("explorer.exe", "/select,\"" + filePath + "\"");
+						System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + filePath + "\"");
 					}
 				});
 			}

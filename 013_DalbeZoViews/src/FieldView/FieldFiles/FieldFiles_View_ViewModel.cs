@@ -116,7 +116,7 @@ namespace DalbeZo.Views.FieldView.FieldFiles
         /// <summary>
         /// Resolved through dependency injection; the farm and field come later through Load.
         /// </summary>
-        public FieldFiles_View_ViewModel(WelteToApp app, CRFileSyncClient fileSyncClient,
+        public FieldFiles_View_ViewModel(CropRecordsApp app, CRFileSyncClient fileSyncClient,
             IFileSyncTopicRepository fileSyncTopicRepository, IServiceProvider serviceProvider)
         {
             _serviceProvider = serviceProvider;
@@ -314,7 +314,7 @@ namespace DalbeZo.Views.FieldView.FieldFiles
                         // ignored.
                         if (Directory.Exists(_selectedTopicPath))
                         {
-                            Process.Start("explorer.exe", new[] { _selectedTopicPath });
+                            System.Diagnostics.Process.Start("explorer.exe", new[] { _selectedTopicPath });
                         }
                     }
                     catch { }

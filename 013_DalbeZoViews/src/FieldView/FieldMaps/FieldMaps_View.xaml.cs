@@ -16,6 +16,7 @@ using CropRecordsPCL.Reports;
 
 
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.FieldView.FieldMaps
 {

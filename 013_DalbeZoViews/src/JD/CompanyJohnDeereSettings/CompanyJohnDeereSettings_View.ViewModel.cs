@@ -248,7 +248,7 @@ namespace DalbeZo.Views.JD.CompanyJohnDeereSettings
             string webUri = await JDConnection!.GetLoginURL();
             if (webUri != "")
             {
-                Process.Start(new ProcessStartInfo
+                System.Diagnostics.Process.Start(new ProcessStartInfo
                 {
                     FileName = webUri,
                     UseShellExecute = true

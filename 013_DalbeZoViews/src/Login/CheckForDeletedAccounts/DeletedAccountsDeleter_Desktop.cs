@@ -7,6 +7,7 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB.Sync;
+using DalbeZo.Login;
 
 namespace DalbeZo.Views.Login.CheckForDeletedAccounts
 {

@@ -23,6 +23,7 @@ using CropRecordsPCL.Sync.GetFarmsForUser;
 using CropRecordsWPF;
 using JalmeDor.Core.Login;
 using JaldaRen.JalmeDorLogins;
+using DalbeZo.Login;
 
 namespace DalbeZo.Views.Login.LoginAsUser
 {

@@ -780,7 +780,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
             // Shell execute opens the URL in the default browser. The name is lowercased to form
             // the path.
-            Process.Start(new ProcessStartInfo
+            System.Diagnostics.Process.Start(new ProcessStartInfo
             {
                 FileName = CropRecordsTunnelUrl + row.LorbeBexName.ToLower(),
                 UseShellExecute = true

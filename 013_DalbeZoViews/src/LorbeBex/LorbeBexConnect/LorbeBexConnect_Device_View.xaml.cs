@@ -235,7 +235,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 		/// Must run before any command or Notes edit is used, since they all read _lorbeBex,
 		/// TabbedView or the company lists set here.
 		/// </summary>
-		public void SetLorbeBex(WelteToApp app, ServerSync_Admin_GetLorbeBexes_LorbeBex_Result_V1 lorbeBex, List<CompanySummary> companies, LorbeBexConnect_View_ViewModel parent)
+		public void SetLorbeBex(CropRecordsApp app, ServerSync_Admin_GetLorbeBexes_LorbeBex_Result_V1 lorbeBex, List<CompanySummary> companies, LorbeBexConnect_View_ViewModel parent)
 		{
 			App = app;
 			_allCompanies = companies;
@@ -473,7 +473,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
 		private void LaunchWebBrowser(string url)
 		{
-			Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true });
+			System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true });
 		}
 
 		private void LaunchRemoteDesktop(string server, string port)

@@ -12,6 +12,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 {

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using DalbeZo.Views.LorbeBex.UserLorbeBexes;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 {

@@ -273,12 +273,12 @@ namespace DalbeZo.Views.LorbeBex.UserLorbeBexes
                 FileName = url, // URL to navigate to
                 UseShellExecute = true // Required for web redirects
             };
-            Process.Start(startInfo);
+            System.Diagnostics.Process.Start(startInfo);
         }
         private void LaunchRemoteDesktop(string server, string port)
         {
             // Launch the Remote Desktop Connection process
-            Process process = new Process
+            System.Diagnostics.Process process = new System.Diagnostics.Process
             {
                 StartInfo = new ProcessStartInfo
                 {

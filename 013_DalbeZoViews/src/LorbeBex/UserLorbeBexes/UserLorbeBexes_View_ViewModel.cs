@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using DalbeZo.Views.FileUpload;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.LorbeBex.UserLorbeBexes
 {

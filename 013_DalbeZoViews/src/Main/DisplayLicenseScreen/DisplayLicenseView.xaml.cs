@@ -27,7 +27,7 @@ namespace DalbeZo.Views.Main.DisplayLicenseScreen
         {
             // UseShellExecute must be true here, because .NET defaults it to false and a URL
             // cannot be started as an executable.
-            Process.Start(new ProcessStartInfo
+            System.Diagnostics.Process.Start(new ProcessStartInfo
             {
                 FileName = e.Uri.AbsoluteUri,
                 UseShellExecute = true

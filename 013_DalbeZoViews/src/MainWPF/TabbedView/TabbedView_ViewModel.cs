@@ -5,6 +5,7 @@ using System.ComponentModel;
 using CropRecordsWPF;
 using System.Windows.Input;
 using CropRecordsClientDB;
+using CropRecordsPCL.Models;
 using System.Windows;
 
 namespace DalbeZo.Views.MainWPF.TabbedView;
@@ -89,6 +90,12 @@ public class TabbedView_ViewModel : ViewModelBase
     }
 
     ClientDeviceUser ClientDeviceUser { get; set; }
+
+    /// <summary>
+    /// The signed-in user whose screens this tab view shows; the menu's buttons take their tab
+    /// navigators from the user's service provider.
+    /// </summary>
+    public ICurrentUser CurrentUser { get; set; }
 
     public bool AutoClose { get; set; }
 

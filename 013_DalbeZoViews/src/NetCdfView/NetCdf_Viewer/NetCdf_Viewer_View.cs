@@ -91,7 +91,7 @@ namespace DalbeZo.Views.NetCdfView.NetCdf_Viewer
         public ICommand OpenContainingFolderCommand => new DelegateCommand(() =>
         {
             if (string.IsNullOrEmpty(NetCdfFileName) || !File.Exists(NetCdfFileName)) return;
-            Process.Start("explorer.exe", $"/select,\"{NetCdfFileName}\"");
+            System.Diagnostics.Process.Start("explorer.exe", $"/select,\"{NetCdfFileName}\"");
         });
 
         public void LoadNetCdfFile(string filePath)

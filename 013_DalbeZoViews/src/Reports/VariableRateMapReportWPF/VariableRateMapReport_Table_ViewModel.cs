@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Input;
 using RenraTec.Prescriptions;
+using CropRecordsWPF.Helper;
 using RxExportWizardPages = DalbeZo.Views.VariableRate.RxExportWizard.RxExportWizardPages;
 using RxExportWizard_ViewModel = DalbeZo.Views.VariableRate.RxExportWizard.RxExportWizard_ViewModel;
 using ExportStatusValues = CropRecordsPCL.SwatConstants.VariableRatePrescriptions.ExportStatus.Values;

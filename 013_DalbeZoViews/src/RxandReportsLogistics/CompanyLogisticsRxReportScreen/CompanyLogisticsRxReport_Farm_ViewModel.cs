@@ -13,6 +13,7 @@ using System.Windows.Input;
 using DalbeZo.Views.RxandReportsLogistics;
 using Microsoft.Extensions.DependencyInjection;
 using NLog;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 {

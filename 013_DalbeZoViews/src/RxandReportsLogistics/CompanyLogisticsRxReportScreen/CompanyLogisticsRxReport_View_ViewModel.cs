@@ -15,6 +15,7 @@ using DalbeZo.Views.RxandReportsLogistics;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;
 using NLog;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 {

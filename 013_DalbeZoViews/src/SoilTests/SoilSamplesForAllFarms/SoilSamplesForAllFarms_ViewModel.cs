@@ -6,6 +6,7 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using System.ComponentModel;
 using System.Windows.Input;
+using CropRecordsPCL.Helper;
 namespace DalbeZo.Views.SoilTests.SoilSamplesForAllFarms;
 
 /// <summary>

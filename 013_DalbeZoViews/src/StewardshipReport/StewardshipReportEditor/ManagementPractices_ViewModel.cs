@@ -28,7 +28,7 @@ namespace DalbeZo.Views.StewardshipReport.StewardshipReportEditor
                     FileName = parameter,
                     UseShellExecute = true
                 };
-                Process.Start(psi);
+                System.Diagnostics.Process.Start(psi);
             }
         }
 

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Input;
 using System.IO;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.AdminConsultantGroups
 {

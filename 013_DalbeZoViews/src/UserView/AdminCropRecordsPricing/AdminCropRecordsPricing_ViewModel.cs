@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using CropRecordsClientDB;
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.AdminCropRecordsPricing
 {

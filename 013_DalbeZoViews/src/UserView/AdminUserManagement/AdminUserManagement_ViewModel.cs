@@ -219,7 +219,7 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
                             FileName = fileName,
                             UseShellExecute = true,
                         };
-                        Process.Start(p);
+                        System.Diagnostics.Process.Start(p);
                     }
                     // Also reached when the save dialog is cancelled.
                     IsLoading = false;

@@ -4,6 +4,7 @@ using CropRecordsWPF;
 using System;
 using System.ComponentModel;
 using System.Linq;
+using CropRecordsWPF.Helper;
 
 
 namespace DalbeZo.Views.UserView.CompanyProductMixes

@@ -9,6 +9,7 @@ using CropRecordsClientDB;
 using CropRecordsWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.CompanyVRLegends
 {

@@ -5,6 +5,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.UserGrowersView;
 

@@ -134,8 +134,7 @@ namespace DalbeZo.Views.UserView.UserViewWPF
                 return;
 
             clientDeviceUser.CompanyNameCached = company.CompanyName;
-            // The save is not awaited; the row shows the new name before the write completes.
-            _ = clientDeviceUser.Save();
+            clientDeviceUser.Save();
         }
 
 

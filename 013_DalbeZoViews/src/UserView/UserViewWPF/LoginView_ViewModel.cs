@@ -24,6 +24,8 @@ using System.Windows.Input;
 using System.Security.Cryptography;
 using Microsoft.Extensions.DependencyInjection;
 using System.Windows.Controls;
+using DalbeZo.Login;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.UserViewWPF
 {
@@ -240,7 +242,7 @@ namespace DalbeZo.Views.UserView.UserViewWPF
                         var username = vm.UserName;
                         var password = vm.Password;
                         var serverName = vm.ServerName;
-                        var syncAllMode = SyncAllMode.SyncAll_ThenLoad;
+                        var syncAllMode = SyncAllMode.AllFarms;
                         var description = vm.Description;
                         var farmIDs = vm.FarmIDsSelected;
                         var autoSync = true;
@@ -321,7 +323,7 @@ namespace DalbeZo.Views.UserView.UserViewWPF
             {
                 // Remote changes only refresh the matching row; local changes rebuild the whole
                 // list, since an account may have been added or removed.
-                if(args.EventTypeVerb == CREventTypeVerb.Remote)
+                if(args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ThisFormOnlyRunOnUIThread(() =>
                     {

@@ -34,6 +34,7 @@ using CropRecordsPCL.Models;
 using System.Windows.Input.StylusPlugIns;
 using System.Drawing.Printing;
 using DalbeZo.Views.SoilSampling.CompanySoilSamplingStatsScreen;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.UserViewWPF
 {

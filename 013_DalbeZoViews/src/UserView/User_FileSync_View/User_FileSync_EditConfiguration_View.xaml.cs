@@ -18,7 +18,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
         {
             // UseShellExecute is needed on .NET to open a URL in the default browser. Without it,
             // Process.Start treats the URL as a file to run.
-            Process.Start(new ProcessStartInfo
+            System.Diagnostics.Process.Start(new ProcessStartInfo
             {
                 FileName = e.Uri.AbsoluteUri,
                 UseShellExecute = true

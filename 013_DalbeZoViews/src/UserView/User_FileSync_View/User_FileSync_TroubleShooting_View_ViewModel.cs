@@ -226,7 +226,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
                 {
                     // Opens the log through the shell, which uses whatever program is registered
                     // for .txt files.
-                    Process.Start(new ProcessStartInfo { FileName = ServiceLogsPath, UseShellExecute = true });
+                    System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = ServiceLogsPath, UseShellExecute = true });
                 });
             }
         }
@@ -235,7 +235,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
         {
             try
             {
-                var p = new Process();
+                var p = new System.Diagnostics.Process();
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.StartInfo.RedirectStandardError = true;

@@ -25,6 +25,7 @@ using CropRecordsPCL.Models.Field.FieldVRDefault;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 
 using Button = System.Windows.Controls.Button;
 using DataGrid = System.Windows.Controls.DataGrid;

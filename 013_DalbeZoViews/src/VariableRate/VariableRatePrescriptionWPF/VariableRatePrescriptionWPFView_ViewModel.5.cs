@@ -12,6 +12,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using RenraTec.CSV;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 {

@@ -22,7 +22,7 @@ namespace CropRecordsPCL.Helper.SkiaSharp
         /// <summary>
         /// correct orientation
         /// </summary>
-        public static SKBitmap CorrectOrientation(SKBitmap bitmap, SKEncodedOrigin origin)
+        public static SKBitmap CorrectOrientation(this SKBitmap bitmap, SKEncodedOrigin origin)
         {
             using var surface = SKSurface.Create(new SKImageInfo(bitmap.Width, bitmap.Height));
             var canvas = surface.Canvas;

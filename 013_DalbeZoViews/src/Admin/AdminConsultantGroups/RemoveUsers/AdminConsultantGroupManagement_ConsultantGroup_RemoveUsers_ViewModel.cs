@@ -64,7 +64,7 @@ public class AdminConsultantGroupManagement_ConsultantGroup_RemoveUsers_ViewMode
         }
     }
 
-    public void SetApp(WelteToApp app, Guid companyId)
+    public void SetApp(CropRecordsApp app, Guid companyId)
     {
         App = app;
         GetRemovableUsersFromServer(companyId);

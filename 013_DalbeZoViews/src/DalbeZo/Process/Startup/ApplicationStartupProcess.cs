@@ -120,7 +120,7 @@ namespace DalbeZo.Process.Startup
                 }
                 
 
-                FileSyncService_IPCClient_Provider.FileSyncService_Client = await FileSyncService_IPCClient_Provider.CreateFileSyncServiceIPCClient(fileSyncServiceNotInWindowsService != null ? FileSyncService_IPCClient_ProviderType.InternalFileSyncService : FileSyncService_IPCClient_ProviderType.WindowsOsFileSyncService);
+                FileSyncService_IPCClient_Provider.FileSyncService_Client = await FileSyncService_IPCClient_Provider.CreateFileSyncServiceIPCClient(fileSyncServiceNotInWindowsService != null ? FileSyncService_IPCClient_ProviderType.InAppOnly : FileSyncService_IPCClient_ProviderType.WebAPI);
             }
             catch (Exception ex)
             {

@@ -2152,7 +2152,7 @@ namespace DalbeZo.Process.Startup
                 if (_App.Data.DeviceSettingsDB.Version == "1215")
                 {
                     // Changes the shared login store once, not per user.
-                    _App.Data.LoginDB.Update6_ChangeClientDeviceUserTableFromCropRecordsToSwatmaps();
+                    _App.Data.LoginDB.Update6_ChangeClientDeviceUserTableFromCropRecordsToWelsarex();
                     _App.Data.DeviceSettingsDB.SetVersion("1216");
                     Thread.Sleep(1000);
                 }

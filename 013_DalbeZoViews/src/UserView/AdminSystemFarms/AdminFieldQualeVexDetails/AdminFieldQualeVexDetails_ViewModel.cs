@@ -8,6 +8,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.AdminSystemFarms.AdminFieldQualeVexDetails
 {

@@ -1,7 +1,8 @@
 using CropRecordsPCL;
+using DalbeZo.Views;
 using System.Threading.Tasks;
 
-namespace DalbeZo.Views.Login
+namespace DalbeZo.Login
 {
     /// <summary>
     /// Signs the user in on the desktop when a token is needed: a one-time password is sent to the
