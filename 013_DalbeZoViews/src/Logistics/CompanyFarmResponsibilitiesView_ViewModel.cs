@@ -14,6 +14,9 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.ServerConnection;
 using System.Linq.Expressions;
 using Microsoft.Extensions.DependencyInjection;
+using CropRecordsPCL;
+using RenraTec.CSV;
+using System.IO;
 
 
 namespace DalbeZo.Views.Logistics
@@ -351,7 +354,7 @@ namespace DalbeZo.Views.Logistics
 								csv.Save(filenamePath);
 								// UseShellExecute opens the CSV with its associated application
 								// instead of trying to run it.
-								Process.Start(new ProcessStartInfo { FileName = filenamePath, UseShellExecute = true });
+								System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = filenamePath, UseShellExecute = true });
 							}
 							catch (Exception ex)
 							{

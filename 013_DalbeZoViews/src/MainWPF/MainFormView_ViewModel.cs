@@ -12,7 +12,9 @@ using System.Collections.Generic;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
+using DalbeZo.Login;
 using Microsoft.Extensions.DependencyInjection;
+using DalbeZo.Views.Login;
 
 namespace DalbeZo.Views.MainWPF
 {
@@ -130,7 +132,7 @@ namespace DalbeZo.Views.MainWPF
         {
             get
             {
-                return new DelegateCommand(() => { Process.Start(new ProcessStartInfo { FileName = "https://wiki.example/wiki/x/CoBPB", UseShellExecute = true }); });
+                return new DelegateCommand(() => { System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = "https://wiki.example/wiki/x/CoBPB", UseShellExecute = true }); });
             }
 
         }
@@ -138,7 +140,7 @@ namespace DalbeZo.Views.MainWPF
         {
             get
             {
-                return new DelegateCommand(() => { Process.Start(new ProcessStartInfo { FileName = "https://support.example", UseShellExecute = true }); });
+                return new DelegateCommand(() => { System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = "https://support.example", UseShellExecute = true }); });
             }
 
         }

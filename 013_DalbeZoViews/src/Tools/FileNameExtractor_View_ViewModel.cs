@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using CropRecordsWPF;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.Tools
 {
@@ -112,7 +113,7 @@ namespace DalbeZo.Views.Tools
                             FileName = csvPath,
                             UseShellExecute = true
                         };
-                        Process.Start(info);
+                        System.Diagnostics.Process.Start(info);
                     }
                 }
                 catch { }

@@ -6,6 +6,7 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Models;
 using System;
 using CropRecordsWPF;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
 {
@@ -58,7 +59,7 @@ namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
         /// Farms is copied into a new collection, so later changes to the passed list do not reach
         /// this row.
         /// </summary>
-        public AdminCompanyFarmSamplingAccess_Row_ViewModel(WelteToApp app, string ownerCompanyName, List<FarmDto> farms)
+        public AdminCompanyFarmSamplingAccess_Row_ViewModel(CropRecordsApp app, string ownerCompanyName, List<FarmDto> farms)
         {
             App = app;
             CompanyName = ownerCompanyName;

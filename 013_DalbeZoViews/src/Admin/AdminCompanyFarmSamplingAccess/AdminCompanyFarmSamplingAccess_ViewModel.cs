@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
+using CropRecordsPCL;
 
 namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
 {
@@ -64,7 +65,7 @@ namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
         {
             _serverConnection = serverConnection;
         }
-        public void SetApp(WelteToApp app, Guid companyId, string companyName)
+        public void SetApp(CropRecordsApp app, Guid companyId, string companyName)
         {
             App = app;
             _companyID = companyId;

@@ -17,6 +17,7 @@ using OxyPlot.Series;
 using ReactiveUI;
 using static CropRecordsWPF.ViewModelBase_Manager;
 using CropRecordsWPF;
+using System.IO;
 
 namespace DalbeZo.Views.FieldView.FieldFiles
 {
@@ -288,13 +289,13 @@ namespace DalbeZo.Views.FieldView.FieldFiles
 							// The "/select," switch opens the containing folder with the file
 							// highlighted. The quotes keep a path with spaces together as one
 							// argument.
-							Process.Start("explorer.exe", $"/select,\"{fileSyncFile.FilePath}\"");
+							System.Diagnostics.Process.Start("explorer.exe", $"/select,\"{fileSyncFile.FilePath}\"");
 
 						}
 					}
 					else
 					{
-						Process.Start("explorer.exe", "/select,\"" + filePath + "\"");
+						System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + filePath + "\"");
 					}
 				});
 			}

@@ -22,6 +22,8 @@ using CropRecordsPCL.Sync;
 using CropRecordsPCL.Sync.GetFarmsForUser;
 using CropRecordsWPF;
 using JalmeDor.Core.Login;
+using JaldaRen.JalmeDorLogins;
+using DalbeZo.Login;
 
 namespace DalbeZo.Views.Login.LoginAsUser
 {

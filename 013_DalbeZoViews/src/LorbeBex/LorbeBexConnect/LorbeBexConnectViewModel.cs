@@ -30,6 +30,8 @@ using CropRecordsWPF;
 using DynamicData;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Win32;
+using DalbeZo.Views.FileUpload;
+using RenraTec.CSV;
 
 namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 {
@@ -778,7 +780,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
             // Shell execute opens the URL in the default browser. The name is lowercased to form
             // the path.
-            Process.Start(new ProcessStartInfo
+            System.Diagnostics.Process.Start(new ProcessStartInfo
             {
                 FileName = CropRecordsTunnelUrl + row.LorbeBexName.ToLower(),
                 UseShellExecute = true

@@ -16,6 +16,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using DalbeZo.Views.FileUpload;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.LorbeBex.UserLorbeBexes
 {

@@ -1,4 +1,4 @@
-using CropRecordsApp = DalbeZo.App;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using CropRecordsWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
@@ -13,6 +13,7 @@ using System.Windows.Input;
 using DalbeZo.Views.RxandReportsLogistics;
 using Microsoft.Extensions.DependencyInjection;
 using NLog;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 {

@@ -1,4 +1,4 @@
-using CropRecordsApp = DalbeZo.App;
+using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using CropRecordsWPF;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
@@ -15,6 +15,7 @@ using DalbeZo.Views.RxandReportsLogistics;
 using CropRecordsPCL.Sync;
 using Microsoft.Extensions.DependencyInjection;
 using NLog;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 {

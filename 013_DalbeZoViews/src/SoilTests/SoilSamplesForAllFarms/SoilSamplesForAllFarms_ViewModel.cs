@@ -1,3 +1,12 @@
+using CropRecordsClientDB;
+using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Reports;
+using CropRecordsPCL.ServerConnection;
+using CropRecordsWPF;
+using System.ComponentModel;
+using System.Windows.Input;
+using CropRecordsPCL.Helper;
 namespace DalbeZo.Views.SoilTests.SoilSamplesForAllFarms;
 
 /// <summary>

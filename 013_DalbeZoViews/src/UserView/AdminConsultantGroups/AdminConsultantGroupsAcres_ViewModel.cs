@@ -8,6 +8,8 @@ using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;
 using System.Text;
 using System.Windows.Input;
+using System.IO;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.UserView.AdminConsultantGroups
 {

@@ -11,6 +11,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using RenraTec.CSV;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using DalbeZo.Views;
+using static DalbeZo.App;
 using CropRecordsClientDB;
 using System.Threading.Tasks;
 using CropRecordsClientDB.Sync;
@@ -119,7 +120,7 @@ namespace DalbeZo.Process.Startup
                 }
                 
 
-                FileSyncService_IPCClient_Provider.FileSyncService_Client = await FileSyncService_IPCClient_Provider.CreateFileSyncServiceIPCClient(fileSyncServiceNotInWindowsService != null ? FileSyncService_IPCClient_ProviderType.InternalFileSyncService : FileSyncService_IPCClient_ProviderType.WindowsOsFileSyncService);
+                FileSyncService_IPCClient_Provider.FileSyncService_Client = await FileSyncService_IPCClient_Provider.CreateFileSyncServiceIPCClient(fileSyncServiceNotInWindowsService != null ? FileSyncService_IPCClient_ProviderType.InAppOnly : FileSyncService_IPCClient_ProviderType.WebAPI);
             }
             catch (Exception ex)
             {
