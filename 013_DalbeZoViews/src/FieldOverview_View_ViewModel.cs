@@ -212,7 +212,7 @@ namespace DalbeZo.Views
             // filtered to this field.
             if (this.dbinfo != null && args.FieldID == this._field.FieldID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // Reads the added owner by ID from the store, since the event carries only
                     // IDs.
@@ -229,7 +229,7 @@ namespace DalbeZo.Views
                     // Matching is by the row's ID, which is the owner ID.
                     this.FieldOwners.RefreshMatchingItems(args.FieldOwnerID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     this.FieldOwners.RemoveMatchingItems(args.FieldOwnerID);
                 }

@@ -156,7 +156,7 @@ namespace DalbeZo.Views
             // themselves.
             if (this.dbinfo != null && args.FieldID == this._field.FieldID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     this.FieldOwners.RemoveMatchingItems(args.FieldOwnerID);
                 }

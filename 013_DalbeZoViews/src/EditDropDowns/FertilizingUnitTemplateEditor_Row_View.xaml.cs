@@ -200,7 +200,7 @@ namespace DalbeZo.Views.EditDropDowns
             // row's template are handled here.
             if (args.FertilizingUnitTemplateID == fertilizingUnitTemplate.FertilizingUnitTemplateID) // This is one that we are tracking
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // The record is loaded fresh by its ID, and a meter already flagged deleted by
                     // the time the event arrives is not shown.
@@ -212,10 +212,10 @@ namespace DalbeZo.Views.EditDropDowns
                         Meters.Add(trvm);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // Removes every item in Meters whose ID matches, so a missing or duplicate
                     // entry causes no error.

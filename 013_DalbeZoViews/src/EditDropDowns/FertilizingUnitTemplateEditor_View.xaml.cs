@@ -109,7 +109,7 @@ namespace DalbeZo.Views.EditDropDowns
         {
             // Added events append one row rather than reloading everything, so the rows already
             // shown and their bindings stay in place.
-            if (args.EventTypeVerb == CREventTypeVerb.Added)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 FertilizingUnitTemplate fus = new FertilizingUnitTemplate(_dataContext.UserDBInfo, args.FertilizingUnitTemplateID);
                 // The template may be deleted again before the event is handled. Such a record is
@@ -121,10 +121,10 @@ namespace DalbeZo.Views.EditDropDowns
                     FertilizingUnitTemplates.Add(a);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // Removes each row whose ID matches the event, and does nothing when none match.
                 ViewModelBase_Manager.RemoveMatchingItems(FertilizingUnitTemplates, args.FertilizingUnitTemplateID);

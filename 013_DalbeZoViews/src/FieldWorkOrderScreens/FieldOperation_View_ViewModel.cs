@@ -658,7 +658,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
             {
                 // On insert, the row is re-read by ID and added only if it exists. A row deleted
                 // before the event arrives is skipped.
-                if (args.EventTypeVerb == CREventTypeVerb.Insert)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     FieldOperationSeedRate fosr = new FieldOperationSeedRate(FieldOperation.DBInfo, args.FieldOperationSeedRateID);
                     if(fosr.ExistsInDatabase)
@@ -674,7 +674,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                     // that is not in the list changes nothing.
                     ViewModelBase_Manager.RefreshMatchingItems(FieldOperationSeedRates, args.FieldOperationSeedRateID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldOperationSeedRates, args.FieldOperationSeedRateID);
                 }
@@ -685,7 +685,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldOperationID == FieldOperation.FieldOperationID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Insert)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     FieldOperationProduct p = new FieldOperationProduct(FieldOperation.DBInfo, args.FieldOperationProductID);
                     if(p.ExistsInDatabase)
@@ -699,7 +699,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldOperationProducts, args.FieldOperationProductID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldOperationProducts, args.FieldOperationProductID);
                 }
@@ -710,7 +710,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldOperationID == FieldOperation.FieldOperationID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Insert)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     FieldOperationFertilizer p = new FieldOperationFertilizer(FieldOperation.DBInfo, args.FieldOperationFertilizerID);
                     if(p.ExistsInDatabase)
@@ -724,7 +724,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldOperationFertilizers, args.FieldOperationFertilizerID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldOperationFertilizers, args.FieldOperationFertilizerID);
                 }
@@ -735,7 +735,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldOperationID == FieldOperation.FieldOperationID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Insert)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     FieldOperationBlend p = new FieldOperationBlend(FieldOperation.DBInfo, args.FieldOperationBlendID);
                     if(p.ExistsInDatabase)
@@ -749,7 +749,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldOperationBlends, args.FieldOperationBlendID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldOperationBlends, args.FieldOperationBlendID);
                 }
@@ -762,7 +762,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
             // this type.
             if (args.ParentRowID == FieldOperation.FieldOperationID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Insert)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // Uses the screen's dbinfo, not FieldOperation.DBInfo as the other handlers
                     // do. Both come from the same operation in SetFieldOperation.
@@ -779,7 +779,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(NotesList, args.NoteID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(NotesList, args.NoteID);
                 }

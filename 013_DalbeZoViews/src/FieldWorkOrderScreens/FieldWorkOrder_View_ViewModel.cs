@@ -1161,7 +1161,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
             // lists. An Add event is shown only if the row can still be read from the database.
             if (args.FieldWorkOrderID == fieldWorkOrder.FieldWorkOrderID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     CropRecordsClientDB.FieldWorkOrderFertilizer fieldWorkOrderFertilizer = new CropRecordsClientDB.FieldWorkOrderFertilizer(fieldWorkOrder.DBInfo, args.FieldWorkOrderFertilizerID);
                     if (fieldWorkOrderFertilizer.ExistsInDatabase)
@@ -1172,11 +1172,11 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderFertilizers.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderFertilizers, args.FieldWorkOrderFertilizerID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldWorkOrderFertilizers, args.FieldWorkOrderFertilizerID);
                 }
@@ -1185,7 +1185,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
 
         public void On_VariableRatePrescription_Event(object Source, VariableRatePrescription_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Add)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 if (args.FieldWorkOrderID == fieldWorkOrder.FieldWorkOrderID)
                 {
@@ -1199,7 +1199,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                     }
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+            else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
             {
                 // Same rule as weed observations. A refresh naming another work order removes the
                 // prescription from this list, because it may have been reassigned. A matching ID
@@ -1215,7 +1215,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderVariableRatePrescriptions, args.VariableRatePrescriptionID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 //remove it in case its in here
                 ViewModelBase_Manager.RemoveMatchingItems(FieldWorkOrderVariableRatePrescriptions, args.VariableRatePrescriptionID);
@@ -1226,7 +1226,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldWorkOrderID == fieldWorkOrder.FieldWorkOrderID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     CropRecordsClientDB.FieldWorkOrderBlend fieldWorkOrderBlend = new CropRecordsClientDB.FieldWorkOrderBlend(fieldWorkOrder.DBInfo, args.FieldWorkOrderBlendID);
                     if (fieldWorkOrderBlend.ExistsInDatabase)
@@ -1237,11 +1237,11 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderBlends.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderBlends, args.FieldWorkOrderBlendID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldWorkOrderBlends, args.FieldWorkOrderBlendID);
                 }
@@ -1252,7 +1252,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldWorkOrderID == fieldWorkOrder.FieldWorkOrderID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     CropRecordsClientDB.FieldWorkOrderSeedRate fieldWorkOrdeSeedRate = new CropRecordsClientDB.FieldWorkOrderSeedRate(fieldWorkOrder.DBInfo, args.FieldWorkOrderSeedRateID);
                     if (fieldWorkOrdeSeedRate.ExistsInDatabase)
@@ -1263,11 +1263,11 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderSeedRates.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderSeedRates, args.FieldWorkOrderSeedRateID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldWorkOrderSeedRates, args.FieldWorkOrderSeedRateID);
                 }
@@ -1278,7 +1278,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldWorkOrderID == fieldWorkOrder.FieldWorkOrderID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     CropRecordsClientDB.FieldWorkOrderProduct fieldWorkOrderProduct = new CropRecordsClientDB.FieldWorkOrderProduct(fieldWorkOrder.DBInfo, args.FieldWorkOrderProductID);
                     if (fieldWorkOrderProduct.ExistsInDatabase)
@@ -1288,11 +1288,11 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderProducts.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderProducts, args.FieldWorkOrderProductID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldWorkOrderProducts, args.FieldWorkOrderProductID);
                 }
@@ -1302,10 +1302,10 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldWorkOrderID == fieldWorkOrder.FieldWorkOrderID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {                    
                     // Saves made from this screen carry this screen's SourceScreen, so their own
                     // refresh events are skipped here. Only edits from another screen or device
@@ -1317,7 +1317,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         LoadFieldWorkOrder();                        
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // A deleted work order closes its tab.
                     CloseTab();
@@ -1328,7 +1328,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             if (args.FieldWorkOrderID == fieldWorkOrder.FieldWorkOrderID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     FieldOperation fieldOperation = new FieldOperation(dbinfo, args.FieldOperationID);
                     if (fieldOperation.ExistsInDatabase)
@@ -1342,11 +1342,11 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         SelectFieldOperationViewModel(viewModel);                       
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldOperations, args.FieldOperationID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(FieldOperations, args.FieldOperationID);
                 }
@@ -1354,7 +1354,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         }
         public void On_WeedObservation_Event(object Source, WeedObservation_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Add)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // Weed observations are tied to the job through FieldOperationID, which holds the
                 // work order ID. AddNewWeedObservationCommand writes the same link, so the two
@@ -1371,7 +1371,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                     }
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+            else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
             {
                 // A refresh that carries another work order ID means the observation now belongs
                 // elsewhere, so any copy held here is dropped. A matching ID only refreshes rows
@@ -1387,7 +1387,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderWeedObservations, args.WeedObservationID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 //remove it in case its in here
                 ViewModelBase_Manager.RemoveMatchingItems(FieldWorkOrderWeedObservations, args.WeedObservationID);
@@ -1399,7 +1399,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
             // ID.
             if (args.ParentRowID == fieldWorkOrder.FieldWorkOrderID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     CropRecordsClientDB.Note note = new CropRecordsClientDB.Note(dbinfo, args.NoteID);
                     if (note.ExistsInDatabase)
@@ -1410,11 +1410,11 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         NotesList.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(NotesList, args.NoteID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(NotesList, args.NoteID);
                 }

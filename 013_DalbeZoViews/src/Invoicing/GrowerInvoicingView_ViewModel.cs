@@ -171,7 +171,7 @@ namespace DalbeZo.Views.Invoicing
                     {
                         if (args.InvoiceType == "MapsAndSampling")
                         {
-                            if (args.EventTypeVerb == CREventTypeVerb.Insert)
+                            if (args.EventTypeVerb == CREventTypeVerb.Create)
                             {
                                 // The invoice is loaded by ID from the company's database, so it
                                 // is assumed to be saved before the event fires.
@@ -188,7 +188,7 @@ namespace DalbeZo.Views.Invoicing
                             else if (args.EventTypeVerb == CREventTypeVerb.Update)
                             {
                             }
-                            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                             {
                                 // Removal matches on the row ID, which is the CompanyInvoiceID of
                                 // the row's invoice.

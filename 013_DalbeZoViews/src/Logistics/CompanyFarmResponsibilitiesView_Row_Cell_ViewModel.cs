@@ -196,7 +196,7 @@ public class CompanyFarmResponsibilitiesView_Row_Cell_ViewModel(ClientDeviceUser
             ViewModelBase_Manager.RefreshMatchingItems<CompanyFarmResponsibilitiesView_Row_Cell_FarmContact_ViewModel>(People, args.CompanyFarmResponsibilityID);
             return;
         }
-        if (args.EventTypeVerb == CREventTypeVerb.Delete)
+        if (args.EventTypeVerb == CREventTypeVerb.Destroy)
         {
             ViewModelBase_Manager.RemoveMatchingItems<CompanyFarmResponsibilitiesView_Row_Cell_FarmContact_ViewModel>(People, args.CompanyFarmResponsibilityID);
             return;

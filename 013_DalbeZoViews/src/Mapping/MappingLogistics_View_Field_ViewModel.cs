@@ -204,11 +204,11 @@ namespace DalbeZo.Views.Mapping
         {
             if (args.CompanyID == this._company.CompanyID)
             {
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.New)
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Create)
                 {
                     StandardPackages.Add(new UnLinkedComboBoxTextAndIDViewModel(args.SoilSamplePackageName, args.CompanySoilSamplePackageID));
                 }
-                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Changed)
+                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                 {
                     // Every entry with the same ID is updated or removed, so duplicates stay
                     // consistent.
@@ -217,7 +217,7 @@ namespace DalbeZo.Views.Mapping
                         oldItem.Text = args.SoilSamplePackageName;
                     }
                 }
-                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                 {
                     foreach (UnLinkedComboBoxTextAndIDViewModel oldItem in StandardPackages.Where(t => t.ID == args.CompanySoilSamplePackageID).ToList())
                     {

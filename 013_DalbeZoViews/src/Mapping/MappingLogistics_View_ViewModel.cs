@@ -492,11 +492,11 @@ namespace DalbeZo.Views.Mapping
             // after any of them to keep alphabetical order.
             if (args.CompanyID == _company.CompanyID)
             {
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Created)
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Create)
                 {
                     StandardPackages.Add(new UnLinkedComboBoxTextAndIDViewModel(args.SoilSamplePackageName, args.CompanySoilSamplePackageID));
                 }
-                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Updated)
+                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                 {
                     // ToList takes a copy so the list can be changed while matches are walked.
                     foreach (UnLinkedComboBoxTextAndIDViewModel vm in StandardPackages.Where(t => t.ID == args.CompanySoilSamplePackageID).ToList())
@@ -504,7 +504,7 @@ namespace DalbeZo.Views.Mapping
                         vm.Text = args.SoilSamplePackageName;
                     }
                 }
-                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                 {
                     foreach (UnLinkedComboBoxTextAndIDViewModel vm in StandardPackages.Where(t => t.ID == args.CompanySoilSamplePackageID).ToList())
                     {

@@ -293,7 +293,7 @@ public class FieldNotesViewer_View_ViewModel : ViewModelBase
         // notes for this field are handled.
         if (_dbinfo != null && args.NoteType==(int)CropRecordsPCL.Models.NoteType.Field && args.ParentRowID==_field.FieldID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.INS)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 Note newNote = new Note(_dbinfo, args.NoteID);
                 FieldNotesViewer_Note_View_ViewModel notesViewerNote_ViewModel = _serviceProvider.GetRequiredService<FieldNotesViewer_Note_View_ViewModel>();
@@ -304,14 +304,14 @@ public class FieldNotesViewer_View_ViewModel : ViewModelBase
                 // newer notes belong at the top.
                 BindingListHelper.Sort(Notes);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.UPD)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
 
                 // Matching is by note ID against each row's ID.
                 ViewModelBase_Manager.RefreshMatchingItems<FieldNotesViewer_Note_View_ViewModel>(Notes, args.NoteID);
 
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.DEL)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems<FieldNotesViewer_Note_View_ViewModel>(Notes, args.NoteID);
             }

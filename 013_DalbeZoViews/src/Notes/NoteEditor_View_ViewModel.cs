@@ -352,7 +352,7 @@ namespace DalbeZo.Views.Notes
                 // Events for attachments of other notes are dropped.
                 if (args.NoteID == note.NoteID)
                 {
-                    if (args.EventTypeVerb == CREventTypeVerb.Add) //not worried about event source
+                    if (args.EventTypeVerb == CREventTypeVerb.Create) //not worried about event source
                     {
                         // Builds a stub from the stored file so the new row can be set up the same
                         // way as the rows loaded in SetNote.
@@ -371,7 +371,7 @@ namespace DalbeZo.Views.Notes
                     {
                         ViewModelBase_Manager.RefreshMatchingItems(Attachments, args.NoteFileID);
                     }
-                    else if (args.EventTypeVerb == CREventTypeVerb.Delete) //not worried about event source
+                    else if (args.EventTypeVerb == CREventTypeVerb.Destroy) //not worried about event source
                     {
                         ViewModelBase_Manager.RemoveMatchingItems(Attachments, args.NoteFileID);
                     }

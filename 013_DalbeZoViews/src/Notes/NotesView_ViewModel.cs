@@ -95,7 +95,7 @@ namespace DalbeZo.Views.Notes
             // added, not through a reload.
             if (args.ParentRowID == rowID) //not worried about event source
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add) //not worried about event source
+                if (args.EventTypeVerb == CREventTypeVerb.Create) //not worried about event source
                 {
                     //load vm and add to list
                     var user = App.NavigationState.ClientDeviceUser.CurrentUser;
@@ -113,7 +113,7 @@ namespace DalbeZo.Views.Notes
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(this.Notes, args.NoteID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete) //not worried about event source
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy) //not worried about event source
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(this.Notes, args.NoteID);
                 }

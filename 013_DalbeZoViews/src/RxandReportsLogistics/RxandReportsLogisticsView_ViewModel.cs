@@ -433,16 +433,16 @@ namespace DalbeZo.Views.RxandReportsLogistics
                 && (args.FarmID == _farm.FarmID)
                 && (args.Season == _season))
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     CompanyFarmRxOperation row = new CompanyFarmRxOperation(_farm.DBInfo, args.CompanyFarmRxOperationID);
                     AddCompanyRxOperationRow(row);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Removed)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(this.SeasonOperations, args.CompanyFarmRxOperationID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Modified)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     // A modified operation is reloaded by ID and given to every field row so each
                     // can update its own copy, such as the operation name.

@@ -164,7 +164,7 @@ public class SwatMapObservationMainView_ViewModel : ObservationPickerWPFView_Vie
             return;
         }
 
-        if (args.EventTypeVerb == CREventTypeVerb.Delete) {
+        if (args.EventTypeVerb == CREventTypeVerb.Destroy) {
             RemoveFromHistoryList(args.SwatMapID);
             if (_selectedswatMapListViewModel != null && _selectedswatMapListViewModel.swatMap.SwatMapID == args.SwatMapID) {
                 SelectedSwatMapListViewModel = null;

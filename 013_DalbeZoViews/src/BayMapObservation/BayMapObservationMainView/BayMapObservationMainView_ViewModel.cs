@@ -134,7 +134,7 @@ namespace DalbeZo.Views.BayMapObservation.BayMapObservationMainView
         {
             if (args.FieldID == _CropPlanting.FieldID) //if currently loaded Field.
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Remove)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     RemoveFromHistoryList(args.BayMapID);
                     if (selectedbayMapListViewModel != null && selectedbayMapListViewModel.bayMap.BayMapID == args.BayMapID)  //if loaded in this view

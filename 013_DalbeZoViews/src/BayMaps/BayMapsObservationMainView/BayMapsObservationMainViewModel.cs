@@ -340,7 +340,7 @@ namespace DalbeZo.Views.BayMaps.BayMapsObservationMainView {
         /// </summary>
         public void On_BayMap_Event(Object Source, BayMap_EventArgs args) {
             if (args.FieldID == _field.FieldID) {
-                if (args.EventTypeVerb == CREventTypeVerb.Insert) {
+                if (args.EventTypeVerb == CREventTypeVerb.Create) {
                     // The inserted record is loaded by ID and appended, then the list is re-sorted
                     // so its position does not depend on arrival order.
                     BayMap bayMap = new BayMap(dbinfo, args.BayMapID);
@@ -356,7 +356,7 @@ namespace DalbeZo.Views.BayMaps.BayMapsObservationMainView {
                         SelectBayMap(selectedBayMap);
                     }
                     ViewModelBase_Manager.RefreshMatchingItems(BayMapList, args.BayMapID);
-                } else if (args.EventTypeVerb == CREventTypeVerb.Delete) {
+                } else if (args.EventTypeVerb == CREventTypeVerb.Destroy) {
                     // The detail panel is cleared before the row is removed, so it never shows a
                     // record that is no longer in the list.
                     if (selectedBayMap != null && selectedBayMapID == args.BayMapID) {

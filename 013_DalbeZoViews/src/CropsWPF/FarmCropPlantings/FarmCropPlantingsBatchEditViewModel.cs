@@ -396,7 +396,7 @@ namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
             }
 
             // If delete remove data object
-            if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 field.CropPlantingsDataViewModels.Remove(dataObj);
             }

@@ -152,7 +152,7 @@ namespace DalbeZo.Views.CropsWPF.FieldCropPlantings
 
             // Any event other than Delete leaves the rows alone but still recalculates, so an area
             // edit updates the totals.
-            if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 _fieldCropPlantingDataViewModels.Remove(cropPlantingViewModel);
             }

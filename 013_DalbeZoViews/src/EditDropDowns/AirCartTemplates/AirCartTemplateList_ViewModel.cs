@@ -139,12 +139,12 @@ namespace DalbeZo.Views.EditDropDowns.AirCartTemplates
         public void On_AirCartTemplate_Event(Object Source, CropRecordsClientDB.AirCartTemplate_EventArgs args)
         {
 
-            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.ADDED)
+            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Create)
             {
                 CropRecordsClientDB.AirCartTemplate aircarttemplate = new CropRecordsClientDB.AirCartTemplate(god.UserDBInfo, args.AirCartTemplateID);
                 AddAirCartTemplateToList(aircarttemplate);
             }
-            else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.DELETED)
+            else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
             {
                 // ToArray takes a snapshot so rows can be removed from AirCartTemplateRows while
                 // iterating.

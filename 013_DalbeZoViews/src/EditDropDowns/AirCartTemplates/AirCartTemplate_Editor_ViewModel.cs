@@ -216,14 +216,14 @@ namespace DalbeZo.Views.EditDropDowns.AirCartTemplates
 			// receives all of them.
 			if (args.AirCartTemplateID == aircarttemplate.AirCartTemplateID)
 			{
-				if (args.EventTypeVerb == CREventTypeVerb.Add)
+				if (args.EventTypeVerb == CREventTypeVerb.Create)
 				{
 					var aircarttemplatetankconfiguration = new CropRecordsClientDB.AirCartTemplateTankConfiguration(aircarttemplate.DBInfo, args.AirCartTemplateTankConfigurationID);
 					AddTankConfigurationRow(aircarttemplatetankconfiguration);
 					return;
 				}
 				
-				if (args.EventTypeVerb == CREventTypeVerb.Delete)
+				if (args.EventTypeVerb == CREventTypeVerb.Destroy)
 				{
 					// remove from container.
 					foreach (var row in TankConfigurationRows.Where(t => t.AirCartTemplateTankConfigurationID == args.AirCartTemplateTankConfigurationID).ToList())
@@ -240,14 +240,14 @@ namespace DalbeZo.Views.EditDropDowns.AirCartTemplates
 		{
 			if (args.AirCartTemplateID == aircarttemplate.AirCartTemplateID)
 			{
-				if (args.EventTypeVerb == CREventTypeVerb.Add)
+				if (args.EventTypeVerb == CREventTypeVerb.Create)
 				{
 					var aircarttemplatemachinecontroller = new CropRecordsClientDB.AirCartTemplateMachineController(aircarttemplate.DBInfo, args.AirCartTemplateMachineControllerID);
 					AddMachineControllerRow(aircarttemplatemachinecontroller);
 					return;
 				}
 				
-				if (args.EventTypeVerb == CREventTypeVerb.Delete)
+				if (args.EventTypeVerb == CREventTypeVerb.Destroy)
 				{
 					// remove from container.
 					foreach (var row in MachineControllerRows.Where(t => t.AirCartTemplateMachineControllerID == args.AirCartTemplateMachineControllerID).ToList())

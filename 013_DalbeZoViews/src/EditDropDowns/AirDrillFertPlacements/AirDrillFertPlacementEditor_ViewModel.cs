@@ -115,7 +115,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillFertPlacements
             Guid temp;
             AirDrillFertPlacementEditor_Row_ViewModel fertpla;
 
-            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.ADDED)
+            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Create)
             {
                 // Update list
                 temp = args.AirDrillFertPlacementID;
@@ -129,7 +129,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillFertPlacements
                     ItemLists.Add(fertpla);
                 }
             }
-            else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.CHANGED)
+            else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
             {
                 temp = args.AirDrillFertPlacementID;
                 CropRecordsClientDB.AirDrillFertPlacement nrp = new CropRecordsClientDB.AirDrillFertPlacement(god.UserDBInfo, temp);
@@ -139,7 +139,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillFertPlacements
                     RemoveAirDrillFertPlacementFromList(args.AirDrillFertPlacementID);
                 }
             }
-            else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.DELETED)
+            else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
             {
                 RemoveAirDrillFertPlacementFromList(args.AirDrillFertPlacementID);
             }

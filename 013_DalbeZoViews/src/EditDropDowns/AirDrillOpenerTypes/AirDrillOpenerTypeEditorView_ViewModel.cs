@@ -99,7 +99,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerTypes
         /// </summary>
         public void On_AirDrillOpenerType_Event(object Source, AirDrillOpenerType_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Added)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 AirDrillOpenerType t = new AirDrillOpenerType(goc.UserDBInfo, args.AirDrillOpenerTypeID);
                 if (!t.Obsolete)
@@ -110,7 +110,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerTypes
                     AirDrillOpenerTypeItemLists.Add(airdrillopenertype_ViewModel);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Changed)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 // check to see if it's obsolete and if so delete the row!
                 AirDrillOpenerType t = new AirDrillOpenerType(goc.UserDBInfo, args.AirDrillOpenerTypeID);
@@ -120,7 +120,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerTypes
                     RemoveAirDrillOpenerTypeFromList(args.AirDrillOpenerTypeID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // delete the rows
                 RemoveAirDrillOpenerTypeFromList(args.AirDrillOpenerTypeID);

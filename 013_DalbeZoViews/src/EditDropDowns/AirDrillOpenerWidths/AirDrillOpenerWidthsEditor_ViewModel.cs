@@ -104,7 +104,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerWidths
         /// </summary>
         public void On_AirDrillOpenerWidth_Event(object Source, AirDrillOpenerWidth_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Added)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 AirDrillOpenerWidth t = new AirDrillOpenerWidth(gob.UserDBInfo, args.AirDrillOpenerWidthID);
                 if (!t.Obsolete)
@@ -115,7 +115,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerWidths
                     ItemLists.Add(_ViewModel);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Changed)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 // check to see if it's obsolete and if so delete the row!
                 AirDrillOpenerWidth t = new AirDrillOpenerWidth(gob.UserDBInfo, args.AirDrillOpenerWidthID);
@@ -125,7 +125,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerWidths
                     RemoveAirDrillOpenerWidthFromList(args.AirDrillOpenerWidthID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // delete the rows
                 RemoveAirDrillOpenerWidthFromList(args.AirDrillOpenerWidthID);

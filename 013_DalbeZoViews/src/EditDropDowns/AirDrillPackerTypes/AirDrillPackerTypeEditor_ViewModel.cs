@@ -101,7 +101,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillPackerTypes
         /// </summary>
         public void On_AirDrillPackerType_Event(object Source, AirDrillPackerType_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Added)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 AirDrillPackerType t = new AirDrillPackerType(goa.UserDBInfo, args.AirDrillPackerTypeID);
                 if (!t.Obsolete)
@@ -112,7 +112,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillPackerTypes
                     ItemLists.Add(airdrillpackertype_ViewModel);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Changed)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 // check to see if it's obsolete and if so delete the row!
                 AirDrillPackerType t = new AirDrillPackerType(goa.UserDBInfo, args.AirDrillPackerTypeID);
@@ -122,7 +122,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillPackerTypes
                     RemoveAirDrillPackerTypeFromList(args.AirDrillPackerTypeID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // delete the rows
                 RemoveAirDrillPackerTypeFromList(args.AirDrillPackerTypeID);

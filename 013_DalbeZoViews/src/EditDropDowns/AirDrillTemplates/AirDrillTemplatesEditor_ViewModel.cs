@@ -142,7 +142,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTemplates
         {
             // Created adds a row unless the template is already obsolete. Updated only removes
             // rows, and field edits from elsewhere are not reflected.
-            if (args.EventTypeVerb == CREventTypeVerb.Created)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 AirDrillTemplate airdrilltemplate = new AirDrillTemplate(gnz.UserDBInfo, args.AirDrillTemplateID);
                 if (!airdrilltemplate.Obsolete)
@@ -152,7 +152,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTemplates
                     this.AirDrillItemLists.Add(f);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 AirDrillTemplate airdrilltemplate = new AirDrillTemplate(gnz.UserDBInfo, args.AirDrillTemplateID);
                 if (airdrilltemplate.Obsolete)
@@ -161,7 +161,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTemplates
                     this.RemoveAirDrillTemplateFromList(args.AirDrillTemplateID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 this.RemoveAirDrillTemplateFromList(args.AirDrillTemplateID);
             }

@@ -186,7 +186,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTypes
 
         public void On_AirDrillType_Event(object? Source, AirDrillType_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Added)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // The record is reloaded by ID so the obsolete flag comes from the database rather
                 // than the event.
@@ -198,13 +198,13 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTypes
                     AirDrillTypeItemLists.Add(vmodel);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 AirDrillType airdrilltype = new AirDrillType(dataContext.UserDBInfo, args.AirDrillTypeID);
                 if (airdrilltype.Obsolete)
                     RemoveAirDrillTypeFromList(args.AirDrillTypeID);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveAirDrillTypeFromList(args.AirDrillTypeID);
             }

@@ -368,15 +368,15 @@ namespace DalbeZo.Views.EditDropDowns.CropHealths
             // Every added, updated or deleted event rebuilds the whole list.
             if (dataContext.UserDBInfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     LoadData();
                 }

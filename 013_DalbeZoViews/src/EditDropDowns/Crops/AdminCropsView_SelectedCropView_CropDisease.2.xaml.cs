@@ -283,7 +283,7 @@ namespace DalbeZo.Views.EditDropDowns.Crops {
                 dbinfo != null &&
                 args.CropDiseaseID == selectedCropDisease.CropDiseaseID
             ) {
-                if (args.EventTypeVerb == CREventTypeVerb.Add) {
+                if (args.EventTypeVerb == CREventTypeVerb.Create) {
                     CropDiseaseSeverity cropDiseaseSeverity = new CropDiseaseSeverity(dbinfo, args.CropDiseaseSeverityID);
                     // The add is skipped if the record is already gone by the time the event
                     // arrives.
@@ -295,7 +295,7 @@ namespace DalbeZo.Views.EditDropDowns.Crops {
                         CropDiseaseSeverities.Add(newModel);
                     }
                 } else if (args.EventTypeVerb == CREventTypeVerb.Update) {
-                } else if (args.EventTypeVerb == CREventTypeVerb.Delete) {
+                } else if (args.EventTypeVerb == CREventTypeVerb.Destroy) {
                     ViewModelBase_Manager.RemoveMatchingItems(CropDiseaseSeverities, args.CropDiseaseSeverityID);
                 }
 

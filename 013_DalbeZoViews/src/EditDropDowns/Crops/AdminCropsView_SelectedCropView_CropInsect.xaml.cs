@@ -283,7 +283,7 @@ namespace DalbeZo.Views.EditDropDowns.Crops {
                 dbinfo != null &&
                 args.CropInsectID == selectedCropInsect.CropInsectID
             ) {
-                if (args.EventTypeVerb == CREventTypeVerb.Add) {
+                if (args.EventTypeVerb == CREventTypeVerb.Create) {
                     CropInsectSeverity cropInsectSeverity = new CropInsectSeverity(dbinfo, args.CropInsectSeverityID);
                     // The add is skipped if the record is already gone by the time the event
                     // arrives.
@@ -295,7 +295,7 @@ namespace DalbeZo.Views.EditDropDowns.Crops {
                         CropInsectSeverities.Add(newModel);
                     }
                 } else if (args.EventTypeVerb == CREventTypeVerb.Update) {
-                } else if (args.EventTypeVerb == CREventTypeVerb.Delete) {
+                } else if (args.EventTypeVerb == CREventTypeVerb.Destroy) {
                     ViewModelBase_Manager.RemoveMatchingItems(CropInsectSeverities, args.CropInsectSeverityID);
                 }
 

@@ -1277,7 +1277,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
     {
         if (dbinfo != null && SelectedCrop != null && SelectedCrop.CropID == args.CropID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 CropDevelopmentStage cropDevelopmentStage = new CropDevelopmentStage(dbinfo, args.CropDevelopmentStageID);
                 if (cropDevelopmentStage.ExistsInDatabase)
@@ -1287,7 +1287,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
                     CropDevelopmentStages.Add(item);
                 }
             }
-            else if (!(args.EventTypeVerb == CREventTypeVerb.Change) && args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (!(args.EventTypeVerb == CREventTypeVerb.Update) && args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(CropDevelopmentStages, args.CropDevelopmentStageID);
             }
@@ -1302,7 +1302,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
     {
         if (dbinfo != null && SelectedCrop != null && SelectedCrop.CropID == args.CropID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 CropVariety cropVariety = new CropVariety(dbinfo, args.CropVarietyID);
                 if (cropVariety.ExistsInDatabase)
@@ -1312,14 +1312,14 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
                     CropVarieties.Add(item);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Change)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 if (new CropVariety(clientDeviceUser.dbinfo, args.CropVarietyID).Obsolete)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(CropVarieties, args.CropVarietyID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(CropVarieties, args.CropVarietyID);
             }
@@ -1333,7 +1333,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
     {
         if (dbinfo != null && SelectedCrop != null && SelectedCrop.CropID == args.CropID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 CropInsect cropInsect = new CropInsect(dbinfo, args.CropInsectID);
                 if (cropInsect.ExistsInDatabase)
@@ -1343,7 +1343,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
                     CropInsects.Add(item);
                 }
             }
-            else if (!(args.EventTypeVerb == CREventTypeVerb.Change) && args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (!(args.EventTypeVerb == CREventTypeVerb.Update) && args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(CropInsects, args.CropInsectID);
             }
@@ -1354,7 +1354,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
     {
         if (dbinfo != null && SelectedCrop != null && SelectedCrop.CropID == args.CropID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 CropDisease cropDisease = new CropDisease(dbinfo, args.CropDiseaseID);
                 if (cropDisease.ExistsInDatabase)
@@ -1364,7 +1364,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
                     CropDiseases.Add(item);
                 }
             }
-            else if (!(args.EventTypeVerb == CREventTypeVerb.Change) && args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (!(args.EventTypeVerb == CREventTypeVerb.Update) && args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(CropDiseases, args.CropDiseaseID);
             }

@@ -290,11 +290,11 @@ namespace DalbeZo.Views.EditDropDowns.Crops
             // Events that arrive before SetApp or LoadData has set dbinfo are ignored.
             if (dbinfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems<AdminCropsView_CropRow_ViewModel>(CropsList, args.CropID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems<AdminCropsView_CropRow_ViewModel>(CropsList, args.CropID);
                     // If the crop being edited was deleted elsewhere, the detail view is cleared

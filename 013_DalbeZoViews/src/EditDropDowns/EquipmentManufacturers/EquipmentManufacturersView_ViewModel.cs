@@ -160,7 +160,7 @@ namespace DalbeZo.Views.EditDropDowns.EquipmentManufacturers
             // Without a user database no record can be loaded, so events are ignored.
             if (glt.UserDBInfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.NewSaved)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     var CR = new EquipmentManufacturer(glt.UserDBInfo, args.EquipmentManufacturerID);
                     // Obsolete records are never listed, matching what LoadData shows.
@@ -172,7 +172,7 @@ namespace DalbeZo.Views.EditDropDowns.EquipmentManufacturers
                     }
                 }
 
-                else if (args.EventTypeVerb == CREventTypeVerb.Changed)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     var CR = new EquipmentManufacturer(glt.UserDBInfo, args.EquipmentManufacturerID);
                     foreach (var row in EquipmentManufacturerList)
@@ -184,7 +184,7 @@ namespace DalbeZo.Views.EditDropDowns.EquipmentManufacturers
                     }
                 }
 
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // A delete reloads the whole list instead of removing one row, which also
                     // refreshes the button state.

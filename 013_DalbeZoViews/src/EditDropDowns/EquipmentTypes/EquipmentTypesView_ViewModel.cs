@@ -308,7 +308,7 @@ namespace DalbeZo.Views.EditDropDowns.EquipmentTypes
             if (gls.UserDBInfo != null)
             {
                 #region Create a new record and add it to the viewmodel
-                if (args.EventTypeVerb == CREventTypeVerb.create)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // The New object is ready for loading
                     EquipmentType equipmentTypeRecord = new EquipmentType(gls.UserDBInfo, args.EquipmentTypeID);
@@ -322,7 +322,7 @@ namespace DalbeZo.Views.EditDropDowns.EquipmentTypes
                 }
                 #endregion
                 #region Update or delete a record and load the viewmodel
-                else if (args.EventTypeVerb == CREventTypeVerb.update)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     // The Update object is ready for loading
                     EquipmentType equipmentTypeRecord = new EquipmentType(gls.UserDBInfo, args.EquipmentTypeID);
@@ -336,7 +336,7 @@ namespace DalbeZo.Views.EditDropDowns.EquipmentTypes
                         }
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     LoadData();
                 }

@@ -459,15 +459,15 @@ namespace DalbeZo.Views.EditDropDowns.FarmNoteTypes
             if (glr.UserDBInfo != null)
             {
                 #region Reload the viewmodel when a record is created, updated or deleted
-                if (args.EventTypeVerb == CREventTypeVerb.create)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.update)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     LoadData();
                 }

@@ -85,7 +85,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerApplicatorTypes
         /// </summary>
         public void On_FertilizerApplicatorType_Event(object? Source, FertilizerApplicatorType_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 FertilizerApplicatorType item = new(_dataContext.UserDBInfo, args.FertilizerApplicatorTypeID);
 
@@ -96,7 +96,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerApplicatorTypes
                     ItemLists.Add(item_dd);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Change)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 FertilizerApplicatorType item = new(_dataContext.UserDBInfo, args.FertilizerApplicatorTypeID);
 
@@ -105,7 +105,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerApplicatorTypes
                     RemoveFertilizerApplicatorTypeFromList(args.FertilizerApplicatorTypeID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveFertilizerApplicatorTypeFromList(args.FertilizerApplicatorTypeID);
             }

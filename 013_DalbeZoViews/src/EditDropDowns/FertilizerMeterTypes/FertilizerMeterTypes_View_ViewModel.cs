@@ -89,7 +89,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeterTypes
         /// </summary>
         public void On_FertilizerMeterType_Event(object? Source, FertilizerMeterType_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 FertilizerMeterType item = new(_dataContext.UserDBInfo, args.FertilizerMeterTypeID);
 
@@ -101,7 +101,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeterTypes
                     ItemLists.Add(item_dd);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Change)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 FertilizerMeterType item = new(_dataContext.UserDBInfo, args.FertilizerMeterTypeID);
 
@@ -112,7 +112,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeterTypes
                     RemoveFertilizerMeterTypeFromList(args.FertilizerMeterTypeID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveFertilizerMeterTypeFromList(args.FertilizerMeterTypeID);
             }

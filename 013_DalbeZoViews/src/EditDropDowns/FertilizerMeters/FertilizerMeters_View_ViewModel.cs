@@ -107,7 +107,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
         /// </summary>
         public void On_FertilizerMeter_Event(object? Source, FertilizerMeter_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 FertilizerMeter item = new(_dataContext.UserDBInfo, args.FertilizerMeterID);
 
@@ -118,7 +118,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
                     ItemLists.Add(item_dd);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Change)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 FertilizerMeter item = new(_dataContext.UserDBInfo, args.FertilizerMeterID);
 
@@ -129,7 +129,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
                     RemoveFertilizerMeterFromList(args.FertilizerMeterID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveFertilizerMeterFromList(args.FertilizerMeterID);
             }
@@ -159,7 +159,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
         /// </summary>
         public void On_FertilizerMeterType_Event(object? Source, FertilizerMeterType_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 FertilizerMeterType item = new(_dataContext.UserDBInfo, args.FertilizerMeterTypeID);
 
@@ -170,7 +170,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
                     MeterTypes.Add(item_dd);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Change)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 FertilizerMeterType item = new(_dataContext.UserDBInfo, args.FertilizerMeterTypeID);
 
@@ -185,7 +185,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
                     ViewModelBase_Manager.RefreshMatchingItems<FertilizerMeters_MeterType_ViewModel>(MeterTypes, args.FertilizerMeterTypeID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveFertilizerMeterTypesFromList(args.FertilizerMeterTypeID);
             }

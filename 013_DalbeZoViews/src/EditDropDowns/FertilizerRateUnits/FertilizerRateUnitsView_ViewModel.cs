@@ -276,15 +276,15 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerRateUnits {
 
             // Skips reloading when there is no user database to query.
             if (glq.UserDBInfo is not null) {
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Add) {
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Create) {
                     LoadData();
                     return;
                 }
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Modify) {
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update) {
                     LoadData();
                     return;
                 }
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete) {
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy) {
                     LoadData();
                 }
             }

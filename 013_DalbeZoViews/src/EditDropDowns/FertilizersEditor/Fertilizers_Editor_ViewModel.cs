@@ -105,7 +105,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
         /// </summary>
         public void On_Fertilizer_Event(object Source, CropRecordsClientDB.Fertilizer_EventArgs args) {
 
-            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Add) {
+            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Create) {
                 var fertilizer = new CropRecordsClientDB.Fertilizer(glp.UserDBInfo, args.FertilizerID);
                 // An obsolete fertilizer is never shown, even when it arrives through an Add
                 // notification.
@@ -121,7 +121,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             }
             // A Modify only matters when it marks the fertilizer obsolete; other edits are already
             // shown by the row that made them.
-            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Modify) {
+            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update) {
 
                 var fertilizer = new CropRecordsClientDB.Fertilizer(glp.UserDBInfo, args.FertilizerID);
                 if (fertilizer.Obsolete) {
@@ -131,7 +131,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
                 return;
 
             }
-            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete) {
+            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy) {
                 RemoveFertilizerFromList(args.FertilizerID);
             }
         }

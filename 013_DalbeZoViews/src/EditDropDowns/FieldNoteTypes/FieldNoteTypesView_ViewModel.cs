@@ -298,17 +298,17 @@ namespace DalbeZo.Views.EditDropDowns.FieldNoteTypes
         {
             if (glo.UserDBInfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Created)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     LoadData();
                     return;
                 }
-                if (args.EventTypeVerb == CREventTypeVerb.Modified)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     LoadData();
                     return;
                 }
-                if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     LoadData();
                     return;

@@ -289,7 +289,7 @@ namespace DalbeZo.Views.EditDropDowns.FieldOperationTypes
             {
                 return;
             }
-            if (args.EventTypeVerb == CREventTypeVerb.Insert)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 LoadData();
             }
@@ -297,7 +297,7 @@ namespace DalbeZo.Views.EditDropDowns.FieldOperationTypes
             {
                 LoadData();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 LoadData();
             }

@@ -328,7 +328,7 @@ namespace DalbeZo.Views.EditDropDowns.HarvestOperationTypes
             {
                 return;
             }
-            if (args.EventTypeVerb == CREventTypeVerb.Insert)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 LoadData();
             }
@@ -336,7 +336,7 @@ namespace DalbeZo.Views.EditDropDowns.HarvestOperationTypes
             {
                 LoadData();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 LoadData();
             }

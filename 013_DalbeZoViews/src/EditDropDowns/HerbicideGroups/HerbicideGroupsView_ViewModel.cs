@@ -282,11 +282,11 @@ namespace DalbeZo.Views.EditDropDowns.HerbicideGroups
             {
                 LoadData();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Save)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 LoadData();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 LoadData();
             }

@@ -324,11 +324,11 @@ namespace DalbeZo.Views.EditDropDowns.HerbicideRateUnits
             {
                 LoadData();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Save)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 LoadData();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 LoadData();
             }

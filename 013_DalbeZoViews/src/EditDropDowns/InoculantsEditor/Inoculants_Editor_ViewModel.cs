@@ -110,7 +110,7 @@ public class Inoculants_Editor_ViewModel : ViewModelBase
     {
         switch (args.EventTypeVerb)
         {
-            case CREventTypeVerb.NewItem:
+            case CREventTypeVerb.Create:
                 // A NewItem event appends a single row at the end, so this list can differ in
                 // order from the one LoadData reads until the next reload.
                 var inoculant = new Inoculant(glh.UserDBInfo, args.InoculantID);
@@ -119,9 +119,9 @@ public class Inoculants_Editor_ViewModel : ViewModelBase
                 AllInoculants.Add(vm);
                 break;
             // Updates are ignored, because every row edits and saves its own record.
-            case CREventTypeVerb.UpdateItem:
+            case CREventTypeVerb.Update:
                 break;
-            case CREventTypeVerb.DeleteItem:
+            case CREventTypeVerb.Destroy:
                 RemoveInoculantFromList(args.InoculantID);
                 break;
         }

@@ -310,13 +310,13 @@ public class InsecticideGroupsView_ViewModel : ViewModelBase
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.NewItem:
+                case CREventTypeVerb.Create:
                     LoadData();
                     break;
-                case CREventTypeVerb.UpdateItem:
+                case CREventTypeVerb.Update:
                     LoadData();
                     break;
-                case CREventTypeVerb.DeleteItem:
+                case CREventTypeVerb.Destroy:
                     LoadData();
                     break;
             }

@@ -515,19 +515,19 @@ public class MachineControllerTypeEditor_ViewModel
 	/// </summary>
 	public void On_MachineControllerType_Event (object Source, MachineControllerType_EventArgs args)
 	{
-		if (args.EventTypeVerb == CREventTypeVerb.Add) {
+		if (args.EventTypeVerb == CREventTypeVerb.Create) {
 			var cert = new MachineControllerType (dataContext.UserDBInfo, args.MachineControllerTypeID);
 			if (cert.Obsolete == false) {
 				var vm = new MachineControllerTypeEditor_Row_ViewModel ();
 				vm.SetMachineControllerType (cert, App);
 				MachineControllerItemLists.Add (vm);
 			}
-		} else if (args.EventTypeVerb == CREventTypeVerb.Change) {
+		} else if (args.EventTypeVerb == CREventTypeVerb.Update) {
 			var cert = new MachineControllerType (dataContext.UserDBInfo, args.MachineControllerTypeID);
 			if (cert.Obsolete) {
 				RemoveMachineControllerTypeFromList (args.MachineControllerTypeID);
 			}
-		} else if (args.EventTypeVerb == CREventTypeVerb.Delete) {
+		} else if (args.EventTypeVerb == CREventTypeVerb.Destroy) {
 			RemoveMachineControllerTypeFromList (args.MachineControllerTypeID);
 		}
 	}

@@ -149,7 +149,7 @@ public class PartCategoriesView_ViewModel : ViewModelBase
 
         switch (args.EventTypeVerb)
         {
-            case CREventTypeVerb.Added:
+            case CREventTypeVerb.Create:
                 PartCategory newTableEntry = new(_dataContext.UserDBInfo, args.PartCategoryID);
                 // Obsolete entries are not shown, which matches the rest of the list.
                 if (!newTableEntry.Obsolete)
@@ -159,7 +159,7 @@ public class PartCategoriesView_ViewModel : ViewModelBase
                     PartCategoryList.Add(newViewModel);
                 }
                 break;
-            case CREventTypeVerb.Updated:
+            case CREventTypeVerb.Update:
                 PartCategory existingTableEntry = new(_dataContext.UserDBInfo, args.PartCategoryID);
                 foreach (PartCategoriesView_Row_ViewModel thisViewModel in PartCategoryList)
                 {
@@ -171,7 +171,7 @@ public class PartCategoriesView_ViewModel : ViewModelBase
                     }
                 }
                 break;
-            case CREventTypeVerb.Deleted:
+            case CREventTypeVerb.Destroy:
                 LoadData();
                 break;
             default:

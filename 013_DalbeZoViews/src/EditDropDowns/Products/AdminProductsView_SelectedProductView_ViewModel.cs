@@ -507,7 +507,7 @@ namespace DalbeZo.Views.EditDropDowns.Products
                 if (SelectedHerbicide != null)
                     if (SelectedHerbicide.HerbicideID == args.HerbicideID)
                     {
-                        if (args.EventTypeVerb == CREventTypeVerb.Added)
+                        if (args.EventTypeVerb == CREventTypeVerb.Create)
                         {
                             HerbicideRate herbicideRate = new HerbicideRate(dbinfo, args.HerbicideRateID);
                             // The rate is re-read by ID. If it has already been deleted by the
@@ -519,12 +519,12 @@ namespace DalbeZo.Views.EditDropDowns.Products
                                 StandardRates.Add(selectedProduct_StandardRate_ViewModel);
                             }
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Changed)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Update)
                         {
 
                             // No Requirement
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                         {
                             // Rows are matched on the view model ID, which is the HerbicideRateID.
                             ViewModelBase_Manager.RemoveMatchingItems(StandardRates, args.HerbicideRateID);

@@ -260,14 +260,14 @@ namespace DalbeZo.Views.EditDropDowns.Products
                 {
                     // Added events are ignored, so products added elsewhere show up only after the
                     // list is reloaded.
-                    case CREventTypeVerb.Added:
+                    case CREventTypeVerb.Create:
                         break;
-                    case CREventTypeVerb.Updated:
+                    case CREventTypeVerb.Update:
                         // Refreshes only the rows whose ID matches. Rows for other countries are
                         // not in the list and are unaffected.
                         ViewModelBase_Manager.RefreshMatchingItems(ProductsList, args.HerbicideID);
                         break;
-                    case CREventTypeVerb.Deleted:
+                    case CREventTypeVerb.Destroy:
                         ViewModelBase_Manager.RemoveMatchingItems(ProductsList, args.HerbicideID);
                         break;
                     default:

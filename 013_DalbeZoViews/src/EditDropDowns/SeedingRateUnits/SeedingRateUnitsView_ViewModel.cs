@@ -259,13 +259,13 @@ namespace DalbeZo.Views.EditDropDowns.SeedingRateUnits {
         /// </summary>
         public void On_SeedRateUnit_Event(object Source, SeedRateUnit_EventArgs args) {
             if (gks.UserDBInfo != null) {
-                if (args.EventTypeVerb == CREventTypeVerb.Created) {
+                if (args.EventTypeVerb == CREventTypeVerb.Create) {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Edited) {
+                else if (args.EventTypeVerb == CREventTypeVerb.Update) {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted) {
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy) {
                     LoadData();
                 }
             }

@@ -257,13 +257,13 @@ namespace DalbeZo.Views.EditDropDowns.SoilTestFieldAreas {
         /// </summary>
         public void On_SoilTestFieldArea_Event(object Source, SoilTestFieldArea_EventArgs args) {
             if (gkr.UserDBInfo != null) {
-                if (args.EventTypeVerb == CREventTypeVerb.Created) {
+                if (args.EventTypeVerb == CREventTypeVerb.Create) {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Edited) {
+                else if (args.EventTypeVerb == CREventTypeVerb.Update) {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted) {
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy) {
                     LoadData();
                 }
             }

@@ -388,19 +388,19 @@ namespace DalbeZo.Views.EditDropDowns.WeedDistributions
                 return;
             }
 
-            if (args.EventTypeVerb == CREventTypeVerb.VERB_Add)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 LoadData();
                 return;
             }
 
-            if (args.EventTypeVerb == CREventTypeVerb.VERB_Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 LoadData();
                 return;
             }
 
-            if (args.EventTypeVerb == CREventTypeVerb.VERB_Modified)
+            if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 LoadData();
                 return;

@@ -263,15 +263,15 @@ namespace DalbeZo.Views.EditDropDowns.WeedSeverities
             // dbinfo is set only by a load, so events arriving before SetApp are ignored.
             if (dbinfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Edited)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     LoadData();
                 }

@@ -369,15 +369,15 @@ namespace DalbeZo.Views.EditDropDowns.WeedTypes
             // which also clears any selection.
             if (gjp.UserDBInfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     LoadData();
                 }

@@ -474,15 +474,15 @@ namespace DalbeZo.Views.EditDropDowns.WeedsEditor
             // dbInfo is set in SetApp, so events before that are ignored.
             if (dbInfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Edited)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     LoadData();
                 }

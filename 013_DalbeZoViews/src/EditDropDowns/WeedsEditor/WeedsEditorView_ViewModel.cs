@@ -482,7 +482,7 @@ namespace DalbeZo.Views.EditDropDowns.WeedsEditor
                     }
 
                 }
-                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                 {
                     // A delete reloads the whole list, which also clears the selection and any
                     // checks.

@@ -311,13 +311,13 @@ namespace DalbeZo.Views.FarmView.Crops
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Add:
+                case CREventTypeVerb.Create:
                     break;
-                case CREventTypeVerb.Change:
+                case CREventTypeVerb.Update:
                     ViewModelBase_Manager.RefreshMatchingItems<FarmCrops_Crop_ViewModel>(this.Crops, args.FieldID, "FieldID");
                     RefreshAcresTotals();
                     break;
-                case CREventTypeVerb.Remove:
+                case CREventTypeVerb.Destroy:
                     break;
             }
         }
@@ -330,13 +330,13 @@ namespace DalbeZo.Views.FarmView.Crops
             {
                 switch (args.EventTypeVerb)
                 {
-                    case CREventTypeVerb.Add:
+                    case CREventTypeVerb.Create:
                         break;
-                    case CREventTypeVerb.Change:
+                    case CREventTypeVerb.Update:
                         ViewModelBase_Manager.RefreshMatchingItems<FarmCrops_Crop_ViewModel>(this.Crops, args.CropPlantingID);
                         RefreshAcresTotals();
                         break;
-                    case CREventTypeVerb.Remove:
+                    case CREventTypeVerb.Destroy:
                         ViewModelBase_Manager.RemoveMatchingItems<FarmCrops_Crop_ViewModel>(this.Crops, args.CropPlantingID);
                         RefreshAcresTotals();
                         break;
@@ -351,13 +351,13 @@ namespace DalbeZo.Views.FarmView.Crops
         {
             switch (args.EventTypeVerb)
             {
-                case CREventTypeVerb.Add:
+                case CREventTypeVerb.Create:
                     ViewModelBase_Manager.RefreshMatchingItems<FarmCrops_Crop_ViewModel>(this.Crops, args.CropPlantingID);
                     break;
-                case CREventTypeVerb.Change:
+                case CREventTypeVerb.Update:
                     ViewModelBase_Manager.RefreshMatchingItems<FarmCrops_Crop_ViewModel>(this.Crops, args.CropPlantingID);
                     break;
-                case CREventTypeVerb.Remove:
+                case CREventTypeVerb.Destroy:
                     ViewModelBase_Manager.RefreshMatchingItems<FarmCrops_Crop_ViewModel>(this.Crops, args.CropPlantingID);
                     break;
             }

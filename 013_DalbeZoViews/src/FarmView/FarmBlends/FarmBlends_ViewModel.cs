@@ -183,7 +183,7 @@ namespace DalbeZo.Views.FarmView.FarmBlends
         {
             if (args.FarmID == this.farm1.FarmID) // this is to check if the message is for this view
             {
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Create)
                 {
                     var blend = new CropRecordsClientDB.Blend(this.farm1.DBInfo, args.BlendID);
                     var blendRow = new FarmBlendRow_ViewModel();
@@ -201,7 +201,7 @@ namespace DalbeZo.Views.FarmView.FarmBlends
                         }
                     }
                 }
-                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Updated)
+                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                 {
                     var blend = new CropRecordsClientDB.Blend(this.farm1.DBInfo, args.BlendID);
                     // Deletion is shown as an Updated event with Obsolete set, handled like
@@ -226,7 +226,7 @@ namespace DalbeZo.Views.FarmView.FarmBlends
                         this.UpdateItemsInBlendsList(args.BlendID);
                     }
                 }
-                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                 {
                     if (this.selectedBlend != null)
                     {

@@ -338,11 +338,11 @@ namespace DalbeZo.Views.FarmView.FarmInventory
                 {
                     switch (args.EventTypeVerb)
                     {
-                        case CropRecordsClientDB.CREventTypeVerb.Updated:
+                        case CropRecordsClientDB.CREventTypeVerb.Update:
                             farm.Reload();
                             UpdateFarmInfo();
                             break;
-                        case CropRecordsClientDB.CREventTypeVerb.Deleted:
+                        case CropRecordsClientDB.CREventTypeVerb.Destroy:
                             break;
                     }
                 }
@@ -357,9 +357,9 @@ namespace DalbeZo.Views.FarmView.FarmInventory
                 {
                     switch (args.EventTypeVerb)
                     {
-                        case CropRecordsClientDB.CREventTypeVerb.Updated:
+                        case CropRecordsClientDB.CREventTypeVerb.Update:
                             break;
-                        case CropRecordsClientDB.CREventTypeVerb.Deleted:
+                        case CropRecordsClientDB.CREventTypeVerb.Destroy:
                             break;
                     }
                 }
@@ -377,9 +377,9 @@ namespace DalbeZo.Views.FarmView.FarmInventory
                 {
                     switch (args.EventTypeVerb)
                     {
-                        case CropRecordsClientDB.CREventTypeVerb.Updated:
+                        case CropRecordsClientDB.CREventTypeVerb.Update:
                             break;
-                        case CropRecordsClientDB.CREventTypeVerb.Deleted:
+                        case CropRecordsClientDB.CREventTypeVerb.Destroy:
                             CloseTab();
                             break;
                     }

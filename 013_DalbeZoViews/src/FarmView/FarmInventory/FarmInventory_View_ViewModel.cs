@@ -270,7 +270,7 @@ public class FarmInventory_View_ViewModel : ViewModelBase
                     }
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // Deletes drop any row with the matching id; an id not shown is a no-op.
                 ViewModelBase_Manager.RemoveMatchingItems(StorageLocations, args.StorageLocationID);

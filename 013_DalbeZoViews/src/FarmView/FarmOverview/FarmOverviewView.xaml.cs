@@ -158,7 +158,7 @@ namespace DalbeZo.Views.FarmView.FarmOverview
             {
                 if (farm.FarmID == args.FarmID)
                 {
-                    if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Edited)
+                    if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                     {
                         farm.Reload();
                         UpdateFarmInfo();

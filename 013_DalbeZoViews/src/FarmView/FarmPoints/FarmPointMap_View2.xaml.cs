@@ -282,7 +282,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
             if (_farm.FarmID != args.FarmID)
                 return;
 
-            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Edited)
+            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
             {
                 _farm.Reload();
                 FarmName = _farm.FarmName;

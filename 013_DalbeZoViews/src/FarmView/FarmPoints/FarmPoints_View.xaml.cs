@@ -185,7 +185,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
 
             if (farm.FarmID == args.FarmID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Edited)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     farm.Reload();
                     UpdateFarmInfo();
@@ -207,7 +207,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
             if (args.ParentObjectType != "farm")
                 return;
 
-            if (args.EventTypeVerb == CREventTypeVerb.New)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 TaggedPoint newRow = new TaggedPoint(farm.DBInfo, args.TaggedPointID);
                 var row = _serviceProvider.GetRequiredService<FarmPoints_Row_View_ViewModel>();
@@ -216,7 +216,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
                 row.TabbedView = TabbedView;
                 Points.Add(row);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Edited)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 // Edits that came from this screen's own rows are skipped, because the row already
                 // shows the typed value. Refreshing it would rewrite the text while the user is
@@ -226,7 +226,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
                     RefreshMatchingItems<FarmPoints_Row_View_ViewModel>(Points, args.TaggedPointID);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveMatchingItems<FarmPoints_Row_View_ViewModel>(Points, args.TaggedPointID);
             }

@@ -500,7 +500,7 @@ namespace DalbeZo.Views.FarmView.FarmRoles
         /// </summary>
         public void On_Contact_Event(object Source, Contact_EventArgs args)
         {
-            if (contact != null && contact.ContactID == args.ContactID && args.EventTypeVerb == CREventTypeVerb.Edit)
+            if (contact != null && contact.ContactID == args.ContactID && args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 contact.Reload();
                 ContactEmail = contact.Email;

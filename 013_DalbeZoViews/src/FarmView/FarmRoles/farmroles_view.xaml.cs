@@ -165,7 +165,7 @@ namespace DalbeZo.Views.FarmView.FarmRoles
         {
             if (_farm != null && _farm.FarmID == args.FarmID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // The new role is loaded by ID so its name is known. Any row with that name,
                     // placeholder or stored, is removed before the new row is added.
@@ -178,7 +178,7 @@ namespace DalbeZo.Views.FarmView.FarmRoles
                     Roles.Add(frvvm);
                     CropRecordsWPF.Helper.BindingListHelper.Sort<FarmRoles_Role_View_ViewModel>(Roles);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Edit)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     // An edit can rename a role away from a standard name, so placeholders are
                     // topped up and the list is sorted again.
@@ -187,7 +187,7 @@ namespace DalbeZo.Views.FarmView.FarmRoles
                     AddAnyMissingPlaceholderRows();
                     CropRecordsWPF.Helper.BindingListHelper.Sort<FarmRoles_Role_View_ViewModel>(Roles);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems<FarmRoles_Role_View_ViewModel>(Roles, args.FarmContactRoleID);
 
@@ -234,7 +234,7 @@ namespace DalbeZo.Views.FarmView.FarmRoles
         /// </summary>
         public void On_Contact_Event(object Source, Contact_EventArgs args)
         {
-            if ( args.EventTypeVerb == CREventTypeVerb.Edit)
+            if ( args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 foreach (FarmRoles_Role_View_ViewModel vm in Roles)
                 {

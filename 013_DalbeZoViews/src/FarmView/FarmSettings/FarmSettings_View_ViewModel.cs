@@ -777,7 +777,7 @@ namespace DalbeZo.Views.FarmView.FarmSettings
             CREventTypeVerb verb = args.EventTypeVerb;
             switch (verb)
             {
-                case CREventTypeVerb.edit: { _farm.Reload(); UpdateFarmInfo(); break; }
+                case CREventTypeVerb.Update: { _farm.Reload(); UpdateFarmInfo(); break; }
                 default: { break; }
             }
         }
@@ -794,7 +794,7 @@ namespace DalbeZo.Views.FarmView.FarmSettings
                     CREventTypeVerb verb = args.EventTypeVerb;
                     switch (verb)
                     {
-                        case CREventTypeVerb.add:
+                        case CREventTypeVerb.Create:
                             {
                                 CompanyAddress companyaddress = new CompanyAddress(_farm.DBInfo, args.CompanyAddressID);
                                 FarmSettings_CompanyAddress_View_ViewModel VM = new FarmSettings_CompanyAddress_View_ViewModel();
@@ -802,12 +802,12 @@ namespace DalbeZo.Views.FarmView.FarmSettings
                                 GrowerAddresses.Add(VM);
                                 break;
                             }
-                        case CREventTypeVerb.edit:
+                        case CREventTypeVerb.Update:
                             {
                                 ViewModelBase_Manager.RefreshMatchingItems(GrowerAddresses, args.CompanyAddressID);
                                 break;
                             }
-                        case CREventTypeVerb.delete:
+                        case CREventTypeVerb.Destroy:
                             {
                                 ViewModelBase_Manager.RemoveMatchingItems(GrowerAddresses, args.CompanyAddressID);
                                 break;

@@ -194,7 +194,7 @@ namespace DalbeZo.Views.FarmView.FarmUsers
         {
             if (_farm != null && _farm.FarmID == args.FarmID)
             {
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Change)
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                 {
                     _farm.Reload();
 

@@ -565,11 +565,11 @@ public class FertilizingEquipment_Equipment_FertilizingUnit_ViewModel : ViewMode
         // The event source serves every unit; only events for this unit change its config list.
         if(fertilizingUnit.FertilizingUnitID == args.FertilizingUnitID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems<FertilizingEquipment_Equipment_FertilizingUnit_Config_ViewModel>(FertilizingUnit_Configs, args.FertilizingUnitConfigID);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.add)
+            else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // An add event loads the config by ID and appends it; nothing here checks for
                 // duplicates, so a config already in the list would be added twice.

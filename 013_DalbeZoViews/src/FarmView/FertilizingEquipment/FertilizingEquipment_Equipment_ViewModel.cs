@@ -115,7 +115,7 @@ public class FertilizingEquipment_Equipment_ViewModel : ViewModelBase
         // is rebuilt.
         if (_equipment.EquipmentID == args.EquipmentID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.add)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 FertilizingUnit fertilizingUnit = new FertilizingUnit(_farm.DBInfo, args.FertilizingUnitID);
                 AddFertilizingUnit(fertilizingUnit);

@@ -151,7 +151,7 @@ public class FertilizingEquipment_ViewModel : ViewModelBase
     /// </summary>
     public void On_Equipment_Event(object source, Equipment_EventArgs args)
     {
-        if (args.EventTypeVerb == CREventTypeVerb.DELETE)
+        if (args.EventTypeVerb == CREventTypeVerb.Destroy)
         {
             RemoveEquipmentFromList(args.EquipmentID);
         }
@@ -164,7 +164,7 @@ public class FertilizingEquipment_ViewModel : ViewModelBase
     {
         if (args.FarmID == _farm.FarmID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.ADDNEW)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 Equipment equipment = new(_dbinfo, args.EquipmentID);
                 if (equipment.EquipmentType == "Fertilizer Applicator" && equipment.Deleted == false)
@@ -172,7 +172,7 @@ public class FertilizingEquipment_ViewModel : ViewModelBase
                     AddEquipmentToList(equipment);
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.DELETE)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveEquipmentFromList(args.EquipmentID);
             }

@@ -187,7 +187,7 @@ namespace DalbeZo.Views.FarmView.Fields
                     {
                         FieldRow.Refresh();
                     }
-                    else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                    else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                     {
                         removeme.Add(FieldRow);
                     }
@@ -237,7 +237,7 @@ namespace DalbeZo.Views.FarmView.Fields
                             {
                                 FieldRow.Refresh();
                             }
-                            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                             {
                                 removeme.Add(FieldRow);
                             }

@@ -267,7 +267,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
         {
             // Reacts only to add events for this configuration, and then only refreshes the rate
             // row.
-            if (args.EventTypeVerb == CREventTypeVerb.AddNOfromDV || args.EventTypeVerb == CREventTypeVerb.AddfromDV)
+            if (args.EventTypeVerb == CREventTypeVerb.Create || args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 if (args.AirCartTankConfigurationID == airCartTankConfigurationID) { ConfigurationTypeUpdated(); return; }
             }

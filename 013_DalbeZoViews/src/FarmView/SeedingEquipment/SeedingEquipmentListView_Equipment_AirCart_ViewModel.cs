@@ -476,7 +476,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
         /// </summary>
         public void On_AirCartTankConfiguration_Event(object Source, AirCartTankConfiguration_EventArgs args)
         {
-            if (args.AirCartID == aircart.AirCartID && args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.AirCartID == aircart.AirCartID && args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 var vms = AirCartTankConfigurations.Where(t => t.AirCartTankConfigurationID == args.AirCartTankConfigurationID).ToList();
                 foreach (var vm in vms)

@@ -540,7 +540,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
         public void On_AirCart_Event(object Source, AirCart_EventArgs args)
         {
 
-            if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // ToList copies the matches first, because removing from the BindingList while
                 // enumerating it would throw. Only deletes are handled here; added or updated
@@ -555,7 +555,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
         public void On_AirDrill_Event(object Source, AirDrill_EventArgs args)
         {
 
-            if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 foreach (SeedingEquipmentListView_Equipment_AirDrill_ViewModel vm in AirDrillViewModels.Where(t => t.AirDrillID == args.AirDrillID).ToList())
                 {

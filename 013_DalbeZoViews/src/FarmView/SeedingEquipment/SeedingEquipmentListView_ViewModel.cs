@@ -212,7 +212,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
         /// </summary>
         public void On_Equipment_Event(object Source, CropRecordsClientDB.Equipment_EventArgs args)
         {
-            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
             {
                 // ToList takes a snapshot first, because removing from the BindingList while
                 // enumerating the Where query would invalidate the enumerator. Every row with the

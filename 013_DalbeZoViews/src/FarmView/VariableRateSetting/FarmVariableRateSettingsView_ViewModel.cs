@@ -254,7 +254,7 @@ namespace DalbeZo.Views.FarmView.VariableRateSetting
         {
             if (args.FarmID == farm.FarmID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // The event does not say which crop group the record belonged to, so both
                     // lists are searched. A miss in one of them does nothing.
@@ -272,11 +272,11 @@ namespace DalbeZo.Views.FarmView.VariableRateSetting
         {
             if (args.FarmID == farm.FarmID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     RemoveFarmFertilizerRatelimitFromList(args.FarmFertilizerRateLimitID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Created)
+                else if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     AddFarmFertilizerRatelimitFoList(args.FarmFertilizerRateLimitID);
                 }

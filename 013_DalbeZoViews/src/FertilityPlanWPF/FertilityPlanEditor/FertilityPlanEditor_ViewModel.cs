@@ -723,7 +723,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 			// Events for other plans are ignored, as are events arriving before SetFertilityPlan.
 			if (_fertilityPlan != null && args.FertilityPlanID == _fertilityPlan.FertilityPlanID)
 			{
-				if (args.EventTypeVerb == CREventTypeVerb.Add)
+				if (args.EventTypeVerb == CREventTypeVerb.Create)
 				{
 					AddFertilityPlanCropPlantingToList(args.FertilityPlanCropPlantingID);
 				}
@@ -738,7 +738,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 					}
 					SortRows();
 				}
-				else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+				else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
 				{
 					RemoveFertilityPlanCropPlantingFromList(args.FertilityPlanCropPlantingID);
 				}
@@ -763,7 +763,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 		{
 			if (_fertilityPlan != null && args.FertilityPlanID == _fertilityPlan.FertilityPlanID)
 			{
-				if (args.EventTypeVerb == CREventTypeVerb.Add)
+				if (args.EventTypeVerb == CREventTypeVerb.Create)
 				{
 					CreateFertilityPlanBlend(args.FertilityPlanBlendID);
 				}
@@ -771,7 +771,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 				{
 					UpdateFertilityPlanBlend(args.FertilityPlanBlendID);
 				}
-				else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+				else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
 				{
 					DeleteFertilityPlanBlend(args.FertilityPlanBlendID);
 				}

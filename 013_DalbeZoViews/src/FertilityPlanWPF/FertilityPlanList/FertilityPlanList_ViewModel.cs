@@ -189,7 +189,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanList
 
             if (args.FarmID != _farm.FarmID) return;
 
-            if (args.EventTypeVerb == CREventTypeVerb.Added)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // new fertility plan added
                 FertilityPlan fp = new FertilityPlan(_dbinfo, args.FertilityPlanID);
@@ -200,7 +200,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanList
                 CropRecordsWPF.Helper.BindingListHelper.Sort<FertilityPlanList_Row_ViewModel>(FertilityPlansList);
                 return;
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 // An update flagged as deleted is treated the same as a delete.
                 if (args.Deleted)
@@ -215,7 +215,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanList
                 }
                 return;
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // a fertility plan deleted
                 RemoveFertilityPlanFromList(args.FertilityPlanID);

@@ -1404,7 +1404,7 @@ namespace DalbeZo.Views.FieldView.EditFieldScreen
         {
             if (_field != null && _field.FieldID == args.FieldID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Modified)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     // Changes saved by this screen carry its own SourceScreen Guid, so they are
                     // ignored here and the region is not added twice. A region added through
@@ -1420,7 +1420,7 @@ namespace DalbeZo.Views.FieldView.EditFieldScreen
                         }
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Read)
+                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
                 {
                     // A Read event for the region being shown redraws it on the map.
                     if (SelectedFieldRegion != null && SelectedFieldRegion.FieldRegion.FieldRegionID == args.FieldRegionID)
@@ -1428,7 +1428,7 @@ namespace DalbeZo.Views.FieldView.EditFieldScreen
                         SelectFieldRegionAction(SelectedFieldRegion);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     FieldRegions.RemoveMatchingItems(args.FieldRegionID);
                 }

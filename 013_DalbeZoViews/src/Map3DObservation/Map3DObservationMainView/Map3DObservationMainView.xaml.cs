@@ -201,7 +201,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationMainView
                 // planting's field, not the stored _field.
                 if (args.FieldID == _cropPlanting.FieldID)
                 {
-                    if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                    if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                     {
                         RemoveFromHistoryList(args.Map3DID);
                         if ((this._selectedMap3DListViewModel is not null) && (this._selectedMap3DListViewModel.Map3D.Map3DID == args.Map3DID))

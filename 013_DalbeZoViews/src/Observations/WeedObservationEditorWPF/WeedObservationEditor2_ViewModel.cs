@@ -1407,12 +1407,12 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
                 {
                     foreach (WeedObservationEditor2_Weed_ViewModel weedviewmodel in weedviewmodels)
                     {
-                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete)
+                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                         {
                             Weeds.Remove(weedviewmodel);
                             weedviewmodel.Dispose();
                         }
-                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Save)
+                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                         {
                             weedviewmodel.Reload();
                         }
@@ -1454,12 +1454,12 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
                 {
                     foreach (WeedObservationEditor2_Insect_ViewModel insectviewmodel in insectviewmodels)
                     {
-                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete)
+                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                         {
                             Insects.Remove(insectviewmodel);
                             insectviewmodel.Dispose();
                         }
-                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Save)
+                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                         {
                             insectviewmodel.Reload();
                         }
@@ -1499,12 +1499,12 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
                 {
                     foreach (WeedObservationEditor2_CropHealth_ViewModel crophealthviewmodel in crophealthviewmodels)
                     {
-                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete)
+                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                         {
                             CropHealths.Remove(crophealthviewmodel);
                             crophealthviewmodel.Dispose();
                         }
-                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Save)
+                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                         {
                             crophealthviewmodel.Reload();
                         }
@@ -1544,12 +1544,12 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
                 {
                     foreach (WeedObservationEditor2_Disease_ViewModel diseaseviewmodel in diseaseviewmodels)
                     {
-                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Delete)
+                        if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                         {
                             Diseases.Remove(diseaseviewmodel);
                             diseaseviewmodel.Dispose();
                         }
-                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Save)
+                        else if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                         {
                             diseaseviewmodel.Reload();
                         }

@@ -447,17 +447,17 @@ public class WeedObservationViewOnly_ViewModel : ViewModelBase
                 {
                     foreach (var x in items)
                     {
-                        if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                        if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                         {
                             Weeds.Remove(x);
                             x.Dispose();
 
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Update)
                         {
                             x.Reload();
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Added)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Create)
                         {
                             x.Reload();
                         }
@@ -502,17 +502,17 @@ public class WeedObservationViewOnly_ViewModel : ViewModelBase
                     {
                         foreach (var x in items)
                         {
-                            if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                             {
                                 Insects.Remove(x);
                                 x.Dispose();
 
                             }
-                            else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                            else if (args.EventTypeVerb == CREventTypeVerb.Update)
                             {
                                 x.Reload();
                             }
-                            else if (args.EventTypeVerb == CREventTypeVerb.Added)
+                            else if (args.EventTypeVerb == CREventTypeVerb.Create)
                             {
                                 x.Reload();
                             }
@@ -554,17 +554,17 @@ public class WeedObservationViewOnly_ViewModel : ViewModelBase
                 {
                     foreach (var x in items)
                     {
-                        if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                        if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                         {
                             CropHealths.Remove(x);
                             x.Dispose();
 
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Update)
                         {
                             x.Reload();
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Added)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Create)
                         {
                             x.Reload();
                         }
@@ -601,17 +601,17 @@ public class WeedObservationViewOnly_ViewModel : ViewModelBase
                 {
                     foreach (var x in items)
                     {
-                        if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                        if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                         {
                             Diseases.Remove(x);
                             x.Dispose();
 
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Update)
                         {
                             x.Reload();
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Added)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Create)
                         {
                             x.Reload();
                         }
@@ -651,17 +651,17 @@ public class WeedObservationViewOnly_ViewModel : ViewModelBase
                 {
                     foreach (var x in items)
                     {
-                        if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                        if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                         {
                             CropStages.Remove(x);
                             x.Dispose();
 
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Update)
                         {
                             x.Reload();
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Added)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Create)
                         {
                             x.Reload();
                         }

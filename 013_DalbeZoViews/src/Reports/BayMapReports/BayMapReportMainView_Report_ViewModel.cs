@@ -230,11 +230,11 @@ namespace DalbeZo.Views.Reports.BayMapReports
             // Events for fields of other reports are ignored.
             if (args.BayMapReportID == bayMapReport.BayMapReportID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Deletion)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     RemoveFromObsHistoryList(args.BayMapReportFieldID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.AddNew)
+                else if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     BayMapReportField bayMapReportField = new BayMapReportField(farm1.DBInfo, args.BayMapReportFieldID);
                     AddToObsHistoryList(bayMapReportField);

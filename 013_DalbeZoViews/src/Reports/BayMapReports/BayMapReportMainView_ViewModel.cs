@@ -182,16 +182,16 @@ namespace DalbeZo.Views.Reports.BayMapReports
             if (args.FarmID == farm1.FarmID)
             {
 
-                if (args.EventTypeVerb == CREventTypeVerb.Deletion)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     RemoveFromHistoryList(args.BayMapReportID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.AddNew)
+                else if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     BayMapReport bayMapReport = new BayMapReport(farm1.DBInfo, args.BayMapReportID);
                     AddToHistoryList(bayMapReport, true);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Change)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     UpdateHistoryList(args.BayMapReportID);
                 }

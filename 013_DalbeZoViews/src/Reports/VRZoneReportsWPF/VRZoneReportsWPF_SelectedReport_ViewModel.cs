@@ -246,7 +246,7 @@ namespace DalbeZo.Views.Reports.VRZoneReportsWPF
                 {
 
                 }
-                else if (e.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (e.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // Matches on row ID, which is the report-observation ID.
                     ViewModelBase_Manager.RemoveMatchingItems(ObservationMapListInfo, e.VRZoneReportObservationID);

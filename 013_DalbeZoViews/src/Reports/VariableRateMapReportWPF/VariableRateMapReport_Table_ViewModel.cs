@@ -802,7 +802,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
         {
             if (e.VariableRateMapReportID == _variableRateMapReport.VariableRateMapReportID)
             {
-                if (e.EventTypeVerb == CREventTypeVerb.Delete)
+                if (e.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // Removal and refresh only search the ungrouped Prescriptions list; rows
                     // inside groups are not touched by these events.
@@ -813,7 +813,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
                     ViewModelBase_Manager.RefreshMatchingItems(Prescriptions, e.VariableRateMapReportPrescriptionID);
                     BindingListHelper.Sort(Prescriptions);
                 }
-                else if (e.EventTypeVerb == CREventTypeVerb.Add)
+                else if (e.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // A newly added prescription always goes into the ungrouped list, then the
                     // list is re-sorted to keep the report order.

@@ -244,7 +244,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
         /// </summary>
         private async void On_VariableRatePrescription_Event(object? sender, VariableRatePrescription_EventArgs args)
         {
-            if (SelectedReport is { } && args.EventTypeVerb == CREventTypeVerb.update)
+            if (SelectedReport is { } && args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 VariableRateMapReport_PrescriptionRow_ViewModel? prescriptionRow = FindPrescriptionRow(x => x.VRRatePrecriptionID == args.VariableRatePrescriptionID);
                 if (prescriptionRow != null)
@@ -261,7 +261,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
         /// </summary>
         private async void On_Field_Event(object? sender, Field_EventArgs args)
         {
-            if (SelectedReport is { } && args.EventTypeVerb == CREventTypeVerb.update)
+            if (SelectedReport is { } && args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 List<VariableRateMapReport_PrescriptionRow_ViewModel> prescriptionRows = FindAllPrescriptionRows(
                     x => x.Field?.FieldID == args.FieldID);
@@ -308,11 +308,11 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
             // Events for other farms are ignored, because this screen lists a single farm.
             if (e.FarmID == farm1.FarmID)
             {
-                if (e.EventTypeVerb == CREventTypeVerb.update)
+                if (e.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(Reports, e.VariableRateMapReportID);
                 }
-                else if (e.EventTypeVerb == CREventTypeVerb.delete)
+                else if (e.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(Reports, e.VariableRateMapReportID);
                     // Clears the detail pane when the report being shown is deleted, so a removed

@@ -139,7 +139,7 @@ namespace DalbeZo.Views.Sales.SalesRegionsView
 
             if (args.CompanyID == company.CompanyID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     var newSalesRegion = new CompanySalesRegion(company.DBInfo, args.CompanySalesRegionID);
                     if (newSalesRegion.ExistsInDatabase)
@@ -155,7 +155,7 @@ namespace DalbeZo.Views.Sales.SalesRegionsView
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(SalesRegions, args.CompanySalesRegionID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(SalesRegions, args.CompanySalesRegionID);
                 }

@@ -115,17 +115,17 @@ namespace DalbeZo.Views.SoilSampling.CompanySoilSamplePackagesScreen
         {
             if (args.CompanyID == company.CompanyID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     ViewModelBase_Extended_Manager.AddNewItem<CompanySoilSamplePackages_View_Row_ViewModel>(Packages, company.DBInfo, args.CompanySoilSamplePackageID);
 
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Edit)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems<CompanySoilSamplePackages_View_Row_ViewModel>(Packages, args.CompanySoilSamplePackageID);
 
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems<CompanySoilSamplePackages_View_Row_ViewModel>(Packages, args.CompanySoilSamplePackageID);
                 }

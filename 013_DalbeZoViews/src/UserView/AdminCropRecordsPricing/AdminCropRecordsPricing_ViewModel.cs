@@ -94,7 +94,7 @@ namespace DalbeZo.Views.UserView.AdminCropRecordsPricing
             // Events that arrive before SetApp has set dbinfo are dropped.
             if (this.dbinfo != null)
             {
-                if (args.EventTypeVerb == CREventTypeVerb._created)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // Reloads the entry by ID and skips it if it is already marked deleted by the
                     // time the event is handled.
@@ -113,7 +113,7 @@ namespace DalbeZo.Views.UserView.AdminCropRecordsPricing
 
                 }
 
-                else if (args.EventTypeVerb == CREventTypeVerb._deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // Removes rows whose ID equals the price ID; the row's ID is its
                     // CropRecordsPriceID.

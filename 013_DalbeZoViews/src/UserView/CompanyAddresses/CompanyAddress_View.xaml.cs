@@ -338,7 +338,7 @@ namespace DalbeZo.Views.UserView.CompanyAddresses
         {
             // Only Refresh events for this row's own address reload it; add and delete of
             // addresses are handled by the parent list.
-            if (companyAddress is not null && companyAddress.AddressID == args.AddressID && args.EventTypeVerb == CREventTypeVerb.Refresh)
+            if (companyAddress is not null && companyAddress.AddressID == args.AddressID && args.EventTypeVerb == CREventTypeVerb.Unknown)
             {
                 Refresh();
             }

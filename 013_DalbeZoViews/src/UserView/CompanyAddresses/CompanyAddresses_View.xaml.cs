@@ -125,7 +125,7 @@ namespace DalbeZo.Views.UserView.CompanyAddresses
             if (_company is null) return;
             if (_company.CompanyID != args.CompanyID) return;
 
-            if (args.EventTypeVerb == CREventTypeVerb.Add)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // The address is loaded by ID from the event, because the event carries only IDs.
                 CompanyAddress newWO = new CompanyAddress(_company.DBInfo, args.CompanyAddressID);
@@ -133,13 +133,13 @@ namespace DalbeZo.Views.UserView.CompanyAddresses
                 newWOVM.SetCompanyAddress(App, _clientDeviceUser, newWO);
                 Addresses.Add(newWOVM);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Refresh)
+            else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
             {
                 // Add, Refresh and Delete each touch only rows whose ID matches CompanyAddressID;
                 // other verbs are ignored.
                 ViewModelBase_Manager.RefreshMatchingItems(Addresses, args.CompanyAddressID);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(Addresses, args.CompanyAddressID);
             }

@@ -349,12 +349,12 @@ namespace DalbeZo.Views.UserView.CompanyCropHealths
                     company.Reload();
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Edit)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     company.Reload();
                     LoadData();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     company.Reload();
                     LoadData();

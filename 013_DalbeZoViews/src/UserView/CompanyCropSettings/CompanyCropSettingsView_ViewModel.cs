@@ -189,8 +189,8 @@ namespace DalbeZo.Views.UserView.CompanyCropSettings
         public void On_Crop_Event(object Source, Crop_EventArgs args)
         {
             // Create events are ignored, so a new crop does not appear until the list is reloaded.
-            if ((args.EventTypeVerb == CREventTypeVerb.Edit) ||
-                (args.EventTypeVerb == CREventTypeVerb.Delete))
+            if ((args.EventTypeVerb == CREventTypeVerb.Update) ||
+                (args.EventTypeVerb == CREventTypeVerb.Destroy))
             {
                 ViewModelBase_Manager.RefreshMatchingItems(Crops, args.CropID);
             }

@@ -251,14 +251,14 @@ namespace DalbeZo.Views.UserView.CompanyGrowerGroups
             {
                 ViewModelBase_Manager.RefreshMatchingItems(GrowerGroups, args.CompanyGrowerGroupID);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Insert)
+            else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 CompanyGrowerGroup companyGrowerGroup = new CompanyGrowerGroup(hpe.UserDBInfo, args.CompanyGrowerGroupID);
                 CompanyGrowerGroupsView_Row_ViewModel vm = new CompanyGrowerGroupsView_Row_ViewModel();
                 vm.SetCompanyGrowerGroup(App, companyGrowerGroup);
                 GrowerGroups.Add(vm);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(GrowerGroups, args.CompanyGrowerGroupID);
             }

@@ -566,7 +566,7 @@ namespace DalbeZo.Views.UserView.CompanyLandForms
         {
             if (args.CompanyID == company.CompanyID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Insert)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     LandFormModHeadingViewModel lfmVM = new LandFormModHeadingViewModel();
                     LandFormMod lfm = new LandFormMod(company.DBInfo, args.LandFormModID);
@@ -588,7 +588,7 @@ namespace DalbeZo.Views.UserView.CompanyLandForms
                     }
                     return;
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     List<LandFormModHeadingViewModel> doomed = new List<LandFormModHeadingViewModel>();
                     foreach (LandFormModHeadingViewModel lfmH in CompanyLandFormModsList)

@@ -126,13 +126,13 @@ namespace DalbeZo.Views.UserView.CompanyProductMixes
             {
                 var pmvm = ProductMixViewModels.First(t => t.ProductMixID == args.ProductMixID);
 
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Updated)
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Update)
                 {
                     pmvm.Refresh();
                     BindingListHelper.Sort(this.ProductMixViewModels);
                 }
 
-                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Deleted)
+                if (args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
                 {
                     ProductMixViewModels.Remove(pmvm);
                 }

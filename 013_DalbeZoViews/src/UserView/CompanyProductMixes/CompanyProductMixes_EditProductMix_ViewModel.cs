@@ -219,7 +219,7 @@ namespace DalbeZo.Views.UserView.CompanyProductMixes
                 {
 
 
-                    case CREventTypeVerb.delete:
+                    case CREventTypeVerb.Destroy:
                         // Matches are copied to a list first so that removing them does not change
                         // the collection being enumerated.
                         var pps = (from t in this.Products where t.ProductMixProductID == args.ProductMixProductID select t).ToList();

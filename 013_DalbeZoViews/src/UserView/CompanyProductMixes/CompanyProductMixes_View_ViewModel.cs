@@ -380,7 +380,7 @@ namespace DalbeZo.Views.UserView.CompanyProductMixes
         {
             if (args.CompanyID == company.CompanyID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Add)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     ProductMix productMix = new ProductMix(dbinfo, args.ProductMixID);
 
@@ -414,7 +414,7 @@ namespace DalbeZo.Views.UserView.CompanyProductMixes
                     return;
                 }
 
-                else if (args.EventTypeVerb == CREventTypeVerb.Change)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     // A Change for a crop with no group shown is ignored.
                     if (CropViewModels.Any(t => t.CropID == args.CropID))
@@ -425,7 +425,7 @@ namespace DalbeZo.Views.UserView.CompanyProductMixes
                     return;
                 }
 
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     if (CropViewModels.Any(t => t.CropID == args.CropID))
                     {

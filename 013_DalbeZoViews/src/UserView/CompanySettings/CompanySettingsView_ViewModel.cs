@@ -934,7 +934,7 @@ namespace DalbeZo.Views.UserView.CompanySettings
                 _company.Reload();
                 SetCompanyInfo();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 CloseTab();
             }

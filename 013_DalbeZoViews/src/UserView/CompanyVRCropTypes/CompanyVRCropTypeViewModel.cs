@@ -138,7 +138,7 @@ public class CompanyVRCropTypeViewModel : ViewModelBase
             // Create is ignored because AddCompanyVRCropTypeInfo has already added the row.
             if (args.EventTypeVerb == CREventTypeVerb.Create) return;
 
-            if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 //  Deleting from device
                 List<CompanyVRCropTypeView_Row_ViewModel> toDelete = new List<CompanyVRCropTypeView_Row_ViewModel>();

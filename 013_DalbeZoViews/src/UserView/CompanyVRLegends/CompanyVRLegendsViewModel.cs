@@ -662,7 +662,7 @@ namespace DalbeZo.Views.UserView.CompanyVRLegends
                     Legends.Add(rvm);
                 }
 
-                if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     // Removes every row whose ID matches, so duplicates left by repeated Create
                     // events go too.

@@ -151,15 +151,15 @@ namespace DalbeZo.Views.UserView.User_AddEditFarms
         /// </summary>
         public void On_Farm_Event(object Source, Farm_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Updated)
+            if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 ViewModelBase_Manager.RefreshMatchingItems(Farms, args.FarmID);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Created)
+            else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 AddAnyMissingFarms();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(Farms, args.FarmID);
             }
@@ -171,15 +171,15 @@ namespace DalbeZo.Views.UserView.User_AddEditFarms
         /// </summary>
         public void On_FarmContact_Event(object Source, FarmContact_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Updated)
+            if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 ViewModelBase_Manager.RefreshMatchingItems(Farms, args.FarmID);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Created)
+            else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 AddAnyMissingFarms();
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(Farms, args.FarmID);
             }
@@ -193,15 +193,15 @@ namespace DalbeZo.Views.UserView.User_AddEditFarms
         {
             if (args.ClientDeviceID == _clientDeviceUser.ClientDeviceID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Updated)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(Farms, args.FarmID);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Created)
+                else if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     AddAnyMissingFarms();
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(Farms, args.FarmID);
                 }

@@ -79,13 +79,13 @@ namespace DalbeZo.Views.UserView.User_EditFarm
         {
             if (farmID == args.FarmID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Edit)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     // Reloading first means SetApp reads the edited name, not the stale one.
                     _farm.Reload();
                     SetApp(App, _farm);
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     if (!(TabbedView is null))
                     {

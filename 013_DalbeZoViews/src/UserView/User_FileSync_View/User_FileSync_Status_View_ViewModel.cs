@@ -879,7 +879,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
             if (args.FileSyncSettingID == _filesyncSettingDesktop?.FileSyncSettingID
                 )
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Saved)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     // The reload runs without being awaited, so the event handler returns at once.
                     CropRecordsWPF.TaskUtilities.FireAndForgetSafeAsync(GetFileSyncConfigStatus());

@@ -404,8 +404,8 @@ namespace DalbeZo.Views.VariableRate.FarmFieldVRDefaults
         /// </summary>
         public void On_FieldVRDefault_Event(object Source, FieldVRDefault_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Delete) { }
-            else if (args.EventTypeVerb == CREventTypeVerb.Insert) { }
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy) { }
+            else if (args.EventTypeVerb == CREventTypeVerb.Create) { }
             else if (args.EventTypeVerb == CREventTypeVerb.Update) //Update of existing
             {
                 UpdateMatchingFields(args.FieldID);

@@ -1334,9 +1334,9 @@ public class FieldVRDefaultsView_ViewModel : ViewModelBase
     {
         if (_fieldVrDefault != null && args.FieldID == _fieldVrDefault.FieldID)
         {
-            if (args.EventTypeVerb != CREventTypeVerb.ChildAdded && args.EventTypeVerb != CREventTypeVerb.ChildRemoved)
+            if (args.EventTypeVerb != CREventTypeVerb.Create && args.EventTypeVerb != CREventTypeVerb.Destroy)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Changed)
+                if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     _fieldVrDefault.Reload();
                     SetFieldVRDefault();
@@ -1349,7 +1349,7 @@ public class FieldVRDefaultsView_ViewModel : ViewModelBase
     {
         if (e.CompanyID == _company.CompanyID)
         {
-            if (e.EventTypeVerb == CREventTypeVerb.ChildAdded)
+            if (e.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // Each legend is read from the database by ID to get its current name.
                 CompanyVRLegend legend = new CompanyVRLegend(_company.DBInfo, e.CompanyVRLegendID);
@@ -1357,7 +1357,7 @@ public class FieldVRDefaultsView_ViewModel : ViewModelBase
                 var item = new UnLinkedComboBoxTextAndIDViewModel(legend.LegendDataObject.LegendName, legend.CompanyVRLegendID);
                 Legends.Add(item);
             }
-            else if (e.EventTypeVerb == CREventTypeVerb.Changed)
+            else if (e.EventTypeVerb == CREventTypeVerb.Update)
             {
                 foreach (UnLinkedComboBoxTextAndIDViewModel viewModel in Legends)
                 {
@@ -1368,7 +1368,7 @@ public class FieldVRDefaultsView_ViewModel : ViewModelBase
                     }
                 }
             }
-            else if (e.EventTypeVerb == CREventTypeVerb.ChildRemoved)
+            else if (e.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 UnLinkedComboBoxTextAndIDViewModel itemToDelete = null;
                 // If several entries share the removed ID, only the last match is removed.

@@ -77,7 +77,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionExportHistory
             // matched by export ID against each row's ID.
             if (args.VariableRatePrescriptionID == variableRatePrescription.VariableRatePrescriptionID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(Histories, args.VariableRatePrescriptionExportID);
                 }

@@ -583,11 +583,11 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
 
         public void On_CropPlanting_Event(object Source, CropPlanting_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Reload)
+            if (args.EventTypeVerb == CREventTypeVerb.Unknown)
             {
                 UpdateRowsMatchingCropPlantingID(args.CropPlantingID);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Add)
+            else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // Inserts are taken only for this farm and the crop year currently held in
                 // cropYear. Plantings for other farms or years are ignored.
@@ -618,7 +618,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
         /// </summary>
         public void On_Equipment_Event(object Source, Equipment_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Reload)
+            if (args.EventTypeVerb == CREventTypeVerb.Unknown)
             {
                 foreach (VariableRatePrescriptionGenerationView_Equipment_ViewModel eq in SeedingEquipmentViewModels)
                 {
@@ -635,7 +635,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
                     }
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // Matches are collected first and removed afterwards, because removing from a
                 // BindingList while iterating it would break the enumeration.
@@ -668,7 +668,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
                     eq.Dispose();
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Add)
+            else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // Only "Fertilizer Applicator" and "Air Seeder" types are added to a list. Any
                 // other equipment type is ignored.

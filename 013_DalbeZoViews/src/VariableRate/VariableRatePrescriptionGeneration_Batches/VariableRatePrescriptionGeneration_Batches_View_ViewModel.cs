@@ -147,7 +147,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration_Batches
             // after SetApp runs again.
             if (args.FarmID == farm.FarmID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     ViewModelBase_Manager.RemoveMatchingItems(Batches, args.VRCalcBatchID);
                 }

@@ -44,13 +44,13 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
             // company's legends.
             if (e.CompanyID == company.CompanyID)
             {
-                if (e.EventTypeVerb == CREventTypeVerb.Add)
+                if (e.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     CompanyVRLegend compVRLegend = new CompanyVRLegend(company.DBInfo, e.CompanyVRLegendID);
                     var newVM = new UnLinkedComboBoxTextAndIDViewModel(compVRLegend.LegendDataObject.LegendName, compVRLegend.CompanyVRLegendID);
                     Legends.Add(newVM);
                 }
-                else if (e.EventTypeVerb == CREventTypeVerb.Modify)
+                else if (e.EventTypeVerb == CREventTypeVerb.Update)
                 {
 
                     // Matching rows are renamed in place rather than replaced, so a selected combo
@@ -66,7 +66,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                         }
                     }
                 }
-                else if (e.EventTypeVerb == CREventTypeVerb.Delete)
+                else if (e.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     UnLinkedComboBoxTextAndIDViewModel compVM = null;
                     // The match is only remembered here and removed after the loop, because
@@ -102,7 +102,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                 {
                     // The change is to this screen's own prescription. It is reloaded first so the
                     // averages, NPKS figures and mod names below read the saved state.
-                    if (args.EventTypeVerb == CREventTypeVerb.Modify)
+                    if (args.EventTypeVerb == CREventTypeVerb.Update)
                     {
                         prescription.Reload();
                         RefreshAverages(false);
@@ -117,7 +117,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                         ModNames = prescriptionData.Mods.Select(x => x.Name).ToList();
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Modify)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     IVariableRatePrescription_Data prescription_Data = (IVariableRatePrescription_Data)prescription.ToData();
                     RefreshNPKSAverages((VariableRatePrescription_Data_V1)prescription_Data, null);
@@ -137,7 +137,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
             {
                 if (args.FarmID == _farm.FarmID)
                 {
-                    if (args.EventTypeVerb == CREventTypeVerb.Add)
+                    if (args.EventTypeVerb == CREventTypeVerb.Create)
                     {
                         Blend blend = new Blend(dbinfo, args.BlendID);
                         VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel vm = new VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel();
@@ -145,7 +145,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                         AllBlends.Add(vm);
                         BindingListHelper.Sort(AllBlends);
                     }
-                    else if (args.EventTypeVerb == CREventTypeVerb.Modify)
+                    else if (args.EventTypeVerb == CREventTypeVerb.Update)
                     {
                         Blend blend = new Blend(dbinfo, args.BlendID);
                         // A blend marked obsolete is treated as a removal. In both branches its
@@ -173,7 +173,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 
                         
                     }
-                    else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                    else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                     {
                         ViewModelBase_Manager.RemoveMatchingItems(AllBlends, args.BlendID);
                         _blendLazyLoader.RemoveByID(args.BlendID);
@@ -185,7 +185,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
         public void On_Fertilizer_Event(object Source, Fertilizer_EventArgs args)
         {
             // Unlike blends, fertilizer events are not filtered by farm.
-            if (args.EventTypeVerb == CREventTypeVerb.Add)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 Fertilizer fertilizer = new Fertilizer(dbinfo, args.FertilizerID);
                 VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel vm = new VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel();
@@ -193,7 +193,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                 AllFertilizers.Add(vm);
                 BindingListHelper.Sort(AllFertilizers);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Modify)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 Fertilizer fertilizer = new Fertilizer(dbinfo, args.FertilizerID);
 
@@ -216,7 +216,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 
                 BindingListHelper.Sort(AllFertilizers);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 ViewModelBase_Manager.RemoveMatchingItems(AllFertilizers, args.FertilizerID);
                 _fertilizerLazyLoader.RemoveByID(args.FertilizerID);
@@ -235,7 +235,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                 {
                     if (fp.FertilityPlanID == args.FertilityPlanID)
                     {
-                        if (args.EventTypeVerb == CREventTypeVerb.Add)
+                        if (args.EventTypeVerb == CREventTypeVerb.Create)
                         {
                             FertilityPlanBlend fpb = new FertilityPlanBlend(dbinfo, args.FertilityPlanBlendID);
                             VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel vm = new VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel();
@@ -259,7 +259,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                             BindingListHelper.Sort(ProductsOnFertilityPlan);
 
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Modify)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Update)
                         {
                             FertilityPlanBlend fpb = new FertilityPlanBlend(dbinfo, args.FertilityPlanBlendID);
 
@@ -277,7 +277,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 
                             BindingListHelper.Sort(ProductsOnFertilityPlan);
                         }
-                        else if (args.EventTypeVerb == CREventTypeVerb.Delete)
+                        else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                         {
                             ViewModelBase_Manager.RemoveMatchingItems(ProductsOnFertilityPlan, args.FertilizerID);
                             ViewModelBase_Manager.RemoveMatchingItems(ProductsOnFertilityPlan, args.BlendID);

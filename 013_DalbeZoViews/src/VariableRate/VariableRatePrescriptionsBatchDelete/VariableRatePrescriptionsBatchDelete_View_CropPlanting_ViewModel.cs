@@ -82,7 +82,7 @@ public class VariableRatePrescriptionsBatchDelete_View_CropPlanting_ViewModel : 
     {
         // Only deletions for this planting matter here; other event verbs and other plantings are
         // ignored.
-        if (args.CropPlantingID == cropPlanting.CropPlantingID && args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.delete)
+        if (args.CropPlantingID == cropPlanting.CropPlantingID && args.EventTypeVerb == CropRecordsClientDB.CREventTypeVerb.Destroy)
         {
             // This is what drops deleted rows after the batch delete, since the delete action does
             // not touch the lists itself.

@@ -117,13 +117,13 @@ namespace DalbeZo.Views.VariableRate.YieldDefaultEditorWPF
         {
             if (args.EventTypeVerb == CREventTypeVerb.Update) { return; }
 
-            if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 RemoveFromList(args.VariableRateYieldDefaultID);
                 return;                
             }
 
-            if (args.EventTypeVerb == CREventTypeVerb.NewRow)
+            if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 // Events are not filtered by contact here, so any NewRow event adds a row to this
                 // list.

@@ -340,7 +340,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DReportMainView
         {
             if(args.FarmID == farm1.FarmID)
             {
-                if(args.EventTypeVerb == CREventTypeVerb.Add)
+                if(args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     Map3DReport map3DReport = new Map3DReport(farm1.DBInfo, args.Map3DReportID);
                     AddReport(map3DReport);
@@ -364,7 +364,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DReportMainView
                         }
                     }
                 }
-                else if(args.EventTypeVerb == CREventTypeVerb.Remove)
+                else if(args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     RemoveMap3DReport(args.Map3DReportID);
                 }

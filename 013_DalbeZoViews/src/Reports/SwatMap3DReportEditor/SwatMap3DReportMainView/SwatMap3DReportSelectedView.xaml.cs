@@ -248,7 +248,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DReportMainView
             {
                 switch (args.EventTypeVerb)
                 {
-                    case CREventTypeVerb.Add:
+                    case CREventTypeVerb.Create:
                         break;
                     case CREventTypeVerb.Update:
 						break;
@@ -266,7 +266,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DReportMainView
         {
             if (map3DReport != null && args.Map3DReportID == map3DReport.Map3DReportID)
             {
-				if (args.EventTypeVerb == CREventTypeVerb.Add)
+				if (args.EventTypeVerb == CREventTypeVerb.Create)
 				{
 					// The field is reloaded by ID from the database rather than taken from the
 					// event.
@@ -277,7 +277,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DReportMainView
 				{
 					UpdateRows(args.Map3DReportFieldID);
 				}
-				else if (args.EventTypeVerb == CREventTypeVerb.Remove)
+				else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
 				{
 					RemoveRows(args.Map3DReportFieldID);
 				}

@@ -392,7 +392,7 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
         // Events for other farms are ignored.
         if (args.FarmID == farm1.FarmID)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Delete)
+            if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
                 // got our go ahead to remove 
                 RemoveFromHistoryList(args.SwatMapReportID);
@@ -401,14 +401,14 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
                     datelistChileViewModel = null;
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Add)
+            else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 SwatMapReport sReport = new SwatMapReport(farm1.DBInfo, args.SwatMapReportID);
                 // New reports go at the top of the list, with their ticks converted to local time
                 // before formatting.
                 AddToHistoryList(args.SwatMapReportID, new DateTime(sReport.ReportDateTicks).ToLocalTime().ToString("ddd MMM dd, yyyy"), sReport.FarmContact.Contact.FullName, true);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Edit)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 SwatMapReport sReport = new SwatMapReport(farm1.DBInfo, args.SwatMapReportID);
                 // The text comes from the current detail description rather than the report just
@@ -427,13 +427,13 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
 
         // These events are not filtered by farm or report, so an add for any report appends a row
         // to the list on show.
-        if (args.EventTypeVerb == CREventTypeVerb.Delete)
+        if (args.EventTypeVerb == CREventTypeVerb.Destroy)
         {
             // got our go ahead to remove 
             RemoveFromObsHistoryList(args.SwatMapReportFieldID);
 
         }
-        else if (args.EventTypeVerb == CREventTypeVerb.Add)
+        else if (args.EventTypeVerb == CREventTypeVerb.Create)
         {
             SwatMapReportField swatMapReportField = new SwatMapReportField(farm1.DBInfo, args.SwatMapReportFieldID);
 

@@ -179,7 +179,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestSampleIDs.SoilTestSampleIDEditorWPF
 		{
 			if (_field != null && args.FieldID == _field.FieldID)
 			{
-				if (args.EventTypeVerb == CREventTypeVerb.Save)
+				if (args.EventTypeVerb == CREventTypeVerb.Update)
 				{
 					if (!SampleNameViewModels.Any(t => t.SoilTestSampleNameID == args.SoilTestSampleNameID))
 					{
@@ -190,7 +190,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestSampleIDs.SoilTestSampleIDEditorWPF
 						return;
 					}
 				}
-				if (args.EventTypeVerb == CREventTypeVerb.Delete)
+				if (args.EventTypeVerb == CREventTypeVerb.Destroy)
 				{
 					if (SampleNameViewModels.Any(t => t.SoilTestSampleNameID == args.SoilTestSampleNameID))
 					{

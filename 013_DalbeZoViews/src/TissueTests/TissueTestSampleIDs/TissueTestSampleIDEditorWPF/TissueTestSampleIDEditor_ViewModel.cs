@@ -181,7 +181,7 @@ namespace DalbeZo.Views.TissueTests.TissueTestSampleIDs.TissueTestSampleIDEditor
         {
             if (_field != null && args.FieldID == _field.FieldID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Added)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     if (!SampleNameViewModels.Any(t => t.TissueTestSampleNameID == args.TissueTestSampleNameID))
                     {
@@ -191,7 +191,7 @@ namespace DalbeZo.Views.TissueTests.TissueTestSampleIDs.TissueTestSampleIDEditor
                         SampleNameViewModels.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Deleted)
+                else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
                 {
                     if (SampleNameViewModels.Any(t => t.TissueTestSampleNameID == args.TissueTestSampleNameID))
                     {
