@@ -3,6 +3,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace DalbeZo.Views {
+  /// <summary>
+  /// A harvest work order's status as the status dialog offers it.
+  /// </summary>
+  public enum FieldWorkOrderHarvestStatus { Open, Complete, CompleteWithChanges }
+
   public partial class CropPlanting_FieldWorkOrderHarvestStatus_Dialog : Form {
 
     [Description("Gets or sets the field work order harvest status")]

@@ -5,6 +5,16 @@ using System.Windows.Forms;
 
 namespace DalbeZo.Views;
 
+/// <summary>
+/// A seed work order's status as the status dialog offers it.
+/// </summary>
+public enum SeedJobStatus
+{
+    Open,
+    Complete,
+    CompleteWithChanges
+}
+
 public class CropPlanting_SeedJobStatus_Dialog : Form
     {
         private IContainer components;

@@ -1,4 +1,4 @@
-using System.Windows.Controls;
+using System.Windows.Forms;
 namespace DalbeZo.Views;
 
 /// <summary>

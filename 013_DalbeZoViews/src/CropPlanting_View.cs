@@ -781,7 +781,7 @@ namespace DalbeZo.Views
 								Company ownedInCompany = App.NavigationState.Farm?.OwnedByCompany;
 								viewModel.ShowTabCloseButton = false;
 								viewModel.SetField(App, clientDeviceUser, ownedInCompany, App.NavigationState.Farm, App.NavigationState.Field);
-								App.DisplayWPFTabbedWindow(showAtMainForm: true, "Soil Tests Menu", ResizeMode.CanResizeWithGrip, viewModel, 1000, 800, null, null);
+								App.DisplayWPFTabbedWindow(showDialog: true, "Soil Tests Menu", ResizeMode.CanResizeWithGrip, viewModel, 1000, 800, null, null);
 								break;
 
 							case "Spraying":
@@ -989,7 +989,7 @@ namespace DalbeZo.Views
 
 			viewModel.SetField(App, App.NavigationState.ClientDeviceUser, App.NavigationState.Farm, App.NavigationState.Field);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Field Overview",
+			App.DisplayWPFTabbedWindow(showDialog: true, "Field Overview",
 				ResizeMode.CanResizeWithGrip,
 				viewModel,
 				1000, 800, null, null);
@@ -1006,7 +1006,7 @@ namespace DalbeZo.Views
 			FieldMaps_View_ViewModel viewModel = App.NavigationState.ClientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<FieldMaps_View_ViewModel>();
 			viewModel.Load(App.NavigationState.Farm, App.NavigationState.Field);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Field Maps",
+			App.DisplayWPFTabbedWindow(showDialog: true, "Field Maps",
 				ResizeMode.CanResizeWithGrip,
 				viewModel,
 				1000, 800, null, null);
@@ -1024,7 +1024,7 @@ namespace DalbeZo.Views
 
 			viewModel.SetApp(App.NavigationState.Farm, App.NavigationState.Field);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: false, "Field History Report", ResizeMode.CanResizeWithGrip, viewModel, 1000, 600, null, null);
+			App.DisplayWPFTabbedWindow(showDialog: false, "Field History Report", ResizeMode.CanResizeWithGrip, viewModel, 1000, 600, null, null);
 		}
 
 		private void ShowFieldMapsBlazor3D(bool showFileManagementFunctions)
@@ -1038,7 +1038,7 @@ namespace DalbeZo.Views
 			FieldMapsBlazor3D_ViewModel viewModel = App.NavigationState.ClientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<FieldMapsBlazor3D_ViewModel>();
 			viewModel.SetField(App, App.NavigationState.Farm, App.NavigationState.Field, showFileManagementFunctions);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "3D Field Maps", ResizeMode.CanResizeWithGrip, viewModel, 1200, 800, null, null);
+			App.DisplayWPFTabbedWindow(showDialog: true, "3D Field Maps", ResizeMode.CanResizeWithGrip, viewModel, 1200, 800, null, null);
 		}
 
 		private void ShowFieldVRDefaults()
@@ -1053,7 +1053,7 @@ namespace DalbeZo.Views
 
 			viewModel.SetField(App.NavigationState.Farm, App.NavigationState.Field);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Field VR Defaults", ResizeMode.CanResizeWithGrip, viewModel, 800, 600, null, null);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Field VR Defaults", ResizeMode.CanResizeWithGrip, viewModel, 800, 600, null, null);
 		}
 
 		private void ShowFieldNotes()
@@ -1068,7 +1068,7 @@ namespace DalbeZo.Views
 
 			viewModel.SetField(App, App.NavigationState.ClientDeviceUser, App.NavigationState.Farm, App.NavigationState.Field);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Field Notes", ResizeMode.CanResizeWithGrip, viewModel, 1000, 800, null, null);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Field Notes", ResizeMode.CanResizeWithGrip, viewModel, 1000, 800, null, null);
 		}
 
 		/// <summary>
@@ -1136,7 +1136,7 @@ namespace DalbeZo.Views
 			int width = (int)Math.Floor(this.App.MainForm.Width * 0.75);
 			int height = (int)Math.Floor(this.App.MainForm.Height * 0.75);
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Edit Crop", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Edit Crop", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
 		}
 		/// <summary>
 		/// Despite its name, this opens the add-work-order view under the seed work order
@@ -1209,7 +1209,7 @@ namespace DalbeZo.Views
 			int width = (int)Math.Floor(this.App.MainForm.Width * 0.75);
 			int height = (int)Math.Floor(this.App.MainForm.Height * 0.75);
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Field Crop History", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Field Crop History", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
 		}
 
 		private void ShowFieldOperationFieldWorks()
@@ -1419,7 +1419,7 @@ namespace DalbeZo.Views
 
 				viewModel.App = App;
 
-				App.DisplayWPFTabbedWindow(showAtMainForm: false, "Variable Rate Map Report", ResizeMode.CanResizeWithGrip, viewModel, 1200, 600, null, null, null, false, null, true);
+				App.DisplayWPFTabbedWindow(showDialog: false, "Variable Rate Map Report", ResizeMode.CanResizeWithGrip, viewModel, 1200, 600, null, null, null, false, null, true);
 
 				viewModel.SetApp(App, App.NavigationState.Farm);
 			}
@@ -1462,7 +1462,7 @@ namespace DalbeZo.Views
 			viewModel.SetField(App, App.NavigationState.ClientDeviceUser, farm, field);
 			viewModel.ShowTabCloseButton = false;
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Variable Rate Prescriptions", ResizeMode.CanResizeWithGrip, viewModel, 1000, 800, null, null);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Variable Rate Prescriptions", ResizeMode.CanResizeWithGrip, viewModel, 1000, 800, null, null);
 		}
 		private void ShowScouting()
 		{
@@ -1504,7 +1504,7 @@ namespace DalbeZo.Views
 			int width = (int)Math.Floor(this.App.MainForm.Width * 0.75);
 			int height = (int)Math.Floor(this.App.MainForm.Height * 0.75);
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Plant Stands", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Plant Stands", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
 		}
 
 
@@ -1523,7 +1523,7 @@ namespace DalbeZo.Views
 			int width = (int)Math.Floor(this.App.MainForm.Width * 0.75);
 			int height = (int)Math.Floor(this.App.MainForm.Height * 0.75);
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Variable Rate Zone Observations", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Variable Rate Zone Observations", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
 		}
 
 		private void ShowSwatMapsView()
@@ -1541,7 +1541,7 @@ namespace DalbeZo.Views
 			int width = (int)Math.Floor(this.App.MainForm.Width * 0.75);
 			int height = (int)Math.Floor(this.App.MainForm.Height * 0.75);
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Swat Maps", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Swat Maps", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
 		}
 		private void ShowSwatMap3DView()
 		{
@@ -1556,7 +1556,7 @@ namespace DalbeZo.Views
 			CropPlanting cropPlanting = new CropPlanting(App.NavigationState.dbinfo, App.NavigationState.CropPlantingID);
 			viewModel.SetApp(App, App.NavigationState.Farm, App.NavigationState.Field, cropPlanting);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "3D Maps", ResizeMode.CanResizeWithGrip, viewModel, 800, 600, null, null);
+			App.DisplayWPFTabbedWindow(showDialog: true, "3D Maps", ResizeMode.CanResizeWithGrip, viewModel, 800, 600, null, null);
 		}
 		private void ShowBayMapsView()
 		{
@@ -1571,7 +1571,7 @@ namespace DalbeZo.Views
 
 			viewModel.SetApp(App, App.NavigationState.Farm, App.NavigationState.Field, cropPlanting);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Bay Maps", ResizeMode.CanResizeWithGrip, viewModel, 800, 600, null, null);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Bay Maps", ResizeMode.CanResizeWithGrip, viewModel, 800, 600, null, null);
 		}
 
 		private void ShowWeedObservationsView()
@@ -1589,7 +1589,7 @@ namespace DalbeZo.Views
 			int width = (int)Math.Floor(this.App.MainForm.Width * 0.75);
 			int height = (int)Math.Floor(this.App.MainForm.Height * 0.75);
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Scout Field", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Scout Field", ResizeMode.CanResizeWithGrip, viewModel, width: width, height: height);
 		}
 
 		private void ShowFieldFileSyncFilesView()
@@ -1606,7 +1606,7 @@ namespace DalbeZo.Views
 
 			viewModel.Load(App.NavigationState.Farm, App.NavigationState.Field);
 			viewModel.ShowTabCloseButton = false;
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Field Files", ResizeMode.CanResizeWithGrip, viewModel, 800, 600);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Field Files", ResizeMode.CanResizeWithGrip, viewModel, 800, 600);
 
 		}
 		/// <summary>
@@ -1688,7 +1688,7 @@ namespace DalbeZo.Views
 			viewModel.SetField(cropPlanting.Farm, cropPlanting.Field, cropPlanting.CropYear);
 			viewModel.ShowTabCloseButton = false;
 
-			App.DisplayWPFTabbedWindow(showAtMainForm: true, "Field Files", ResizeMode.CanResizeWithGrip, viewModel, 800, 600);
+			App.DisplayWPFTabbedWindow(showDialog: true, "Field Files", ResizeMode.CanResizeWithGrip, viewModel, 800, 600);
 		}
 
 		/// <summary>
