@@ -1,5 +1,6 @@
 using CropRecordsClientDB;
-using static DalbeZo.CropPlanting_View;
+using System.Windows.Forms;
+using static DalbeZo.Views.CropPlanting_View;
 
 namespace DalbeZo.Views
 {
@@ -13,7 +14,7 @@ namespace DalbeZo.Views
         List<FieldOperationSeedRateRow> fieldoperationseedraterows = new List<FieldOperationSeedRateRow>();
 
         List<FieldOperation_Fertilizer_Unsaved> fieldoperationfertilizers = new List<FieldOperation_Fertilizer_Unsaved>();
-        List<FieldOperation_Blend_Unsaved> fieldoperationblends = new List<FieldOperation_Blend_Unsaved>();
+        List<FertilizerApplication_Blend_Unsaved> fieldoperationblends = new List<FertilizerApplication_Blend_Unsaved>();
 
         /// <summary>
         /// This starts as true, so leaving always prompts until Save or Cancel clears it. No edit
@@ -180,7 +181,7 @@ namespace DalbeZo.Views
                 var fieldworkorderblends = CropRecordsClientDB.FieldWorkOrder_Manager.FieldWorkOrderBlends(fieldworkorder);
                 foreach (var fieldorderblend in fieldworkorderblends)
                 {
-                    FieldOperation_Blend_Unsaved row = new FieldOperation_Blend_Unsaved();
+                    FertilizerApplication_Blend_Unsaved row = new FertilizerApplication_Blend_Unsaved();
                     row.BlendID = fieldorderblend.BlendID;
                     row.Rate = fieldorderblend.Rate;
                     row.RateUnit = fieldorderblend.RateUnit;
@@ -425,8 +426,8 @@ namespace DalbeZo.Views
 
         private void toolStripButtonAddFertilizerBlend_Click(object sender, EventArgs e)
         {
-            CropPlanting_AddEditNew_FieldOperation_Blend_Dialog mydialog = new CropPlanting_AddEditNew_FieldOperation_Blend_Dialog();
-            mydialog.SetFertilizerOperationBlend(_App, isNew: true);
+            CropPlanting_AddEditNew_FertilizerApplication_Blend_Dialog mydialog = new CropPlanting_AddEditNew_FertilizerApplication_Blend_Dialog();
+            mydialog.SetFieldOperationBlend(_App, AddingNewBlend: true);
             if (mydialog.ShowDialog(_App.MainForm) == DialogResult.OK)
             {
                 fieldoperationblends.Add(mydialog.blend);
@@ -462,11 +463,11 @@ namespace DalbeZo.Views
             {
                 // The Tag holds the same object that is in fieldoperationblends, so the dialog
                 // edits the list entry in place. Only a redraw is needed on OK.
-                FieldOperation_Blend_Unsaved blend = (FieldOperation_Blend_Unsaved)listViewFertilizerBlend.SelectedItems[0].Tag;
+                FertilizerApplication_Blend_Unsaved blend = (FertilizerApplication_Blend_Unsaved)listViewFertilizerBlend.SelectedItems[0].Tag;
 
-                CropPlanting_AddEditNew_FieldOperation_Blend_Dialog mydialog = new CropPlanting_AddEditNew_FieldOperation_Blend_Dialog();
+                CropPlanting_AddEditNew_FertilizerApplication_Blend_Dialog mydialog = new CropPlanting_AddEditNew_FertilizerApplication_Blend_Dialog();
                 mydialog.blend = blend;
-                mydialog.SetFertilizerOperationBlend(_App, isNew: false);
+                mydialog.SetFieldOperationBlend(_App, AddingNewBlend: false);
                 if (mydialog.ShowDialog(_App.MainForm) == DialogResult.OK)
                 {
                     RefreshSeedWorkFertilizersBlend();
@@ -484,7 +485,7 @@ namespace DalbeZo.Views
             if (listViewFertilizerBlend.SelectedItems.Count > 0)
             {
                 ListViewItem listviewitem = listViewFertilizerBlend.SelectedItems[0];
-                FieldOperation_Blend_Unsaved blend = (FieldOperation_Blend_Unsaved)listviewitem.Tag;
+                FertilizerApplication_Blend_Unsaved blend = (FertilizerApplication_Blend_Unsaved)listviewitem.Tag;
 
                 // The entry is removed by reference, then the whole list view is rebuilt from the
                 // remaining entries.

@@ -180,7 +180,7 @@ namespace DalbeZo.Views
             {
                 CropRecordsClientDB.FieldOperation fertilizerapplication = new CropRecordsClientDB.FieldOperation(_App.NavigationState.dbinfo, fertilizerappicationid);
 
-                CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog();
+                CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog();
                 // An empty ID for the fertilizer row tells the dialog to add a new row rather than
                 // edit one.
                 fertilizerworkorder_blend_dialog.SetFieldOperationFertilizer(_App, fertilizerapplication.FieldOperationID, Guid.Empty); ;
@@ -210,7 +210,7 @@ namespace DalbeZo.Views
                 {
                     CropRecordsClientDB.FieldOperation fertilizerapplication = new CropRecordsClientDB.FieldOperation(_App.NavigationState.dbinfo, fertilizerappicationid);
 
-                    CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog();
+                    CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog();
                     fertilizerworkorder_blend_dialog.SetFieldOperationFertilizer(_App, fertilizerapplication.FieldOperationID, tp.FieldOperationFertilizerID);
                     var res = fertilizerworkorder_blend_dialog.ShowDialog(_App.MainForm);
                     if (res == DialogResult.OK)
@@ -261,7 +261,7 @@ namespace DalbeZo.Views
             {
                 CropRecordsClientDB.FieldOperation fertilizerapplication = new CropRecordsClientDB.FieldOperation(_App.NavigationState.dbinfo, fertilizerappicationid);
 
-                CropPlanting_AddEdit_FieldOperation_Blend_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FieldOperation_Blend_Dialog();
+                CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog();
                 // Passes the farm contact from the navigation state so the dialog can record who
                 // made the change; an empty blend row ID means add.
                 fertilizerworkorder_blend_dialog.SetFieldOperationBlend(_App, fertilizerapplication.FieldOperationID, Guid.Empty, _App.NavigationState.FarmContactID);
@@ -289,7 +289,7 @@ namespace DalbeZo.Views
                 {
                     CropRecordsClientDB.FieldOperation fertilizerapplication = new CropRecordsClientDB.FieldOperation(_App.NavigationState.dbinfo, fertilizerappicationid);
 
-                    CropPlanting_AddEdit_FieldOperation_Blend_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FieldOperation_Blend_Dialog();
+                    CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog fertilizerworkorder_blend_dialog = new CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog();
                     fertilizerworkorder_blend_dialog.SetFieldOperationBlend(_App, fertilizerapplication.FieldOperationID, tp.FieldOperationBlendID, _App.NavigationState.FarmContactID);
                     var res = fertilizerworkorder_blend_dialog.ShowDialog(_App.MainForm);
                     if (res == DialogResult.OK)

@@ -96,7 +96,7 @@ namespace DalbeZo.Views
             // call.
             inhibitevents = false;
             var deviceSelf = _App.NavigationState.ClientDeviceUser;
-            notes_DetailsList1.SetAPP(_App, CropRecordsPCL.Models.NoteType.FieldOperation, fieldworkorderid, "", deviceSelf);
+            notes_DetailsList1.SetAPP(_App, CropRecordsPCL.Models.NoteType.FieldOperationNote, fieldworkorderid, "", deviceSelf);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace DalbeZo.Views
 
                 var fieldwokrorder = new FieldOperation(_App.NavigationState.dbinfo, fieldoperationid);
 
-                CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog addedit = new CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog();
+                CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog addedit = new CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog();
                 addedit.SetFieldOperationFertilizer(_App, fieldwokrorder.FieldOperationID, Guid.Empty);
                 if (addedit.ShowDialog(_App.MainForm) == DialogResult.OK)
                 {
@@ -353,7 +353,7 @@ namespace DalbeZo.Views
 
                     var fieldoperation = new FieldOperation(_App.NavigationState.dbinfo, fieldoperationid);
 
-                    CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog addedit = new CropPlanting_AddEdit_FieldOperation_Fertilizer_Dialog();
+                    CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog addedit = new CropPlanting_AddEdit_FertilizerApplication_Fertilizer_Dialog();
                     addedit.SetFieldOperationFertilizer(_App, fieldoperation.FieldOperationID, fertilizer.FieldOperationFertilizerID);
                     if (addedit.ShowDialog(_App.MainForm) == DialogResult.OK)
                     {
@@ -397,7 +397,7 @@ namespace DalbeZo.Views
 
                 var fieldoperation = new FieldOperation(_App.NavigationState.dbinfo, fieldoperationid);
 
-                CropPlanting_AddEdit_FieldOperation_Blend_Dialog addedit = new CropPlanting_AddEdit_FieldOperation_Blend_Dialog();
+                CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog addedit = new CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog();
                 // The blend dialog also receives the current farm contact id. Guid.Empty as the
                 // blend id means a new blend.
                 addedit.SetFieldOperationBlend(_App, fieldoperation.FieldOperationID, Guid.Empty, _App.NavigationState.FarmContactID);
@@ -422,7 +422,7 @@ namespace DalbeZo.Views
 
                     var fieldoperation = new FieldOperation(_App.NavigationState.dbinfo, fieldoperationid);
 
-                    CropPlanting_AddEdit_FieldOperation_Blend_Dialog addedit = new CropPlanting_AddEdit_FieldOperation_Blend_Dialog();
+                    CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog addedit = new CropPlanting_AddEdit_FertilizerApplication_Blend_Dialog();
                     addedit.SetFieldOperationBlend(_App, fieldoperation.FieldOperationID, blend.FieldOperationBlendID, _App.NavigationState.FarmContactID);
                     if (addedit.ShowDialog(_App.MainForm) == DialogResult.OK)
                     {

@@ -70,7 +70,7 @@ namespace DalbeZo.Views {
       }
       // notes 
       var CDU = _App.NavigationState.ClientDeviceUser;
-      notes_DetailsList1.SetAPP(_App, NoteType.CropPlantingField, FieldOperationID, "", CDU);
+      notes_DetailsList1.SetAPP(_App, NoteType.FieldOperationNote, FieldOperationID, "", CDU);
 
       inhibitevents = false;
     }

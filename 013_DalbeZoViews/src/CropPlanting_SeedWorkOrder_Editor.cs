@@ -149,7 +149,7 @@ namespace DalbeZo.Views
             }
 
             // The comments list is bound to the work order ID even when that ID is empty.
-            notes_DetailsList1.SetAPP(_App, CropRecordsPCL.Models.NoteType.Seeding, fieldworkorderID, "", user);
+            notes_DetailsList1.SetAPP(_App, CropRecordsPCL.Models.NoteType.FieldWorkOrderNote, fieldworkorderID, "", user);
 
             toolStripButtonAddVariableRatePrescription.Enabled = vrEnabled;
             toolStripButtonDeleteVariableRatePrescription.Enabled = vrEnabled;

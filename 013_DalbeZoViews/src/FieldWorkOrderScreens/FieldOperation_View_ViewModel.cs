@@ -869,7 +869,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
 
                     Note newNote = new Note(dbinfo);
                     newNote.ParentRowID = FieldOperation.FieldOperationID;
-                    newNote.NoteType = NoteType.FieldOperation;
+                    newNote.NoteType = NoteType.FieldOperationNote;
                     newNote.FarmContactID = (farm_contact == null ? Guid.Empty : farm_contact.FarmContactID);
                     // Nothing is added to NotesList here. The new note appears through
                     // On_Note_Event when its insert event arrives.

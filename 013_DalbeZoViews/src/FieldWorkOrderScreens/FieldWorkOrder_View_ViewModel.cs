@@ -1644,7 +1644,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                 {
                     CropRecordsClientDB.Note observation = new CropRecordsClientDB.Note(dbinfo);
                     observation.ParentRowID = fieldWorkOrder.FieldWorkOrderID;
-                    observation.NoteType = NoteType.WorkOrderNote;
+                    observation.NoteType = NoteType.FieldWorkOrderNote;
                     // Without a farm contact the note is saved with an empty contact ID.
                     observation.FarmContactID = farmContact?.FarmContactID ?? Guid.Empty;
                     observation.Save();
