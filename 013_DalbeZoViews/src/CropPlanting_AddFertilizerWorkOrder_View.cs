@@ -253,14 +253,14 @@ namespace DalbeZo.Views
                     this.labelWindowEnd.Visible = true;
                     this.comboBoxWindowType.Text = "Date Range";
                     break;
-                case FieldWorkOrderWindowType.BeforeDate:
+                case FieldWorkOrderWindowType.BeforeEndDate:
                     this.dateTimePickerWindowStart.Visible = false;
                     this.dateTimePickerWindowEnd.Visible = true;
                     this.labelWindowStart.Visible = false;
                     this.labelWindowEnd.Visible = true;
                     this.comboBoxWindowType.Text = "Before End Date";
                     break;
-                case FieldWorkOrderWindowType.AfterDate:
+                case FieldWorkOrderWindowType.AfterStartDate:
                     this.dateTimePickerWindowStart.Visible = true;
                     this.dateTimePickerWindowEnd.Visible = false;
                     this.labelWindowStart.Visible = true;
@@ -386,12 +386,12 @@ namespace DalbeZo.Views
                         }
                     case "Before End Date":
                         {
-                            fieldworkorderwindowtype = FieldWorkOrderWindowType.BeforeDate;
+                            fieldworkorderwindowtype = FieldWorkOrderWindowType.BeforeEndDate;
                             break;
                         }
                     case "After Start Date":
                         {
-                            fieldworkorderwindowtype = FieldWorkOrderWindowType.AfterDate;
+                            fieldworkorderwindowtype = FieldWorkOrderWindowType.AfterStartDate;
                             break;
                         }
                     case "Date Range":

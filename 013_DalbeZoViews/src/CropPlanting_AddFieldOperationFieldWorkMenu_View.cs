@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DalbeZo.Properties;
 using CropRecordsClientDB;
 
 public class CropPlanting_AddFieldOperationFieldWorkMenu_View : CropPlanting_UserControl

@@ -35,7 +35,7 @@ namespace DalbeZo.Views
 		public override bool UpButtonPressed()
 		{
 			_App.SaveNavigationState();
-			_App.Display_CropPlanting_View(NavigationStates.CropPlanting_View_SubScreenType.EditFieldWorkOrderFieldWork.ToString());
+			_App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditFieldWorkOrderFieldWork.ToString());
 			return true;
 		}
 
@@ -108,7 +108,7 @@ namespace DalbeZo.Views
         private void buttonCancel_Click(object sender, EventArgs e)
         {
 			_UnsavedChangesExist = false;
-			_App.Display_CropPlanting_View(NavigationStates.CropPlanting_View_SubScreenType.EditFieldWorkOrderFieldWork.ToString());
+			_App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditFieldWorkOrderFieldWork.ToString());
         }
 
 		public override void RefreshData()
@@ -162,7 +162,7 @@ namespace DalbeZo.Views
 		{
 			CreateNewWorkOrder();			
 			_UnsavedChangesExist = false;
-			_App.Display_CropPlanting_View(NavigationStates.CropPlanting_View_SubScreenType.EditFieldWorkOrderFieldWork.ToString());
+			_App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditFieldWorkOrderFieldWork.ToString());
 		}
 
 		private void CreateNewWorkOrder()
@@ -222,7 +222,7 @@ namespace DalbeZo.Views
 			// The planting and farm are read but not passed to the dialog; the local time zone is
 			// used instead.
 			CropRecordsClientDB.CropPlanting cropplanting = fieldoperation.CropPlanting;
-			CropRecordsClientDB.Farm farm = cropplanting.Farm;
+			CropRecordsClientDB.Farm_Desktop farm = cropplanting.Farm;
 
 			DateAndTimePicker_Dialog dialog = new DateAndTimePicker_Dialog();
 			dialog.SetDate(fieldoperation.StartTimeStamp, TimeZoneInfo.Local);
@@ -242,7 +242,7 @@ namespace DalbeZo.Views
 		private void buttonEditEndDate_Click(object sender, EventArgs e)
 		{
 			CropRecordsClientDB.CropPlanting cropplanting = fieldoperation.CropPlanting;
-			CropRecordsClientDB.Farm farm = cropplanting.Farm;
+			CropRecordsClientDB.Farm_Desktop farm = cropplanting.Farm;
 
 			DateAndTimePicker_Dialog dialog = new DateAndTimePicker_Dialog();
 			dialog.SetDate(fieldoperation.EndTimeStamp, TimeZoneInfo.Local);

@@ -457,23 +457,22 @@ namespace DalbeZo.Views
                     this.labelWindowEnd.Visible = false;
                     this.comboBoxSeedingWindowType.Text = "Ready";
                     break;
-                case FieldWorkOrderWindowType.BeforeDate:
+                case FieldWorkOrderWindowType.BeforeEndDate:
                     this.dateTimePickerWindowStart.Visible = false;
                     this.dateTimePickerWindowEnd.Visible = true;
                     this.labelWindowStart.Visible = false;
                     this.labelWindowEnd.Visible = true;
                     this.comboBoxSeedingWindowType.Text = "Before End Date";
                     break;
-                case FieldWorkOrderWindowType.AfterDate:
+                case FieldWorkOrderWindowType.AfterStartDate:
                     this.dateTimePickerWindowStart.Visible = true;
                     this.dateTimePickerWindowEnd.Visible = false;
                     this.labelWindowStart.Visible = true;
                     this.labelWindowEnd.Visible = false;
                     this.comboBoxSeedingWindowType.Text = "After Start Date";
                     break;
-                // ExpandedWindow shows as "Date Range", the same as DateRange. Choosing "Date
-                // Range" in the combo maps back to ExpandedWindow.
-                case FieldWorkOrderWindowType.ExpandedWindow:
+                // Unknown shows as "Date Range", the same as DateRange.
+                case FieldWorkOrderWindowType.Unknown:
                     this.dateTimePickerWindowStart.Visible = true;
                     this.dateTimePickerWindowEnd.Visible = true;
                     this.labelWindowStart.Visible = true;
@@ -1259,7 +1258,7 @@ namespace DalbeZo.Views
 
         private void buttonEditDateCreated_Click(object sender, EventArgs e)
         {
-            Farm f = this.fieldworkorder.CropPlanting.Farm;
+            Farm_Desktop f = this.fieldworkorder.CropPlanting.Farm;
             DateAndTimePicker_Dialog dialog = new DateAndTimePicker_Dialog();
 
             dialog.SetDate(this.fieldworkorder.WorkOrderDate, TimeZoneInfo.Local);
@@ -1293,13 +1292,13 @@ namespace DalbeZo.Views
                         seedingwindow = FieldWorkOrderWindowType.Ready;
                         break;
                     case "Before End Date":
-                        seedingwindow = FieldWorkOrderWindowType.BeforeDate;
+                        seedingwindow = FieldWorkOrderWindowType.BeforeEndDate;
                         break;
                     case "After Start Date":
-                        seedingwindow = FieldWorkOrderWindowType.AfterDate;
+                        seedingwindow = FieldWorkOrderWindowType.AfterStartDate;
                         break;
                     case "Date Range":
-                        seedingwindow = FieldWorkOrderWindowType.ExpandedWindow;
+                        seedingwindow = FieldWorkOrderWindowType.DateRange;
                         break;
                 }
 

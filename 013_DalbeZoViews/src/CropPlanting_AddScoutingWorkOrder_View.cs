@@ -15,7 +15,7 @@ namespace DalbeZo.Views
 
         Guid _FarmContactID = Guid.Empty;
 
-        FieldWorkOrderWindowType workorderwindowtype = FieldWorkOrderWindowType.ReadyForOperation;
+        FieldWorkOrderWindowType workorderwindowtype = FieldWorkOrderWindowType.Ready;
 
         /// <summary>
         /// Set while controls are filled from _WorkOrder so their change events do not write the
@@ -208,7 +208,7 @@ namespace DalbeZo.Views
 
                     break;
 
-                case FieldWorkOrderWindowType.ReadyForOperation:
+                case FieldWorkOrderWindowType.Ready:
 
                     dateTimePickerWindowStart.Visible = false;
                     dateTimePickerWindowEnd.Visible = false;
@@ -245,7 +245,7 @@ namespace DalbeZo.Views
                     break;
 
                 // None is shown as a date range, so the combo text and the pickers agree.
-                case FieldWorkOrderWindowType.None:
+                case FieldWorkOrderWindowType.Unknown:
 
                     dateTimePickerWindowStart.Visible = true;
                     dateTimePickerWindowEnd.Visible = true;
@@ -336,12 +336,12 @@ namespace DalbeZo.Views
                 CropPlanting CropPlanting = _WorkOrder.CropPlanting;
 
                 // Text outside the four known labels falls through to None.
-                FieldWorkOrderWindowType windowtype = FieldWorkOrderWindowType.None;
+                FieldWorkOrderWindowType windowtype = FieldWorkOrderWindowType.Unknown;
 
                 switch (comboBoxWindowType.Text)
                 {
                     case "Ready":
-                        windowtype = FieldWorkOrderWindowType.ReadyForOperation;
+                        windowtype = FieldWorkOrderWindowType.Ready;
                         break;
                     case "Before End Date":
                         windowtype = FieldWorkOrderWindowType.BeforeEndDate;
@@ -395,7 +395,7 @@ namespace DalbeZo.Views
         private void buttonEditDateCreated_Click(object sender, EventArgs e)
         {
             CropPlanting CropPlanting = _WorkOrder.CropPlanting;
-            Farm farm = CropPlanting.Farm;
+            Farm_Desktop farm = CropPlanting.Farm;
 
             DateAndTimePicker_Dialog dateandtimepickerdialog = new DateAndTimePicker_Dialog();
 

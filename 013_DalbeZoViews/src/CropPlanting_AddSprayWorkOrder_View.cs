@@ -162,13 +162,13 @@ namespace DalbeZo.Views
 
             switch (spraywindowtype)
             {
-                case CropRecordsClientDB.FieldWorkOrderWindowType.OpenEnded:
+                case CropRecordsClientDB.FieldWorkOrderWindowType.Unknown:
                     {
                         dateTimePickerWindowStart.Visible = true;
                         dateTimePickerWindowEnd.Visible = true;
                         labelWindowStart.Visible = true;
                         labelWindowEnd.Visible = true;
-                        // OpenEnded has no entry in the combo box, so it is shown as "Date Range".
+                        // Unknown has no entry in the combo box, so it is shown as "Date Range".
                         comboBoxSprayingWindowType.Text = "Date Range";
                         break;
                     }
@@ -181,7 +181,7 @@ namespace DalbeZo.Views
                         comboBoxSprayingWindowType.Text = "Ready";
                         break;
                     }
-                case CropRecordsClientDB.FieldWorkOrderWindowType.BeforeDate:
+                case CropRecordsClientDB.FieldWorkOrderWindowType.BeforeEndDate:
                     {
                         dateTimePickerWindowStart.Visible = false;
                         dateTimePickerWindowEnd.Visible = true;
@@ -190,7 +190,7 @@ namespace DalbeZo.Views
                         comboBoxSprayingWindowType.Text = "Before End Date";
                         break;
                     }
-                case CropRecordsClientDB.FieldWorkOrderWindowType.AfterDate:
+                case CropRecordsClientDB.FieldWorkOrderWindowType.AfterStartDate:
                     {
                         dateTimePickerWindowStart.Visible = true;
                         dateTimePickerWindowEnd.Visible = false;
@@ -291,15 +291,15 @@ namespace DalbeZo.Views
             {
                 CropRecordsClientDB.CropPlanting cp = fieldworkorder.CropPlanting;
 
-                // OpenEnded is the fallback for any text that matches no case below. The text has
+                // Unknown is the fallback for any text that matches no case below. The text has
                 // to stay in step with the combo box items set in the designer.
-                CropRecordsClientDB.FieldWorkOrderWindowType type = CropRecordsClientDB.FieldWorkOrderWindowType.OpenEnded;
+                CropRecordsClientDB.FieldWorkOrderWindowType type = CropRecordsClientDB.FieldWorkOrderWindowType.Unknown;
 
                 switch (comboBoxSprayingWindowType.Text)
                 {
                     case "Ready": type = CropRecordsClientDB.FieldWorkOrderWindowType.Ready; break;
-                    case "Before End Date": type = CropRecordsClientDB.FieldWorkOrderWindowType.BeforeDate; break;
-                    case "After Start Date": type = CropRecordsClientDB.FieldWorkOrderWindowType.AfterDate; break;
+                    case "Before End Date": type = CropRecordsClientDB.FieldWorkOrderWindowType.BeforeEndDate; break;
+                    case "After Start Date": type = CropRecordsClientDB.FieldWorkOrderWindowType.AfterStartDate; break;
                     case "Date Range": type = CropRecordsClientDB.FieldWorkOrderWindowType.DateRange; break;
                 }
 

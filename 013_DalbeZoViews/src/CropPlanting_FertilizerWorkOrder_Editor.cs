@@ -26,7 +26,7 @@ namespace DalbeZo.Views
         /// This mirrors the loaded work order's window type and is overwritten on each refresh. The
         /// initial value only matters before the first load.
         /// </summary>
-        FieldWorkOrderWindowType fertilizerwindowtype = FieldWorkOrderWindowType.FinishByDate;
+        FieldWorkOrderWindowType fertilizerwindowtype = FieldWorkOrderWindowType.Unknown;
         /// <summary>
         /// This is the work order last loaded by RefreshData. The VR, add-existing and date
         /// handlers use it instead of reloading by ID, so they assume a work order has already been
@@ -307,9 +307,8 @@ namespace DalbeZo.Views
                     labelWindowEnd.Visible = false;
                     comboBoxWindowType.Text = "After Start Date";
                     break;
-                // FinishByDate is the type the combo's "Date Range" entry saves, so it shows both
-                // pickers and the same combo text as DateRange.
-                case FieldWorkOrderWindowType.FinishByDate:
+                // Unknown shows both pickers and the same combo text as DateRange.
+                case FieldWorkOrderWindowType.Unknown:
                     dateTimePickerWindowStart.Visible = true;
                     dateTimePickerWindowEnd.Visible = true;
                     labelWindowStart.Visible = true;
@@ -394,8 +393,7 @@ namespace DalbeZo.Views
             {
                 Guid cropplantingid = _App.NavigationState.CropPlantingID;
                 CropPlanting cropplanting = new CropPlanting(_App.NavigationState.dbinfo, cropplantingid);
-                // Any text that matches no case falls back to DateRange. The combo's "Date Range"
-                // entry itself maps to FinishByDate.
+                // Any text that matches no case falls back to DateRange.
                 FieldWorkOrderWindowType newfertilizerwindowtype = FieldWorkOrderWindowType.DateRange;
                 switch (comboBoxWindowType.Text)
                 {
@@ -409,7 +407,7 @@ namespace DalbeZo.Views
                         newfertilizerwindowtype = FieldWorkOrderWindowType.AfterStartDate;
                         break;
                     case "Date Range":
-                        newfertilizerwindowtype = FieldWorkOrderWindowType.FinishByDate;
+                        newfertilizerwindowtype = FieldWorkOrderWindowType.DateRange;
                         break;
                 }
                 // The order is loaded fresh by ID rather than using _SelectedFieldWorkOrder, so
@@ -1141,7 +1139,7 @@ namespace DalbeZo.Views
         /// </summary>
         private void buttonEditDateCreated_Click(object sender, EventArgs e)
         {
-            Farm farm = _SelectedFieldWorkOrder.CropPlanting.Farm;
+            Farm_Desktop farm = _SelectedFieldWorkOrder.CropPlanting.Farm;
             DateAndTimePicker_Dialog dateandtimepickerdialog = new DateAndTimePicker_Dialog();
             dateandtimepickerdialog.SetDate(_SelectedFieldWorkOrder.WorkOrderDate, TimeZoneInfo.Local);
 

@@ -20,7 +20,7 @@ namespace DalbeZo.Views
 		private bool inhibitevents = false;
 		private CropRecordsClientDB.FarmContact _FarmContact = null;
 
-		private FieldWorkOrderWindowType fieldworkorderwindowtype = FieldWorkOrderWindowType.FileWorkOrderDateRange;
+		private FieldWorkOrderWindowType fieldworkorderwindowtype = FieldWorkOrderWindowType.DateRange;
 
 		private CropRecordsClientDB.FieldWorkOrder _SelectedFieldWorkOrder = null;
 
@@ -63,7 +63,7 @@ namespace DalbeZo.Views
 			RefreshData();
 
 			// The WPF viewer button is shown only when the debug flag is on.
-			buttonDisplayWPF.Visible = JalmeDor.Client.Logic.Data.GlobalFlags.IsDebug();
+			buttonDisplayWPF.Visible = GlobalFlags.IsDebug();
 		}
 
 		public override void RefreshData()
@@ -281,7 +281,7 @@ namespace DalbeZo.Views
 			{
 				// Unknown shows both pickers and the "Date Range" text, the same as the DateRange
 				// case, so the two cannot be told apart on screen.
-				case FieldWorkOrderWindowType.FileWorkOrderUnknown:
+				case FieldWorkOrderWindowType.Unknown:
 					{
 						dateTimePickerWindowStart.Visible = true;
 						dateTimePickerWindowEnd.Visible = true;
@@ -292,7 +292,7 @@ namespace DalbeZo.Views
 						comboBoxFieldOperationFieldWorkingWindowType.Text = "Date Range";
 					}
 					break;
-				case FieldWorkOrderWindowType.FileWorkOrderReady:
+				case FieldWorkOrderWindowType.Ready:
 					{
 						dateTimePickerWindowStart.Visible = false;
 						dateTimePickerWindowEnd.Visible = false;
@@ -303,7 +303,7 @@ namespace DalbeZo.Views
 						comboBoxFieldOperationFieldWorkingWindowType.Text = "Ready";
 					}
 					break;
-				case FieldWorkOrderWindowType.FileWorkOrderBeforeEnd:
+				case FieldWorkOrderWindowType.BeforeEndDate:
 					{
 						dateTimePickerWindowStart.Visible = false;
 						dateTimePickerWindowEnd.Visible = true;
@@ -314,7 +314,7 @@ namespace DalbeZo.Views
 						comboBoxFieldOperationFieldWorkingWindowType.Text = "Before End Date";
 					}
 					break;
-				case FieldWorkOrderWindowType.FileWorkOrderAfterStart:
+				case FieldWorkOrderWindowType.AfterStartDate:
 					{
 						dateTimePickerWindowStart.Visible = true;
 						dateTimePickerWindowEnd.Visible = false;
@@ -325,7 +325,7 @@ namespace DalbeZo.Views
 						comboBoxFieldOperationFieldWorkingWindowType.Text = "After Start Date";
 					}
 					break;
-				case FieldWorkOrderWindowType.FileWorkOrderDateRange:
+				case FieldWorkOrderWindowType.DateRange:
 					{
 						dateTimePickerWindowStart.Visible = true;
 						dateTimePickerWindowEnd.Visible = true;
@@ -352,22 +352,22 @@ namespace DalbeZo.Views
 				var cropplanting = new CropPlanting(_App.NavigationState.dbinfo, cropplantingid);
 
 				// Any combo text outside the four listed cases falls through as the Unknown type.
-				FieldWorkOrderWindowType windowtype = FieldWorkOrderWindowType.FileWorkOrderUnknown;
+				FieldWorkOrderWindowType windowtype = FieldWorkOrderWindowType.Unknown;
 
 				string newvalue = comboBoxFieldOperationFieldWorkingWindowType.Text;
 				switch (newvalue)
 				{
 					case "Ready":
-						windowtype = FieldWorkOrderWindowType.FileWorkOrderReady;
+						windowtype = FieldWorkOrderWindowType.Ready;
 						break;
 					case "Before End Date":
-						windowtype = FieldWorkOrderWindowType.FileWorkOrderBeforeEnd;
+						windowtype = FieldWorkOrderWindowType.BeforeEndDate;
 						break;
 					case "After Start Date":
-						windowtype = FieldWorkOrderWindowType.FileWorkOrderAfterStart;
+						windowtype = FieldWorkOrderWindowType.AfterStartDate;
 						break;
 					case "Date Range":
-						windowtype = FieldWorkOrderWindowType.FileWorkOrderDateRange;
+						windowtype = FieldWorkOrderWindowType.DateRange;
 						break;
 				}
 

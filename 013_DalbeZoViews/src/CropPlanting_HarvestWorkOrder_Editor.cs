@@ -247,7 +247,7 @@ namespace DalbeZo.Views
                 // Range" for both. Choosing "Date Range" again then stores DateRange.
                 switch (harvestwindowtype)
                 {
-                    case FieldWorkOrderWindowType.None:
+                    case FieldWorkOrderWindowType.Unknown:
                         dateTimePickerWindowStart.Visible = true;
                         dateTimePickerWindowEnd.Visible = true;
                         labelWindowStart.Visible = true;
@@ -298,7 +298,7 @@ namespace DalbeZo.Views
                 new CropPlanting(_App.NavigationState.dbinfo, selectedcroppantingid);
 
                 // Text that matches no case falls through and leaves the window type as None.
-                FieldWorkOrderWindowType newharvestwindowtype = FieldWorkOrderWindowType.None;
+                FieldWorkOrderWindowType newharvestwindowtype = FieldWorkOrderWindowType.Unknown;
 
                 switch (comboBoxHarvestingWindowType.Text)
                 {

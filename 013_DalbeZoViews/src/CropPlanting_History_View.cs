@@ -1,5 +1,6 @@
 using DalbeZo.CropRecordsChainedListView;
 using CropRecordsClientDB;
+using System.Windows.Forms;
 
 namespace DalbeZo.Views;
 
@@ -107,31 +108,31 @@ public class CropPlanting_History_View : CropPlanting_UserControl
 
             switch (crophistory.OperationType)
             {
-                case CropPlantingHistoryType.HarvestO:
+                case CropPlantingHistoryType.HarvestOperation:
                     thisOne = "Harvest Operation";
                     break;
-                case CropPlantingHistoryType.HarvestW:
+                case CropPlantingHistoryType.HarvestWorkOrder:
                     thisOne = "Harvest Job";
                     break;
-                case CropPlantingHistoryType.SeedO:
+                case CropPlantingHistoryType.FieldOperation:
                     thisOne = "Seed Operation";
                     break;
-                case CropPlantingHistoryType.SeedW:
+                case CropPlantingHistoryType.FieldWorkOrder:
                     thisOne = "Seed Job";
                     break;
-                case CropPlantingHistoryType.SprayO:
+                case CropPlantingHistoryType.SprayApplication:
                     thisOne = "Spray Operation";
                     break;
-                case CropPlantingHistoryType.Weed:
+                case CropPlantingHistoryType.WeedObservation:
                     thisOne = "Weed Observation";
                     break;
-                case CropPlantingHistoryType.FieldW:
+                case CropPlantingHistoryType.FieldWorkOrderFieldWork:
                     thisOne = "Fieldwork Job - " + crophistory.Description;
                     break;
-                case CropPlantingHistoryType.FieldO:
+                case CropPlantingHistoryType.FieldOperationFieldWork:
                     thisOne = "Fieldwork Operation - " + crophistory.Description;
                     break;
-                case CropPlantingHistoryType.SprayW:
+                case CropPlantingHistoryType.SprayWorkOrder:
                     thisOne = "Spray Job";
                     break;
             }
@@ -185,7 +186,7 @@ public class CropPlanting_History_View : CropPlanting_UserControl
 
             switch (cphs.OperationType)
             {
-                case CropPlantingHistoryType.Weed:
+                case CropPlantingHistoryType.WeedObservation:
                     {
                         // Navigation state is saved before the ids are overwritten, presumably so
                         // Up from the editor can return here.
@@ -193,7 +194,7 @@ public class CropPlanting_History_View : CropPlanting_UserControl
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.WeedObservationsView.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.SeedO:
+                case CropPlantingHistoryType.FieldOperation:
                     {
                         _App.SaveNavigationState();
                         // Operation records also need their parent work order id, loaded from the
@@ -204,14 +205,14 @@ public class CropPlanting_History_View : CropPlanting_UserControl
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditSeedOperation.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.SprayW:
+                case CropPlantingHistoryType.SprayWorkOrder:
                     {
                         _App.SaveNavigationState();
                         _App.NavigationState.FieldWorkOrderID = cphs.OperationID;
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditSprayWorkOrder.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.SprayO:
+                case CropPlantingHistoryType.SprayApplication:
                     {
                         _App.SaveNavigationState();
                         _App.NavigationState.FieldOperationID = cphs.OperationID;
@@ -220,7 +221,7 @@ public class CropPlanting_History_View : CropPlanting_UserControl
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditSprayApplication.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.HarvestO:
+                case CropPlantingHistoryType.HarvestOperation:
                     {
                         _App.SaveNavigationState();
                         _App.NavigationState.FieldOperationID = cphs.OperationID;
@@ -229,21 +230,21 @@ public class CropPlanting_History_View : CropPlanting_UserControl
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditHarvestOperation.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.HarvestW:
+                case CropPlantingHistoryType.HarvestWorkOrder:
                     {
                         _App.SaveNavigationState();
                         _App.NavigationState.FieldWorkOrderID = cphs.OperationID;
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditHarvestWorkOrder.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.SeedW:
+                case CropPlantingHistoryType.FieldWorkOrder:
                     {
                         _App.SaveNavigationState();
                         _App.NavigationState.FieldWorkOrderID = cphs.OperationID;
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditSeedWorkOrder.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.FieldO:
+                case CropPlantingHistoryType.FieldOperationFieldWork:
                     {
                         _App.SaveNavigationState();
                         // Fieldwork records use their own pair of ids rather than FieldOperationID
@@ -254,7 +255,7 @@ public class CropPlanting_History_View : CropPlanting_UserControl
                         _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditFieldOperationFieldWork.ToString());
                     }
                     break;
-                case CropPlantingHistoryType.FieldW:
+                case CropPlantingHistoryType.FieldWorkOrderFieldWork:
                     {
                         _App.SaveNavigationState();
                         _App.NavigationState.FieldWorkOrderFieldWorkID = cphs.OperationID;

@@ -6,6 +6,16 @@ using System.Windows.Forms;
 namespace DalbeZo.Views;
 
 /// <summary>
+/// What to do with a prescription on a job: delete it, only take it off the job, or nothing.
+/// </summary>
+public enum RemoveDeleteOptions
+{
+    Cancel,
+    Delete,
+    Remove
+}
+
+/// <summary>
 /// Modal choice between deleting a prescription, removing it from the job, or cancelling; read
 /// DeletionResult after ShowDialog.
 /// </summary>

@@ -787,7 +787,7 @@ namespace DalbeZo.Views
         /// </summary>
         private void buttonEditDateCreated_Click(object sender, EventArgs e)
         {
-            CropRecordsClientDB.Farm currentFarm = _SelectedFieldWorkOrder.CropPlanting.Farm;
+            CropRecordsClientDB.Farm_Desktop currentFarm = _SelectedFieldWorkOrder.CropPlanting.Farm;
             DateAndTimePicker_Dialog dlg = new DateAndTimePicker_Dialog();
             dlg.SetDate(_SelectedFieldWorkOrder.WorkOrderDate, TimeZoneInfo.Local);
             if (dlg.ShowDialog(_App.MainForm) == DialogResult.OK)

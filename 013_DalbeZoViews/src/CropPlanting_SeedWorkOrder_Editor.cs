@@ -309,16 +309,16 @@ namespace DalbeZo.Views
 
             switch (seedwindowtype)
             {
-                // ReadyToSeed shows the same pickers and combo text as DateRange, so it is
+                // Unknown shows the same pickers and combo text as DateRange, so it is
                 // displayed as "Date Range".
-                case FieldWorkOrderWindowType.ReadyToSeed:
+                case FieldWorkOrderWindowType.Unknown:
                     dateTimePickerWindowStart.Visible = true;
                     dateTimePickerWindowEnd.Visible = true;
                     labelWindowStart.Visible = true;
                     labelWindowEnd.Visible = true;
                     comboBoxSeedingWindowType.Text = "Date Range";
                     break;
-                case FieldWorkOrderWindowType.NowReady:
+                case FieldWorkOrderWindowType.Ready:
                     dateTimePickerWindowStart.Visible = false;
                     dateTimePickerWindowEnd.Visible = false;
                     labelWindowStart.Visible = false;
@@ -420,12 +420,12 @@ namespace DalbeZo.Views
             {
                 Guid cropplantingid = _App.NavigationState.CropPlantingID;
                 CropRecordsClientDB.CropPlanting cp = new CropRecordsClientDB.CropPlanting(_App.NavigationState.dbinfo, cropplantingid);
-                // Text that matches no case keeps ReadyToSeed.
-                FieldWorkOrderWindowType newwindow = FieldWorkOrderWindowType.ReadyToSeed;
+                // Text that matches no case keeps Unknown.
+                FieldWorkOrderWindowType newwindow = FieldWorkOrderWindowType.Unknown;
                 switch (comboBoxSeedingWindowType.Text)
                 {
                     case "Ready":
-                        newwindow = FieldWorkOrderWindowType.NowReady;
+                        newwindow = FieldWorkOrderWindowType.Ready;
                         break;
                     case "Before End Date":
                         newwindow = FieldWorkOrderWindowType.BeforeEndDate;
@@ -1246,7 +1246,7 @@ namespace DalbeZo.Views
         private void buttonEditDateCreated_Click(object sender, EventArgs e)
         {
             CropRecordsClientDB.CropPlanting cp = _SelectedFieldWorkOrder.CropPlanting;
-            Farm farm = cp.Farm;
+            Farm_Desktop farm = cp.Farm;
             DateAndTimePicker_Dialog dialog = new DateAndTimePicker_Dialog();
             dialog.SetDate(_SelectedFieldWorkOrder.WorkOrderDate, TimeZoneInfo.Local);
             DialogResult dr = dialog.ShowDialog(this._App.MainForm);

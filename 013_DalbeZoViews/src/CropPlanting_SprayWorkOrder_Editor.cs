@@ -19,7 +19,7 @@ namespace DalbeZo.Views
 
         CropRecordsApp _App = null;
         private bool inhibitevents = false;
-        FieldWorkOrderWindowType spraywindowtype = FieldWorkOrderWindowType.Date_Range;
+        FieldWorkOrderWindowType spraywindowtype = FieldWorkOrderWindowType.DateRange;
         FarmContact _FarmContact;
         public CropPlanting_SprayWorkOrder_Editor()
         {
@@ -273,9 +273,9 @@ namespace DalbeZo.Views
 
             switch (spraywindowtype)
             {
-                // After_Planting_Date has no combo entry of its own and is shown as "Date Range".
-                // Re-selecting that entry stores Date_Range instead.
-                case FieldWorkOrderWindowType.After_Planting_Date:
+                // Unknown has no combo entry of its own and is shown as "Date Range".
+                // Re-selecting that entry stores DateRange instead.
+                case FieldWorkOrderWindowType.Unknown:
                     this.dateTimePickerWindowStart.Visible = true;
                     this.dateTimePickerWindowEnd.Visible = true;
                     this.labelWindowStart.Visible = true;
@@ -289,21 +289,21 @@ namespace DalbeZo.Views
                     this.labelWindowEnd.Visible = false;
                     this.comboBoxSprayingWindowType.Text = "Ready";
                     break;
-                case FieldWorkOrderWindowType.Before_Cutting_Date:
+                case FieldWorkOrderWindowType.BeforeEndDate:
                     this.dateTimePickerWindowStart.Visible = false;
                     this.dateTimePickerWindowEnd.Visible = true;
                     this.labelWindowStart.Visible = false;
                     this.labelWindowEnd.Visible = true;
                     this.comboBoxSprayingWindowType.Text = "Before End Date";
                     break;
-                case FieldWorkOrderWindowType.After_End_Date:
+                case FieldWorkOrderWindowType.AfterStartDate:
                     this.dateTimePickerWindowStart.Visible = true;
                     this.dateTimePickerWindowEnd.Visible = false;
                     this.labelWindowStart.Visible = true;
                     this.labelWindowEnd.Visible = false;
                     this.comboBoxSprayingWindowType.Text = "After Start Date";
                     break;
-                case FieldWorkOrderWindowType.Date_Range:
+                case FieldWorkOrderWindowType.DateRange:
                     this.dateTimePickerWindowStart.Visible = true;
                     this.dateTimePickerWindowEnd.Visible = true;
                     this.labelWindowStart.Visible = true;
@@ -360,7 +360,7 @@ namespace DalbeZo.Views
                 CropRecordsClientDB.CropPlanting cropplanting = new CropRecordsClientDB.CropPlanting(_App.NavigationState.dbinfo, croppingplantingyearID);
 
                 // This value is kept only if the text matches none of the cases.
-                FieldWorkOrderWindowType newfieldworkwindow = FieldWorkOrderWindowType.After_Planting_Date;
+                FieldWorkOrderWindowType newfieldworkwindow = FieldWorkOrderWindowType.Unknown;
 
                 switch (this.comboBoxSprayingWindowType.Text)
                 {
@@ -368,13 +368,13 @@ namespace DalbeZo.Views
                         newfieldworkwindow = FieldWorkOrderWindowType.Ready;
                         break;
                     case "Before End Date":
-                        newfieldworkwindow = FieldWorkOrderWindowType.Before_Cutting_Date;
+                        newfieldworkwindow = FieldWorkOrderWindowType.BeforeEndDate;
                         break;
                     case "After Start Date":
-                        newfieldworkwindow = FieldWorkOrderWindowType.After_End_Date;
+                        newfieldworkwindow = FieldWorkOrderWindowType.AfterStartDate;
                         break;
                     case "Date Range":
-                        newfieldworkwindow = FieldWorkOrderWindowType.Date_Range;
+                        newfieldworkwindow = FieldWorkOrderWindowType.DateRange;
                         break;
                 }
 

@@ -517,9 +517,9 @@ namespace DalbeZo.Views
         {
             if (inhibitevents == false)
             {
-                // Stays Undefined if the text matches none of the four cases;
+                // Stays Unknown if the text matches none of the four cases;
                 // RefreshSprayWorkOrderWindows shows that as Date Range.
-                FieldWorkOrderWindowType windowtype = FieldWorkOrderWindowType.Undefined;
+                FieldWorkOrderWindowType windowtype = FieldWorkOrderWindowType.Unknown;
 
                 switch (comboBoxSprayingWindowType.Text)
                 {
@@ -527,13 +527,13 @@ namespace DalbeZo.Views
                         windowtype = FieldWorkOrderWindowType.Ready;
                         break;
                     case "Before End Date":
-                        windowtype = FieldWorkOrderWindowType.Before;
+                        windowtype = FieldWorkOrderWindowType.BeforeEndDate;
                         break;
                     case "After Start Date":
-                        windowtype = FieldWorkOrderWindowType.After;
+                        windowtype = FieldWorkOrderWindowType.AfterStartDate;
                         break;
                     case "Date Range":
-                        windowtype = FieldWorkOrderWindowType.Between;
+                        windowtype = FieldWorkOrderWindowType.DateRange;
                         break;
                 }
 
@@ -560,7 +560,7 @@ namespace DalbeZo.Views
             dateTimePickerWindowEnd.Value2 = fieldworkorder.WindowEnd.ToLocalTime();
             switch (spraywindowtype)
             {
-                case FieldWorkOrderWindowType.Undefined:
+                case FieldWorkOrderWindowType.Unknown:
                     dateTimePickerWindowStart.Visible = true;
                     dateTimePickerWindowEnd.Visible = true;
                     labelWindowStart.Visible = true;
@@ -574,21 +574,21 @@ namespace DalbeZo.Views
                     labelWindowEnd.Visible = false;
                     comboBoxSprayingWindowType.Text = "Ready";
                     break;
-                case FieldWorkOrderWindowType.Before:
+                case FieldWorkOrderWindowType.BeforeEndDate:
                     dateTimePickerWindowStart.Visible = false;
                     dateTimePickerWindowEnd.Visible = true;
                     labelWindowStart.Visible = false;
                     labelWindowEnd.Visible = true;
                     comboBoxSprayingWindowType.Text = "Before End Date";
                     break;
-                case FieldWorkOrderWindowType.After:
+                case FieldWorkOrderWindowType.AfterStartDate:
                     dateTimePickerWindowStart.Visible = true;
                     dateTimePickerWindowEnd.Visible = false;
                     labelWindowStart.Visible = true;
                     labelWindowEnd.Visible = false;
                     comboBoxSprayingWindowType.Text = "After Start Date";
                     break;
-                case FieldWorkOrderWindowType.Between:
+                case FieldWorkOrderWindowType.DateRange:
                     dateTimePickerWindowStart.Visible = true;
                     dateTimePickerWindowEnd.Visible = true;
                     labelWindowStart.Visible = true;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using CropRecordsClientDB;
+using DalbeZo.Properties;
 
 namespace DalbeZo.Views;
 

@@ -9,6 +9,17 @@ using CropRecordsClientDB;
 
 namespace DalbeZo.Views
 {
+    /// <summary>
+    /// The step the dialog is at: showing errors, picking the crop planting, or adding to an
+    /// existing work order.
+    /// </summary>
+    public enum addprescriptionstate
+    {
+        Errors,
+        PickCropPlanting,
+        AddToExistingWorkOrder
+    }
+
     public partial class CropPlanting_VariableRatePrescription_AddNew_Dialog : Form
     {
         private CropRecordsApp _App;
