@@ -7,6 +7,40 @@ using CropRecordsClientDB;
 
 namespace DalbeZo.Views;
 
+/// <summary>
+/// A spray product of a work order that is not saved yet. Each one gets its own ID, so the lists
+/// can find it again when products are moved up or down.
+/// </summary>
+public class FieldWorkOrder_Product_Unsaved
+{
+  public Guid FieldWorkOrderProductID = Guid.NewGuid();
+  public Guid HerbicideID = Guid.Empty;
+  public string HerbicideName = "";
+  public string HerbicideGroup = "";
+  public string HoursRainFast = "";
+  public string Rate = "";
+  public string RateType = "";
+  public string Notes = "";
+  public long SortOrder = 0;
+  public double TotalQuantityOfProduct = 0;
+  public string TotalQuantityUnit = "";
+
+  /// <summary>
+  /// Works out the total product for the acres from the rate, as a saved work order product does:
+  /// rate text that does not parse counts as 0, and no result leaves the totals as they were.
+  /// </summary>
+  public void CalculateTotals(double acres)
+  {
+    double.TryParse(Rate, out double amountPerAcre);
+    var totals = CropRecordsPCL.Models.Spraying.Spraying_Helper.GetTotalProduct(amountPerAcre, RateType, acres);
+    if (totals != null)
+    {
+      TotalQuantityOfProduct = totals.TotalQuantityOfProduct;
+      TotalQuantityUnit = totals.TotalQuantityUnit;
+    }
+  }
+}
+
 public partial class CropPlanting_AddEditNew_SprayWorkOrder_Product_Dialog : Form
 {
   #region Private Members ...................................................................................
