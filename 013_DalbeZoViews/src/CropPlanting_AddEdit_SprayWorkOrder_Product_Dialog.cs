@@ -279,6 +279,7 @@ namespace DalbeZo.Views
 
                 Crow.FieldWorkOrderID = _FieldWorkOrderID;
                 Crow.HerbicideName = textBoxProduct.Text;
+                Crow.HerbicideID = _HerbicideID;
 
                 Herbicide Hb = new Herbicide(_App.NavigationState.dbinfo, _HerbicideID);
 
@@ -330,6 +331,7 @@ namespace DalbeZo.Views
                 FieldWorkOrderProduct Crow = new FieldWorkOrderProduct(_App.NavigationState.dbinfo, _FieldWorkOrderProductID);
                 Crow.FieldWorkOrderID = _FieldWorkOrderID;
                 Crow.HerbicideName = textBoxProduct.Text;
+                Crow.HerbicideID = _HerbicideID;
 
                 // Same rule as on add: a product name typed by hand drops the link to the
                 // herbicide picked earlier.

@@ -41,7 +41,7 @@ public class CropPlanting_AddFieldOperationFieldWorkMenu_View : CropPlanting_Use
     /// Reads the work order from navigation state, so _App must be set first; SetAPP does that
     /// before calling RefreshData.
     /// </summary>
-    public override void Refresh()
+    public override void RefreshData()
     {
         DBInfo aDBInfo = _App.NavigationState.dbinfo;
         Guid aFieldWorkOrderID = _App.NavigationState.FieldWorkOrderID;

@@ -39,7 +39,7 @@ namespace DalbeZo.Views
         //!  Set Application
         public override void SetAPP(CropRecordsApp App)
         {
-            // _App must be set before RefreshData runs, since every handler and Refresh read
+            // _App must be set before RefreshData runs, since every handler and RefreshData read
             // navigation state through it.
             _App = App;
             RefreshData();
@@ -50,7 +50,7 @@ namespace DalbeZo.Views
             InitializeComponent();
         }
 
-        public override void Refresh()
+        public override void RefreshData()
         {
             // Reads _App, so this must not run before SetAPP has assigned it.
             DBInfo di = _App.NavigationState.dbinfo;
@@ -59,7 +59,7 @@ namespace DalbeZo.Views
             FieldWorkOrder fw = new FieldWorkOrder(di, fieldWorkOrderID);
 
             // The count is read fresh from a newly built FieldWorkOrder each time, so the buttons
-            // follow the operations stored when Refresh runs.
+            // follow the operations stored when RefreshData runs.
             int operationCnt = FieldWorkOrder_Manager.FieldOperations(fw).Count;
             // Exactly one of the two completion buttons is enabled: with no field operations
             // recorded (count 0) only "As Recommended" is available, and with one or more only

@@ -13,6 +13,7 @@ using DalbeZo.Views.Reports.VariableRateMapReportWPF;
 using DalbeZo.Views.SoilTests.SoilTestMenu;
 using DalbeZo.Views.VariableRate.FieldVRDefaults;
 using DalbeZo.Views.YieldPotentialProgram;
+using DalbeZo.Views.VRZones;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
@@ -1051,7 +1052,7 @@ namespace DalbeZo.Views
 
 			FieldVRDefaultsView_ViewModel viewModel = App.NavigationState.ClientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<FieldVRDefaultsView_ViewModel>();
 
-			viewModel.SetField(App.NavigationState.Farm, App.NavigationState.Field);
+			viewModel.SetField(App.NavigationState.Farm, App.NavigationState.Field, false);
 			viewModel.ShowTabCloseButton = false;
 			App.DisplayWPFTabbedWindow(showDialog: true, "Field VR Defaults", ResizeMode.CanResizeWithGrip, viewModel, 800, 600, null, null);
 		}
@@ -1516,8 +1517,8 @@ namespace DalbeZo.Views
 				return;
 			}
 
-			VRZoneObservationsViewModel viewModel = App.NavigationState.ClientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<VRZoneObservationsViewModel>();
-			viewModel.SetField(App, App.NavigationState.Farm, App.NavigationState.Field, App.NavigationState.CropPlantingID, App.NavigationState.FarmContactID);
+			VRZone_MainView_ViewModel viewModel = new VRZone_MainView_ViewModel(App.NavigationState.ClientDeviceUser);
+			viewModel.SetApp(App, App.NavigationState.Farm, App.NavigationState.Field, new CropPlanting(App.NavigationState.dbinfo, App.NavigationState.CropPlantingID));
 			viewModel.ShowTabCloseButton = false;
 
 			int width = (int)Math.Floor(this.App.MainForm.Width * 0.75);
