@@ -1,4 +1,5 @@
 using Wpf.Ui.Appearance;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.CropsWPF.CropPlantingControl;
 

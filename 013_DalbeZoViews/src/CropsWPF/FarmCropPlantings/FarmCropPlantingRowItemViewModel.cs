@@ -5,6 +5,7 @@ using DalbeZo.Views.CropsWPF.FarmCropPlantings;
 using System;
 using System.Linq;
 using System.Globalization;
+using RenraTec.Colors;
 
 namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
 {

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using DalbeZo.Views.CropsWPF.CropPlantingControl;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
 {

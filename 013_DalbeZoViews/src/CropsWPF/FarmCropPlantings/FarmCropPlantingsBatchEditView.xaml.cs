@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using Wpf.Ui.Appearance;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
 {

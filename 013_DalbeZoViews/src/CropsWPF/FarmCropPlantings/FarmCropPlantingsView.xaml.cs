@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Wpf.Ui.Appearance;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
 {
