@@ -1,7 +1,6 @@
 using CropRecordsPCL;
 using CropRecordsClientDB;
 using CropRecordsPCL.ServerConnection;
-using Ogr.Net;
 using System.Timers;
 using CropRecordsWPF;
 using System.Windows;

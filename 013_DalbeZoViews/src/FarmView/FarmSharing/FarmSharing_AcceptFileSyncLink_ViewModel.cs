@@ -1,19 +1,5 @@
 using CropRecordsClientDB;
 using GongSolutions.Wpf.DragDrop;
-using MapsUI;
-using Mapsui.Fetcher;
-using Mapsui.Geometries;
-using Mapsui.Layers;
-using Mapsui.Nts.Extensions;
-using Mapsui.Nts.Providers;
-using Mapsui.Nts.Widgets;
-using Mapsui.Providers;
-using Mapsui.Rendering.Skia.SkiaStyles;
-using Mapsui.Styles;
-using Mapsui.Tiling;
-using Mapsui.UI.Wpf;
-using Mapsui.Utilities;
-using Ogr.Net;
 using CropRecordsWPF;
 using SkiaSharp;
 using System;
@@ -28,8 +14,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL.Sync;
-using static CropRecordsClientDB.CropRecordsClientDBDM;
-
 namespace DalbeZo.Views.FarmView.FarmSharing
 {
     /// <summary>

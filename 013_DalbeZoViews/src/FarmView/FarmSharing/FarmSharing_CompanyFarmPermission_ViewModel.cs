@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using GongSolutions.Wpf.DragDrop;
 using CropRecordsPCL;
 using CropRecordsPCL.Sync;
-using Ogr.Net;
 using CropRecordsWPF;
 using System;
 using System.Timers;

@@ -5,7 +5,6 @@ using CropRecordsPCL.ServerConnection;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
-using Ogr.Net;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -16,7 +15,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using CropRecordsWPF;
 using NetTopologySuite.Geometries;
-using static CropRecordsClientDB.CropRecordsClientDBDM;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace DalbeZo.Views.FarmView.FarmUsers

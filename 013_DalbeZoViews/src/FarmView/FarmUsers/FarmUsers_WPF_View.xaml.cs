@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using Ogr.Net;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;

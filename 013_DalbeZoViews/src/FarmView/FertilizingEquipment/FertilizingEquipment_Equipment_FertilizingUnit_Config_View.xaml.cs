@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using OSGeo.OGR;
 using Image = System.Windows.Controls.Image;
 using Application = System.Windows.Application;
 

@@ -10,11 +10,8 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
     using global::CropRecordsClientDB;
     using global::CropRecordsWPF;
     using global::CropRecordsClientDB.Models;
-    using global::CropRecordsClientDB.CropsAndVarieties;
-    using global::CropRecordsClientDB.Models.SRDIEquipmentLib;
     using System.Windows;
     using static Newtonsoft.Json.Linq.JObject;
-    using static OSGeo.OGR.FeatureFields;
     using System.ComponentModel;
 
     /// <summary>
