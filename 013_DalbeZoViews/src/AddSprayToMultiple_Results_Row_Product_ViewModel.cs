@@ -165,14 +165,14 @@ namespace DalbeZo.Views
 
             // Launch the generic WPF window
             App.DisplayWPFWindow(
-                parent: null,
-                arg_isModal: false,
-                Title: "Rate Calculator",
+                tabbedView: null,
+                showDialog: false,
+                title: "Rate Calculator",
                 resizeMode: System.Windows.ResizeMode.CanResizeWithGrip,
-                view: new RecommandedHerbicidesTotalCalculator(),
+                content: new RecommandedHerbicidesTotalCalculator(),
                 viewModel: recommendedHerbicidesTotalCalcViewModel,
-                windowWidth: App.MainForm.Width - 400,
-                windowHeight: App.MainForm.Height - 190
+                width: App.MainForm.Width - 400,
+                height: App.MainForm.Height - 190
                 );
         }
     }

@@ -8,12 +8,8 @@ using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsWPF;
 using System.Windows.Input;
 using System.Windows.Controls;
-using static CropRecordsClientDB.CropPlantingSpray_Manager;
-using static CropRecordsClientDB.FieldOperations_Manager;
 using static CropRecordsClientDB.FieldWorkOrder_Manager;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement;
-using static CropRecordsClientDB.Field_Manager;
-using Microsoft.WindowsAPICodePack.Shell.Interop;
 using System.Data.SqlTypes;
 
 namespace DalbeZo.Views

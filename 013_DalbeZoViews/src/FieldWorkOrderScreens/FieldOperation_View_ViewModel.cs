@@ -540,7 +540,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
 
 			#region Get Any Notes For This Field Operation
 
-			Note[] notes = FieldOperation_Manager.NotesList(FieldOperation);
+			List<Note> notes = FieldOperation_Manager.NotesList(FieldOperation);
 			foreach (Note note in notes)
 			{
 				FieldWorkOrder_Note_ViewModel fwons = _serviceProvider.GetRequiredService<FieldWorkOrder_Note_ViewModel>();
@@ -563,7 +563,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         {
             ViewModelBase_Manager.ClearBindingList(FieldOperationSeedRates);
 
-            FieldOperationSeedRate[] fieldOperationSeedRates = FieldOperation_Manager.FieldOperationSeedRates(FieldOperation);
+            List<FieldOperationSeedRate> fieldOperationSeedRates = FieldOperation_Manager.FieldOperationSeedRates(FieldOperation);
             foreach (FieldOperationSeedRate fieldOperationSeedRate in fieldOperationSeedRates)
             {
                 FieldOperationSeedRate_View_ViewModel fosrvm = new FieldOperationSeedRate_View_ViewModel();
@@ -576,7 +576,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
 		{
 			ViewModelBase_Manager.ClearBindingList(FieldOperationProducts);
 			
-			FieldOperationProduct[] fieldOperationProducts = FieldOperation_Manager.FieldOperationProducts(FieldOperation);
+			List<FieldOperationProduct> fieldOperationProducts = FieldOperation_Manager.FieldOperationProducts(FieldOperation);
 			foreach (FieldOperationProduct fieldOperationProduct in fieldOperationProducts)
 			{
 				FieldOperationProduct_View_ViewModel fopvm = new FieldOperationProduct_View_ViewModel();
@@ -589,7 +589,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
 		{
 			ViewModelBase_Manager.ClearBindingList(FieldOperationFertilizers);
 
-			FieldOperationFertilizer[] fieldOperationFertilizers = FieldOperation_Manager.FieldOperationFertilizers(FieldOperation);
+			List<FieldOperationFertilizer> fieldOperationFertilizers = FieldOperation_Manager.FieldOperationFertilizers(FieldOperation);
 			foreach (FieldOperationFertilizer fieldOperationFertilizer in fieldOperationFertilizers)
 			{
                 FieldOperationFertilizer_View_ViewModel fofvm = new FieldOperationFertilizer_View_ViewModel();
@@ -602,7 +602,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
 		{
 			ViewModelBase_Manager.ClearBindingList(FieldOperationBlends);
 
-			FieldOperationBlend[] fieldOperationBlends = FieldOperation_Manager.FieldOperationBlends(FieldOperation);
+			List<FieldOperationBlend> fieldOperationBlends = FieldOperation_Manager.FieldOperationBlends(FieldOperation);
 			foreach (FieldOperationBlend fieldOperationBlend in fieldOperationBlends)
 			{ 
 				FieldOperationBlend_View_ViewModel fobvm = new FieldOperationBlend_View_ViewModel();

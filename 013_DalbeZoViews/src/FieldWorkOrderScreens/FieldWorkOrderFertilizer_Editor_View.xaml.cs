@@ -1,6 +1,5 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
-using NLog.Fluent;
 using ReactiveUI;
 using System;
 using System.ComponentModel;

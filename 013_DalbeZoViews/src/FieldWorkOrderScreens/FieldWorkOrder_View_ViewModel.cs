@@ -194,7 +194,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                 RaisePropertyChanged("WindowType");
 
                 // Save the window type
-                FieldWorkOrderWindowType fieldWorkOrderWindowType = FieldWorkOrderWindowType.Final;
+                FieldWorkOrderWindowType fieldWorkOrderWindowType = FieldWorkOrderWindowType.Unknown;
                 switch (windowType)
                 {
                     case "Date Range":
@@ -243,9 +243,9 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
 
             switch (fieldWorkOrder.FieldWorkOrderWindowType)
             {
-                // Final has no label of its own and is shown as "Date Range", so both dates become
+                // Unknown has no label of its own and is shown as "Date Range", so both dates become
                 // visible.
-                case FieldWorkOrderWindowType.Final:
+                case FieldWorkOrderWindowType.Unknown:
                     windowType = "Date Range";
                     break;
                 case FieldWorkOrderWindowType.Ready:

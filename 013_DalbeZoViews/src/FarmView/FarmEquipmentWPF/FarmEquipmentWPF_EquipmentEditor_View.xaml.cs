@@ -6,7 +6,6 @@ using OxyPlot.Annotations;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 using Xceed.Wpf.Toolkit;
-using static DalbeZo.Views.Controls.DesktopControlsPrinting.HelperClasses.PrintHelper;
 
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF;
 

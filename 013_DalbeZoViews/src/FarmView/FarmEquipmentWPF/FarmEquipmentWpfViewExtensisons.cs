@@ -10,6 +10,16 @@ using Microsoft.Extensions.DependencyInjection;
 namespace DalbeZo.Views.FarmView.FarmEquipmentWPF;
 
 /// <summary>
+/// The kind of work a piece of equipment does, as the equipment editor groups it.
+/// </summary>
+public enum FarmEquipmentCatergory
+{
+    Seeder,
+    Fertlizer,
+    Other
+}
+
+/// <summary>
 /// Maps an equipment type text to a category, ignoring case.
 /// </summary>
 public static class FarmEquipmentWpfViewExtensisons

@@ -94,7 +94,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
         }
         private void GetPoints()
         {
-            ClearBindingList<FarmPoints_Row_View_ViewModel>(Points);
+            ViewModelBase_Manager.ClearBindingList<FarmPoints_Row_View_ViewModel>(Points);
 
             List<TaggedPoint> pts = Farm_Manager.TaggedPoints(farm);
             foreach (TaggedPoint point in pts)
@@ -223,12 +223,12 @@ namespace DalbeZo.Views.FarmView.FarmPoints
                 // editing.
                 if (args.SourceScreen != SourceScreen)
                 {
-                    RefreshMatchingItems<FarmPoints_Row_View_ViewModel>(Points, args.TaggedPointID);
+                    ViewModelBase_Manager.RefreshMatchingItems<FarmPoints_Row_View_ViewModel>(Points, args.TaggedPointID);
                 }
             }
             else if (args.EventTypeVerb == CREventTypeVerb.Destroy)
             {
-                RemoveMatchingItems<FarmPoints_Row_View_ViewModel>(Points, args.TaggedPointID);
+                ViewModelBase_Manager.RemoveMatchingItems<FarmPoints_Row_View_ViewModel>(Points, args.TaggedPointID);
             }
         }
 
@@ -238,7 +238,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
         public override void Dispose()
         {
             // Existing rows are cleared before the base dispose runs.
-            ClearBindingList<FarmPoints_Row_View_ViewModel>(Points);
+            ViewModelBase_Manager.ClearBindingList<FarmPoints_Row_View_ViewModel>(Points);
 
             base.Dispose();
         }

@@ -73,7 +73,7 @@ public class FertilizingEquipment_Equipment_FertilizingUnit_ViewModel : ViewMode
         MeterbrandItemListsByManufacture = new BindingList<string>();
         ApplicatortypeItemLists = new BindingList<string>();
 
-        OperationItemsSource = FertilizerEquipmentOperations.All;
+        OperationItemsSource = SwatConstants.VariableRatePrescriptions.FertilizerEquipmentOperations.All;
 
         FertilizingUnitTemplateLists = new BindingList<FertilizerEquipmentLoadFertilizerUnitTemplateData>();
 

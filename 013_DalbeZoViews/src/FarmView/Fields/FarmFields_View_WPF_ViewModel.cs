@@ -440,9 +440,9 @@ namespace DalbeZo.Views.FarmView.Fields
                     if ((TimeOfEditFieldPress - lastTimeEditFieldPressed).TotalMilliseconds > 1000)
                     {//fix for bug issue with datagrid three pixel border, and image rendering on top of grid, so you need to click 3-4 pixels away from the image to get the edit to work
                         lastTimeEditFieldPressed = TimeOfEditFieldPress;
-                        Field field = farmFields_View_WPF_Field_ViewModel.FarmFieldSettingDesktop.Field;
+                        Field @field = farmFields_View_WPF_Field_ViewModel.FarmFieldSettingDesktop.Field;
                         Farm_Desktop farm = farmFields_View_WPF_Field_ViewModel.FarmFieldSettingDesktop.Farm;
-                        await App.DisplayEditFieldScreen(TabbedView, _clientDeviceUser, field, farm);
+                        await App.DisplayEditFieldScreen(TabbedView, _clientDeviceUser, @field, farm);
                     }
                 });
             }
@@ -523,7 +523,7 @@ namespace DalbeZo.Views.FarmView.Fields
                         var viewmodel = _serviceProvider.GetRequiredService<FarmFieldsMapView_ViewModel>();
                         viewmodel.SetApp(this.App, this.App.NavigationState.Farm);
                         viewmodel.ShowTabCloseButton = false;
-                        App.DisplayWPFTabbedWindow(sizeToContentWithoutRestrictions: true, "Farm Fields" , ResizeMode.CanResizeWithGrip, viewmodel, horizontal_size, vertical_size);
+                        App.DisplayWPFTabbedWindow(showDialog: true, "Farm Fields" , ResizeMode.CanResizeWithGrip, viewmodel, horizontal_size, vertical_size);
                     }
                     else
                     {

@@ -3,7 +3,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
 using CropRecordsWPF;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -3,7 +3,6 @@ using CropRecordsWPF;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using static CropRecordsClientDB.AirCartTankConfiguration_Manager;
 using static CropRecordsClientDB.Blend_Manager;
 using static CropRecordsClientDB.Common;
 

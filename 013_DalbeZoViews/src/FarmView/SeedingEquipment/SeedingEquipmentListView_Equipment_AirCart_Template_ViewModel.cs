@@ -1,8 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsWPF;
 using static CropRecordsClientDB.AirCartTemplate_Manager;
-using static CropRecordsClientDB.CropRecord_Manager;
-
 namespace DalbeZo.Views.FarmView.SeedingEquipment
 {
     /// <summary>

@@ -88,7 +88,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
         public void LoadData()
         {
             SeedingEquipmentItemlists.Clear();
-            DbInformation dbinfo = App.NavigationState.dbinfo;
+            DBInfo dbinfo = App.NavigationState.dbinfo;
             var airseeders = CropRecordsClientDB.Farm_Manager.AirSeeders(farm1);
             foreach (var airseeder in airseeders)
             {
@@ -123,7 +123,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
         /// </summary>
         private void SaveChanges()
         {
-            DbInformation dbinfo = App.NavigationState.dbinfo;
+            DBInfo dbinfo = App.NavigationState.dbinfo;
             foreach (var seedingEquipmentListViewEquipmentViewModel in SeedingEquipmentItemlists)
             {
                 seedingEquipmentListViewEquipmentViewModel.SaveChanges();

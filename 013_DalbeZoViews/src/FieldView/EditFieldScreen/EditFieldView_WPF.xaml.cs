@@ -223,7 +223,7 @@ namespace DalbeZo.Views.FieldView.EditFieldScreen
                     if (File.Exists(dbffile))
                     {
                         byte[] dbfbytes = File.ReadAllBytes(dbffile);
-                        _ = shp.SetDBF(ref dbfbytes);
+                        shp.SetDBF(ref dbfbytes);
                     }
 
                     // The .PELDANEX_VAF text sidecar follows the same naming rule and is also optional.
@@ -231,7 +231,7 @@ namespace DalbeZo.Views.FieldView.EditFieldScreen
                     if (File.Exists(vafFile))
                     {
                         string vaffile = File.ReadAllText(vafFile);
-                        _ = shp.SetGKVAF(vaffile);
+                        shp.SetGKVAF(vaffile);
                     }
 
                     // Going through the property setter stores the WKT and saves the region when

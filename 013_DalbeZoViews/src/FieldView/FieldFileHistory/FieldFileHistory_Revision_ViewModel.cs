@@ -135,7 +135,7 @@ namespace DalbeZo.Views.FieldView.FieldFileHistory
             Operation = fileSyncTopicHistory.Operation;
             Sha1CheckSum = fileSyncTopicHistory.SHA1Checksum;
             // The byte count is turned into readable size text by a helper extension method.
-            FileSize = fileSyncTopicHistory.FileSize.BytesToFileSizeString();
+            FileSize = CropRecordsPCL.Helper.BytesHelper.BytesToFileSizeString(fileSyncTopicHistory.FileSize);
         }
 
         public override void Dispose()

@@ -625,9 +625,9 @@ namespace DalbeZo.Views.FieldView.FieldMaps
 
                             var fieldsPlanted = Farm_Manager.FieldsPlanted(_farm, cropYear, true);
 
-                            foreach (var field in fieldsPlanted)
+                            foreach (var @field in fieldsPlanted)
                             {
-                                var fMap = FieldManager.GetMostRecentFieldMap(field);
+                                var fMap = FieldManager.GetMostRecentFieldMap(@field);
                                 if (fMap != null)
                                 {
                                     if (fMap.ExistsInDatabase)
@@ -656,7 +656,7 @@ namespace DalbeZo.Views.FieldView.FieldMaps
                                         // An unsaved, empty FieldMap stands in for the missing
                                         // map, so the field still shows up in the report.
                                         fMap = new FieldMap(_farm.DBInfo);
-                                        fMap.FieldID = field.FieldID;
+                                        fMap.FieldID = @field.FieldID;
                                         fMaps.Add(fMap);
                                     }
                                 }
@@ -697,9 +697,9 @@ namespace DalbeZo.Views.FieldView.FieldMaps
                         {
                             var fieldsPlanted = Farm_Manager.FieldsPlanted(farm, cropYear, true);
 
-                            foreach (var field in fieldsPlanted)
+                            foreach (var @field in fieldsPlanted)
                             {
-                                var fMap = FieldManager.GetMostRecentFieldMap(field);
+                                var fMap = FieldManager.GetMostRecentFieldMap(@field);
                                 if (fMap != null)
                                 {
                                     if (fMap.ExistsInDatabase)
@@ -723,7 +723,7 @@ namespace DalbeZo.Views.FieldView.FieldMaps
                                     if (showFieldsWithNoMap)
                                     {
                                         fMap = new FieldMap(farm.DBInfo);
-                                        fMap.FieldID = field.FieldID;
+                                        fMap.FieldID = @field.FieldID;
                                         fMaps.Add(fMap);
                                     }
                                 }
