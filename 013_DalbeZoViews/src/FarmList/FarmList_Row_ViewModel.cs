@@ -70,11 +70,11 @@ namespace DalbeZo.Views.FarmList
         }
 
         /// <summary>
-        /// Returns the list view type, not this row's view.
+        /// Returns this row's view.
         /// </summary>
         public override Type WPFViewType()
         {
-            return typeof(FarmList_View);
+            return typeof(FarmList_Row_View);
         }
 
         /// <summary>

@@ -8,7 +8,8 @@ namespace DalbeZo.Views.FieldWorkOrderScreens;
 public partial class FieldWorkOrder_View : UserControl
 {
 	/// <summary>
-	/// Carries no logic; the XAML holds one empty named ScrollViewer.
+	/// Carries no logic; the XAML shows the work order or field operation view model it is given
+	/// in a named ScrollViewer.
 	/// </summary>
 	public FieldWorkOrder_View()
 	{
