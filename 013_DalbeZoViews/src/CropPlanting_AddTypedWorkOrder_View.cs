@@ -265,6 +265,7 @@ namespace DalbeZo.Views
             if (comboBoxPriority.Text != "")
             {
                 _WorkOrder.PriorityString = comboBoxPriority.Text;
+                _WorkOrder.FieldWorkOrderPriority.Save();
             }
             SaveOperationType(_WorkOrder, comboBoxOperationType.Text);
         }
