@@ -45,7 +45,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 	#endregion Machine Controller Type
 
 	#region Prescription FileName
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _prescriptionFileNameAlertStatus;
 	public VariableRatePrescriptionValidator.ValidationAlertStatus PrescriptionFileNameAlertStatus
 	{
 		get { return _prescriptionFileNameAlertStatus; }
@@ -78,7 +77,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 	#endregion Prescription FileName
 
 	#region ModNames
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _modNamesAlertStatus;
 	public VariableRatePrescriptionValidator.ValidationAlertStatus ModNamesAlertStatus
 	{
 		get { return _modNamesAlertStatus; }
@@ -101,7 +99,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Variable Rate Prescription Warnings
 
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _vrPrescriptionWarningsAlertStatus;
 
 	public VariableRatePrescriptionValidator.ValidationAlertStatus VRPrescriptionWarningsAlertStatus
 	{
@@ -139,7 +136,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 	#endregion Variable Rate Prescription Warnings
 
 	#region Operation1
-	private bool _operation1ShowWarning;
 	public bool Operation1ShowWarning
 	{
 		get { return _operation1ShowWarning; }
@@ -179,7 +175,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product 1
 
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _product1AlertStatus;
 
 	public VariableRatePrescriptionValidator.ValidationAlertStatus Product1AlertStatus
 	{
@@ -228,7 +223,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 	#endregion Product 1
 
 	#region Operation2
-	private bool _operation2ShowWarning;
 	public bool Operation2ShowWarning
 	{
 		get { return _operation2ShowWarning; }
@@ -266,7 +260,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product 2
 
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _product2AlertStatus;
 
 	public VariableRatePrescriptionValidator.ValidationAlertStatus Product2AlertStatus
 	{
@@ -315,7 +308,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 	#endregion Product 2
 
 	#region Operation3
-	private bool _operation3ShowWarning;
 	public bool Operation3ShowWarning
 	{
 		get { return _operation3ShowWarning; }
@@ -353,7 +345,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product 3
 
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _product3AlertStatus;
 
 	public VariableRatePrescriptionValidator.ValidationAlertStatus Product3AlertStatus
 	{
@@ -402,7 +393,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 	#endregion Product 3
 
 	#region Operation4
-	private bool _operation4ShowWarning;
 	public bool Operation4ShowWarning
 	{
 		get { return _operation4ShowWarning; }
@@ -440,7 +430,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product 4
 
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _product4AlertStatus;
 
 	public VariableRatePrescriptionValidator.ValidationAlertStatus Product4AlertStatus
 	{
@@ -488,7 +477,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 	#endregion Product 4
 
 	#region Operation5
-	private bool _operation5ShowWarning;
 	public bool Operation5ShowWarning
 	{
 		get { return _operation5ShowWarning; }
@@ -526,7 +514,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product 5
 
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _product5AlertStatus;
 
 	public VariableRatePrescriptionValidator.ValidationAlertStatus Product5AlertStatus
 	{
@@ -587,7 +574,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Yield Goal Avg
 
-	private string yieldGoalAvg;
 
 	public string YieldGoalAvg
 	{
@@ -603,7 +589,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product1Avg
 
-	private string product1Avg;
 
 	public string Product1Avg
 	{
@@ -619,7 +604,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product2Avg
 
-	private string product2Avg;
 
 	public string Product2Avg
 	{
@@ -635,7 +619,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product3Avg
 
-	private string product3Avg;
 
 	public string Product3Avg
 	{
@@ -651,7 +634,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product4Avg
 
-	private string product4Avg;
 
 	public string Product4Avg
 	{
@@ -667,7 +649,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Product5Avg
 
-	private string product5Avg;
 
 	public string Product5Avg
 	{
@@ -683,7 +664,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Layer1NPKSAvg
 
-	private string _layer1NPKSAvg;
 
 	public string Layer1NPKSAvg
 	{
@@ -699,7 +679,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Layer2NPKSAvg
 
-	private string _layer2NPKSAvg;
 
 	public string Layer2NPKSAvg
 	{
@@ -715,7 +694,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Layer3NPKSAvg
 
-	private string _layer3NPKSAvg;
 
 	public string Layer3NPKSAvg
 	{
@@ -731,7 +709,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Layer4NPKSAvg
 
-	private string _layer4NPKSAvg;
 
 	public string Layer4NPKSAvg
 	{
@@ -747,7 +724,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Layer5NPKSAvg
 
-	private string _layer5NPKSAvg;
 
 	public string Layer5NPKSAvg
 	{
@@ -763,7 +739,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region TotalNPKSAvg
 
-	private string _totalNPKSAvg;
 
 	public string TotalNPKSAvg
 	{
@@ -778,7 +753,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region TotalNPKS for Year
 
-	private string _totalNPKSYearAvg;
 
 	public string TotalNPKSYearAvg
 	{
@@ -792,7 +766,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#endregion TotalNPKS for Year
 
-	private bool maxPolygonsVisible;
 	public bool MaxPolygonsVisible
 	{
 		get { return maxPolygonsVisible; }
@@ -803,7 +776,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 		}
 	}
 
-	private string maxPolygons;
 	public string MaxPolygons
 	{
 		get { return maxPolygons; }
@@ -819,7 +791,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region ShowNPKS
 
-	private bool showNPKS;
 
 	public bool ShowNPKS
 	{
@@ -835,7 +806,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region IncludeInNPKSTotalForYear
 
-	private bool includeInNPKSTotalForYear;
 
 	public bool IncludeInNPKSTotalForYear
 	{
@@ -851,7 +821,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Search Operation Products
 
-	private string searchText = "";
 
 	public string SearchText
 	{
@@ -963,7 +932,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
     #region EnableNPKSCalculator
 
-	bool enableNPKSCalculator = false;
 	public bool EnableNPKSCalculator
 	{
 		get { return enableNPKSCalculator; }
@@ -1049,7 +1017,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Notes
 
-	private VariableRatePrescriptionValidator.ValidationAlertStatus _notesAlertStatus;
 	public VariableRatePrescriptionValidator.ValidationAlertStatus NotesAlertStatus
 	{
 		get { return _notesAlertStatus; }
@@ -1124,7 +1091,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Map2Name
 
-	private string _map2Name;
 
 	/// <summary>
 	/// The UI is notified before persisting here, unlike the other saved properties, which save
@@ -1392,7 +1358,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region LegendName
 
-	private string legendName;
 	public string LegendName
 	{
 		get { return legendName; }
@@ -1407,7 +1372,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 
 	#region Job Information
 
-	bool onJob = false;
 	public bool OnJob
 	{
 		get { return onJob; }
@@ -1418,7 +1382,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 		}
 	}
 
-	string jobDate = "";
 	public string JobDate
 	{
 		get { return jobDate; }
@@ -1429,7 +1392,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 		}
 	}
 
-	string jobCreatedBy = "";
 	public string JobCreatedBy
 	{
 		get { return jobCreatedBy; }
@@ -1440,7 +1402,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 		}
 	}
 
-	string jobType = "";
 	public string JobType
 	{
 		get { return jobType; }
@@ -1451,7 +1412,6 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
 		}
 	}
 
-	bool cropPlantingDeleted = false;
 	public bool CropPlantingDeleted
 	{
 		get { return cropPlantingDeleted; }

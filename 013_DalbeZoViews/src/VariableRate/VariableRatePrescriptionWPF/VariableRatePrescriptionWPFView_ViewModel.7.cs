@@ -4,8 +4,6 @@ using DalbeZo.Views.Reports.VariableRateMapReportWPF;
 using Microsoft.Extensions.DependencyInjection;
 using CropRecordsClientDB;
 using CropRecordsCore;
-using DocumentFormat.OpenXml.Office.CustomUI;
-using DocumentFormat.OpenXml.Wordprocessing;
 using GongSolutions.Wpf.DragDrop;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;
@@ -13,7 +11,6 @@ using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Nutrients;
 using NLog;
-using NPOI.HSSF.UserModel;
 using ReactiveUI;
 using Sentry;
 using System;
@@ -27,22 +24,12 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media.TextFormatting;
 using System.Xml.XPath;
-using UnitsNet;
-using UnitsNet.Duration;
-using UnitsNet.Tests.Units;
-using Windows.Media.AppRecording;
-using Windows.Security.EnterpriseData;
-using static CropRecordsCore.DBEnumsJalmeDor;
-using static NPOI.HSSF.Util.HSSFColor;
 using static System.Net.Mime.MediaTypeNames;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement.CheckBox;
 using Application = System.Windows.Application;
 using Button = System.Windows.Controls.Button;
 using CheckBox = System.Windows.Controls.CheckBox;
-using DataGrid = CropRecordsWPF.DataGrid;
 using DesignerProperties = System.ComponentModel.DesignerProperties;
 using FileInfo = System.IO.FileInfo;
-using MessageBox = CropRecordsClientDB.MsgBox;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using Path = System.IO.Path;
@@ -58,7 +45,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
         /// view state. When the field's files are not synced it stops early, so every error,
         /// warning and zone-acre value from an earlier run is left as it was.
         /// </summary>
-        private async Task OptimizedValidation()
+        private async Task CheckIfDefaultMapIsValid()
         {
             // With no field topic the path is empty, and that empty path goes to the sync check
             // unchanged.

@@ -16,7 +16,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
-using static DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF.VariableRatePrescriptionValidator.VariableRateFieldSyncHelper;
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF;
 
@@ -503,7 +502,7 @@ public partial class VariableRatePrescriptionWPFView_ViewModel : ViewModelBase, 
                     // Zones are rebuilt before the averages are refreshed, because both averages
                     // are computed from the new zone count.
                     LoadZones();
-                    RefreshAverages();
+                    RefreshAverages(b);
                     RefreshNPKSAverages(b);
                 }
             }
