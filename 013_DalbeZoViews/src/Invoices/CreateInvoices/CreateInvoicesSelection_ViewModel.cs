@@ -11,6 +11,7 @@ using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 using JalmeDor;
 using System.Reactive.Linq;
 using Microsoft.Extensions.DependencyInjection;

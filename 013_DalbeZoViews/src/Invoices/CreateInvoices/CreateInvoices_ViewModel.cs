@@ -13,6 +13,7 @@ using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.ServerConnection.BillingTiers;
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 using Microsoft.Extensions.Logging;
 
 namespace DalbeZo.Views.Invoices.CreateInvoices;
@@ -349,13 +350,13 @@ public class CreateInvoices_ViewModel : ViewModelBase
             // Throws if no farm on the current invoice contains this field row, so the row must
             // belong to the invoice being shown.
             var farm = currentInvoiceViewModel.Farms.First(x => x.Fields.Contains(invoiceField));
-            var additionalChargeRequest = new AdditionalChargeRequest(ChargeRequestType.Field, _isBeldavio,
+            var additionalChargeRequest = new AdditionalChargeRequest(ChargeRequestType.FieldCharge, _isBeldavio,
                 currentInvoiceViewModel.InvoiceID,
                 Company.CompanyID, currentInvoiceViewModel.CompanyID, Company_Manager.Contacts(Company).First().ContactID, farm.FarmID,
                 invoiceField.FieldID);
 
             var chargeDescriptionOptions = ChargeDescriptionOptionsBuilder.Build(currentInvoiceViewModel);
-            _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, ChargeRequestType.Field, additionalChargeRequest, chargeDescriptionOptions);
+            _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, ChargeRequestType.FieldCharge, additionalChargeRequest, chargeDescriptionOptions);
         });
 
     private ICommand _addNewFarmChargeCommand;
@@ -363,9 +364,9 @@ public class CreateInvoices_ViewModel : ViewModelBase
         new RelayCommand<Invoice_FarmRow_ViewModel>(async invoiceFarm =>
         {
             var currentInvoiceViewModel = _invoices.First();
-            var additionalChargeRequest = new AdditionalChargeRequest(ChargeRequestType.Farm, _isBeldavio, currentInvoiceViewModel.InvoiceID,
+            var additionalChargeRequest = new AdditionalChargeRequest(ChargeRequestType.FarmCharge, _isBeldavio, currentInvoiceViewModel.InvoiceID,
                 Company.CompanyID, currentInvoiceViewModel.CompanyID, Company_Manager.Contacts(Company).First().ContactID, invoiceFarm.FarmID);
-            _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, ChargeRequestType.Farm, additionalChargeRequest);
+            _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, ChargeRequestType.FarmCharge, additionalChargeRequest);
         });
 
     private ICommand _newChargeAddedCommand;
@@ -439,7 +440,7 @@ public class CreateInvoices_ViewModel : ViewModelBase
 
             // Fields already on the farm row are compared by id and excluded from the list.
             var selectableFields = fieldsSummaries.FieldSummaries.Where(fieldSummary =>
-                farmViewModel.Fields.All(field => field.FieldID != fieldSummary.FieldId));
+                farmViewModel.Fields.All(@field => @field.FieldID != fieldSummary.FieldId));
 
             var viewModel = new Invoice_AddNewField_ViewModel(fieldSummary =>
             {
@@ -663,9 +664,9 @@ public class CreateInvoices_ViewModel : ViewModelBase
             {
                 farm.IsFarmExpanderExpanded = true;
                 farm.IsFarmChargesExpanderExpanded = true;
-                farm.Fields.ForEach(field =>
+                farm.Fields.ForEach(@field =>
                 {
-                    field.IsFieldExpanderExpanded = true;
+                    @field.IsFieldExpanderExpanded = true;
                 });
             }
         }
@@ -680,9 +681,9 @@ public class CreateInvoices_ViewModel : ViewModelBase
             {
                 farm.IsFarmExpanderExpanded = false;
                 farm.IsFarmChargesExpanderExpanded = false;
-                farm.Fields.ForEach(field =>
+                farm.Fields.ForEach(@field =>
                 {
-                    field.IsFieldExpanderExpanded = false;
+                    @field.IsFieldExpanderExpanded = false;
                 });
             }
         }
@@ -702,9 +703,9 @@ public class CreateInvoices_ViewModel : ViewModelBase
             {
                 charges.Add(charge);
             }
-            foreach (var field in farm.Fields)
+            foreach (var @field in farm.Fields)
             {
-                foreach (var charge in field.ChargePayments)
+                foreach (var charge in @field.ChargePayments)
                 {
                     charges.Add(charge);
                 }

@@ -6,6 +6,8 @@ namespace DalbeZo.Views.Invoices.DataRows;
 public interface IInvoice_Charge_ViewModel
 {
     Guid InvoiceChargePaymentID { get; set; }
+    Guid InvoiceChargeID { get; set; }
+    bool IsSelected { get; set; }
     string ChargeTypeName { get; set; }
     string ChargeTypeIdentifier { get; set; }
     string ChargeScheduleName { get; set; }
@@ -20,4 +22,5 @@ public interface IInvoice_Charge_ViewModel
     double MinimumCharge { get; set; }
     double CalculatedCost { get; set; }
     DateTime PaymentDate { get; set; }
+    void Dispose();
 }

@@ -16,6 +16,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 using Microsoft.Extensions.Logging;
 
 namespace DalbeZo.Views.Invoices.EditInvoice;
@@ -174,13 +175,13 @@ public class EditInvoice_ViewModel : ViewModelBase
     var invoiceFarm = currentInvoice.Farms.First(x => x.Fields.Contains(invoiceField));
     // prep the viewModel request
     var additionalChargeRequest = new AdditionalChargeRequest(
-        CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.Field,
+        CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.FieldCharge,
         IsBeldavioInvoice, currentInvoice.InvoiceID, this.Company.CompanyID, currentInvoice.CompanyID,
         Company_Manager.Contacts(Company).First().ContactID, invoiceFarm.FarmID, invoiceField.FieldID);
 
     var allChargeDescriptions = ChargeDescriptionOptionsBuilder.Build(currentInvoice);
     //initialize window
-    _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.Field,
+    _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.FieldCharge,
         additionalChargeRequest, allChargeDescriptions);
   });
 
@@ -189,11 +190,11 @@ public class EditInvoice_ViewModel : ViewModelBase
     var currentInvoice = _invoice;
     // prep the viewModel request
     var additionalChargeRequest = new AdditionalChargeRequest(
-        CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.Farm,
+        CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.FarmCharge,
         IsBeldavioInvoice, currentInvoice.InvoiceID, this.Company.CompanyID,
         Company_Manager.Contacts(Company).First().ContactID, currentInvoice.CompanyID, invoiceFarm.FarmID);
 
-    _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.Farm, additionalChargeRequest);
+    _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.FarmCharge, additionalChargeRequest);
   });
 
   /// <summary>
@@ -262,7 +263,7 @@ public class EditInvoice_ViewModel : ViewModelBase
     }
 
     var fieldSummaries = fieldsSummariesResult.FieldSummaries.Where(fieldSummary =>
-        farmViewModel.Fields.All(field => field.FieldID != fieldSummary.FieldId));
+        farmViewModel.Fields.All(@field => @field.FieldID != fieldSummary.FieldId));
 
     var viewModel = new Invoice_AddNewField_ViewModel(fieldSummary =>
     {
@@ -364,9 +365,9 @@ public class EditInvoice_ViewModel : ViewModelBase
         {
           farm.IsFarmExpanderExpanded = true;
           farm.IsFarmChargesExpanderExpanded = true;
-          farm.Fields.ForEach(field =>
+          farm.Fields.ForEach(@field =>
           {
-            field.IsFieldExpanderExpanded = true;
+            @field.IsFieldExpanderExpanded = true;
           });
         });
       });
@@ -381,9 +382,9 @@ public class EditInvoice_ViewModel : ViewModelBase
         {
           farm.IsFarmExpanderExpanded = false;
           farm.IsFarmChargesExpanderExpanded = false;
-          farm.Fields.ForEach(field =>
+          farm.Fields.ForEach(@field =>
           {
-            field.IsFieldExpanderExpanded = false;
+            @field.IsFieldExpanderExpanded = false;
           });
         });
       });

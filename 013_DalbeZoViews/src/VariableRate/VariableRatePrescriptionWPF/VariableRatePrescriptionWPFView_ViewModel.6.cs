@@ -15,6 +15,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
     using CropRecordsPCL.SwatMaps;
     using DalbeZo.Views.VariableRate.VariableRatePrescription_SoilTests_WPF;
     using CropRecordsWPF;
+    using CropRecordsWPF.Helper;
     using Microsoft.AspNetCore.Components;
     using Microsoft.Extensions.DependencyInjection;
     using Microsoft.Extensions.Logging;

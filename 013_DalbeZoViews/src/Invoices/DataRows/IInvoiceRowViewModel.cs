@@ -1,0 +1,5 @@
+namespace DalbeZo.Views.Invoices.DataRows;
+
+public interface IInvoiceRowViewModel
+{
+}
