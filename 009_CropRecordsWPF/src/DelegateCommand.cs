@@ -20,6 +20,15 @@ public class DelegateCommand : ICommand
     {
         _action = action;
     }
+
+    /// <summary>
+    /// With a canExecute, CanExecute asks it; a null canExecute always allows.
+    /// </summary>
+    public DelegateCommand(Action action, Func<bool> canExecute)
+    {
+        _action = action;
+        _canExecute = canExecute;
+    }
     #endregion
 
     #region Methods
@@ -49,7 +58,7 @@ public class DelegateCommand : ICommand
 
     public bool CanExecute(object? parameter)
     {
-        return true;
+        return _canExecute?.Invoke() ?? true;
     }
 
     public void RaiseCanExecuteChanged()
@@ -61,5 +70,6 @@ public class DelegateCommand : ICommand
     #region Fields
     private readonly Func<Task>? _func;
     private readonly Action? _action;
+    private readonly Func<bool>? _canExecute;
     #endregion
 }

@@ -6,7 +6,6 @@ using CropRecordsWPF;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Windows.Threading;
-using static CropRecordsPCL.Models.IVariableRatePrescriptionManager;
 
 namespace DalbeZo.Views;
 

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TextBox = System.Windows.Controls.TextBox;
 using CheckBox = System.Windows.Controls.CheckBox;
-using CropRecordsApp = CropRecordsCore.Models.CropRecordsApp;
 
 namespace DalbeZo.Views.BlendSolver
 {

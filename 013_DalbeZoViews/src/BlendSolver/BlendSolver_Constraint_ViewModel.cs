@@ -112,7 +112,7 @@ namespace DalbeZo.Views.BlendSolver
 			ConstraintDescription = string.Empty;
 			if (!string.IsNullOrWhiteSpace(Nutrient))
 			{
-				if (NutrientConstraint.ConstraintType == BlendSolverConstaintType.Min)
+				if (NutrientConstraint.ConstraintType == BlendSolverConstaintType.Percent)
 				{
 					// Nutrient must match a property name on target.Minimum holding a double; any
 					// other name or type throws here.
@@ -132,7 +132,7 @@ namespace DalbeZo.Views.BlendSolver
 		{
 			BlendSolverNutrientConstraint constraint = BlendCalculatorInputParser.ParseConstraintInput(nutrientValue);
 			string errorMsg = string.Empty;
-			if (constraint.ConstraintType == BlendSolverConstaintType.ParseError)
+			if (constraint.ConstraintType == BlendSolverConstaintType.Error)
 			{
 				// Only parse errors are reported; an empty string is returned when the input is
 				// valid.

@@ -12,7 +12,6 @@ using System.Linq;
 using System.Windows.Media;
 using System.Windows.Input;
 using OxyPlot;
-using Xceed.Wpf.Toolkit.Panel;
 
 namespace DalbeZo.Views.BlendSolver
 {
@@ -590,7 +589,7 @@ namespace DalbeZo.Views.BlendSolver
 			{
 				Double relativeTotal = 0.0;
 				foreach (BlendSolver_Constraint_ViewModel constraintRelative in from x in duplicateConstraint
-																				where x.NutrientConstraint.ConstraintType == BlendSolverConstaintType.Relative
+																				where x.NutrientConstraint.ConstraintType == BlendSolverConstaintType.Pounds
 																				select x)
 				{
 					// Relative constraints for the same nutrient are summed as absolute amounts.
@@ -598,7 +597,7 @@ namespace DalbeZo.Views.BlendSolver
 				}
 				Double percentageTotal = 0.0;
 				foreach (BlendSolver_Constraint_ViewModel constraintRelative in from x in duplicateConstraint
-																				where x.NutrientConstraint.ConstraintType == BlendSolverConstaintType.Percentage
+																				where x.NutrientConstraint.ConstraintType == BlendSolverConstaintType.Percent
 																				select x)
 				{
 					// Percentage constraints are taken as a share of the relative total: with

@@ -775,7 +775,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     }
     private void AttachZone1ImageAction()
     {
-        AttachImageAction(VRZoneObserationImageType.Zone1);
+        AttachImageAction(VRZoneObserationImageType.Zone1_2);
     }
 
     // show Zone2 image popup
@@ -805,7 +805,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     }
     private void AttachZone2ImageAction()
     {
-        AttachImageAction(VRZoneObserationImageType.Zone2);
+        AttachImageAction(VRZoneObserationImageType.Zone3_4);
     }
 
     // show Zone3 image popup
@@ -835,7 +835,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     }
     private void AttachZone3ImageAction()
     {
-        AttachImageAction(VRZoneObserationImageType.Zone3);
+        AttachImageAction(VRZoneObserationImageType.Zone5_6);
     }
 
     // show Zone4 image popup
@@ -865,7 +865,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     }
     private void AttachZone4ImageAction()
     {
-        AttachImageAction(VRZoneObserationImageType.Zone4);
+        AttachImageAction(VRZoneObserationImageType.Zone7_8);
     }
 
     // show Zone5 image popup
@@ -895,7 +895,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     }
     private void AttachZone5ImageAction()
     {
-        AttachImageAction(VRZoneObserationImageType.Zone5);
+        AttachImageAction(VRZoneObserationImageType.Zone9_10);
     }
 
     /// <summary>
@@ -937,35 +937,35 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
                         FieldImageIsAttached = true;
                     }
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone1)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone1_2)
                 {
                     if (Zone1ImageIsAttached != true)
                     {
                         Zone1ImageIsAttached = true;
                     }
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone2)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone3_4)
                 {
                     if (Zone2ImageIsAttached != true)
                     {
                         Zone2ImageIsAttached = true;
                     }
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone3)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone5_6)
                 {
                     if (Zone3ImageIsAttached != true)
                     {
                         Zone3ImageIsAttached = true;
                     }
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone4)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone7_8)
                 {
                     if (Zone4ImageIsAttached != true)
                     {
                         Zone4ImageIsAttached = true;
                     }
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone5)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone9_10)
                 {
                     if (Zone5ImageIsAttached != true)
                     {
@@ -981,23 +981,23 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
                 {
                     fileReference = _VRZoneObservation.FieldFileReference;
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone1)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone1_2)
                 {
                     fileReference = _VRZoneObservation.FileReferenceZone1;
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone2)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone3_4)
                 {
                     fileReference = _VRZoneObservation.FileReferenceZone2;
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone3)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone5_6)
                 {
                     fileReference = _VRZoneObservation.FileReferenceZone3;
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone4)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone7_8)
                 {
                     fileReference = _VRZoneObservation.FileReferenceZone4;
                 }
-                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone5)
+                else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone9_10)
                 {
                     fileReference = _VRZoneObservation.FileReferenceZone5;
                 }
@@ -1017,35 +1017,35 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
                                 FieldImagePath = p;
                             }
                         }
-                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone1)
+                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone1_2)
                         {
                             if (this.Zone1ImagePath != p)
                             {
                                 Zone1ImagePath = p;
                             }
                         }
-                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone2)
+                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone3_4)
                         {
                             if (this.Zone2ImagePath != p)
                             {
                                 Zone2ImagePath = p;
                             }
                         }
-                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone3)
+                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone5_6)
                         {
                             if (this.Zone3ImagePath != p)
                             {
                                 Zone3ImagePath = p;
                             }
                         }
-                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone4)
+                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone7_8)
                         {
                             if (this.Zone4ImagePath != p)
                             {
                                 Zone4ImagePath = p;
                             }
                         }
-                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone5)
+                        else if (vrZoneObservationImageType == VRZoneObserationImageType.Zone9_10)
                         {
                             if (this.Zone5ImagePath != p)
                             {
@@ -1084,7 +1084,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         var n = new Note(_VRZoneObservation.DBInfo);
         n.FarmContactID = App.NavigationState.FarmContactID;
-        n.NoteType = NoteType.vrzoneobservation;
+        n.NoteType = NoteType.VRZoneObservationNote;
         n.ParentRowID = _VRZoneObservation.VRZoneObservationID;
         n.Save();
 

@@ -4,6 +4,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges;
 using CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists;
+using InvoicePriceListChargeCostTypes = CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeCostTypes;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;

@@ -343,12 +343,12 @@ namespace DalbeZo.Views.Invoices.CreateInvoices
             // the partner company given in SetApp.
             if (_isBeldavio)
             {
-                var beldavioInvoices = await _companyRepository.BuildAndFetchBeldavioInvoices(includeDetails: true);
+                var beldavioInvoices = await _companyRepository.BuildAndFetchBeldavioInvoices(shouldReturnSummary: false);
                 invoices = _beldavioInvoiceCreator.MakeViewModels(beldavioInvoices, _commandMediator);
             }
             else
             {
-                var partnerInvoices = await _companyRepository.BuildAndFetchPartnerInvoices(_partnerCompany.CompanyID, includeDetails: true);
+                var partnerInvoices = await _companyRepository.BuildAndFetchPartnerInvoices(_partnerCompany.CompanyID, shouldReturnSummary: false);
                 invoices = _partnerInvoiceCreator.MakeViewModels(partnerInvoices, _commandMediator);
             }
 

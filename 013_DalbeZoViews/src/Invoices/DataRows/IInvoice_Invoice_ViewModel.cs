@@ -13,4 +13,5 @@ public interface IInvoice_Invoice_ViewModel
     bool IsPrinting { get; set; }
     bool HasInactiveAdditionalFarmServiceCharges { get; }
     ObservableCollection<Invoice_FarmRow_ViewModel> Farms { get; set; }
+    void Dispose();
 }

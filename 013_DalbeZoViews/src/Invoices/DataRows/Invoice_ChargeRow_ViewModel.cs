@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows.Input;
 using CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists;
+using InvoicePriceListChargeCostTypes = CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeCostTypes;
 
 namespace DalbeZo.Views.Invoices.DataRows;
 

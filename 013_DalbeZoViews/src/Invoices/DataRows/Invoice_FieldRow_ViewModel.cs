@@ -55,7 +55,7 @@ namespace DalbeZo.Views.Invoices.DataRows
                 if (_isFieldExpanderExpanded != value)
                 {
                     _isFieldExpanderExpanded = value;
-                    OnPropertyChanged();
+                    OnPropertyChanged(nameof(IsFieldExpanderExpanded));
                 }
             }
         }

@@ -12,8 +12,6 @@ using CropRecordsWPF;
 using CropRecordsServerDB_Standard.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeTypes;
 using CropRecordsClientDB;
 using DynamicData;
-using GMap.NET;
-using GMap.NET.ObjectModel;
 using Microsoft.Extensions.Logging;
 using System.Collections.ObjectModel;
 

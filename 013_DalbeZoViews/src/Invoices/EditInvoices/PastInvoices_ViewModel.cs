@@ -297,7 +297,7 @@ public class PastInvoices_ViewModel : ViewModelBase
 
         if (IsBeldavio)
         {
-            var invoicesPaginatedResult = await _companyRepository.GetBeldavioInvoicesPaginated(paginatedResult, onlyLogInServerErrors: true);
+            var invoicesPaginatedResult = await _companyRepository.GetBeldavioInvoicesPaginated(paginatedResult);
             result.invoices = _beldavioInvoiceCreator.MakeViewModels(invoicesPaginatedResult.BeldavioInvoices, _commandMediator);
             result.totalCount = invoicesPaginatedResult.TotalCount;
         }
@@ -310,7 +310,7 @@ public class PastInvoices_ViewModel : ViewModelBase
                 Loading = false;
                 return result;
             }
-            var invoicesPaginatedResult = await _companyRepository.GetPartnerInvoicesPaginated(_partnerCompanyId.Value, paginatedResult, onlyLogInServerErrors: true);
+            var invoicesPaginatedResult = await _companyRepository.GetPartnerInvoicesPaginated(_partnerCompanyId.Value, paginatedResult);
 
             result.invoices = _partnerInvoiceCreator.MakeViewModels(invoicesPaginatedResult.PartnerInvoices, _commandMediator);
             result.totalCount = invoicesPaginatedResult.TotalCount;

@@ -1,5 +1,6 @@
 using CropRecordsPCL.Helper;
 using CropRecordsServerDB_Standard.Models.Invoices.InvoicePricing.InvoicePriceLists;
+using InvoicePriceListChargeTypes = CropRecordsServerDB_Standard.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeTypes;
 using DalbeZo.Views.Invoices.DataRows;
 
 namespace DalbeZo.Views.Invoices.HelperFunctions;

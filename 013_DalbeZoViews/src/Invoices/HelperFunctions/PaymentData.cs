@@ -1,4 +1,5 @@
 using CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists;
+using InvoicePriceListChargeCostTypes = CropRecordsPCL.Models.Invoices.InvoicePricing.InvoicePriceLists.InvoicePriceListChargeCostTypes;
 
 namespace DalbeZo.Views.Invoices.HelperFunctions;
 

@@ -249,10 +249,10 @@ public class PriceEditor_ViewModel : ViewModelBase
             var newmode = ProductPriceDateTypeEnum.NoEndDate;
             switch (dateFromMode)
             {
-                case "No Start Date": newmode = ProductPriceDateTypeEnum.NoDate; break;
+                case "No Start Date": newmode = ProductPriceDateTypeEnum.NoStartDate; break;
                 case "Date": newmode = ProductPriceDateTypeEnum.Date; break;
-                case "Fall": newmode = ProductPriceDateTypeEnum.Fall; break;
-                case "Spring": newmode = ProductPriceDateTypeEnum.Spring;break;
+                case "Fall": newmode = ProductPriceDateTypeEnum.FallFertilizer; break;
+                case "Spring": newmode = ProductPriceDateTypeEnum.SpringFertilizer;break;
             }
             if (_productPrice.DateFromSelectionMode != newmode)
             {
@@ -306,8 +306,8 @@ public class PriceEditor_ViewModel : ViewModelBase
             {
                 case "No End Date": newmode = ProductPriceDateTypeEnum.NoEndDate; break;
                 case "Date": newmode = ProductPriceDateTypeEnum.Date; break;
-                case "Fall": newmode = ProductPriceDateTypeEnum.Fall;break;
-                case "Spring": newmode = ProductPriceDateTypeEnum.Spring;break;
+                case "Fall": newmode = ProductPriceDateTypeEnum.FallFertilizer;break;
+                case "Spring": newmode = ProductPriceDateTypeEnum.SpringFertilizer;break;
             }
             if (_productPrice.DateToSelectionMode != newmode)
             {
@@ -461,10 +461,10 @@ public class PriceEditor_ViewModel : ViewModelBase
     {
         switch (productPrice.DateFromSelectionMode)
         {
-            case ProductPriceDateTypeEnum.NoDate: dateFromMode = "No Start Date"; break;
+            case ProductPriceDateTypeEnum.NoStartDate: dateFromMode = "No Start Date"; break;
             case ProductPriceDateTypeEnum.Date: dateFromMode = "Date"; break;
-            case ProductPriceDateTypeEnum.Fall: dateFromMode = "Fall"; break;
-            case ProductPriceDateTypeEnum.Spring: dateFromMode = "Spring"; break;
+            case ProductPriceDateTypeEnum.FallFertilizer: dateFromMode = "Fall"; break;
+            case ProductPriceDateTypeEnum.SpringFertilizer: dateFromMode = "Spring"; break;
         }
         RaisePropertyChanged(nameof(DateFromMode));
 
@@ -481,8 +481,8 @@ public class PriceEditor_ViewModel : ViewModelBase
         {
             case ProductPriceDateTypeEnum.NoEndDate: dateToMode = "No End Date"; break;
             case ProductPriceDateTypeEnum.Date: dateToMode = "Date"; break;
-            case ProductPriceDateTypeEnum.Fall: dateToMode = "Fall"; break;
-            case ProductPriceDateTypeEnum.Spring: dateToMode = "Spring"; break;
+            case ProductPriceDateTypeEnum.FallFertilizer: dateToMode = "Fall"; break;
+            case ProductPriceDateTypeEnum.SpringFertilizer: dateToMode = "Spring"; break;
         }
         RaisePropertyChanged(nameof(DateToMode));
 

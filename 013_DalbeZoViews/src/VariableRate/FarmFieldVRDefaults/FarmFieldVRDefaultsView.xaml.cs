@@ -116,13 +116,13 @@ namespace DalbeZo.Views.VariableRate.FarmFieldVRDefaults
                 landForms = value;
                 // The field is reloaded before comparing, so an unchanged value causes no save.
                 // Nothing is written before SetField has supplied a field.
-                if (field != null)
+                if (this.field != null)
                 {
-                    field.Reload();
-                    if (field.LandForms != landForms)
+                    this.field.Reload();
+                    if (this.field.LandForms != landForms)
                     {
-                        field.LandForms = landForms;
-                        _fieldRepository.Save(field);
+                        this.field.LandForms = landForms;
+                        _fieldRepository.Save(this.field);
                     }
                 }
             }

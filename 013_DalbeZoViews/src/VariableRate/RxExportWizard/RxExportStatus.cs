@@ -5,5 +5,6 @@ public enum RxExportStatus
 {
     Success,
     PartialSuccess,
-    Failed
+    Failed,
+    PolygonLimitWarning
 }

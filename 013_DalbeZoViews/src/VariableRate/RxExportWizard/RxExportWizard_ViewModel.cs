@@ -242,7 +242,7 @@ public class RxExportWizard_ViewModel : ViewModelBase, IDataErrorInfo
                 if (SelectedExportFormat == ExportFormat.Csv || SelectedExportFormat == ExportFormat.Sst || SelectedExportFormat == ExportFormat.Pbf || SelectedExportFormat == ExportFormat.Mipf)
                 {
                     this.InterpolatedOverrideEnabled = true;
-                    // Setting null here still stores InterpolateTheData in the export settings,
+                    // Setting null here still stores Interpolated in the export settings,
                     // through the fallback in the InterpolationOption setter.
                     this.InterpolationOption = null;
                     this._interpolationOptionTouched = false;
@@ -256,18 +256,18 @@ public class RxExportWizard_ViewModel : ViewModelBase, IDataErrorInfo
                         if (SelectedShapefileFormat == ShapefileFormat.MapShot)
                         {
                             this.InterpolatedOverrideEnabled = false;
-                            this.InterpolationOption = InterpolationOptionValue.DoNotInterpolate;
+                            this.InterpolationOption = InterpolationOptionValue.Uninterpolated;
                         }
                         else
                         {
                             this.InterpolatedOverrideEnabled = controllerSettings.AllowInterpolationOverride;
-                            this.InterpolationOption = controllerSettings.Interpolated ? InterpolationOptionValue.InterpolateTheData : InterpolationOptionValue.DoNotInterpolate;
+                            this.InterpolationOption = controllerSettings.Interpolated ? InterpolationOptionValue.Interpolated : InterpolationOptionValue.Uninterpolated;
                         }
                     }
                     else
                     {
                         this.InterpolatedOverrideEnabled = false;
-                        this.InterpolationOption = InterpolationOptionValue.InterpolateTheData; // Default to interpolate when shapefile format is selected
+                        this.InterpolationOption = InterpolationOptionValue.Interpolated; // Default to interpolate when shapefile format is selected
                     }
                     // Assigning the interpolation option above marks it touched. This reset keeps
                     // the programmatic default from counting as a user choice.
@@ -308,20 +308,20 @@ public class RxExportWizard_ViewModel : ViewModelBase, IDataErrorInfo
                 if (this.SelectedShapefileFormat == ShapefileFormat.MapShot)
                 {
                     this.InterpolatedOverrideEnabled = false;
-                    this.InterpolationOption = InterpolationOptionValue.DoNotInterpolate;
+                    this.InterpolationOption = InterpolationOptionValue.Uninterpolated;
                 }
                 else if (this.ControllerOverride != null)
                 {
                     MachineControllerTypeSettings controllerSettings = this.ControllerOverride.GetSettings();
                     this.InterpolatedOverrideEnabled = controllerSettings.AllowInterpolationOverride;
-                    this.InterpolationOption = controllerSettings.Interpolated ? InterpolationOptionValue.InterpolateTheData : InterpolationOptionValue.DoNotInterpolate;
+                    this.InterpolationOption = controllerSettings.Interpolated ? InterpolationOptionValue.Interpolated : InterpolationOptionValue.Uninterpolated;
                 }
                 else
                 {
                     // With no controller, the user may change interpolation. The value resets to
-                    // InterpolateTheData.
+                    // Interpolated.
                     this.InterpolatedOverrideEnabled = true;
-                    this.InterpolationOption = InterpolationOptionValue.InterpolateTheData; // Reset to default when shapefile format changes
+                    this.InterpolationOption = InterpolationOptionValue.Interpolated; // Reset to default when shapefile format changes
                 }
                 RaisePropertyChanged(nameof(this.NextButtonEnabled));
             }
@@ -367,8 +367,8 @@ public class RxExportWizard_ViewModel : ViewModelBase, IDataErrorInfo
             if (SetProperty(ref _interpolationOption, value))
             {
                 this._interpolationOptionTouched = true;
-                // A cleared option is stored in the export settings as InterpolateTheData.
-                this.ExportSettings.InterpolationOption = this.InterpolationOption ?? InterpolationOptionValue.InterpolateTheData;
+                // A cleared option is stored in the export settings as Interpolated.
+                this.ExportSettings.InterpolationOption = this.InterpolationOption ?? InterpolationOptionValue.Interpolated;
                 RaisePropertyChanged(nameof(this.NextButtonEnabled));
             }
         }

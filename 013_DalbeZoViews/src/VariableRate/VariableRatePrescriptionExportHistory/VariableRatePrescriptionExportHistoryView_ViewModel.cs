@@ -38,7 +38,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionExportHistory
             // Cleared before refilling so calling Load again does not duplicate rows.
             ViewModelBase_Manager.ClearBindingList(Histories);
 
-            List<VariableRatePrescriptionExport> variableRatePrescriptionExports = variableRatePrescription.VariableRatePrescriptionExports();
+            List<VariableRatePrescriptionExport> variableRatePrescriptionExports = VariableRatePrescription_Manager.VariableRatePrescriptionExports(variableRatePrescription);
 
             foreach (VariableRatePrescriptionExport item in variableRatePrescriptionExports)
             {

@@ -4,7 +4,6 @@ using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
-using GeoLibrary.Helper;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Newtonsoft.Json;

@@ -321,9 +321,9 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 
             // Yield goals are copied only from V1 default data. Other versions still reload the
             // zones and close the popup.
-            if (yieldDefaultData is VariableRateYieldDefault_Data_V1)
+            if (yieldDefaultData is CropRecordsClientDB.VariableRateYieldDefault_Data_V1)
             {
-                VariableRateYieldDefault_Data_V1 variableRateYieldDefaultData = (VariableRateYieldDefault_Data_V1)yieldDefaultData;
+                CropRecordsClientDB.VariableRateYieldDefault_Data_V1 variableRateYieldDefaultData = (CropRecordsClientDB.VariableRateYieldDefault_Data_V1)yieldDefaultData;
 
                 VariableRatePrescription_Data_V1 prescriptionData = (VariableRatePrescription_Data_V1)prescription.ToData();
 
@@ -336,7 +336,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 
                 // The data is set and saved before the zones reload, so each zone reads the new
                 // goal.
-                prescription.SetPrescriptionData(prescriptionData);
+                VariableRatePrescription_Manager.SetPrescriptionData(prescription, prescriptionData);
                 prescription.Save();
                 
             }
@@ -361,7 +361,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                     prescriptionData.YieldGoals[i] = yieldTargets[i];
             }
 
-            prescription.SetPrescriptionData(prescriptionData);
+            VariableRatePrescription_Manager.SetPrescriptionData(prescription, prescriptionData);
             prescription.Save();
 
             foreach (VariableRatePrescriptionWPFView_Zone_ViewModel vm in Zones)
@@ -408,7 +408,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                 // An empty path is skipped even after the dialog was confirmed.
                 if (filePath != "")
                 {
-                    prescription.SaveCSVFile(filePath);
+                    VariableRatePrescription_Manager.SaveCSVFile(prescription, filePath);
 
                     // The file is read back after writing, so the history keeps exactly the text
                     // that was saved to disk.
@@ -597,7 +597,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                         prescriptiondata.NumberOfZones = companyVRLegend.LegendDataObject.GetNumberOfZones();
                         // The prescription is saved before the zones reload, so LoadZones sees the
                         // new zone count.
-                        prescription.SetPrescriptionData(prescriptiondata);
+                        VariableRatePrescription_Manager.SetPrescriptionData(prescription, prescriptiondata);
                         prescription.Save();
                         VariableRateLegend_Data_V1 legend = VariableRateLegend_Data_V1.Load(prescriptiondata.LegendColors);
 
@@ -627,7 +627,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
             {
                 prescriptiondata.LegendColors = data.ToString();
                 prescriptiondata.NumberOfZones = data.GetNumberOfZones();
-                prescription.SetPrescriptionData(prescriptiondata);
+                VariableRatePrescription_Manager.SetPrescriptionData(prescription, prescriptiondata);
                 prescription.Save();
                 VariableRateLegend_Data_V1 legend = VariableRateLegend_Data_V1.Load(prescriptiondata.LegendColors);
 

@@ -20,7 +20,6 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
     using Microsoft.Extensions.DependencyInjection;
     using Microsoft.Extensions.Logging;
     using Microsoft.WindowsAPICodePack.Dialogs;
-    using Microsoft.WindowsAPICodePack.Taskbar;
     using Microsoft.Win32;
     using Newtonsoft.Json;
     using SkiaSharp;
@@ -198,7 +197,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
             var finalImagePath = Path.Combine(directoryName, $"{fileName}_legend.jpg");
             var grdFile = new GrdFile(filename, true, "COL_TAB");
             grdFile.ColorGroups = new List<SKColor>(ElnoRexMapColors.Standard10ZoneSkColorsPlusWhite());
-            var skBitmap = RasterFileSetLegendCreator.GenerateLegend(grdFile, SKColors.White, GridColorMapTypes.Value, "Rainbow", prescription.PrescriptionType);
+            var skBitmap = RasterFileSetLegendCreator.GenerateLegend(grdFile, SKColors.White, GridColorMapTypes.Rainbow, "Rainbow", prescription.PrescriptionType);
             Bitmap_Helper.SaveSKBitmapAsJPG(ConvertToWhiteBackground(skBitmap), finalImagePath, 100);
             return finalImagePath;
         }
@@ -219,7 +218,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
             if (prescription.PrescriptionType == "VR Fungicide - SWAT CAM")
                 grdFile.ColorGroups = ElnoRexMapColors.Standard10ZoneSkColorsPlusWhite();
             else if (prescription.PrescriptionType == "VR Fungicide - Imagery")
-                grdFile.ColorGroups = SwatMapImageryColors.Standard10ZoneSkColorsPlusWhite();
+                grdFile.ColorGroups = CropRecordsPCL.TalreVans.TalreVanImageryColors.Standard10ZoneSkColorsPlusWhite();
             else
                 grdFile.ColorGroups = SwatMapColors.Standard10ZoneSkColorsPlusWhite();
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Threading;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using JalmeDor.Core.Domain.BlendSolver;
 using JalmeDor.Core.Domain.BlendCalculatorViewModelSupport;
 using CropRecordsWPF;
@@ -837,7 +836,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                 RecalculateNPKS(prescriptionData, variableRatePrescriptions);
 
                 var legendData = VariableRateLegend_Data_V1.Load(prescriptionData.LegendColors);
-                zoneColor = legendData.GetZoneColor(zonenum - 1).WPFColor();
+                zoneColor = CRWPFColors.WPFColor(legendData.GetZoneColor(zonenum - 1));
                 OnPropertyChanged("ZoneColor");
             }
 
@@ -947,7 +946,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
         {
             // Legend zones are 0-based.
             var colorString = legendDataV1.GetZoneColor(zonenum - 1);
-            zoneColor = colorString.WPFColor();
+            zoneColor = CRWPFColors.WPFColor(colorString);
             OnPropertyChanged("ZoneColor");
         }
     }

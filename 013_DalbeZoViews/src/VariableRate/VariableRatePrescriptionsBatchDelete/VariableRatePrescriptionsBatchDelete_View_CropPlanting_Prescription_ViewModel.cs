@@ -20,10 +20,10 @@ public class VariableRatePrescriptionsBatchDelete_View_CropPlanting_Prescription
     /// ID carried in a delete event.
     /// </summary>
     public override Guid ID => VariableRatePrescriptionID;
-    public String FieldName { get { return fieldname; } set { fieldname = value; OnPropertyChanged("FieldName", true); } }
-    public String PrescriptionDate { get { return prescriptionDate; } set { prescriptionDate = value; OnPropertyChanged("PrescriptionDate", true); } }
-    public String PrescriptionFileName { get { return prescriptionFileName; } set { prescriptionFileName = value; OnPropertyChanged("PrescriptionFileName", true); } }
-    public Boolean RowSelected { get { return rowSelected; } set { rowSelected = value; OnPropertyChanged("RowSelected", true); } }
+    public String FieldName { get { return fieldname; } set { fieldname = value; OnPropertyChanged("FieldName"); } }
+    public String PrescriptionDate { get { return prescriptionDate; } set { prescriptionDate = value; OnPropertyChanged("PrescriptionDate"); } }
+    public String PrescriptionFileName { get { return prescriptionFileName; } set { prescriptionFileName = value; OnPropertyChanged("PrescriptionFileName"); } }
+    public Boolean RowSelected { get { return rowSelected; } set { rowSelected = value; OnPropertyChanged("RowSelected"); } }
 
     /// <summary>
     /// Stays Guid.Empty until SetPrescription runs.

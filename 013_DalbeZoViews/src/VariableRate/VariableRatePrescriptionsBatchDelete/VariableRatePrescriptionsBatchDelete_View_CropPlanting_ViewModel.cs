@@ -4,6 +4,7 @@ using CropRecordsApp = DalbeZo.Views.CropRecordsApp;
 using System;
 using Microsoft.Extensions.DependencyInjection;
 using System.Windows;
+using CropRecordsWPF;
 
 namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionsBatchDelete;
 
@@ -12,7 +13,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionsBatchDelete;
 /// </summary>
 public class VariableRatePrescriptionsBatchDelete_View_CropPlanting_ViewModel : ViewModelBase
 {
-    public String FieldName { get { return fieldname; } set { fieldname = value; OnPropertyChanged("FieldName", true); } }
+    public String FieldName { get { return fieldname; } set { fieldname = value; OnPropertyChanged("FieldName"); } }
 
     private String fieldname = "";
 

@@ -16,12 +16,12 @@ public class VariableRatePrescriptionsBatchDelete_View_ViewModel : ViewModelBase
 
     public BindingList<int> CropYears { get; set; } = [];
 
-    public String FarmName { get { return farmName; } set { farmName = value; OnPropertyChanged("FarmName", true); } }
+    public String FarmName { get { return farmName; } set { farmName = value; OnPropertyChanged("FarmName"); } }
     /// <summary>
     /// Setting the year reloads the plantings immediately, before the change notification is
     /// raised.
     /// </summary>
-    public Int32 CropYear { get { return cropYear; } set { cropYear = value; GetCropPlantings(cropYear); OnPropertyChanged("CropYear", true); } }
+    public Int32 CropYear { get { return cropYear; } set { cropYear = value; GetCropPlantings(cropYear); OnPropertyChanged("CropYear"); } }
     public BindingList<VariableRatePrescriptionsBatchDelete_View_CropPlanting_ViewModel> CropPlantings { get; set; } = [];
 
     private CropRecordsClientDB.Farm_Desktop farm;

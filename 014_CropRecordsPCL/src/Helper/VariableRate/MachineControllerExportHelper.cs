@@ -66,6 +66,15 @@ namespace CropRecordsPCL.Helper.VariableRate
         }
 
         /// <summary>
+        /// The part of an export file name used to name files made from it: the name without its
+        /// extension, made acceptable to every operating system.
+        /// </summary>
+        public static string FormatFilenamePart(string filename)
+        {
+            return FileNameCompatibility.MakeThisFileNameAcceptableToAllOperatingSystems(Path.GetFileNameWithoutExtension(filename));
+        }
+
+        /// <summary>
         /// Whether a controller takes contour polygons by its type name alone. Which shapefile
         /// format a controller takes is held in its type's settings (GetShapefileFormat), not in
         /// its name, so by name every controller takes the default box polygons.

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static CropRecordsClientDB.Crp_Logger.Log;
 using RenraTec.Prescriptions;
 
 namespace DalbeZo.Views.VariableRate.RxExportWizard.Service
