@@ -90,7 +90,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
             // Assigned to the backing field rather than the property, so no change notification
             // fires for IsValidPrescription or IsInvalidPrescription at this point. That only
             // holds up if binding happens after this call.
-            _isValidPrescription = vrCalculation.ValidationState == CropRecordsClientDB.Models.VariableRate.VR_Calculation_ValidationState.valid;
+            _isValidPrescription = vrCalculation.ValidationState == CropRecordsClientDB.Models.VariableRate.VR_Calculation_ValidationState.Validated;
 
             foreach (var calculationError in vrCalculation.vr_Calculation_Errors)
             {                

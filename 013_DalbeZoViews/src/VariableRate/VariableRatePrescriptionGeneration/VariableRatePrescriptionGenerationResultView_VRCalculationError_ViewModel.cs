@@ -139,7 +139,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
                     if (vrCalculation.CropPlanting is not null)
                     {
                         var field = vrCalculation.CropPlanting.Field;
-                        _fieldVRDefaultsViewTabNavigator.DisplayFieldVRDefaultsView(TabbedView, farm, field);
+                        _fieldVRDefaultsViewTabNavigator.DisplayFieldVRDefaultsView(TabbedView, farm, field, false);
                     }
                 }
                 else if (_vr_Calculation_Error.TargetConfigScreen == "Landforms")

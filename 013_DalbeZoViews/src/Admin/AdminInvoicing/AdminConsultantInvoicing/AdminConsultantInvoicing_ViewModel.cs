@@ -11,6 +11,7 @@ using System.Windows.Input;
 using DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing;
 using DalbeZo.Views.Invoices;
 using DalbeZo.Views.Invoices.CreateInvoices;
+using DalbeZo.Views.Invoices.InvoiceCompanySettings;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
@@ -918,7 +919,7 @@ namespace DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing
             // The request uses the _startDate and _endDate values as they stand at this moment.
             // Changes made to the selection while the request is in flight are not reflected in
             // the rows that come back.
-            var farms = await GetLivingReportFarms(_serverConnection, _companyID, _startDate, _endDate);
+            var farms = await GetLivingReportFarmsRequest.GetLivingReportFarms(_serverConnection, _companyID, _startDate, _endDate);
             foreach (var farm in farms.Farms)
             {
                 var row = new AdminConsultantInvoicing_FarmRow();

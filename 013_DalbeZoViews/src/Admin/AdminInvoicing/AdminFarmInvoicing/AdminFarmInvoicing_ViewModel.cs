@@ -1,4 +1,5 @@
 using DalbeZo.Helper;
+using DalbeZo.Views.Invoices.InvoiceCompanySettings;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
@@ -905,7 +906,7 @@ Guid farmID,
         {
             foreach (var field in _fields)
             {
-                field.Filter(_searchText, _selectedFieldOwner, hideEmptyFields: _hideEmptyFields);
+                field.Filter(_searchText, _selectedFieldOwner, hideEmpty: _hideEmptyFields);
             }
             UpdateFilters(filterToIgnore);
             RebuildVisibleFields();

@@ -16,7 +16,7 @@ namespace DalbeZo.Views.Admin.AdminInvoicing.AdminInvoicingOverview
     [SRDITransient]
     public class AdminInvoicingOverview_CompanyRow : ViewModelBase
     {
-        private readonly AdminConsultantInvoicing_TabNavigator _adminConsultantInvoicingTabNavigator;
+        private readonly AdminConsultantInvoicing.AdminConsultantInvoicing_TabNavigator _adminConsultantInvoicingTabNavigator;
         private ClientDeviceUser _clientDeviceUser;
 
 
@@ -191,7 +191,7 @@ namespace DalbeZo.Views.Admin.AdminInvoicing.AdminInvoicingOverview
         }
 
 
-        public AdminInvoicingOverview_CompanyRow(AdminConsultantInvoicing_TabNavigator adminConsultantInvoicingTabNavigator)
+        public AdminInvoicingOverview_CompanyRow(AdminConsultantInvoicing.AdminConsultantInvoicing_TabNavigator adminConsultantInvoicingTabNavigator)
         {
             _adminConsultantInvoicingTabNavigator = adminConsultantInvoicingTabNavigator;
         }

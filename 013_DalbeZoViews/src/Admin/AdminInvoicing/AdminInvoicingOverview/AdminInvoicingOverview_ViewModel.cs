@@ -18,6 +18,7 @@ using Microsoft.Win32;
 
 using System.IO;
 using RenraTec.CSV;
+using Periods = CropRecordsPCL.SwatConstants.Periods;
 
 namespace DalbeZo.Views.Admin.AdminInvoicing.AdminInvoicingOverview;
 
@@ -391,7 +392,7 @@ public class AdminInvoicingOverview_ViewModel : ViewModelBase
     private ICommand _showPastInvoicesCommand;
     public ICommand ShowPastInvoicesCommand => _showPastInvoicesCommand ??= new DelegateCommand(() =>
     {
-        _pastInvoicesTabNavigator.DisplayPastInvoices(TabbedView);
+        _pastInvoicesTabNavigator.DisplayPastInvoices(TabbedView, true);
     });
     #endregion
 

@@ -1,4 +1,4 @@
-using DalbeZo.Views.UserView.AdminFarmInvoicing;
+using DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing;
 using System.Threading.Tasks;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep
