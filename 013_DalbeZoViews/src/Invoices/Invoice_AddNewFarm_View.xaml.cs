@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using CropRecordsClientDB;
-using Microsoft.WindowsAPICodePack.Shell;
 using CropRecordsPCL;
 
 namespace DalbeZo.Views.Invoices

@@ -6,7 +6,6 @@ using ReactiveUI;
 
 using System;
 
-using static CropRecordsCore.Utilities;
 
 namespace DalbeZo.Views.Invoicing
 {

@@ -5,7 +5,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Models.Invoicing.CompanyInvoice;
 using CropRecordsWPF;
 using CropRecordsClientDB.Models;
-using Microsoft.WindowsAPICodePack.Shell;
 using CropRecordsPCL.Models;
 using DalbeZo.Views.Invoices;
 

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using DalbeZo.Views.Invoices.HelperFunctions;
+using DalbeZo.Views.Invoices.DataRowViews;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
@@ -124,6 +125,20 @@ public sealed class Invoice_InvoiceRow_ViewModel : ViewModelBase, IInvoice_Invoi
             if (value == _isPrinting) return;
             _isPrinting = value;
             RaisePropertyChanged(nameof(IsPrinting));
+        }
+    }
+
+    /// <summary>
+    /// Set when the invoice is viewed: the row then shows as its full user control.
+    /// </summary>
+    private bool _isUsercontrol;
+    public bool IsUsercontrol
+    {
+        get => _isUsercontrol;
+        set
+        {
+            _isUsercontrol = value;
+            RaisePropertyChanged(nameof(IsUsercontrol));
         }
     }
 

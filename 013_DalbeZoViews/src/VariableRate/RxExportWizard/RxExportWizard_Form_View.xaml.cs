@@ -1,3 +1,4 @@
+using CropRecordsWPF.Helper;
 using System.Windows.Controls;
 
 namespace DalbeZo.Views.VariableRate.RxExportWizard

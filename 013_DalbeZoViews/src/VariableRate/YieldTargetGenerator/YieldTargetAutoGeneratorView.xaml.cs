@@ -1,3 +1,4 @@
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.VariableRate.YieldTargetGenerator;
 
