@@ -44,6 +44,21 @@ namespace CropRecordsClientDB
             get { return new FileReference(DBInfo, FieldMapFileReferenceID); }
         }
 
+        public FileReference FieldMapFileReference
+        {
+            get { return new FileReference(DBInfo, FieldMapFileReferenceID); }
+        }
+
+        public CropPlanting CropPlanting
+        {
+            get { return new CropPlanting(DBInfo, CropPlantingID); }
+        }
+
+        public GPSLocation GPSLocation
+        {
+            get { return new GPSLocation(DBInfo, GPSLocationID); }
+        }
+
         public List<IDiseaseObservationDetail> IDiseaseObservationDetails()
         {
             return WeedObservation_Manager.DiseaseObservationDetails(this).Cast<IDiseaseObservationDetail>().ToList();

@@ -138,7 +138,7 @@ namespace CropRecordsWPF
 			return memberExpression.Member.Name;
 		}
 
-		protected virtual void OnPropertyChanged(string propertyName)
+		protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
 		{
 			this.OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
 		}

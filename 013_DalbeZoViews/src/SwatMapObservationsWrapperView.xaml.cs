@@ -8,12 +8,10 @@ using CropRecordsPCL;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using NetTopologySuite.Features;
-using NetTopologySuite.Geometries;using DalbeZo.Services.Abstractions;
+using NetTopologySuite.Geometries;
 using Microsoft.Win32;
 
-using Windows.UI.Notifications;
 using System.Windows.Controls.Primitives;
-using Windows.WebUI;
 using JalmeDor.Core.Reports;
 using DalbeZo.Services;
 using CropRecordsPCL.Services;

@@ -131,7 +131,7 @@ namespace DalbeZo.Views
                 _Farm = _WeedObservation.CropPlanting.Farm;
                 // The date is converted to the farm's local time before formatting, for example
                 // "Mar 4, 2024".
-                textBoxObservationDate.Text = _Farm.ToFarmLocalTime(_WeedObservation.ObservationDate).ToString("MMM d, yyyy");
+                textBoxObservationDate.Text = _WeedObservation.ObservationDate.ToFarmLocalTime(_Farm).ToString("MMM d, yyyy");
                 textBoxReportType.Text = _WeedObservation.ObservationType;
                 textBoxVolunteerRating.Text = _WeedObservation.FieldVolunteerRating;
                 textBoxWeedRating.Text = _WeedObservation.Severity;

@@ -3,7 +3,6 @@ using CropRecordsWPF;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using static CropRecordsWPF.Const;
 
 namespace DalbeZo.Views
 {

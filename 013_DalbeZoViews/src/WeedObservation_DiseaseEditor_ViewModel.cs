@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using static CropRecordsWPF.Const;
 
 namespace DalbeZo.Views
 {

@@ -28,6 +28,12 @@ namespace CropRecordsPCL
 
     }
 
+    // another name of SRDITransient that screens of the desktop program carry; the scan finds it as SRDITransient
+    public class BRAMETORTransient : SRDITransient
+    {
+
+    }
+
     // runs through and registers the the class as the interfaces in the service provider as Transient
     [AttributeUsage(AttributeTargets.Class)]
     public class SRDITransientAsInterfaces : Attribute

@@ -174,11 +174,11 @@ namespace DalbeZo.Views.BayMapObservation
                     // check and clears the zone through its setter.
                     if (newZoneImagepath != null)
                     {
-                        if (swatMapImageType == SwatmapImageType.Zone1)
+                        if (swatMapImageType == SwatmapImageType.Map1)
                             Zone1ImagePath = newZoneImagepath;
-                        else if (swatMapImageType == SwatmapImageType.Zone2)
+                        else if (swatMapImageType == SwatmapImageType.Map2)
                             Zone2ImagePath = newZoneImagepath;
-                        else if (swatMapImageType == SwatmapImageType.Zone3)
+                        else if (swatMapImageType == SwatmapImageType.Map3)
                             Zone3ImagePath = newZoneImagepath;
                     }
 
@@ -226,11 +226,11 @@ namespace DalbeZo.Views.BayMapObservation
         {
             if (newZoneImagepath != null)
             {
-                if (swatMapImageType == SwatmapImageType.Zone1)
+                if (swatMapImageType == SwatmapImageType.Map1)
                     Zone1ImagePath = newZoneImagepath;
-                else if (swatMapImageType == SwatmapImageType.Zone2)
+                else if (swatMapImageType == SwatmapImageType.Map2)
                     Zone2ImagePath = newZoneImagepath;
-                else if (swatMapImageType == SwatmapImageType.Zone3)
+                else if (swatMapImageType == SwatmapImageType.Map3)
                     Zone3ImagePath = newZoneImagepath;
             }
         }
@@ -297,7 +297,7 @@ namespace DalbeZo.Views.BayMapObservation
         /// </summary>
         void AttachZone1ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone1);
+            AttachImageAction(SwatmapImageType.Map1);
         }
         #endregion
 
@@ -445,7 +445,7 @@ namespace DalbeZo.Views.BayMapObservation
         /// </summary>
         void PasteZone1ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone1);
+            PasteImageAction(SwatmapImageType.Map1);
         }
         #endregion
 
@@ -466,7 +466,7 @@ namespace DalbeZo.Views.BayMapObservation
         /// </summary>
         void AttachZone2ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone2);
+            AttachImageAction(SwatmapImageType.Map2);
 
         }
 
@@ -609,7 +609,7 @@ namespace DalbeZo.Views.BayMapObservation
         /// </summary>
         void PasteZone2ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone2);
+            PasteImageAction(SwatmapImageType.Map2);
         }
         #endregion
 
@@ -631,7 +631,7 @@ namespace DalbeZo.Views.BayMapObservation
         /// </summary>
         void AttachZone3ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone3);
+            AttachImageAction(SwatmapImageType.Map3);
         }
         /// <summary>
         /// Delete Image Command
@@ -767,7 +767,7 @@ namespace DalbeZo.Views.BayMapObservation
         /// </summary>
         void PasteZone3ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone3);
+            PasteImageAction(SwatmapImageType.Map3);
         }
         #endregion
 

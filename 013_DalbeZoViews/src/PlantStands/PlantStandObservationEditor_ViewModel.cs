@@ -11,6 +11,7 @@ using CropRecordsWPF;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Field.FieldVRDefault;
 using CropRecordsPCL;
+using CropRecordsPCL.Helper;
 using Microsoft.Win32;
 
 namespace DalbeZo.Views.PlantStands
@@ -1194,7 +1195,7 @@ namespace DalbeZo.Views.PlantStands
                 return new DelegateCommand(
                     async () =>
                     {
-                        AttachImageAction(PlantStandObserationImageType.FieldImage);
+                        AttachImageAction(PlantStandObserationImageType.Field);
                     }
                 );
             }
@@ -1290,7 +1291,7 @@ namespace DalbeZo.Views.PlantStands
 				return new DelegateCommand(
 					async () =>
 					{
-                        AttachImageAction(PlantStandObserationImageType.Zone1);
+                        AttachImageAction(PlantStandObserationImageType.Zone1_2);
 					}
 				);
 			}
@@ -1382,7 +1383,7 @@ namespace DalbeZo.Views.PlantStands
 				return new DelegateCommand(
 					async () =>
 					{
-                        AttachImageAction(PlantStandObserationImageType.Zone2);
+                        AttachImageAction(PlantStandObserationImageType.Zone3_4);
 					}
 				);
 			}
@@ -1474,7 +1475,7 @@ namespace DalbeZo.Views.PlantStands
 				return new DelegateCommand(
 					async () =>
 					{
-                        AttachImageAction(PlantStandObserationImageType.Zone3);
+                        AttachImageAction(PlantStandObserationImageType.Zone5_6);
 					}
 				);
 			}
@@ -1566,7 +1567,7 @@ namespace DalbeZo.Views.PlantStands
 				return new DelegateCommand(
 					async () =>
 					{
-                        AttachImageAction(PlantStandObserationImageType.Zone4);
+                        AttachImageAction(PlantStandObserationImageType.Zone7_8);
 					}
 				);
 			}
@@ -1658,7 +1659,7 @@ namespace DalbeZo.Views.PlantStands
 				return new DelegateCommand(
 					async () =>
 					{
-                        AttachImageAction(PlantStandObserationImageType.Zone5);
+                        AttachImageAction(PlantStandObserationImageType.Zone9_10);
 					}
 				);
 			}
@@ -1746,48 +1747,48 @@ namespace DalbeZo.Views.PlantStands
                     // The field image and the zone images get swapped limits: the field image uses
                     // 1024 for the image and 576 for the thumbnail, and the zones use the reverse.
                     // The fixed 400*1024 value is passed the same way for every image type.
-                    long maximagesize = (plantStandObservationImageType == PlantStandObserationImageType.FieldImage) ? 1024 : 576;
-                    long maxthumbnailsize = (plantStandObservationImageType == PlantStandObserationImageType.FieldImage) ? 576 : 1024;
+                    long maximagesize = (plantStandObservationImageType == PlantStandObserationImageType.Field) ? 1024 : 576;
+                    long maxthumbnailsize = (plantStandObservationImageType == PlantStandObserationImageType.Field) ? 576 : 1024;
 
                     fgj.SetZoneImage(_PlantStandObservation, plantStandObservationImageType, imagefilename, fileinfo.Length, 400*1024, maximagesize, maxthumbnailsize);
 
                     // Update view if needed
-                    if (plantStandObservationImageType == PlantStandObserationImageType.FieldImage)
+                    if (plantStandObservationImageType == PlantStandObserationImageType.Field)
                     {
                         if (!FieldImageIsAttached)
                         {
                             FieldImageIsAttached = true;
                         }
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone1)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone1_2)
                     {
                         if (!Zone1ImageIsAttached)
                         {
                             Zone1ImageIsAttached = true;
                         }
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone2)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone3_4)
                     {
                         if (!Zone2ImageIsAttached)
                         {
                             Zone2ImageIsAttached = true;
                         }
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone3)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone5_6)
                     {
                         if (!Zone3ImageIsAttached)
                         {
                             Zone3ImageIsAttached = true;
                         }
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone4)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone7_8)
                     {
                         if (!Zone4ImageIsAttached)
                         {
                             Zone4ImageIsAttached = true;
                         }
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone5)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone9_10)
                     {
                         if (!Zone5ImageIsAttached)
                         {
@@ -1797,27 +1798,27 @@ namespace DalbeZo.Views.PlantStands
                     // The reference is read back from the record after SetZoneImage, which changes
                     // it, so that the displayed path matches what was saved.
                     FileReference fileRef = null;
-                    if (plantStandObservationImageType == PlantStandObserationImageType.FieldImage)
+                    if (plantStandObservationImageType == PlantStandObserationImageType.Field)
                     {
                         fileRef = _PlantStandObservation.FieldFileReference;
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone1)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone1_2)
                     {
                         fileRef = _PlantStandObservation.FileReferenceZone1;
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone2)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone3_4)
                     {
                         fileRef = _PlantStandObservation.FileReferenceZone2;
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone3)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone5_6)
                     {
                         fileRef = _PlantStandObservation.FileReferenceZone3;
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone4)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone7_8)
                     {
                         fileRef = _PlantStandObservation.FileReferenceZone4;
                     }
-                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone5)
+                    else if (plantStandObservationImageType == PlantStandObserationImageType.Zone9_10)
                     {
                         fileRef = _PlantStandObservation.FileReferenceZone5;
                     }
@@ -1826,42 +1827,42 @@ namespace DalbeZo.Views.PlantStands
                     if (fileRef != null && fileRef.ExistsInDatabase)
                     {
                         string theImagePath = FileReference_Manager.GetLocalFilePath(fileRef);
-                        if (plantStandObservationImageType == PlantStandObserationImageType.FieldImage)
+                        if (plantStandObservationImageType == PlantStandObserationImageType.Field)
                         {
                             if (FieldImagePath != theImagePath)
                             {
                                 FieldImagePath = theImagePath;
                             }
                         }
-                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone1)
+                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone1_2)
                         {
                             if (Zone1ImagePath != theImagePath)
                             {
                                 Zone1ImagePath = theImagePath;
                             }
                         }
-                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone2)
+                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone3_4)
                         {
                             if (Zone2ImagePath != theImagePath)
                             {
                                 Zone2ImagePath = theImagePath;
                             }
                         }
-                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone3)
+                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone5_6)
                         {
                             if (Zone3ImagePath != theImagePath)
                             {
                                 Zone3ImagePath = theImagePath;
                             }
                         }
-                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone4)
+                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone7_8)
                         {
                             if (Zone4ImagePath != theImagePath)
                             {
                                 Zone4ImagePath = theImagePath;
                             }
                         }
-                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone5)
+                        else if (plantStandObservationImageType == PlantStandObserationImageType.Zone9_10)
                         {
                             if (Zone5ImagePath != theImagePath)
                             {
@@ -1889,7 +1890,7 @@ namespace DalbeZo.Views.PlantStands
                         // exists in the database even if the popup is dismissed.
                         Note note = new Note(_PlantStandObservation.DBInfo);
                         note.FarmContactID = App.NavigationState.FarmContactID;
-                        note.NoteType = NoteType.FieldJournalEntry;
+                        note.NoteType = NoteType.PlantStandObservationNote;
                         note.ParentRowID = _PlantStandObservation.PlantStandObservationID;
                         note.Save();
 

@@ -120,7 +120,7 @@ public class SwatMapObservationMainView_ViewModel : ObservationPickerWPFView_Vie
             // 1200x675.
             int windowWidth = (int)Math.Floor(App.MainForm.Width * 0.75);
             int windowHeight = (int)Math.Floor(App.MainForm.Height * 0.75);
-            App.DisplayWPFTabbedWindow(true, header: "Swat Map", resizeMode: System.Windows.ResizeMode.CanResizeWithGrip, view: swatMapObservationViewModel, windowWidth: windowWidth, windowHeight: windowHeight);
+            App.DisplayWPFTabbedWindow(true, title: "Swat Map", resizeMode: System.Windows.ResizeMode.CanResizeWithGrip, viewModel: swatMapObservationViewModel, width: windowWidth, height: windowHeight);
             
             base.EditAction();
         }

@@ -94,7 +94,7 @@ public static class InputValidationHelper
         // anywhere.
         return Regex.Match(text, @"-?\d+(.\d+)?").Success;
     }
-    public static bool IsListOfNumbers(string text)
+    public static bool IsListOfNumbers(this string text)
     {
         return Regex.Match(text, @"^((\d?)|(([-+]?\d+\.?\d*)|([-+]?\d*\.?\d+))|(([-+]?\d+\.?\d*\,\ ?)*([-+]?\d+\.?\d*))|(([-+]?\d*\.?\d+\,\ ?)*([-+]?\d*\.?\d+))|(([-+]?\d+\.?\d*\,\ ?)*([-+]?\d*\.?\d+))|(([-+]?\d*\.?\d+\,\ ?)*([-+]?\d+\.?\d*)))$").Success;
     }
@@ -123,7 +123,7 @@ public static class InputValidationHelper
     /// duplicates, sorts them, and writes them with up to three decimals. Example: "3, 1.5,x,3"
     /// gives "1.5,3". Returns "" when nothing parses.
     /// </summary>
-    public static string FormatAsListOfNumbers(string listOfNumbersString)
+    public static string FormatAsListOfNumbers(this string listOfNumbersString)
     {
         var updatedList = new List<double>();
         if (listOfNumbersString != "")

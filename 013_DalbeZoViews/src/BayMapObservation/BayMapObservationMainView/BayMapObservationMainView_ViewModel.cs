@@ -57,7 +57,7 @@ namespace DalbeZo.Views.BayMapObservation.BayMapObservationMainView
                 var dt = new DateTime(obs.DateCreatedTicks);
                 dt = dt.ToLocalTime();
                 var bdate = dt.ToString("MMM dd yyyy");
-                AddToHistoryList(id, bdate);
+                AddToHistoryList(id, bdate, false);
             }
             SelectFirstHistoryInList();
         }

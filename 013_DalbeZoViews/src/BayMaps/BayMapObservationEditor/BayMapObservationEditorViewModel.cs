@@ -184,7 +184,7 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
                     // gives "shp" and matches the checks below.
                     string filetype = fi.Extension.ToLower().Replace(".", "");
 
-                    if (swatMapImageType == SwatmapImageType.Zone1)
+                    if (swatMapImageType == SwatmapImageType.Map1)
                     {
 
                         if (filetype == "shp")
@@ -218,7 +218,7 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
                             MessageBox.Show("Not a regular file", "File attachment warning", MessageBoxButton.OK, MessageBoxImage.Warning);
                         }
                     }
-                    else if (swatMapImageType == SwatmapImageType.Zone2)
+                    else if (swatMapImageType == SwatmapImageType.Map2)
                     {
 
                         if (filetype == "shp")
@@ -355,7 +355,7 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
 
         private void AttachZone1ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone1);
+            AttachImageAction(SwatmapImageType.Map1);
         }
 
   
@@ -458,7 +458,7 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
 
         private void AttachZone2ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone2);
+            AttachImageAction(SwatmapImageType.Map2);
         }
 
 
@@ -548,7 +548,7 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
 
         private void AttachZone3ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone3);
+            AttachImageAction(SwatmapImageType.Map3);
         }
 
 

@@ -21,7 +21,7 @@ namespace DalbeZo.Views.BayMaps.BayMapsObservationMainView {
         private readonly BayMapObservationEditorView_Tab_Navigator _bayMapObservationEditorViewTabNavigator;
 
         public override Type WPFViewType() {
-            return typeof(BayMapsObservationMainView);
+            return typeof(BayMapObservationMainView.BayMapsObservationMainView);
         }
 
         private ClientDeviceUser clientDeviceUser;

@@ -315,43 +315,43 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
             if (newZoneImagepath != null)
             {
 
-                if (swatMapImageType == SwatmapImageType.Zone1)
+                if (swatMapImageType == SwatmapImageType.Map1)
                 {
                     Zone1ImagePath = newZoneImagepath;
                     
             
                 }
-         else if (swatMapImageType == SwatmapImageType.Zone2)
+         else if (swatMapImageType == SwatmapImageType.Map2)
                 {
 
                     Zone2ImagePath = newZoneImagepath;
                 }
-                else if (swatMapImageType == SwatmapImageType.Zone3)
+                else if (swatMapImageType == SwatmapImageType.Map3)
                 {
 
                     Zone3ImagePath = newZoneImagepath;
                 }
-                else if (swatMapImageType == SwatmapImageType.Zone4)
+                else if (swatMapImageType == SwatmapImageType.Map4)
                 {
                     Zone4ImagePath = newZoneImagepath;
                 }
-                else if (swatMapImageType == SwatmapImageType.Zone2Legend)
+                else if (swatMapImageType == SwatmapImageType.Map2Legend)
                 {
                     Zone2LegendImagePath = newZoneImagepath;
                 }
-                else if (swatMapImageType == SwatmapImageType.Zone4Legend)
+                else if (swatMapImageType == SwatmapImageType.Map4Legend)
                 {
                     Zone4LegendImagePath = newZoneImagepath;
                 }
-                else if (swatMapImageType == SwatmapImageType.Zone4Legendb)
+                else if (swatMapImageType == SwatmapImageType.Map4Legendb)
                 {
                     Zone4LegendbImagePath = newZoneImagepath;
                 }
-                else if (swatMapImageType == SwatmapImageType.Zone5)
+                else if (swatMapImageType == SwatmapImageType.Map5)
                 {
                     Zone5ImagePath = newZoneImagepath;
                 }
-                else if (swatMapImageType == SwatmapImageType.Zone6)
+                else if (swatMapImageType == SwatmapImageType.Map6)
                 {
                     Zone6ImagePath = newZoneImagepath;
                 }
@@ -475,7 +475,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone1ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone1);
+            AttachImageAction(SwatmapImageType.Map1);
         }
 
         private ICommand _pasteZone1ImageCommand;
@@ -487,7 +487,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone1ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone1);
+            PasteImageAction(SwatmapImageType.Map1);
         }
 
         private ICommand _deleteZone1ImageCommand;
@@ -602,7 +602,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone2ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone2);
+            AttachImageAction(SwatmapImageType.Map2);
         }
 
         private ICommand _pasteZone2ImageCommand;
@@ -614,7 +614,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone2ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone2);
+            PasteImageAction(SwatmapImageType.Map2);
         }
 
 
@@ -707,7 +707,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone2LegendImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone2Legend);
+            AttachImageAction(SwatmapImageType.Map2Legend);
         }
 
         private ICommand _pasteZone2LegendImageCommand;
@@ -719,7 +719,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone2LegendImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone2Legend);
+            PasteImageAction(SwatmapImageType.Map2Legend);
         }
 
         private ICommand _deleteZone2LegendImageCommand;
@@ -809,7 +809,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone3ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone3);
+            AttachImageAction(SwatmapImageType.Map3);
         }
         private ICommand _pasteZone3ImageCommand;
 
@@ -820,7 +820,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone3ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone3);
+            PasteImageAction(SwatmapImageType.Map3);
         }
         private ICommand _deleteZone3ImageCommand;
         public ICommand DeleteZone3ImageCommand
@@ -910,7 +910,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone4ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone4);
+            AttachImageAction(SwatmapImageType.Map4);
         }
         private ICommand _pasteZone4ImageCommand;
 
@@ -921,7 +921,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone4ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone4);
+            PasteImageAction(SwatmapImageType.Map4);
         }
         private ICommand _deleteZone4ImageCommand;
         public ICommand DeleteZone4ImageCommand
@@ -1014,7 +1014,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone4LegendImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone4Legend);
+            AttachImageAction(SwatmapImageType.Map4Legend);
         }
 
         private ICommand _pasteZone4LegendImageCommand;
@@ -1026,7 +1026,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone4LegendImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone4Legend);
+            PasteImageAction(SwatmapImageType.Map4Legend);
         }
 
         private ICommand _deleteZone4LegendImageCommand;
@@ -1113,7 +1113,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone4LegendbImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone4Legendb);
+            AttachImageAction(SwatmapImageType.Map4Legendb);
         }
 
         private ICommand _pasteZone4LegendbImageCommand;
@@ -1125,7 +1125,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone4LegendbImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone4Legendb);
+            PasteImageAction(SwatmapImageType.Map4Legendb);
         }
 
         private ICommand _deleteZone4LegendbImageCommand;
@@ -1215,7 +1215,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone5ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone5);
+            AttachImageAction(SwatmapImageType.Map5);
         }
 
         private ICommand _pasteZone5ImageCommand;
@@ -1227,7 +1227,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone5ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone5);
+            PasteImageAction(SwatmapImageType.Map5);
         }
         private ICommand _deleteZone5ImageCommand;
         public ICommand DeleteZone5ImageCommand
@@ -1318,7 +1318,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void AttachZone6ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone6);
+            AttachImageAction(SwatmapImageType.Map6);
         }
 
         private ICommand _pasteZone6ImageCommand;
@@ -1330,7 +1330,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         private void PasteZone6ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone6);
+            PasteImageAction(SwatmapImageType.Map6);
         }
         private ICommand _deleteZone6ImageCommand;
         public ICommand DeleteZone6ImageCommand

@@ -91,7 +91,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationMainView
         {
             ViewModelBase_Manager.ClearBindingList<ObservationDateList_ViewModel>(ObservationDateList);
 
-            List<Map3D> cir_ViewModelLists = CropRecordsClientDB.FieldManager.Map3DLists(field);
+            List<Map3D> cir_ViewModelLists = CropRecordsClientDB.FieldManager.Map3DLists(field, false);
             foreach (Map3D ievm in cir_ViewModelLists)
             {
                 Guid ievmId = ievm.Map3DID;

@@ -1150,7 +1150,7 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
             // even if the popup is closed without typing.
             Note note = new Note(_WeedObservation.DBInfo);
             note.FarmContactID = App.NavigationState.FarmContactID;
-            note.NoteType = NoteType.WeedObservation;
+            note.NoteType = NoteType.WeedObservationNote;
             note.ParentRowID = _WeedObservation.WeedObservationID;
             note.Save();
 
@@ -1333,7 +1333,7 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
                             App.crNotificationSource, "CropHealthObservationDetail_Event",
                             On_CropHealthObservationDetail_Event);
                 WeakEventManager<CropRecordsClientDB.CREventSource,
-                        CropRecordsClientDB.DiseaseObservationDetail_EventArgs>.AddHandler(
+                        CropRecordsClientDB.EventArguments.DiseaseObservationDetail_EventArgs>.AddHandler(
                             App.crNotificationSource, "DiseaseObservationDetail_Event",
                             On_DiseaseObservationDetail_Event);
             }
@@ -1363,7 +1363,7 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
                             App.crNotificationSource, "CropHealthObservationDetail_Event",
                             On_CropHealthObservationDetail_Event);
                 WeakEventManager<CropRecordsClientDB.CREventSource,
-                       CropRecordsClientDB.DiseaseObservationDetail_EventArgs>.RemoveHandler(
+                       CropRecordsClientDB.EventArguments.DiseaseObservationDetail_EventArgs>.RemoveHandler(
                            App.crNotificationSource, "DiseaseObservationDetail_Event",
                            On_DiseaseObservationDetail_Event);
             }
@@ -1532,7 +1532,7 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
         /// </summary>
         /// <param name="Source"></param>
         /// <param name="args"></param>
-        public void On_DiseaseObservationDetail_Event(Object Source, CropRecordsClientDB.DiseaseObservationDetail_EventArgs args)
+        public void On_DiseaseObservationDetail_Event(Object Source, CropRecordsClientDB.EventArguments.DiseaseObservationDetail_EventArgs args)
         {
             bool foundChanged = false;
             if (args.WeedObservationID == _WeedObservation.WeedObservationID)

@@ -147,10 +147,10 @@ namespace DalbeZo.Views.ObservationsWPF.WeedObservations
             vm.LoadWeedObservation(App, SelectedWeedObservation);
 
             App.DisplayWPFWindow(
-                parentTabViewModel: null,
-                windowTitle: "Edit Weed Observation",
+                tabbedView: null,
+                title: "Edit Weed Observation",
                 resizeMode: ResizeMode.CanResizeWithGrip,
-                userControl: new WeedObservationEditor2(),
+                content: new WeedObservationEditor2(),
                 viewModel: vm,
                 width: App.MainForm.Width - 40,
                 height: App.MainForm.Height - 40
@@ -201,11 +201,10 @@ namespace DalbeZo.Views.ObservationsWPF.WeedObservations
             vm.LoadWeedObservation(App, newObs);
 
             App.DisplayWPFWindow(
-                parentTabViewModel: null,
-                useSaveChangesToolbarButton: true,
-                windowTitle: "Edit Weed Observation",
+                tabbedView: null,
+                title: "Edit Weed Observation",
                 resizeMode: ResizeMode.CanResizeWithGrip,
-                userControl: new WeedObservationEditor2(),
+                content: new WeedObservationEditor2(),
                 viewModel: vm,
                 width: App.MainForm.Width - 40,
                 height: App.MainForm.Height - 40
@@ -235,11 +234,10 @@ namespace DalbeZo.Views.ObservationsWPF.WeedObservations
             vm.LoadWeedObservation(App, newObs);
 
             App.DisplayWPFWindow(
-                parentTabViewModel: null,
-                useSaveChangesToolbarButton: true,
-                windowTitle: "Edit Weed Observation",
+                tabbedView: null,
+                title: "Edit Weed Observation",
                 resizeMode: ResizeMode.CanResizeWithGrip,
-                userControl: new WeedObservationEditor2(),
+                content: new WeedObservationEditor2(),
                 viewModel: vm,
                 width: App.MainForm.Width - 40,
                 height: App.MainForm.Height - 40

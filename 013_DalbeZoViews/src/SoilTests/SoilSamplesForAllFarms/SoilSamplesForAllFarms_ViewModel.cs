@@ -7,6 +7,7 @@ using CropRecordsWPF;
 using System.ComponentModel;
 using System.Windows.Input;
 using CropRecordsPCL.Helper;
+using DalbeZo.WPF;
 namespace DalbeZo.Views.SoilTests.SoilSamplesForAllFarms;
 
 /// <summary>
@@ -80,7 +81,7 @@ public class SoilSamplesForAllFarms_ViewModel : ViewModelBase
 
     public ICommand ExportCSVCommand => new DelegateCommand(() =>
     {
-        var saveFileDialog = new SaveFileDialog
+        var saveFileDialog = new Microsoft.Win32.SaveFileDialog
         {
             FileName = $"SoilSamplesForAllFarms_{_company.CompanyName}_{DateTime.Now.ToString("yyyyMMdd_HHmmss")}.csv",
         };
@@ -315,7 +316,7 @@ public class SoilSamplesForAllFarms_ViewModel : ViewModelBase
     /// </summary>
     public void Export(string filePath)
     {
-        var csv = new CSV.CRCSV();
+        var csv = new RenraTec.CSV.CRCSV();
         var headers = new List<string>();
         foreach (var config in SoilTestFarmSampleNamesListColumnConfiguration.ListColumns)
         {

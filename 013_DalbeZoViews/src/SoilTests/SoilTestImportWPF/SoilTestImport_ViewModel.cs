@@ -288,7 +288,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestImportWPF
             if (UseForNitrateSummaries)
                 nYear = SoilTestNYear.ToString();
 
-            var soilTestImporter = _serviceProvider.GetRequiredService<SoilTestImporter>();
+            var soilTestImporter = _serviceProvider.GetRequiredService<CropRecordsClientDB.SoilTestImporter>();
             // This requires a signed-in user with a contact. A null user or contact throws, and
             // the command's catch swallows the exception.
             soilTestImporter.SetImportDetails(_statusMessages,

@@ -143,7 +143,7 @@ public class SoilTestPrintReport_ViewModel : PrintReport_ViewModelBase
                 {
                     // Assumes a report row is selected; with none selected, ReportRowsSelectedItem
                     // is null and this throws.
-                    PrintSoilTestReport((SoilTestReport)ReportRowsSelectedItem.Report, SoilTestReportType.EldafenFormat, null, PrintOptions, FieldArea);
+                    PrintSoilTestReport((SoilTestReport)ReportRowsSelectedItem.Report, SoilTestReportType.Eldafen, null, PrintOptions, FieldArea);
                 });
         }
     }
@@ -154,7 +154,7 @@ public class SoilTestPrintReport_ViewModel : PrintReport_ViewModelBase
         {
             return new DelegateCommand(() =>
             {
-                PrintSoilTestReport((SoilTestReport)ReportRowsSelectedItem.Report, SoilTestReportType.AandLFormat, null, PrintOptions, FieldArea);
+                PrintSoilTestReport((SoilTestReport)ReportRowsSelectedItem.Report, SoilTestReportType.AandL, null, PrintOptions, FieldArea);
             });
         }
     }

@@ -111,7 +111,7 @@ public class SoilTestSampleIDPrint_ViewModel : ViewModelBase
                         bool Print_Zs = false;
                         // Both turns on the knoll/midslope/depression areas and the variable-rate
                         // areas, so one value can set both flags.
-                        if (RegionOptions == SoilTestSampleIDPrint_RegionOptionsEnum.DepositionalKnollMidslope || RegionOptions == SoilTestSampleIDPrint_RegionOptionsEnum.Both)
+                        if (RegionOptions == SoilTestSampleIDPrint_RegionOptionsEnum.KnollMidslopeDepression || RegionOptions == SoilTestSampleIDPrint_RegionOptionsEnum.Both)
                         {
                             Print_KDM = true;
                         }
@@ -139,12 +139,12 @@ public class SoilTestSampleIDPrint_ViewModel : ViewModelBase
                             }
                             else
                             {
-                                foreach (FieldRow field in farm.FieldRows)
+                                foreach (FieldRow @field in farm.FieldRows)
                                 {
-                                    if (field.Print)
+                                    if (@field.Print)
                                     {
                                         //Add this field to the report
-                                        AddToReport(farm.FarmID, field.FieldID, Print_KDM, Print_Zs);
+                                        AddToReport(farm.FarmID, @field.FieldID, Print_KDM, Print_Zs);
                                     }
                                 }
                             }
@@ -362,7 +362,7 @@ public class SoilTestSampleIDPrint_ViewModel : ViewModelBase
         }
         if (Print_Zs)
         {
-            foreach (var soilTestFieldAreaName in SoilTestFieldArea.SoilTestFieldAreaNames.GetVariableRateSoilTestFieldAreaNames())
+            foreach (var soilTestFieldAreaName in CropRecordsPCL.Models.SoilTest.SoilTestFieldArea.SoilTestFieldAreaNames.GetVariableRateSoilTestFieldAreaNames())
             {
                 ReportFarm.SoilTestFieldAreas.Add(soilTestFieldAreaName);
             }

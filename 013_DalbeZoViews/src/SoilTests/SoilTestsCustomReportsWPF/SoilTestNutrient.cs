@@ -21,7 +21,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestsCustomReportsWPF
         public List<string> DecimalPointOptions { get; } = new List<string> { "Standard", "0 Decimals", "1 Decimal", "2 Decimals", "3 Decimals" };
         public List<string> GraphOptions { get; } = new List<string> { "No Graph", "Show Graph" };
 
-        public SoilTestNutrient(string binding, string caption, int reportWidth, string displayFormat, string customReportGraphStyle)
+        public SoilTestNutrient(string binding, string caption, int reportWidth = 20, string displayFormat = null, string customReportGraphStyle = null)
         {
             Binding = binding;
             Caption = caption;

@@ -36,6 +36,33 @@ internal class SoilTestsCustomReports_ViewModel : ViewModelBase
     const int FieldAreaColumnSize = 27;
     const int MaximumReportSize = 235;
     readonly int[] rowCharacters;
+
+    /// <summary>
+    /// Three report rows; the first also carries the field area column, the others are indented.
+    /// </summary>
+    public SoilTestsCustomReports_ViewModel(SoilTestsConsolidator soilTestsConsolidator, ISoilTest_Manager soilTestManager, ClientDeviceUser clientDeviceUser)
+    {
+        _soilTestsConsolidator = soilTestsConsolidator;
+        _soilTestManager = soilTestManager;
+        this.clientDeviceUser = clientDeviceUser;
+        HeaderText = "Custom Soil Test Reports";
+        rowCharacters = new int[3];
+        CustomReportFormats = new BindingList<SoilTestCustomReportsListItem>();
+        SoilTestNutrients = new ObservableCollection<SoilTestNutrient>();
+        SoilTestNutrients.CollectionChanged += SoilTestNutrients_CollectionChanged;
+        SoilTestsReportPreviewRows = new BindingList<SoilTestsReportRow>();
+        SoilTestsReportPreviewRowsColumnConfiguration = new List<ListColumnConfiguration>();
+        SoilTestsReportConfiguration = new BindingList<SoilTestsReportRowConfiguration>();
+        for (int row = 0; row < rowCharacters.Length; row++)
+        {
+            int maxSize = MaximumReportSize - (row == 0 ? FieldAreaColumnSize : IndentColumnSize);
+            SoilTestsReportRowConfiguration rowConfig = new(row, maxSize, FieldAreaColumnSize, IndentColumnSize);
+            rowConfig.PropertyChanged += SoilTestsReportRowConfigurationPropertyChanged;
+            SoilTestsReportConfiguration.Add(rowConfig);
+            SoilTestsReportPreviewRowsColumnConfiguration.Add(new ListColumnConfiguration());
+        }
+        SoilTestsReportConfiguration.ListChanged += SoilTestsReportConfigurationListChanged;
+    }
     public string InfoButtonContent
     {
         get
@@ -608,7 +635,7 @@ If you wish to keep the soil tests on the Variable Rate Rx report limited to one
         listColumns.Add(new ListColumn("Cl_Consolidated_lb", null, "Cl (lbs)", false, 0, 20));
         if (farm != null)
         {
-            foreach (string fieldArea in SoilTestFieldArea.SoilTestFieldAreaNames
+            foreach (string fieldArea in CropRecordsPCL.Models.SoilTest.SoilTestFieldArea.SoilTestFieldAreaNames
                         .GetVariableRateSoilTestFieldAreaNames())
             {
                 foreach (Field field in farm.Fields())

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using CropRecordsWPF;
 namespace DalbeZo.Views.SoilTests.SoilTestsCustomReportsWPF
 {
     /// <summary>

@@ -226,7 +226,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestsNutrientHistory
         }
         public void Export(string filePath)
         {
-            CropRecordsPCL.CSV.CRCSV csvDoc = new CropRecordsPCL.CSV.CRCSV();
+            RenraTec.CSV.CRCSV csvDoc = new RenraTec.CSV.CRCSV();
 
             //Build headings
             List<string> headings = new List<string>();

@@ -169,7 +169,7 @@ internal class SoilTestsSummary_ViewModel : ViewModelBase
         // Change events are suspended while the list is rebuilt, then one ResetBindings refreshes
         // the grid once instead of per row.
         SoilTestSummaries.RaiseListChangedEvents = false;
-        ClearBindingList(SoilTestSummaries);
+        SoilTestSummaries.ClearBindingList();
         foreach (var soilTestsSummaryRow in observableResults)
         {
             SoilTestSummaries.Add(soilTestsSummaryRow);

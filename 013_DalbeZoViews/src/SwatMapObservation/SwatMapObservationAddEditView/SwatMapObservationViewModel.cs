@@ -77,7 +77,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 
         private void AttachZone1ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone1Image);
+            AttachImageAction(SwatmapImageType.Map1);
         }
 
         //
@@ -176,7 +176,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 
         private void PasteZone1ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone1Image);
+            PasteImageAction(SwatmapImageType.Map1);
         }
 
         private ICommand _attachZone2ImageCommand;
@@ -186,7 +186,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 
         private void AttachZone2ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone2Image);
+            AttachImageAction(SwatmapImageType.Map2);
         }
 
 
@@ -286,7 +286,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 
         private void PasteZone2ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone2Image);
+            PasteImageAction(SwatmapImageType.Map2);
         }
 
         private ICommand _attachZone3ImageCommand;
@@ -296,7 +296,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 
         private void AttachZone3ImageAction()
         {
-            AttachImageAction(SwatmapImageType.Zone3Image);
+            AttachImageAction(SwatmapImageType.Map3);
         }
 
         //
@@ -396,7 +396,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 
         private void PasteZone3ImageAction()
         {
-            PasteImageAction(SwatmapImageType.Zone3Image);
+            PasteImageAction(SwatmapImageType.Map3);
         }
 
 
@@ -532,15 +532,15 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
 
                     if (newZoneImagepath != null)
                     {
-                        if (swatMapImageType == SwatmapImageType.Zone1Image)
+                        if (swatMapImageType == SwatmapImageType.Map1)
                         {
                             Zone1ImagePath = newZoneImagepath;
                         }
-                        else if (swatMapImageType == SwatmapImageType.Zone2Image)
+                        else if (swatMapImageType == SwatmapImageType.Map2)
                         {
                             Zone2ImagePath = newZoneImagepath;
                         }
-                        else if (swatMapImageType == SwatmapImageType.Zone3Image)
+                        else if (swatMapImageType == SwatmapImageType.Map3)
                         {
                             Zone3ImagePath = newZoneImagepath;
                         }
@@ -584,15 +584,15 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
         {
             if (newZoneImagepath == null)
                 return;
-            if (swatMapImageType == SwatmapImageType.Zone1Image)
+            if (swatMapImageType == SwatmapImageType.Map1)
             {
                 Zone1ImagePath = newZoneImagepath;
             }
-            else if (swatMapImageType == SwatmapImageType.Zone2Image)
+            else if (swatMapImageType == SwatmapImageType.Map2)
             {
                 Zone2ImagePath = newZoneImagepath;
             }
-            else if (swatMapImageType == SwatmapImageType.Zone3Image)
+            else if (swatMapImageType == SwatmapImageType.Map3)
             {
                 Zone3ImagePath = newZoneImagepath;
             }

@@ -96,8 +96,8 @@ public class TissueTestImportAndEditSampleIdViewModel : ViewModelBase
                     if (fieldvm is not null)
                         if (fieldvm is UnLinkedComboBoxTextAndIDViewModel unLinkedComboBoxTextAndIDViewModel)
                         {
-                            var field = new Field(Farm.DBInfo, unLinkedComboBoxTextAndIDViewModel.ID);
-                            SelectedField = field;
+                            var @field = new Field(Farm.DBInfo, unLinkedComboBoxTextAndIDViewModel.ID);
+                            SelectedField = @field;
                             // FieldName is also derived from the selection but is not raised here.
                             RaisePropertyChanged(nameof(FieldSelected));
                         }

@@ -223,8 +223,8 @@ public class TissueTestMenu_ViewModel : ViewModelBase
                         {
                             // Builds a Field from the selected item's ID against the farm's
                             // database, so only the ID and name are taken from the list item.
-                            var field = new Field(farm.DBInfo, unLinkedComboBoxTextAndIDViewModel.ID);
-                            _field = field;
+                            var @field = new Field(farm.DBInfo, unLinkedComboBoxTextAndIDViewModel.ID);
+                            _field = @field;
                             FieldName = _field.FieldName;
                             // Raised by hand because FieldSelected has no setter of its own.
                             RaisePropertyChanged(nameof(FieldSelected));

@@ -6,7 +6,6 @@ using CropRecordsWPF;
 using System.ComponentModel;
 using Settings = DalbeZo.Properties.Settings;
 using Xceed.Wpf.Toolkit;
-using Sample_Info_PrintRow = DalbeZo.Core.Presentation.Models.TissueTest.Sample_Info_PrintRow;
 
 namespace DalbeZo.Views.TissueTests.TissueTestSampleIDPrintWPF
 {
@@ -72,9 +71,9 @@ namespace DalbeZo.Views.TissueTests.TissueTestSampleIDPrintWPF
                     if (printAllFields is not null)
                     {
                         var newValue = (bool)printAllFields;
-                        foreach (var field in FieldRows)
+                        foreach (var @field in FieldRows)
                         {
-                            field.Print = newValue;
+                            @field.Print = newValue;
                         }
                     }
                 }

@@ -104,7 +104,7 @@ public class TissueTestSampleIDPrint_ViewModel : ViewModelBase
 
         // Both turns on both flags, so that report lists knoll, midslope and depression areas
         // followed by the variable-rate areas.
-        if (RegionOptions == TissueTestSampleIDPrint_RegionOptionsEnum.KnollDepressionMidSlope || RegionOptions == TissueTestSampleIDPrint_RegionOptionsEnum.Both)
+        if (RegionOptions == TissueTestSampleIDPrint_RegionOptionsEnum.KnollMidslopeDepression || RegionOptions == TissueTestSampleIDPrint_RegionOptionsEnum.Both)
             { Print_KDM = true; }
 
         if (RegionOptions == TissueTestSampleIDPrint_RegionOptionsEnum.VariableRate || RegionOptions == TissueTestSampleIDPrint_RegionOptionsEnum.Both)
@@ -123,10 +123,10 @@ public class TissueTestSampleIDPrint_ViewModel : ViewModelBase
             }
             else
             {
-                foreach (var field in farm.FieldRows)
-                    if (field.Print)
+                foreach (var @field in farm.FieldRows)
+                    if (@field.Print)
                     {
-                        AddToReport(farm.FarmID, field.FieldID, Print_KDM, Print_Zs);
+                        AddToReport(farm.FarmID, @field.FieldID, Print_KDM, Print_Zs);
                     }
             }
         }
@@ -376,7 +376,7 @@ public class TissueTestSampleIDPrint_ViewModel : ViewModelBase
 
         if (Print_Zs)
         {
-            var VRateFieldAreaTypes = SoilTestFieldArea.SoilTestFieldAreaNames.GetVariableRateSoilTestFieldAreaNames();
+            var VRateFieldAreaTypes = CropRecordsPCL.Models.SoilTest.SoilTestFieldArea.SoilTestFieldAreaNames.GetVariableRateSoilTestFieldAreaNames();
             foreach (string soilTestFieldArea in VRateFieldAreaTypes)
                 ReportFarm.TissueTestFieldAreas.Add(soilTestFieldArea);
         }

@@ -924,7 +924,7 @@ namespace DalbeZo.Views.Admin.SoilTests.CustomFormatCreator
                     csvContent = File.ReadAllText(_selectedFilePath);
                 }
 
-                var result = new SoilTestImporter().ImportWithFormat(csvContent, _currentFormat!);
+                var result = new CropRecordsPCL.Models.SoilTest.ImportSoftCoded.SoilTestImporter().ImportWithFormat(csvContent, _currentFormat!);
                 if (!result.Success)
                 {
                     StatusMessage = "Import failed: " + string.Join(", ", result.Errors);
