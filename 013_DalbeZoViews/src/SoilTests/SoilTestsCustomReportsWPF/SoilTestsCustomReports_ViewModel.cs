@@ -27,7 +27,7 @@ using DalbeZo.Views.SoilTests.SoilTestCustomReportsWPF;
 namespace DalbeZo.Views.SoilTests.SoilTestsCustomReportsWPF;
 
 [SRDITransient]
-internal class SoilTestsCustomReports_ViewModel : ViewModelBase
+public class SoilTestsCustomReports_ViewModel : ViewModelBase
 {
     readonly SoilTestsConsolidator _soilTestsConsolidator;
     readonly ISoilTest_Manager _soilTestManager;

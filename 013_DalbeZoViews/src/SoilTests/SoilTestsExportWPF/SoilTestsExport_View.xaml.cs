@@ -25,7 +25,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestsExportWPF
 
     }
    [BRAMETORTransient]
-    class SoilTestsExport_ViewModel : ViewModelBase
+    public class SoilTestsExport_ViewModel : ViewModelBase
     {
         private readonly ClientDeviceUser _clientDeviceUser;
         public string FarmName { get { return farmName; } set { farmName = value; RaisePropertyChanged("FarmName"); } }

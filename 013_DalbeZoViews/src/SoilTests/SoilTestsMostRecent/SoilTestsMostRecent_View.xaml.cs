@@ -21,7 +21,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestsMostRecent
 
     }
     [BRAMETORTransient]
-    class SoilTestsMostRecent_ViewModel : ViewModelBase
+    public class SoilTestsMostRecent_ViewModel : ViewModelBase
     {
         private readonly ISoilTest_Manager _soilTestManager;
         private Farm_Desktop _farm;

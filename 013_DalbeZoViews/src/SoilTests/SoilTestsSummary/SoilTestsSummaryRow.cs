@@ -4,7 +4,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestsSummary;
 /// <summary>
 /// One row per field; nutrient columns live in the inherited Attributes keyed by column name.
 /// </summary>
-internal class SoilTestsSummaryRow : AttributeRow
+public class SoilTestsSummaryRow : AttributeRow
 {
     public SoilTestsSummaryRow(Guid fieldID, string fieldName)
     {

@@ -12,7 +12,7 @@ using static CropRecordsWPF.ViewModelBase_Manager;
 namespace DalbeZo.Views.SoilTests.SoilTestsSummary;
 
 [SRDITransient]
-internal class SoilTestsSummary_ViewModel : ViewModelBase
+public class SoilTestsSummary_ViewModel : ViewModelBase
 {
     public ListColumnConfiguration? SoilTestSummariesListColumnConfiguration { get; set; }
 

@@ -12,7 +12,7 @@ namespace DalbeZo.Views.TissueTests.TissueTestsExportWPF
     /// Exports tissue test results for one farm to a CSV file the user chooses.
     /// </summary>
     [SRDITransient]
-    internal class TissueTestsExport_ViewModel : ViewModelBase
+    public class TissueTestsExport_ViewModel : ViewModelBase
     {
         private readonly ClientDeviceUser _clientDeviceUser;
         private readonly CRDataContext _dataContext;
