@@ -1292,7 +1292,7 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
         private void GetGPSLocation()
         {
             // A null location means no fix was obtained, and the stored position stays as it was.
-            CropRecordsClientDB.GPSLocation loc = CRGPS_Windows.getGPSLocation(_WeedObservation.DBInfo);
+            CropRecordsClientDB.GPSLocation loc = DalbeZo.GPS.CRGPS_Windows.getGPSLocation(_WeedObservation.DBInfo);
             if (loc != null)
             {
                 _WeedObservation.GPSLocationID = loc.GPSLocationID;
