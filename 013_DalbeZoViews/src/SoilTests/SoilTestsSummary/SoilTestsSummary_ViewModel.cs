@@ -12,7 +12,7 @@ using static CropRecordsWPF.ViewModelBase_Manager;
 namespace DalbeZo.Views.SoilTests.SoilTestsSummary;
 
 [SRDITransient]
-internal class SoilTestsSummary_ViewModel : ViewModelBase
+public class SoilTestsSummary_ViewModel : ViewModelBase
 {
     public ListColumnConfiguration? SoilTestSummariesListColumnConfiguration { get; set; }
 
@@ -169,7 +169,7 @@ internal class SoilTestsSummary_ViewModel : ViewModelBase
         // Change events are suspended while the list is rebuilt, then one ResetBindings refreshes
         // the grid once instead of per row.
         SoilTestSummaries.RaiseListChangedEvents = false;
-        ClearBindingList(SoilTestSummaries);
+        SoilTestSummaries.ClearBindingList();
         foreach (var soilTestsSummaryRow in observableResults)
         {
             SoilTestSummaries.Add(soilTestsSummaryRow);
