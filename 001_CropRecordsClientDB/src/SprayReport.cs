@@ -10,19 +10,17 @@ namespace CropRecordsClientDB
     /// <summary>
     /// One row of the sprayreports table.
     /// </summary>
-    public class SprayReport : BaseRow, ISprayReport
+    public class SprayReport : ReportBaseRow, ISprayReport
     {
         override public Guid RowID()
         {
             return SprayReportID;
         }
         public Guid SprayReportID { get; set; } = Guid.Empty;
-        public Guid FarmID { get; set; } = Guid.Empty;
         public int Issued { get; set; }
         public DateTime SprayReportDate { get; set; } = DateTime.MinValue;
         public string SprayReportPath { get; set; } = "";
         public int SprayReportStatus { get; set; }
-        public string Description { get; set; } = "";
         public string HerbicideUsedReportPath { get; set; } = "";
         public int HerbicideUsedReportStatus { get; set; }
         public DateTime HerbicideUsedReportDate { get; set; } = DateTime.MinValue;
@@ -68,7 +66,7 @@ namespace CropRecordsClientDB
             ObjectName = "sprayreport";
         }
 
-        public bool Save()
+        public override bool Save()
         {
             return SaveObject(true);
         }
@@ -198,7 +196,7 @@ namespace CropRecordsClientDB
             ExistsInDatabase = true;
         }
 
-        public bool Delete()
+        public override bool Delete()
         {
             Delete(true);
             return Deleted;

@@ -34,6 +34,11 @@ namespace CropRecordsClientDB
             set { FarmID = value == null ? Guid.Empty : value.FarmID; }
         }
 
+        public FarmContact FarmContact
+        {
+            get { return new FarmContact(DBInfo, FarmContactID); }
+        }
+
         public List<IVariableRateMapReportPrescription> IVariableRateMapReportPrescriptions()
         {
             return VariableRateMapReport_Manager.VariableRateMapReportPrescriptions(this).Cast<IVariableRateMapReportPrescription>().ToList();

@@ -3270,7 +3270,8 @@ Low Delta T (below 2 °C) indicates high humidity or possible temperature invers
                 {
                     None = 0,
                     InputRequired = 1,
-                    Exporting = 2
+                    Exporting = 2,
+                    Exported = 3
                 }
             }
 
@@ -3414,7 +3415,13 @@ Low Delta T (below 2 °C) indicates high humidity or possible temperature invers
             Pending,
             Overdue,
             Received,
-            Unknown
+            Unknown,
+            // the states of the soil sampling screens: a farm not yet sampled, and a field's samples
+            Planned,
+            NotSampled,
+            SamplesReceivedOnTime,
+            SamplesOverdue,
+            SamplesWaitingOnLab
         }
 
         public static class SoilSurvey

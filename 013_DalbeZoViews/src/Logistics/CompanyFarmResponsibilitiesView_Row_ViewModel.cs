@@ -1,5 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
+using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;

@@ -1,7 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using Newtonsoft.Json.Linq;
-using ReactiveUI.Fody.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -297,7 +297,7 @@ namespace DalbeZo.Views.Mapping
         private void GetFarms()
         {
             ViewModelBase_Manager.ClearBindingList(Farms);
-            foreach (Farm_Desktop farm in CropRecordsClientDB.ClientDeviceUserManager.Farms(_clientDeviceUser, incNonCompany: true, decending: false, incTestFarms: true))
+            foreach (Farm_Desktop farm in CropRecordsClientDB.ClientDeviceUserManager.Farms(_clientDeviceUser, true, false, true))
             {
                 UnLinkedComboBoxTextAndIDViewModel vm = new UnLinkedComboBoxTextAndIDViewModel(farm.OwnedByCompany.CompanyName + " - " + farm.FarmName, farm.FarmID);
                 Farms.Add(vm);

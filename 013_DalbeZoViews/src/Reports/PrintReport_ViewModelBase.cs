@@ -141,13 +141,14 @@ namespace DalbeZo.Views.Reports
         protected abstract void RefreshFieldsOnReportRow(PrintReport_ReportRow row);
         protected abstract void CreateReport();
         protected abstract void DuplicateReport(ReportBaseRow report);
-        protected abstract void AddFieldToReport(ReportBaseRow report, Guid fieldID);
-        protected abstract void RefreshData_FieldsPopup(bool viewAllFields);
+        // Reports without a fields popup (spray, SWAT assessment) leave these three as they are.
+        protected virtual void AddFieldToReport(ReportBaseRow report, Guid fieldID) { }
+        protected virtual void RefreshData_FieldsPopup(bool viewAllFields) { }
 
 
         public abstract bool IsPrinting { get; set; }
 
-        protected abstract List<Field> GetFieldsOnReport(ReportBaseRow report);
+        protected virtual List<Field> GetFieldsOnReport(ReportBaseRow report) => new List<Field>();
 
         public virtual bool IsPrintButtonEnabled
         {

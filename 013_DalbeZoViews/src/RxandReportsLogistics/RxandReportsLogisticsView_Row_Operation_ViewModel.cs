@@ -2,6 +2,7 @@ using CropRecordsClientDB;
 using CropRecordsCore.FieldWorkOrder.Adapter;
 using CropRecordsPCL;
 using CropRecordsWPF;
+using Microsoft.Extensions.DependencyInjection;
 using System.Windows.Input;
 
 namespace DalbeZo.Views.RxandReportsLogistics;

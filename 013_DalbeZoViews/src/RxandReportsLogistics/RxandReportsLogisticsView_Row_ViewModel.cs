@@ -1,5 +1,7 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
+using CropRecordsWPF;
+using Microsoft.Extensions.DependencyInjection;
 using System.ComponentModel;
 namespace DalbeZo.Views.RxandReportsLogistics;
 

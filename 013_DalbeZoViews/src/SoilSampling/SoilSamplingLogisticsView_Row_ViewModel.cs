@@ -5,6 +5,8 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Farm;
+using CropRecordsPCL.Models.Farm.Farm;
+using static CropRecordsPCL.SwatConstants;
 using CropRecordsPCL.Models.SoilSamples;
 using CropRecordsPCL.Models.SoilTest.SoilTestFieldArea;
 using CropRecordsWPF;
@@ -673,7 +675,7 @@ namespace DalbeZo.Views.SoilSampling
 
         private void GetLastSampledDate()
         {
-            DateTime? mostRecentSampledDate = _field.MostRecentSoilTestDate();
+            DateTime? mostRecentSampledDate = _field.MostRecentSoilTestDate(includeVRMR: false);
 
             SetLastSampled(mostRecentSampledDate);
         }

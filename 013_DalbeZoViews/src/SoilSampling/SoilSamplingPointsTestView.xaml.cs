@@ -145,7 +145,7 @@ namespace DalbeZo.Views.SoilSampling
                 int index = rand.Next(0, swatMaps.Count);
                 var randomSwatKmz = swatMaps[index];
 
-                string? kmzPath = randomSwatKmz.FilePath;
+                string? kmzPath = randomSwatKmz.FilePath?.ToString();
 
                 SwatMapPath = kmzPath.ToString();
 

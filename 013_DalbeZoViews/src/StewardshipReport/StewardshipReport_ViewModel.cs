@@ -178,13 +178,13 @@ namespace DalbeZo.Views.StewardshipReport
 
         /// <summary>
         /// Keeps plantings of the selected year that qualify for at least one of nitrogen or
-        /// phosphate; ones NotApplicable for both are left out of both summaries.
+        /// phosphate; ones None (not applicable) for both are left out of both summaries.
         /// </summary>
         private void LoadCropPlantingsForSelectedYear()
         {
             _cropPlantingsForSelectedYear = StewardshipCropPlantingsForFarm.Where(x => x.CropYear == SelectedYear)
-                .Where(x => x.NitrogenQualification != StewardshipQualification.NotApplicable ||
-                            x.PhosphateQualification != StewardshipQualification.NotApplicable).ToList();
+                .Where(x => x.NitrogenQualification != StewardshipQualification.None ||
+                            x.PhosphateQualification != StewardshipQualification.None).ToList();
             _fieldSummaryReportViewModel.Update(_cropPlantingsForSelectedYear, UseCropGroup);
             _fieldSummaryReportViewModel.SelectedYear = SelectedYear;
             _cropSummaryReportViewModel.Update(_cropPlantingsForSelectedYear, UseCropGroup);
@@ -237,21 +237,21 @@ namespace DalbeZo.Views.StewardshipReport
                     DistinctCropGroups = cropPlantingGroup.First().DistinctCropGroups,
                 };
 
-                // Later rows overwrite earlier ones, so a NotApplicable row clears both
+                // Later rows overwrite earlier ones, so a None (not applicable) row clears both
                 // qualifications, but a nitrogen or phosphate row after it sets one back.
                 foreach (var qualificationDto in cropPlantingGroup)
                 {
                     switch (qualificationDto.ManagementType)
                     {
-                        case StewardshipManagementType.NitrogenManagement:
+                        case StewardshipManagementType.Nitrogen:
                             stewardshipCropPlanting.NitrogenQualification = qualificationDto.Qualification;
                             break;
-                        case StewardshipManagementType.PhosphateManagement:
+                        case StewardshipManagementType.Phosphate:
                             stewardshipCropPlanting.PhosphateQualification = qualificationDto.Qualification;
                             break;
-                        case StewardshipManagementType.NotApplicable:
-                            stewardshipCropPlanting.NitrogenQualification = StewardshipQualification.NotApplicable;
-                            stewardshipCropPlanting.PhosphateQualification = StewardshipQualification.NotApplicable;
+                        case StewardshipManagementType.None:
+                            stewardshipCropPlanting.NitrogenQualification = StewardshipQualification.None;
+                            stewardshipCropPlanting.PhosphateQualification = StewardshipQualification.None;
                             break;
                     }
                 }

@@ -82,7 +82,7 @@ namespace DalbeZo.Views.SwatMapsLogistics
             ViewModelHelpers.SetSeasonData(
                 Seasons: Seasons,
                 season: ref _season,
-                preferedSeason: ref preferedSeason);
+                cropYear: ref preferedSeason);
 
             RaisePropertyChanged(nameof(Season));
         }

@@ -86,7 +86,7 @@ namespace DalbeZo.Views.SwatMapsLogistics
         {
             // Empty when no field is set yet. The setter ignores input, so the unit can only come
             // from the field.
-            get { return (_field?.AcresUnit ?? "").CapitalizeWord(); }
+            get { return CropRecordsPCL.Helper.Text.CapitalizeWord(_field?.AcresUnit ?? ""); }
             set { }
         }
         public string LandLocation
@@ -591,7 +591,7 @@ namespace DalbeZo.Views.SwatMapsLogistics
             _utmZone = farm.UTMZone.Replace("utm", "", StringComparison.OrdinalIgnoreCase).Replace("zone", "", StringComparison.OrdinalIgnoreCase).Trim();
             _landLocation = field.LandLocation;
             TotalArea = field.AcresGPS.ToString("0.##");
-            TotalAreaUnits = field.AcresUnit.CapitalizeWord();
+            TotalAreaUnits = CropRecordsPCL.Helper.Text.CapitalizeWord(field.AcresUnit);
             // True when the field already has at least one soil test sample name.
             SoilTestIDsMade = CropRecordsClientDB.FieldManager.SoilTestSampleNamesAndFieldAreas(field, false).Count > 0;
             // With a null season no adapters are created or refreshed. Adapter-backed properties

@@ -5,5 +5,6 @@ namespace CropRecordsPCL.Models
     /// </summary>
     public interface IVariableRateMapReportPrescriptionGroupProperties
     {
+        System.Guid VariableRateMapReportPrescriptionGroupID { get; set; }
     }
 }

@@ -218,14 +218,14 @@ namespace DalbeZo.Views.Reports.CropReportWPF
 
                     // The selection is cleared only after this line, since it reads
                     // FieldsOnReportSelectedItem.
-                    CropReportField field = (CropReportField)FieldsOnReportSelectedItem.ReportField;
+                    CropReportField @field = (CropReportField)FieldsOnReportSelectedItem.ReportField;
 
-                    field.Notes = FieldEditorPopup_ViewModel.Notes;
-                    field.RecroppingRestrictions = FieldEditorPopup_ViewModel.Restrictions;
-                    field.Annuals = FieldEditorPopup_ViewModel.Annuals;
-                    field.WinterAnnualsPerennials = FieldEditorPopup_ViewModel.WinterAnnuals;
+                    @field.Notes = FieldEditorPopup_ViewModel.Notes;
+                    @field.RecroppingRestrictions = FieldEditorPopup_ViewModel.Restrictions;
+                    @field.Annuals = FieldEditorPopup_ViewModel.Annuals;
+                    @field.WinterAnnualsPerennials = FieldEditorPopup_ViewModel.WinterAnnuals;
 
-                    field.Save();
+                    @field.Save();
                     ClearFieldsOnReportSelection();
 
                     RefreshFieldsOnReportRow(ReportRowsSelectedItem);

@@ -1,3 +1,4 @@
+using DalbeZo.Views.Reports.PlantStandAddNewReport;
 using DalbeZo.Views.Reports.PlantStandsWPFMainView;
 using CropRecordsClientDB;
 using CropRecordsPCL.Helper;
@@ -6,7 +7,6 @@ using GeoLibrary.Model;
 using System;
 using System.ComponentModel;
 using System.Windows.Input;
-using ElreRa.Models;
 
 #nullable disable
 namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
@@ -125,7 +125,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
     public void LoadPlantStandMostRecentObservationList(System.DateTime startDate, System.DateTime endDate)
     {
       this.PlantStandObservationLists.Clear();
-      foreach (CropPlanting cropPlanting in Farm_Manager.GetCropPlantingsCheckedForPlantStandsInDateRange((Farm) this.farm1, startDate, endDate))
+      foreach (CropPlanting cropPlanting in Farm_Manager.GetCropPlantingsCheckedForPlantStandsInDateRange(this.farm1, startDate, endDate))
       {
         PlantStandObservation standObservation = CropPlantingManager.MostRecentPlantStandObservation(cropPlanting);
         PlantStandObservationDataViewModel standObservationDataViewModel = new PlantStandObservationDataViewModel();
@@ -141,7 +141,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
       this.PlantStandObservationLists.Clear();
       // Queries with the StartDate and EndDate properties, not the arguments; every caller passes
       // those same values, so the two must stay in step.
-      foreach (System.Guid observationsScoutedInDateRange in Farm_Manager.GetPlantStandObservationsScoutedInDateRange((Farm) this.farm1, this.StartDate, this.EndDate))
+      foreach (System.Guid observationsScoutedInDateRange in Farm_Manager.GetPlantStandObservationsScoutedInDateRange(this.farm1, this.StartDate, this.EndDate))
       {
         PlantStandObservation standObservation = new PlantStandObservation(((BaseRow) this.farm1).DBInfo, observationsScoutedInDateRange);
         PlantStandObservationDataViewModel standObservationDataViewModel = new PlantStandObservationDataViewModel();
@@ -411,7 +411,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
             reportObservation1.FieldID = standObservationDataViewModel.plantStandObservation.FieldID;
             reportObservation1.CropPlantingID = standObservationDataViewModel.plantStandObservation.CropPlantingID;
             PlantStandReportObservation reportObservation2 = reportObservation1;
-            ((ReportDetailRow) reportObservation2).Save();
+            reportObservation2.Save();
           }
         }
       }
@@ -428,7 +428,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
             reportObservation3.FieldID = standObservationDataViewModel.plantStandObservation.FieldID;
             reportObservation3.CropPlantingID = standObservationDataViewModel.plantStandObservation.CropPlantingID;
             PlantStandReportObservation reportObservation4 = reportObservation3;
-            ((ReportDetailRow) reportObservation4).Save();
+            reportObservation4.Save();
           }
         }
       }

@@ -1,4 +1,5 @@
 using DalbeZo.Views.MainWPF.TabbedView;
+using DalbeZo.Views.Reports.PlantStandAddNewReport;
 using DalbeZo.Views.Reports.PlantStandAddObservationToReport;
 using DalbeZo.WPF;
 using CropRecordsClientDB;
@@ -17,6 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using RenraTec.Reports;
+using BaseRow = CropRecordsClientDB.BaseRow;
 
 #nullable disable
 namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
@@ -156,7 +158,7 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
           // Observation ticks are stored as UTC and shown in the farm's local time, so a
           // late-evening UTC entry can display as the next or previous calendar day.
           DateTime farmLocalTime = IFarm_Manager.ToFarmLocalTime(new DateTime(new PlantStandObservation(this.dbinfo, reportObservation.PlantStandObservationID).ObservationDateTicks, DateTimeKind.Utc), (IFarm) this.farm);
-          PrintReport_Field printReportField = new PrintReport_Field(reportObservation.Field.FieldName, (BaseRow) reportObservation)
+          PrintReport_Field printReportField = new PrintReport_Field(reportObservation.Field.FieldName, reportObservation)
           {
             Attributes = {
               {

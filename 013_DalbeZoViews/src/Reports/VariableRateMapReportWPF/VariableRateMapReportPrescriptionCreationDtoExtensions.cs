@@ -140,7 +140,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
             return swatMapSelectedAdapter.SelectedMap;
         }
 
-        public static string? GetSelectedSwatMapSHA(CropRecordsClientDB.Field field, ClientDeviceUser clientDeviceUser, string fileSyncTopicFolderPath)
+        public static string? GetSelectedSwatMapSHA(this CropRecordsClientDB.Field field, ClientDeviceUser clientDeviceUser, string fileSyncTopicFolderPath)
         {
             var selectedSwatMap = GetSelectedSwatMap(field, clientDeviceUser);
             return VariableRateFileHelper.GetSelectedSwatMapSHA(fileSyncTopicFolderPath, selectedSwatMap);

@@ -890,7 +890,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
                         // group's file name.
                         prescription.RefreshReportPrescription();
                         prescription.VRMapReportPrescription.VariableRateMapReportPrescriptionGroupID = vm.VariableRateMapReportPrescriptionGroupId;
-                        prescription.VRMapReportPrescription.Save();
+                        prescription.VRMapReportPrescription.Save(Guid.Empty);
                         prescription.IsChecked = false;
                         prescription.IsGrouped = true;
                         prescription.Prescription.PrescriptionFileName = vm.FileName;
@@ -914,7 +914,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
                 // An empty group id marks the row as ungrouped in storage, matching the check in
                 // LoadPrescriptionDataList.
                 prescription.VRMapReportPrescription.VariableRateMapReportPrescriptionGroupID = Guid.Empty;
-                prescription.VRMapReportPrescription.Save();
+                prescription.VRMapReportPrescription.Save(Guid.Empty);
                 prescription.IsGrouped = false;
 
                 prescriptionGroup.Prescriptions.Remove(prescription);
@@ -934,7 +934,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
 
             PrescriptionGroups.Remove(prescriptionGroup);
 
-            prescriptionGroup?.Prescriptions.ForEach(x => x.IsGrouped = false);
+            prescriptionGroup?.Prescriptions.ToList().ForEach(x => x.IsGrouped = false);
             Prescriptions.AddRange(prescriptionGroup.Prescriptions);
         }
 
@@ -1066,7 +1066,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
         {
             RxExportWizardOpen = false;
             // Closing always resets the status, including after a finished export.
-            ExportStatus = ExportStatusValues.NotExported;
+            ExportStatus = ExportStatusValues.None;
 
             if (_rxExportWizardViewModel != null)
             {
@@ -1085,7 +1085,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
             }
             else
             {
-                ExportStatus = ExportStatusValues.NotExported;
+                ExportStatus = ExportStatusValues.None;
             }
         }
 
@@ -1098,8 +1098,8 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
 
         public event ExportStatusChangedHandler ExportStatusChanged;
 
-        private ExportStatus.Values _exportStatus;
-        public ExportStatus.Values ExportStatus
+        private ExportStatusValues _exportStatus;
+        public ExportStatusValues ExportStatus
         {
             get { return _exportStatus; }
             set
@@ -1118,7 +1118,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
             {
                 // True only while an export is in progress: not before it starts and not after it
                 // finishes.
-                return ExportStatus != ExportStatusValues.NotExported && !(ExportStatus == ExportStatusValues.Exported);
+                return ExportStatus != ExportStatusValues.None && !(ExportStatus == ExportStatusValues.Exported);
             }
         }
 

@@ -204,7 +204,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
             variableRateMapReportDateListViewModel.SetVariableRateMapReport(farm1, variableRateMapReport);
 
             Reports.Add(variableRateMapReportDateListViewModel);
-            Reports.Sort();
+            CropRecordsWPF.Helper.BindingListHelper.Sort(Reports);
             await SelectedRow(variableRateMapReportDateListViewModel);
         });
 
@@ -385,7 +385,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
 
             if (field is null) return;
 
-            _fieldMapsBlazor3DTabNavigator.DisplayFieldMapsBlazor3D(TabbedView, farm1, field, true);
+            _fieldMapsBlazor3DTabNavigator.DisplayFieldMapsBlazor3D(TabbedView, farm1, field, true, false);
         }
     }
 }

@@ -241,19 +241,19 @@ public class VariableRatePrescriptionGenerator
         // throws.
         switch (gridData.DataType)
         {
-            case GridDataType.Byte:
+            case GridDataType.UInt8:
                 rawValue = ((byte[])gridData.GridValues)[index];
                 break;
 
-            case GridDataType.Short:
+            case GridDataType.UInt16:
                 rawValue = ((ushort[])gridData.GridValues)[index];
                 break;
 
-            case GridDataType.Integer:
+            case GridDataType.UInt32:
                 rawValue = (int)((uint[])gridData.GridValues)[index];
                 break;
 
-            case GridDataType.Float:
+            case GridDataType.Float32:
                 // Float cells are truncated toward zero, so 0.9 counts as 0 and means no data.
                 rawValue = (int)((float[])gridData.GridValues)[index];
                 break;
@@ -321,7 +321,7 @@ public class VariableRatePrescriptionGenerator
     {
         // The color map is set to grey scale before saving, and the change stays on the grid
         // object passed in.
-        zoneGrid.LegendSettings.ColorMap = CropRecordsPCL.GIS.GridColorMapTypes.GreyScale;
+        zoneGrid.LegendSettings.ColorMap = CropRecordsPCL.GIS.GridColorMapTypes.GrayScale;
         string fileName = Path.Combine(directory, "ZoneGrid.grd");
         // Always writes to ZoneGrid.grd, which the single-use working folder keeps from clashing
         // with other exports.

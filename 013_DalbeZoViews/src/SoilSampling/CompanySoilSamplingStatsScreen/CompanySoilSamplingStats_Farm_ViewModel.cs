@@ -1,5 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
+using static CropRecordsPCL.SwatConstants;
 using CropRecordsPCL.Sync;
 using CropRecordsWPF;
 using NLog;

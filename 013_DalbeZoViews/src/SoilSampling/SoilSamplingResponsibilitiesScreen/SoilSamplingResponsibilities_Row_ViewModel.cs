@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using CropRecordsClientDB;
 using CropRecordsPCL;
+using static CropRecordsPCL.SwatConstants;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;

@@ -68,7 +68,7 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddObservati
     /// </summary>
     public void LoadFieldScoutingObsCheckedList(WeedObservation mostRecentWeedObservation, Farm_Desktop farm1, FieldScoutingReportsWPFMainViewModel parentFieldScoutingReportsWPFMainViewModel) {
       weedObservation = mostRecentWeedObservation;
-      if (parentFieldScoutingReportsWPFMainViewModel != null && parentFieldScoutingReportsWPFMainViewModel.ReportRowsSelectedItem != null && parentFieldScoutingReportsWPFMainViewModel.ReportRowsSelectedItem.ReportDetailsList.Any(p => p.ReportField.WeedObservationID == mostRecentWeedObservation.WeedObservationID)) {
+      if (parentFieldScoutingReportsWPFMainViewModel != null && parentFieldScoutingReportsWPFMainViewModel.ReportRowsSelectedItem != null && parentFieldScoutingReportsWPFMainViewModel.ReportRowsSelectedItem.ReportDetailsList.OfType<PrintReport_Field>().Any(p => ((FieldScoutingReportField)p.ReportField).WeedObservationID == mostRecentWeedObservation.WeedObservationID)) {
         FieldScoutingObsIsSelected = false;
         CheckBoxIsEnbable = false;
         AllReadyExistText = "Already Added";
@@ -85,8 +85,8 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddObservati
     /// fresh load by ID, for example "Monday Mar 03, 2025".
     /// </summary>
     void LoadFieldScoutingObsData(WeedObservation mostRecentWeedObservation, Farm_Desktop farm1) {
-      ObsField = mostRecentWeedObservation.Field.FieldName;
-      ObsCrops = mostRecentWeedObservation.CropPlanting.CropsAndVarietiesPlantedString();
+      ObsField = new Field(farm1.DBInfo, mostRecentWeedObservation.FieldID).FieldName;
+      ObsCrops = new CropPlanting(farm1.DBInfo, mostRecentWeedObservation.CropPlantingID).CropsAndVarietiesPlantedString();
       WeedObservation observation = new WeedObservation(farm1.DBInfo, mostRecentWeedObservation.WeedObservationID);
       var fieldScoutedDate = observation.ObservationDate;
       ObsDate = fieldScoutedDate.ToString("dddd MMM dd, yyyy");

@@ -8,7 +8,6 @@ using NLog;
 using System.Windows.Input;
 using System.Threading.Tasks;
 using System.Diagnostics;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using CropRecordsPCL;
 using CropRecordsPCL.Reports;
 using Microsoft.Extensions.DependencyInjection;
@@ -81,22 +80,22 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingReportWPFMai
 
 		public ICommand PrintCommand => new DelegateCommand(() =>
 		{
-			this.PrintReport(false, FieldScoutingReportType.Full);
+			this.PrintReport(false, FieldScoutingReportType.OriginalWithMap);
 		});
 
 		public ICommand PrintWithNotesCommand => new DelegateCommand(() =>
 		{
-			this.PrintReport(true, FieldScoutingReportType.Full);
+			this.PrintReport(true, FieldScoutingReportType.OriginalWithMap);
 		});
 
 		public ICommand PrintCompactCommand => new DelegateCommand(() =>
 		{
-			this.PrintReport(false, FieldScoutingReportType.Compact);
+			this.PrintReport(false, FieldScoutingReportType.WithoutMap);
 		});
 
 		public ICommand PrintCompactWithNotesCommand => new DelegateCommand(() =>
 		{
-			this.PrintReport(true, FieldScoutingReportType.Compact);
+			this.PrintReport(true, FieldScoutingReportType.WithoutMap);
 		});
 
 		private bool isPrinting;
@@ -241,7 +240,7 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingReportWPFMai
 
 					var field = new PrintReport_Field(fieldScoutingReportField.Field.FieldName, fieldScoutingReportField);
 					var displayDateTime = IFarm_Manager.ToFarmLocalTime(weedObservation.ObservationDate, farm);
-					field.Attributes.Add("Crop", weedObservation.CropPlanting.CropsAndVarietiesPlantedString());
+					field.Attributes.Add("Crop", new CropPlanting(this.dbinfo, weedObservation.CropPlantingID).CropsAndVarietiesPlantedString());
 					field.Attributes.Add("ObservationDate", displayDateTime.ToString("dddd MMM dd, yyyy"));
 
 					row.ReportDetailsList.Add(field);

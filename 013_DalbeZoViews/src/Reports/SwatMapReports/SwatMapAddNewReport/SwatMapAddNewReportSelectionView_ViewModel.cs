@@ -303,8 +303,8 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddNewReport
             swatMapAddObservationToReportView_ViewModel.LoadSwatMapObservation(app, parentSwatMap3DReportMainViewModel, maplistDetailVisible, optionDetailVisible, farm1, this);
 
             app.DisplayWPFWindow(null, "Swat Map Observations",
-               ResizeMode: System.Windows.ResizeMode.NoResize, UserControl: new SwatMapAddObservationToReportView_View(),
-               MainView_ViewModel: swatMapAddObservationToReportView_ViewModel, Width: 700, Height: 800);
+               System.Windows.ResizeMode.NoResize, new SwatMapAddObservationToReportView_View(),
+               swatMapAddObservationToReportView_ViewModel, 700, 800);
         }
 
         public void CloseThisWindow()

@@ -2,7 +2,6 @@ using CropRecordsWPF;
 using System;
 using System.ComponentModel.Design;
 using System.Windows.Input;
-using CropRecordsApp = CropRecordsClientDB.CropRecordsApp;
 using SwatMapReport = CropRecordsClientDB.SwatMapReport;
 
 namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapReportMainViews

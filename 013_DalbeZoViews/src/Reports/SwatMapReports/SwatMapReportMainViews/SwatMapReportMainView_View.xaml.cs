@@ -1,7 +1,6 @@
 using System.IO.Packaging;
 using System.Windows;
 using System.Windows.Controls;
-using CropRecordsApp = CropRecordsClientDB.CropRecordsApp;
 using CropRecordsClientDB;
 using DalbeZo.Views.MainWPF.TabbedView;
 

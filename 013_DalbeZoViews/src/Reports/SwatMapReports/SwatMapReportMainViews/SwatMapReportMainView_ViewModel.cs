@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using CropRecordsApp = CropRecordsClientDB.CropRecordsApp;
 using CropRecordsWPF;
 using System.ComponentModel.Design;
 using CropRecordsClientDB;
