@@ -1,5 +1,6 @@
 namespace DalbeZo.Views.Reports
 {
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
 
@@ -14,6 +15,19 @@ namespace DalbeZo.Views.Reports
             this.InitializeComponent();
         }
         #endregion
+
+        /// <summary>
+        /// Keeps the view model's list of selected fields in step with the list, for the commands
+        /// that act on every selected field.
+        /// </summary>
+        private void ReportDetailsListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (DataContext is PrintReport_ViewModelBase viewModel)
+            {
+                foreach (PrintReport_Field field in e.RemovedItems.OfType<PrintReport_Field>()) viewModel.FieldsOnReportSelectedItems.Remove(field);
+                foreach (PrintReport_Field field in e.AddedItems.OfType<PrintReport_Field>()) viewModel.FieldsOnReportSelectedItems.Add(field);
+            }
+        }
        
 
     }

@@ -10,7 +10,7 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
     /// View model for the popup that lists spray work orders not yet on a spray report. It is
     /// grouped by crop planting so the user can pick fields, jobs or products.
     /// </summary>
-    internal class SprayReportEditor_AddRecommendationsPopup_ViewModel : ViewModelBase
+    public class SprayReportEditor_AddRecommendationsPopup_ViewModel : ViewModelBase
     {
         private bool isItemChecked = false;
         public bool ShowAddRecommendationsPopup

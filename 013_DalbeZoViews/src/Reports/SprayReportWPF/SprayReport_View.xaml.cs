@@ -8,7 +8,7 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
     public partial class SprayReport_View : UserControl
     {
         /// <summary>
-        /// This is a host control whose inner panel, mainPanel, starts empty.
+        /// Hosts the shared report layout with the spray print buttons, details and popup.
         /// </summary>
         public SprayReport_View()
         {

@@ -18,7 +18,7 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
     /// Transient, so each screen gets its own view model and event subscriptions.
     /// </summary>
     [SRDITransient]
-    class SprayReport_ViewModel : PrintReport_ViewModelBase
+    public class SprayReport_ViewModel : PrintReport_ViewModelBase
     {
         #region CTor and setup.
 
