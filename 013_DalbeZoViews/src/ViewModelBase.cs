@@ -27,6 +27,17 @@ namespace DalbeZo.Views
             }
         }
 
+        private bool loadingData;
+        public bool LoadingData
+        {
+            get { return loadingData; }
+            set
+            {
+                loadingData = value;
+                RaisePropertyChanged("LoadingData");
+            }
+        }
+
         /// <summary>
         /// Runs once the view model is shown, in its tab (TabbedView_ViewModel.AddDocument) or its
         /// window (CropRecordsApp.DisplayWPFWindow).

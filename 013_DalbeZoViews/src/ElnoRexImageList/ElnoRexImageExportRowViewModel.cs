@@ -3,7 +3,7 @@ using GongSolutions.Wpf.DragDrop.Utilities;
 using SkiaSharp;
 using System;
 using System.IO;
-using ViewModelBase = DalbeZo.Services.ViewModelBase;
+using ViewModelBase = DalbeZo.Views.ViewModelBase;
 
 namespace DalbeZo.Views.ElnoRexImageList;
 

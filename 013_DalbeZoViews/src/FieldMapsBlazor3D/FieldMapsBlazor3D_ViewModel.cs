@@ -27,7 +27,7 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
     /// the mouse, and multi-map screen capture.
     /// </summary>
     [CropRecordsPCL.SRDITransient]
-    public class FieldMapsBlazor3D_ViewModel : WPF.ViewModelBase, IDropTarget
+    public class FieldMapsBlazor3D_ViewModel : ViewModelBase, IDropTarget
     {
         #region Private properties
         private readonly SetSelectedSwatMapView_TabNavigator _setSelectedSwatMapViewTabNavigator;

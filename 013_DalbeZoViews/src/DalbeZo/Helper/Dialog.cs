@@ -14,7 +14,7 @@ namespace DalbeZo.Helper
             string title,
             MessageBoxButton button,
             MessageBoxImage image,
-            MessageBoxResult result
+            MessageBoxResult result = MessageBoxResult.None
         )
         {
             MessageBoxResult newResult = MessageBoxResult.None;

@@ -33,6 +33,7 @@ using System.Threading.Tasks;
 /// server lookup returns an empty collection or a new empty DTO instead of null when the server
 /// sends nothing.
 /// </summary>
+[SRDITransientAsInterfaces]
 public class ElnoRexHelperRepository : IElnoRexHelperRepository
 {
     private readonly MELLAREXServerConnection _serverConnection;

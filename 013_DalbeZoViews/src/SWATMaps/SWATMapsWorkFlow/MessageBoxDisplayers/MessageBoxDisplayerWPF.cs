@@ -8,9 +8,9 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.MessageBoxDisplayers;
 /// </summary>
 public class MessageBoxDisplayerWPF : IMessageBoxDisplayer
 {
-    private DalbeZo.ViewModelBase _ViewModelBase;
+    private DalbeZo.Views.ViewModelBase _ViewModelBase;
 
-    public MessageBoxDisplayerWPF(DalbeZo.ViewModelBase viewModelBase)
+    public MessageBoxDisplayerWPF(DalbeZo.Views.ViewModelBase viewModelBase)
     {
         _ViewModelBase = viewModelBase;
     }
