@@ -2,6 +2,7 @@ using CropRecordsClientDB;
 using CropRecordsWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace DalbeZo.Views
@@ -60,6 +61,19 @@ namespace DalbeZo.Views
                 action();
             else
                 dispatcher.Invoke(action);
+        }
+
+        /// <summary>
+        /// Runs the asynchronous action on the WPF dispatcher, at once when already on it, and
+        /// completes when the action has.
+        /// </summary>
+        public async Task RunOnUIThreadAsync(Func<Task> action)
+        {
+            var dispatcher = Application.Current?.Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess())
+                await action();
+            else
+                await dispatcher.InvokeAsync(action).Task.Unwrap();
         }
 
         /// <summary>

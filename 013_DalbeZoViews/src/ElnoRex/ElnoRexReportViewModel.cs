@@ -331,7 +331,7 @@ public class ElnoRexReportViewModel : ViewModelBase
     _farmNameAndIDList.Clear();
     if (_clientDeviceUser != null)
     {
-      foreach (Farm_Desktop farm in ClientDeviceUserManager.Farms(_clientDeviceUser, onlyAcceptedUserFarms: true, includeFarmInfo: false, showElnoRexEnabled: true))
+      foreach (Farm_Desktop farm in ClientDeviceUserManager.Farms(_clientDeviceUser, true, false, true))
       {
         _farmNameAndIDList.Add(new FarmAndFieldPicker.FarmAndFieldPicker.FarmNameAndID(farm.FarmName, farm.FarmID));
       }
@@ -381,7 +381,7 @@ public class ElnoRexReportViewModel : ViewModelBase
     // A null Field (the "All Fields" entry, or no selection) asks for every real field of the
     // farm. Otherwise only the chosen field is requested.
     List<Guid> fieldIds = ((SelectedField?.Field == null) ? FieldList.Where((FieldComboBoxItem x) => x.Field != null).Select((FieldComboBoxItem x) => x.Field.FieldID).ToList() : new List<Guid> { SelectedField.Field.FieldID });
-    var results = await _elnoRexServerRequestRepository.GetElnoRexMapsForMultipleFields(StartDate, EndDate, fieldIds, trackLoading: false);
+    var results = await _elnoRexServerRequestRepository.GetElnoRexMapsForMultipleFields(StartDate, EndDate, fieldIds);
     foreach (KeyValuePair<Guid, List<ServerSync_ElnoRex_MapWithCrop_V1>> fieldMapList in results.Fields)
     {
       // Fields with no maps in the range get no row.
@@ -389,10 +389,10 @@ public class ElnoRexReportViewModel : ViewModelBase
       {
         continue;
       }
-      Field field = new Field(_dbInfo, fieldMapList.Key);
+      Field @field = new Field(_dbInfo, fieldMapList.Key);
       // Each row gets its own map view model from the current user's service provider.
       ElnoRexMapViewModel elnoRexMapViewModel = _clientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<ElnoRexMapViewModel>();
-      elnoRexMapViewModel.Initialize(field, fieldMapList.Value, this);
+      elnoRexMapViewModel.Initialize(@field, fieldMapList.Value, this);
       ElnoRexReportMapRowViewModel vm = new ElnoRexReportMapRowViewModel
       {
         Data = elnoRexMapViewModel

@@ -470,7 +470,7 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
                 {
                     var field = new Field(DBInfo) {FieldID = x.FieldID};
 
-                    BaseResultDTO<GetElnoRexOperationDatesAndCropsForFieldInDateRangeResultDTO> result;
+                    GetElnoRexOperationDatesAndCropsForFieldInDateRangeResultDTO result;
 
                     if (FilterByMonth)
                     {

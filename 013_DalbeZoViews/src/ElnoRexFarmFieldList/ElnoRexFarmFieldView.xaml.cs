@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Microsoft.AspNetCore.Components.WebView.WindowsForms;
 using Wpf.Ui.Appearance;
 
 namespace DalbeZo.Views.ElnoRexFarmFieldList;

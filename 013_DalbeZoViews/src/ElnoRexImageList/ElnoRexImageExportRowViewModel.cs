@@ -1,5 +1,4 @@
 using CropRecordsClientDB;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using SkiaSharp;
 using System;
 using System.IO;

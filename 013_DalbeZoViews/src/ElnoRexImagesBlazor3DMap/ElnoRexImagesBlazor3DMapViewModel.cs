@@ -1326,7 +1326,7 @@ public class ElnoRexImagesBlazor3DMapViewModel : ViewModelBase
         var operationLayer = layers[0];
         ElnoRex3DHelper.DrawElnoRexImageDots(operationLayer.Bitmap, operationLayer, AllImages,
             ActiveImage, _selectedFarmDto.UtmZoneNumber(),
-            _selectedFarmDto.InNorthernHemisphere(), out size);
+            _selectedFarmDto.InNorthernHemisphere(), ref size);
         operationLayer.TextureImage = new ImageBuffer(operationLayer.Bitmap);
 
         // Create new layer set with updated layers
@@ -1350,7 +1350,7 @@ public class ElnoRexImagesBlazor3DMapViewModel : ViewModelBase
         var size = HotSpotPixelSize;
         ElnoRex3DHelper.DrawElnoRexImageDots(firstLayer.Bitmap, firstLayer, AllImages,
             ActiveImage, _selectedFarmDto.UtmZoneNumber(),
-            _selectedFarmDto.InNorthernHemisphere(), out size);
+            _selectedFarmDto.InNorthernHemisphere(), ref size);
         firstLayer.TextureImage = new ImageBuffer(firstLayer.Bitmap);
     }
 

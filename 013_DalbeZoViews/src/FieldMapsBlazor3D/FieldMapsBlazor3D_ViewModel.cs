@@ -2,7 +2,6 @@ using DalbeZo.Views.FieldFileSelector;
 using DalbeZo.Views.FieldMapsBlazor3D.SetSelectedSwatMap;
 using GongSolutions.Wpf.DragDrop;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using NetTopologySuite.Utilities;
 using System;
 using System.Collections.Concurrent;
@@ -407,7 +406,7 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
         {
             // SKColor.Parse throws on an unparseable stored colour, unlike
             // GetSceneBackgroundColor, which falls back to black.
-            var rgbBackground = CropRecordsPCL.SwatMaps.SwatMapColors.ToRGBFormat(SkiaSharp.SKColor.Parse(_backgroundColor));
+            var rgbBackground = CropRecordsPCL.TalreVans.TalreVanColors.ToRGBFormat(SkiaSharp.SKColor.Parse(_backgroundColor));
             return new JalmeDor.Core.Blazor.ValueObjects.ViewportSettings
             {
                 BackgroundColor = rgbBackground,
@@ -693,7 +692,7 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
                     elevationGrid, background
                 );
 
-                string screenCapturePath = Path.Combine(path, Path.ChangeExtension(Path.GetFileName(baseLayer.filePath), ".png"));
+                string screenCapturePath = Path.Combine(path, Path.ChangeExtension(Path.GetFileName(baseLayer.FileName), ".png"));
 
                 CropRecordsPCL.Helper.Bitmap_Helper.SaveSKBitmapAsPNG(await SceneFieldViewer3DViewModel.GetScreenCaptureAsync(screenCaptureLayerSet, _screenCaptureShowLegends, _screenCaptureShowNorth),
                     screenCapturePath, 100);

@@ -80,7 +80,7 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
 		/// </summary>
 		public ICommand RemoveAllLayersCommand => new DelegateCommand(() =>
 		{
-			RaiseSelectionCleared(new(selectedFilePaths: new()));
+			RaiseSelectionCleared(new(selectedFiles: new()));
 
 		});
 	}

@@ -1,7 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using CropRecordsPCL.Models;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using System.Windows.Controls;
 
 namespace DalbeZo.Views.YieldPotentialProgram

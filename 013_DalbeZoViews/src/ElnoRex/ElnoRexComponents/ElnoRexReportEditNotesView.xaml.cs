@@ -100,7 +100,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexComponents
             List<Guid> cropPlantingIds =
                 [.. _cropPlantings.Select(x => x.CropPlantingID)];
 
-            var notes = Note_Manager.GetNotesForParentRowIds(dbInfo, cropPlantingIds, CropRecordsPCL.Models.NoteType.CropPlanting);
+            var notes = Note_Manager.GetNotesForParentRowIds(dbInfo, cropPlantingIds, CropRecordsPCL.Models.NoteType.ElnoRexCropPlantingNote);
 
             foreach (var cropPlanting in _cropPlantings)
             {
@@ -112,7 +112,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexComponents
                     {
                         NoteText = string.Empty,
                         ParentRowID = cropPlanting.CropPlantingID,
-                        NoteType = CropRecordsPCL.Models.NoteType.CropPlanting
+                        NoteType = CropRecordsPCL.Models.NoteType.ElnoRexCropPlantingNote
                     });
                 else
                     Notes.Add(note);

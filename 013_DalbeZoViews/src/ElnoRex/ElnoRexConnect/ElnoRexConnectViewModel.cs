@@ -356,7 +356,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
         }
         private async Task GetCompanies()
         {
-            var responseObj = await AdminGetCompaniesRequest.AdminGetAllCompaniesRequest.AdminGetAllCompanies(erd);
+            var responseObj = await CropRecordsPCL.ServerConnection.ElnoRex.AdminGetCompaniesRequest.AdminGetAllCompaniesRequest.AdminGetAllCompanies(erd);
 
             if (responseObj == null)
             {

@@ -37,7 +37,6 @@ using CropRecordsPCL.TD;
 using CropRecordsWPF;
 using DynamicData;
 using Microsoft.Extensions.Logging;
-using Microsoft.WindowsAPICodePack.Shell;
 using SkiaSharp;
 using JalmeDor.Core.Blazor.ValueObjects;
 using JalmeDor.Core.Blazor.ViewModels;
@@ -511,8 +510,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
             _mouseClickedOnSceneCommand ??= new RelayCommand<Vector3>(async mouseCoordinates =>
             {
                 var utm = new SRVectorD3{ X = mouseCoordinates.X, Y = mouseCoordinates.Y,  Z = mouseCoordinates.Z };
-                ElnoRexImageBase selectedImage = ElnoRex3DHelper.GetElnoRexImageAtLocation2(CurrentImages, utm, HotSpotPixelSize);
-                if (selectedImage != null)
+                if (ElnoRex3DHelper.TryGetImageAtLocation2(CurrentImages, utm, HotSpotPixelSize, out ElnoRexImageBase selectedImage))
                 {
                     ActiveImage = selectedImage;
                     RefreshSelectedPoint();
@@ -692,7 +690,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         {
             OverlaySelectorViewModel =
                 new FieldFileSelector_ViewModel(App, ClientDeviceUser, TDExtensionHelper.GetSupportedFileTypes(), false,
-                    _selectedFarm, _selectedField);
+                    _selectedFarm, _selectedField, false, false, false);
             OverlaySelectorViewModel.FocusChanged += OverlaySelection_FocusChanged;
             HeaderText = $"SWAT CAM Images Debug - {_selectedField.FieldName}";
         }

@@ -1,7 +1,7 @@
 using Wpf.Ui.Appearance;
 
 namespace DalbeZo.Views.ElnoRex.ElnoRexImageList {
-    public partial class ElnoRexImageExportView : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class ElnoRexImageExportView : System.Windows.Controls.UserControl {
         public ElnoRexImageExportView()
          {
             this.InitializeComponent();

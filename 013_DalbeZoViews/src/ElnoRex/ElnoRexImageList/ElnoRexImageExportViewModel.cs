@@ -33,7 +33,6 @@ using CsvHelper;
 using DynamicData;
 using GeoLibrary.Model;
 using Microsoft.Extensions.Logging;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Sentry.Protocol;

@@ -41,14 +41,14 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
             }
         }
 
-        private ObservableCollection<FarmAndFieldPicker.FarmNameAndID> _farms;
+        private ObservableCollection<FarmAndFieldPicker.FarmAndFieldPicker.FarmNameAndID> _farms;
         private ObservableCollection<string> _fields;
         private ObservableCollection<string> _crops;
 
 
 
 
-        public ObservableCollection<FarmAndFieldPicker.FarmNameAndID> Farms
+        public ObservableCollection<FarmAndFieldPicker.FarmAndFieldPicker.FarmNameAndID> Farms
         {
             get { return _farms; }
             set
@@ -91,8 +91,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
             }
         }
 
-        private FarmAndFieldPicker.FarmNameAndID _farm = new(AllSelection, Guid.Parse("532403a5-a42e-464d-b497-550c37f81318"));
-        public FarmAndFieldPicker.FarmNameAndID Farm
+        private FarmAndFieldPicker.FarmAndFieldPicker.FarmNameAndID _farm = new(AllSelection, Guid.Parse("532403a5-a42e-464d-b497-550c37f81318"));
+        public FarmAndFieldPicker.FarmAndFieldPicker.FarmNameAndID Farm
         {
             get
             {
@@ -201,7 +201,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
             // runs; the farm callback is not raised here.
             if (resetFarm)
             {
-                _farm = new FarmAndFieldPicker.FarmNameAndID(AllSelection, Guid.Parse("532403a5-a42e-464d-b497-550c37f81318"));
+                _farm = new FarmAndFieldPicker.FarmAndFieldPicker.FarmNameAndID(AllSelection, Guid.Parse("532403a5-a42e-464d-b497-550c37f81318"));
                 OnPropertyChanged("Farm");
             }
             // Throws if OnFilterPropertyChanged has not been assigned, and the remaining

@@ -136,7 +136,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageTroubleshooting
 
                 if (Filters.Field.FieldId != Guid.Empty)
                 {
-                    var result = await ElnoRexImagesGetDateClusters.GetElnoRexImagesDateClustersForSpecifiedElnoRexsAndFieldIdRequest.GetElnoRexImagesDateClustersForSpecifiedElnoRexsAndFieldId(_serverConnection, Filters.Field.FieldId, true, new List<string> { ElnoRexName });
+                    var result = await CropRecordsPCL.ServerConnection.ElnoRex.ElnoRexImagesGetDateClusters.GetElnoRexImagesDateClustersForSpecifiedElnoRexsAndFieldIdRequest.GetElnoRexImagesDateClustersForSpecifiedElnoRexsAndFieldId(_serverConnection, Filters.Field.FieldId, true, new List<string> { ElnoRexName });
 
                     // Only the cluster keys are used, each one a day that has images.
                     Filters.OperationDates.AddRange(result.DateClusters.Keys);

@@ -325,10 +325,10 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexModelDefaultCrops
                     return;
                 }
 
-                // Only HealthAssessment models ask; for every other type IsCropType is always
+                // Only CropAndWeeds models ask; for every other type IsCropType is always
                 // false. Cancel stops before anything is added.
                 bool isCropType = false;
-                if (ElnoRexAiModel.AiModelType == CropRecordsPCL.Enums.ElnoRexAiModelType.HealthAssessment)
+                if (ElnoRexAiModel.AiModelType == CropRecordsPCL.Enums.ElnoRexAiModelType.CropAndWeeds)
                 {
                     var result = System.Windows.MessageBox.Show("Should these crops be checked for crop coverage percentage using this model?", "Set IsCropType", MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
                     if (result == MessageBoxResult.Cancel)

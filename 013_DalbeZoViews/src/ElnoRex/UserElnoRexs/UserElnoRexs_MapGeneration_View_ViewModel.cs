@@ -247,7 +247,7 @@ public class UserElnoRexs_MapGeneration_View_ViewModel : ViewModelBase {
             CropRecordsPCL.GIS.MultiKMZExport.KMZCreator.CreateKmz(g, OutputFolder!, true, mapName,
                 new CropRecordsPCL.GIS.SurferGrid.GridLegendSettings {
                     ColorMap = CropRecordsPCL.GIS.GridColorMapTypes
-                        .Lab_Colors
+                        .CustomElnoRexBrownToGreen
                 }, "", "ElnoRex10EqualIntervals", kmzTitle, true, farmUtmZoneNumber,
                 zoneStatistics);
             return true;

@@ -124,19 +124,19 @@ public class ElnoRexAIModelUploadConnect_View_ViewModel : ViewModelBase
                         databasePathString = "weights/" + Path.GetFileName(ModelPath);
                         // The model is first registered as not uploaded and not active; this call
                         // returns the pre-signed link the file is sent to.
-                        AddElnoRexAIModel_ResultDTO presignedUrlAndCloudfileLocationReturnObj = await CropRecordsPCL.ServerConnection.AddElnoRexAIModel1.AddElnoRexAIModel(_serverConnection, databasePathString, Description, false, false, modelType);
+                        AddElnoRexAIModel_ResultDTO presignedUrlAndCloudfileLocationReturnObj = await CropRecordsPCL.ServerConnection.AddElnoRexAIModelRequest.AddElnoRexAIModel(_serverConnection, databasePathString, Description, false, false, modelType);
                         bool success = _httpWrapper.UploadFile(presignedUrlAndCloudfileLocationReturnObj.PreSignedURL, new FilePathApp(ModelPath), fileInfo.Length);
                         if (success)
                         {
                             // Only after the upload succeeds is the same record re-registered as
                             // uploaded and active.
-                            await CropRecordsPCL.ServerConnection.AddElnoRexAIModel1.AddElnoRexAIModel(_serverConnection, databasePathString, Description, true, true, modelType);
+                            await CropRecordsPCL.ServerConnection.AddElnoRexAIModelRequest.AddElnoRexAIModel(_serverConnection, databasePathString, Description, true, true, modelType);
                         }
                         else
                         {
                             // On a failed upload the record stays not uploaded, and its
                             // description is overwritten so the list shows it needs re-uploading.
-                            await CropRecordsPCL.ServerConnection.AddElnoRexAIModel1.AddElnoRexAIModel(_serverConnection, databasePathString, "Model Failed to Upload - Please Re-Upload", false, false, modelType);
+                            await CropRecordsPCL.ServerConnection.AddElnoRexAIModelRequest.AddElnoRexAIModel(_serverConnection, databasePathString, "Model Failed to Upload - Please Re-Upload", false, false, modelType);
                             System.Windows.MessageBox.Show("FAILED TO UPLOAD - Please try again or Contact Support");
                         }
                     }
@@ -184,7 +184,7 @@ public class ElnoRexAIModelUploadConnect_View_ViewModel : ViewModelBase
                 {
                     // The row's current Active value is sent as is; the toggle is expected to have
                     // already changed the bound row before this runs.
-                    await CropRecordsPCL.ServerConnection.AddElnoRexAIModel1.AddElnoRexAIModel(_serverConnection, viewModel.ModelPath, viewModel.Description, viewModel.Active, viewModel.Uploaded, viewModel.AiModelType);
+                    await CropRecordsPCL.ServerConnection.AddElnoRexAIModelRequest.AddElnoRexAIModel(_serverConnection, viewModel.ModelPath, viewModel.Description, viewModel.Active, viewModel.Uploaded, viewModel.AiModelType);
                 }
                 else
                 {
@@ -219,7 +219,7 @@ public class ElnoRexAIModelUploadConnect_View_ViewModel : ViewModelBase
                     viewModel.SaveButtonVisible = false;
                     viewModel.EditButtonVisible = true;
                     viewModel.EditDescription = false;
-                    await CropRecordsPCL.ServerConnection.AddElnoRexAIModel1.AddElnoRexAIModel(_serverConnection, viewModel.ModelPath, viewModel.Description, viewModel.Active, viewModel.Uploaded, viewModel.AiModelType);
+                    await CropRecordsPCL.ServerConnection.AddElnoRexAIModelRequest.AddElnoRexAIModel(_serverConnection, viewModel.ModelPath, viewModel.Description, viewModel.Active, viewModel.Uploaded, viewModel.AiModelType);
                     await GetElnoRexAIModels();
                 }
             });

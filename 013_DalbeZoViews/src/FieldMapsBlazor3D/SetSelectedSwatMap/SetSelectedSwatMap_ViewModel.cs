@@ -7,7 +7,6 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.Field.FieldVRDefault;
 using CropRecordsWPF;
-using GMap.NET.ObjectModel;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -176,7 +175,7 @@ public class SetSelectedSwatMap_ViewModel : ViewModelBase
             return;
         }
 
-        var files = await fileSyncTopicRepository.GetFileSyncFilesForFolderAsync(topic, new FilePathApp(mobileAppFolder));
+        var files = await fileSyncTopicRepository.GetFileSyncFilesForFolderAsync(topic, new FilePathApp(mobileAppFolder), false);
 
         foreach (IFileSyncFile file in files)
         {

@@ -69,7 +69,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
 		/// <summary>
 		/// Called on every OnChanged. IsDownloading is set true on each call and set false only
-		/// when the status is Complete or Error.
+		/// when the status is Done or Errors.
 		/// </summary>
 		public void Update()
 		{
@@ -83,7 +83,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 				DownloadStatus = status;
 			}
 			// Compares enum names as strings because DownloadStatus stores the status as text.
-			if (DownloadStatus == CRFileDownloadStatusEnum.Complete.ToString() || DownloadStatus == CRFileDownloadStatusEnum.Error.ToString())
+			if (DownloadStatus == CRFileDownloadStatusEnum.Done.ToString() || DownloadStatus == CRFileDownloadStatusEnum.Errors.ToString())
 			{
 				IsDownloading = false;
 			}

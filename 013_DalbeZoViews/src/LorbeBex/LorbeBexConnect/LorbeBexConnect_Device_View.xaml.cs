@@ -478,7 +478,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
 		private void LaunchRemoteDesktop(string server, string port)
 		{
-			var process = new Process
+			var process = new System.Diagnostics.Process
 			{
 				StartInfo =
 				{

@@ -36,7 +36,6 @@ using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Threading;
-using NLog.Fluent;
 using CropRecordsPCL.Helper;
 using static System.Net.WebRequestMethods;
 using DalbeZo.Views.FileUpload;

@@ -6,6 +6,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Sync.CropRecordsServerSync;
+using SetFieldWorkOrderPriority = CropRecordsPCL.Sync.CropRecordsServerSync.SetFieldWorkOrderPriority;
 using CropRecordsWPF;
 using System;
 using System.Collections.Concurrent;
@@ -371,7 +372,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
                                 // A work order that is already completed on the server still
                                 // leaves the pending list, but it is counted apart from real
                                 // failures.
-                                if (result?.ErrorCode == DeleteSwatMapFieldWorkOrderErrorCode.WorkOrderAlreadyCompleted)
+                                if (result?.ErrorCode == DeleteSwatMapFieldWorkOrderErrorCode.AlreadyCompleted)
                                 {
                                     completedCount++;
                                     this.UnfilteredWorkOrderRows.RemoveAll(r => r.FieldWorkOrderId == row.FieldWorkOrderId);
@@ -640,7 +641,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
 
         private void handleDeleteWorkOrderError(DeleteSwatMapFieldWorkOrderResultDTO result, Guid fieldWorkOrderId)
         {
-            if (result != null && result.ErrorCode == DeleteSwatMapFieldWorkOrderErrorCode.WorkOrderAlreadyCompleted)
+            if (result != null && result.ErrorCode == DeleteSwatMapFieldWorkOrderErrorCode.AlreadyCompleted)
             {
                 MessageBox.Show($"This work order has already been completed and cannot be deleted.", 
                     "Cannot Delete Work Order", 

@@ -1,10 +1,8 @@
 using CropRecordsPCL.GIS;
-using GeoAPI.Geometries;
 using GeoLibrary;
 using NetTopologySuite.Geometries;
 using NodaTime;
 using OxyPlot;
-using OxyPlot.Wpf;
 using System.Windows;
 using System.Windows.Controls;
 using BitFaster.Caching;

@@ -6,7 +6,6 @@ using NetTopologySuite.Features;
 using NodaTime;
 using NodaTime.Text;
 using OxyPlot;
-using OxyPlot.Wpf;
 using System;
 using BitFaster.Caching;
 using CropRecordsWPF;

@@ -27,7 +27,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             double tempRadialSpread;
             PointSpreadType tempPointSpreadType;
             // When spread is turned off, the caller's radius and spread type are ignored, and a
-            // zero radius with LocalBezier is passed instead.
+            // zero radius with Point is passed instead.
             if (applyRadialSpread)
             {
                 tempRadialSpread = radialSpread;
@@ -36,7 +36,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             else
             {
                 tempRadialSpread = 0;
-                tempPointSpreadType = PointSpreadType.LocalBezier;
+                tempPointSpreadType = PointSpreadType.Point;
             }
 
             List<GridPoint> PointsAsGridPoints = myGridPoints;
@@ -44,7 +44,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // points. Callers cannot change it.
             double gridSpacing = 2.0;
 
-            SurferGrid myGrid = GridFromPointCloudFactory.MakeGridFromPointCloud(PointsAsGridPoints, gridSpacing, tempRadialSpread, tempPointSpreadType);
+            Grid myGrid = GridFromPointCloudFactory.MakeGridFromPointCloud(PointsAsGridPoints, gridSpacing, tempRadialSpread, tempPointSpreadType);
 
             GridSaver.SaveGrid(myGrid, filePath, true);
         }
@@ -74,13 +74,13 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             else
             {
                 tempRadialSpread = 0;
-                tempPointSpreadType = PointSpreadType.LocalBezier;
+                tempPointSpreadType = PointSpreadType.Point;
             }
 
             List<GridPoint> PointsAsGridPoints = myGridPoints;
             double gridSpacing = 2.0;
 
-            SurferGrid myGrid = GridFromPointCloudFactory.MakeGridFromPointCloud(PointsAsGridPoints, gridSpacing, tempRadialSpread, tempPointSpreadType);
+            Grid myGrid = GridFromPointCloudFactory.MakeGridFromPointCloud(PointsAsGridPoints, gridSpacing, tempRadialSpread, tempPointSpreadType);
 
             GridSaver.SaveGrid(myGrid, filePath, true);
         }

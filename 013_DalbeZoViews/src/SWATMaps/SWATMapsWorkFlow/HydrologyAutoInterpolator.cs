@@ -95,15 +95,15 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 // Earlier calculated values are cleared here as well as blanks, so each run
                 // interpolates again from only the manually entered values. Without this, an old
                 // result would act as an anchor.
-                if (hydrologyRows[row].SandMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (hydrologyRows[row].SandMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     hydrologyRows[row].Sand = null;
                 }
-                if (hydrologyRows[row].ClayMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (hydrologyRows[row].ClayMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     hydrologyRows[row].Clay = null;
                 }
-                if (hydrologyRows[row].OrganicMatterMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (hydrologyRows[row].OrganicMatterMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     hydrologyRows[row].OrganicMatter = null;
                 }
@@ -130,7 +130,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // has nothing after it.
             for (int row = i; row < hydrologyRows.Count - 1; row++)
             {
-                if (hydrologyRows[row].SandMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (hydrologyRows[row].SandMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     int nextManualEntry = findNextManualSandEntryAfterThisOne(hydrologyRows, row);
                     // The finder returns Count + 1 when no later entry exists, so no filling
@@ -152,7 +152,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // complete the interpolation for all clays that don't have a value.
             for (int row = clayStart; row < hydrologyRows.Count - 1; row++)
             {
-                if (hydrologyRows[row].ClayMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (hydrologyRows[row].ClayMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     int nextManualEntry = findNextManualClayEntryAfterThisOne(hydrologyRows, row);
                     if (nextManualEntry < hydrologyRows.Count)
@@ -171,7 +171,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // complete the interpolation for all organic matter that don't have a value.
             for (int row = organicMatterStart; row < hydrologyRows.Count - 1; row++)
             {
-                if (hydrologyRows[row].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (hydrologyRows[row].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     int nextManualEntry = findNextManualOrganicMatterEntryAfterThisOne(hydrologyRows, row);
                     if (nextManualEntry < hydrologyRows.Count)
@@ -266,7 +266,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
         {
             for (int x = low + 1; x < HydrologyRows.Count; x++)
             {
-                if (HydrologyRows[x].SandMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (HydrologyRows[x].SandMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     if (HydrologyRows[x].Sand != null)
                     {
@@ -281,7 +281,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
         {
             for (int x = low + 1; x < HydrologyRows.Count; x++)
             {
-                if (HydrologyRows[x].ClayMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (HydrologyRows[x].ClayMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     if (HydrologyRows[x].Clay != null)
                     {
@@ -296,7 +296,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
         {
             for (int x = low + 1; x < HydrologyRows.Count; x++)
             {
-                if (HydrologyRows[x].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.AsNormal)
+                if (HydrologyRows[x].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     if (HydrologyRows[x].OrganicMatter != null)
                     {

@@ -25,7 +25,6 @@ using Sentry;
 using System.Collections.Concurrent;
 using System.Windows.Input;
 using Newtonsoft.Json;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.ComponentModel;
 using RenraTec.CSV;
 
@@ -289,10 +288,10 @@ public class QualeVexConfiguration_ViewModel : ViewModelBase, IQualeVexStatusUpd
 
         Loading = true;
         
-        ElevationGrid = new SWATMapsWorkFlowFileSelectionWithoutState("ElevationGrid", "grd", string.Empty);
+        ElevationGrid = new SWATMapsWorkFlowFileSelectionWithoutState("ElevationGrid", "grd", string.Empty, _statusUpdater);
         TrackForDisposal(ElevationGrid);
         
-        ZoneMap = new SWATMapsWorkFlowFileSelectionWithoutState("ZoneMap", "grd", string.Empty);
+        ZoneMap = new SWATMapsWorkFlowFileSelectionWithoutState("ZoneMap", "grd", string.Empty, _statusUpdater);
         TrackForDisposal(ZoneMap);
         
         var today = DateTime.Today;
@@ -412,8 +411,8 @@ public class QualeVexConfiguration_ViewModel : ViewModelBase, IQualeVexStatusUpd
         var weatherSummary = await _weatherSummaryRetriever.GetWeatherSummary(
             field,
             fieldHydrology,
-            startDate: startDate,
-            endDate: endDate).ConfigureAwait(false);
+            startDate,
+            endDate).ConfigureAwait(false);
 
         // A missing summary is treated the same as having no observations.
         if (weatherSummary is null)
@@ -833,7 +832,7 @@ public class QualeVexConfiguration_ViewModel : ViewModelBase, IQualeVexStatusUpd
             // Acts as a toggle. If every row is selected, all rows are deselected. Otherwise all
             // rows are selected. An empty list counts as all selected.
             var allSelected = QualeVexRequestGroups.All(x => x.IsSelected);
-            QualeVexRequestGroups.ForEach(x => x.IsSelected = !allSelected);
+            foreach (var x in QualeVexRequestGroups) x.IsSelected = !allSelected;
             RaisePropertyChanged(nameof(QualeVexRequestGroups));
         });
     });

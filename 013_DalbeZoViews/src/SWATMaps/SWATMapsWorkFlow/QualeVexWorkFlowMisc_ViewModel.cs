@@ -4,6 +4,7 @@ using DalbeZo.Views.FieldFileSelector;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.Helper;
+using CropRecordsPCL.Helper.CSVReadWrite;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.ServerConnection;
@@ -1112,7 +1113,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 var detail = ShapeFile.LoadShapeFile(filename, this.TemperatureShapefileUTMZone);
                 var t = detail.TypeOfShapeFile;
 
-                var shapeFileTemperatureCompensated = ShapeFileTemperatureCompensator.TemperatureCompensateAccordingToValmeLiasCompensationMethod(detail, this.TemperatureShapefileCompensationFactor);
+                var shapeFileTemperatureCompensated = ShapeFileTemperatureCompensator.TemperatureCompensateAccordingToWellaTraCompensationMethod(detail, this.TemperatureShapefileCompensationFactor);
 
                 // Get new filename
                 var fPath = System.IO.Path.GetDirectoryName(filename);

@@ -6,24 +6,18 @@ using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsSwatMapsVectorized;
 using CropRecordsWPF;
-using GeoLibrary.LibJson;
 using GeoLibrary.Model;
 using GongSolutions.Wpf.DragDrop;
 using MathNet.Numerics.LinearAlgebra;
-using Microsoft.AspNetCore.Components.WebView.WindowsForms;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
-using OSGeo.GDAL;
-using OSGeo.OGR;
-using OSGeo.OSR;
 using Sentry;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shell;
-using TaskDialogInterop;
 using Task = System.Threading.Tasks.Task;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
@@ -335,7 +329,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
             (CropRecordsPCL.GIS.SurferGrid.Grid circularGrid, CropRecordsPCL.GIS.SurferGrid.Grid sampledZoneGrid) = GridCircularClassifier.CircularlyClassifyGrid(grid, _maxSamples, _minSamplesOfZone, _maxSamplesOfZone, _circularRadius__m);
 
-            GridSaver.SaveGrid(circularGrid, _state.FieldSelectorViewModel.GKFieldFolderPath + @"\" + CircularZoneMapSaveGrid.Path, UseWindows1252EncodingClassifiedZone: true);
+            GridSaver.SaveGrid(circularGrid, _state.FieldSelectorViewModel.GKFieldFolderPath + @"\" + CircularZoneMapSaveGrid.Path);
 
             // Two decimals and the "SampledZone" unit label the second output grid.
             sampledZoneGrid.DecimalPrecision = 2;
@@ -346,7 +340,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // becomes "a.circular.SZ.grd". If the save path lacks ".circular.grd", both outputs
             // share one path and the second save writes to the same file.
             oSampledZonePath = oSampledZonePath.Replace(".circular.grd", ".circular.SZ.grd");
-            GridSaver.SaveGrid(sampledZoneGrid, _state.FieldSelectorViewModel.GKFieldFolderPath + @"\" + oSampledZonePath, UseWindows1252EncodingClassifiedZone: true);
+            GridSaver.SaveGrid(sampledZoneGrid, _state.FieldSelectorViewModel.GKFieldFolderPath + @"\" + oSampledZonePath);
 
             RunTextCircularZoneMap = _runTextCircularZoneMap_init;
 

@@ -12,6 +12,7 @@ using DalbeZo.Views.FieldFileSelector;
 using CropRecordsPCL;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsSwatMapsVectorized;
+using RenraTec.GIS.SurferGrid;
 using GongSolutions.Wpf.DragDrop;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow

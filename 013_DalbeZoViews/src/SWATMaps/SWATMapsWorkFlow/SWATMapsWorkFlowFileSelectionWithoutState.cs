@@ -11,6 +11,7 @@ using DalbeZo.Helper;
 using DalbeZo.Views.FieldFileSelector;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsSwatMapsVectorized;
+using RenraTec.GIS.SurferGrid;
 using GongSolutions.Wpf.DragDrop;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow

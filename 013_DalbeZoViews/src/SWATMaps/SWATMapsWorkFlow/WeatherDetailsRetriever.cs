@@ -31,7 +31,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 return null;
             }
 
-            ClientReceive<ServerSync_GetWeatherDetailsForField_Result_V2>? clientReceive = await GetWeatherDetailsForFieldV2Request.GetWeatherDetailsForFieldV2(_serverConnection, field.FieldID, farmingSeasonStart, farmingSeasonEnd, fieldHydrology.Lat, fieldHydrology.Lon, fieldHydrology.PrimaryWeatherDataSource);
+            GetWeatherDetailsForFieldV2ResultDTO? clientReceive = await GetWeatherDetailsForFieldV2Request.GetWeatherDetailsForFieldV2(_serverConnection, field.FieldID, farmingSeasonStart, farmingSeasonEnd, fieldHydrology.Lat, fieldHydrology.Lon, fieldHydrology.PrimaryWeatherDataSource);
             if (clientReceive == null)
             {
                 return null;

@@ -27,7 +27,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 return null;
             }
 
-            ClientReceive<ServerSync_GetWeatherSummaryForField_Result>? clientReceive = await GetWeatherSummaryForFieldRequest.GetWeatherSummaryForField(_serverConnection, field.FieldID, farmingSeasonStart, farmingSeasonEnd, fieldHydrology.Lat, fieldHydrology.Lon, fieldHydrology.PrimaryWeatherDataSource);
+            GetWeatherSummaryForFieldResultDTO? clientReceive = await GetWeatherSummaryForFieldRequest.GetWeatherSummaryForField(_serverConnection, field.FieldID, farmingSeasonStart, farmingSeasonEnd, fieldHydrology.Lat, fieldHydrology.Lon, fieldHydrology.PrimaryWeatherDataSource);
             if (clientReceive == null)
             {
                 return null;

@@ -1,6 +1,5 @@
 using CropRecordsPCL;
 using CropRecordsWPF;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using System.Windows;
 using System.Windows.Controls;
 

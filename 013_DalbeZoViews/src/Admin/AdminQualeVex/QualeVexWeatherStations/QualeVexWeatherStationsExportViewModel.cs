@@ -181,7 +181,7 @@ public class QualeVexWeatherStationsExportViewModel : ViewModelBase
         }
     }
 
-    private static void AddCsvToZip(ZipArchive archive, string fileName, CropRecordsPCL.CSV.CRCSV csv)
+    private static void AddCsvToZip(ZipArchive archive, string fileName, RenraTec.CSV.CRCSV csv)
     {
         var entry = archive.CreateEntry(fileName);
         using var entryStream = entry.Open();
@@ -205,7 +205,7 @@ public class QualeVexWeatherStationsExportViewModel : ViewModelBase
         IsLoading = true;
         try
         {
-            var csv = new CropRecordsPCL.CSV.CRCSV();
+            var csv = new RenraTec.CSV.CRCSV();
             csv.AddHeadings(RawDataExportHelper.Headings);
 
             var skippedStations = new List<string>();

@@ -53,7 +53,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.BoundaryGenerator
 
             // The distance is always positive because the side is already chosen by the angle. The
             // bearing is passed as 360 - newAngle, and the ellipsoid model is used for the move.
-            coordinate.Move(UnitConversion.ConvertUnits(Abs(normalizedBorderOffset__feet), oldUnits: "ft", newUnits: "m"),
+            coordinate.Move(UnitConversion.ConvertUnits(Abs(normalizedBorderOffset__feet), "ft", "m"),
               360 - newAngle, CoordinateSharp.Shape.Ellipsoid);
 
             // Only lat and lon are set. Markers, offsets and tracking angle keep the defaults of a

@@ -126,7 +126,7 @@ public class GeoprospectorsTab_ViewModel : SWATMapsWorkFlowBase, GongSolutions.W
             values.Add("Field", fieldName);
             var attributesTable = values;
 
-            var feat = new Feature(p, attributesTable);
+            var feat = new NetTopologySuite.Features.Feature(p, attributesTable);
 
             features.Add(feat);
         }

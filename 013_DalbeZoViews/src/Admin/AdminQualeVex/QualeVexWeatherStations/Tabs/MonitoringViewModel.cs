@@ -3,7 +3,6 @@ namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using CropRecordsPCL.ServerConnection;
-using GMap.NET.ObjectModel;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Threading.Tasks;

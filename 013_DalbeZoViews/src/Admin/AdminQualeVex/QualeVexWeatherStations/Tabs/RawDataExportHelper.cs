@@ -35,7 +35,7 @@ public static class RawDataExportHelper
         "Rainfall"
     };
 
-    public static void AddRowsToCsv(CropRecordsPCL.CSV.CRCSV csv, CropRecordsPCL.ServerConnection.QualeVexAdminGetIOTDeviceReportDataResultDTO data)
+    public static void AddRowsToCsv(RenraTec.CSV.CRCSV csv, CropRecordsPCL.ServerConnection.QualeVexAdminGetIOTDeviceReportDataResultDTO data)
     {
         // Rows are sorted by parsed time rather than by the date string; DateTime.Parse uses the
         // current culture and throws on a string it cannot read.

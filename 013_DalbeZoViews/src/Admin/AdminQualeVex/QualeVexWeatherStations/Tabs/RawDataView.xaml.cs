@@ -1,9 +1,13 @@
 using Newtonsoft.Json.Linq;
 using DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 using CropRecordsPCL.Helper;
+using CropRecordsPCL.QualeVexSoilTexture;
+using DynamicData;
+using Microsoft.Extensions.Logging;
 using CropRecordsWPF;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
@@ -306,7 +310,7 @@ public class RawDataViewModel : ViewModelBase
         }
     }
 
-    private static void AddCsvToZip(System.IO.Compression.ZipArchive archive, string fileName, CropRecordsPCL.CSV.CRCSV csv)
+    private static void AddCsvToZip(System.IO.Compression.ZipArchive archive, string fileName, RenraTec.CSV.CRCSV csv)
     {
         var entry = archive.CreateEntry(fileName);
         using var stream = entry.Open();
@@ -323,7 +327,7 @@ public class RawDataViewModel : ViewModelBase
             .QualeVexAdminGetDeviceReportData.GetQualeVexIOTDeviceReportData(_srServerConnection, Serial, _startDateTime.ToUniversalTime(), _endDateTime.ToUniversalTime());
         try
         {
-            CropRecordsPCL.CSV.CRCSV csv = new();
+            RenraTec.CSV.CRCSV csv = new();
             csv.AddHeadings(RawDataExportHelper.Headings);
             RawDataExportHelper.AddRowsToCsv(csv, data);
             var saveFileDialog = new Microsoft.Win32.SaveFileDialog

@@ -1,7 +1,6 @@
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using CropRecordsPCL.ServerConnection;
 using System.Collections.ObjectModel;
-using static CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTWeatherStation;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs
