@@ -82,6 +82,15 @@ namespace CoordinateSharp
 
         public CoordinatesPosition Position { get; }
 
+        /// <summary>
+        /// The whole degrees, minutes and seconds of the unsigned value; Position gives the side.
+        /// </summary>
+        public int Degrees => (int)Math.Abs(DecimalDegree);
+
+        public int Minutes => (int)((Math.Abs(DecimalDegree) - Degrees) * 60);
+
+        public double Seconds => ((Math.Abs(DecimalDegree) - Degrees) * 60 - Minutes) * 60;
+
         public double ToDouble()
         {
             return DecimalDegree;

@@ -381,7 +381,7 @@ public class ElnoRexReportViewModel : ViewModelBase
     // A null Field (the "All Fields" entry, or no selection) asks for every real field of the
     // farm. Otherwise only the chosen field is requested.
     List<Guid> fieldIds = ((SelectedField?.Field == null) ? FieldList.Where((FieldComboBoxItem x) => x.Field != null).Select((FieldComboBoxItem x) => x.Field.FieldID).ToList() : new List<Guid> { SelectedField.Field.FieldID });
-    var results = await _elnoRexServerRequestRepository.GetElnoRexMapsForMultipleFields(StartDate, EndDate, fieldIds);
+    var results = await _elnoRexServerRequestRepository.GetElnoRexMapsForMultipleFields(StartDate, EndDate, fieldIds, false);
     foreach (KeyValuePair<Guid, List<ServerSync_ElnoRex_MapWithCrop_V1>> fieldMapList in results.Fields)
     {
       // Fields with no maps in the range get no row.

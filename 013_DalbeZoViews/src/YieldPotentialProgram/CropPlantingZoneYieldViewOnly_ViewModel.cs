@@ -3,7 +3,6 @@ using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using System;
 using System.ComponentModel;
-using static CropRecordsPCL.Models.ICropPlantingManager;
 
 namespace DalbeZo.Views.YieldPotentialProgram;
 
@@ -18,7 +17,7 @@ public class CropPlantingZoneYieldViewOnly_ViewModel : ViewModelBase
 
     public override Type WPFViewType()
     {
-        return typeof(CropPlantingZoneYield_View);
+        return typeof(CropPlantingZoneYieldViewOnly_View);
     }
 
     private string _cropYear = "";

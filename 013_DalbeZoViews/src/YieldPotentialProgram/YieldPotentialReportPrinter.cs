@@ -37,8 +37,7 @@ namespace DalbeZo.Views.YieldPotentialProgram
             Task printReportTask = new(delegate ()
             {
                 YieldPotentialProgramReportXML theReport = _yppReportLoader.LoadReport(cropPlanting, _clientDeviceUser.IContact(), dpi);
-                // The launch result is discarded on purpose; nothing waits on it.
-                _ = _reportsLauncher.PrintAndLaunchPDF(theReport);
+                _reportsLauncher.PrintAndLaunchPDF(theReport);
             });
             printReportTask.Start();
         }
@@ -52,7 +51,7 @@ namespace DalbeZo.Views.YieldPotentialProgram
             Task printReportTask = new(delegate ()
             {
                 YieldPotentialProgramFarmReportXML theReport = _yieldPotentialProgramFarmReportXMLLoader.LoadReport(farm, _clientDeviceUser.IContact(), cropYear);
-                _ = _reportsLauncher.PrintAndLaunchPDF(theReport);
+                _reportsLauncher.PrintAndLaunchPDF(theReport);
             });
             printReportTask.Start();
         }

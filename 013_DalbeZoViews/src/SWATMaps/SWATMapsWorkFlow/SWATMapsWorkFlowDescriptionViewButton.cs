@@ -1,4 +1,5 @@
 using System;
+using DalbeZo.GKADMS;
 using DalbeZo.Helper;
 using CropRecordsSwatMapsVectorized;
 using System.ComponentModel;

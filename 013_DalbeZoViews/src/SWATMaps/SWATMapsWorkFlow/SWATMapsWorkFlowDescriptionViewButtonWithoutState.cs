@@ -1,3 +1,4 @@
+using DalbeZo.GKADMS;
 using DalbeZo.Helper;
 using CropRecordsSwatMapsVectorized;
 using System;

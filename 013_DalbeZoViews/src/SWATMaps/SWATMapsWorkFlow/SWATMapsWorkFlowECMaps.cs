@@ -20,6 +20,7 @@ using GongSolutions.Wpf.DragDrop;
 using System.IO;
 using System.Windows.Controls;
 using CropRecordsPCL.Helper;
+using CropRecordsPCL.Helper.CSVReadWrite;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.LorbeBex;
 using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.BoundaryGenerator;
@@ -1540,7 +1541,7 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
                     }
 
                     ShapeFile sf = new ShapeFile();
-                    sf.ShapeType = CropRecordsPCL.GIS.ShapeType.PolygonWith3DVerticies;
+                    sf.ShapeType = CropRecordsPCL.GIS.ShapeType.Polygon;
                     sf.Make4326BoundaryFromPredefinedPoints(boundaryPointsForOuterBoundaryShpFile);
 
                     string shpfilepath = gkFieldFolderPath + "\\" + saveManualBorderShapefileFileName;
@@ -1582,7 +1583,7 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
                     }
 
                     ShapeFile sf = new ShapeFile();
-                    sf.ShapeType = CropRecordsPCL.GIS.ShapeType.PolygonWith3DVerticies;
+                    sf.ShapeType = CropRecordsPCL.GIS.ShapeType.Polygon;
                     sf.Make4326BoundaryFromPredefinedPoints(boundaryPointsForOuterBoundaryShpFile);
 
                     // For example, "MapsData\Boundary-1.shp" becomes "MapsData\Boundary-1-1.shp",
@@ -1668,17 +1669,17 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
                 // gives farm "North", field "Lot 7" and source "RTK". The header line "N fields
                 // found..." does not match, so it stops at the empty check below.
                 var farm = SimpleRegex.firstGroupMatchJustLikeInPerlNoError(_selectedLorbebexFarmField, "(.+?)\\: .*");
-                var field = SimpleRegex.firstGroupMatchJustLikeInPerlNoError(_selectedLorbebexFarmField, ".+?\\: (.+) \\(.+");
+                var @field = SimpleRegex.firstGroupMatchJustLikeInPerlNoError(_selectedLorbebexFarmField, ".+?\\: (.+) \\(.+");
                 var source = SimpleRegex.firstGroupMatchJustLikeInPerlNoError(_selectedLorbebexFarmField, ".+\\: .+ \\((.+)\\)");
 
-                if (string.IsNullOrEmpty(farm) || string.IsNullOrEmpty(field) || string.IsNullOrEmpty(source))
+                if (string.IsNullOrEmpty(farm) || string.IsNullOrEmpty(@field) || string.IsNullOrEmpty(source))
                 {
                     TimeStamped.WriteLine(
                         $"{MethodBase.GetCurrentMethod().DeclaringType.FullName}.{MethodBase.GetCurrentMethod().Name}: Not updating list - something went wrong with parsing text.");
                     TimeStamped.WriteLine(
                         $"{MethodBase.GetCurrentMethod().DeclaringType.FullName}.{MethodBase.GetCurrentMethod().Name}: Farm: " + farm + ".");
                     TimeStamped.WriteLine(
-                        $"{MethodBase.GetCurrentMethod().DeclaringType.FullName}.{MethodBase.GetCurrentMethod().Name}: Field: " + field + ".");
+                        $"{MethodBase.GetCurrentMethod().DeclaringType.FullName}.{MethodBase.GetCurrentMethod().Name}: Field: " + @field + ".");
                     TimeStamped.WriteLine(
                         $"{MethodBase.GetCurrentMethod().DeclaringType.FullName}.{MethodBase.GetCurrentMethod().Name}: Source: " + source +
                         ".");
@@ -1719,7 +1720,7 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
                 // With the default "30" the window is the last 30 days ending now in UTC. A
                 // non-numeric value makes Convert.ToInt32 throw inside this task.
                 DateTime start = end.AddDays(Convert.ToInt32(HowManyDaysToGoBack) * -1);
-                await UpdateGraphPointsWithFarmField(farm, field, source, SelectedLorbebex, start, end);
+                await UpdateGraphPointsWithFarmField(farm, @field, source, SelectedLorbebex, start, end);
 
                 RunOnUIThread(async () =>
                 {

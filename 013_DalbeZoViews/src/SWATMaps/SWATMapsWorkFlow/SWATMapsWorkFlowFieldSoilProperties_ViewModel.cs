@@ -782,4 +782,8 @@ public ICommand CopyToClipboardCommand => new DelegateCommand(() =>
 
         }
     }
+
+    protected override void ClearGrids()
+    {
+    }
 }

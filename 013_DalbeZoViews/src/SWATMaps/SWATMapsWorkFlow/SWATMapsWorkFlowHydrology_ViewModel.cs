@@ -370,7 +370,7 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
         await UpdateLKGInfo();
         RunOnUIThread(async() =>
         {
-            FinalGridType = HydrologyFinalGridType.Tortuga;
+            FinalGridType = HydrologyFinalGridType.Total;
             return;
         });
     }
@@ -508,7 +508,7 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
     }
 
     /// <summary>
-    /// Every depth choice currently maps to 12 inches and the Tortuga grid type. A name not listed
+    /// Every depth choice currently maps to 12 inches and the Total grid type. A name not listed
     /// changes only the stored depth name.
     /// </summary>
     private async Task SetGridDepthToGenerate(string gridDepthToGenerate)
@@ -520,37 +520,37 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
             case "Total Profile":
                 {
                     await SetSelectedHydrologyDepthInInches("12 Inches Depth");
-                    FinalGridType = HydrologyFinalGridType.Tortuga;
+                    FinalGridType = HydrologyFinalGridType.Total;
                     break;
                 }
             case "Evaporable Zone":
                 {
                     await SetSelectedHydrologyDepthInInches("12 Inches Depth");
-                    FinalGridType = HydrologyFinalGridType.Tortuga;
+                    FinalGridType = HydrologyFinalGridType.Total;
                     break;
                 }
             case "Developed Root Zone":
                 {
                     await SetSelectedHydrologyDepthInInches("12 Inches Depth");
-                    FinalGridType = HydrologyFinalGridType.Tortuga;
+                    FinalGridType = HydrologyFinalGridType.Total;
                     break;
                 }
             case "Undeveloped Root Zone":
                 {
                     await SetSelectedHydrologyDepthInInches("12 Inches Depth");
-                    FinalGridType = HydrologyFinalGridType.Tortuga;
+                    FinalGridType = HydrologyFinalGridType.Total;
                     break;
                 }
             case "Total Potential Root Zone":
                 {
                     await SetSelectedHydrologyDepthInInches("12 Inches Depth");
-                    FinalGridType = HydrologyFinalGridType.Tortuga;
+                    FinalGridType = HydrologyFinalGridType.Total;
                     break;
                 }
             case "SubSoil":
                 {
                     await SetSelectedHydrologyDepthInInches("12 Inches Depth");
-                    FinalGridType = HydrologyFinalGridType.Tortuga;
+                    FinalGridType = HydrologyFinalGridType.Total;
                     break;
                 }
         }
@@ -1104,7 +1104,7 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
         });
     }
 
-    private HydrologyFinalGridType _finalGridType = HydrologyFinalGridType.Tortuga;
+    private HydrologyFinalGridType _finalGridType = HydrologyFinalGridType.Total;
 
     public HydrologyFinalGridType FinalGridType
     {
@@ -1373,12 +1373,12 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
             RunOnUIThread(() => { Dialog.showMessageBox(ParentWindow, "Model end must be after the start date. Please ensure the model start date is before the end date.", "Error", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK); });
             return null;
         }
-        var selectedHydrologyGridDepth = HydrologyGridDepths.HydrologyGridDepthFactory.HydrologyGridDepth(_gridDepthToGenerate);
+        var selectedHydrologyGridDepth = HydrologyGridDepthFactory.HydrologyGridDepth(_gridDepthToGenerate);
         return await ProcessRunCommand2(cancellationToken, selectedHydrologyGrid, selectedHydrologyGridDepth, finalGridType, hydrologyGridSavePath, hydrologyKMZSavePath,
             selectedHydrologyDepthInInches, selectedGridSmoothing, percentAvailablewaterDateTime,_field, _fieldHydrology, qualeVexDiagnosticsDirectory);
     }
 
-    public async Task<ProcessGridResult?> ProcessRunCommand2(CancellationToken cancellationToken, HydrologyGridType selectedHydrologyGrid, HydrologyGridDepths.IHydrologyGridDepth selectedHydrologyGridDepth, HydrologyFinalGridType finalGridType, string hydrologyGridSavePath, string hydrologyKMZSavePath, string selectedHydrologyDepthInInches,
+    public async Task<ProcessGridResult?> ProcessRunCommand2(CancellationToken cancellationToken, HydrologyGridType selectedHydrologyGrid, IHydrologyGridDepth selectedHydrologyGridDepth, HydrologyFinalGridType finalGridType, string hydrologyGridSavePath, string hydrologyKMZSavePath, string selectedHydrologyDepthInInches,
         string selectedGridSmoothing, DateTime percentAvailablewaterDateTime, IField field, IFieldHydrology fieldHydrology, QualeVexDiagnosticsDirectory? qualeVexDiagnosticsDirectory)
     {
         try
@@ -1393,7 +1393,7 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
         }
     }
 
-    private async Task<ProcessGridResult?> TryProcessRunCommand2(CancellationToken cancellationToken, HydrologyGridType selectedHydrologyGrid, HydrologyGridDepths.IHydrologyGridDepth selectedHydrologyGridDepth, HydrologyFinalGridType finalGridType,
+    private async Task<ProcessGridResult?> TryProcessRunCommand2(CancellationToken cancellationToken, HydrologyGridType selectedHydrologyGrid, IHydrologyGridDepth selectedHydrologyGridDepth, HydrologyFinalGridType finalGridType,
         string hydrologyGridSavePath,
         string hydrologyKMZSavePath, string selectedHydrologyDepthInInches, string selectedGridSmoothing, DateTime percentAvailableWaterDateTime, IField field, IFieldHydrology fieldHydrology, QualeVexDiagnosticsDirectory? qualeVexDiagnosticsDirectory)
     {
@@ -1536,7 +1536,7 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
         {
             progressUpdater?.UpdateStatusMessage("Saving " + grid.FileName);
 
-            GridSaver.SaveGrid(grid, basePath + "\\MapsData\\BRANELORWatershed\\" + grid.FileName, true);
+            CropRecordsPCL.GIS.SurferGrid.GridSaver.SaveGrid(grid, basePath + "\\MapsData\\BRANELORWatershed\\" + grid.FileName, true);
         }
         progressUpdater?.UpdateStatusMessage("All done making Topography watershed grids.");
     }
@@ -1649,7 +1649,7 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
     private async Task TryToCreateMultipleGridsForSingleDepthAndGridType_ProcessAsNormalGrid(CancellationToken cancellationToken, string hydrologyDepth
         , HydrologyGridType hydrologyGrid, string hydrologyGridSavePath, string hydrologyKMZSavePath, DateTime percentAvailableWaterDateTime)
     {
-        var selectedHydrologyGridDepth = HydrologyGridDepths.HydrologyGridDepthFactory.HydrologyGridDepth(hydrologyDepth);
+        var selectedHydrologyGridDepth = HydrologyGridDepthFactory.HydrologyGridDepth(hydrologyDepth);
         var processGridResult = await ProcessRunCommand2(cancellationToken, hydrologyGrid, selectedHydrologyGridDepth, _finalGridType, hydrologyGridSavePath, hydrologyKMZSavePath, hydrologyDepth,
             SelectedGridSmoothing,percentAvailableWaterDateTime,  _field, _fieldHydrology, null);
         ShowAnyErrors(processGridResult);
@@ -1671,7 +1671,7 @@ public class SWATMapsWorkFlowHydrology_ViewModel : SWATMapsWorkFlowBase, IHydrol
         if (DateTime.Now.Month <= 4)
             {timeToStop = timeToStop.AddYears(-1);}
 
-        var selectedHydrologyGridDepth = HydrologyGridDepths.HydrologyGridDepthFactory.HydrologyGridDepth(hydrologyDepth);
+        var selectedHydrologyGridDepth = HydrologyGridDepthFactory.HydrologyGridDepth(hydrologyDepth);
         while (workingDT > timeToStop && gridsGenerated < maxNumOfGridsToGenerate)
         {
             var actualPercentAvailableWaterDateTime = workingDT.StartOfWeek(DayOfWeek.Monday);

@@ -11,6 +11,7 @@ using DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep;
 using CropRecordsClientDB;
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.GIS.SurferGrid;
+using RenraTec.GIS.SurferGrid;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.SwatMaps.WorkFlow;

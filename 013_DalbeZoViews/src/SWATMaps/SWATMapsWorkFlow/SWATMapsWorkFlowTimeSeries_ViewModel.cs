@@ -357,7 +357,7 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
             {
                 if (SelectedTimeSeriesGrid == "Choose Grid")
                 {
-                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.ChooseGrid;
+                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.undefined;
                 }
                 else if (SelectedTimeSeriesGrid == "Available Water (cm/cm)" )
                 {
@@ -372,15 +372,15 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                 else if (SelectedTimeSeriesGrid == "Matric Bulk Density (g/cm^3)" )
                 {
                     
-                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.MatricBD;
+                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.MatricBulkDensity;
                 }
                 else if (SelectedTimeSeriesGrid == "Infiltration From Paper (mm/hr)")
                 {
-                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.InfiltrationPaper;
+                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.SaturatedHydraulicConductivityFromPaper;
                 }
                 else if (SelectedTimeSeriesGrid == "Infiltration From Program (mm/hr)" )
                 {
-                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.Infiltration;
+                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.SaturatedHydraulicConductivityFromProgram;
                 }
                 else if (SelectedTimeSeriesGrid == "Saturation (%Vol)" )
                 {
@@ -388,7 +388,7 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                 }
                 else if (SelectedTimeSeriesGrid == "Texture Class (nounits)" )
                 {
-                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.TextureClass;
+                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.Texture;
                 }
                 else if (SelectedTimeSeriesGrid == "Wilting Point (%Vol)" )
                 {
@@ -396,11 +396,11 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                 }
                 else if (SelectedTimeSeriesGrid == "Available Water Holding Capacity (in/ft)" )
                 {
-                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.AvailableWaterHoldingCapacityInches;
+                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.AvailableWaterHoldingCapacityInInPerFt;
                 }
                 else if (SelectedTimeSeriesGrid == "Available Water Holding Capacity (mm/30cm)")
                 {
-                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.AvailableWaterHoldingCapacityMetric;
+                    TimeSeries[i].TypeOfGrid = TypeOfTimeSeriesGrid.AvailableWaterHoldingCapacityInMMPer30Cm;
                 }
                 else
                 {

@@ -1605,7 +1605,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                         m_grd.pointfabric.LoadUTM(_workingGrid.UTMZone, DD83_WGS84);
                         CropRecordsPCL.GIS.MultiKMZExport.KMZCreator.CreateKmz(m_grd, gridPathNameDirectory, WarnMe,
                                 KMZPathNameNoDirectoryExtensionRemoved, new CropRecordsPCL.GIS.SurferGrid.GridLegendSettings()
-                                { ColorMap = _workingGrid.LegendSettings.ColorMap });
+                                { ColorMap = _workingGrid.LegendSettings.ColorMap }, "", "", "", true, _workingGrid.UTMZone, null);
 
                         // This is where CreateKmz left the file: the grid folder plus the KMZ file
                         // name.

@@ -22,7 +22,6 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using Wpf.Ui.Input;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 {

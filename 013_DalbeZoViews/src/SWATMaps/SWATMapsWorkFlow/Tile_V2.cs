@@ -653,7 +653,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 foreach (ServerSync_Lidar_GetCroppedTile_Tile_Result_V2 serverSync_Lidar_GetCroppedTile_Tile_Result in resultDTO.Tiles)
                 {
                     var dlFilename = FieldRoot__text + "\\" + CroppedFilename__text;
-                    Files.WriteFileFromBase64String(serverSync_Lidar_GetCroppedTile_Tile_Result.cropppedTile__string, dlFilename);
+                    Base64.Base64ToFile(serverSync_Lidar_GetCroppedTile_Tile_Result.cropppedTile__string, dlFilename, true);
                     DownloadStatus = "Downloaded " + CroppedFilename__text;
                 }
             }

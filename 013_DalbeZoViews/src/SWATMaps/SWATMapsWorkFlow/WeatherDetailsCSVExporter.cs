@@ -1,4 +1,5 @@
 using CropRecordsPCL.Helper;
+using CropRecordsPCL.Helper.CSVReadWrite;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

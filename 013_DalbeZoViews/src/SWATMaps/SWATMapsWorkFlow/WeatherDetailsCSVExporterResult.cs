@@ -1,5 +1,3 @@
-using GeoLibrary.Extensions;
-
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
 
 /// <summary>

@@ -7,13 +7,13 @@ public class WriteQualeVexDiagnosticsToFileStateRememberer
 {
     public bool GetWriteDiagnosticsToFileState()
     {
-        return Settings.Default.WriteQualeVexDiagnosticsToFile;
+        return DalbeZo.Properties.Settings.Default.WriteQualeVexDiagnosticsToFile;
     }
 
     public void SetWriteDiagnosticsToFileState(bool writeDiagnosticsToFile)
     {
         // Save writes the setting at once, so the choice lasts across restarts.
-        Settings.Default.WriteQualeVexDiagnosticsToFile = writeDiagnosticsToFile;
-        Settings.Default.Save();
+        DalbeZo.Properties.Settings.Default.WriteQualeVexDiagnosticsToFile = writeDiagnosticsToFile;
+        DalbeZo.Properties.Settings.Default.Save();
     }
 }

@@ -23,7 +23,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             ZoneValue = zone;
             _zoneID = zone;
             _zoneUnits = "nounits";
-            _typeOfGrid = TypeOfZoneGrid.BestFitControlZones;
+            _typeOfGrid = TypeOfZoneGrid.nounits;
         }
 
         [ListColumn(0, Caption = "\n\nZone", Width = 50, IsEditable = false)]

@@ -99,7 +99,7 @@ namespace DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl
             // empty string, which is still looked up in its chart.
             var SoilName = component.SoilName;
             this.SoilName = SoilName?.SoilName ?? "";
-            SoilName_Formatted = CropRecordsPCL.SoilSurvey.SoilSurvey_SoilName_Manager.ReplaceSoilNameAbbreviations(this.SoilName);
+            SoilName_Formatted = RenraTec.SoilSurvey.SoilSurvey_SoilName_Manager.ReplaceSoilNameAbbreviations(this.SoilName);
             Kind = SoilName?.Kind ?? "";
             WaterTBL = SoilName?.WaterTBL ?? "";
             WaterTBL_Formatted = CropRecordsPCL.SoilSurvey.SoilSurvey_Charts.WaterTable.GetTableEntry(WaterTBL).EntryClass;
@@ -136,7 +136,7 @@ namespace DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl
 
             // Depends on both Order3_Formatted and SGroup3_Formatted, so it has to run after both
             // are filled in.
-            VRZone = CropRecordsPCL.SoilSurvey.SoilSurvey_VRZone_Manager.VRZoneFromSoilOrderAndSubGroup(Order3_Formatted, SGroup3_Formatted);
+            VRZone = RenraTec.SoilSurvey.SoilSurvey_VRZone_Manager.VRZoneFromSoilOrderAndSubGroup(Order3_Formatted, SGroup3_Formatted);
 
             // Layers come only from the soil name record; without it the component shows no
             // layers.

@@ -82,7 +82,7 @@ namespace DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl
             // otherwise Texture stays empty. For example, sand 40, silt 40 and clay 20 gives a
             // texture, while any -9 skips the lookup.
             if (TSand != noData && TSilt != noData && TClay != noData)
-                Texture = CropRecordsPCL.SoilSurvey.SoilTextureTriangle.GetTexture(Convert.ToDouble(TSand), Convert.ToDouble(TSilt), Convert.ToDouble(TClay)).Texture;
+                Texture = RenraTec.SoilSurvey.SoilTextureTriangle.GetTexture(Convert.ToDouble(TSand), Convert.ToDouble(TSilt), Convert.ToDouble(TClay)).Texture;
 
             OrgCarb = layer.Orgcarb;
             // Organic matter is estimated as organic carbon times 1.72, with at most one decimal

@@ -41,13 +41,12 @@ namespace DalbeZo.Views.UserView.AdminQualeVex
 
         public void GetCrops()
         {
-            QualeVexAdminGetWeatherStationsResultDTO weatherStationResultDto = null;
+            QualeVexAdminGetPesslWeatherStationsResultDTO weatherStationResultDto = null;
 
             Task.Run(async () =>
             {
-                // Guid.Empty together with the MinValue to MaxValue range puts no limit on the
-                // request.
-                weatherStationResultDto = await QualeVexAdminGetWeatherStations.GetWeatherStations(_srServerConnection, Guid.Empty, DateTime.MinValue, DateTime.MaxValue, 7);
+                // The request puts no limit on the stations: every one comes back.
+                weatherStationResultDto = await QualeVexAdminGetPesslWeatherStations.GetPesslWeatherStations(_srServerConnection);
             }).ContinueWith((Task t) =>
             {
                 // Cleared even when the request fails, so a failed load shows an empty list.

@@ -4,6 +4,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
 using CropRecordsPCL.Models.YieldPotentialProgram;
+using CommunityToolkit.Mvvm.Input;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
@@ -26,7 +27,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.CropPlantingYieldByZoneEditor
     {
         #region Private Vars
 
-        private ClientDB.DBInfo _dbinfo;
+        private DBInfo _dbinfo;
         private IField? _field;
         private ICropPlanting? _cropPlanting;
         private IClientDeviceUser? _clientDeviceUser;

@@ -114,8 +114,8 @@ namespace DalbeZo.Views.YieldPotentialProgram.FarmYPPOverview
         }
         /// <summary>
         /// Complete when every zone yield has all seven values nonzero, which includes the case of
-        /// no zone yields. On the first zero value it returns Missing if no earlier zone passed, or
-        /// Warning if one did.
+        /// no zone yields. On the first zero value it returns Incomplete if no earlier zone passed, or
+        /// Partial if one did.
         /// </summary>
         YPPStatuses.StatusOptions getYieldStatus(ICropPlanting croplanting)
         {
@@ -134,7 +134,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.FarmYPPOverview
                     cpz.ZoneAcres == 0 ||
                     cpz.YieldGoal == 0)
                 {
-                    return (zoneYieldExists) ? YPPStatuses.StatusOptions.Warning : YPPStatuses.StatusOptions.Missing;
+                    return (zoneYieldExists) ? YPPStatuses.StatusOptions.Partial : YPPStatuses.StatusOptions.Incomplete;
                 }
                 else
                 {

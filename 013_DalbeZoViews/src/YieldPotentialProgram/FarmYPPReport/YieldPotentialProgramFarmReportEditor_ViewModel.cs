@@ -400,7 +400,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.FarmYPPReport
                 // normalisation below. A saved image under the general name therefore does not
                 // preselect that entry.
                 var isSelected = cropYieldByVarietyItems.Any(x => x.Value == cropName);
-                if (cropName.ContainsCanola(ref generalCropName))
+                if (YPPFarmReportExtensions.ContainsCanola(cropName, out generalCropName))
                 {
                     cropName = generalCropName;
                 }

@@ -43,6 +43,6 @@ namespace DalbeZo.Views.YieldPotentialProgram.YPPIncomeExpenseRates
         /// <summary>
         /// The same income unit list is shared by every row.
         /// </summary>
-        public List<string> UnitOptions => YPPUnits.IncomeUnits;
+        public List<string> UnitOptions => CropRecordsPCL.SwatConstants.YPPUnits.IncomeUnits;
     }
 }

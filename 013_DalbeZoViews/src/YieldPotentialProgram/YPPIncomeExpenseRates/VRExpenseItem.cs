@@ -44,6 +44,6 @@ namespace DalbeZo.Views.YieldPotentialProgram.YPPIncomeExpenseRates
         }
 
         /// <summary>Unit list for the product category.</summary>
-        public List<string> UnitOptions => YPPUnits.GetVRExpenseUnits(ProductCategory);
+        public List<string> UnitOptions => CropRecordsPCL.SwatConstants.YPPUnits.GetVRExpenseUnits(ProductCategory);
     }
 }

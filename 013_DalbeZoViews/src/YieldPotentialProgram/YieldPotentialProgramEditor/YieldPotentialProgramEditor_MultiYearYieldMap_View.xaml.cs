@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using System;
 using System.Timers;
 using System.Windows;
-using static DalbeZo.Models.AppSettings;
 
 namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor;
 

@@ -8,7 +8,6 @@ using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;
 using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
-using Microsoft.WindowsAPICodePack.Shell;
 
 namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
 {

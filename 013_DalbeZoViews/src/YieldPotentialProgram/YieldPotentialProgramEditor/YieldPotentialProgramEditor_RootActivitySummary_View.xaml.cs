@@ -9,7 +9,6 @@ using System;
 using System.Diagnostics;
 using System.Timers;
 using System.Windows;
-using static DalbeZo.Models.AppSettings;
 
 namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor;
 

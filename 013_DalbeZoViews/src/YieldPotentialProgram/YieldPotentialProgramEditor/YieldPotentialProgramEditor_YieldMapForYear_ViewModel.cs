@@ -10,7 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using static DalbeZo.Controls.CropRecordsMapControl;
 
 namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
 {

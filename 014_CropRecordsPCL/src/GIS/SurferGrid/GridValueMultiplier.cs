@@ -25,5 +25,15 @@ namespace CropRecordsPCL.GIS.SurferGrid
         {
             return MultiplyValuesOfThisGridBy(grid, 1.0 / divisor);
         }
+
+        /// <summary>
+        /// Divides the non-null values of a clone by the divisor; when disabled an unchanged clone
+        /// is returned.
+        /// </summary>
+        public static Grid CloneAndDivideValuesOfGrid(Grid g, double divisor, bool enabled)
+        {
+            var gOut = GridCloner.Clone(g);
+            return enabled ? DivideValuesOfThisGridBy(gOut, divisor) : gOut;
+        }
     }
 }

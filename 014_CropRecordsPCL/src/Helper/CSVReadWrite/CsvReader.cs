@@ -23,6 +23,10 @@ namespace CropRecordsPCL.Helper.CSVReadWrite
     {
         private readonly CsvConfig _config;
 
+        public CsvReader() : this(CsvConfig.Default)
+        {
+        }
+
         public CsvReader(CsvConfig config)
         {
             _config = config;

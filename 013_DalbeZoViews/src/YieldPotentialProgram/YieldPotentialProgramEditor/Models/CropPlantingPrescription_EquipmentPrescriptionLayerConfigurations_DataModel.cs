@@ -2,7 +2,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 using CropRecordsWPF;
 using Newtonsoft.Json;
-using static DalbeZo.Controls.CropRecordsMapControl;
 using System;
 using System.IO;
 using System.Collections.ObjectModel;
