@@ -10,7 +10,7 @@ using CropRecordsWPF;
 namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
 {
     [SRDITransient]
-    class SWATMapsBuilderDefaultAssignment_ViewModel : ViewModelBase
+    public class SWATMapsBuilderDefaultAssignment_ViewModel : ViewModelBase
     {
         private ClientDeviceUser _clientDeviceUser;
         private MELLAREXServerConnection _serverConnection;

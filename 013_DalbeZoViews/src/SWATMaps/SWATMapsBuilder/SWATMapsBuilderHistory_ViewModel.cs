@@ -11,7 +11,7 @@ using System.Collections.ObjectModel;
 namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
 {
     [SRDITransient]
-    class SWATMapsBuilderHistory_ViewModel : SWATMapsBuilder_BaseViewModel
+    public class SWATMapsBuilderHistory_ViewModel : SWATMapsBuilder_BaseViewModel
     {
         /// <summary>
         /// This constant is not read below. Page size comes from maxRows.

@@ -13,7 +13,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
     /// Shared state for the builder screens: work order rows and the lists of companies, farms and
     /// fields offered as filters.
     /// </summary>
-    class SWATMapsBuilder_BaseViewModel : ViewModelBase
+    public class SWATMapsBuilder_BaseViewModel : ViewModelBase
     {
         protected List<SwatMapFieldWorkOrdersDisplayRow> UnfilteredWorkOrderRows { get; set; } = new List<SwatMapFieldWorkOrdersDisplayRow>();
         public ObservableCollection<SwatMapFieldWorkOrdersDisplayRow> WorkOrderRows { get; set; } = new ObservableCollection<SwatMapFieldWorkOrdersDisplayRow>();

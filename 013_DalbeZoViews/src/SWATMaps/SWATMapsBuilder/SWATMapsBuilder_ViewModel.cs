@@ -20,7 +20,7 @@ using System.Windows.Input;
 namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
 {
     [SRDITransient]
-    internal class SWATMapsBuilder_ViewModel : SWATMapsBuilder_BaseViewModel, ISwatMapsBuilder_ViewModel_Refresher
+    public class SWATMapsBuilder_ViewModel : SWATMapsBuilder_BaseViewModel, ISwatMapsBuilder_ViewModel_Refresher
     {
         private readonly SWATMapsBuilderHistory_TabNavigator _swatMapsBuilderHistoryTabNavigator;
         private bool _isLoading = false;
