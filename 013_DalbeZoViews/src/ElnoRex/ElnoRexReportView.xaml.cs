@@ -1,5 +1,6 @@
 using System.Text.Json;
 using System.Windows.Controls;
+using CropRecordsWPF.Helper;
 using Microsoft.Extensions.DependencyInjection;
 
 using Wpf.Ui.Controls;

@@ -1,4 +1,5 @@
 using CropRecordsPCL.SoilSurvey;
+using CropRecordsWPF;
 using System.ComponentModel;
 
 namespace DalbeZo.Views.SoilSurvey.SoilSurveyViewerControl;

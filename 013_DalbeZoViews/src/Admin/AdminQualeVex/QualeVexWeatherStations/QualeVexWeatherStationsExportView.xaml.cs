@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using CropRecordsWPF.Helper;
 using Wpf.Ui.Appearance;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations

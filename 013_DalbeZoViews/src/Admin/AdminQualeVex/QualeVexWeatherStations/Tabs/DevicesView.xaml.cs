@@ -2,6 +2,7 @@ namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs;
 
 using System.Windows;
 using System.Windows.Controls;
+using CropRecordsWPF.Helper;
 using DalbeZo.Helper;
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using Wpf.Ui.Appearance;

@@ -5,6 +5,7 @@ using CropRecordsPCL.QualeVexSoilTexture;
 using DynamicData;
 using Microsoft.Extensions.Logging;
 using CropRecordsWPF;
+using CropRecordsWPF.Helper;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Windows;

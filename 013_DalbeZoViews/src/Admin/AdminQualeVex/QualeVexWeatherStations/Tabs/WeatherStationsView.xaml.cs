@@ -1,5 +1,6 @@
 using CropRecordsPCL.Models.QualeVex.QualeVexIOT;
 using System.Windows.Controls;
+using CropRecordsWPF.Helper;
 
 namespace DalbeZo.Views.Admin.AdminQualeVex.QualeVexWeatherStations.Tabs
 {
