@@ -2,6 +2,7 @@ using CropRecordsClientDB;
 using CropRecordsWPF;
 using DalbeZo.Views.MainWPF.TabbedView;
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace DalbeZo.Views
@@ -27,6 +28,17 @@ namespace DalbeZo.Views
             }
         }
 
+        private bool loadingData;
+        public bool LoadingData
+        {
+            get { return loadingData; }
+            set
+            {
+                loadingData = value;
+                RaisePropertyChanged("LoadingData");
+            }
+        }
+
         /// <summary>
         /// Runs once the view model is shown, in its tab (TabbedView_ViewModel.AddDocument) or its
         /// window (CropRecordsApp.DisplayWPFWindow).
@@ -49,6 +61,19 @@ namespace DalbeZo.Views
                 action();
             else
                 dispatcher.Invoke(action);
+        }
+
+        /// <summary>
+        /// Runs the asynchronous action on the WPF dispatcher, at once when already on it, and
+        /// completes when the action has.
+        /// </summary>
+        public async Task RunOnUIThreadAsync(Func<Task> action)
+        {
+            var dispatcher = Application.Current?.Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess())
+                await action();
+            else
+                await dispatcher.InvokeAsync(action).Task.Unwrap();
         }
 
         /// <summary>

@@ -1,9 +1,8 @@
 using CropRecordsClientDB;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using SkiaSharp;
 using System;
 using System.IO;
-using ViewModelBase = DalbeZo.Services.ViewModelBase;
+using ViewModelBase = DalbeZo.Views.ViewModelBase;
 
 namespace DalbeZo.Views.ElnoRexImageList;
 
