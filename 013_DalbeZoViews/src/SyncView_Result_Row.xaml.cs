@@ -55,4 +55,15 @@ namespace DalbeZo.Views
         #endregion
 
     }
+
+    /// <summary>
+    /// The kinds of sync result line; SyncView_ViewModel turns each into its StatusType string.
+    /// </summary>
+    public enum SyncView_Result_Row_Type
+    {
+        Info,
+        Warning,
+        Error,
+        Success
+    }
 }

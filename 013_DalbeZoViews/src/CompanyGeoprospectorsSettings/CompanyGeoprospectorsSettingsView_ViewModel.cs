@@ -107,7 +107,7 @@ namespace DalbeZo.Views.CompanyGeoprospectorsSettings {
             bool hasSerialNumber = !string.IsNullOrEmpty(EnteredSerialNumber);
             // Description is optional; only username, password and serial number are required.
             if (hasUsername && hasPassword && hasSerialNumber == true) {
-                GeoprospectorsAddUserConfigsResult result = await GeoprospectorsUserServerRequests.AddGeoprospectorsUserConfigs(
+                GeoprospectorsAddUserConfigResult result = await GeoprospectorsUserServerRequests.AddGeoprospectorsUserConfigs(
                     _serverConnection,
                     EnteredUserName,
                     EnteredPassword,
@@ -143,7 +143,7 @@ namespace DalbeZo.Views.CompanyGeoprospectorsSettings {
         /// </summary>
         public RelayCommand<GeoprospectorsLogin_Row_ViewModel> TestApiConnectionCommand => new(async (GeoprospectorsLogin_Row_ViewModel viewModel) => {
             // Test with sr server
-            GeoprospectorsIsAccessTokenValidResult result = await GeoprospectorsUserServerRequests.IsAccessTokenValid(
+            GeoprospectorsIsTokenValidResult result = await GeoprospectorsUserServerRequests.IsAccessTokenValid(
                     _serverConnection,
                     viewModel.LoginId
                 );

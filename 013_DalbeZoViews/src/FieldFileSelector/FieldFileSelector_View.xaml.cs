@@ -3,7 +3,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.FileSync;
-using GMap.NET.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 

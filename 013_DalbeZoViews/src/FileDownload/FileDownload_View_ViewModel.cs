@@ -92,7 +92,7 @@ namespace DalbeZo.Views.FileDownload
                 case CRFileDownloadStatusEnum.Done:
                     status = "Done";
                     break;
-                case CRFileDownloadStatusEnum.Failed:
+                case CRFileDownloadStatusEnum.Errors:
                     status = "Failed";
                     break;
                 case CRFileDownloadStatusEnum.Processing:

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using CropRecordsClientDB;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 
 namespace DalbeZo.Views.Geoprospectors
 {

@@ -4,13 +4,11 @@ using CropRecordsClientDB.Models;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
-using GDAL;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using NetTopologySuite.Geometries;
 using System.Diagnostics.CodeAnalysis;
 using System.Timers;
 using System.Windows.Controls;
-using static OSGeo.OGR.ogr;
 
 namespace DalbeZo.Views.MultiKMZExport
 {

@@ -592,8 +592,8 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
             if (row.ExportKMZChecked)
             {
                 KMZCreator.CreateKmz(gridFile, DestinationFolder,
-                    overWrite: doOverwrite, colorLegendKeyLabel:colorLegendKeyLabel, new GridLegendSettings() { ColorMap = GridColorMapTypes.SWAT_NewKMZ },
-                    "", row.ForceColorLegend, row.LegendTitle, isgridUTMCorrect, utm);
+                    overwrite: doOverwrite, alternateFileName:colorLegendKeyLabel, new GridLegendSettings() { ColorMap = GridColorMapTypes.SwatMap },
+                    "", row.ForceColorLegend, row.LegendTitle, isgridUTMCorrect, utm, null);
                 created = true;
                 kmzCreated = true;
             }
@@ -618,8 +618,8 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
                         GrdFile gridFileValue = gridFile;
                         string tempPath = workFolder.FolderPath;
                         //create a KMZ from the grid we want to export to file or folder
-                        KMZCreator.CreateKmz(gridFileValue, tempPath, overWrite: doOverwrite, string.Empty, new GridLegendSettings() { ColorMap = GridColorMapTypes.SWAT_NewKMZ },
-                            "", row.ForceColorLegend, row.LegendTitle, isgridUTMCorrect, utm);
+                        KMZCreator.CreateKmz(gridFileValue, tempPath, overwrite: doOverwrite, string.Empty, new GridLegendSettings() { ColorMap = GridColorMapTypes.SwatMap },
+                            "", row.ForceColorLegend, row.LegendTitle, isgridUTMCorrect, utm, null);
                         //this will be a created kmz in the file filtered by the grid
                         kmz = new CRKmz(Path.Combine(workFolder.FolderPath, Path.ChangeExtension(gridFileValue.FileName, "kmz")));
                     }
@@ -642,7 +642,7 @@ public abstract class MultiKMZExport_View_ViewModel : ViewModelBase
                         // An existing KML is kept unless the run overwrites.
                         if (!File.Exists(kmlDest) || doOverwrite)
                         {
-                            googleKML.CreateSwatMapKml(shapefilePath, SwatZoneGroupSetFactory.CreateSwatZoneGroupSet(), kmlDest);
+                            googleKML.CreateSwatMapKml(shapefilePath, SwatZoneGroupSetFactory.CreateSwatZoneGroupSet(SwatZoneGroupSetFactory.SwatZoneGroups.StandardZones), kmlDest);
                         }
                     }
                 } //disposable work folder

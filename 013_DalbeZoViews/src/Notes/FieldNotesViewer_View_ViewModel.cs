@@ -195,7 +195,7 @@ public class FieldNotesViewer_View_ViewModel : ViewModelBase
 
 
                     Note note = new Note(_farm.DBInfo);
-                    note.NoteType = CropRecordsPCL.Models.NoteType.Field;
+                    note.NoteType = CropRecordsPCL.Models.NoteType.FieldNote;
                     note.ParentRowID = _field.FieldID;
                     note.FarmContactID = farmContact.FarmContactID;
 
@@ -227,7 +227,7 @@ public class FieldNotesViewer_View_ViewModel : ViewModelBase
 
 
                     Note note = new Note(_farm.DBInfo);
-                    note.NoteType = CropRecordsPCL.Models.NoteType.Field;
+                    note.NoteType = CropRecordsPCL.Models.NoteType.FieldNote;
                     note.ParentRowID = _field.FieldID;
                     note.FarmContactID = farmContact.FarmContactID;
 
@@ -291,7 +291,7 @@ public class FieldNotesViewer_View_ViewModel : ViewModelBase
     {
         // _dbinfo is null until SetField runs, so events arriving earlier are ignored. Only field
         // notes for this field are handled.
-        if (_dbinfo != null && args.NoteType==(int)CropRecordsPCL.Models.NoteType.Field && args.ParentRowID==_field.FieldID)
+        if (_dbinfo != null && args.NoteType==(int)CropRecordsPCL.Models.NoteType.FieldNote && args.ParentRowID==_field.FieldID)
         {
             if (args.EventTypeVerb == CREventTypeVerb.Create)
             {

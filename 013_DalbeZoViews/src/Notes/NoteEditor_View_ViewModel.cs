@@ -133,10 +133,10 @@ namespace DalbeZo.Views.Notes
             noteSource = "";
             switch (note.NoteType)
             {
-                case CropRecordsPCL.Models.NoteType.Error:
+                case CropRecordsPCL.Models.NoteType.Undefined:
                     _noteType = "Error";
                     break;
-                case CropRecordsPCL.Models.NoteType.Field:
+                case CropRecordsPCL.Models.NoteType.FieldNote:
                     _noteType = "Field Note";
                     {
                         var field = new Field(note.DBInfo, note.ParentRowID);
@@ -150,7 +150,7 @@ namespace DalbeZo.Views.Notes
                         break;
                     }
 
-                case CropRecordsPCL.Models.NoteType.Farm:
+                case CropRecordsPCL.Models.NoteType.FarmNote:
                     _noteType = "Farm Note";
                     {
                         var f = new Farm_Desktop(note.DBInfo, note.ParentRowID);
@@ -161,31 +161,31 @@ namespace DalbeZo.Views.Notes
                     }
 
                     break;
-                case CropRecordsPCL.Models.NoteType.FieldOperation:
+                case CropRecordsPCL.Models.NoteType.FieldOperationNote:
                     _noteType = "FieldOperationNote";
                     break;
-                case CropRecordsPCL.Models.NoteType.SeedJob:
+                case CropRecordsPCL.Models.NoteType.FieldWorkOrderNote:
                     _noteType = "FieldWorkOrderNote";
                     break;
-                case CropRecordsPCL.Models.NoteType.Equipment:
+                case CropRecordsPCL.Models.NoteType.EquipmentNote:
                     _noteType = "EquipmentNote";
                     break;
-                case CropRecordsPCL.Models.NoteType.VariableRateWorkOrder:
+                case CropRecordsPCL.Models.NoteType.VariableRatePrescriptionNote:
                     _noteType = "VR Prescription Note";
                     break;
-                case CropRecordsPCL.Models.NoteType.CropPlanting:
+                case CropRecordsPCL.Models.NoteType.CropPlantingNote:
                     _noteType = "CropPlanting Note";
                     break;
-                case CropRecordsPCL.Models.NoteType.StorageLocation:
+                case CropRecordsPCL.Models.NoteType.StorageLocationNote:
                     _noteType = "Storage Location Note";
                     break;
-                case CropRecordsPCL.Models.NoteType.WeedObservation:
+                case CropRecordsPCL.Models.NoteType.WeedObservationNote:
                     _noteType = "Weed Observation Note";
                     break;
-                case CropRecordsPCL.Models.NoteType.PlantStandObservation:
+                case CropRecordsPCL.Models.NoteType.PlantStandObservationNote:
                     _noteType = "PlantStand Observation Note";
                     break;
-                case CropRecordsPCL.Models.NoteType.VariableRateZoneObservation:
+                case CropRecordsPCL.Models.NoteType.VRZoneObservationNote:
                     _noteType = "VRZone Observation Note";
                     break;
             }

@@ -24,8 +24,6 @@ namespace DalbeZo.Properties
 
         public static Bitmap EditText1 => Blank();
 
-        public static Bitmap Folder_2 => Blank();
-
         public static Bitmap LeftArrow32 => Blank();
 
         public static Bitmap Printer10 => Blank();
@@ -69,6 +67,8 @@ namespace DalbeZo.Properties
         public static Bitmap tree1 => Blank();
 
         public static Icon Document => BlankIcon();
+
+        public static Icon Folder_2 => BlankIcon();
 
         public static Icon welsarex_icon => BlankIcon();
     }

@@ -8,7 +8,7 @@ namespace CropRecordsPCL.Helper
 		/// Uses binary units with up to two decimals; "1536" becomes "1.5 kB". Gigabytes get three
 		/// decimals.
 		/// </summary>
-		public static string BytesToFileSizeString(long bytes)
+		public static string BytesToFileSizeString(this long bytes)
 		{
 			string size = "0";
 			double tempSize = 0f;

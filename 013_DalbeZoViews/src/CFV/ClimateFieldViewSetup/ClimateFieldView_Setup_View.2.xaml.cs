@@ -130,7 +130,7 @@ namespace DalbeZo.Views.CFV.ClimateFieldViewSetup
 				//Populate CropRecords Companies
 				var defaultCompany = new CropRecordsWPF.UnLinkedComboBoxTextAndIDViewModel("(Unlinked)", Guid.Empty);
 				CropRecordsCompanies.Add(defaultCompany);
-				foreach (CropRecordsPCL.ClimateFieldView.ClimateFieldView_Configuration_CropRecordsCompany comp in ClimateFieldViewConnection.Configuration.CropRecordsCompanies)
+				foreach (RenraTec.ClimateFieldView.ClimateFieldView_Configuration_WelteToCompany comp in ClimateFieldViewConnection.Configuration.CropRecordsCompanies)
 				{
 					CropRecordsWPF.UnLinkedComboBoxTextAndIDViewModel i = new CropRecordsWPF.UnLinkedComboBoxTextAndIDViewModel(comp.CompanyName, comp.CompanyID);
 					CropRecordsCompanies.Add(i);

@@ -7,7 +7,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL.Models;
 
 using CropRecordsWPF;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using FileInfo = System.IO.FileInfo;
 
 

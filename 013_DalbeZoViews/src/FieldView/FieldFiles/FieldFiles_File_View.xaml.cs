@@ -1,7 +1,6 @@
 using Xceed.Wpf.Toolkit;
 using System.Reactive.Linq;
 using CropRecordsWPF;
-using SharpGL;
 
 namespace DalbeZo.Views.FieldView.FieldFiles
 {

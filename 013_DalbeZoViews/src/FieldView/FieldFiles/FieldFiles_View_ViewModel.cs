@@ -133,7 +133,7 @@ namespace DalbeZo.Views.FieldView.FieldFiles
             _field = field;
             // Blocks the calling thread until the sync client setup finishes, so topics and files
             // are only read from a client that is set up.
-            _fileSyncClient.Setup().GetAwaiter().GetResult();
+            _fileSyncClient.Setup(null).GetAwaiter().GetResult();
             UpdateHeaderText(field.FieldName);
             // The backing fields are set directly so the FieldName setter, which reads _field, is
             // bypassed during loading.
@@ -223,7 +223,7 @@ namespace DalbeZo.Views.FieldView.FieldFiles
 
                     SelectedTopicPath = topic.FolderPath.ToString() ?? "";
                     // Blocks the UI thread until the repository returns the files of the topic.
-                    var files = _fileSyncTopicRepository.GetFileSyncFiles(topic).GetAwaiter().GetResult();
+                    var files = _fileSyncTopicRepository.GetFileSyncFiles(topic, false).GetAwaiter().GetResult();
 
                     // Keeps only top-level entries, meaning those whose relative path has no
                     // backslash, with directories ordered before files.

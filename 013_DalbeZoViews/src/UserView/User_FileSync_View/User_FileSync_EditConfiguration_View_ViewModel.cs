@@ -5,6 +5,7 @@ using CropRecordsWPF;
 using System.Management;
 using System.Windows.Input;
 using System.IO;
+using DalbeZo.GKADMS;
 
 namespace DalbeZo.Views.UserView.User_FileSync_View
 {

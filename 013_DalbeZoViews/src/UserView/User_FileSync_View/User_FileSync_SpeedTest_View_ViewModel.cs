@@ -11,7 +11,6 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.S3;
 using CropRecordsWPF;
 using Environment = System.Environment;
-using TextDataField = CropRecordsPCL.CRVP.VarieblePrescription.TextDataField;
 using NLog;
 
 namespace DalbeZo.Views.UserView.User_FileSync_View

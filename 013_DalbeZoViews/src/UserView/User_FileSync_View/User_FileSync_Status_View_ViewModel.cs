@@ -526,7 +526,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
             App = app;
             this._clientDeviceUser = clientDeviceUser;
             HeaderText = "File Sync Status";
-            await _fileSyncClient.Setup();
+            await _fileSyncClient.Setup(null);
             StartCheckServiceStatus();
             StartCheckSyncStatus();
 

@@ -16,7 +16,6 @@ using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.S3;
 using CropRecordsWPF;
 using Environment = System.Environment;
-using TextDataField = CropRecordsPCL.CRVP.VarieblePrescription.TextDataField;
 
 namespace DalbeZo.Views.UserView.User_FileSync_View
 {
