@@ -35,6 +35,7 @@ namespace DalbeZo.Views.MainWPF.TabbedView
             screenView_ViewModel.SetFarm(tabbedView.App, _clientDeviceUser, farm);
 
             tabbedView.AddDocument(screenView_ViewModel, screenId);
+            screenView_ViewModel.SetNotes();
         }
     }
 }
