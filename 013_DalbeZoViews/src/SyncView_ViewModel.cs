@@ -280,7 +280,7 @@ namespace DalbeZo.Views
             return Interaction.InputBox(caption);
         }
 
-        public void SetApp(bool autoStartSync)
+        public void SetApp(bool autoStartSync = false)
         {
             // Must be assigned before the sync command runs, because the SyncComplete setter
             // dereferences it.
