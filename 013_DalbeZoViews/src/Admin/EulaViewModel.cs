@@ -67,7 +67,7 @@ namespace DalbeZo.Views.Admin
 		{
 			// LastModifiedDate is local here, so it is turned back into UTC ticks for the server.
 			long tempLastModifiedUtcTicks = LastModifiedDate.ToUniversalTime().Ticks; //We convert to utc before passing to the server
-			return new Eula(_eulaVersion, _eulaText, _isActive, _description, tempLastModifiedUtcTicks);
+			return new Eula { EulaVersion = _eulaVersion, EulaText = _eulaText, IsActive = _isActive, Description = _description, LastModifiedUtcTicks = tempLastModifiedUtcTicks };
 		}
 	}
 }

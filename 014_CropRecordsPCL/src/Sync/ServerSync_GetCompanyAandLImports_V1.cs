@@ -62,6 +62,8 @@ namespace CropRecordsPCL.Sync
 		public long NumberImported { get; set; }
 		[JsonProperty()]
 		public long NumberFailed{ get; set; }
+		[JsonProperty()]
+		public bool Downloaded { get; set; }
 	}
 
 #pragma warning restore CS1591, SYSLIB0050

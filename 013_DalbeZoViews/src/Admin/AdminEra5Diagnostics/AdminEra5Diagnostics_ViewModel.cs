@@ -283,8 +283,8 @@ namespace DalbeZo.Views.Admin.AdminEra5Diagnostics
             {
                 var result = await AdminGetEra5QueueItemsRequest.GetAdminEra5QueueItems(
                     _serverConnection,
-                    statusFilter: null,
-                    area: SelectedArea,
+                    status: null,
+                    areaOfInterest: SelectedArea,
                     year: SelectedYear,
                     month: SelectedMonth);
 
@@ -319,8 +319,8 @@ namespace DalbeZo.Views.Admin.AdminEra5Diagnostics
             {
                 var result = await AdminGetEra5QueueItemsRequest.GetAdminEra5QueueItems(
                     _serverConnection,
-                    statusFilter: SelectedStatusFilter,
-                    area: null,
+                    status: SelectedStatusFilter,
+                    areaOfInterest: null,
                     year: null,
                     month: null);
 

@@ -169,7 +169,7 @@ namespace DalbeZo.Views.Admin.AdminEra5Diagnostics
             {
                 // Fetches the whole queue and picks out this item by MessageId, since only the
                 // list call is used here.
-                var result = await AdminGetEra5QueueItemsRequest.GetAdminEra5QueueItems(_serverConnection);
+                var result = await AdminGetEra5QueueItemsRequest.GetAdminEra5QueueItems(_serverConnection, null, null, null, null);
                 var updated = result.Items.FirstOrDefault(i => i.MessageId == Item.MessageId);
                 if (updated != null)
                 {

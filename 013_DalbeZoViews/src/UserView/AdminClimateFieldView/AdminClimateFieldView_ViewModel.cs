@@ -66,8 +66,8 @@ namespace DalbeZo.Views.UserView.AdminClimateFieldView
                 // Fields are summed per farm name, so farms with the same name merge into one row.
                 // For example, fields of 10.25 and 5.5 acres on one farm show as "15.8".
                 var distinctFields = task.Result.Statistics
-                    .GroupBy(fieldResult => fieldResult.FarmName)
-                    .Select(farmGroup => new { FarmName = farmGroup.Key, TotalAcres = farmGroup.Sum(x => x.Acres) });
+                    .GroupBy(fieldResult => fieldResult.Item1)
+                    .Select(farmGroup => new { FarmName = farmGroup.Key, TotalAcres = farmGroup.Sum(x => x.Item3) });
                 ViewModelBase_Manager.ClearBindingList(Statistics);
                 foreach (var farm in distinctFields)
                 {

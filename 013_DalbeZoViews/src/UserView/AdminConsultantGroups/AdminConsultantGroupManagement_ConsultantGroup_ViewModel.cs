@@ -1,3 +1,4 @@
+using DalbeZo.Messaging;
 using CommunityToolkit.Mvvm.Input;
 using DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess;
 using DalbeZo.Views.Admin.AdminConsultantGroups.RemoveUsers;

@@ -3,6 +3,7 @@ using DalbeZo.Views.Invoices.CreateInvoices;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
+using static CropRecordsWPF.ViewModelBase_Manager;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -756,7 +757,7 @@ namespace DalbeZo.Views.UserView.AdminInvoicingOverview
                 return _showPastInvoicesCommand ??= new DelegateCommand(
                     () =>
                     {
-                        _pastInvoicesTabNavigator.DisplayPastInvoices(TabbedView);
+                        _pastInvoicesTabNavigator.DisplayPastInvoices(TabbedView, true);
                     }
                 );
             }

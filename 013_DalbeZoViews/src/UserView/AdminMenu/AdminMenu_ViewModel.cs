@@ -97,7 +97,7 @@ namespace DalbeZo.Views.UserView.AdminMenu
             AdminJohnDeere_TabNavigator adminJohnDeereTabNavigator,
             AdminSWATCertified_TabNavigator adminSwatCertifiedTabNavigator, AdminQualeVex_TabNavigator adminQualeVexTabNavigator,
             AdminUserManagement_TabNavigator adminUserManagementTabNavigator,
-            AdminInvoicingOverview_TabNavigator adminInvoicingOverviewTabNavigator,
+            DalbeZo.Views.Admin.AdminInvoicing.AdminInvoicingOverview.AdminInvoicingOverview_TabNavigator adminInvoicingOverviewTabNavigator,
             AdminAdditionalFarmServices_TabNavigator adminAdditionalFarmServicesTabNavigator,
             AdminTaskBusMessages_TabNavigator adminTaskBusMessagesTabNavigator,
             AdminEra5Data_TabNavigator adminEra5DataTabNavigator,
@@ -284,9 +284,9 @@ namespace DalbeZo.Views.UserView.AdminMenu
         /// </summary>
         public ICommand TestSimpleRequestCommand => new DelegateCommand(async () =>
         {
-            string lReturnMessage = await CropRecordsPCL.ServerConnection.TestSimple.GetSimpleExample1(_serverConnection, "name1");
+            var lReturnMessage = await CropRecordsPCL.ServerConnection.TestSimple.GetSimpleExample1(_serverConnection, "name1");
 
-            List<CropRecordsPCL.Sync.UserSettings.GetUsersSettings_V1.SettingsObject> lServerUserSettings = await CropRecordsPCL.Sync.UserSettings.GetUsersSettings_V1.GetUserSettingsV1(_serverConnection);
+            var lServerUserSettings = await CropRecordsPCL.Sync.UserSettings.GetUsersSettings_V1.GetUserSettingsV1(_serverConnection);
 
             Debugger.Break();
         });

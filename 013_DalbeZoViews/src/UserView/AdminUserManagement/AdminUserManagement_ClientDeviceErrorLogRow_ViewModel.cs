@@ -139,7 +139,7 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
                         var errorLogWPF = new AdminUserManagement_ClientDeviceErrorLog_WPF();
                         // No tabbed view is passed. The log opens with a resize grip at 600 by
                         // 600.
-                        this.App.DisplayWPFWindow(tabbedview:null, header: "Error Log", resizeMode:ResizeMode.CanResizeWithGrip, view: errorLogWPF, viewModel: errorLogVM, width: 600, height: 600);
+                        this.App.DisplayWPFWindow(tabbedView:null, title: "Error Log", resizeMode:ResizeMode.CanResizeWithGrip, content: errorLogWPF, viewModel: errorLogVM, width: 600, height: 600);
                     }, TaskScheduler.FromCurrentSynchronizationContext());
                 });
             }

@@ -1,3 +1,4 @@
+using DalbeZo.Messaging;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using System;
@@ -220,9 +221,7 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
 
             Task.Run(async () =>
             {
-                // Argument position decides which field is saved. firstName is the seventh
-                // argument; lastName in SaveLastName is the eighth.
-                result = await CropRecordsPCL.ServerConnection.UserManagementSaveUserDataRequest.UserManagementSaveUserData(_serverConnection, _userID, _ContactID, null, null, null, firstName, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                result = await CropRecordsPCL.ServerConnection.UserManagementSaveUserDataRequest.UserManagementSaveUserData(_serverConnection, _userID, _ContactID, firstName: firstName);
             }).ContinueWith((t) =>
             {
                 return;
@@ -234,7 +233,7 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
 
             Task.Run(async () =>
             {
-                result = await CropRecordsPCL.ServerConnection.UserManagementSaveUserDataRequest.UserManagementSaveUserData(_serverConnection, _userID, _ContactID, null, null, null, null, lastName, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+                result = await CropRecordsPCL.ServerConnection.UserManagementSaveUserDataRequest.UserManagementSaveUserData(_serverConnection, _userID, _ContactID, lastName: lastName);
             }).ContinueWith((t) =>
             {
                 return;
@@ -245,10 +244,7 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
         {
             // Carries both current name fields, so listeners receive both names even when only one
             // changed.
-            AdminUserManagement_ContactChangedMessage changedMessage = new AdminUserManagement_ContactChangedMessage();
-            changedMessage.ContactID = _ContactID;
-            changedMessage.FirstName = _firstName;
-            changedMessage.LastName = _lastName;
+            AdminUserManagement_ContactChangedMessage changedMessage = new AdminUserManagement_ContactChangedMessage { ContactID = _ContactID, FirstName = _firstName, LastName = _lastName };
             _messageDispatcher.SendMessage(changedMessage);
         }
 

@@ -1,3 +1,4 @@
+using DalbeZo.Messaging;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
@@ -583,7 +584,7 @@ public class AdminUserManagement_User_ViewModel : ViewModelBase
         Task.Run(async () =>
         {
             // The hashing runs inside the worker task, so it does not run on the UI thread.
-            var sha256Password = password.ToPasswordSHA256();
+            var sha256Password = Password_Helper.ToPasswordSHA256(password);
             result = await UserManagementSetPasswordRequest.UserManagementSetPassword(_srServerConnection, _userName, sha256Password);
         }).ContinueWith(t =>
         {
@@ -621,7 +622,7 @@ public class AdminUserManagement_User_ViewModel : ViewModelBase
         UserManagementSaveUserDataResultDTO result = null;
         Task.Run(async () =>
         {
-            result = await UserManagementSaveUserDataRequest.UserManagementSaveUserData(_srServerConnection, _userdata.UserID, _userdata.ContactID, isSwatMapsGenerationEnabled: isSwatMapGenerationEnabled);
+            result = await UserManagementSaveUserDataRequest.UserManagementSaveUserData(_srServerConnection, _userdata.UserID, _userdata.ContactID, isSwatMapGenerationEnabled: isSwatMapGenerationEnabled);
         }).ContinueWith(t =>
         {
             if (result == null) return;
@@ -778,18 +779,18 @@ public class AdminUserManagement_User_ViewModel : ViewModelBase
 
     /// <summary>
     /// True adds the named setting to the account and false removes it. The server call is the same
-    /// in both cases and only the named argument differs, so exactly one of addUserSetting or
-    /// removeUserSetting is sent.
+    /// in both cases and only the named argument differs, so exactly one of userSettingToAdd or
+    /// userSettingToRemove is sent.
     /// </summary>
     private async System.Threading.Tasks.Task<UserManagementSaveUserDataResultDTO> AddOrRemoveUserSetting(bool value, string userSettingName)
     {
         if (value == true)
         {
-            return await UserManagementSaveUserDataRequest.UserManagementSaveUserData(_srServerConnection, _userdata.UserID, _userdata.ContactID, addUserSetting: userSettingName);
+            return await UserManagementSaveUserDataRequest.UserManagementSaveUserData(_srServerConnection, _userdata.UserID, _userdata.ContactID, userSettingToAdd: userSettingName);
         }
         else
         {
-            return await UserManagementSaveUserDataRequest.UserManagementSaveUserData(_srServerConnection, _userdata.UserID, _userdata.ContactID, removeUserSetting: userSettingName);
+            return await UserManagementSaveUserDataRequest.UserManagementSaveUserData(_srServerConnection, _userdata.UserID, _userdata.ContactID, userSettingToRemove: userSettingName);
         }
     }
 

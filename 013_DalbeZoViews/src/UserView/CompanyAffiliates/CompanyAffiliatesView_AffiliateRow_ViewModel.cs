@@ -7,7 +7,6 @@ namespace DalbeZo.Views.UserView.CompanyAffiliates
     using System.Windows.Input;
 
     using CropRecordsClientDB;
-    using static DalbeZo.Views.UserView.ClientDevicePaymentTransactionSettingsView_ViewModel;
 
     using CropRecordsWPF;
 

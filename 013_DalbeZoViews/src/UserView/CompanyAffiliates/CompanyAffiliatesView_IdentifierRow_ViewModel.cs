@@ -7,7 +7,6 @@ namespace DalbeZo.Views.UserView.CompanyAffiliates
 
 
 
-    using static DalbeZo.Views.UserView.ClientDevicePaymentTransactionSettingsView_ViewModel;
 
     /// <summary>
     /// ViewModel - CompanyAffiliatesView_IdentifierRow_ViewModel

@@ -14,8 +14,6 @@ namespace DalbeZo.Views.UserView.CompanyEldafen
 
     using CropRecordsWPF;
 
-    using static DalbeZo.Views.UserView.CompanyAccessCodes.CompanyAccessCodesView_ViewModel;
-    using static DalbeZo.Views.UserView.ClientDevicePaymentTransactionSettingsView_ViewModel;
 
     /// <summary>
     /// Transient, so each detail tab gets its own instance and its own export ID.

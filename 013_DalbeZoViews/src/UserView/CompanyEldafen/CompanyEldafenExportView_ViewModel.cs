@@ -13,7 +13,6 @@ namespace DalbeZo.Views.UserView.CompanyEldafen
     using System.Windows.Input;
 
     using CropRecordsClientDB;
-    using static DalbeZo.Views.UserView.ClientDevicePaymentTransactionSettingsView_ViewModel;
     using DalbeZo.Views.MainWPF.TabbedView;
 
     using CropRecordsWPF;

@@ -17,7 +17,6 @@ namespace DalbeZo.Views.UserView.CompanyEldafen
 
     using CropRecordsWPF;
 
-    using static DalbeZo.Views.UserView.ClientDevicePaymentTransactionSettingsView_ViewModel;
     using CropRecordsPCL;
 
     /// <summary>

@@ -8,6 +8,7 @@ using CropRecordsPCL.ServerConnection;
 using System.Threading.Tasks;
 using DalbeZo.Views.MainWPF.TabbedView;
 using DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing;
+using AdminConsultantInvoicing_TabNavigator = DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing.AdminConsultantInvoicing_TabNavigator;
 using DalbeZo.Views.SWATMaps.SWATMapsBuilder;
 using System.Windows.Input;
 using DalbeZo.Views.Admin.SoilTests.CustomFormatCreator;

@@ -1,4 +1,3 @@
-using SkiaSharp.Views.Desktop;
 using SkiaSharp;
 using System.Windows;
 using System.Windows.Controls;

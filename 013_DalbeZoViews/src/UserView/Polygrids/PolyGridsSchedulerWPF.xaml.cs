@@ -17,7 +17,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static CropRecordsClientDB.UserConfiguration;
 
 namespace DalbeZo.Views.UserView.Polygrids;
 
@@ -59,10 +58,10 @@ public class PolygridsScheduler_ViewModel : PolygridSchedulerBaseViewModel
         // Get traditional jobs (PolyGrid types)
         SchedulerJobType[] traditionalJobTypes =
         [
-            SchedulerJobType.PolyMapBundle,
-            SchedulerJobType.NutrientMapBundle,
-            SchedulerJobType.NutrientMapBundleFromImport,
-            SchedulerJobType.FieldMapPMTiles
+            SchedulerJobType.CreatePolygridMapBundle,
+            SchedulerJobType.CreatePolygridNutrientMapBundle,
+            SchedulerJobType.CreatePolygridNutrientMapBundleFromImport,
+            SchedulerJobType.CreateFieldMapPMTiles
         ];
 
         foreach (var jobType in traditionalJobTypes)
@@ -82,10 +81,10 @@ public class PolygridsScheduler_ViewModel : PolygridSchedulerBaseViewModel
     /// its enum name, which must match the name the server expects.
     /// </summary>
     public ICommand CreatePolygridMapBundleCommand =>
-        new DelegateCommand(async () => await ExecuteCreateJobAsync(SchedulerJobType.PolyMapBundle.ToString()));
+        new DelegateCommand(async () => await ExecuteCreateJobAsync(SchedulerJobType.CreatePolygridMapBundle.ToString()));
 
     public ICommand CreateNutrientMapBundleCommand =>
-        new DelegateCommand(async () => await ExecuteCreateJobAsync(SchedulerJobType.NutrientMapBundle.ToString()));
+        new DelegateCommand(async () => await ExecuteCreateJobAsync(SchedulerJobType.CreatePolygridNutrientMapBundle.ToString()));
 
     public ICommand CreateNutrientMapBundleFromImportCommand =>
         new DelegateCommand(async () => await ExecuteCreateJobFromImportAsync());
@@ -106,7 +105,7 @@ public class PolygridsScheduler_ViewModel : PolygridSchedulerBaseViewModel
                 Guid.Empty,
                 Guid.Empty,
                 _clientDeviceUser.ContactID,
-                SchedulerJobType.FieldMapPMTiles.ToString(),
+                SchedulerJobType.CreateFieldMapPMTiles.ToString(),
                 Origin);
 
             // A null result and a result without success both end up in the same failure branch.
@@ -209,7 +208,7 @@ public class PolygridsScheduler_ViewModel : PolygridSchedulerBaseViewModel
                 SelectedField!.FieldId,
                 SelectedFarm!.FarmId,
                 _clientDeviceUser.ContactID,
-                SchedulerJobType.NutrientMapBundleFromImport.ToString(),
+                SchedulerJobType.CreatePolygridNutrientMapBundleFromImport.ToString(),
                 Origin,
                 importData);
 

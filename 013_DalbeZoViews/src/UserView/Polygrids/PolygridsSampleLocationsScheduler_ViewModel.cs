@@ -122,7 +122,7 @@ namespace DalbeZo.Views.UserView.Polygrids
             // Only get polygrid jobs
             var jobTypes = new[]
             {
-                SchedulerJobType.PolygridSoilSampleLocations.ToString()
+                SchedulerJobType.CreatePolygrid.ToString()
             };
 
             foreach (var jobType in jobTypes)
@@ -141,7 +141,7 @@ namespace DalbeZo.Views.UserView.Polygrids
         /// Each get of these command properties builds a new command object. Bindings hold
         /// whichever instance they read.
         /// </summary>
-        public ICommand SchedulePolygridCreationCommand => new DelegateCommand(async () => await ExecuteCreateJobAsync(SchedulerJobType.PolygridSoilSampleLocations.ToString()));
+        public ICommand SchedulePolygridCreationCommand => new DelegateCommand(async () => await ExecuteCreateJobAsync(SchedulerJobType.CreatePolygrid.ToString()));
 
         public ICommand ToggleJobDetailsCommand => new RelayCommand<JobScheduleWrapper>(async (job) => await ToggleJobDetailsAsync(job));
 

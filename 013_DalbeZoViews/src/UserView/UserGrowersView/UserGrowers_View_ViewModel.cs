@@ -113,9 +113,9 @@ public class UserGrowers_View_ViewModel : ViewModelBase
     {
         ViewModelBase_Manager.ClearBindingList(GrowerViewModels);
         
-        // Only growers belonging to the user's own companies are listed, and not only those the
-        // companies own.
-        var growerICloses = ClientDeviceUserManager.Growers(_clientDeviceUser, onlyMyCompaniesTheseCustomersBelongTo: true, owningCompaniesOnly: false);
+        // The owners of the user's subscribed or new farms, reached through the user's live farm
+        // contacts.
+        var growerICloses = ClientDeviceUserManager.Growers(_clientDeviceUser, true, false);
 
         foreach (Company grower in growerICloses)
         {

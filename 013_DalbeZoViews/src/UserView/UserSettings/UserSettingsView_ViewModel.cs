@@ -462,7 +462,7 @@ public class UserSettingsView_ViewModel : ViewModelBase
 
                 if (results.Count > 0)
                 {
-                    await SendClientDeviceQueriesResultsRequest.SyncSendClientDeviceQueriesResults(serverConnection: _serverConnection, clientDeviceQueriesResults: results);
+                    await SendClientDeviceQueriesResultsRequest.SyncSendClientDeviceQueriesResults(serverConnection: _serverConnection, rows: results);
                     return;
                 }
             }

@@ -150,7 +150,7 @@ namespace DalbeZo.Views.UserView.UserViewWPF
         /// </summary>
         private void GetFarms()
         {
-            List<FarmListItem> dbFarmList = ClientDeviceUserManager.FarmListItems(_clientDeviceUser);
+            List<FarmListItem> dbFarmList = ClientDeviceUserManager.FarmListItems(_clientDeviceUser, true, false);
 
             foreach (FarmListItem farmListItem in dbFarmList)
             {
@@ -272,7 +272,7 @@ namespace DalbeZo.Views.UserView.UserViewWPF
                     }
 
                     var viewModel = scopedServices.GetRequiredService<SyncView_ViewModel>();
-                    viewModel.SetApp();                  
+                    viewModel.SetApp(false);                  
                     viewModel.ShowTabCloseButton = false;
                     App.DisplayWPFTabbedWindow(true, "Sync", ResizeMode.CanMinimize, viewModel, 1000, 700);
                 });

@@ -117,7 +117,7 @@ namespace DalbeZo.Views.UserView.User_AddEditFarms
                 }
             }
             // Re-sorts after every addition, so rows appended by events still land in order.
-            Farms.Sort();
+            CropRecordsWPF.Helper.BindingListHelper.Sort(Farms);
         }
         #endregion
 

@@ -167,7 +167,7 @@ namespace DalbeZo.Views.UserView.User_AddEditFarms
                 }
             }
 
-            Farms.Sort();
+            CropRecordsWPF.Helper.BindingListHelper.Sort(Farms);
         }
         #endregion
         #endregion

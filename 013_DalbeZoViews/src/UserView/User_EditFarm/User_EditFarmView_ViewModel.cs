@@ -3,7 +3,6 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Windows;

@@ -1,3 +1,4 @@
+using DalbeZo.Messaging;
 using CropRecordsClientDB;
 using CropRecordsPCL.ServerConnection;
 using System;

@@ -1,3 +1,4 @@
+using DalbeZo.Messaging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
