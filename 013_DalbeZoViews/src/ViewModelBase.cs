@@ -58,5 +58,13 @@ namespace DalbeZo.Views
         {
             TabbedView?.CloseTabCommand.Execute(this);
         }
+
+        /// <summary>
+        /// Empties a list of row view models, disposing each row (ViewModelBase_Manager.ClearBindingList).
+        /// </summary>
+        public void ClearBindingList<T>(System.ComponentModel.BindingList<T> viewModels)
+        {
+            viewModels.ClearBindingList();
+        }
     }
 }

@@ -3,7 +3,6 @@ using DalbeZo.Views.Invoices.CreateInvoices;
 using CropRecordsPCL;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsWPF;
-using static CropRecordsWPF.ViewModelBase_Manager;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
