@@ -25,6 +25,7 @@ namespace DalbeZo.Views.Admin.ElnoRexAdmin
     /// calls run on background tasks, so every change to a bound collection goes through
     /// RunOnUIThread.
     /// </summary>
+    [CropRecordsPCL.SRDITransient]
     public class ElnoRexDebugViewModel : ViewModelBase
     {
         /// <summary>

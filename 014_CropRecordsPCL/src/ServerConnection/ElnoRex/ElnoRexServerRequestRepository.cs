@@ -19,6 +19,7 @@ namespace CropRecordsPCL.ServerConnection.ElnoRex
     /// Guid.Empty or an empty-result null, so callers cannot tell a server failure from a missing
     /// record.
     /// </summary>
+    [SRDISingletonAsInterfaces]
     public class ElnoRexServerRequestRepository : IElnoRexServerRequestRepository
     {
         private readonly MELLAREXServerConnection _serverConnection;

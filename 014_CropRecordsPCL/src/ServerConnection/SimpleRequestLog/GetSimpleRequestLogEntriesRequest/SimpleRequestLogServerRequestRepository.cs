@@ -9,6 +9,7 @@ namespace CropRecordsPCL.ServerConnection.SimpleRequestLog.GetSimpleRequestLogEn
     /// Wraps the request log calls so callers depend on the interface instead of the raw
     /// connection.
     /// </summary>
+    [SRDISingletonAsInterfaces]
     public class SimpleRequestLogServerRequestRepository : ISimpleRequestLogServerRequestRepository
     {
         private readonly MELLAREXServerConnection _serverConnection;
