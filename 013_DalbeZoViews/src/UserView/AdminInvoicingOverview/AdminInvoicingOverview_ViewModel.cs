@@ -756,7 +756,7 @@ namespace DalbeZo.Views.UserView.AdminInvoicingOverview
                 return _showPastInvoicesCommand ??= new DelegateCommand(
                     () =>
                     {
-                        _pastInvoicesTabNavigator.DisplayPastInvoices(TabbedView);
+                        _pastInvoicesTabNavigator.DisplayPastInvoices(TabbedView, true);
                     }
                 );
             }
