@@ -1,6 +1,7 @@
 using CropRecordsCore;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.DependencyInjection;
+using System.Windows.Forms;
 
 namespace DalbeZo.Views;
 

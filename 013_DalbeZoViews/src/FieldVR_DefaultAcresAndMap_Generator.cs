@@ -4,6 +4,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.GIS.SurferGrid.SpecificGrids;
 using static CropRecordsPCL.Helper.SWAT;
+using static CropRecordsPCL.SwatConstants;
 using CropRecordsPCL.Logging;
 using CropRecordsPCL.Models;
 using Microsoft.Extensions.Logging;

@@ -1,8 +1,7 @@
 using System.ComponentModel;
 using CropRecordsPCL.Models.Spraying;
-using ElreRa.Models;
-using Wpf.Ui.Controls;
-using System.Windows.Controls;
+using System.Drawing;
+using System.Windows.Forms;
 
 namespace DalbeZo.Views;
 public class RecommendedHerbicideTotalsCalculator : UserControl

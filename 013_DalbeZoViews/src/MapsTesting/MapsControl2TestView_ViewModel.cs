@@ -25,9 +25,9 @@ namespace DalbeZo.Views.MapsTesting
             return typeof(MapsControl2TestView);
         }
 
-        public WelteToMapControl2_ViewModel WelteToMapControl2ViewModel { get; set; }
+        public CropRecordsMapControl2_ViewModel WelteToMapControl2ViewModel { get; set; }
 
-        public MapsControl2TestView_ViewModel(WelteToMapControl2_ViewModel welteToMapControl2ViewModel)
+        public MapsControl2TestView_ViewModel(CropRecordsMapControl2_ViewModel welteToMapControl2ViewModel)
         {
             HeaderText = "Maps 2 Test";
             WelteToMapControl2ViewModel = welteToMapControl2ViewModel;

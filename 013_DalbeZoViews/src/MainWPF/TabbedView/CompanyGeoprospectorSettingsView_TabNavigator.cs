@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.CompanyGeoprospectorsSettings;
 using CropRecordsClientDB;
 using CropRecordsPCL;

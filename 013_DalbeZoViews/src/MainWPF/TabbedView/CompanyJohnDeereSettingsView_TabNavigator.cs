@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.JD.CompanyJohnDeereSettings;
 using CropRecordsClientDB;
 using CropRecordsPCL;

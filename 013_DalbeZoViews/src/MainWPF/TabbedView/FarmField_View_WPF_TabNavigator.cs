@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FarmView.Fields;
 using CropRecordsClientDB;
 using CropRecordsPCL;

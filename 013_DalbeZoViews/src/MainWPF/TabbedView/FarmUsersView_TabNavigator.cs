@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FarmView.FarmUsers;
 using CropRecordsClientDB;
 using CropRecordsPCL;

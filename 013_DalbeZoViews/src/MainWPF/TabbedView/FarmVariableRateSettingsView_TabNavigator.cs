@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FarmView.VariableRateSetting;
 using CropRecordsClientDB;
 using CropRecordsPCL;

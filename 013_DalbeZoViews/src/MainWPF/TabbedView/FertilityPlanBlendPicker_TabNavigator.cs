@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FertilityPlanWPF;
 using DalbeZo.Views.VariableRate;
 using CropRecordsClientDB;

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor;
 using CropRecordsClientDB;
 using CropRecordsPCL;

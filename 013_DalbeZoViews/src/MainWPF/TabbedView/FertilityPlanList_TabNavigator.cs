@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FertilityPlanWPF.FertilityPlanList;
 using CropRecordsClientDB;
 using CropRecordsPCL;

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FieldView.FieldFileHistory;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FieldView.FieldFileSyncFilter;
 using CropRecordsClientDB;
 using CropRecordsPCL.Models;

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FieldMapsBlazor3D;
 using CropRecordsClientDB;
 using CropRecordsPCL;

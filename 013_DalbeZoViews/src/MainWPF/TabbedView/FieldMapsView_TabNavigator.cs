@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FieldView.FieldMaps;
 using CropRecordsClientDB;
 using CropRecordsPCL;

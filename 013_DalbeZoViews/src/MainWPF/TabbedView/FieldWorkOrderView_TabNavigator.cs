@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FieldWorkOrderScreens;
 using CropRecordsClientDB;
 using CropRecordsPCL;

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.GridFileView.GDW_Analyzer;
 using CropRecordsPCL;
 

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.GridFileView.GRD_Analyzer;
 using CropRecordsPCL;
 

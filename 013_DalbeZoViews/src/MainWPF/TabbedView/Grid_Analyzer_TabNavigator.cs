@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.GridFileView.Grid_Analyzer;
 using CropRecordsPCL;
 

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.Invoicing;
 using CropRecordsClientDB;
 using CropRecordsPCL;

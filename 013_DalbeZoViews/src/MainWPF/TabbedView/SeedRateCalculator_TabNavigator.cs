@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using DalbeZo.Views.FarmView.SeedRateCalculatorView;
 using CropRecordsClientDB;
 using CropRecordsPCL;
