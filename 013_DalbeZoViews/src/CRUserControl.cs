@@ -36,7 +36,7 @@ namespace DalbeZo.Views
 
         public virtual void AppSet() { }
 
-        public virtual void RefreshData(string ScreenParameter) { }
+        public virtual void RefreshData(string ScreenParameter = null) { }
 
         public virtual void SetActive() { }
 

@@ -122,7 +122,7 @@ namespace DalbeZo.Views
             _InhibitEvents = false;
         }
 
-        FieldWorkOrderWindowType workorderwindowtype = FieldWorkOrderWindowType.REady;
+        FieldWorkOrderWindowType workorderwindowtype = FieldWorkOrderWindowType.Ready;
         private void RefreshFieldWorkOrderWindows()
         {
             workorderwindowtype = _FieldWorkOrder.FieldWorkOrderWindowType;
@@ -138,35 +138,26 @@ namespace DalbeZo.Views
                     labelWindowEnd.Visible = true;
                     comboBoxWindowType.Text = "Date Range";
                     break;
-                case FieldWorkOrderWindowType.REady:
+                case FieldWorkOrderWindowType.Ready:
                     dateTimePickerWindowStart.Visible = false;
                     dateTimePickerWindowEnd.Visible = false;
                     labelWindowStart.Visible = false;
                     labelWindowEnd.Visible = false;
                     comboBoxWindowType.Text = "Ready";
                     break;
-                case FieldWorkOrderWindowType.EndDateRange:
+                case FieldWorkOrderWindowType.BeforeEndDate:
                     dateTimePickerWindowStart.Visible = false;
                     dateTimePickerWindowEnd.Visible = true;
                     labelWindowStart.Visible = false;
                     labelWindowEnd.Visible = true;
                     comboBoxWindowType.Text = "Before End Date";
                     break;
-                case FieldWorkOrderWindowType.StartDateRange:
+                case FieldWorkOrderWindowType.AfterStartDate:
                     dateTimePickerWindowStart.Visible = true;
                     dateTimePickerWindowEnd.Visible = false;
                     labelWindowStart.Visible = true;
                     labelWindowEnd.Visible = false;
                     comboBoxWindowType.Text = "After Start Date";
-                    break;
-                // Weather is shown the same way as DateRange, so the combo text can be "Date
-                // Range" for either type.
-                case FieldWorkOrderWindowType.Weather:
-                    dateTimePickerWindowStart.Visible = true;
-                    dateTimePickerWindowEnd.Visible = true;
-                    labelWindowStart.Visible = true;
-                    labelWindowEnd.Visible = true;
-                    comboBoxWindowType.Text = "Date Range";
                     break;
                 default: break;
             }
@@ -274,22 +265,20 @@ namespace DalbeZo.Views
             {
                 CropPlanting cropPlanting = _FieldWorkOrder.CropPlanting;
                 FieldWorkOrderWindowType fwt = FieldWorkOrderWindowType.DateRange;
-                // "Date Range" maps to Weather, not DateRange, so a template set from this combo
-                // never becomes DateRange; both cases display as "Date Range". Text matching none
-                // of the cases stays DateRange.
+                // Text matching none of the cases stays DateRange.
                 switch (comboBoxWindowType.Text)
                 {
                     case "Ready":
-                        fwt = FieldWorkOrderWindowType.REady;
+                        fwt = FieldWorkOrderWindowType.Ready;
                         break;
                     case "Before End Date":
-                        fwt = FieldWorkOrderWindowType.EndDateRange;
+                        fwt = FieldWorkOrderWindowType.BeforeEndDate;
                         break;
                     case "After Start Date":
-                        fwt = FieldWorkOrderWindowType.StartDateRange;
+                        fwt = FieldWorkOrderWindowType.AfterStartDate;
                         break;
                     case "Date Range":
-                        fwt = FieldWorkOrderWindowType.Weather;
+                        fwt = FieldWorkOrderWindowType.DateRange;
                         break;
                 }
                 // The window type is set on the template first so the refresh below reads the

@@ -13,7 +13,7 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using CropRecordsPCL.Reports;
-using SrdbFile = CropRecordsClientDB.Database.ConvertSQLite.SrdbFile;
+using DalbeZo.Helper;
 
 namespace DalbeZo.Views
 {
@@ -42,6 +42,8 @@ namespace DalbeZo.Views
             set { _databasePath = value; RaisePropertyChanged(nameof(DatabasePath)); RaisePropertyChanged(nameof(RunButtonEnabled)); }
         }
 
+
+        public bool RunButtonEnabled => true;
 
         private string _resultText = "";
         public string ResultText

@@ -273,7 +273,7 @@ namespace DalbeZo.Views
             {
                 passwordText = value;
                 RaisePropertyChanged(nameof(PasswordText));
-                Passwordsha256 = passwordText.ToSha256();
+                Passwordsha256 = Sha256_Helper.ToSha256(passwordText);
             }
         }
 

@@ -222,7 +222,7 @@ namespace DalbeZo.Views
                     FieldOwners.Add(fieldOwnerViewModel);
                     // Sorted after adding so a new owner takes its place in order rather than at
                     // the end.
-                    this.FieldOwners.Sort();
+                    CropRecordsWPF.Helper.BindingListHelper.Sort(this.FieldOwners, (a, b) => string.Compare(a.OwnerName, b.OwnerName));
                 }
                 else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {

@@ -44,7 +44,7 @@ namespace DalbeZo.Views
             // One delegate instance is kept so that -= finds and removes the same instance.
             // Removing before adding stops duplicate FarmIDChanged subscriptions when AppSet runs
             // again.
-            if (farmidchangedeventhandler == null) farmidchangedeventhandler = new DalbeZo.NavigationState.FarmIDChangedEventHandler(NavigationState_FarmIDChanged);
+            if (farmidchangedeventhandler == null) farmidchangedeventhandler = new NavigationState.FarmIDChangedEventHandler(NavigationState_FarmIDChanged);
             App.NavigationState.FarmIDChanged -= farmidchangedeventhandler;
             App.NavigationState.FarmIDChanged += farmidchangedeventhandler;
         }

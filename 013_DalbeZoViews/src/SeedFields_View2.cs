@@ -178,7 +178,7 @@ namespace DalbeZo.Views
             _App.NavigationState.FieldID = workorder.FieldID;
             _App.NavigationState.CropPlantingID = workorder.CropPlantingID;
             _App.NavigationState.FieldWorkOrderID = fieldWorkOrderID;
-            _App.Display_CropPlanting_View(DalbeZo.CropPlanting_View_SubScreenType.EditSeedWorkOrder.ToString());
+            _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.EditSeedWorkOrder.ToString());
         }
 
         private void toolStripDropDownButtonFilter_Click(object sender, EventArgs e)
@@ -241,7 +241,7 @@ namespace DalbeZo.Views
                 // seeding editor opens.
                 _App.SaveNavigationState();
                 _App.NavigationState.CropPlantingID = ID;
-                _App.Display_CropPlanting_View(DalbeZo.CropPlanting_View_SubScreenType.Seeding.ToString());
+                _App.Display_CropPlanting_View(CropPlanting_View_SubScreenType.Seeding.ToString());
             }
         }
 
@@ -314,7 +314,7 @@ namespace DalbeZo.Views
             }
         }
 
-        public override void SetAPP(CropRecordsApp App, DalbeZo.CRUserControl Parent)
+        public override void SetAPP(CropRecordsApp App, CRUserControl Parent)
         {
             _App = App;
 

@@ -59,7 +59,7 @@ namespace DalbeZo.Views
         /// Stores the app and loads data before docking, so the first refresh uses the current
         /// navigation state.
         /// </summary>
-        public override void SetAPP(CropRecordsApp App, DalbeZo.CRUserControl Parent)
+        public override void SetAPP(CropRecordsApp App, CRUserControl Parent)
         {
             _App = App;
             RefreshData();

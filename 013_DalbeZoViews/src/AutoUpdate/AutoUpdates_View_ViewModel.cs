@@ -15,7 +15,7 @@ namespace DalbeZo.Views.AutoUpdate
     public class AutoUpdates_View_ViewModel : INotifyPropertyChanged, IDisposable
     {
         CropRecordsApp App;
-        Timer timer1 = new Timer();
+        System.Timers.Timer timer1 = new System.Timers.Timer();
 
         DalbeZo.Updates.UpdateController _updatecontroller;
         public bool ContinueIfNotUpdatesFound

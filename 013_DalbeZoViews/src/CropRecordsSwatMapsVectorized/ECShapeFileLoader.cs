@@ -27,7 +27,7 @@ namespace CropRecordsSwatMapsVectorized
         // Load the ECShapeFile
         public ShapeFile LoadShapeFile(string shapeFile, string UTMZone="")
         {
-            FilePath path = new FilePathApp(shapeFile);
+            FilePathApp path = new FilePathApp(shapeFile);
             byte[] bytes = new CRFileIO().ReadAllBytes(path);
             ShapeFile shape = new ShapeFile();
 

@@ -588,7 +588,7 @@ namespace DalbeZo
         {
             if (App.NavigationState.ClientDeviceUser is ClientDeviceUser clientDeviceUser)
             {
-                var mainView_ViewModel = clientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<WelsaRexWorkFlow_ViewModel>();
+                var mainView_ViewModel = clientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<SWATMapsWorkFlow_ViewModel>();
                 mainView_ViewModel.ShowTabCloseButton = false;
                 mainView_ViewModel.SetApp(App);
                 // The icon is converted from a GDI bitmap to a WPF ImageSource so the tabbed WPF
@@ -680,7 +680,7 @@ namespace DalbeZo
         {
             if (App.NavigationState.ClientDeviceUser is ClientDeviceUser clientDeviceUser)
             {
-                var viewModel = clientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<WelsaRexBuilder_ViewModel>();
+                var viewModel = clientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<Views.SWATMaps.SWATMapsBuilder.SWATMapsBuilder_ViewModel>();
                 viewModel.ShowTabCloseButton = false;
 
                 ImageSource Icon1 = Imaging.CreateBitmapSourceFromHBitmap(Resources.welsarex_icon.ToBitmap().GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());

@@ -13,7 +13,6 @@ using DalbeZo.Views.EditDropDowns.ElnoRex.DetectionTypes;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsWPF;
 using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using GeoLibrary.Model;
 using JalmeDor.Core;
 using System.Net.Http;

@@ -293,7 +293,7 @@ public class ElnoRexHelperRepository : IElnoRexHelperRepository
     public async Task<Dictionary<DateTime, long>> GetElnoRexOperationDates(IField field, int year)
     {
         Dictionary<DateTime, long> dict = new();
-        var result = await GetElnoRexImageDateClustersForFieldIdAndYearRequest.GetElnoRexImageDateClustersForFieldIdAndYearRequest.GetElnoRexImagesDateClustersForFieldIdAndYear(
+        var result = await CropRecordsPCL.ServerConnection.ElnoRex.GetElnoRexImageDateClustersForFieldIdAndYearRequest.GetElnoRexImageDateClustersForFieldIdAndYearRequest.GetElnoRexImagesDateClustersForFieldIdAndYear(
             this._serverConnection, field.FieldID, year);
         if (result == null || result.Data.Count == 0)
         {

@@ -1,4 +1,3 @@
-using GongSolutions.Wpf.DragDrop.Utilities;
 using ReactiveUI;
 using System;
 using System.Collections.Concurrent;

@@ -82,7 +82,7 @@ public class MapControl2_MapItem_Marker : MapControl2_MapItem
     /// map.</remarks>
     public override void Reposition()
     {
-        var tilePosition = GetTilePositionAtLatLon(new(this.Latitude, this.Longitude), _viewPort.Zoom);
+        var tilePosition = CRLatLon_Manager.GetTilePositionAtLatLon(new(this.Latitude, this.Longitude), _viewPort.Zoom);
         // Subtracting 16 and 32 makes the marker's anchor the bottom-center of its image, assuming
         // a 32-pixel-wide icon, rather than the top-left.
         this.X = ((tilePosition.X - _viewPort.TopLeftTilePosition.X) * 256) - 16;

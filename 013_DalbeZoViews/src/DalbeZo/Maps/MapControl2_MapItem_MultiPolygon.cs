@@ -120,7 +120,7 @@ public class MapControl2_MapItem_MultiPolygon : MapControl2_MapItem
     public override void Reposition()
     {
         // create ImagePolygon from LatLonPolygon
-        ClearBindingList(ImagePolygons);
+        ViewModelBase_Manager.ClearBindingList(ImagePolygons);
         foreach (System.Windows.Media.PointCollection llPolygon in LatLonPolygons)
         {
             System.Windows.Media.PointCollection pointCollection = [];

@@ -73,7 +73,7 @@ namespace DalbeZo.Services
     {
       ElnoRexAiModelsRequestDTO dto = new ElnoRexAiModelsRequestDTO()
       {
-        Action = SqlOperation.Read,
+        Action = SqlOperation.SelectOne,
         AiModel = aiModel,
       };
 

@@ -120,11 +120,11 @@ public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
         
         var elnoRexGraph = new ElnoRexGraph(zoneGraphConfigs);
 
-        var barGraphPath = Path.Combine(Files.GetTempDirectory(), $"graph{Guid.NewGuid()}.png");
+        var barGraphPath = Path.Combine(Path.GetTempPath(), $"graph{Guid.NewGuid()}.png");
 
         // The chart image is written to a uniquely named temp file so that several charts in one
         // report don't overwrite each other.
-        elnoRexGraph.Save(barGraphPath, width: 120, height: 90, pointsPerInch: 96.0f);
+        elnoRexGraph.Save(barGraphPath, targetWidthMm: 120, targetHeightMm: 90, dpi: 96.0f);
 
         return barGraphPath;
     }
@@ -241,7 +241,7 @@ public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
             var isOnlyVegetation = false;
             var activityDateEndYear = map.ActivityDateEnd.Year;
             var localCropForSelectedYear = FieldManager.CropAndVarietyDescriptionsForYear(selectedField, activityDateEndYear);
-            var tempDirectory = Files.GetTempDirectory();
+            var tempDirectory = Path.GetTempPath();
 
             var elnoRexReportObjects = new List<ElnoRexReportChartAndImageModel>();
 
@@ -274,7 +274,7 @@ public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
 
                     // The plants-per-foot type has no statistics of its own. It is derived from
                     // the plants-per-acre set, so it is skipped when that set is absent.
-                    reportObject.ZoneStatistics = detectionTypeCheck == "plantsperf" ? zoneStatisticsListDictionary.ConvertPlantsPerAcreToPlantsPerSquareFoot() : zoneStatisticsPerAcre;
+                    reportObject.ZoneStatistics = detectionTypeCheck == "plantsperf" ? ZoneStatisticsHelper.ConvertPlantsPerAcreToPlantsPerSquareFoot(zoneStatisticsListDictionary) : zoneStatisticsPerAcre;
                 }
 
                 if (zoneStatisticsListDictionary.TryGetValue(detectionTypeCheck, out var zoneStatistics))

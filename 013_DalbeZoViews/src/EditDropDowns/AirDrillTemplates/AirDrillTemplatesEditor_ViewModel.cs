@@ -8,7 +8,6 @@ using CropRecordsWPF;
 using System.Windows;
 using System.Windows.Input;
 using System.ComponentModel;
-using GeoLibrary.Graphics.Style;
 
 namespace DalbeZo.Views.EditDropDowns.AirDrillTemplates
 {

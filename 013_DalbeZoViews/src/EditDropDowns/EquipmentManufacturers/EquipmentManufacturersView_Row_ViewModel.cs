@@ -5,7 +5,6 @@ using CropRecordsClientDB;
 
 using CropRecordsWPF;
 
-using Microsoft.AspNetCore.Components.Forms;
 
 using System.Windows.Controls;
 

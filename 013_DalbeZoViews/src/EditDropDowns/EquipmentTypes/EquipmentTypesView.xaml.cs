@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 
-using Microsoft.AspNetCore.Components.Forms;
 
 using System.Windows.Controls;
 

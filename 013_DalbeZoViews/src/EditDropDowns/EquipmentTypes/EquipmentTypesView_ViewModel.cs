@@ -10,7 +10,6 @@ using CropRecordsPCL.Models;
 
 using CropRecordsWPF;
 
-using Microsoft.AspNetCore.Components.Forms;
 
 using System.Windows;
 using System.Windows.Controls;

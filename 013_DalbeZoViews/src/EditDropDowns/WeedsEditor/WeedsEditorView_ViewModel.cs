@@ -12,7 +12,6 @@ using CropRecordsWPF;
 using Microsoft.Extensions.DependencyInjection;
 
 using NLog;
-using NLog.Fluent;
 
 namespace DalbeZo.Views.EditDropDowns.WeedsEditor
 {

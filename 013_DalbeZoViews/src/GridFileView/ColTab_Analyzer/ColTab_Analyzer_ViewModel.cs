@@ -64,7 +64,9 @@ namespace DalbeZo.Views.GridFileView.ColTab_Analyzer {
         private void LoadCOLTab(string colTabFilePath) {
             GridColTab colTab = new GridColTab();
             GridColTab_Loader.LoadGridCOL_TAB(colTab, colTabFilePath);
-            ColorMapType = GridColTabColorMap_Manager.DetermineColormapFromCOL_TAB_NEW(colTab);
+            Grid colTabGrid = new Grid { GridColTab = colTab };
+            GridColTabColorMap_Manager.DetermineColormapForGridFromCOL_TAB(colTabGrid);
+            ColorMapType = colTabGrid.LegendSettings.ColorMap;
             ViewModelBase_Manager.ClearBindingList<ColTab_Analyzer_Row_ViewModel>(ColTabColors);
             
             ColTab_SpecialColorNames specialColorNames = new ColTab_SpecialColorNames();

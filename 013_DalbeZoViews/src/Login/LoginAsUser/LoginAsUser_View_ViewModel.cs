@@ -724,8 +724,7 @@ namespace DalbeZo.Views.Login.LoginAsUser
                 {
                     var username = UserName;
                     // The typed code is exchanged first; GetToken below then runs in
-                    // ResourceOwnerPassword mode, presumably against the state that exchange
-                    // leaves behind.
+                    // Silent mode, against the state that exchange leaves behind.
                     var otpValid = await _jalmeDorLogin.ExchangeOtpForAccessToken(username, _otpCode);
                     
                     if (otpValid)
@@ -746,7 +745,7 @@ namespace DalbeZo.Views.Login.LoginAsUser
                     getTokenArgs.CancellationToken = new CancellationToken();
                     getTokenArgs.ClientDeviceUser = null;
                     getTokenArgs.ForceRelogin = _forceRelogin;
-                    getTokenArgs.Mode = GetTokenArgsMode.ResourceOwnerPassword;
+                    getTokenArgs.Mode = GetTokenArgsMode.Silent;
 
                     var b = await _jalmeDorLogin.GetToken(getTokenArgs);
                     // A null or empty token ends the flow with no message, leaving the OTP section
