@@ -69,7 +69,7 @@ namespace DalbeZo.Views
             return DalbeZo.Views.FarmAndFieldPicker.FarmAndFieldPickerMode.Farm;
         }
 
-        public override void RefreshData(string? ScreenParameter)
+        public override void RefreshData(string? ScreenParameter = null)
         {
             // Events are inhibited while the list and fields are rebuilt. This stops the Validated
             // handlers and the editor save from writing blank or stale values back into the report

@@ -21,8 +21,8 @@ namespace DalbeZo.Views.Tools
         public FilteredFileCopy_View_ViewModel()
         {
             HeaderText = "Copy Files";
-            SourceDirectoryPath = Settings.Default.FilteredFileCopySourcePath;
-            DestinationDirectoryPath = Settings.Default.FilteredFileCopyDestinationPath;
+            SourceDirectoryPath = Properties.Settings.Default.FilteredFileCopySourcePath;
+            DestinationDirectoryPath = Properties.Settings.Default.FilteredFileCopyDestinationPath;
         }
 
         /// <summary>

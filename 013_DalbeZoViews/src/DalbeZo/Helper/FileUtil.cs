@@ -44,9 +44,9 @@ public static class FileUtil
     /// <summary>
     /// The processes that lock the file; an empty list when none does or the lookup fails.
     /// </summary>
-    public static List<Process> WhoIsLocking(string path)
+    public static List<System.Diagnostics.Process> WhoIsLocking(string path)
     {
-        var processes = new List<Process>();
+        var processes = new List<System.Diagnostics.Process>();
         if (RmStartSession(out uint handle, 0, Guid.NewGuid().ToString()) != 0)
         {
             return processes;
@@ -72,7 +72,7 @@ public static class FileUtil
                     {
                         try
                         {
-                            processes.Add(Process.GetProcessById(processInfo[i].Process.dwProcessId));
+                            processes.Add(System.Diagnostics.Process.GetProcessById(processInfo[i].Process.dwProcessId));
                         }
                         catch (ArgumentException)
                         {

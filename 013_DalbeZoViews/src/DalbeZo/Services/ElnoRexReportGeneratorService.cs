@@ -347,7 +347,7 @@ public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
             if (cropZoneStatistics.Count >= 11 && cropZoneStatistics[0].RepresentativeImageImagePath != null)
             {
                 var (representativeImages, zoneBuckets) = ZoneStatisticsHelper.GetRepresentativeImagesAndBucketsForReport(cropZoneStatistics);
-                var imagePaths = await _fileSyncUtils.GetZoneImagePaths(representativeImages, zoneBuckets, tempDirectory, _imageDpi);
+                var imagePaths = await _fileSyncUtils.GetZoneImagePaths(representativeImages, zoneBuckets, tempDirectory, _imageDpi, 450);
 
                 var reportItems = isOnlyVegetation ? AssembleReportItemsOnlyVegetation(cropZoneStatistics, selectedField, localCropForSelectedYear, localElnoRexMap, notes, farmName)
                                 : AssembleReportItems(zoneStatisticsListDictionary, selectedField, localCropForSelectedYear, localElnoRexMap, notes, farmName, hasPerAcre);

@@ -60,7 +60,7 @@ namespace DalbeZo.Views.ParquetView.Parquet_Viewer
             HeaderText = $"Parquet - {Path.GetFileName(filePath)}";
 
             using var stream = File.OpenRead(filePath);
-            using var reader = await ParquetReader.CreateAsync(stream);
+            await using var reader = await ParquetReader.CreateAsync(stream);
 
             var dataFields = reader.Schema.DataFields;
             var dt = new DataTable();
@@ -77,10 +77,10 @@ namespace DalbeZo.Views.ParquetView.Parquet_Viewer
             {
                 using var rowGroupReader = reader.OpenRowGroupReader(rowGroupIdx);
 
-                var columns = new Parquet.Data.DataColumn[dataFields.Length];
+                var columns = new object?[dataFields.Length][];
                 for (int i = 0; i < dataFields.Length; i++)
                 {
-                    columns[i] = await rowGroupReader.ReadColumnAsync(dataFields[i]);
+                    columns[i] = await ReadColumnAsync(rowGroupReader, dataFields[i]);
                 }
 
                 // The count is cast to int because DataTable row indices are ints.
@@ -90,7 +90,7 @@ namespace DalbeZo.Views.ParquetView.Parquet_Viewer
                     var dataRow = dt.NewRow();
                     for (int col = 0; col < columns.Length; col++)
                     {
-                        var val = columns[col].Data.GetValue(row);
+                        var val = columns[col][row];
                         // Nulls are shown as empty strings so missing values appear as blank
                         // cells.
                         dataRow[col] = val?.ToString() ?? "";
@@ -104,6 +104,35 @@ namespace DalbeZo.Views.ParquetView.Parquet_Viewer
             // The table is published only after every row is added, so the grid binds once to a
             // complete table.
             ParquetDataTable = dt;
+        }
+
+        /// <summary>
+        /// One column of a row group, each value boxed (null where the file holds none).
+        /// </summary>
+        private static async Task<object?[]> ReadColumnAsync(ParquetRowGroupReader rowGroupReader, Parquet.Schema.DataField field)
+        {
+            var type = Nullable.GetUnderlyingType(field.ClrType) ?? field.ClrType;
+            if (type == typeof(string))
+            {
+                var strings = new string[rowGroupReader.RowCount];
+                await rowGroupReader.ReadAsync(field, strings.AsMemory(), null);
+                return strings;
+            }
+            if (type == typeof(byte[]))
+            {
+                var bytes = new byte[rowGroupReader.RowCount][];
+                await rowGroupReader.ReadAsync(field, bytes.AsMemory(), null);
+                return bytes;
+            }
+            var read = typeof(Parquet_Viewer_ViewModel).GetMethod(nameof(ReadValuesAsync), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!.MakeGenericMethod(type);
+            return await (Task<object?[]>)read.Invoke(null, [rowGroupReader, field])!;
+        }
+
+        private static async Task<object?[]> ReadValuesAsync<T>(ParquetRowGroupReader rowGroupReader, Parquet.Schema.DataField field) where T : struct
+        {
+            var values = new T?[rowGroupReader.RowCount];
+            await rowGroupReader.ReadAsync<T>(field, values.AsMemory(), null);
+            return Array.ConvertAll(values, v => (object?)v);
         }
     }
 }
