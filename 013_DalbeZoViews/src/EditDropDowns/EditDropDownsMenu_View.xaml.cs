@@ -617,6 +617,14 @@ namespace DalbeZo.Views.EditDropDowns
 
 
     }
+    public partial class EditDropDownsMenu_View : UserControl
+    {
+        public EditDropDownsMenu_View()
+        {
+            InitializeComponent();
+        }
+    }
+
     public partial class FertilizingUnitTemplateEditor_Row_Meter_View : UserControl
     {
         public FertilizingUnitTemplateEditor_Row_Meter_View()

@@ -74,7 +74,7 @@ namespace DalbeZo.Views.EditDropDowns.Crops
         {
             if (selectedAIModel is not null)
             {
-                await ElnoRexCropAIModel_ServerRequests.DeleteElnoRexCropAIModel(_serverConnection: _serverConnection, CropAIModelID);
+                await ElnoRexCropAIModel_ServerRequests.DeleteElnoRexCropAIModel(serverConnection: _serverConnection, CropAIModelID);
                 selectedAIModel = null;
             }
         });

@@ -1192,7 +1192,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
         {
             CropRecordsPCL.Sync.CropRecordsServerSync.ElnoRexAIModel.Admin_GetElnoRexAIModels.GetAllElnoRexAIModels_ResultDTO result = await CropRecordsPCL.Sync.CropRecordsServerSync.ElnoRexAIModel.Admin_GetElnoRexAIModels.GetElnoRexAIModels1.GetAllElnoRexAIModels(_serverConnection);
             ViewModelBase_Manager.ClearBindingList(ElnoRexAIModels);
-            foreach (CropRecordsPCL.Sync.CropRecordsServerSync.ElnoRexAIModel.Admin_GetElnoRexAIModels.ElnoRexAIModel_DTO elnoRexAIModel in result.ElnoRexAIModels)
+            foreach (CropRecordsPCL.Sync.ElnoRexAIModel_DTO elnoRexAIModel in result.ElnoRexAIModels)
             {
                 if (elnoRexAIModel.Active)
                 {

@@ -201,7 +201,7 @@ namespace DalbeZo.Views.EditDropDowns.FarmNoteTypes
             FarmNoteTypesView_Row_ViewModel virvm = new FarmNoteTypesView_Row_ViewModel();
 
             NoteCategory noteCategory = new NoteCategory(glr.UserDBInfo);
-            noteCategory.NoteType = NoteType.Farm;
+            noteCategory.NoteType = NoteType.FarmNote;
             // Ticks are 100 ns units, so two adds in the same instant would still differ in most
             // cases, but equal values are not prevented.
             noteCategory.SortOrder = DateTime.UtcNow.Ticks;

@@ -47,7 +47,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerApplicatorTypes
             FertilizerApplicatorType fertilizerapplicatortype = new(_dataContext.UserDBInfo);
             // Rows are built in the order the manager returns them; events later append at the
             // end.
-            List<FertilizerApplicatorType> fertilizerapplicatortypes = FertilizerApplicatorType_Manager.FertilizerApplicatorTypes(_dataContext.UserDBInfo);
+            List<FertilizerApplicatorType> fertilizerapplicatortypes = FertilizerApplicatorType_Manager.FertilizerApplicatorTypes(_dataContext.UserDBInfo, false);
             foreach (FertilizerApplicatorType item in fertilizerapplicatortypes)
             {
                 FertilizerApplicatorTypes_Row_ViewModel item_dd = new();

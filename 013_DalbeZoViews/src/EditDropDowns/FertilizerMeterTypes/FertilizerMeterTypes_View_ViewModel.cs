@@ -50,7 +50,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeterTypes
             FertilizerMeterType fertilizermetertype = new(_dataContext.UserDBInfo);
             // The manager decides which types are returned; no Obsolete filter is applied here,
             // unlike the live event path.
-            List<FertilizerMeterType> fertilizermetertypes = FertilizerMeterType_Manager.FertilizerMeterTypes(_dataContext.UserDBInfo);
+            List<FertilizerMeterType> fertilizermetertypes = FertilizerMeterType_Manager.FertilizerMeterTypes(_dataContext.UserDBInfo, false);
             foreach (FertilizerMeterType item in fertilizermetertypes)
             {
                 FertilizerMeterTypes_Row_ViewModel item_dd = new();

@@ -41,7 +41,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
         {
             ItemLists.Clear();
             FertilizerMeter fertilizermeter = new(_dataContext.UserDBInfo);
-            List<FertilizerMeter> fertilizermeters = FertilizerMeter_Manager.FertilizerMeters(_dataContext.UserDBInfo);
+            List<FertilizerMeter> fertilizermeters = FertilizerMeter_Manager.FertilizerMeters(_dataContext.UserDBInfo, false);
             foreach (FertilizerMeter item in fertilizermeters)
             {
                 FertilizerMeters_Row_ViewModel item_dd = new();
@@ -60,7 +60,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerMeters
             // The type list is cleared through the manager helper, while ItemLists uses a plain
             // Clear.
             ViewModelBase_Manager.ClearBindingList<FertilizerMeters_MeterType_ViewModel>(MeterTypes);
-            List<FertilizerMeterType> fertilizermetertypes = FertilizerMeterType_Manager.FertilizerMeterTypes(_dataContext.UserDBInfo);
+            List<FertilizerMeterType> fertilizermetertypes = FertilizerMeterType_Manager.FertilizerMeterTypes(_dataContext.UserDBInfo, false);
             foreach (FertilizerMeterType item in fertilizermetertypes)
             {
                 FertilizerMeters_MeterType_ViewModel item_dd = new();

@@ -69,7 +69,7 @@ namespace DalbeZo.Views.EditDropDowns.FieldNoteTypes
             var newFieldNoteType = new FieldNoteTypesView_Row_ViewModel();
             
             var newNote = new NoteCategory(glo.UserDBInfo);
-            newNote.NoteType = NoteType.Field;
+            newNote.NoteType = NoteType.FieldNote;
             // Using the current tick count as the sort order sorts the new category after the
             // existing ones, as long as the other sort orders are smaller tick values.
             newNote.SortOrder = DateTime.UtcNow.Ticks;

@@ -52,10 +52,10 @@ namespace DalbeZo.Views.MainWPF.TabbedView
 							}
 							else    //	Get the view model.
 							{
-								BayMaps.BayMapObservationMainView.BayMapsObservationMainViewModel viewModel;
+								BayMaps.BayMapsObservationMainView.BayMapsObservationMainViewModel viewModel;
 
 								//	Get the view model.
-								viewModel = _ServiceProvider.GetRequiredService<BayMaps.BayMapObservationMainView.BayMapsObservationMainViewModel>();
+								viewModel = _ServiceProvider.GetRequiredService<BayMaps.BayMapsObservationMainView.BayMapsObservationMainViewModel>();
 
 								// The tab view is assigned before SetApp so the view model already
 								// holds it while it loads.

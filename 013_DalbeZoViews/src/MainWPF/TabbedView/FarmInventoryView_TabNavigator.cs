@@ -44,8 +44,8 @@ namespace DalbeZo.Views.MainWPF.TabbedView
             // Hidden because closing is done by the window itself, not by a tab close button.
             viewModel.ShowTabCloseButton = false;
             viewModel.SetFarm(farm);
-            this.app.DisplayWPFTabbedWindow(isModal: false, header: "Inventory", resizeMode: ResizeMode.CanResizeWithGrip,
-            usercontrol: viewModel, width: 800, height: 600);
+            this.app.DisplayWPFTabbedWindow(showDialog: false, title: "Inventory", resizeMode: ResizeMode.CanResizeWithGrip,
+            viewModel: viewModel, width: 800, height: 600);
         }
     }
 }

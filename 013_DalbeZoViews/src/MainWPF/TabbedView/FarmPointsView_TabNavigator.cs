@@ -44,8 +44,8 @@ namespace DalbeZo.Views.MainWPF.TabbedView
             // Hidden because the window's own frame closes this view.
             viewModel.ShowTabCloseButton = false;
             viewModel.SetFarm(farm);
-            this.app.DisplayWPFTabbedWindow(isModal: false, header: "Farm Points", resizeMode: ResizeMode.CanResizeWithGrip,
-            usercontrol: viewModel, width: 800, height: 600);
+            this.app.DisplayWPFTabbedWindow(showDialog: false, title: "Farm Points", resizeMode: ResizeMode.CanResizeWithGrip,
+            viewModel: viewModel, width: 800, height: 600);
         }
 
     }

@@ -45,8 +45,8 @@ namespace DalbeZo.Views.MainWPF.TabbedView
             viewModel.SetApp(this.app, farm);
             viewModel.ShowTabCloseButton = false;
 
-            this.app.DisplayWPFTabbedWindow(isModal: true, header: "Farm Settings", resizeMode: ResizeMode.CanResizeWithGrip,
-                usercontrol: viewModel, width: width, height: height);
+            this.app.DisplayWPFTabbedWindow(showDialog: true, title: "Farm Settings", resizeMode: ResizeMode.CanResizeWithGrip,
+                viewModel: viewModel, width: width, height: height);
         }
 
     }

@@ -4,7 +4,6 @@ using CropRecordsPCL;
 using GeoLibrary.Model;
 using Microsoft.Extensions.DependencyInjection;
 using System;
-using static CropRecordsPCL.Sync;
 using CropRecordsPCL.Sync;
 
 namespace DalbeZo.Views.MainWPF.TabbedView

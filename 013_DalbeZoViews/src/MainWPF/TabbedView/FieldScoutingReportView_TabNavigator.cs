@@ -63,18 +63,12 @@ public class FieldScoutingReportView_TabNavigator
 
         _app.DisplayWPFTabbedWindow
         (
-            asModal: false,
+            showDialog: false,
             title: "Field Scouting Report",
             resizeMode: ResizeMode.CanResizeWithGrip,
             viewModel: viewModel,
             width: 1000,
-            height: 600,
-            windowSavingID: null,
-            windowOwner: null,
-            valuesReturner: null,
-            isValuesReturner: false,
-            primaryTabbedView: null,
-            justCloseWithoutPrompt: false
+            height: 600
         );
     }
 }

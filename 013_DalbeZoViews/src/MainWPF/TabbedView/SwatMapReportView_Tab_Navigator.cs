@@ -70,18 +70,12 @@ public class SwatMapReportView_Tab_Navigator
 
         _app.DisplayWPFTabbedWindow
         (
-            asModal: true,
+            showDialog: true,
             title: "Edit Mixes",
             resizeMode: System.Windows.ResizeMode.CanResizeWithGrip,
             viewModel: viewModel,
             width: 1000,
-            height: 800,
-            windowSavingID: null,
-            windowOwner: null,
-            valuesReturner: null,
-            isValuesReturner: false,
-            primaryTabbedView: null,
-            justCloseWithoutPrompt: false
+            height: 800
         );
     }
 }

@@ -27,9 +27,9 @@ public class VariableRateExportReportView_TabNavigator
         Farm_Desktop farm
     )
     {
-        // The prefix is taken from nameof(VariableRateExportReport), so renaming that type changes
+        // The prefix is taken from nameof(Reports.VariableRateExportReport), so renaming that type changes
         // the ID; the ID is also scoped to the device user and farm.
-        string screenID = $"{nameof(VariableRateExportReport)} {_clientDeviceUser.ClientDeviceUserID} {farm.FarmID}";
+        string screenID = $"{nameof(Reports.VariableRateExportReport)} {_clientDeviceUser.ClientDeviceUserID} {farm.FarmID}";
         if (tabbedView.ScreenAlreadyExists(screenID))
         {
             tabbedView.FocusTab(screenID);

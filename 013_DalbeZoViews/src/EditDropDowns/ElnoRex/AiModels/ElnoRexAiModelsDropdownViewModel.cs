@@ -121,7 +121,7 @@ namespace DalbeZo.Views.EditDropDowns.ElnoRex.AiModels
                 ElnoRexAiModelForm.ElnoRexDetectionTypeId = Guid.Empty;
                 ElnoRexAiModelForm.Description = string.Empty;
                 ElnoRexAiModelForm.Active = false;
-                ElnoRexAiModelForm.AiModelType = ElnoRexAiModelType.UNKNOWN;
+                ElnoRexAiModelForm.AiModelType = ElnoRexAiModelType.Unset;
 
                 OnPropertyChanged("ElnoRexAiModelForm");
             });
@@ -385,7 +385,7 @@ namespace DalbeZo.Views.EditDropDowns.ElnoRex.AiModels
 				var fileInfo = new FileInfo(filepath); // get length of file
 
 				string modelType = ElnoRexAiModelForm.AiModelType.ToString();
-				var preSignedUrlResult = await AddElnoRexAIModel1.AddElnoRexAIModel(_serverConnection, dbModelPath, ElnoRexAiModelForm.Description, false, false, modelType);
+				var preSignedUrlResult = await AddElnoRexAIModelRequest.AddElnoRexAIModel(_serverConnection, dbModelPath, ElnoRexAiModelForm.Description, false, false, modelType);
 				// Runs the blocking upload off the UI thread. The file length is passed along with
 				// the path.
 				success = await Task.Run(() =>
