@@ -1,4 +1,5 @@
 using CropRecordsClientDB;
+using DalbeZo.Views.Logging;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;
 using System;
