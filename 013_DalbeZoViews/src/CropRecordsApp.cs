@@ -490,8 +490,14 @@ public class CropRecordsApp
 
     public void Display_SprayReportEditor_View()
     {
-        SprayReportEditor_View sprayReportEditor_View = GetCRUserControl<SprayReportEditor_View>();
-        sprayReportEditor_View.Display();
+        // The spray report editor stands as the WPF spray report (Reports/SprayReportWPF).
+        var clientDeviceUser = NavigationState.ClientDeviceUser;
+        if (clientDeviceUser?.CurrentUser == null)
+            return;
+        var viewModel = clientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<DalbeZo.Views.Reports.SprayReportWPF.SprayReport_ViewModel>();
+        viewModel.App = this;
+        viewModel.SetApp(new Farm_Desktop(clientDeviceUser.dbinfo, NavigationState.FarmID), null);
+        DisplayWPFTabbedWindow(false, "Spray Report", ResizeMode.CanResizeWithGrip, viewModel, 1000, 600);
     }
 
     public void Display_User_View()
