@@ -44,7 +44,7 @@ namespace DalbeZo.Views
             // One delegate instance is kept so that -= finds and removes the same instance.
             // Removing before adding stops duplicate FarmIDChanged subscriptions when AppSet runs
             // again.
-            if (farmidchangedeventhandler == null) farmidchangedeventhandler = new DalbeZo.NavigationState.FarmIDChangedEventHandler(NavigationState_FarmIDChanged);
+            if (farmidchangedeventhandler == null) farmidchangedeventhandler = new NavigationState.FarmIDChangedEventHandler(NavigationState_FarmIDChanged);
             App.NavigationState.FarmIDChanged -= farmidchangedeventhandler;
             App.NavigationState.FarmIDChanged += farmidchangedeventhandler;
         }
@@ -69,7 +69,7 @@ namespace DalbeZo.Views
             return DalbeZo.Views.FarmAndFieldPicker.FarmAndFieldPickerMode.Farm;
         }
 
-        public override void RefreshData(string? ScreenParameter)
+        public override void RefreshData(string? ScreenParameter = null)
         {
             // Events are inhibited while the list and fields are rebuilt. This stops the Validated
             // handlers and the editor save from writing blank or stale values back into the report

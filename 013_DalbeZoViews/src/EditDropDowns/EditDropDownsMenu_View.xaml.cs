@@ -13,7 +13,6 @@ using DalbeZo.Views.EditDropDowns.ElnoRex.DetectionTypes;
 using DalbeZo.Views.MainWPF.TabbedView;
 using CropRecordsWPF;
 using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using GeoLibrary.Model;
 using JalmeDor.Core;
 using System.Net.Http;
@@ -618,6 +617,14 @@ namespace DalbeZo.Views.EditDropDowns
 
 
     }
+    public partial class EditDropDownsMenu_View : UserControl
+    {
+        public EditDropDownsMenu_View()
+        {
+            InitializeComponent();
+        }
+    }
+
     public partial class FertilizingUnitTemplateEditor_Row_Meter_View : UserControl
     {
         public FertilizingUnitTemplateEditor_Row_Meter_View()
