@@ -161,7 +161,7 @@ namespace DalbeZo.Views
             // completed view passes "show all statuses".
             bool ShowAllStatuses = (_App.NavigationState.WorkOrderViewJobStatus == WorkOrderViewJobStatus.All);
 
-            var viewmodel = new WorkOrdersListView_ViewModel(WorkOrdersListView_ListType.Seed, true);
+            var viewmodel = new WorkOrdersListView_ViewModel(WorkOrdersListView_ListType.Seeding, true);
 
             viewmodel.onFieldWorkOrderSelected += workOrdersListView_ViewModel_onFieldWorkOrderSelected;
             viewmodel.SetFarm(_App,_Farm, CropYear, ShowAllStatuses);

@@ -12,7 +12,7 @@ namespace DalbeZo.Views.FieldFileSelector
     {
         public List<(string, uint)> SelectedFiles;
 
-        public FileSelectionEventArgs(List<(string, uint)> selectedFilePaths) => SelectedFiles = selectedFilePaths;
+        public FileSelectionEventArgs(List<(string, uint)> selectedFiles) => SelectedFiles = selectedFiles;
 
     }
     #endregion

@@ -1,3 +1,4 @@
+using CropRecordsPCL;
 using CropRecordsClientDB;
 using System;
 using DalbeZo.Views.MainWPF.TabbedView;

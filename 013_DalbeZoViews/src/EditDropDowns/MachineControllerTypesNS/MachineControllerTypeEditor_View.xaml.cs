@@ -1,3 +1,4 @@
+using CropRecordsWPF.Helper;
 using System.Windows;
 using System.Windows.Controls;
 using Wpf.Ui.Appearance;

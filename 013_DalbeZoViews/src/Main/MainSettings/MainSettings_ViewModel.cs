@@ -1,5 +1,6 @@
 using DalbeZo.Helper;
 using CropRecordsClientDB;
+using CropRecordsPCL;
 using CropRecordsWPF;
 using System;
 using System.ComponentModel;

@@ -13,6 +13,8 @@ namespace DalbeZo.Views.Reports.GeneralFarmReportWPF
 	public partial class GeneralFarmReport_View : UserControl
 	{
 		private bool loading;
+		// the report's rich text box, set when it loads (it sits in the report layout's body, where it can take no name)
+		private RichTextBox ReportTextBox;
 
 		public GeneralFarmReport_View()
 		{
@@ -33,10 +35,16 @@ namespace DalbeZo.Views.Reports.GeneralFarmReportWPF
 
 		private void LoadDocument()
 		{
-			if (DataContext is not GeneralFarmReport_ViewModel viewModel || string.IsNullOrEmpty(viewModel.ReportDocumentXAML)) return;
+			if (ReportTextBox == null || DataContext is not GeneralFarmReport_ViewModel viewModel || string.IsNullOrEmpty(viewModel.ReportDocumentXAML)) return;
 			loading = true;
 			ReportTextBox.Document = (FlowDocument)XamlReader.Parse(viewModel.ReportDocumentXAML);
 			loading = false;
+		}
+
+		private void ReportTextBox_Loaded(object sender, RoutedEventArgs e)
+		{
+			ReportTextBox = (RichTextBox)sender;
+			LoadDocument();
 		}
 
 		private void ReportTextBox_TextChanged(object sender, TextChangedEventArgs e)

@@ -1,3 +1,4 @@
+using CropRecordsWPF.Helper;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel;

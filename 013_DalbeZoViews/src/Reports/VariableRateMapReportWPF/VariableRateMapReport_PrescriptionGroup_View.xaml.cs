@@ -1,3 +1,4 @@
+using CropRecordsWPF.Helper;
 #nullable enable
 using DalbeZo.Helper;
 using CropRecordsClientDB;

@@ -1,3 +1,4 @@
+using CropRecordsWPF.Helper;
 namespace DalbeZo.Views.Reports.VariableRateMapReportWPF {
     using System.Windows;
     using System.Windows.Controls;

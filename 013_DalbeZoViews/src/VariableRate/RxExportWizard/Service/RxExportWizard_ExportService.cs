@@ -12,6 +12,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using RenraTec.Prescriptions;
+using VariableRatePrescriptionGenerator = DalbeZo.Views.Reports.VariableRateMapReportWPF.VariableRatePrescriptionGenerator;
 
 namespace DalbeZo.Views.VariableRate.RxExportWizard.Service
 {
