@@ -9,6 +9,7 @@ namespace CropRecordsClientDB
 	/// Transient: each resolution gets its own repository bound to the given data context.
 	/// </summary>
 	[CropRecordsPCL.SRDITransient]
+	[CropRecordsPCL.SRDISingletonAsInterfaces]
 	public class CompanyFarmRxOperationFieldDetailRepository : ICompanyFarmRxOperationFieldDetailRepository
 	{
 		private CRDataContext xp;
