@@ -1172,7 +1172,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderFertilizers.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderFertilizers, args.FieldWorkOrderFertilizerID);
                 }
@@ -1199,7 +1199,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                     }
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 // Same rule as weed observations. A refresh naming another work order removes the
                 // prescription from this list, because it may have been reassigned. A matching ID
@@ -1237,7 +1237,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderBlends.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderBlends, args.FieldWorkOrderBlendID);
                 }
@@ -1263,7 +1263,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderSeedRates.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderSeedRates, args.FieldWorkOrderSeedRateID);
                 }
@@ -1288,7 +1288,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         FieldWorkOrderProducts.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldWorkOrderProducts, args.FieldWorkOrderProductID);
                 }
@@ -1305,7 +1305,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                 if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {                    
                     // Saves made from this screen carry this screen's SourceScreen, so their own
                     // refresh events are skipped here. Only edits from another screen or device
@@ -1342,7 +1342,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         SelectFieldOperationViewModel(viewModel);                       
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(FieldOperations, args.FieldOperationID);
                 }
@@ -1371,7 +1371,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                     }
                 }
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 // A refresh that carries another work order ID means the observation now belongs
                 // elsewhere, so any copy held here is dropped. A matching ID only refreshes rows
@@ -1410,7 +1410,7 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
                         NotesList.Add(viewModel);
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
                     ViewModelBase_Manager.RefreshMatchingItems(NotesList, args.NoteID);
                 }

@@ -1404,7 +1404,7 @@ namespace DalbeZo.Views.FieldView.EditFieldScreen
         {
             if (_field != null && _field.FieldID == args.FieldID)
             {
-                if (args.EventTypeVerb == CREventTypeVerb.Update)
+                if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
                     // Changes saved by this screen carry its own SourceScreen Guid, so they are
                     // ignored here and the region is not added twice. A region added through
@@ -1420,9 +1420,9 @@ namespace DalbeZo.Views.FieldView.EditFieldScreen
                         }
                     }
                 }
-                else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+                else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
-                    // A Read event for the region being shown redraws it on the map.
+                    // An Update event for the region being shown redraws it on the map.
                     if (SelectedFieldRegion != null && SelectedFieldRegion.FieldRegion.FieldRegionID == args.FieldRegionID)
                     {
                         SelectFieldRegionAction(SelectedFieldRegion);
