@@ -336,9 +336,9 @@ namespace DalbeZo.Views.UserView.CompanyAddresses
 
         public void On_Address_Event(object Source, Address_EventArgs args)
         {
-            // Only Refresh events for this row's own address reload it; add and delete of
+            // Only updates of this row's own address reload it; add and delete of
             // addresses are handled by the parent list.
-            if (companyAddress is not null && companyAddress.AddressID == args.AddressID && args.EventTypeVerb == CREventTypeVerb.Unknown)
+            if (companyAddress is not null && companyAddress.AddressID == args.AddressID && args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 Refresh();
             }

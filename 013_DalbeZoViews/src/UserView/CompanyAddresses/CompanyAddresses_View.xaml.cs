@@ -133,9 +133,9 @@ namespace DalbeZo.Views.UserView.CompanyAddresses
                 newWOVM.SetCompanyAddress(App, _clientDeviceUser, newWO);
                 Addresses.Add(newWOVM);
             }
-            else if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+            else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
-                // Add, Refresh and Delete each touch only rows whose ID matches CompanyAddressID;
+                // Create, Update and Destroy each touch only rows whose ID matches CompanyAddressID;
                 // other verbs are ignored.
                 ViewModelBase_Manager.RefreshMatchingItems(Addresses, args.CompanyAddressID);
             }

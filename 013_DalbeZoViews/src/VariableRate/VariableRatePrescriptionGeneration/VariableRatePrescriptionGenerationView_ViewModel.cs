@@ -583,7 +583,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
 
         public void On_CropPlanting_Event(object Source, CropPlanting_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+            if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 UpdateRowsMatchingCropPlantingID(args.CropPlantingID);
             }
@@ -613,12 +613,12 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
         }
 
         /// <summary>
-        /// Reload refreshes matching rows in both equipment lists. Delete removes and disposes
+        /// Update refreshes matching rows in both equipment lists. Delete removes and disposes
         /// them. Add routes the new item by its equipment type.
         /// </summary>
         public void On_Equipment_Event(object Source, Equipment_EventArgs args)
         {
-            if (args.EventTypeVerb == CREventTypeVerb.Unknown)
+            if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 foreach (VariableRatePrescriptionGenerationView_Equipment_ViewModel eq in SeedingEquipmentViewModels)
                 {
