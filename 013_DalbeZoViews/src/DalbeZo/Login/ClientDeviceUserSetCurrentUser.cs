@@ -50,6 +50,7 @@ namespace DalbeZo.Login
             services.AddSingleton(FileSyncGlobalStatic.FileSyncGlobal);
             services.AddSingleton(new CRFileSyncClientOptions { ClientType = CRFileSyncClientType.Windows64 });
             services.AddSingleton(new FileSyncStatusStruct(false));
+            services.AddSingleton(_ => CropRecordsClientDB.Sync.FileSyncService_IPCClient_Provider.FileSyncService_Client);
             services.AddSingleton<JalmeDorLoginRequestCoordinator>();
             services.AddSingleton(sp => new CropRecordsPCL.Sync.CropRecordsServer(sp.GetRequiredService<ILogger<CropRecordsPCL.Sync.CropRecordsServer>>(), sp.GetRequiredService<CRHttpWrapper>(), new CropRecordsPCL.Sync.ServerInfo(clientDeviceUser.ServerName), sp.GetRequiredService<ICRIO>(), sp.GetRequiredService<ITempDirectoryPaths>()));
 

@@ -159,7 +159,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
         public void SetApp(CropRecordsApp app)
         {
             App = app;
-            Company company = this._clientDeviceUser.Contact.Company;
+            Company company = _company = this._clientDeviceUser.Contact.Company;
             base.HeaderText = "Configure File Sync";
             // This blocks the calling thread until Setup finishes, so the rows are built only
             // after the sync client is ready.
