@@ -30,7 +30,7 @@ namespace DalbeZo.Login
 
         /// <summary>
         /// What the program puts in for the user (the app, the user, its databases and server
-        /// connection, file access, the file sync state, the sign-in), then every class of the
+        /// connection, file access, the file sync state and the file-sync service's client, the sign-in), then every class of the
         /// core, GIS, reports, this program and CropRecordsWPF marked for registration.
         /// </summary>
         public static IServiceProvider BuildServiceProvider(ClientDeviceUser clientDeviceUser, CropRecordsApp app)
@@ -50,8 +50,8 @@ namespace DalbeZo.Login
             services.AddSingleton(FileSyncGlobalStatic.FileSyncGlobal);
             services.AddSingleton(new CRFileSyncClientOptions { ClientType = CRFileSyncClientType.Windows64 });
             services.AddSingleton(new FileSyncStatusStruct(false));
-            services.AddSingleton(_ => CropRecordsClientDB.Sync.FileSyncService_IPCClient_Provider.FileSyncService_Client);
             services.AddSingleton<JalmeDorLoginRequestCoordinator>();
+            services.AddSingleton(_ => CropRecordsClientDB.Sync.FileSyncService_IPCClient_Provider.FileSyncService_Client);
             services.AddSingleton(sp => new CropRecordsPCL.Sync.CropRecordsServer(sp.GetRequiredService<ILogger<CropRecordsPCL.Sync.CropRecordsServer>>(), sp.GetRequiredService<CRHttpWrapper>(), new CropRecordsPCL.Sync.ServerInfo(clientDeviceUser.ServerName), sp.GetRequiredService<ICRIO>(), sp.GetRequiredService<ITempDirectoryPaths>()));
 
             services.AddJalmeDorSimpleClientAuth(new JalmeDorLoginArgs
