@@ -121,9 +121,7 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationMainView
             x.MapType3 = "EC";
             x.MapType4 = "DrainagePlan";
             x.MapType5 = "BayMap";
-            // This second assignment to MapType4 overwrites "DrainagePlan", and MapType6 is never
-            // set here.
-            x.MapType4 = "CorrelationMatrix";
+            x.MapType6 = "CorrelationMatrix";
             x.Save();
 
             var map3dViewModel = new Map3D_ViewModel();
