@@ -106,12 +106,13 @@ namespace CropRecordsClientDB
         }
 
         /// <summary>
-        /// The live weed observations made for this work order, either in one of its field
-        /// operations or against one of its observation requests, oldest first.
+        /// The live weed observations made for this work order (the scouting screens store the
+        /// work order's id in their fieldoperationid), in one of its field operations or against
+        /// one of its observation requests, oldest first.
         /// </summary>
         public static List<WeedObservation> WeedObservations(this FieldWorkOrder fieldWorkOrder)
         {
-            return Ids(fieldWorkOrder, "SELECT weedobservationid FROM weedobservations WHERE deleted=0 and (fieldoperationid IN (SELECT fieldoperationid FROM fieldoperations WHERE fieldworkorderid=@fieldworkorderid and deleted=0) or weedobservationrequestid IN (SELECT weedobservationrequestid FROM weedobservationrequests WHERE fieldworkorderid=@fieldworkorderid and deleted=0)) ORDER BY observationdate", "weedobservationid")
+            return Ids(fieldWorkOrder, "SELECT weedobservationid FROM weedobservations WHERE deleted=0 and (fieldoperationid=@fieldworkorderid or fieldoperationid IN (SELECT fieldoperationid FROM fieldoperations WHERE fieldworkorderid=@fieldworkorderid and deleted=0) or weedobservationrequestid IN (SELECT weedobservationrequestid FROM weedobservationrequests WHERE fieldworkorderid=@fieldworkorderid and deleted=0)) ORDER BY observationdate", "weedobservationid")
                 .Select(id => new WeedObservation(fieldWorkOrder.DBInfo, id)).ToList();
         }
 
