@@ -3,7 +3,7 @@ using System.Data.SQLite;
 using System.IO;
 using CropRecordsClientDB;
 
-namespace JalmeDor.Tests.I15;
+namespace JalmeDor.Tests.ClientDB;
 
 /// <summary>
 /// A weed observation added on a scouting job, as the scouting job screens save it (the job's id
