@@ -16,6 +16,7 @@ namespace DalbeZo.Views.ElnoRex;
 /// <summary>
 /// Represents the data model for SWAT Cam reports.
 /// </summary>
+[CropRecordsPCL.SRDITransient]
 public class ElnoRexMapViewModel : ViewModelBase
 {
     /// <summary>

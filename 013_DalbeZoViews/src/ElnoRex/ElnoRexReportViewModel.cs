@@ -30,6 +30,7 @@ namespace DalbeZo.Views.ElnoRex;
 /// map rows for a date range, keeps the per-layer "select all" boxes in step with the rows, and
 /// merges per-row PDFs into one file.
 /// </summary>
+[CropRecordsPCL.SRDITransient]
 public class ElnoRexReportViewModel : ViewModelBase
 {
   private readonly ReportsLauncher _reportsLauncher;

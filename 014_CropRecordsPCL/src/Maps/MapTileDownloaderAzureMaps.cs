@@ -9,6 +9,7 @@ namespace CropRecordsPCL.Maps
     /// Tile downloader that fetches through the server connection and caches files under the temp
     /// directory, one folder per z and x.
     /// </summary>
+    [SRDISingletonAsInterfaces]
     public class MapTileDownloaderAzureMaps : IMapTileDownloader
     {
         private readonly MELLAREXServerConnection _serverConnection;

@@ -14,6 +14,7 @@ namespace DalbeZo.Services
   /// <summary>
   /// This class sends CRUD requests for ElnoRex AI models to the server, using the ServerRequestService
   /// </summary>
+  [CropRecordsPCL.SRDISingletonAsInterfaces]
   public class ElnoRexAiModelsServerRequestService : IElnoRexAiModelsServerRequest
   {
     private ServerRequestService _requestService;

@@ -31,6 +31,7 @@ namespace DalbeZo.Services;
 /// Builds a single field assessment PDF from one crop scouting map. It covers a chart, coverage
 /// image and legend per detection type, plus representative zone images and summary figures.
 /// </summary>
+[CropRecordsPCL.SRDISingletonAsInterfaces]
 public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
 {
     private DBInfo _dbInfo;

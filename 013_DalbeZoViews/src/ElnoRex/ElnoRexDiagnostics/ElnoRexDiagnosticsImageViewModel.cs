@@ -25,6 +25,7 @@ using DalbeZo.Views.ElnoRexImage;
 
 namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
 {
+    [CropRecordsPCL.SRDITransient]
     public class ElnoRexDiagnosticsImageViewModel : ViewModelBase
     {
         private IClientDeviceUser clientDeviceUser;

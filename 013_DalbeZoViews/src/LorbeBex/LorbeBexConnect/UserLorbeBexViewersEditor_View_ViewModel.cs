@@ -19,6 +19,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
     /// The user-side counterpart of the admin viewer editor. It uses the non-admin add and remove
     /// requests and reloads UserLorbeBexes_View_ViewModel.
     /// </summary>
+    [CropRecordsPCL.SRDITransient]
     public class UserLorbeBexViewersEditor_View_ViewModel : ViewModelBase
     {
         #region - Variables -

@@ -10,6 +10,7 @@ using CropRecordsWPF;
 namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
 {
     // This class is to display the mapping company default rows in GridControl in SWATMapsAssignDefaultView
+    [CropRecordsPCL.SRDITransient]
     public class SWATMapsBuilderDefaultAssignment_Row_ViewModel : ViewModelBase
     {
         // Use _ for non-GUI fields, use  camel case for variables

@@ -19,7 +19,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
     /// a second.
     /// </summary>
     [BRAMETORTransient]
-    class QualeVexWorkFlow_ViewModel : ViewModelBase, IQualeVexStatusUpdater
+    public class QualeVexWorkFlow_ViewModel : ViewModelBase, IQualeVexStatusUpdater
     {
         private readonly ClientDeviceUser _clientDeviceUser;
         private readonly FieldMapsBlazor3D_TabNavigator _fieldMapsBlazor3DTabNavigator;

@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Helper.FileSync
 {
+    [SRDISingleton]
     public class FileSyncUtils
     {
         private readonly MELLAREXServerConnection _serverConnection;

@@ -10,6 +10,7 @@ namespace CropRecordsPCL.Models.ElnoRex;
 /// <summary>
 /// Maps each image operation to a SqlOperation request sent through ServerRequestService.
 /// </summary>
+[SRDISingletonAsInterfaces]
 public class ElnoRexImagesServerRequestService: IElnoRexImageServerRequest
 {
     private readonly ServerRequestService _serverRequestService;

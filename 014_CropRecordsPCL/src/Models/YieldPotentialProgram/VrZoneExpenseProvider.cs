@@ -8,6 +8,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
     /// Sums variable-rate product cost per acre for each of the first ten zones across all
     /// price-linked prescriptions.
     /// </summary>
+    [SRDISingletonAsInterfaces]
     public class VrZoneExpenseProvider : IVrZoneExpenseProvider
     {
         private readonly IYppIncomeExpenseRatesLoader _ratesLoader;

@@ -11,6 +11,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
     /// Produces the profit map, its legend and two per-zone charts for one crop planting. Each step
     /// returns its own result, and these are merged into one.
     /// </summary>
+    [SRDISingleton]
     public class YPPProfitMapsAutoGenerator
     {
         private readonly IYppIncomeExpenseRatesLoader _yppIncomeExpenseRatesLoader;

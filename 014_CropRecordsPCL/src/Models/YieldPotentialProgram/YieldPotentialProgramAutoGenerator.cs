@@ -22,6 +22,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram;
 /// Runs every per-field report generator for one crop planting and sums their results into one
 /// result.
 /// </summary>
+[SRDISingleton]
 public class YieldPotentialProgramAutoGenerator
 {
     private readonly YPPNutrientMapsAutoGenerator _yppNutrientMapsAutoGenerator;

@@ -6,6 +6,7 @@ namespace RenraTec.Services
     /// <summary>
     /// Forwards typed requests to the server connection and passes its result back unchanged.
     /// </summary>
+    [CropRecordsPCL.SRDISingleton]
     public class ServerRequestService
     {
         private readonly MELLAREXServerConnection _serverConnection;
