@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace CropRecordsPCL.Helper.FileSync
 {
-    [CropRecordsPCL.SRDISingleton]
+    [SRDISingleton]
     public class FileSyncUtils
     {
         private readonly MELLAREXServerConnection _serverConnection;
