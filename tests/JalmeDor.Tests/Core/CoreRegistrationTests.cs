@@ -6,7 +6,7 @@ using CropRecordsPCL.ServerConnection.ElnoRex;
 using Microsoft.Extensions.DependencyInjection;
 using RenraTec.Services;
 
-namespace JalmeDor.Tests.I17;
+namespace JalmeDor.Tests.Core;
 
 public class CoreRegistrationTests
 {
