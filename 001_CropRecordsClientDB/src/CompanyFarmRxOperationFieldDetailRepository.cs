@@ -8,7 +8,7 @@ namespace CropRecordsClientDB
 	/// <summary>
 	/// Transient: each resolution gets its own repository bound to the given data context.
 	/// </summary>
-	[CropRecordsPCL.SRDITransient]
+	[CropRecordsPCL.SRDITransientAsInterfaces]
 	public class CompanyFarmRxOperationFieldDetailRepository : ICompanyFarmRxOperationFieldDetailRepository
 	{
 		private CRDataContext xp;

@@ -11,6 +11,7 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
     /// flag maps to a field operation with a fixed subtype, and the matching "By" string holds the
     /// contact's full name.
     /// </summary>
+    [SRDITransient]
     public class FieldWorkOrder_RxandReportsAdapter
     {
         private IFieldRepository fieldRepository;

@@ -9,6 +9,7 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
     /// Presents a field's reporting work orders for one season and report type as a single done
     /// flag, with the names of who completed them.
     /// </summary>
+    [CropRecordsPCL.SRDITransient]
     public class FieldWorkOrder_SimpleReportingAdapter
     {
         private IFieldRepository _fieldRepository;
