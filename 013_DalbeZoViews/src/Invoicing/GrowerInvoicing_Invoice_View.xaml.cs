@@ -34,6 +34,7 @@ namespace DalbeZo.Views.Invoicing
     /// One row in the invoice list; its ID is the invoice ID, or Guid.Empty if no invoice is set
     /// yet.
     /// </summary>
+    [CropRecordsPCL.SRDITransient]
     public class GrowerInvoicing_Invoice_View_ViewModel : ViewModelBase, IComparable<GrowerInvoicing_Invoice_View_ViewModel>
     {
         private readonly GrowerMapsAndSamplingInvoiceView_TabNavigator _growerMapsAndSamplingInvoiceViewTabNavigator;
