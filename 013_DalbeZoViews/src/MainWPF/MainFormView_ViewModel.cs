@@ -197,8 +197,11 @@ namespace DalbeZo.Views.MainWPF
         {
             // The content view model comes from the selected user's own service provider, so each
             // user gets their own instance.
-            MainFormViewContentViewModel = _clientDeviceUser?.CurrentUser?.ServiceProvider?.GetRequiredService<MainFormView_Content_ViewModel>();
-            MainFormViewContentViewModel?.SetApp(ParentWindow, _tabbedView_View);
+            // Set up before it is handed to the view, so the menu and the tabbed view bind to a
+            // content view model that already has its tabbed view.
+            var mainFormViewContentViewModel = _clientDeviceUser?.CurrentUser?.ServiceProvider?.GetRequiredService<MainFormView_Content_ViewModel>();
+            mainFormViewContentViewModel?.SetApp(ParentWindow, _tabbedView_View);
+            MainFormViewContentViewModel = mainFormViewContentViewModel;
         }
         private void LoadClientDeviceUsers()
         {
