@@ -68,7 +68,7 @@ namespace DalbeZo.Views.LorbeBex.UserLorbeBex
         public string LorbeBexName
         {
             get { return _lorbeBexName; }
-            set { _lorbeBexName = value; RaisePropertyChanged("LorbeBex"); }
+            set { _lorbeBexName = value; RaisePropertyChanged("LorbeBexName"); }
         }
 
         public string LorbeBexColumns

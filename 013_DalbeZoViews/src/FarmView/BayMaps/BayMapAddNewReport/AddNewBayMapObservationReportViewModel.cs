@@ -370,7 +370,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 			set
 			{
 				bayMapObsChecked = value;
-				OnPropertyChanged("SwatMapObsChecked");
+				OnPropertyChanged("BayMapObsChecked");
 				if (BayMapObsChecked)
 				{
 					if (ButtonFieldTodayChecked)
