@@ -1,5 +1,6 @@
 using DalbeZo;
 using CropRecordsClientDB;
+using DalbeZo.Views.FieldView.FieldMaps;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 

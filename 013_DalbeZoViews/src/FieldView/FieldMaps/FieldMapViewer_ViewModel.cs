@@ -3,9 +3,8 @@ using CropRecordsPCL;
 using CropRecordsPCL.GIS;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
-using DalbeZo.Views.FieldView.FieldMaps;
 
-namespace DalbeZo.Views.MainWPF.TabbedView
+namespace DalbeZo.Views.FieldView.FieldMaps
 {
     /// <summary>
     /// The field map viewer tab of the company settings menu: the field maps screen for the farm and
