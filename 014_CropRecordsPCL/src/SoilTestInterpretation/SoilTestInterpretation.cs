@@ -22,10 +22,8 @@ namespace CropRecordsPCL.SoilTestInterpretation
 
     public SoilTestInterpretationCategory GetSoilTestInterpretationCategory<TNutrient>(TNutrient nutrient, double nutrientValue, string cropName)  where TNutrient : Nutrient
     {
-            // GetType().ToString() gives the namespace-qualified name. The key is compared as a
-            // whole string, so a qualified name differs from "Nutrient_Zn".
             var nutrientKey = nutrient.GetType().ToString();
-            if (nutrientKey == "Nutrient_Zn" && CropIsCornOrDryBeans(cropName))
+            if (nutrientKey == typeof(Nutrient_Zn).ToString() && CropIsCornOrDryBeans(cropName))
                 nutrientKey += "CornAndDryBeans";
             // A nutrient with no model gives Unknown rather than throwing.
             if (!_modelsForNutrients.ContainsKey(nutrientKey))
@@ -40,7 +38,7 @@ namespace CropRecordsPCL.SoilTestInterpretation
         public GridThematicRange GetSoilTestInterpretationGridThematicRange<TNutrient>(TNutrient nutrient, string cropName) where TNutrient : Nutrient
     {
             var nutrientKey = nutrient.GetType().ToString();
-            if (nutrientKey == "Nutrient_Zn" && CropIsCornOrDryBeans(cropName))
+            if (nutrientKey == typeof(Nutrient_Zn).ToString() && CropIsCornOrDryBeans(cropName))
                 nutrientKey += "CornAndDryBeans";
             if (!_gridThematicRangesForNutrients.ContainsKey(nutrientKey))
                 return null;

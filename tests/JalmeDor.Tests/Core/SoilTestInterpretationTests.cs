@@ -1,3 +1,4 @@
+using CropRecordsPCL.Nutrients;
 using CropRecordsPCL.SoilTestInterpretation;
 
 namespace JalmeDor.Tests.Core;
@@ -23,5 +24,18 @@ public class SoilTestInterpretationTests
         var model = new SoilTestInterpretationModelForNutrientBBeldavio();
 
         Assert.Equal(expected, model.GetSoilTestInterpretationCategory(value));
+    }
+
+    [Fact]
+    public void CornZincGetsTheCornAndDryBeansTableAndBands_OtherCropsTheGeneralOnes()
+    {
+        var model = new SoilTestInterpretationModelBeldavio();
+        var zinc = new Nutrient_Zn();
+
+        Assert.Equal(SoilTestInterpretationCategory.Low, model.GetSoilTestInterpretationCategory(zinc, 0.7, "Grain Corn"));
+        Assert.Equal(SoilTestInterpretationCategory.Medium, model.GetSoilTestInterpretationCategory(zinc, 0.7, "Wheat"));
+        // The second colour band ends at 1 for corn and dry beans, at 0.5 in the general bands.
+        Assert.Equal(1, model.GetSoilTestInterpretationGridThematicRange(zinc, "Dry Beans").Ranges[1].RangeStats.MaximumValue);
+        Assert.Equal(0.5, model.GetSoilTestInterpretationGridThematicRange(zinc, "Wheat").Ranges[1].RangeStats.MaximumValue);
     }
 }

@@ -1,6 +1,7 @@
 using Blazor3D.Objects;
 using CropRecordsPCL.TD;
 using JalmeDor.Core.Blazor.Managers;
+using JalmeDor.Core.Blazor.ValueObjects;
 
 namespace JalmeDor.Tests.Viewer3D;
 
@@ -32,6 +33,22 @@ public class Field3DMapTests
         Assert.Equal(9.174f, ys.Max(), 3);
         Assert.Equal(30f, map.GridGeometry.VerticalScaling);
         Assert.Equal(ys.Max(), map.GridGeometry.FieldViewBox.Max.Y);
+        Assert.Equal(SmallField.Xlo - 10, map.GridGeometry.RealWorldBoundingBox.Min.X);
+    }
+
+    [Fact]
+    public async Task Build_SmoothedGridWithBlankMargin_StaysFiniteAndTrimmedToTheData()
+    {
+        var map = new Field3DMap(SmallField.Scene(blankMargin: 2), new LayerSet(true), new ViewportSettings { SmoothingLevel = 8 });
+
+        await map.Build(0);
+
+        MeshSet mesh = Assert.Single(map.ScenePrimary.Children.OfType<MeshSet>());
+        float[] vertices = map.Buffers.VertexBuffers[mesh.Geometry.VertexBuffer];
+        Assert.All(vertices, value => Assert.True(float.IsFinite(value)));
+        Assert.True(float.IsFinite(map.GridGeometry.FieldViewBox.Max.Y));
+        // The blanks stay blank, so the surface is the data's 4 x 3 cells, as unsmoothed.
+        Assert.Equal(30 + 14 * 6, vertices.Length / 8);
         Assert.Equal(SmallField.Xlo - 10, map.GridGeometry.RealWorldBoundingBox.Min.X);
     }
 }

@@ -319,7 +319,7 @@ public class GrdFile : RasterFileSet
     {
         float[] map_values;
         if (smoothingLevel == 0) map_values = Map.GetMapValues();
-        else map_values = Map.Smooth(smoothingLevel).GetMapValues();
+        else map_values = Map.Smooth(smoothingLevel, Utils.NullValueFloat()).GetMapValues();
 
         // The array is indexed [x, y]. With flipY, y = 0 reads the last stored row.
         var grid_point_values = new float[Nx, Ny];
