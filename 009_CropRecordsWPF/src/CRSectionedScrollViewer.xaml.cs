@@ -10,7 +10,7 @@ namespace CropRecordsWPF
     [ContentProperty("InnerContent")]
     public partial class CRSectionedScrollViewer : UserControl
     {
-        public static readonly DependencyProperty InnerContentProperty = DependencyProperty.Register("Content",
+        public static readonly DependencyProperty InnerContentProperty = DependencyProperty.Register("InnerContent",
                                                                                                      typeof(
                                                                                                          FrameworkElement),
                                                                                                      typeof(
