@@ -1,3 +1,4 @@
+using CommunityToolkit.Mvvm.Input;
 using NLog;
 using System;
 using System.Threading.Tasks;
@@ -7,9 +8,10 @@ namespace CropRecordsWPF;
 
 /// <summary>
 /// Command that hands its parameter, as T, to its function or action; any exception is logged
-/// through NLog, as DelegateCommand does.
+/// through NLog, as DelegateCommand does. It is an IRelayCommand&lt;T&gt;, the type of
+/// UnLinkedComboBox.ItemSelectedCommand that the choose commands are bound to.
 /// </summary>
-public class RelayCommand<T> : ICommand
+public class RelayCommand<T> : IRelayCommand<T>
 {
     public RelayCommand(Func<T, Task> func)
     {
@@ -21,12 +23,12 @@ public class RelayCommand<T> : ICommand
         _action = action;
     }
 
-    public async void Execute(object? parameter)
+    public void Execute(object? parameter) => Execute(parameter is T t ? t : default);
+
+    public async void Execute(T value)
     {
         try
         {
-            T value = parameter is T t ? t : default;
-
             if (_func != null)
                 await _func(value);
 
@@ -47,10 +49,14 @@ public class RelayCommand<T> : ICommand
         return true;
     }
 
+    public bool CanExecute(T parameter) => true;
+
     public void RaiseCanExecuteChanged()
     {
         CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
+
+    public void NotifyCanExecuteChanged() => RaiseCanExecuteChanged();
 
     private readonly Func<T, Task>? _func;
     private readonly Action<T>? _action;
