@@ -372,9 +372,18 @@ namespace CropRecordsClientDB
         /// </summary>
         private static FieldOperation AddFieldOperationAsRecommended(FieldWorkOrder fieldWorkOrder, Guid farmContactID, Guid sourceScreen, double acres)
         {
-            DBInfo dbinfo = fieldWorkOrder.DBInfo;
             FieldOperation fieldOperation = NewFieldOperation(fieldWorkOrder, farmContactID, sourceScreen, acres, "");
+            fieldWorkOrder.CopyRecommendedItems(fieldOperation, acres);
+            return fieldOperation;
+        }
 
+        /// <summary>
+        /// Saves on the field operation a copy of every recommended seed rate, fertilizer, blend,
+        /// product (over the given acres), field work and harvest of the order.
+        /// </summary>
+        public static void CopyRecommendedItems(this FieldWorkOrder fieldWorkOrder, FieldOperation fieldOperation, double acres)
+        {
+            DBInfo dbinfo = fieldWorkOrder.DBInfo;
             foreach (var seedRate in fieldWorkOrder.FieldWorkOrderSeedRates())
             {
                 new FieldOperationSeedRate(dbinfo)
@@ -448,7 +457,6 @@ namespace CropRecordsClientDB
                     FieldWorkOrderHarvestID = harvest.FieldWorkOrderHarvestID
                 }.Save();
             }
-            return fieldOperation;
         }
 
         /// <summary>

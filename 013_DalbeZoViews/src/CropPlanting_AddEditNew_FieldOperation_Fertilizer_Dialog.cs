@@ -24,7 +24,6 @@ namespace DalbeZo.Views
     {
         bool inhibitevents = false;
         bool _AddingNewFertilizer;
-        Guid _CropID = Guid.Empty;
         CropRecordsApp _App;
         List<Guid> FertilizerIDs = new List<Guid>();
         public FieldOperation_Fertilizer_Unsaved fertilizer = new FieldOperation_Fertilizer_Unsaved();
@@ -99,8 +98,6 @@ namespace DalbeZo.Views
 
         void UpdateAndClose()
         {
-            var dbinfo = _App.NavigationState.dbinfo;
-
             // Without a picked fertilizer the dialog stays open; the buttons are disabled in that
             // state anyway.
             if (fertilizer.FertilizerID != Guid.Empty)

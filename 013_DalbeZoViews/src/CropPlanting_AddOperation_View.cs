@@ -50,11 +50,6 @@ namespace DalbeZo.Views
         /// </summary>
         protected abstract void ListWorkOrderItems(FieldWorkOrder fieldWorkOrder, ListView listView);
 
-        /// <summary>
-        /// Saves the operation's copies of the work order's rows.
-        /// </summary>
-        protected abstract void CopyWorkOrderItems(FieldWorkOrder fieldWorkOrder, FieldOperation fieldOperation);
-
         protected CropPlanting_AddOperation_View(string title)
         {
             InitializeComponent();
@@ -135,7 +130,7 @@ namespace DalbeZo.Views
             fieldoperation.Save();
 
             FieldWorkOrder workorder = fieldoperation.FieldWorkOrder;
-            CopyWorkOrderItems(workorder, fieldoperation);
+            workorder.CopyRecommendedItems(fieldoperation, acres);
 
             if (checkBoxJobComplete.Checked)
             {
@@ -311,28 +306,6 @@ namespace DalbeZo.Views
                 listView.Items.Add(new ListViewItem(new[] { product.HerbicideName, product.Rate + " " + product.RateType }));
             }
         }
-
-        protected override void CopyWorkOrderItems(FieldWorkOrder fieldWorkOrder, FieldOperation fieldOperation)
-        {
-            foreach (FieldWorkOrderProduct product in FieldWorkOrder_Manager.FieldWorkOrderProducts(fieldWorkOrder))
-            {
-                new FieldOperationProduct(fieldOperation.DBInfo)
-                {
-                    FieldOperationID = fieldOperation.FieldOperationID,
-                    HerbicideID = product.HerbicideID,
-                    HerbicideName = product.HerbicideName,
-                    Rate = product.Rate,
-                    RateType = product.RateType,
-                    Notes = product.Notes,
-                    TotalQuantityOfProduct = product.TotalQuantityOfProduct,
-                    TotalQuantityUnit = product.TotalQuantityUnit,
-                    Acres = fieldOperation.Acres,
-                    HoursRainFast = product.HoursRainFast,
-                    HerbicideGroup = product.HerbicideGroup,
-                    FieldWorkOrderProductID = product.FieldWorkOrderProductID
-                }.Save();
-            }
-        }
     }
 
     public class CropPlanting_AddFertilizerApplication_View : CropPlanting_AddOperation_View
@@ -354,32 +327,6 @@ namespace DalbeZo.Views
                 listView.Items.Add(new ListViewItem(new[] { blend.Blend.Description, blend.Rate + " " + blend.RateUnit }));
             }
         }
-
-        protected override void CopyWorkOrderItems(FieldWorkOrder fieldWorkOrder, FieldOperation fieldOperation)
-        {
-            foreach (FieldWorkOrderFertilizer fertilizer in FieldWorkOrder_Manager.FieldWorkOrderFertilizers(fieldWorkOrder))
-            {
-                new FieldOperationFertilizer(fieldOperation.DBInfo)
-                {
-                    FieldOperationID = fieldOperation.FieldOperationID,
-                    FertilizerID = fertilizer.FertilizerID,
-                    Rate = fertilizer.Rate,
-                    RateUnit = fertilizer.RateUnit,
-                    FieldWorkOrderFertilizerID = fertilizer.FieldWorkOrderFertilizerID
-                }.Save();
-            }
-            foreach (FieldWorkOrderBlend blend in FieldWorkOrder_Manager.FieldWorkOrderBlends(fieldWorkOrder))
-            {
-                new FieldOperationBlend(fieldOperation.DBInfo)
-                {
-                    FieldOperationID = fieldOperation.FieldOperationID,
-                    BlendID = blend.BlendID,
-                    Rate = blend.Rate,
-                    RateUnit = blend.RateUnit,
-                    FieldWorkOrderBlendID = blend.FieldWorkOrderBlendID
-                }.Save();
-            }
-        }
     }
 
     public class CropPlanting_AddHarvestOperation_View : CropPlanting_AddOperation_View
@@ -395,20 +342,6 @@ namespace DalbeZo.Views
             foreach (FieldWorkOrderHarvest harvest in FieldWorkOrder_Manager.FieldWorkOrderHarvests(fieldWorkOrder))
             {
                 listView.Items.Add(new ListViewItem(new[] { harvest.HarvestOperationType, "" }));
-            }
-        }
-
-        protected override void CopyWorkOrderItems(FieldWorkOrder fieldWorkOrder, FieldOperation fieldOperation)
-        {
-            foreach (FieldWorkOrderHarvest harvest in FieldWorkOrder_Manager.FieldWorkOrderHarvests(fieldWorkOrder))
-            {
-                new FieldOperationHarvest(fieldOperation.DBInfo)
-                {
-                    FieldOperationID = fieldOperation.FieldOperationID,
-                    HarvestOperationType = harvest.HarvestOperationType,
-                    Notes = harvest.Notes,
-                    FieldWorkOrderHarvestID = harvest.FieldWorkOrderHarvestID
-                }.Save();
             }
         }
     }

@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper.CSVReadWrite;
 
 namespace JalmeDor.Core.GIS.Models
 {

@@ -8,7 +8,8 @@ namespace JalmeDor.Tests.ClientDB;
 
 /// <summary>
 /// Work orders through FieldWorkOrder_Manager on a new local database: recording the work as
-/// recommended, work that differs from the recommendation, and who may cancel or delete.
+/// recommended, work that differs from the recommendation, who may cancel or delete, and the
+/// weed observations listed for a scouting job.
 /// </summary>
 public class FieldWorkOrderTests : IDisposable
 {
@@ -96,5 +97,16 @@ public class FieldWorkOrderTests : IDisposable
         other.Save();
         Assert.True(other.CancelByFarmContact(farmer.FarmContactID));
         Assert.True(new FieldWorkOrder(dbinfo, other.FieldWorkOrderID).CancelledByFarmer);
+    }
+
+    [Fact]
+    public void ObservationAddedOnTheJob_IsListedForTheJob()
+    {
+        // The scouting job screens save the job's id in the observation's FieldOperationID.
+        var observation = new WeedObservation(dbinfo) { CropPlantingID = workOrder.CropPlantingID, FieldID = workOrder.FieldID, FieldOperationID = workOrder.FieldWorkOrderID };
+        observation.Save();
+
+        var listed = Assert.Single(FieldWorkOrder_Manager.WeedObservations(workOrder));
+        Assert.Equal(observation.WeedObservationID, listed.WeedObservationID);
     }
 }

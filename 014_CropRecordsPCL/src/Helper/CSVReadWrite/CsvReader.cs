@@ -1,5 +1,7 @@
 using System.Collections.Generic;
-using System.Text;
+using System.Globalization;
+using System.IO;
+using CsvHelper.Configuration;
 
 namespace CropRecordsPCL.Helper.CSVReadWrite
 {
@@ -16,8 +18,8 @@ namespace CropRecordsPCL.Helper.CSVReadWrite
     }
 
     /// <summary>
-    /// Reads CSV text row by row; each row is the array of its fields, quotes removed. Blank lines
-    /// give no row.
+    /// Reads CSV text row by row through CsvHelper's parser; each row is the array of its fields,
+    /// quotes removed. Blank lines give no row.
     /// </summary>
     public class CsvReader
     {
@@ -34,66 +36,15 @@ namespace CropRecordsPCL.Helper.CSVReadWrite
 
         public IEnumerable<string[]> Read(string text)
         {
-            var fields = new List<string>();
-            var field = new StringBuilder();
-            bool inQuotes = false;
-            bool rowHasContent = false;
-            for (int i = 0; i < text.Length; i++)
+            var configuration = new CsvConfiguration(CultureInfo.InvariantCulture)
             {
-                char c = text[i];
-                if (inQuotes)
-                {
-                    if (c == _config.Quote)
-                    {
-                        if (i + 1 < text.Length && text[i + 1] == _config.Quote)
-                        {
-                            field.Append(c);
-                            i++;
-                        }
-                        else
-                        {
-                            inQuotes = false;
-                        }
-                    }
-                    else
-                    {
-                        field.Append(c);
-                    }
-                }
-                else if (c == _config.Quote)
-                {
-                    inQuotes = true;
-                    rowHasContent = true;
-                }
-                else if (c == _config.Delimiter)
-                {
-                    fields.Add(field.ToString());
-                    field.Clear();
-                    rowHasContent = true;
-                }
-                else if (c == '\r' || c == '\n')
-                {
-                    if (c == '\r' && i + 1 < text.Length && text[i + 1] == '\n')
-                        i++;
-                    if (rowHasContent || field.Length > 0)
-                    {
-                        fields.Add(field.ToString());
-                        yield return fields.ToArray();
-                    }
-                    fields.Clear();
-                    field.Clear();
-                    rowHasContent = false;
-                }
-                else
-                {
-                    field.Append(c);
-                    rowHasContent = true;
-                }
-            }
-            if (rowHasContent || field.Length > 0)
+                Delimiter = _config.Delimiter.ToString(),
+                Quote = _config.Quote
+            };
+            using var parser = new CsvHelper.CsvParser(new StringReader(text), configuration);
+            while (parser.Read())
             {
-                fields.Add(field.ToString());
-                yield return fields.ToArray();
+                yield return parser.Record;
             }
         }
     }
