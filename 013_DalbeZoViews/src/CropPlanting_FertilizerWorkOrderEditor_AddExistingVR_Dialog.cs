@@ -8,8 +8,8 @@ using DalbeZo.Properties;
 namespace DalbeZo.Views
 {
 	/// <summary>
-	/// Picks one of a crop planting's variable rate prescriptions that is on no work order yet, to
-	/// add to a work order. SelectedPrescription is null until one is picked.
+	/// Picks one of a crop planting's variable rate prescriptions to add to a work order (one
+	/// already on another job moves over). SelectedPrescription is null until one is picked.
 	/// </summary>
 	public class CropPlanting_FertilizerWorkOrderEditor_AddExistingVR_Dialog : Form
 	{
@@ -32,13 +32,10 @@ namespace DalbeZo.Views
 			prescriptions.Clear();
 			foreach (VariableRatePrescription prescription in CropPlantingManager.VariableRatePrescriptions(cropPlanting))
 			{
-				if (prescription.FieldWorkOrderID == Guid.Empty)
-				{
-					prescriptions.Add(prescription);
-					ListViewItem item = listViewPrescriptions.Items.Add(prescription.Description);
-					item.SubItems.Add(prescription.PrescriptionType);
-					item.SubItems.Add(prescription.PrescriptionFileName);
-				}
+				prescriptions.Add(prescription);
+				ListViewItem item = listViewPrescriptions.Items.Add(prescription.Description);
+				item.SubItems.Add(prescription.PrescriptionType);
+				item.SubItems.Add(prescription.PrescriptionFileName);
 			}
 			buttonAdd.Enabled = false;
 		}

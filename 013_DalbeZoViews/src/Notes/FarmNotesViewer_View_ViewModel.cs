@@ -109,6 +109,7 @@ public class FarmNotesViewer_View_ViewModel : ViewModelBase
         if (!SubscribedToEvents)
         {
             WeakEventManager<CREventSource, Note_EventArgs>.AddHandler(App.crNotificationSource, "Note_Event", On_Note_Event);
+            WeakEventManager<CREventSource, UserNote_EventArgs>.AddHandler(App.crNotificationSource, "UserNote_Event", On_UserNote_Event);
         }
         base.SubscribeEvents();
     }
@@ -118,8 +119,20 @@ public class FarmNotesViewer_View_ViewModel : ViewModelBase
         if (SubscribedToEvents)
         {
             WeakEventManager<CREventSource, Note_EventArgs>.RemoveHandler(App.crNotificationSource, "Note_Event", On_Note_Event);
+            WeakEventManager<CREventSource, UserNote_EventArgs>.RemoveHandler(App.crNotificationSource, "UserNote_Event", On_UserNote_Event);
         }
         base.UnsubscribeEvents();
+    }
+
+    /// <summary>
+    /// The current user's read or unread change refreshes the note's row, so its bold style follows.
+    /// </summary>
+    public void On_UserNote_Event(object? Source, UserNote_EventArgs args)
+    {
+        if (args.UserID == clientDeviceUser.UserID)
+        {
+            ViewModelBase_Manager.RefreshMatchingItems<FieldNotesViewer_Note_View_ViewModel>(Notes, args.NoteID);
+        }
     }
 
     public void On_Note_Event(object? Source, Note_EventArgs args)

@@ -76,6 +76,12 @@ namespace DalbeZo.Views.SoilSampling
             {
                 packages.Add(new UnLinkedComboBoxTextAndIDViewModel(package.SoilSamplePackageName, package.CompanySoilSamplePackageID));
             }
+            var telveVexPackages = new BindingList<UnLinkedComboBoxTextAndIDViewModel>();
+            foreach (string package in new[] { SwatConstants.TelveVexs.LogisticsSamplingPackages.AnnualBasic, SwatConstants.TelveVexs.LogisticsSamplingPackages.CompositeBasic,
+                SwatConstants.TelveVexs.LogisticsSamplingPackages.AnnualComplete, SwatConstants.TelveVexs.LogisticsSamplingPackages.CompleteNew, SwatConstants.TelveVexs.LogisticsSamplingPackages.CompositeComplete })
+            {
+                telveVexPackages.Add(new UnLinkedComboBoxTextAndIDViewModel(package, Guid.Empty));
+            }
             var consultantCompanies = new List<Company> { _company };
             ImmutableList<string> depthOptions = _farm.IsMetric() ? SoilDepths.DepthOptionsMetric : SoilDepths.DepthOptionsImperial;
 
@@ -85,7 +91,7 @@ namespace DalbeZo.Views.SoilSampling
                 row.SourceScreen = SourceScreen;
                 row.TabbedView = TabbedView;
                 row.SetField(App, _clientDeviceUser, _company, _grower, _farm, field, field.MostRecentSoilTestDate(includeVRMR: false), _season, _sampleIDFilter, consultantCompanies, depthOptions);
-                row.SetPackages(packages, packages);
+                row.SetPackages(packages, telveVexPackages);
                 Fields.Add(row);
             }
         }

@@ -1,39 +1,32 @@
 namespace DalbeZo.Views.VRZones;
 
-using System;
 using System.IO;
 using CropRecordsClientDB;
 using CropRecordsPCL;
-using CropRecordsPCL.Helper;
-using CropRecordsPCL.Reports;
 
 /// <summary>
 /// Attaches a picture to one image slot of a VR zone observation. A file larger than maxBytes is
-/// first shrunk to fit maxX by maxY; the stored copy's reference is then set on the slot and the
-/// observation saved.
+/// first shrunk to fit maxX by maxY (FileReference_Manager2, as the plant stand observations do);
+/// the stored copy's reference is then set on the slot and the observation saved.
 /// </summary>
 [SRDISingleton]
 public class VRZoneObservationManager2
 {
+    readonly FileReference_Manager2 _fileReferenceManager2;
+
+    public VRZoneObservationManager2(FileReference_Manager2 fileReferenceManager2)
+    {
+        _fileReferenceManager2 = fileReferenceManager2;
+    }
+
     public bool SetZoneImage(VRZoneObservation vrZoneObservation, VRZoneObserationImageType imageType, string fileName,
         long fileLength, long maxBytes, long maxX, long maxY)
     {
         if (!File.Exists(fileName))
             return false;
 
-        var sourcePath = fileName;
-        if (fileLength > maxBytes)
-        {
-            var tempdir = vrZoneObservation.DBInfo.TempDirectoryDaily;
-            if (!Directory.Exists(tempdir)) { Directory.CreateDirectory(tempdir); }
-            var resized = Bitmap_Helper.CopyToTemporaryFileResized2_SkiaSharp(fileName,
-                Path.Combine(tempdir, Guid.NewGuid() + ".jpg"),
-                new CRSizeLong { Width = maxX, Height = maxY }, CRImageResizeMode.FitInBoxShrinkDontExpand);
-            if (!string.IsNullOrEmpty(resized))
-                sourcePath = resized;
-        }
-
-        var fileReference = FileReference_Manager.CreateFromFile(vrZoneObservation.DBInfo, sourcePath);
+        var fileReference = _fileReferenceManager2.CreateFromBitmapLimitSizeAndDimensions(vrZoneObservation.DBInfo, fileName,
+            fileLength, maxBytes, maxX, maxY);
         if (fileReference == null || !fileReference.ExistsInDatabase)
             return false;
 

@@ -40,7 +40,8 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescription_SoilTests_WPF
                 // A zone's share is rounded to a whole percent; with no acres every zone shows 0.
                 int percentOfField = totalAcres > 0 ? (int)Math.Round(data.ZoneAcres[i] / totalAcres * 100) : 0;
                 var row = _serviceProvider.GetRequiredService<VariableRatePrescriptionSoilTests_WPFView_Row_ViewModel>();
-                row.SetApp(app, clientDeviceUser, farm, field, prescription, $"Zone {i + 1}", percentOfField, vrEnabled);
+                row.SetApp(app, clientDeviceUser, farm, field, prescription,
+                    CropRecordsPCL.Models.SoilTest.SoilTestFieldArea.SoilTestFieldAreaNames.GetSoilTestFieldAreaNameFromZone((i + 1).ToString()), percentOfField, vrEnabled);
                 Rows.Add(row);
             }
         }
