@@ -32,6 +32,15 @@ namespace DalbeZo
             WPFCompatibility.EnsureApplicationResources();
             System.Windows.Application.Current.ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
 
+            // Every view shown, in a tab, a window or inside another view, subscribes its view model
+            // to the database's notices once loaded; Dispose unsubscribes it.
+            System.Windows.EventManager.RegisterClassHandler(typeof(System.Windows.Controls.UserControl), System.Windows.FrameworkElement.LoadedEvent,
+                new System.Windows.RoutedEventHandler((sender, e) =>
+                {
+                    if (((System.Windows.FrameworkElement)sender).DataContext is ViewModelBase viewModel && viewModel.App != null)
+                        viewModel.SubscribeEvents();
+                }));
+
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 

@@ -65,7 +65,7 @@ public class SwatMapReportView_Tab_Navigator
 
         viewModel.SetApp(farm);
 
-        // Events are subscribed explicitly here; the tab path above does not call SubscribeEvents.
+        // Events are subscribed here, before the window shows; the call made when its view loads then adds nothing.
         viewModel.SubscribeEvents();
 
         _app.DisplayWPFTabbedWindow
