@@ -44,6 +44,26 @@ namespace DalbeZo.Views.FarmView.FarmRoles
 
         private Farm_Desktop _farm;
 
+        public FarmRoles_View_ViewModel(CropRecordsApp app, ClientDeviceUser clientDeviceUser, IFarmRepository farmRepository, IServiceProvider serviceProvider)
+        {
+            App = app;
+            _clientDeviceUser = clientDeviceUser;
+            _farmRepository = farmRepository;
+            _serviceProvider = serviceProvider;
+
+            defaultRoles = new List<string>
+            {
+                SwatConstants.FarmRoles.MainContact,
+                SwatConstants.FarmRoles.SprayerOperator1,
+                SwatConstants.FarmRoles.SprayerOperator2,
+                SwatConstants.FarmRoles.DrillOperator1,
+                SwatConstants.FarmRoles.DrillOperator2,
+                SwatConstants.FarmRoles.DrillOperator3,
+                SwatConstants.FarmRoles.FileManagement
+            };
+            Roles = new BindingList<FarmRoles_Role_View_ViewModel>();
+        }
+
         private String _farmName;
         public String FarmName
         {
