@@ -153,7 +153,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
 
             foreach (ServerSync_GetSwatMapFieldWorkOrders_Row_V1 wo in result.WorkOrders)
             {
-                SwatMapFieldWorkOrdersDisplayRow row = new(null)
+                SwatMapFieldWorkOrdersDisplayRow row = new(_serverConnection)
                 {
                     FieldWorkOrderRoleId = wo.FieldWorkOrderRoleID,
                     FieldWorkOrderId = wo.FieldWorkOrderId,

@@ -440,8 +440,9 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
                                 }
                             }
 
-                            SwatMapFieldWorkOrdersDisplayRow row = new SwatMapFieldWorkOrdersDisplayRow(this)
+                            SwatMapFieldWorkOrdersDisplayRow row = new SwatMapFieldWorkOrdersDisplayRow(_serverConnection, this)
                             {
+                                AvailableMappers = SwatMapBuilders,
                                 FieldWorkOrderRoleId = r.FieldWorkOrderRoleID,
                                 FieldWorkOrderId = r.FieldWorkOrderId,
                                 WorkOrderDate = r.WorkOrderDate,

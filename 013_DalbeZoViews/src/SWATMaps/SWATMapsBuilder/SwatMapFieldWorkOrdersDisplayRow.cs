@@ -21,8 +21,9 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
         /// The refresher may be null. In that case a mapper choice still reaches the server, but
         /// the list is not refiltered.
         /// </summary>
-        public SwatMapFieldWorkOrdersDisplayRow(ISwatMapsBuilder_ViewModel_Refresher swatMapsBuilderViewModelRefresher = null)
+        public SwatMapFieldWorkOrdersDisplayRow(MELLAREXServerConnection serverConnection, ISwatMapsBuilder_ViewModel_Refresher swatMapsBuilderViewModelRefresher = null)
         {
+            _serverConnection = serverConnection;
             _swatMapsBuilderViewModelRefresher = swatMapsBuilderViewModelRefresher;
         }
 
