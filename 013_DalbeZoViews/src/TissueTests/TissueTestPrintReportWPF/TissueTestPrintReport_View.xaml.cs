@@ -133,5 +133,17 @@ namespace DalbeZo.Views.TissueTests.TissueTestPrintReportWPF
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Keeps the view model's list of selected tests in step with the list, for Delete Test.
+        /// </summary>
+        private void TestsOnReportListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (DataContext is TissueTestPrintReport_ViewModel viewModel)
+            {
+                foreach (TissueTestPrintReport_Test test in e.RemovedItems.OfType<TissueTestPrintReport_Test>()) viewModel.TestsOnReportSelectedItems.Remove(test);
+                foreach (TissueTestPrintReport_Test test in e.AddedItems.OfType<TissueTestPrintReport_Test>()) viewModel.TestsOnReportSelectedItems.Add(test);
+            }
+        }
     }
 }
