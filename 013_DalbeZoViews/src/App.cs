@@ -33,11 +33,12 @@ namespace DalbeZo
             System.Windows.Application.Current.ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
 
             // Every view shown, in a tab, a window or inside another view, subscribes its view model
-            // to the database's notices once loaded; Dispose unsubscribes it.
+            // to the database's notices once loaded, unless it already is (some view models subscribe
+            // their rows without the guard); Dispose unsubscribes it.
             System.Windows.EventManager.RegisterClassHandler(typeof(System.Windows.Controls.UserControl), System.Windows.FrameworkElement.LoadedEvent,
                 new System.Windows.RoutedEventHandler((sender, e) =>
                 {
-                    if (((System.Windows.FrameworkElement)sender).DataContext is ViewModelBase viewModel && viewModel.App != null)
+                    if (((System.Windows.FrameworkElement)sender).DataContext is ViewModelBase viewModel && viewModel.App != null && !viewModel.SubscribedToEvents)
                         viewModel.SubscribeEvents();
                 }));
 
