@@ -153,6 +153,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
             App = app;
 
             EquipmentName = equipment1.EquipmentName;
+            EquipmentID = equipment1.EquipmentID;
 
             
 
@@ -194,6 +195,8 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
                 LoadEmptyAircart(equipment1);
 
             }
+
+            GetAirCartMachineController();
 
             // As with carts, an empty drill list creates and saves one blank drill, so opening the
             // screen can write records.
@@ -370,15 +373,44 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
             }
         }
 
+        /// <summary>
+        /// Loads the first controller record of the cart in aircart, as the cart view model does,
+        /// and Controller from its description without saving; the choices are the controllers of
+        /// the cart's template.
+        /// </summary>
+        private void GetAirCartMachineController()
+        {
+            aircartmachinecon = AirCart_Manager.AirCartMachineControllers(aircart, false).FirstOrDefault();
+            Controller = aircartmachinecon != null ? aircartmachinecon.Description : "";
+
+            var aircarttemplate = new AirCartTemplate(aircart.DBInfo, aircart.AirCartTemplateID);
+            if (aircarttemplate.ExistsInDatabase)
+            {
+                foreach (var templatecontroller in AirCartTemplate_Manager.AirCartTemplateMachineControllers(aircarttemplate, false))
+                {
+                    SeedingEquipmentLoadAirCartTemplateMachControlller vm = new SeedingEquipmentLoadAirCartTemplateMachControlller();
+                    vm.SetAirCartTemplateMachineControllerInfo(templatecontroller);
+                    ControllerTemplateLists.Add(vm);
+                }
+            }
+        }
+
         public void SaveChanges()
         {
 
             bool dirty = false;
 
+            // A cart with no controller record gets one only once a controller is entered,
+            // linked by AirCartID as the cart view model makes it.
+            if (aircartmachinecon == null && !string.IsNullOrEmpty(Controller))
+            {
+                aircartmachinecon = new AirCartMachineController(aircart.DBInfo);
+                aircartmachinecon.AirCartID = aircart.AirCartID;
+            }
+
             // Nothing is written unless the description text differs, so picking a different
-            // template with the same description saves nothing. aircartmachinecon must be set
-            // before this runs, because nothing in this class assigns it.
-            if (aircartmachinecon.Description != Controller)
+            // template with the same description saves nothing.
+            if (aircartmachinecon != null && aircartmachinecon.Description != Controller)
             {
                 // With a template, its controller type is copied as well. Without one, only the
                 // template ID is cleared and the existing controller type stays as it was.
@@ -412,6 +444,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
             AirCart aircart = new AirCart(equipment.DBInfo);
             aircart.EquipmentID = equipment.EquipmentID;
             aircart.Save();
+            this.aircart = aircart;
 
             SeedingEquipmentListView_Equipment_AirCart_ViewModel vm = new SeedingEquipmentListView_Equipment_AirCart_ViewModel();
             vm.SetAirCart(App, aircart, farm1, this);
