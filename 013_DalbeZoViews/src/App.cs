@@ -33,13 +33,15 @@ namespace DalbeZo
             System.Windows.Application.Current.ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown;
 
             // Every view shown, in a tab, a window or inside another view, subscribes its view model
-            // to the database's notices once loaded, unless it already is (some view models subscribe
-            // their rows without the guard); Dispose unsubscribes it.
+            // to the database's notices once loaded, and so does a view model that a loaded view is
+            // handed later (a reused template); Dispose unsubscribes it.
             System.Windows.EventManager.RegisterClassHandler(typeof(System.Windows.Controls.UserControl), System.Windows.FrameworkElement.LoadedEvent,
                 new System.Windows.RoutedEventHandler((sender, e) =>
                 {
-                    if (((System.Windows.FrameworkElement)sender).DataContext is ViewModelBase viewModel && viewModel.App != null && !viewModel.SubscribedToEvents)
-                        viewModel.SubscribeEvents();
+                    var view = (System.Windows.FrameworkElement)sender;
+                    view.DataContextChanged -= View_DataContextChanged;
+                    view.DataContextChanged += View_DataContextChanged;
+                    SubscribeEvents(view.DataContext);
                 }));
 
             System.Windows.Forms.Application.EnableVisualStyles();
@@ -54,6 +56,21 @@ namespace DalbeZo
                 return;
 
             System.Windows.Forms.Application.Run(new MainForm(app));
+        }
+
+        private static void View_DataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
+        {
+            if (((System.Windows.FrameworkElement)sender).IsLoaded)
+                SubscribeEvents(e.NewValue);
+        }
+
+        /// <summary>
+        /// Skips a view model that is already subscribed: some hook their rows without the guard.
+        /// </summary>
+        private static void SubscribeEvents(object dataContext)
+        {
+            if (dataContext is ViewModelBase viewModel && viewModel.App != null && !viewModel.SubscribedToEvents)
+                viewModel.SubscribeEvents();
         }
 
         /// <summary>
