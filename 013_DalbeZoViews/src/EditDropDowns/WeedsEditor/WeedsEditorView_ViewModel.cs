@@ -470,7 +470,7 @@ namespace DalbeZo.Views.EditDropDowns.WeedsEditor
                             if (SelectedWeed_ViewModel != null)
                             {
 
-                                if (SelectedWeed_ViewModel.SelectedWeed.WeedID == args.WeedID)
+                                if (SelectedWeed_ViewModel.SelectedWeedID == args.WeedID)
                                 {
                                     SelectedWeed_ViewModel.SetApp(App, plant);
                                 }
