@@ -49,6 +49,9 @@ public class TissueTestImportAndEditSampleIdViewModel : ViewModelBase
             // EditIdViewModel must already exist, so SetApp has to run before any field is chosen.
             // A null value is passed straight to the editor.
             EditIdViewModel.SetField(App, _selectedField);
+            // The editor's rows are shown through this view, not its own, so it is subscribed here
+            // once SetField has given it the app; added sample IDs then reach its list.
+            EditIdViewModel.SubscribeEvents();
         }
     }
 
