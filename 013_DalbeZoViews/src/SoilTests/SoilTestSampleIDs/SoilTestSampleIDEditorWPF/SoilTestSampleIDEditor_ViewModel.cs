@@ -172,14 +172,14 @@ namespace DalbeZo.Views.SoilTests.SoilTestSampleIDs.SoilTestSampleIDEditorWPF
 		}
 
 		/// <summary>
-		/// Handles only events for the current field. A save whose ID is already listed is ignored,
-		/// so the row added by AddAction is not duplicated.
+		/// Handles only events for the current field. A sample ID that AddAction creates gets its
+		/// row here; one whose ID is already listed is ignored.
 		/// </summary>
 		public void On_SoilTestSampleName_Event(object Source, SoilTestSampleName_EventArgs args)
 		{
 			if (_field != null && args.FieldID == _field.FieldID)
 			{
-				if (args.EventTypeVerb == CREventTypeVerb.Update)
+				if (args.EventTypeVerb == CREventTypeVerb.Create)
 				{
 					if (!SampleNameViewModels.Any(t => t.SoilTestSampleNameID == args.SoilTestSampleNameID))
 					{
