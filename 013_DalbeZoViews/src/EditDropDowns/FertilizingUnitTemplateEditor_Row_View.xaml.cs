@@ -110,6 +110,7 @@ namespace DalbeZo.Views.EditDropDowns
         {
             fertilizingUnitTemplate = fertilizingunittemplate;
             fertilizingUnitTemplateID = fertilizingunittemplate.FertilizingUnitTemplateID;
+            dbinfo = fertilizingunittemplate.DBInfo;
             App = app;
             // Each assignment goes through its setter, but the values come from the same record,
             // so no save is expected unless the record changed in storage in the meantime.
