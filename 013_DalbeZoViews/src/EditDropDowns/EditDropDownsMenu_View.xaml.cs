@@ -660,6 +660,8 @@ namespace DalbeZo.Views.EditDropDowns
 
         }
 
+        public override Guid ID { get => fertilizingUnitTemplateFertilizerMeter.FertilizingUnitTemplateFertilizerMeterID; }
+
         /// <summary>
         /// This must run before DeleteButtonPressed is used, because the delete command calls the
         /// stored entity with no null check.

@@ -255,6 +255,7 @@ namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
             {
                 var viewModel = App.Data.SelectedClientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<FarmCropPlantingsBatchEditViewModel>();
                 viewModel.TabbedView = TabbedView;
+                viewModel.App = App;
                 viewModel.SetApp(_farm, _selectedCropYear.CropYear, selected);
                 App.DisplayWPFWindow(TabbedView, _farm.FarmName + "Batch Edit", System.Windows.ResizeMode.NoResize, new FarmCropPlantingsBatchEditView(), viewModel);
             }
