@@ -467,6 +467,7 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
     {
         SwatMapObservationDataListViewModel dateViewModel = new SwatMapObservationDataListViewModel();
 
+        dateViewModel.SwatMapReportFieldID = swatMapReportFieldID;
         dateViewModel.SetItem(farm1.DBInfo, swatMapID);
 
         if (AddAtBeginning)
