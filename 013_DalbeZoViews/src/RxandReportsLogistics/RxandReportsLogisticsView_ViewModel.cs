@@ -239,6 +239,8 @@ namespace DalbeZo.Views.RxandReportsLogistics
             _companyFarmResponsibilitiesViewTabNavigator = companyFarmResponsibilitiesViewTabNavigator;
             _companyLogisticsRxReportTabNavigator = companyLogisticsRxReportTabNavigator;
             _rxandReportsLogisticsViewTabNavigator = rxandReportsLogisticsViewTabNavigator;
+            // Tags this screen's saves, so its handlers skip only its own changes.
+            SourceScreen = Guid.NewGuid();
 
             // Only the season list is filled here; the farm and company are unknown until SetApp,
             // so notes, operations and fields wait until then.
