@@ -909,6 +909,16 @@ namespace DalbeZo.Views.FieldWorkOrderScreens
         #endregion
 
         /// <summary>
+        /// Reloads the operation and shows it again, as the operation's child rows do; the work
+        /// order's handler calls it when the operation is saved.
+        /// </summary>
+        public override void Refresh()
+        {
+            FieldOperation.Reload();
+            SetFieldOperation(App, clientDeviceUser, FieldOperation, farm);
+        }
+
+        /// <summary>
         /// The child lists are emptied before the base disposal runs.
         /// </summary>
         public override void Dispose()
