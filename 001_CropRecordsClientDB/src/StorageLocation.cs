@@ -69,6 +69,7 @@ namespace CropRecordsClientDB
             bool Result = false;
             try
             {
+                bool isNew = !ExistsInDatabase;
                 if (StorageLocationID == Guid.Empty)
                 {
                     StorageLocationID = Guid.NewGuid();
@@ -88,6 +89,10 @@ namespace CropRecordsClientDB
                     cnn.Close();
                 }
                 ExistsInDatabase = true;
+                if (DBInfo.CREventSource != null)
+                {
+                    DBInfo.CREventSource.StorageLocation_Changed(StorageLocationID, isNew ? CREventTypeVerb.Create : CREventTypeVerb.Update);
+                }
                 Result = true;
             }
             catch (Exception ex)
@@ -210,6 +215,10 @@ namespace CropRecordsClientDB
                     cnn.Close();
                 }
                 Deleted = true;
+                if (DBInfo.CREventSource != null)
+                {
+                    DBInfo.CREventSource.StorageLocation_Changed(StorageLocationID, CREventTypeVerb.Destroy);
+                }
             }
             catch (Exception ex)
             {

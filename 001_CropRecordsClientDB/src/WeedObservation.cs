@@ -126,6 +126,7 @@ namespace CropRecordsClientDB
             bool Result = false;
             try
             {
+                bool isNew = !ExistsInDatabase;
                 if (WeedObservationID == Guid.Empty)
                 {
                     WeedObservationID = Guid.NewGuid();
@@ -145,6 +146,10 @@ namespace CropRecordsClientDB
                     cnn.Close();
                 }
                 ExistsInDatabase = true;
+                if (DBInfo.CREventSource != null)
+                {
+                    DBInfo.CREventSource.WeedObservation_Changed(FieldID, WeedObservationID, FieldOperationID, isNew ? CREventTypeVerb.Create : CREventTypeVerb.Update);
+                }
                 Result = true;
             }
             catch (Exception ex)
@@ -266,6 +271,10 @@ namespace CropRecordsClientDB
                     cnn.Close();
                 }
                 Deleted = true;
+                if (DBInfo.CREventSource != null)
+                {
+                    DBInfo.CREventSource.WeedObservation_Changed(FieldID, WeedObservationID, FieldOperationID, CREventTypeVerb.Destroy);
+                }
                 Result = true;
             }
             catch (Exception ex)

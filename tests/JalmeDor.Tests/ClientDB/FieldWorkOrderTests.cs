@@ -22,7 +22,7 @@ public class FieldWorkOrderTests : IDisposable
     public FieldWorkOrderTests()
     {
         Directory.CreateDirectory(folder);
-        userDB = new UserDB(Path.Combine(folder, "user.db"), null);
+        userDB = new UserDB(Path.Combine(folder, "user.db"), new CREventSource());
         userDB.dbinfo.UserID = Guid.NewGuid();
         userDB.dbinfo.ClientDeviceID = Guid.NewGuid();
         dbinfo = userDB.dbinfo;
@@ -100,13 +100,23 @@ public class FieldWorkOrderTests : IDisposable
     }
 
     [Fact]
-    public void ObservationAddedOnTheJob_IsListedForTheJob()
+    public void ObservationAddedOnTheJob_IsListedForTheJob_AndAnnouncedToItsScreen()
     {
+        var notices = new List<WeedObservation_EventArgs>();
+        dbinfo.CREventSource.WeedObservation_Event += (source, args) => notices.Add(args);
+
         // The scouting job screens save the job's id in the observation's FieldOperationID.
         var observation = new WeedObservation(dbinfo) { CropPlantingID = workOrder.CropPlantingID, FieldID = workOrder.FieldID, FieldOperationID = workOrder.FieldWorkOrderID };
         observation.Save();
 
         var listed = Assert.Single(FieldWorkOrder_Manager.WeedObservations(workOrder));
         Assert.Equal(observation.WeedObservationID, listed.WeedObservationID);
+
+        // The work order screen adds the row on Create, refreshes it on Update and drops it on Destroy.
+        observation.Notes = "Wild oats in the low spot";
+        observation.Save();
+        observation.Delete();
+        Assert.Equal(new[] { CREventTypeVerb.Create, CREventTypeVerb.Update, CREventTypeVerb.Destroy }, notices.Select(n => n.EventTypeVerb));
+        Assert.All(notices, n => Assert.Equal((observation.WeedObservationID, workOrder.FieldWorkOrderID, workOrder.FieldID), (n.WeedObservationID, n.FieldOperationID, n.FieldID)));
     }
 }

@@ -17,7 +17,7 @@ public class LocalDatabaseTests : IDisposable
     public LocalDatabaseTests()
     {
         Directory.CreateDirectory(folder);
-        userDB = new UserDB(Path.Combine(folder, "user.db"), null);
+        userDB = new UserDB(Path.Combine(folder, "user.db"), new CREventSource());
         userDB.dbinfo.UserID = Guid.NewGuid();
         userDB.dbinfo.ClientDeviceID = Guid.NewGuid();
     }
@@ -43,6 +43,29 @@ public class LocalDatabaseTests : IDisposable
         Assert.Equal("North Farm", farmAgain.FarmName);
         Assert.Equal("Home Quarter", new Field(dbinfo, field.FieldID).FieldName);
         Assert.Contains(farmAgain.FarmFieldSettings(), s => s.FieldID == field.FieldID);
+    }
+
+    [Fact]
+    public void BinAddedToAFarm_IsListedForTheFarm_AndAnnouncedAsCreatedThenUpdatedThenDestroyed()
+    {
+        var dbinfo = userDB.dbinfo;
+        var notices = new List<StorageLocation_EventArgs>();
+        dbinfo.CREventSource.StorageLocation_Event += (source, args) => notices.Add(args);
+        var farm = new Farm_Desktop(dbinfo) { FarmName = "Bin Farm" };
+        farm.Save();
+
+        // As Farm Inventory's Add Storage Location does: the farm link first, then the bin with the same id.
+        var link = new FarmStorageLocation(dbinfo) { FarmID = farm.FarmID, Active = true, StorageLocationID = Guid.NewGuid() };
+        link.Save();
+        var bin = new StorageLocation(dbinfo) { StorageLocationID = link.StorageLocationID, StorageLocationName = "New Bin", StorageLocationType = "Bin" };
+        bin.Save();
+        Assert.Equal(bin.StorageLocationID, Assert.Single(farm.StorageLocations()).StorageLocationID);
+
+        bin.StorageLocationName = "Hopper 2";
+        bin.Save();
+        bin.Delete();
+        Assert.Equal(new[] { CREventTypeVerb.Create, CREventTypeVerb.Update, CREventTypeVerb.Destroy }, notices.Select(n => n.EventTypeVerb));
+        Assert.All(notices, n => Assert.Equal(bin.StorageLocationID, n.StorageLocationID));
     }
 
     [Fact]
