@@ -535,8 +535,8 @@ namespace DalbeZo.Views.MainWPF
             farmSelectionGroup?.AddOption("Add/Edit Farms", Guid.Empty, "Pencil.png", () => { }, null);
 
             // The farm list depends on both the user and the selected grower, so the options
-            // change whenever the grower changes.
-            foreach (CropRecordsClientDB.Farm_Desktop farm in ClientDeviceUserManager.GrowerFarms(_clientDeviceUser, Grower, true, false))
+            // change whenever the grower changes. A null grower leaves only "Add/Edit Farms".
+            foreach (CropRecordsClientDB.Farm_Desktop farm in Grower == null ? new List<CropRecordsClientDB.Farm_Desktop>() : ClientDeviceUserManager.GrowerFarms(_clientDeviceUser, Grower, true, false))
             {
                 farmSelectionGroup?.AddOption(farm.FarmName, farm.FarmID, "diamond_blue.ico", () =>
                 {
@@ -617,7 +617,8 @@ namespace DalbeZo.Views.MainWPF
             // and _cropYear, not only the selected field.
             cropPlantingSelectionGroup?.AddOption("Add/Edit Crops", Guid.Empty, "Pencil.png", () => _farmCropPlantingsOverViewTabNavigator.DisplayEditFarmCropPlantings(TabbedView, _farm, _cropYear), null);
 
-            foreach (CropRecordsClientDB.CropPlanting cropPlanting in FieldManager.CropPlantings(_field))
+            // A null field leaves only "Add/Edit Crops".
+            foreach (CropRecordsClientDB.CropPlanting cropPlanting in _field == null ? new List<CropRecordsClientDB.CropPlanting>() : FieldManager.CropPlantings(_field))
             {
                 // The option label is "{CropYear} {crops and varieties}", so two plantings in
                 // different years read as separate entries. Crop options pass no refresh action,
