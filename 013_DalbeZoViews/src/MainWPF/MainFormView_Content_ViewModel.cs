@@ -531,6 +531,7 @@ namespace DalbeZo.Views.MainWPF
             {
                 ViewModelBase_Manager.ClearBindingList<MainFormView_SelectionGroup_Option_ViewModel>(farmSelectionGroup.Options);
             }
+            ViewModelBase_Manager.ClearBindingList<Main_Farm_ViewModel>(FarmVMs);
 
             farmSelectionGroup?.AddOption("Add/Edit Farms", Guid.Empty, "Pencil.png", () => { }, null);
 
@@ -538,6 +539,7 @@ namespace DalbeZo.Views.MainWPF
             // change whenever the grower changes. A null grower leaves only "Add/Edit Farms".
             foreach (CropRecordsClientDB.Farm_Desktop farm in Grower == null ? new List<CropRecordsClientDB.Farm_Desktop>() : ClientDeviceUserManager.GrowerFarms(_clientDeviceUser, Grower, true, false))
             {
+                FarmVMs.Add(new Main_Farm_ViewModel(farm));
                 farmSelectionGroup?.AddOption(farm.FarmName, farm.FarmID, "diamond_blue.ico", () =>
                 {
                     Farm = farm;
