@@ -436,7 +436,7 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
         {
             SwatMapReportField swatMapReportField = new SwatMapReportField(farm1.DBInfo, args.SwatMapReportFieldID);
 
-            AddToObsHistoryList(args.SwatMapReportFieldID, args.SwatMapID, false);
+            AddToObsHistoryList(swatMapReportField, false);
         }
     }
 
@@ -463,12 +463,11 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
         }
     }
 
-    private void AddToObsHistoryList(Guid swatMapReportFieldID, Guid swatMapID, bool AddAtBeginning)
+    private void AddToObsHistoryList(SwatMapReportField swatMapReportField, bool AddAtBeginning)
     {
         SwatMapObservationDataListViewModel dateViewModel = new SwatMapObservationDataListViewModel();
 
-        dateViewModel.SwatMapReportFieldID = swatMapReportFieldID;
-        dateViewModel.SetItem(farm1.DBInfo, swatMapID);
+        dateViewModel.SetSwatMapReportDetail(swatMapReport, farm1, swatMapReportField, this);
 
         if (AddAtBeginning)
             ObservationMapListInfo.Insert(0, dateViewModel);
