@@ -674,9 +674,8 @@ namespace CropRecordsClientDB
             _fertilizerPct4Unscaled = 0;
             _fertilizerPct5Unscaled = 0;
             _fertilizerPct6Unscaled = 0;
-            // A scale of zero makes the percentage accessors treat the stored integers as plain
-            // values with no division, until Load sets a scale again or one is assigned.
-            _FertilizerPctScale = 0;
+            // Cleared blends use the same default scale of 10000 as new blends.
+            _FertilizerPctScale = 10000;
             _ColDescLine1 = "";
             _ColDescLine2 = "";
             _DefaultUnits = "";
