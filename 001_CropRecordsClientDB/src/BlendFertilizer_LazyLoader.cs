@@ -42,7 +42,10 @@ namespace CropRecordsClientDB
         }
         public void RemoveByID(Guid blendFertilizerID)
         {
-            _blendFertilizers.Remove(blendFertilizerID);
+            if (!_blendFertilizers.Remove(blendFertilizerID))
+            {
+                _blendFertilizers.Clear();
+            }
         }
         public void Empty()
         {
