@@ -114,16 +114,16 @@ namespace CropRecordsClientDB
                         bool completeDone = false;
                         bool isComplete = false;
 
-                        while (!completeDone)
+                        while (!completeDone && !cancellationToken.IsCancellationRequested)
                         {
                             var response = await ClientDeviceInitializedRequest.SyncClientDeviceInitialized(this.serverConnection).ConfigureAwait(false);
                             // An error ends the polling without setting Initialized, so first-time
                             // setup is attempted again on the next sync.
-                            if (response.Errors)
+                            if (response?.Errors == true)
                             {
                                 completeDone = true;
                             }
-                            if (response.Initialized)
+                            if (response?.Initialized == true)
                             {
                                 completeDone = true;
                                 isComplete = true;
@@ -145,7 +145,7 @@ namespace CropRecordsClientDB
                         bool completeDone2 = false;
                         bool isComplete2 = false;
 
-                        while (!completeDone2)
+                        while (!completeDone2 && !cancellationToken.IsCancellationRequested)
                         {
                             var response = await FarmSubscriptionsCompleteRequest.SyncFarmSubscriptionsComplete(this.serverConnection).ConfigureAwait(false);
                             // A null response does not end this loop; polling continues until the
@@ -161,10 +161,10 @@ namespace CropRecordsClientDB
                                     completeDone2 = true;
                                     isComplete2 = true;
                                 }
-                                if (!completeDone2)
-                                {
-                                    Thread.Sleep(2000);
-                                }
+                            }
+                            if (!completeDone2)
+                            {
+                                Thread.Sleep(2000);
                             }
                         }
 
@@ -172,7 +172,7 @@ namespace CropRecordsClientDB
                         if (isComplete2)
                         {
                             errorMessages.Enqueue("Farm Subscriptions Complete");
-                            ClientDeviceUser.Initialized = true;
+                            if (isComplete) ClientDeviceUser.Initialized = true;
                         }
                     }
 
