@@ -395,11 +395,9 @@ namespace CropRecordsClientDB
         public static List<int> CropYearsPlanted(DBInfo dbinfo)
         {
             List<int> yrs = [];
-            // Grouping includes farmid, so a year appears once for each farm that planted in it.
-            // With two farms planting in the same year, that year is listed twice. The HAVING
-            // clause on deleted works because deleted is one of the grouped columns. The filter on
-            // active is applied per group.
-            string sCmd = "SELECT cropplantings.cropyear FROM cropplantings GROUP BY cropplantings.cropyear, cropplantings.farmid, cropplantings.deleted HAVING cropplantings.deleted=0 and cropplantings.active=1 ORDER BY cropplantings.cropyear DESC;";
+            // Rows are filtered on deleted and active before DISTINCT, so each qualifying year
+            // appears once, however many farms or plantings it has.
+            string sCmd = "SELECT DISTINCT cropplantings.cropyear FROM cropplantings WHERE cropplantings.deleted=0 and cropplantings.active=1 ORDER BY cropplantings.cropyear DESC;";
             lock (typeof(DatabaseLocker))
             {
                 using (var conn = new SQLiteConnection(dbinfo.ConnectionString))
@@ -1413,8 +1411,8 @@ namespace CropRecordsClientDB
         }
         /// <summary>
         /// Returns drill templates ordered by manufacturer. When includeObsolete is false, only
-        /// rows with obsolete=0 are returned. When it is true, the query takes only rows with
-        /// obsolete=1. Deleted rows are excluded in both cases.
+        /// rows with obsolete=0 are returned. When it is true, obsolete rows are returned as well
+        /// as current ones. Deleted rows are excluded in both cases.
         /// </summary>
         public static List<AirDrillTemplate> AirDrillTemplates(DBInfo dbinfo, bool includeObsolete)
         {
@@ -1428,7 +1426,7 @@ namespace CropRecordsClientDB
             }
             else
             {
-                sCmd = "SELECT * FROM airdrilltemplates WHERE (deleted = 0) and obsolete=1 ORDER BY manufacturer";
+                sCmd = "SELECT * FROM airdrilltemplates WHERE (deleted = 0) ORDER BY manufacturer";
             }
 
 
