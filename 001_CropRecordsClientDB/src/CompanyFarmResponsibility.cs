@@ -84,19 +84,19 @@ namespace CropRecordsClientDB
 		}
 
 		/// <summary>
-		/// The contact getter and setter key on FarmID, not FarmContactID.
+		/// The contact getter and setter key on FarmContactID.
 		/// </summary>
 		public IFarmContact IFarmContact
 		{
 			get
 			{
-				return new FarmContact(DBInfo, FarmID);
+				return new FarmContact(DBInfo, FarmContactID);
 			}
 			set
 			{
 				if (value != null)
 				{
-					FarmID = value.FarmID;
+					FarmContactID = value.FarmContactID;
 				}
 			}
 		}
