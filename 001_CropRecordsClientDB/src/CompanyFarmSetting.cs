@@ -351,11 +351,12 @@ cmd.Parameters.AddWithValue("@farmnumber", FarmNumber);
                     // CompanyFarmSettings and in the per-farm lookup.
                     NewDeletedRevision();
                 }
-                // These stay Guid.Empty, so the Destroy event carries empty IDs rather than the
-                // IDs of the removed record.
-                Guid CompanyFarmSetting_CompanyID = Guid.Empty; 
-                Guid CompanyFarmSetting_FarmID = Guid.Empty;
-                Guid CompanyFarmSetting_CompanySalesRegionID =Guid.Empty;
+                // The IDs are kept before Clear runs, so the Destroy event carries the IDs of the
+                // removed record.
+                Guid CompanyFarmSetting_ID = CompanyFarmSettingID;
+                Guid CompanyFarmSetting_CompanyID = CompanyID; 
+                Guid CompanyFarmSetting_FarmID = FarmID;
+                Guid CompanyFarmSetting_CompanySalesRegionID = CompanySalesRegionID;
                 
                 string SQL = "UPDATE companyfarmsettings SET deleted=1 WHERE companyfarmsettingid=@companyfarmsettingid";
              
@@ -378,7 +379,7 @@ cmd.Parameters.AddWithValue("@farmnumber", FarmNumber);
 
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.CompanyFarmSetting_Changed(CompanyFarmSetting_CompanyID, CompanyFarmSetting_FarmID, CompanyFarmSetting_CompanySalesRegionID, CREventTypeVerb.Destroy);
+                    DBInfo.CREventSource.CompanyFarmSetting_Changed(CompanyFarmSetting_ID, CompanyFarmSetting_CompanyID, CompanyFarmSetting_FarmID, CREventTypeVerb.Destroy);
                 }
             }
             catch (Exception ex)
