@@ -57,10 +57,10 @@ namespace CropRecordsClientDB
                         {
                             foreach (var row in dt.Rows)
                             {
-                                // Reads the id through the sprayworkorderid column and a direct
+                                // Reads the id through the fieldworkorderid column and a direct
                                 // Guid cast, not through Guid parsing of a string. The cast throws
                                 // if the column is missing, DBNull, or not stored as a Guid.
-                                var guid = (Guid)((DataRow)row)["sprayworkorderid"];
+                                var guid = (Guid)((DataRow)row)["fieldworkorderid"];
                                 var workOrder = new FieldWorkOrder(cropPlanting.DBInfo, guid);
 
                                 // A work order passes when OnlyReleased is false or when the
