@@ -2,6 +2,7 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -43,8 +44,8 @@ namespace CropRecordsClientDB
                     retval1.CropVarietyDescription = cropplantingvariety.CropVarietyDescription;
                     retval1.CropVarietyID = cropplantingvariety.CropVarietyID;
                     // Up to six decimals with trailing zeros dropped, e.g. 2.5 becomes "2.5" and
-                    // 1.0 becomes "1"; it uses the current culture's decimal separator.
-                    retval1.Rate = cropplantingvariety.Rate.ToString("0.######");
+                    // 1.0 becomes "1"; it always uses a dot as the decimal separator.
+                    retval1.Rate = cropplantingvariety.Rate.ToString("0.######", CultureInfo.InvariantCulture);
                     retval1.RateUnit = cropplantingvariety.RateUnit;
                     retval1.CropVarietyName = cropplantingvariety.CropVarietyName;
 
@@ -106,7 +107,7 @@ namespace CropRecordsClientDB
                 double value = 0;
                 // An unparsable or missing rate leaves the loaded value unchanged instead of
                 // failing the revision.
-                if(double.TryParse(obj.Rate,out value))
+                if(double.TryParse(obj.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
                     cropPlantingVariety.Rate = value;
                 }
@@ -153,7 +154,7 @@ namespace CropRecordsClientDB
                 // An unparsable rate leaves Rate at 0, because this row starts empty rather than
                 // loaded.
                 double value = 0;
-                if (double.TryParse(obj.Rate, out value))
+                if (double.TryParse(obj.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
                     cropPlantingVariety.Rate = value;
                 }
