@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL;
 using Newtonsoft.Json;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -203,9 +204,9 @@ namespace CropRecordsClientDB
                     (revision.Deleted == false))
                 {
                     // Yield travels as text with at most four decimals, so 12.345678 is sent as
-                    // "12.3457" and 40 as "40". The format uses the current culture's decimal
+                    // "12.3457" and 40 as "40". The format uses the invariant culture's decimal
                     // separator.
-                    newmodel.Yield = cropplantingyield.Yield.ToString("0.####");
+                    newmodel.Yield = cropplantingyield.Yield.ToString("0.####", CultureInfo.InvariantCulture);
 
                     newmodel.CropPlantingID = cropplantingyield.CropPlantingID;
                     newmodel.Protein = cropplantingyield.Protein;
@@ -274,9 +275,9 @@ namespace CropRecordsClientDB
                 //Move from String to double
                 double double_cropplaningyield = 0.00;
                 // An unparsable or null yield leaves Yield as loaded from the database, or its
-                // default for a new row, instead of failing the revision. Parsing uses the current
+                // default for a new row, instead of failing the revision. Parsing uses the invariant
                 // culture.
-                if (Double.TryParse(obj_from_json.Yield, out double_cropplaningyield))
+                if (Double.TryParse(obj_from_json.Yield, NumberStyles.Float, CultureInfo.InvariantCulture, out double_cropplaningyield))
                 {
                     new_cropplantingyield.Yield = double_cropplaningyield;
                 }
@@ -326,7 +327,7 @@ namespace CropRecordsClientDB
                 double double_cropplaningyield = 0.00;
                 // An unparsable yield leaves 0 here, not an earlier stored value, because this row
                 // is built fresh and written with INSERT OR REPLACE.
-                if (Double.TryParse(obj_from_json.Yield, out double_cropplaningyield))
+                if (Double.TryParse(obj_from_json.Yield, NumberStyles.Float, CultureInfo.InvariantCulture, out double_cropplaningyield))
                 {
                     new_cropplantingyield.Yield = double_cropplaningyield;
                 }
