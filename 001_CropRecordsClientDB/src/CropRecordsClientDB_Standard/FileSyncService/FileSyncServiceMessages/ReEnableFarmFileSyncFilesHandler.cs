@@ -31,6 +31,7 @@ namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
             var resultDTO = new ReEnableFarmFileSyncFilesResultDTO();
 
             var requestID = Guid.NewGuid();
+            resultDTO.Result = requestDTO.FarmID != Guid.Empty ? requestID : Guid.Empty;
 
             _ = Task.Run(
                 async () =>
