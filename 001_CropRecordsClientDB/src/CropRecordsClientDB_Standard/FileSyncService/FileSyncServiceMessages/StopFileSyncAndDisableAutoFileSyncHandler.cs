@@ -35,8 +35,10 @@ namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
 
             NLog.LogManager.GetCurrentClassLogger().Debug("FileSyncService_Server - StopSynchingAndDisableAutoSync()");
 
-            // Unlike the diagnostics handler, the returned client is used without a null check.
+            // As in the diagnostics handler, the returned client is checked for null before use.
             var crFileSyncClient = await _fsg.GetFileSyncClient(requestDTO.ClientDeviceUserID, inAppOnly, startedFromWindowsService, _clientDeviceUserLoginSettings).ConfigureAwait(false);
+            if (crFileSyncClient == null)
+                return JsonConvert.SerializeObject(resultDTO);
             await crFileSyncClient.StopSynchingAndDisableAutoFileSync();
             // Success is set only after the stop-and-disable call has completed.
             resultDTO.Success = true;
