@@ -50,7 +50,8 @@ namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
             {
                 // When deserialization fails, Success stays false and a serialized false result is
                 // still returned.
-                Debugger.Break();
+                if (Debugger.IsAttached)
+                    Debugger.Break();
             }
 
             return JsonConvert.SerializeObject(resultDTO);
