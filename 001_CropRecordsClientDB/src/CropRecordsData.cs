@@ -82,7 +82,7 @@ namespace CropRecordsClientDB
             // empty.
             if (_deviceSettingsDb == null)
             {
-                _deviceSettingsDb = new DeviceSettingsDB();
+                _deviceSettingsDb = _LocalApplicationDataPath == "" ? new DeviceSettingsDB() : new DeviceSettingsDB(_LocalApplicationDataPath);
                 _deviceSettingsDb.Load();
             }
 
