@@ -80,7 +80,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Returns true only when a row was found. The ID is assigned before the lookup, but Clear
         /// resets it to empty on a miss, so after a failed load CropReportFieldID is Guid.Empty.
-        /// Exceptions are logged and give false, leaving any earlier state in place.
+        /// Exceptions are logged and give false, and reset every field as a miss does.
         /// </summary>
         public bool Load(Guid CropReportFieldIDToLoad)
         {
@@ -122,6 +122,7 @@ namespace CropRecordsClientDB
             catch (Exception e)
             {
                 logger.Error(e.ToString());
+                Clear();
             }
             return returnvalue;
         }
