@@ -186,9 +186,9 @@ namespace CropRecordsClientDB
                 {
                     this.NewRevision();
                 }
-                // This UPDATE does not set obsolete. An Obsolete change on an existing stage is
-                // only written by an insert or by the fast path.
-                String str = "UPDATE cropstages SET stage=@stage,sortorder=@sortorder,deleted=@deleted " +
+                // This UPDATE also sets obsolete, so an Obsolete change on an existing stage is
+                // written here as well.
+                String str = "UPDATE cropstages SET stage=@stage,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete " +
                              " WHERE cropstageid=@cropstageid;";
                 using (SQLiteConnection conn = new SQLiteConnection(DBInfo.ConnectionString))
                 {
@@ -200,6 +200,8 @@ namespace CropRecordsClientDB
                         command.Parameters.AddWithValue("@cropstageid", CropStageID);
                          Int64 delval = (Deleted==true) ? 1 : 0;
                         command.Parameters.AddWithValue("@deleted", delval);
+                         Int64 obsoleteval = (Obsolete==true) ? 1 : 0;
+                        command.Parameters.AddWithValue("@obsolete", obsoleteval);
                         command.ExecuteNonQuery();
                     }
                     conn.Close();
