@@ -368,8 +368,8 @@ namespace CropRecordsClientDB
         }
 
         /// <summary>
-        /// A missing context or user database yields an empty list rather than an error. Rows
-        /// flagged as deleted are still returned if they are enabled, ordered by sortorder.
+        /// A missing context or user database yields an empty list rather than an error. Only
+        /// enabled rows not flagged as deleted are returned, ordered by sortorder.
         /// </summary>
         public async Task<IEnumerable<CropRecordsPCL.Models.IPrescriptionOperationTypeProperties>> AllEnabled(CancellationToken? cancellationToken = null)
         {
@@ -381,7 +381,7 @@ namespace CropRecordsClientDB
             var dbInfo = _dbContext.UserDBInfo;
 
             var queryString = @"SELECT * FROM prescriptionoperationtypes 
-                       WHERE enabled=1 
+                       WHERE enabled=1 AND deleted=0 
                        ORDER BY sortorder";
 
             // This query does not take the DatabaseLocker lock that PrescriptionOperationType uses
