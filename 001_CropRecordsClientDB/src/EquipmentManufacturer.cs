@@ -218,9 +218,8 @@ namespace CropRecordsClientDB
                     NewRevision();
                 }
 
-                // This statement sets manufacturer, category, sortorder and deleted only; obsolete
-                // is written on insert.
-                String updateSQL = @"UPDATE equipmentmanufacturers SET manufacturer=@manufacturer,category=@category,sortorder=@sortorder,deleted=@deleted "
+                // This statement sets manufacturer, category, sortorder, deleted and obsolete.
+                String updateSQL = @"UPDATE equipmentmanufacturers SET manufacturer=@manufacturer,category=@category,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete "
                            + @" WHERE equipmentmanufacturerid=@equipmentmanufacturerid;";
 
 
@@ -238,6 +237,8 @@ namespace CropRecordsClientDB
 
                         var ddel = (this.Deleted ? 1 : 0);
                         cmd.Parameters.AddWithValue("@deleted", ddel);
+                        var dtobs = (this.Obsolete ? 1 : 0);
+                        cmd.Parameters.AddWithValue("@obsolete", dtobs);
 
                         cmd.ExecuteNonQuery();
                     }
