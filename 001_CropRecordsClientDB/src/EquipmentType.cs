@@ -209,8 +209,8 @@ namespace CropRecordsClientDB
                     NewRevision();
                 }
 
-                // Only name, sortorder and deleted are written here; obsolete is set at insert.
-                String updateSQL = @"UPDATE equipmenttypes SET equipmenttypename=@equipmenttypename,sortorder=@sortorder,deleted=@deleted "
+                // Name, sortorder, deleted and obsolete are written here.
+                String updateSQL = @"UPDATE equipmenttypes SET equipmenttypename=@equipmenttypename,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete "
                            + @" WHERE equipmenttypeid=@equipmenttypeid;";
 
 
@@ -227,6 +227,8 @@ namespace CropRecordsClientDB
 
                         var ddel = (this.Deleted ? 1 : 0);
                         cmd.Parameters.AddWithValue("@deleted", ddel);
+                        var dtobs = (this.Obsolete ? 1 : 0);
+                        cmd.Parameters.AddWithValue("@obsolete", dtobs);
 
                         cmd.ExecuteNonQuery();
                     }
