@@ -153,9 +153,9 @@ namespace CropRecordsClientDB
                                     {
                                         foreach (DataRow dr in sortedTable.Rows)
                                         {
-                                            // Fields are built with LoginDBInfo, while the query
-                                            // reads through UserDBInfo.
-                                            Field newField = new Field(acs.LoginDBInfo);
+                                            // Fields are built with UserDBInfo, the same database
+                                            // the query reads through.
+                                            Field newField = new Field(acs.UserDBInfo);
                                             newField.LoadFromDataRow(dr);
                                             fieldList.Add(newField);
                                         }
