@@ -252,7 +252,7 @@ namespace CropRecordsClientDB
                         connection.Open();
                         using (var cmd = new SQLiteCommand(query, connection))
                         {
-                            cmd.Parameters.AddWithValue("@farmsoilsamplingdefaultid", FarmSoilSamplingDefaultID);
+                            cmd.Parameters.AddWithValue("@farmsoilsamplingdefaultid", FarmSoilSamplingDefaultID.ToString());
                             using (var da = new SRSQLiteDataAdapter(cmd, TimingLogger))
                             {
                                 DataTable dt = new DataTable();
