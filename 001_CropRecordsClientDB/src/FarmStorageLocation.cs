@@ -156,9 +156,10 @@ namespace CropRecordsClientDB
             }
             catch (Exception ex)
             {
-                // A read error is only logged; the fields may then hold partly loaded values and
-                // the method returns false.
+                // A read error is logged; the fields are reset to defaults and the method returns
+                // false.
                 logger.Error(ex.ToString());
+                Clear();
             }
             return blnReturn;
         }
