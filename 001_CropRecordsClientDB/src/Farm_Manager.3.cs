@@ -525,7 +525,7 @@ namespace CropRecordsClientDB
                             cropplantings.fieldid, fields.landlocation, fields.acresnominal, fields.acresgps, cropplantings.deleted, 
                             cropplantings.plantingdescription, cropplantings.acres, fields.deleted, fields.acresunit FROM ((cropplantings 
                             INNER JOIN fields ON cropplantings.fieldid = fields.fieldid)) 
-                            INNER JOIN farmfieldsettings on farmfieldsettings.fieldid=fields.fieldid and farmfieldsettings.active=1 
+                            INNER JOIN farmfieldsettings on farmfieldsettings.fieldid=fields.fieldid and farmfieldsettings.active=1 and farmfieldsettings.deleted=0 
                             WHERE (((farmfieldsettings.farmid)=@farmid) AND ((cropplantings.deleted)=0) 
                             AND ((fields.deleted)=0) AND (cropplantings.cropyear=@cropyear) and cropplantings.active=1) 
                             ORDER BY cropplantings.cropyear DESC , fields.fieldname;";
