@@ -467,8 +467,8 @@ namespace CropRecordsClientDB
         }
 
         /// <summary>
-        /// This query has no farm filter, so it returns undeleted swat map reports for every farm
-        /// in the database, newest first. Errors are swallowed without taking the lock.
+        /// Returns the undeleted swat map reports for this farm, newest first. Errors are swallowed
+        /// without taking the lock.
         /// </summary>
         public static List<SwatMapReport> GetAllSwatMapReports(this Farm_Desktop farm1)
         {
@@ -478,7 +478,7 @@ namespace CropRecordsClientDB
             {
                 try
                 {
-                    string strSelect = "SELECT * FROM swatmapreports WHERE  deleted = 0 ORDER BY reportdateticks DESC;";
+                    string strSelect = "SELECT * FROM swatmapreports WHERE  deleted = 0 and farmid=@farmid ORDER BY reportdateticks DESC;";
 
                     using (SQLiteConnection cnn = new SQLiteConnection(farm1.DBInfo.ConnectionString))
                     {
@@ -486,6 +486,8 @@ namespace CropRecordsClientDB
 
                         using (SQLiteCommand cmd = new SQLiteCommand(strSelect, cnn))
                         {
+                            cmd.Parameters.AddWithValue("@farmid", farm1.FarmID);
+
                             using (DataTable tblSR = new DataTable())
                             {
                                 using (var adapter = new SRSQLiteDataAdapter(cmd, farm1.TimingLogger))
