@@ -313,9 +313,9 @@ namespace CropRecordsClientDB
             if (farm != null)
             {
                 // Falls back to zone 13 when the stripped text is not a whole number, e.g. "UTM
-                // Zone 14S" becomes "14" and parses, but "14N" keeps the "N" and fails, giving 13.
+                // Zone 14S" and "14N" both become "14" and parse.
                 // A null UTMZone on a non-null farm throws here rather than falling back.
-                if (int.TryParse(farm.UTMZone.Replace("utm", "", StringComparison.OrdinalIgnoreCase).Replace("zone", "", StringComparison.OrdinalIgnoreCase).Replace("S", "", StringComparison.OrdinalIgnoreCase).Trim(), out utmZone) == false)
+                if (int.TryParse(farm.UTMZone.Replace("utm", "", StringComparison.OrdinalIgnoreCase).Replace("zone", "", StringComparison.OrdinalIgnoreCase).Replace("S", "", StringComparison.OrdinalIgnoreCase).Replace("N", "", StringComparison.OrdinalIgnoreCase).Trim(), out utmZone) == false)
                 {
                     utmZone = 13;
                 }
