@@ -7,6 +7,7 @@ using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Data.SQLite;
 using System.Runtime;
 
@@ -44,9 +45,9 @@ namespace CropRecordsClientDB
 
                 if ((farm.Deleted == false) && (revision.Deleted == false))
                 {
-                    // Acres is sent as text with at most two decimals and the current culture's
+                    // Acres is sent as text with at most two decimals and the invariant culture's
                     // separator. For example, 12.345 becomes "12.35" and 40.0 becomes "40".
-                    farmData_V10.Acres = farm.Acres.ToString("0.##");
+                    farmData_V10.Acres = farm.Acres.ToString("0.##", CultureInfo.InvariantCulture);
                     farmData_V10.FarmName = farm.FarmName;
                     farmData_V10.Location = farm.Location;
                     farmData_V10.TimeZone = farm.TimeZone;
@@ -166,9 +167,9 @@ namespace CropRecordsClientDB
                 farm.FarmID = obj.FarmID;
 
                 var farmAcres = 0.0;
-                // If Acres does not parse as a double under the current culture, the farm keeps
+                // If Acres does not parse as a double under the invariant culture, the farm keeps
                 // its existing acreage and is not set to 0.
-                if (double.TryParse(obj.Acres, out farmAcres)) { farm.Acres = farmAcres; }
+                if (double.TryParse(obj.Acres, NumberStyles.Float, CultureInfo.InvariantCulture, out farmAcres)) { farm.Acres = farmAcres; }
                 farm.FarmName = obj.FarmName;
                 farm.Location = obj.Location;
                 farm.TimeZone = obj.TimeZone;
@@ -235,7 +236,7 @@ namespace CropRecordsClientDB
             fastUpdate.ListInDirectory = obj.ListInDirectory;
             fastUpdate.OwnedByCompanyID = obj.OwnedByCompanyID;
             var farmAcres = 0.0;
-            if (double.TryParse(obj.Acres, out farmAcres)) { fastUpdate.Acres = farmAcres; }
+            if (double.TryParse(obj.Acres, NumberStyles.Float, CultureInfo.InvariantCulture, out farmAcres)) { fastUpdate.Acres = farmAcres; }
             fastUpdate.UTMZone = obj.UTMZone;
             fastUpdate.YardLandLocation = obj.YardLandLocation;
             fastUpdate.RMName = obj.RMName;
