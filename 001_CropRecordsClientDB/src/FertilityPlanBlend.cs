@@ -249,7 +249,7 @@ namespace CropRecordsClientDB
             }
             if (!returnValue)
             {
-                // After a failed load, ExistsInDatabase ends up true because ClearObject sets it.
+                // After a failed load, ExistsInDatabase ends up false because ClearObject sets it.
                 ClearObject();
             }
             return returnValue;
@@ -286,7 +286,7 @@ namespace CropRecordsClientDB
             _ApplicationPeriod = "";
 
             Deleted = false;
-            ExistsInDatabase = true;
+            ExistsInDatabase = false;
         }
 
         /// <summary>
