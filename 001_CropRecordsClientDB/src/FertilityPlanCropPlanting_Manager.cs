@@ -273,7 +273,7 @@ namespace CropRecordsClientDB
                             RateUnit = fertilityPlanBlend.Blend.DefaultUnits,
                             SortOrder = fertilityPlanBlend.SortOrder,
                             TotalQuantityOfProduct = (fertilityPlanBlend.Rate * cropPlanting.Acres),
-                            TotalQuantityUnit = RateUnitStrings.ParseUnit(fertilityPlanBlend.RateUnit)
+                            TotalQuantityUnit = RateUnitStrings.ParseUnit(fertilityPlanBlend.Blend.DefaultUnits)
                         };
 
                         if (selectedFertilityPlanBlendsWithSeed.Any(t => t.BlendID == fertilityPlanBlend.BlendID))
