@@ -520,8 +520,8 @@ namespace CropRecordsClientDB
         }
 
         /// <summary>
-        /// The body is read with the V2 shape; a version 1 body has no DemoAcres, so it becomes 0,
-        /// and the INSERT OR REPLACE overwrites any stored demo acreage.
+        /// The body is read with the V2 shape; a version 1 body has no DemoAcres, so the stored demo
+        /// acreage is read from the existing row and written back with the others.
         /// </summary>
         internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
@@ -538,7 +538,7 @@ namespace CropRecordsClientDB
                 row.PreviousAcres = obj_fieldoperationswatmapsdata_V1.PreviousAcres;
                 row.NewAcres = obj_fieldoperationswatmapsdata_V1.NewAcres;
                 row.BillableAcres = obj_fieldoperationswatmapsdata_V1.BillableAcres;
-                row.DemoAcres = obj_fieldoperationswatmapsdata_V1.DemoAcres;
+                row.DemoAcres = new FieldOperationSwatMapsData(revision.DBInfo, obj_fieldoperationswatmapsdata_V1.FieldOperationID).DemoAcres;
                 row.Deleted = revision.Deleted;
 
 
