@@ -1,3 +1,4 @@
+using System.Globalization;
 using Newtonsoft.Json;
 
 namespace CropRecordsClientDB
@@ -45,7 +46,7 @@ namespace CropRecordsClientDB
                 {
                     // Acres are sent as text with at most two decimals, for example 12.345 becomes
                     // "12.35" and 40 becomes "40". The receiving side parses this text back.
-                    fo.Acres = fieldoperation.Acres.ToString("0.##");
+                    fo.Acres = fieldoperation.Acres.ToString("0.##", CultureInfo.InvariantCulture);
                     fo.StartTimeStamp = fieldoperation.StartTimeStamp;
                     fo.EndTimeStamp = fieldoperation.EndTimeStamp;
                     fo.CropPlantingID = fieldoperation.CropPlantingID;
