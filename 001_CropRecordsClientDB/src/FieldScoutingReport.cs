@@ -318,9 +318,9 @@ namespace CropRecordsClientDB
                             cmd.Parameters.AddWithValue("@farmid", _FarmID);
                             cmd.Parameters.AddWithValue("@createdbyfarmcontactid", _CreatedByFarmContactID);
                             cmd.Parameters.AddWithValue("@description", _Description);
-                            // Ticks is written without converting to UTC, while Load marks the
-                            // value as UTC. The stored number is kept as it is in both directions.
-                            cmd.Parameters.AddWithValue("@reportdate", _ReportDate.Ticks);
+                            // Ticks is written after converting to UTC, and Load marks the
+                            // value as UTC, so the same instant is read back.
+                            cmd.Parameters.AddWithValue("@reportdate", _ReportDate.ToUniversalTime().Ticks);
                             long l;
                             if (Deleted == true) l = 1; else l = 0;
                             cmd.Parameters.AddWithValue("@deleted", l);
@@ -376,7 +376,7 @@ namespace CropRecordsClientDB
                             cmd.Parameters.AddWithValue("@farmid", _FarmID);
                             cmd.Parameters.AddWithValue("@createdbyfarmcontactid", _CreatedByFarmContactID);
                             cmd.Parameters.AddWithValue("@description", _Description);
-                            cmd.Parameters.AddWithValue("@reportdate", _ReportDate.Ticks);
+                            cmd.Parameters.AddWithValue("@reportdate", _ReportDate.ToUniversalTime().Ticks);
                             long l;
                             if (Deleted == true) l = 1; else l = 0;
                             cmd.Parameters.AddWithValue("@deleted", l);
