@@ -65,7 +65,7 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 	}
 
 	/// <summary>
-	/// Returns false and clears every stored value when the ID is empty or no row is found, so
+	/// Returns false and clears every stored value except the field ID when the ID is empty or no row is found, so
 	/// callers should check the result before using the fields.
 	/// </summary>
 	public bool Load(Guid FieldIDToLoad)
@@ -134,7 +134,11 @@ public class FieldSoilProperties : BaseRow, CropRecordsPCL.Models.IFieldSoilProp
 			}
 		}
 
-		if (!returnValue) Clear();
+		if (!returnValue)
+		{
+			Clear();
+			FieldID = FieldIDToLoad;
+		}
 
 		return returnValue;
 	}
