@@ -176,7 +176,7 @@ public class FieldSoilSamplingHistory : BaseRow, CropRecordsPCL.Models.IFieldSoi
 				using (var cmd = new System.Data.SQLite.SQLiteCommand(query, dbcon))
 				{
 					dbcon.Open();
-					cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID);
+					cmd.Parameters.AddWithValue("@fieldsoilsamplinghistoryid", FieldSoilSamplingHistoryID.ToString());
 
 					using (var dataAdapter = new SQLiteWrapper.SRSQLiteDataAdapter(cmd, this.TimingLogger))
 					{
