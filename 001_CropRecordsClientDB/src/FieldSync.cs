@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Enums;
@@ -57,7 +58,7 @@ namespace CropRecordsClientDB
                     // "0.##" keeps at most two decimals and drops trailing zeros. For example,
                     // 12.345 is sent as "12.35", 40.5 as "40.5" and 40.0 as "40". Receivers parse
                     // this text back with double.Parse.
-                    obj_Field.AcresGPS = field.AcresGPS.ToString("0.##");
+                    obj_Field.AcresGPS = field.AcresGPS.ToString("0.##", CultureInfo.InvariantCulture);
                     // AcresNominal goes out as plain integer text, because every receiving version
                     // reads it back with long.TryParse.
                     obj_Field.AcresNominal = field.AcresNominal.ToString();
@@ -747,7 +748,7 @@ namespace CropRecordsClientDB
 
                 Field field = new Field(revision.DBInfo, json.FieldID);
                 field.FieldID = json.FieldID;
-                field.AcresGPS = double.Parse(json.AcresGPS);
+                field.AcresGPS = double.Parse(json.AcresGPS, CultureInfo.InvariantCulture);
                 long temp_val = 0;
                 if (long.TryParse(json.AcresNominal, out temp_val))
                 {
@@ -794,7 +795,7 @@ namespace CropRecordsClientDB
 
                 Field_FastUpdate field = new Field_FastUpdate();
                 field.FieldID = json.FieldID;
-                field.AcresGPS = double.Parse(json.AcresGPS);
+                field.AcresGPS = double.Parse(json.AcresGPS, CultureInfo.InvariantCulture);
                 long temp_val = 0;
                 if (long.TryParse(json.AcresNominal, out temp_val))
                 {
