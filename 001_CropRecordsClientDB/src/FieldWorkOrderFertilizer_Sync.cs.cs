@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -40,13 +41,13 @@ namespace CropRecordsClientDB
                     {
                         
                         synobj.FertilizerID = fieldworkorderfertilizer.FertilizerID;
-                        // Rate uses the current culture's default format, but the total is rounded
+                        // Rate uses the invariant culture's default format, but the total is rounded
                         // to five decimals. For example, 12.3456789 is sent as "12.34568".
-                        synobj.Rate = fieldworkorderfertilizer.Rate.ToString();
+                        synobj.Rate = fieldworkorderfertilizer.Rate.ToString(CultureInfo.InvariantCulture);
                         synobj.RateUnit = fieldworkorderfertilizer.RateUnit;
                         synobj.SortOrder = fieldworkorderfertilizer.SortOrder;
                         synobj.FieldWorkOrderID = fieldworkorderfertilizer.FieldWorkOrderID;
-                        synobj.TotalQuantityOfProduct = fieldworkorderfertilizer.TotalQuantityOfProduct.ToString("0.#####");
+                        synobj.TotalQuantityOfProduct = fieldworkorderfertilizer.TotalQuantityOfProduct.ToString("0.#####", CultureInfo.InvariantCulture);
                         synobj.TotalQuantityUnit = fieldworkorderfertilizer.TotalQuantityUnit;
                     }
 
