@@ -7,6 +7,7 @@ using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -48,11 +49,11 @@ namespace CropRecordsClientDB
                 // defaults.
                 if (!(fieldworkorderseedrate.Deleted) && !(revision.Deleted))
                 {
-                    // Numbers travel as strings made with the current culture; the receiving side
+                    // Numbers travel as strings made with the invariant culture; the receiving side
                     // reads them back with double.TryParse.
-                    item.TotalRequired = fieldworkorderseedrate.TotalRequired.ToString();
+                    item.TotalRequired = fieldworkorderseedrate.TotalRequired.ToString(CultureInfo.InvariantCulture);
                     item.TotalRequiredUnit = fieldworkorderseedrate.TotalRequiredUnit;
-                    item.Rate = fieldworkorderseedrate.Rate.ToString();
+                    item.Rate = fieldworkorderseedrate.Rate.ToString(CultureInfo.InvariantCulture);
                     item.RateUnit = fieldworkorderseedrate.RateUnit;
                     item.FieldWorkOrderID = fieldworkorderseedrate.FieldWorkOrderID;
                     item.FieldWorkOrderSeedRateID = fieldworkorderseedrate.FieldWorkOrderSeedRateID;
@@ -113,13 +114,13 @@ namespace CropRecordsClientDB
 
                 double totalreq = 0;
                 // A missing or unparsable value becomes 0 rather than failing the revision.
-                double.TryParse(obj_fieldworkorderseedrate.TotalRequired, out totalreq);
+                double.TryParse(obj_fieldworkorderseedrate.TotalRequired, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out totalreq);
                 fieldworkorderseedrate.TotalRequired = totalreq;
 
                 fieldworkorderseedrate.TotalRequiredUnit = obj_fieldworkorderseedrate.TotalRequiredUnit;
 
                 double rate = 0;
-                double.TryParse(obj_fieldworkorderseedrate.Rate, out rate);
+                double.TryParse(obj_fieldworkorderseedrate.Rate, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out rate);
                 fieldworkorderseedrate.Rate = rate;
 
                 fieldworkorderseedrate.RateUnit = obj_fieldworkorderseedrate.RateUnit;
@@ -166,12 +167,12 @@ namespace CropRecordsClientDB
 
 
                 double totalreq = 0;
-                double.TryParse(obj_fieldworkorderseedrate.TotalRequired, out totalreq);
+                double.TryParse(obj_fieldworkorderseedrate.TotalRequired, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out totalreq);
                 fieldworkorderseedrate.TotalRequired = totalreq;
                 fieldworkorderseedrate.TotalRequiredUnit = obj_fieldworkorderseedrate.TotalRequiredUnit;
 
                 double rate = 0;
-                double.TryParse(obj_fieldworkorderseedrate.Rate, out rate);
+                double.TryParse(obj_fieldworkorderseedrate.Rate, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out rate);
                 fieldworkorderseedrate.Rate = rate;
 
                 fieldworkorderseedrate.RateUnit = obj_fieldworkorderseedrate.RateUnit;
