@@ -198,9 +198,8 @@ namespace CropRecordsClientDB
                 {
                     NewRevision();
                 }
-                // The UPDATE does not write obsolete, so after the first insert that column
-                // changes only through code outside this method.
-                string sql = "UPDATE fieldworktypes SET description=@description,sortorder=@sortorder,deleted=@deleted " +
+                // The UPDATE writes obsolete along with the other columns.
+                string sql = "UPDATE fieldworktypes SET description=@description,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete " +
                             " WHERE fieldworktypeid=@fieldworktypeid;";
 
                 using (SQLiteConnection cn = new SQLiteConnection(DBInfo.ConnectionString))
@@ -213,6 +212,8 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@fieldworktypeid", _FieldWorkTypeID);
                         long intdeleted = Deleted ? 1 : 0;
                         cmd.Parameters.AddWithValue("@deleted", intdeleted);
+                        long intobsolete = _Obsolete ? 1 : 0;
+                        cmd.Parameters.AddWithValue("@obsolete", intobsolete);
                         cmd.ExecuteNonQuery();
                     }
                     cn.Close();
