@@ -60,8 +60,8 @@ namespace CropRecordsClientDB
 
 				// INSERT OR REPLACE overwrites any existing row with the same ID, so reapplying a
 				// sync batch does not fail on duplicates.
-				string query = "INSERT OR REPLACE INTO filereferences (filereferenceid,filedatechangedticks,filedatecreatedticks,md5checksum,sha1checksum,filesize,filename,obsolete)" +
-					" VALUES (@filereferenceid,@filedatechangedticks,@filedatecreatedticks,@md5checksum,@sha1checksum,@filesize,@filename,@obsolete);";
+				string query = "INSERT OR REPLACE INTO filereferences (filereferenceid,filedatechangedticks,filedatecreatedticks,md5checksum,sha1checksum,filesize,filename,obsolete,deleted)" +
+					" VALUES (@filereferenceid,@filedatechangedticks,@filedatecreatedticks,@md5checksum,@sha1checksum,@filesize,@filename,@obsolete,@deleted);";
 
 				cmd.CommandText = query;
 				
@@ -77,6 +77,7 @@ namespace CropRecordsClientDB
 				SQLiteParameter param5 = cmd.CreateParameter();
 				SQLiteParameter param6 = cmd.CreateParameter();
 				SQLiteParameter param7 = cmd.CreateParameter();
+				SQLiteParameter param8 = cmd.CreateParameter();
 
 				param0.ParameterName = "@filereferenceid";
 				param1.ParameterName = "@filedatechangedticks";
@@ -86,6 +87,7 @@ namespace CropRecordsClientDB
 				param5.ParameterName = "@filesize";
 				param6.ParameterName = "@filename";
 				param7.ParameterName = "@obsolete";
+				param8.ParameterName = "@deleted";
 				
 				cmd.Parameters.Add(param0);
 				cmd.Parameters.Add(param1);
@@ -95,6 +97,7 @@ namespace CropRecordsClientDB
 				cmd.Parameters.Add(param5);
 				cmd.Parameters.Add(param6);
 				cmd.Parameters.Add(param7);
+				cmd.Parameters.Add(param8);
 			}
 
 			// Make sure that we have enough parameters to setup
@@ -107,6 +110,7 @@ namespace CropRecordsClientDB
 			cmd.Parameters[5].Value = this.FileSize;
 			cmd.Parameters[6].Value = this.FileName;
 			Int64 obsolete = (this.Obsolete == true) ? 1 : 0; cmd.Parameters[7].Value = obsolete;
+			Int64 deleted = (this.Deleted == true) ? 1 : 0; cmd.Parameters[8].Value = deleted;
 
 			// And execute
 			cmd.ExecuteNonQuery();
