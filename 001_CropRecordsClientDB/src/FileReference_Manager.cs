@@ -45,6 +45,7 @@ namespace CropRecordsClientDB
                 {
                     // Saved at quality 100, so the re-encode loses as little as JPEG allows.
                     CropRecordsPCL.Helper.Bitmap_Helper.SaveSKBitmapAsJPG(scaledResizedOriginalImage, ImagePath, 100);
+                    scaledResizedOriginalImage.Dispose();
                     scaledResizedOriginalImage = null;
 
                     fileReference = CreateFromFile(dbinfo, ImagePath);
