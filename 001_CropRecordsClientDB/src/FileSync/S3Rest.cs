@@ -28,7 +28,7 @@ namespace CropRecordsClientDB.FileSync
                 System.DateTime currentDate = System.DateTime.UtcNow;
                 // The date in the signature must match the X-Amz-Date header byte for byte. Both
                 // come from this one string.
-                string fecha = currentDate.ToString("ddd, dd MMM yyyy HH:mm:ss ") + "GMT";
+                string fecha = currentDate.ToString("ddd, dd MMM yyyy HH:mm:ss ", System.Globalization.CultureInfo.InvariantCulture) + "GMT";
                 string resourcePath = "/" + bucketName + "/" + key;
 
                 // We add the security token in the request
@@ -86,7 +86,7 @@ namespace CropRecordsClientDB.FileSync
                 string bucketName = sessionCredentials.BucketName;
 
                 System.DateTime currentDate = System.DateTime.UtcNow;
-                string fecha = currentDate.ToString("ddd, dd MMM yyyy HH:mm:ss ") + "GMT";
+                string fecha = currentDate.ToString("ddd, dd MMM yyyy HH:mm:ss ", System.Globalization.CultureInfo.InvariantCulture) + "GMT";
                 string resourcePath = "/" + bucketName + "/" + key;
 
                 // We add the security token in the request
