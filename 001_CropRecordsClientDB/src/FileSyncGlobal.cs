@@ -90,8 +90,8 @@ namespace CropRecordsClientDB
         {
             await _lock.WaitAsync().ConfigureAwait(false);
             try {
-                // This returns the shared list itself, not a copy, so callers see later additions.
-                return _fileSyncClients;
+                // This returns a copy taken under the lock, so callers do not see later additions.
+                return _fileSyncClients.ToList();
             }
             finally
             {
@@ -263,23 +263,30 @@ namespace CropRecordsClientDB
             fileSyncClient.Setup(FileSyncDirectoryMonitor).Wait();
             await AddFileSyncClient(fileSyncClient).ConfigureAwait(false);
             // Monitoring, locking and auto-sync run in the background, so starting does not wait
-            // for them. Exceptions thrown here are not observed.
+            // for them. Exceptions thrown here are logged.
             _ = Task.Run(async () =>
             {
-                Stopwatch stopWatch = Stopwatch.StartNew();
-                await fileSyncClient.StartMonitoringFileSyncDirectories().ConfigureAwait(false);
-                stopWatch.Stop();
-                string logmsg;
-                logmsg = $"fileSyncClient.StartMonitoringFileSyncDirectories() for clientdeviceid={clientDeviceUser.ClientDeviceID} took {stopWatch.ElapsedMilliseconds} ms";
-                _logger.Error(logmsg);
-                // Monitoring must start before the topic directories are locked, and auto-sync
-                // starts only after both.
-                stopWatch = Stopwatch.StartNew();
-                await fileSyncClient.LockFileSyncTopicDirectoriesWithTiming().ConfigureAwait(false);
-                logmsg = $"fileSyncClient.LockFileSyncTopicDirectoriesWithTiming() for clientdeviceid={clientDeviceUser.ClientDeviceID} took {stopWatch.ElapsedMilliseconds} ms";
-                stopWatch.Stop();
-                _logger.Error(logmsg);
-                fileSyncClient.StartAutoFileSync();
+                try
+                {
+                    Stopwatch stopWatch = Stopwatch.StartNew();
+                    await fileSyncClient.StartMonitoringFileSyncDirectories().ConfigureAwait(false);
+                    stopWatch.Stop();
+                    string logmsg;
+                    logmsg = $"fileSyncClient.StartMonitoringFileSyncDirectories() for clientdeviceid={clientDeviceUser.ClientDeviceID} took {stopWatch.ElapsedMilliseconds} ms";
+                    _logger.Error(logmsg);
+                    // Monitoring must start before the topic directories are locked, and auto-sync
+                    // starts only after both.
+                    stopWatch = Stopwatch.StartNew();
+                    await fileSyncClient.LockFileSyncTopicDirectoriesWithTiming().ConfigureAwait(false);
+                    logmsg = $"fileSyncClient.LockFileSyncTopicDirectoriesWithTiming() for clientdeviceid={clientDeviceUser.ClientDeviceID} took {stopWatch.ElapsedMilliseconds} ms";
+                    stopWatch.Stop();
+                    _logger.Error(logmsg);
+                    fileSyncClient.StartAutoFileSync();
+                }
+                catch (Exception exception)
+                {
+                    _logger.Error(exception.ToString());
+                }
             });
         }
         public bool CheckIfFileSyncDirectoryUsed(string fileSyncRootDirectory)
