@@ -571,6 +571,7 @@ namespace CropRecordsClientDB
                     // Clear runs only after the DELETE has executed. If ExecuteNonQuery throws,
                     // the in-memory values stay as they were.
                     Clear();
+                    _ExistsInDatabase = false;
 
                 }
                 c.Close();
