@@ -416,6 +416,12 @@ namespace CropRecordsClientDB.Files
                 // FileNotFoundException, which the caller catches.
                 return errorCode == 32 || errorCode == 33;
             }
+            catch(UnauthorizedAccessException e)
+            {
+                // A read-only or access-restricted file cannot be opened for writing; it is not
+                // counted as locked.
+                return false;
+            }
 
             //file is not locked
             return false;
