@@ -85,7 +85,7 @@ public class CRFileIO : ICRFileIO
         string hash = "";
         using (SHA1Managed sha1 = new SHA1Managed())
         {
-            using (FileStream source = new FileStream(sourceFileName, FileMode.Open))
+            using (FileStream source = new FileStream(sourceFileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 using (FileStream dest = new FileStream(destFileName, FileMode.OpenOrCreate))
                 {
@@ -98,17 +98,11 @@ public class CRFileIO : ICRFileIO
                     while ((bytesRead = source.Read(buffer, 0, bufferSize)) > 0)
                     {
                         dest.Write(buffer, 0, bytesRead);
-                        // A full 128 KB read is treated as an intermediate block, and the first
-                        // short read finalises the hash.
-                        if (bytesRead == bufferSize)
-                        {
-                            sha1.TransformBlock(buffer, 0, bytesRead, buffer, 0);
-                        }
-                        else
-                        {
-                            sha1.TransformFinalBlock(buffer, 0, bytesRead);
-                        }
+                        // Every read is hashed as an intermediate block, and the hash is
+                        // finalised once the source is exhausted.
+                        sha1.TransformBlock(buffer, 0, bytesRead, buffer, 0);
                     }
+                    sha1.TransformFinalBlock(buffer, 0, 0);
                 }
             }
 
@@ -181,7 +175,7 @@ public class CRFileIO : ICRFileIO
         string hash = "";
         if (System.IO.File.Exists(path.ToString()))
         {
-            using (FileStream fStream = new FileStream(path.ToString(), FileMode.Open))
+            using (FileStream fStream = new FileStream(path.ToString(), FileMode.Open, FileAccess.Read))
             {
                 using (BufferedStream bStream = new BufferedStream(fStream))
                 {
