@@ -425,14 +425,15 @@ private bool InsertNew(bool AddRevision)
 				conn.Close();
 			}
 
-      // Clear sets PartCategoryID to Guid.Empty, and the Destroy event below reads it after this
-      // call.
+      // Clear sets PartCategoryID to Guid.Empty, so the ID is kept before this call for the
+      // Destroy event below.
+      Guid deletedPartCategoryID = this.PartCategoryID;
       Clear();
       this.Deleted = true;
 
       if (this.DBInfo.CREventSource != null)
       {
-				this.DBInfo.CREventSource.PartCategory_Changed(this.PartCategoryID, CREventTypeVerb.Destroy);
+				this.DBInfo.CREventSource.PartCategory_Changed(deletedPartCategoryID, CREventTypeVerb.Destroy);
 			}
 
       result = true;
