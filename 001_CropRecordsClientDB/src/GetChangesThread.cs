@@ -151,6 +151,7 @@ namespace CropRecordsClientDB
             List<TableDataRequest> requests = ClientDeviceUserManager.TableDataRequests(m_clientDeviceUser);
             // Requests are processed one at a time in the order they are listed.
             if (requests.Count <= 0) { return; }
+            _tableDataCancellationToken = cancellationToken;
 
             foreach (TableDataRequest tabledatarequest in requests)
             {
@@ -166,6 +167,7 @@ namespace CropRecordsClientDB
 
             while (tabledatarequestdone == false)
             {
+                if (_tableDataCancellationToken.IsCancellationRequested) { return; }
 
 
                 string objectType = tabledatarequest.ObjectType;
@@ -415,5 +417,6 @@ namespace CropRecordsClientDB
         private int _maxchanges;
         private bool _SyncFiles;
         private SyncStatus _SyncStatus;
+        private CancellationToken _tableDataCancellationToken;
     }
 }
