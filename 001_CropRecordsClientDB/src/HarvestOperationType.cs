@@ -297,13 +297,13 @@ namespace CropRecordsClientDB
 								}
 							con.Close();
 						}
-					// Clear empties the ID before the event fires, so the Destroy event is raised
-					// with an empty ID.
+					// Clear empties the ID, so it is kept first for the Destroy event.
+					Guid DeletedID = HarvestOperationTypeID;
 					Clear();
 					Deleted = true;
 					if (DBInfo.CREventSource != null)
 						{
-							this.DBInfo.CREventSource.HarvestOperationType_Changed(this.HarvestOperationTypeID, CREventTypeVerb.Destroy);
+							this.DBInfo.CREventSource.HarvestOperationType_Changed(DeletedID, CREventTypeVerb.Destroy);
 						}
 					Success = true;
 
