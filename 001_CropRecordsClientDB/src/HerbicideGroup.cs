@@ -348,6 +348,8 @@ namespace CropRecordsClientDB
                 if (AddRevision)
                     NewDeletedRevision();
 
+                Guid deletedGroupID = HerbicideGroupID;
+
                 lock (typeof(DatabaseLocker))
                 {
 
@@ -362,7 +364,7 @@ namespace CropRecordsClientDB
                             command.ExecuteNonQuery();
 
                             // ClearObject empties HerbicideGroupID here. The Destroy event below
-                            // is therefore raised with Guid.Empty, not the deleted group's ID.
+                            // is raised with the deleted group's ID saved before the delete.
                             ClearObject();
                         }
                         connection.Close();
@@ -370,7 +372,7 @@ namespace CropRecordsClientDB
                 }
                 Deleted = true;
                 if (DBInfo.CREventSource != null)
-                    DBInfo.CREventSource.HerbicideGroup_Changed(HerbicideGroupID, CREventTypeVerb.Destroy);
+                    DBInfo.CREventSource.HerbicideGroup_Changed(deletedGroupID, CREventTypeVerb.Destroy);
                 result = true;
 
             }
