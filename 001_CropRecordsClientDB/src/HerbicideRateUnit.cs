@@ -300,6 +300,8 @@ namespace CropRecordsClientDB
             if (AddRevision)
                 NewDeletedRevision();
 
+            Guid deletedID = HerbicideRateUnitID;
+
             lock (typeof(DatabaseLocker))
             {
                 const String sqlstatement = "Update herbiciderateunits set deleted=1 WHERE herbiciderateunitid=@herbiciderateunitid";
@@ -312,7 +314,7 @@ namespace CropRecordsClientDB
 
                         command.ExecuteNonQuery();
                         // This clears HerbicideRateUnitID, so the Destroy event below is raised
-                        // with Guid.Empty.
+                        // with the ID kept before clearing.
                         ClearObject();
                     }
                     connection.Close();
@@ -320,7 +322,7 @@ namespace CropRecordsClientDB
             }
             Deleted = true;
             if (DBInfo.CREventSource != null)
-                DBInfo.CREventSource.HerbicideRateUnit_Changed(HerbicideRateUnitID, CREventTypeVerb.Destroy);
+                DBInfo.CREventSource.HerbicideRateUnit_Changed(deletedID, CREventTypeVerb.Destroy);
         }
 
         /// <summary>
