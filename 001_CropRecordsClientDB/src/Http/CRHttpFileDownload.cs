@@ -46,11 +46,11 @@ namespace CropRecordsClientDB.Http
 
         private void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            // Only moves the stored count forward, so an event with a smaller total never lowers
+            // Only moves the stored count forward, so an event with a smaller count never lowers
             // it.
-            if(e.TotalBytesToReceive > crFileDownloadStatus.BytesDownloaded)
+            if(e.BytesReceived > crFileDownloadStatus.BytesDownloaded)
             {
-                crFileDownloadStatus.BytesDownloaded = e.TotalBytesToReceive;
+                crFileDownloadStatus.BytesDownloaded = e.BytesReceived;
             }
 
             crFileDownloadStatus.RaiseChangedEvent();
@@ -58,12 +58,16 @@ namespace CropRecordsClientDB.Http
 
         private void client_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            // A download that finished with an error is not cancelled, so it also goes down the
+            // A download that finished with an error is marked Errors, so it never goes down the
             // processor or Completed path.
             if(e.Cancelled)
             {
                 // Download Cancelled
                 crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Stopped;
+            }
+            else if(e.Error != null)
+            {
+                crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Errors;
             }
             else
             {
