@@ -129,8 +129,8 @@ namespace CropRecordsClientDB
         }
         /// <summary>
         /// Queues the row and its revision for bulk writing instead of saving straight away. The
-        /// fast row starts with StandardRates empty, and INSERT OR REPLACE writes that empty value
-        /// over any rates already stored.
+        /// fast row takes StandardRates from the stored row, so INSERT OR REPLACE keeps any rates
+        /// already stored.
         /// </summary>
         internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
@@ -140,6 +140,8 @@ namespace CropRecordsClientDB
             Inoculant_FastUpdate revRow = new Inoculant_FastUpdate();
 
             revRow.InoculantID = revObj.InoculantID;
+            Inoculant existingInoculant = new Inoculant(revision.DBInfo, revObj.InoculantID);
+            revRow.StandardRates = existingInoculant.StandardRates;
 
             if (!revision.Deleted)
             {
