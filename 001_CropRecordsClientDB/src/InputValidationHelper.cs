@@ -1,6 +1,7 @@
 using CropRecordsPCL.Helper;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace CropRecordsClientDB
@@ -90,9 +91,9 @@ namespace CropRecordsClientDB
         }
         public static bool IsIntOrDouble(string text)
         {
-            // This pattern has no anchors and an unescaped dot, so any text containing a digit
-            // passes, e.g. "abc1".
-            Match m = Regex.Match(text, @"-?\d+(.\d+)?");
+            // This accepts an optional minus sign, digits and an optional decimal part, e.g.
+            // "-1.5".
+            Match m = Regex.Match(text, @"^-?\d+(\.\d+)?$");
             return m.Success;
         }
 
@@ -150,7 +151,7 @@ namespace CropRecordsClientDB
                     foreach (var c in t_array)
                     {
                         double t_number = 0;
-                        if (double.TryParse(c, out t_number))
+                        if (double.TryParse(c, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out t_number))
                         {
                             if (!t_listOfNumbers.Contains(t_number))
                             {
@@ -178,7 +179,7 @@ namespace CropRecordsClientDB
             {
                 // Rounding to 3 places can make distinct inputs print the same, e.g. 1.0001 and
                 // 1.0002 both print as "1".
-                list1.Add(d.ToString("0.###"));
+                list1.Add(d.ToString("0.###", CultureInfo.InvariantCulture));
             }
             var t_listOfNumbersString = "";
             if (list1.Count > 0)
