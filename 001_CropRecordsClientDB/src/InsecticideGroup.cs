@@ -318,6 +318,8 @@ namespace CropRecordsClientDB
             {
                 if (AddRevision) { NewDeletedRevision(); }
 
+                Guid deletedID = InsecticideGroupID;
+
                 lock (typeof(DatabaseLocker))
                 {
                     string s = "Update insecticidegroups set deleted = 1 WHERE insecticidegroupid=@insecticidegroupid";
@@ -331,7 +333,7 @@ namespace CropRecordsClientDB
 
                         cmd.ExecuteNonQuery();
                         // ClearObject empties the ID before the Destroy event below is raised, so
-                        // that event carries Guid.Empty rather than the deleted item's ID.
+                        // that event carries the ID kept in deletedID.
                         ClearObject();
                         connection.Close();
                     }
@@ -341,7 +343,7 @@ namespace CropRecordsClientDB
 
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.InsecticideGroup_Changed(InsecticideGroupID, CREventTypeVerb.Destroy);
+                    DBInfo.CREventSource.InsecticideGroup_Changed(deletedID, CREventTypeVerb.Destroy);
                 }
                 
                 b = true;
