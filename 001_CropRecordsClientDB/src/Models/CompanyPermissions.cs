@@ -475,7 +475,8 @@ namespace CropRecordsClientDB.Models
                 if (!revision.Deleted)
                 {
                     // The fast path starts from a blank object and replaces the whole row, so V1
-                    // here resets TelveVexReportingEnabled to false, unlike the full path.
+                    // here carries over the stored TelveVexReportingEnabled value, as the full path does.
+                    localObject.TelveVexReportingEnabled = new CompanyPermissions(revision.DBInfo, json_Obj.RowID).TelveVexReportingEnabled;
                     localObject.RxExportEnabled = json_Obj.RxExportEnabled;
                 }
                 // On a delete, both flags stay false here and the replace writes them as false.
