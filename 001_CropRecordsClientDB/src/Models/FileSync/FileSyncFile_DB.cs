@@ -36,16 +36,21 @@ namespace CropRecordsClientDB.Models.FileSync
         public static void Update1(List<string> ChangesToMake, DBInfo dbinfo)
         {
             // The indexes must be dropped before the rename, because the CREATE INDEX statements
-            // that CreateTable adds use the same names.
+            // below use the same names.
             ChangesToMake.Add(@"DROP INDEX IF EXISTS filesyncfiles_filepath_key");
             ChangesToMake.Add(@"DROP INDEX IF EXISTS filesyncfiles_folder_key");
             ChangesToMake.Add(@"DROP INDEX IF EXISTS filesyncfiles_parentfolder_key");
             ChangesToMake.Add(@"DROP INDEX IF EXISTS filesyncfiles_filesynctopicid_key");
             ChangesToMake.Add(@"DROP INDEX IF EXISTS filesyncfiles_filesynctopicidandfilepath_key");
             ChangesToMake.Add(@"ALTER TABLE filesyncfiles RENAME TO filesyncfilestempcopy");
-            // CreateTable adds every current column and index, so the later ALTER updates fail on
-            // a table built this way.
-            CreateTable(ChangesToMake, dbinfo);
+            // The table is rebuilt with the schema of this version only, so the later ALTER updates
+            // add the newer columns.
+            ChangesToMake.Add(@"CREATE TABLE filesyncfiles(filesyncfileid GUID NOT NULL,deleted INTEGER DEFAULT 0,obsolete INTEGER DEFAULT 0,downloaded INTEGER DEFAULT 0,filedatechangedticks INTEGER default 0,filedatecreatedticks INTEGER default 0,isdirectory INTEGER default 0,lockdirectory INTEGER default 0,sha1checksum Text,filesize INTEGER default 0,folder Text collate nocase,parentfolder Text collate nocase,relativepath Text collate nocase,filepath Text collate nocase,filename Text,changed INTEGER DEFAULT 0,conflicted INTEGER DEFAULT 0,filesynctopichistoryid GUID NOT NULL,filesynctopicid GUID NOT NULL,foldermoveid GUID NOT NULL,syncenabled INTEGER DEFAULT 0,CONSTRAINT filesyncfiles_pkey PRIMARY KEY (filesyncfileid));");
+            ChangesToMake.Add(@"CREATE INDEX filesyncfiles_filepath_key ON filesyncfiles(filepath);");
+            ChangesToMake.Add(@"CREATE INDEX filesyncfiles_folder_key ON filesyncfiles(folder);");
+            ChangesToMake.Add(@"CREATE INDEX filesyncfiles_parentfolder_key ON filesyncfiles(parentfolder);");
+            ChangesToMake.Add(@"CREATE INDEX filesyncfiles_filesynctopicid_key ON filesyncfiles(filesynctopicid);");
+            ChangesToMake.Add(@"CREATE INDEX filesyncfiles_filesynctopicidandfilepath_key ON filesyncfiles(filesynctopicid, filepath);");
 
             // Only the columns of the old schema are copied, and newer columns take their
             // defaults; the temp copy is left in place.
@@ -65,9 +70,9 @@ namespace CropRecordsClientDB.Models.FileSync
 
         public static void Update4(List<string> ChangesToMake)
         {
-            // The USING btree syntax and this index name differ from the index built in
+            // This index name differs from the index built in
             // CreateTable.
-            ChangesToMake.Add(@"CREATE INDEX filesyncfiles_filesynctopicidandfolder_key ON filesyncfiles USING btree(filesynctopicid, folder);");
+            ChangesToMake.Add(@"CREATE INDEX filesyncfiles_filesynctopicidandfolder_key ON filesyncfiles(filesynctopicid, folder);");
         }
 
         public static void Update5(List<string> ChangesToMake)
