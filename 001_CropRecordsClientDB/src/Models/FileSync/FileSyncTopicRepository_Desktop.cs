@@ -1419,7 +1419,8 @@ namespace CropRecordsClientDB.Models.FileSync
 
             foreach (var filePath in duplicateqFileSyncFilePaths)
             {
-                var newHistories = await GetNewFileSyncTopicHistoriesForFilePath(fileSyncTopic, filePath).ConfigureAwait(false);
+                var newHistories = (await GetNewFileSyncTopicHistoriesForFilePath(fileSyncTopic, filePath).ConfigureAwait(false))
+                    .Where(h => string.Equals(h.FilePath?.ToString(), filePath, StringComparison.OrdinalIgnoreCase)).ToList();
 
                 // A path can come back with fewer than two rows if histories changed between the
                 // two locked queries. Such a path is left alone.
