@@ -41,11 +41,11 @@ namespace CropRecordsClientDB.Models.SoilTests
                                            .ToList();
 
             // When ExactNumberOfColumns is off, the column count is not checked, so a short line
-            // can make the SampleName index fall out of range.
+            // may not reach the SampleName column and is skipped.
             if (_format.ColumnHeaderList.Count == lineSplit.Count || !_format.ExactNumberOfColumns)
             {
                 CropRecordsPCL.Models.SoilTestFormatColumnHeader sfch = _format.ColumnHeaderList.FirstOrDefault(t => t.SoilTestDBColumn == CropRecordsPCL.Models.SoilTestDBColumn.SampleName);
-                if (sfch != null)
+                if (sfch != null && sfch.ColumnInFile < lineSplit.Count)
                 {
                     if (!string.IsNullOrWhiteSpace(lineSplit[sfch.ColumnInFile]))
                     {
