@@ -19,12 +19,12 @@ namespace CropRecordsClientDB
         {
             if (revision.ObjectVersion == 1)
             {
-                return Obj_AirCartTankConfiguration_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+                return new Obj_AirCartTankConfiguration_V1_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
             }
             else
             {
                 // Any version other than 1, including 0 or values above 2, is handled as V2.
-                return Obj_AirCartTankConfiguration_V2_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+                return new Obj_AirCartTankConfiguration_V2_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
             }
         }
     }
