@@ -15,7 +15,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_CompanyCropHealth_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return new Obj_CompanyCropHealth_V1_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
 }
