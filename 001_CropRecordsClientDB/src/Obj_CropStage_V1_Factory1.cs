@@ -13,7 +13,7 @@ namespace CropRecordsClientDB
         {
             // This passes every revision on to the V1 handler without checking ObjectVersion. The
             // FastUpdates list is shared through the ref.
-            return Obj_CropStage_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return new Obj_CropStage_V1_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
 }
