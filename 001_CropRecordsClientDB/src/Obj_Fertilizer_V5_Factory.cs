@@ -2,6 +2,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CropRecordsPCL;
 using Newtonsoft.Json;
 
@@ -66,9 +67,9 @@ namespace CropRecordsClientDB
                     fertilizer.Mg = o.Mg;
                     fertilizer.Ca = o.Ca;
                     double gallons;
-                    // Parsed with the current culture, so a value like "1,5" reads differently
-                    // depending on the device's locale settings.
-                    if (double.TryParse(o.GallonsUSPerTonne, out gallons))
+                    // Parsed with the invariant culture, so a value reads the same
+                    // regardless of the device's locale settings.
+                    if (double.TryParse(o.GallonsUSPerTonne, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out gallons))
                     {
                         fertilizer.GallonsUSPerTonne = gallons;
                     }
@@ -151,7 +152,7 @@ namespace CropRecordsClientDB
                     fertilizer.Mg = o.Mg;
                     fertilizer.Ca = o.Ca;
                     double gallons;
-                    if (double.TryParse(o.GallonsUSPerTonne, out gallons))
+                    if (double.TryParse(o.GallonsUSPerTonne, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out gallons))
                     {
                         fertilizer.GallonsUSPerTonne = gallons;
                     }
