@@ -17,7 +17,7 @@ namespace CropRecordsClientDB
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
             // Every object version is passed to the V1 handler unchanged.
-            return Obj_FertilizingUnitTemplateMachineController_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return new Obj_FertilizingUnitTemplateMachineController_V1_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
 
