@@ -5,6 +5,7 @@ using CropRecordsPCL.Sync;
 using CropRecordsPCL;
 using CropRecordsPCL.Helper;
 using System.Diagnostics;
+using System.Globalization;
 using CropRecordsPCL.Models;
 using CropRecordsClientDB_Standard;
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
@@ -72,9 +73,8 @@ namespace CropRecordsClientDB
                 // An empty or non-numeric acres string leaves this at 0 rather than failing the
                 // revision, for example "12.5" gives 12.5 and "abc" gives 0.
                 double acres = 0;
-                // Parsing uses the current culture, so a comma-decimal culture reads "12.5"
-                // differently from an invariant one.
-                double.TryParse(obj.Acres, out acres);
+                // Parsing uses the invariant culture, so "12.5" reads the same on every device.
+                double.TryParse(obj.Acres, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out acres);
                 fieldWorkOrder.Acres = acres;
                 // The deleted flag comes from the revision envelope, not from the decoded object.
                 fieldWorkOrder.Deleted = revision.Deleted;
@@ -134,7 +134,7 @@ namespace CropRecordsClientDB
                 fieldWorkOrder.Window = obj.Window;
 
                 double acres = 0;
-                double.TryParse(obj.Acres, out acres);
+                double.TryParse(obj.Acres, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out acres);
                 fieldWorkOrder.Acres = acres;
                 fieldWorkOrder.Deleted = revision.Deleted;
                 fieldWorkOrder.IsFertilizerWorkOrder = obj.IsFertilizerWorkOrder;
