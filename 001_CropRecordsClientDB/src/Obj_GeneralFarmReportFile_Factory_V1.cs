@@ -104,6 +104,7 @@ namespace CropRecordsClientDB
                 // The row is added before its revision, and both or neither are queued.
                 FastUpdates.Add(generalFarmReportFile);
                 FastUpdates.Add(revisionFastUpdate);
+                processRevisionResult.Success = true;
             }
             catch (Exception ex)
             {
@@ -112,8 +113,7 @@ namespace CropRecordsClientDB
                 _logger.LogError(ex.ToString());
             }
 
-            // Success is never set true on this path, so a caller that checks it sees failure even
-            // when the queueing worked.
+            // Success is set true on this path only when the row and its revision were queued.
             return processRevisionResult;
         }
     }
