@@ -21,6 +21,7 @@ namespace CropRecordsClientDB
 
             surfactant.SurfactantID = obj.SurfactantID;
             surfactant.SurfactantName = obj.SurfactantName;
+            surfactant.Deleted = revision.Deleted;
 
 
 
