@@ -48,8 +48,8 @@ namespace CropRecordsClientDB
 
 
         /// <summary>
-        /// The deleted flag of the revision is never copied into the fast-update row here, so a
-        /// batch entry is written with whatever value VRCalcBatch_FastUpdate holds by default.
+        /// The deleted flag of the revision is copied into the fast-update row here, so a
+        /// batch entry is written with the deleted state of the revision.
         /// </summary>
         internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
@@ -61,6 +61,7 @@ namespace CropRecordsClientDB
             vrcalcbatch_FastUpdate.DateCreatedTicks = s.DateCreatedTicks;
             vrcalcbatch_FastUpdate.FarmID = s.FarmID;
             vrcalcbatch_FastUpdate.Description = s.Description;
+            vrcalcbatch_FastUpdate.Deleted = revision.Deleted;
             vrcalcbatch_FastUpdate.VRCalcBatchID = s.VRCalcBatchID;
             Revision_FastUpdate newrevision_FastUpdate = revision.ToDatabaseRevisionFast(s.VRCalcBatchID, vrcalcbatch_FastUpdate.TableName);
 
