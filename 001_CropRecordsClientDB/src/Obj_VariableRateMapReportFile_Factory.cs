@@ -85,8 +85,7 @@ namespace CropRecordsClientDB
         {
             ProcessRevisionResult result = new ProcessRevisionResult();
 
-            // result.Success is never set to true on this path. Any check on Success will see the
-            // default value even after the updates were queued.
+            // result.Success is set to true once the updates are queued.
             try
             {
                 var vratReportFile = JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_VariableRateMapReportFile_V1>(revision.ObjectData);
@@ -105,6 +104,8 @@ namespace CropRecordsClientDB
 
                 FastUpdates.Add(vrmrf);
 FastUpdates.Add(rev);
+
+                result.Success = true;
 }
             catch (Exception ex)
             {
