@@ -87,8 +87,8 @@ namespace CropRecordsClientDB
             return result;
         }
         /// <summary>
-        /// Queues the row and then its revision record. Success stays at its default on the success
-        /// path, as in the file factory.
+        /// Queues the row and then its revision record. Success is set once both have been
+        /// queued.
         /// </summary>
         internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
@@ -117,6 +117,8 @@ namespace CropRecordsClientDB
 
                 FastUpdates.Add(vrmrp);
 FastUpdates.Add(rev);
+
+                result.Success = true;
 }
             catch (Exception ex)
             {
