@@ -110,6 +110,8 @@ namespace CropRecordsClientDB
                 // order within the list.
                 FastUpdates.Add(item);
                 FastUpdates.Add(revision_FastUpdate);
+
+                result.Success = true;
             }
             catch (Exception ex)
             {
@@ -117,8 +119,7 @@ namespace CropRecordsClientDB
                 result.ErrorMessage = "Obj_VariableRateSummaryReportField_V1_Factory.ProcessRevision Failed: " + ex.ToString();
                 logger.LogError(ex.ToString());
             }
-            // The success path never sets result.Success, so the caller sees its default value
-            // here.
+            // The success path sets result.Success to true; the catch leaves it false.
             return result;
         }
     }
