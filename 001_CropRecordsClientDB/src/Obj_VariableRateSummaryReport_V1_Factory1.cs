@@ -14,7 +14,7 @@ namespace CropRecordsClientDB
     {
         public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
         {
-            return Obj_VariableRateSummaryReport_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+            return new Obj_VariableRateSummaryReport_V1_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
         }
     }
 }
