@@ -14,11 +14,11 @@ namespace CropRecordsClientDB
     {
       if (revision.ObjectVersion == 1)
       {
-        return Obj_Weed_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        return new Obj_Weed_V1_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
       }
       else //Default to V2
       {
-        return Obj_Weed_V2_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+        return new Obj_Weed_V2_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
       }
     }
   }
