@@ -13,7 +13,7 @@ namespace CropRecordsClientDB
     public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
     {
       // Hands every object version to the V1 processor, with no version check.
-      return Obj_YPPReport_V1_Factory.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
+      return new Obj_YPPReport_V1_Factory().ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
     }
   }
 }
