@@ -277,7 +277,7 @@ namespace CropRecordsClientDB
                 {
                     NewRevision();
                 }
-                var query = "UPDATE overallratings SET rating=@rating,sortorder=@sortorder,deleted=@deleted" + "  WHERE overallratingid=@overallratingid;";
+                var query = "UPDATE overallratings SET rating=@rating,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete" + "  WHERE overallratingid=@overallratingid;";
                 using (SQLiteConnection cn = new SQLiteConnection(DBInfo.ConnectionString))
                 {
                     cn.Open();
@@ -289,6 +289,8 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@overallratingid", OverallRatingID);
                         long deleted = Deleted ? 1 : 0;
                         cmd.Parameters.AddWithValue("@deleted", deleted);
+                        long obsolete = Obsolete ? 1 : 0;
+                        cmd.Parameters.AddWithValue("@obsolete", obsolete);
 
                         cmd.ExecuteNonQuery();
                     }
