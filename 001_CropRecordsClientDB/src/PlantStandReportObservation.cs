@@ -223,7 +223,7 @@ namespace CropRecordsClientDB
             _CropPlantingID = Guid.Empty;
             _PlantStandObservationID = Guid.Empty;
             Deleted = false;
-            ExistsInDatabase = true;
+            ExistsInDatabase = false;
         }
         #endregion
         #region Save
