@@ -269,17 +269,17 @@ namespace CropRecordsClientDB
                         }
                     case ProductPriceDateTypeEnum.SpringFertilizer:
                         {
-                            // Spring starts January 1. The date and mode are rewritten only when
-                            // the date is not already January 1 or is the no-start sentinel. A
-                            // date already on January 1 with a different mode keeps its old mode.
+                            // Spring starts January 1. The date is rewritten only when it is not
+                            // already January 1 or is the no-start sentinel. The mode is always
+                            // set.
                             if (!((_DateFrom.Month == 1) && (_DateFrom.Day == 1)) || (_DateFrom.Year < 1901))
                             {
                                 // The sentinel year 1900 is swapped for the current year so the
                                 // season does not land in 1900.
                                 int year = _DateFrom.Year < 1901 ? DateTime.Now.Year : _DateFrom.Year;
                                 _DateFrom = new DateTime(year, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                                _DateFromMode = "SpringFertilizer";
                             }
+                            _DateFromMode = "SpringFertilizer";
                             break;
                         }
                     case ProductPriceDateTypeEnum.FallFertilizer:
@@ -360,10 +360,9 @@ namespace CropRecordsClientDB
                             // already July 31 and below the no-end sentinel.
                             if (!(_DateTo.Month == 7 && _DateTo.Day == 31) || _DateTo.Year >= 2100)
                             {
-                                // This only checks for a year before 1901, so a 2100 sentinel
-                                // keeps year 2100. The result is July 31, 2100, which the getter
-                                // still reads as no end date.
-                                int year = _DateTo.Year < 1901 ? DateTime.Now.Year : _DateTo.Year;
+                                // A sentinel year (before 1901 or 2100 and later) is swapped for
+                                // the current year.
+                                int year = (_DateTo.Year < 1901 || _DateTo.Year >= 2100) ? DateTime.Now.Year : _DateTo.Year;
                                 _DateTo = new DateTime(year, 7, 31, 23, 59, 59, DateTimeKind.Utc);
                                 _DateToMode = "SpringFertilizer";
                             }
@@ -375,7 +374,7 @@ namespace CropRecordsClientDB
                             // as for spring, including the sentinel case.
                             if (!(_DateTo.Month == 12 && _DateTo.Day == 31) || _DateTo.Year >= 2100)
                             {
-                                int year = _DateTo.Year < 1901 ? DateTime.Now.Year : _DateTo.Year;
+                                int year = (_DateTo.Year < 1901 || _DateTo.Year >= 2100) ? DateTime.Now.Year : _DateTo.Year;
                                 _DateTo = new DateTime(year, 12, 31, 23, 59, 59, DateTimeKind.Utc);
                                 _DateToMode = "FallFertilizer";
                             }
