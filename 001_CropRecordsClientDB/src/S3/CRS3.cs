@@ -73,10 +73,9 @@ namespace CropRecordsClientDB.S3
                         {
                             using (var instream = await response.Content.ReadAsStreamAsync().ConfigureAwait(false))
                             {
-                                // File.OpenWrite does not truncate. A shorter download over an
-                                // existing longer file leaves old bytes at the end, and the
-                                // checksum would then catch it.
-                                using (Stream output = File.OpenWrite(destinationFileName.ToString()))
+                                // File.Create truncates any existing file, so no old bytes
+                                // remain after a shorter download.
+                                using (Stream output = File.Create(destinationFileName.ToString()))
                                 {
                                     await instream.CopyToAsync(output).ConfigureAwait(false);
                                 }
