@@ -166,6 +166,6 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Every instance reports this table name unless TableName is set.
         /// </summary>
-        private string _TableName = "companygrowergroups";
+        private string _TableName = "seasonalcharges";
     }
 }
