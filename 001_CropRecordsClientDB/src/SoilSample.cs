@@ -278,7 +278,7 @@ namespace CropRecordsClientDB
                         conn.Open();
                         using (SQLiteCommand qCmd = new SQLiteCommand(cmdText, conn))
                         {
-                            qCmd.Parameters.AddWithValue("@soilsampleid", this.SoilSampleID);
+                            qCmd.Parameters.AddWithValue("@soilsampleid", this.SoilSampleID.ToString());
                             using (SRSQLiteDataAdapter da = new SRSQLiteDataAdapter(qCmd, this.TimingLogger))
                             {
                                 DataTable dt = new DataTable();
