@@ -193,8 +193,7 @@ namespace CropRecordsClientDB
 
         #region privatemethods
         /// <summary>
-        /// The UPDATE leaves obsolete untouched, so after a save the stored Obsolete stays as it
-        /// was first inserted.
+        /// The UPDATE writes fieldarea, sortorder, deleted and obsolete for the row with this ID.
         /// </summary>
         private bool UpdateSaved(bool AddRevision)
         {
@@ -207,7 +206,7 @@ namespace CropRecordsClientDB
                     NewRevision();
                 }
 
-                var sql = "UPDATE soiltestfieldareas SET fieldarea=@fieldarea,sortorder=@sortorder,deleted=@deleted" +
+                var sql = "UPDATE soiltestfieldareas SET fieldarea=@fieldarea,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete" +
                     "  WHERE soiltestfieldareaid=@soiltestfieldareaid;";
 
 
@@ -224,6 +223,7 @@ namespace CropRecordsClientDB
                             command.Parameters.AddWithValue("@soiltestfieldareaid", this.SoilTestFieldAreaID);
                             // SQLite has no boolean type, so flags are stored as 0 or 1.
                             long y = (this.Deleted == false) ? 0 : 1; command.Parameters.AddWithValue("@deleted", y);
+                            long z = (this.Obsolete == false) ? 0 : 1; command.Parameters.AddWithValue("@obsolete", z);
                             command.ExecuteNonQuery();
                         }
                         connection.Close();
