@@ -38,6 +38,7 @@ namespace CropRecordsClientDB
         // Private Properties
         private ISoilTestImporter_Format_Modus? _soilTestImporterFormatModus;
         private ICRDirectoryIO? _crDirectoryIo;
+        private bool _softCodedSaveStarted;
 
         //public Properties
         public IClientDeviceUser? ClientDeviceUser { get; set; }
@@ -128,6 +129,10 @@ namespace CropRecordsClientDB
             {
                 return true;
             }
+            if (_softCodedSaveStarted)
+            {
+                return false;
+            }
 
             // Fall back to legacy format system
             WriteMessage("Soft-coded format detection failed, trying legacy formats...");
@@ -136,9 +141,8 @@ namespace CropRecordsClientDB
 
         private async Task<bool> TryImportWithSoftCodedFormatsAsync()
         {
-            // Any exception in this path is swallowed and reported as false. The caller then
-            // retries the whole file with the legacy formats, so a partly failed soft-coded import
-            // is followed by a legacy attempt.
+            // Any exception in this path is reported as false. The caller then retries the whole
+            // file with the legacy formats, unless saving of soft-coded tests had already started.
             try
             {
                 // Get the Formats directory path
@@ -207,6 +211,10 @@ namespace CropRecordsClientDB
             {
                 // Log error and fall back to legacy
                 System.Diagnostics.Debug.WriteLine($"Soft-coded import error: {ex.Message}");
+                if (_softCodedSaveStarted)
+                {
+                    WriteMessage($"Import failed while saving soil tests: {ex.Message}");
+                }
                 return false;
             }
         }
@@ -246,6 +254,7 @@ namespace CropRecordsClientDB
             // Save valid tests
             var batchId = Guid.NewGuid();
             string sampleDepth = string.Empty;
+            _softCodedSaveStarted = true;
 
             foreach (var import_progress in validTests)
             {
