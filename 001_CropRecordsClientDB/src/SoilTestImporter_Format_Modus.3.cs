@@ -50,6 +50,8 @@ namespace CropRecordsClientDB
 				foreach (var depth in soilSample.Depths.Depth)
 				{
 					string sampleDepth = GetSampleDepth(depthRefs, depth);
+					headers = new List<SoilTestFormatColumnHeader>();
+					locNames = new List<string>();
 
 					// Any failing depth stops the loop, so later depths are never read. Tests
 					// already added for earlier depths stay in soilTests.
