@@ -26,7 +26,7 @@ namespace CropRecordsClientDB
 			string nutrientResultElement = $"{nutrientResult.Element}".ToLowerInvariant();
 			string nutrientResultValue = $"{nutrientResult.Value}".ToLowerInvariant();
 			string nutrientResultValueUnit = $"{nutrientResult.ValueUnit}".ToLowerInvariant();
-			string nutrientResultModusTestID = $"{nutrientResult.ModusTestID}".ToLowerInvariant();
+			string nutrientResultModusTestID = HasProperty(nutrientResult, "ModusTestID") ? $"{nutrientResult.ModusTestID}".ToLowerInvariant() : "";
 
 
 			switch (nutrientResultValueUnit)
