@@ -120,6 +120,8 @@ namespace CropRecordsClientDB
             catch (Exception ex)
             {
                 logger.Error(ex.ToString());
+                Clear();
+                found = false;
             }
             return found;
         }
