@@ -95,6 +95,8 @@ namespace CropRecordsClientDB
                 // The row and its revision are added together so both land in the same batch.
                 FastUpdates.Add(srfm);
                 FastUpdates.Add(dbrevision);
+
+                prr.Success = true;
             }
             catch (Exception exc)
             {
