@@ -403,6 +403,7 @@ public class SoilTestSampleName : BaseRow,ISoilTestSampleName,ISoilTestSampleNam
 				{
 					command.Parameters.AddWithValue("@soiltestsamplenameid", this.SoilTestSampleNameID);
 					command.ExecuteNonQuery();
+					ret = true;
 					Clear();
 				}
 
@@ -416,7 +417,7 @@ public class SoilTestSampleName : BaseRow,ISoilTestSampleName,ISoilTestSampleNam
 			this.DBInfo.CREventSource.SoilTestSampleName_Changed(DeletedID, SoilTestFieldArea, CREventTypeVerb.Destroy);
 		}
 
-		// Returns false on every path, so the result does not show whether the delete worked.
+		// Returns true once the update statement has run.
 		return ret;
 	}
 }
