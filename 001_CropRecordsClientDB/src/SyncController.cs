@@ -18,6 +18,7 @@ namespace CropRecordsClientDB
         ConcurrentBag<FileDownloadStatus> _fileDownloads;
 
         Thread? _syncThread = null;
+        Task? _syncTask = null;
         private CancellationTokenSource _cancellationTokenSource;
 
         ServerInfo _serverInfo;
@@ -58,9 +59,9 @@ namespace CropRecordsClientDB
             this._syncStatus.SyncStartTimeStamp = DateTime.UtcNow;
 
             this.ErrorMessages.Enqueue("Starting Sync Controller");
-            // _syncThread is never assigned in this class, so this check never stops a second
-            // Start.
-            if( this._syncThread != null)
+            // _syncThread is never assigned in this class; the sync task is checked as well. SyncThread.Sync
+            // returns before the sync ends, so once started a controller refuses any second Start.
+            if( this._syncThread != null || this._syncTask != null)
             {
                 this.ErrorMessages.Enqueue("Sync thread could not be started, thread is already running.");
                 return;
@@ -70,7 +71,7 @@ namespace CropRecordsClientDB
             syncThread.Configure(this.ErrorMessages, this._fileDownloads, this._serverInfo, this._maxConcurrentDownloads, this._syncFiles, this._syncStatus, this._passwordEntry, this._cancellationTokenSource);
             // Fire-and-forget: Start returns at once, and any exception from Sync is not observed
             // here.
-            _ = Task.Run(async () =>
+            this._syncTask = Task.Run(async () =>
             {
                 await syncThread.Sync();
             });
