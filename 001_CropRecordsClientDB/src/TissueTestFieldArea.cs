@@ -225,10 +225,9 @@ namespace CropRecordsClientDB
                 }
 
 
-                // Obsolete is not written here, so an update never changes the obsolete column.
-                // Only an insert sets it.
+                // Obsolete is written here as well as on insert.
                 string strSQLUpdate = "UPDATE tissuetestfieldareas "
-                    + "SET fieldarea=@fieldarea,sortorder=@sortorder,deleted=@deleted " +
+                    + "SET fieldarea=@fieldarea,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete " +
                     " WHERE tissuetestfieldareaid=@tissuetestfieldareaid;";
 
 
@@ -243,6 +242,8 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@tissuetestfieldareaid", TissueTestFieldAreaID);
                         long deleted = Deleted ? 1 : 0;
                         cmd.Parameters.AddWithValue("@deleted", deleted);
+                        long obsolete = Obsolete ? 1 : 0;
+                        cmd.Parameters.AddWithValue("@obsolete", obsolete);
                         cmd.ExecuteNonQuery();
                     }
                     conn.Close();
