@@ -90,7 +90,7 @@ namespace CropRecordsClientDB
             foreach (TissueTestImportResult r in tissueTestParseResult.RawImportResult.ImportedTissueTests)
             {
 
-                if (r.AssignFieldResult.MatchCount > 0)
+                if (r.AssignFieldResult != null && r.AssignFieldResult.MatchCount > 0)
                 {
                     r.TissueTest.Save();
                     result.NumberImported++;
