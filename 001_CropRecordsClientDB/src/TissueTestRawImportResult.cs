@@ -31,13 +31,13 @@ namespace CropRecordsClientDB
 
         private List<TissueTest> _problematicTissueTests = new List<TissueTest>();
         /// <summary>
-        /// The list is added to on every get and never cleared, so reading it twice lists each test
-        /// twice.
+        /// The list is rebuilt on every get, so reading it twice lists each test once.
         /// </summary>
         public List<TissueTest> ProblematicTissueTests
         {
             get
             {
+                _problematicTissueTests.Clear();
                 if (ImportedTissueTests != null)
                 {
                     foreach (var r in ImportedTissueTests)
