@@ -44,8 +44,8 @@ namespace CropRecordsClientDB
 
         /// <summary>
         /// Runs every statement in one transaction: either all changes land or, on any failure,
-        /// none are committed. Failures are logged and not rethrown, so callers cannot tell success
-        /// from failure.
+        /// none are committed. Failures are logged and rethrown, so callers can tell success from
+        /// failure.
         /// </summary>
         internal void RunChangesToMake(List<string> ChangesToMake)
         {
@@ -75,6 +75,7 @@ namespace CropRecordsClientDB
             {
                 var logger = NLog.LogManager.GetCurrentClassLogger();
                 logger.Error(ex.ToString());
+                throw;
             }
         }
     }
