@@ -16,8 +16,8 @@ namespace CropRecordsClientDB
     public class UserDBCreator
     {
         /// <summary>
-        /// The returned flag is never set to true by the code shown, so callers get false even when
-        /// creation works.
+        /// Returns true when the schema is committed; returns false, without seeding, when schema
+        /// creation fails.
         /// </summary>
         public static bool Create(DBInfo dbinfo)
         {
@@ -312,14 +312,15 @@ namespace CropRecordsClientDB
                         // Disposing the transaction without reaching this commit rolls back every
                         // queued statement.
                         tran.Commit();
+                        success = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-                // Exceptions are swallowed here, so a failed schema build still falls through to
-                // seeding.
+                // A failed schema build returns false here and skips seeding.
                 ex.ToString();
+                return success;
             }
 
             // Seeding runs only after the schema commit, since it writes into the sync order table
