@@ -52,7 +52,8 @@ namespace CropRecordsClientDB
                     cmd.ExecuteNonQuery();
                 }
             }
-            // The returned flag is never set to true by the code shown; errors surface as
+            success = true;
+            // The returned flag is set to true only once every step has run; errors surface as
             // exceptions instead.
             return success;
         }
