@@ -376,7 +376,7 @@ namespace CropRecordsClientDB
             }
             lock (typeof(DatabaseLocker))
             {
-                string sql = "UPDATE userdata SET admin=@admin,admincroppermissions=@admincroppermissions,adminweedpermissions=@adminweedpermissions,adminherbicidepermissions=@adminherbicidepermissions,qualevex=@qualevex,swatmapbuilder=@swatmapbuilder,beldavioemployee=@beldavioemployee,deleted=@deleted  WHERE userid=@userid;";
+                string sql = "UPDATE userdata SET admin=@admin,admincroppermissions=@admincroppermissions,adminweedpermissions=@adminweedpermissions,adminherbicidepermissions=@adminherbicidepermissions,swatmapsgeneration=@swatmapsgeneration,qualevex=@qualevex,swatmapbuilder=@swatmapbuilder,beldavioemployee=@beldavioemployee,deleted=@deleted  WHERE userid=@userid;";
                 using (var conn = new System.Data.SQLite.SQLiteConnection(DBInfo.ConnectionString))
                 {
                     conn.Open();
@@ -389,6 +389,7 @@ namespace CropRecordsClientDB
                         comm.Parameters.AddWithValue("@admincroppermissions", adminCropPermissions);
                         comm.Parameters.AddWithValue("@adminweedpermissions", adminWeedPermissions);
                         comm.Parameters.AddWithValue("@adminherbicidepermissions", adminHerbicidePermissions);
+                        comm.Parameters.AddWithValue("@swatmapsgeneration", swatMapsGeneration);
                         comm.Parameters.AddWithValue("@qualevex", qualeVex);
                         comm.Parameters.AddWithValue("@swatmapbuilder", swatMapBuilder);
                         comm.Parameters.AddWithValue("@beldavioemployee", _beldavioEmployee);
