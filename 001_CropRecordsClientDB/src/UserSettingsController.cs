@@ -32,7 +32,8 @@ namespace CropRecordsClientDB
             }
             catch (Exception)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 return new UserSettingsWrapper();
             }
         }
