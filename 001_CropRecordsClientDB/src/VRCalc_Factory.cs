@@ -74,6 +74,7 @@ namespace CropRecordsClientDB
 			obj.CropPlantingID = o.CropPlantingID;
 			obj.Description = o.Description;
 			obj.VRCalcBatchID = o.VRCalcBatchID;
+			obj.Deleted = revision.Deleted;
 			Revision_FastUpdate databaserevision = revision.ToDatabaseRevisionFast(o.VRCalcID, obj.TableName);
 			// The row is queued before its revision record; both are written later by the caller's
 			// batch.
