@@ -305,13 +305,13 @@ namespace CropRecordsClientDB
                     }
                     cnn.Close();
                 }
-                // Clear empties WeedID before the event, so the Destroy event is raised with
-                // Guid.Empty.
+                // Clear empties WeedID, so the ID is kept first for the Destroy event.
+                Guid DeletedWeedID = WeedID;
                 Clear();
                 Deleted = true;
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.Weed_Changed(WeedID, CREventTypeVerb.Destroy);
+                    DBInfo.CREventSource.Weed_Changed(DeletedWeedID, CREventTypeVerb.Destroy);
                 }
                 Result = true;
             }
