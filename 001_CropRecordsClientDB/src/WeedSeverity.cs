@@ -385,13 +385,14 @@ namespace CropRecordsClientDB
                     conn.Close();
                 }
 
-                // Clear empties WeedSeverityID before the event fires, so the Destroy event is
-                // raised with Guid.Empty rather than the deleted ID.
+                // Clear empties WeedSeverityID before the event fires, so the deleted ID is kept
+                // for the Destroy event.
+                var deletedID = WeedSeverityID;
                 Clear();
                 Deleted = true;
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.WeedSeverity_Changed(WeedSeverityID, CREventTypeVerb.Destroy);
+                    DBInfo.CREventSource.WeedSeverity_Changed(deletedID, CREventTypeVerb.Destroy);
                 }
                 blnReturn = true;
             }
