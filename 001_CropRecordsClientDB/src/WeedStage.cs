@@ -403,13 +403,14 @@ namespace CropRecordsClientDB
                     conn.Close();
                 }
 
-                // Clear runs before the event is raised, so the Destroy event carries Guid.Empty
-                // instead of the deleted stage ID.
+                // Clear runs before the event is raised, so the stage ID is kept first for the
+                // Destroy event.
+                var deletedWeedStageID = WeedStageID;
                 Clear();
                 Deleted = true;
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.WeedStage_Changed(WeedStageID, CREventTypeVerb.Destroy);
+                    DBInfo.CREventSource.WeedStage_Changed(deletedWeedStageID, CREventTypeVerb.Destroy);
                 }
                 blnReturn = true;
             }
