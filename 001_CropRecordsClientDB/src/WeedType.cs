@@ -256,7 +256,7 @@ namespace CropRecordsClientDB
         }
         /// <summary>
         /// The revision is recorded before the write, so a failed UPDATE can leave a revision
-        /// without a change. The obsolete column is not part of this UPDATE.
+        /// without a change.
         /// </summary>
         private bool UpdateSaved(bool AddRevision)
         {
@@ -267,7 +267,7 @@ namespace CropRecordsClientDB
                 {
                     NewRevision();
                 }
-                string sql = "UPDATE weedtypes SET weedtypename=@weedtypename,sortorder=@sortorder,deleted=@deleted" +
+                string sql = "UPDATE weedtypes SET weedtypename=@weedtypename,sortorder=@sortorder,deleted=@deleted,obsolete=@obsolete" +
                     "  WHERE weedtypeid=@weedtypeid;";
                 using (var connection = new SQLiteConnection(this.DBInfo.ConnectionString))
                 {
@@ -279,6 +279,8 @@ namespace CropRecordsClientDB
                         command.Parameters.AddWithValue("@weedtypeid", this.WeedTypeID);
                         long l1 = this.Deleted ? 1 : 0;
                         command.Parameters.AddWithValue("@deleted", l1);
+                        long l4 = this.Obsolete ? 1 : 0;
+                        command.Parameters.AddWithValue("@obsolete", l4);
                         command.ExecuteNonQuery();
                     }
                     connection.Close();
@@ -358,8 +360,8 @@ namespace CropRecordsClientDB
             return Delete( true);
         }
         /// <summary>
-        /// Soft delete: the row stays with deleted=1. Clear runs before the Destroy event, so the
-        /// event carries Guid.Empty instead of the deleted ID.
+        /// Soft delete: the row stays with deleted=1. Clear runs before the Destroy event, but the
+        /// event still carries the deleted ID.
         /// </summary>
         public bool Delete(bool AddRevision)
         {
@@ -381,19 +383,20 @@ namespace CropRecordsClientDB
                     }
                     connection.Close();
                 }
+                Guid deletedID = this.WeedTypeID;
                 Clear();
                 Deleted = true;
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.WeedType_Changed( this.WeedTypeID, CREventTypeVerb.Destroy);
+                    DBInfo.CREventSource.WeedType_Changed( deletedID, CREventTypeVerb.Destroy);
                 }
+                ret = true;
             }
             catch (Exception ex)
             {
                 LogManager.GetCurrentClassLogger().Error(ex.ToString());
                 ret = false;
             }
-            // ret is never set to true, so this returns false even when the delete succeeds.
             return ret;
         }
     }
