@@ -1,3 +1,4 @@
+using System.Globalization;
 using CropRecordsPCL.Sync;
 using Newtonsoft.Json;
 using CropRecordsPCL.Models;
@@ -48,13 +49,13 @@ namespace CropRecordsClientDB
                 if ((!fieldworkorderblend.Deleted) &&(!revision.Deleted))
                 {
                     obj_fieldworkorderblend_v1.BlendID = fieldworkorderblend.BlendID;
-                    obj_fieldworkorderblend_v1.Rate = fieldworkorderblend.Rate.ToString();
+                    obj_fieldworkorderblend_v1.Rate = fieldworkorderblend.Rate.ToString(CultureInfo.InvariantCulture);
                     obj_fieldworkorderblend_v1.RateUnit = fieldworkorderblend.RateUnit;
                     obj_fieldworkorderblend_v1.SortOrder = fieldworkorderblend.SortOrder;
                     obj_fieldworkorderblend_v1.FieldWorkOrderID = fieldworkorderblend.FieldWorkOrderID;
                     // Quantity is sent as text with at most five decimal places, so 2.1234567 goes
-                    // out as "2.12346". Rate uses the default ToString instead.
-                    obj_fieldworkorderblend_v1.TotalQuantityOfProduct = fieldworkorderblend.TotalQuantityOfProduct.ToString("0.#####");
+                    // out as "2.12346". Rate uses the general format instead.
+                    obj_fieldworkorderblend_v1.TotalQuantityOfProduct = fieldworkorderblend.TotalQuantityOfProduct.ToString("0.#####", CultureInfo.InvariantCulture);
                     obj_fieldworkorderblend_v1.TotalQuantityUnit = fieldworkorderblend.TotalQuantityUnit;
 
                 }
