@@ -259,8 +259,8 @@ public static class SurferGrdReader
         // Rounding picks the nearest node, because the bounds describe node centres.
         int col = (int)Math.Round((x - xMin) / dx);
 
-        // row index counted from yMax
-        int row = (int)Math.Round((yMax - y) / dy);
+        // row index counted from yMin, matching south-first storage
+        int row = (int)Math.Round((y - yMin) / dy);
 
         // The bounds test above allows x exactly at xMax, so the index is clamped as a guard.
         col = Math.Clamp(col, 0, nx - 1);
