@@ -130,15 +130,13 @@ namespace CropRecordsClientDB
                 // exception earlier, neither.
                 FastUpdates.Add(dbobj);
                 FastUpdates.Add(dbrevision);
-                
+                res.Success = true;
                
 
 
             }
             catch (Exception ex)
             {
-                // Success is never set to true on this path, so a caller checking Success sees
-                // failure even when both items were queued.
                 res.Success = false;
                 res.ErrorMessage = "Obj_FieldHistoryReportField_V1_Factory.ProcessRevision Failed: " + ex.ToString();
                 
