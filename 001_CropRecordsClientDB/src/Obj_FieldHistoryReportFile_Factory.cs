@@ -119,6 +119,7 @@ namespace CropRecordsClientDB
                 // neither.
                 FastUpdates.Add(dbobj);
                 FastUpdates.Add(dbrevision);
+                res.Success = true;
 
 
 
@@ -126,8 +127,6 @@ namespace CropRecordsClientDB
             }
             catch (Exception ex)
             {
-                // Success stays at its default on the successful path here as well, since nothing
-                // sets it to true.
                 res.Success = false;
                 res.ErrorMessage = "Obj_FieldHistoryReportFile_V1_Factory.ProcessRevision Failed: " + ex.ToString();
                 
