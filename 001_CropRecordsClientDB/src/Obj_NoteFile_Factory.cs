@@ -81,8 +81,7 @@ namespace CropRecordsClientDB
             return pr;
         }
         /// <summary>
-        /// Queues the row and its revision for a batch write. Success is set only on failure, so on
-        /// success it keeps the default of ProcessRevisionResult.
+        /// Queues the row and its revision for a batch write; Success is true once both are queued.
         /// </summary>
         internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
         {
@@ -111,6 +110,7 @@ namespace CropRecordsClientDB
                 // throws.
                 FastUpdates.Add(notefile);
                 FastUpdates.Add(dbRevision);
+                pr.Success = true;
             }
             catch (Exception ex)
             {
