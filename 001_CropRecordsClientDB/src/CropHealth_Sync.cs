@@ -87,6 +87,7 @@ namespace CropRecordsClientDB
             Int64 ord = 0;
             Int64.TryParse(syncObj.SortOrder, out ord);
             crophealth.SortOrder = ord;
+            crophealth.Deleted = revision.Deleted;
             var dbRevision = revision.ToDatabaseRevision(syncObj.CropHealthID, crophealth);
             // Save(Revision) on CropHealth writes nothing to the table, so this overload leaves
             // the row unchanged.
