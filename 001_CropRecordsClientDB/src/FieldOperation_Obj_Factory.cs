@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using CropRecordsClientDB_Standard;
 
@@ -174,7 +175,7 @@ namespace CropRecordsClientDB
                 FieldOperation fieldOperation = new FieldOperation(revision.DBInfo, fo.FieldOperationID);
 
                 double Acres = 0;
-                if (double.TryParse(fo.Acres, out Acres))
+                if (double.TryParse(fo.Acres, NumberStyles.Float, CultureInfo.InvariantCulture, out Acres))
                 {
                     fieldOperation.Acres = Acres;
                 }
@@ -226,7 +227,7 @@ namespace CropRecordsClientDB
                 FieldOperation_FastUpdate fieldOperation = new FieldOperation_FastUpdate();
 
                 double Acres = 0;
-                if (double.TryParse(fo.Acres, out Acres))
+                if (double.TryParse(fo.Acres, NumberStyles.Float, CultureInfo.InvariantCulture, out Acres))
                 {
                     fieldOperation.Acres = Acres;
                 }
