@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Newtonsoft.Json;
 using CropRecordsPCL;
 using CropRecordsPCL.Models;
@@ -25,7 +26,7 @@ namespace CropRecordsClientDB
                 Double tempDouble = 0;
                 // A Rate or total that cannot be parsed keeps the value already loaded, which is 0
                 // for a new row. It does not fail the revision.
-                if (Double.TryParse(objData.Rate, out tempDouble))
+                if (Double.TryParse(objData.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out tempDouble))
                 {
                     fieldworkorderfertilizer.Rate = tempDouble;
                 }
@@ -33,7 +34,7 @@ namespace CropRecordsClientDB
                 fieldworkorderfertilizer.SortOrder = objData.SortOrder;
                 fieldworkorderfertilizer.FieldWorkOrderID = objData.FieldWorkOrderID;
                 fieldworkorderfertilizer.FieldWorkOrderFertilizerID = objData.FieldWorkOrderFertilizerID;
-				if (Double.TryParse(objData.TotalQuantityOfProduct, out tempDouble))
+				if (Double.TryParse(objData.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out tempDouble))
 				{
                     fieldworkorderfertilizer.TotalQuantityOfProduct = tempDouble;
                 }
@@ -74,14 +75,14 @@ namespace CropRecordsClientDB
 
                 fieldworkorderfertilizer.FertilizerID = objData.FertilizerID;
                 Double tempDouble = 0;
-                if (Double.TryParse(objData.Rate, out tempDouble))
+                if (Double.TryParse(objData.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out tempDouble))
                 {
                     fieldworkorderfertilizer.Rate = tempDouble;
                 }
                 fieldworkorderfertilizer.RateUnit = objData.RateUnit;
                 fieldworkorderfertilizer.SortOrder = objData.SortOrder;
                 fieldworkorderfertilizer.FieldWorkOrderID = objData.FieldWorkOrderID;
-                if (Double.TryParse(objData.TotalQuantityOfProduct, out tempDouble))
+                if (Double.TryParse(objData.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out tempDouble))
                 {
                     fieldworkorderfertilizer.TotalQuantityOfProduct = tempDouble;
                 }
