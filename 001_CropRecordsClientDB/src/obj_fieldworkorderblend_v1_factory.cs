@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using System;
 using CropRecordsPCL;
 using System.Collections.Generic;
+using System.Globalization;
 using CropRecordsPCL.Helper;
 
 namespace CropRecordsClientDB
@@ -23,9 +24,8 @@ namespace CropRecordsClientDB
                 FieldWorkOrderBlend fieldworkorderblend = new FieldWorkOrderBlend(revision.DBInfo, obj.FieldWorkOrderBlendID);
                 fieldworkorderblend.BlendID = obj.BlendID;
                 double Rate;
-                // TryParse uses the current culture, so text written under a culture with a
-                // different decimal separator may fail or read differently.
-                if (double.TryParse(obj.Rate, out Rate))
+                // The sender writes Rate with the invariant culture, so it is read back with it.
+                if (double.TryParse(obj.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out Rate))
                 {
                     fieldworkorderblend.Rate = Rate;
                 }
@@ -35,7 +35,7 @@ namespace CropRecordsClientDB
                 fieldworkorderblend.FieldWorkOrderID = obj.FieldWorkOrderID;
                 fieldworkorderblend.FieldWorkOrderBlendID = obj.FieldWorkOrderBlendID;
                 double TotalQuantityOfProduct;
-                if (double.TryParse(obj.TotalQuantityOfProduct, out TotalQuantityOfProduct))
+                if (double.TryParse(obj.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out TotalQuantityOfProduct))
                 {
                     fieldworkorderblend.TotalQuantityOfProduct = TotalQuantityOfProduct;
                 }
@@ -80,7 +80,7 @@ namespace CropRecordsClientDB
                 fieldworkorderblend.FieldWorkOrderBlendID = obj.FieldWorkOrderBlendID;
                 fieldworkorderblend.BlendID = obj.BlendID;
                 double Rate;
-                if (double.TryParse(obj.Rate, out Rate))
+                if (double.TryParse(obj.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out Rate))
                 {
                     fieldworkorderblend.Rate = Rate;
                 }
@@ -89,7 +89,7 @@ namespace CropRecordsClientDB
                 fieldworkorderblend.SortOrder = obj.SortOrder;
                 fieldworkorderblend.FieldWorkOrderID = obj.FieldWorkOrderID;
                 double TotalQuantityOfProduct;
-                if (double.TryParse(obj.TotalQuantityOfProduct, out TotalQuantityOfProduct))
+                if (double.TryParse(obj.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out TotalQuantityOfProduct))
                 {
                     fieldworkorderblend.TotalQuantityOfProduct = TotalQuantityOfProduct;
                 }
