@@ -1,0 +1,130 @@
+using System;
+using System.Data.SQLite;
+using System.Globalization;
+using System.IO;
+using CropRecordsClientDB;
+using CropRecordsClientDB.Files;
+using CropRecordsClientDB_Standard;
+using CropRecordsClientDB_Standard.FileSyncService;
+using CropRecordsPCL;
+using CropRecordsPCL.FileSync;
+using CropRecordsPCL.Helper.MessageBox;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.StandAlone;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
+
+namespace JalmeDor.Tests.ClientDB;
+
+/// <summary>
+/// Changes made on one device reach another as the sync carries them: the sender's
+/// GetLocalChanges2 gives the revisions it would submit, the receiver's ProcessChanges applies
+/// them (both through each device's own service provider, as after sign-in).
+/// </summary>
+public class SyncExchangeTests : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "jalmedor-sync-" + Guid.NewGuid().ToString("N"));
+    readonly ServiceProvider sender, receiver;
+
+    public SyncExchangeTests()
+    {
+        sender = Device("sender");
+        receiver = Device("receiver");
+    }
+
+    public void Dispose()
+    {
+        sender.Dispose();
+        receiver.Dispose();
+        SQLiteConnection.ClearAllPools();
+        try { Directory.Delete(folder, true); } catch (IOException) { }
+    }
+
+    [Theory]
+    [InlineData("de-DE", "en-US")]
+    [InlineData("en-US", "de-DE")]
+    public void FractionalAcresAndRates_ArriveUnchanged_BetweenDevicesOfDifferentCultures(string senderCulture, string receiverCulture)
+    {
+        var dbinfo = sender.GetRequiredService<ClientDeviceUser>().dbinfo;
+        var farm = new Farm_Desktop(dbinfo) { FarmName = "Comma Farm", Acres = 12.5 };
+        farm.Save();
+        var field = new Field(dbinfo) { FieldName = "Decimal Quarter", AcresGPS = 158.25 };
+        field.Save();
+        var operation = new FieldOperation(dbinfo) { FieldID = field.FieldID, Acres = 40.5 };
+        operation.Save();
+        var fertilizer = new FieldWorkOrderFertilizer(dbinfo) { Rate = 85.5, TotalQuantityOfProduct = 6.75 };
+        fertilizer.Save();
+        var blend = new FieldWorkOrderBlend(dbinfo) { Rate = 120.5, TotalQuantityOfProduct = 9.25 };
+        blend.Save();
+        var seedRate = new FieldWorkOrderSeedRate(dbinfo) { Rate = 1.5, TotalRequired = 240.5 };
+        seedRate.Save();
+        var variety = new CropPlantingVariety(dbinfo) { Rate = 2.5 };
+        variety.Save();
+
+        Exchange(senderCulture, receiverCulture);
+
+        var received = receiver.GetRequiredService<ClientDeviceUser>().dbinfo;
+        Assert.Equal(12.5, new Farm_Desktop(received, farm.FarmID).Acres);
+        Assert.Equal(158.25, new Field(received, field.FieldID).AcresGPS);
+        Assert.Equal(40.5, new FieldOperation(received, operation.FieldOperationID).Acres);
+        var fertilizerIn = new FieldWorkOrderFertilizer(received, fertilizer.FieldWorkOrderFertilizerID);
+        Assert.Equal((85.5, 6.75), (fertilizerIn.Rate, fertilizerIn.TotalQuantityOfProduct));
+        var blendIn = new FieldWorkOrderBlend(received, blend.FieldWorkOrderBlendID);
+        Assert.Equal((120.5, 9.25), (blendIn.Rate, blendIn.TotalQuantityOfProduct));
+        var seedRateIn = new FieldWorkOrderSeedRate(received, seedRate.FieldWorkOrderSeedRateID);
+        Assert.Equal((1.5, 240.5), (seedRateIn.Rate, seedRateIn.TotalRequired));
+        Assert.Equal(2.5, new CropPlantingVariety(received, variety.CropPlantingVarietyID).Rate);
+    }
+
+    void Exchange(string senderCulture, string receiverCulture)
+    {
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo(senderCulture);
+            var changes = sender.GetRequiredService<ClientDeviceUser_Sync>().GetLocalChanges2(100, false).Changes;
+            CultureInfo.CurrentCulture = new CultureInfo(receiverCulture);
+            Assert.True(receiver.GetRequiredService<ClientDeviceUser_Sync>().ProcessChanges(new(), changes));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    /// <summary>
+    /// A signed-in device: its user and databases, and what the program supplies beside the core's
+    /// registered classes (as in CoreServiceProviderTests).
+    /// </summary>
+    ServiceProvider Device(string name)
+    {
+        var loginDB = new LoginDB(Path.Combine(folder, name), null);
+        var user = new ClientDeviceUser(loginDB.dbinfo, new ClientDeviceUserLoginSettings { JalmeDorLoginFactory = null })
+        {
+            ClientDeviceUserID = Guid.NewGuid(),
+            ClientDeviceID = Guid.NewGuid(),
+        };
+        var dataContext = user.CRDataContext();
+        var services = new ServiceCollection();
+        services.AddNLogLogger();
+        services.AddSingleton(dataContext);
+        services.AddSingleton(dataContext.UserDBInfo);
+        services.AddSingleton(user);
+        services.AddSingleton<IClientDeviceUser>(user);
+        services.AddSingleton(_ => user.GetSRServerConnection());
+        services.AddSingleton<ICRIO, CRIO>();
+        services.AddSingleton(sp => new CRHttpWrapper(sp.GetRequiredService<ILogger<CRHttpWrapper>>(), sp.GetRequiredService<ICRIO>()));
+        services.AddSingleton(FileSyncGlobalStatic.FileSyncGlobal);
+        services.AddSingleton(new CRFileSyncClientOptions { ClientType = CRFileSyncClientType.Windows64 });
+        services.AddSingleton(new FileSyncStatusStruct(false));
+        services.AddSingleton<JalmeDorLoginRequestCoordinator>();
+        services.AddSingleton<IMessageBoxWrapper, MessageBoxWrapper_AnswerYes>();
+        services.RegisterDIForCropRecordsCore();
+        // The received-object factories are internal; Scrutor 7's AddClasses(filter) leaves them out
+        // (before 6.x it took internal classes too), so they are added as the program's scan did.
+        services.Scan(scan => scan.FromAssemblyOf<CropRecordsCoreAssemblyMarker>()
+            .AddClasses(classes => classes.WithAttribute<SRDISingleton>(), publicOnly: false)
+            .UsingRegistrationStrategy(Scrutor.RegistrationStrategy.Skip).AsSelf().WithSingletonLifetime());
+        return services.BuildServiceProvider();
+    }
+}
