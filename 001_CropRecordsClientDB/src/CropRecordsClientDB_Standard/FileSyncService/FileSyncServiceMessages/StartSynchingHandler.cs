@@ -38,7 +38,8 @@ namespace CropRecordsClientDB_Standard.FileSyncService.FileSyncServiceMessages
             }
             catch (Exception)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
             }
             return JsonConvert.SerializeObject(result);
         }
