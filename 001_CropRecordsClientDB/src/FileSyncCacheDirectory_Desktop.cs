@@ -231,6 +231,7 @@ namespace CropRecordsClientDB
                     // The fields are cleared only after the delete has run; if the command throws,
                     // they keep their values.
                     Clear();
+                    _ExistsInDatabase = false;
                 }
                 cn.Close();
             }
