@@ -50,9 +50,9 @@ namespace CropRecordsPCL.Models
 
         private void client_UploadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            // Only cancellation is flagged as an error. A failed upload reports through e.Error,
-            // which is not checked, so it is marked Complete.
-            if (e.Cancelled)
+            // Cancellation and a failed upload, which reports through e.Error, are flagged as
+            // errors; only a clean finish is marked Complete.
+            if (e.Cancelled || e.Error != null)
             {
                 crFileUploadStatus.Errors = true;
             }
