@@ -99,4 +99,16 @@ public class LocalDatabaseTests : IDisposable
         farmContact.Save();
         Assert.True(farm.UserHasWriteAccess(contact));
     }
+
+    [Fact]
+    public void UserData_ChangedSwatMapsGeneration_IsSavedForAStoredUser()
+    {
+        var userData = new UserData(userDB.dbinfo) { UserID = Guid.NewGuid(), SwatMapsGeneration = "granted" };
+        userData.Save();
+
+        userData.SwatMapsGeneration = "";
+        userData.Save();
+
+        Assert.Equal("", new UserData(userDB.dbinfo, userData.UserID).SwatMapsGeneration);
+    }
 }
