@@ -799,12 +799,12 @@ namespace CropRecordsClientDB
 
             if (farm.FarmID != Guid.Empty)
             {
-                string strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields On cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 WHERE cropplantings.farmid=@farmid and cropplantings.deleted = 0 and cropplantings.cropyear=@cropyear and cropplantings.active=1";
+                string strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields On cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 and farmfieldsettings.deleted=0 WHERE cropplantings.farmid=@farmid and cropplantings.deleted = 0 and cropplantings.cropyear=@cropyear and cropplantings.active=1";
                 // Including other farms drops the cropplantings.farmid filter, but the
                 // farmfieldsettings join still limits results to fields active for this farm.
                 if (includeFieldsPlantedByOtherFarms == true)
                 {
-                    strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields On cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 WHERE cropplantings.deleted = 0 and cropplantings.cropyear=@cropyear and cropplantings.active=1";
+                    strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields On cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 and farmfieldsettings.deleted=0 WHERE cropplantings.deleted = 0 and cropplantings.cropyear=@cropyear and cropplantings.active=1";
                 }
                 lock (typeof(DatabaseLocker))
                 {
@@ -879,10 +879,10 @@ namespace CropRecordsClientDB
             {
                 // Unlike the crop-year overload, this one ignores crop year and also drops deleted
                 // fields.
-                string strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields ON cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 WHERE cropplantings.farmid=@farmid and cropplantings.deleted=0 and fields.deleted=0 and cropplantings.active=1";
+                string strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields ON cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 and farmfieldsettings.deleted=0 WHERE cropplantings.farmid=@farmid and cropplantings.deleted=0 and fields.deleted=0 and cropplantings.active=1";
                 if (includeFieldsPlantedByOtherFarms == true)
                 {
-                    strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields ON cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 WHERE cropplantings.deleted=0 and fields.deleted=0 and cropplantings.active=1";
+                    strSQL = "SELECT fields.fieldid, fields.fieldname FROM cropplantings INNER JOIN fields ON cropplantings.fieldid = fields.fieldid INNER JOIN farmfieldsettings on fields.fieldid=farmfieldsettings.fieldid and farmfieldsettings.farmid=@farmid and farmfieldsettings.active=1 and farmfieldsettings.deleted=0 WHERE cropplantings.deleted=0 and fields.deleted=0 and cropplantings.active=1";
                 }
                 lock (typeof(DatabaseLocker))
                 {
