@@ -87,7 +87,7 @@ namespace CropRecordsPCL.Models
             return farmLocalDateTime;
         }
         /// <summary>
-        /// Strips "utm", "zone" and any "s"/"S" before parsing, e.g. "UTM Zone 13S" gives 13.
+        /// Strips "utm", "zone" and any "s"/"S" or "n"/"N" before parsing, e.g. "UTM Zone 13S" gives 13.
         /// Unparseable text gives 0; a null farm or zone throws.
         /// </summary>
         public static int UtmZoneInt(this IFarm farm)
@@ -95,7 +95,7 @@ namespace CropRecordsPCL.Models
             var utmZoneInt = 0;
             int.TryParse(
                 farm.UTMZone.Replace("utm", "", StringComparison.OrdinalIgnoreCase)
-                    .Replace("zone", "", StringComparison.OrdinalIgnoreCase).Replace("S", "", StringComparison.OrdinalIgnoreCase).Trim(),
+                    .Replace("zone", "", StringComparison.OrdinalIgnoreCase).Replace("S", "", StringComparison.OrdinalIgnoreCase).Replace("N", "", StringComparison.OrdinalIgnoreCase).Trim(),
                 out utmZoneInt);
             return utmZoneInt;
         }
