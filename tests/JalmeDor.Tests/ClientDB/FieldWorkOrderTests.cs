@@ -119,4 +119,14 @@ public class FieldWorkOrderTests : IDisposable
         Assert.Equal(new[] { CREventTypeVerb.Create, CREventTypeVerb.Update, CREventTypeVerb.Destroy }, notices.Select(n => n.EventTypeVerb));
         Assert.All(notices, n => Assert.Equal((observation.WeedObservationID, workOrder.FieldWorkOrderID, workOrder.FieldID), (n.WeedObservationID, n.FieldOperationID, n.FieldID)));
     }
+
+    [Fact]
+    public void RecommendedHerbicide_ListsThePlantingsSprayWorkOrders()
+    {
+        var spray = new FieldWorkOrder(dbinfo) { CropPlantingID = workOrder.CropPlantingID, FieldID = workOrder.FieldID, FarmContactID = farmer.FarmContactID, IsSprayWorkOrder = true };
+        spray.Save();
+
+        var planting = new CropPlanting(dbinfo, workOrder.CropPlantingID);
+        Assert.Equal(spray.FieldWorkOrderID, Assert.Single(planting.RecommendedHerbicide(false)).FieldWorkOrderID);
+    }
 }
