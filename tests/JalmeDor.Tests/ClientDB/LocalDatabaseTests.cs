@@ -111,4 +111,59 @@ public class LocalDatabaseTests : IDisposable
 
         Assert.Equal("", new UserData(userDB.dbinfo, userData.UserID).SwatMapsGeneration);
     }
+
+    [Fact]
+    public void ListEntriesMarkedObsolete_StayObsoleteOnceSavedAgain()
+    {
+        var dbinfo = userDB.dbinfo;
+        var stage = new CropStage(dbinfo) { Stage = "Flag leaf" };
+        stage.Save();
+        var type = new EquipmentType(dbinfo) { EquipmentTypeName = "Sprayer" };
+        type.Save();
+        var maker = new EquipmentManufacturer(dbinfo) { Manufacturer = "Bourgault", Category = "Seeding" };
+        maker.Save();
+
+        stage.Obsolete = type.Obsolete = maker.Obsolete = true;
+        stage.Save();
+        type.Save();
+        maker.Save();
+
+        Assert.True(new CropStage(dbinfo, stage.CropStageID).Obsolete);
+        Assert.True(new EquipmentType(dbinfo, type.EquipmentTypeID).Obsolete);
+        Assert.True(new EquipmentManufacturer(dbinfo, maker.EquipmentManufacturerID).Obsolete);
+    }
+
+    [Fact]
+    public void FarmLists_LeaveOutAnotherFarmsReports_AndAFieldRemovedFromTheFarm()
+    {
+        var dbinfo = userDB.dbinfo;
+        var farm = new Farm_Desktop(dbinfo) { FarmName = "Home Farm" };
+        farm.Save();
+        var otherFarm = new Farm_Desktop(dbinfo) { FarmName = "Other Farm" };
+        otherFarm.Save();
+        new SwatMapReport(dbinfo) { FarmID = otherFarm.FarmID, Description = "Other farm's report" }.Save();
+        Guid keptFieldID = Guid.Empty;
+        foreach (var name in new[] { "Kept", "Removed" })
+        {
+            var field = new Field(dbinfo) { FieldName = name };
+            field.Save();
+            var setting = new FarmFieldSetting_Desktop(dbinfo) { FarmID = farm.FarmID, FieldID = field.FieldID };
+            setting.Save();
+            new CropPlanting(dbinfo) { FarmID = farm.FarmID, FieldID = field.FieldID, CropYear = 2024 }.Save();
+            if (name == "Removed") setting.Delete(); else keptFieldID = field.FieldID;
+        }
+
+        Assert.Empty(farm.GetAllSwatMapReports());
+        Assert.Equal(keptFieldID, Assert.Single(farm.GetCropPlantingSummariesForCropYear(2024)).FieldID);
+        Assert.Equal(keptFieldID, Assert.Single(farm.FieldsPlanted(2024, false)).FieldID);
+    }
+
+    [Fact]
+    public void BlendStartedUnderANewId_KeepsAFractionalPercentage()
+    {
+        var blend = new Blend(userDB.dbinfo, Guid.NewGuid()) { Description = "Custom blend", FertilizerPct1 = 12.5 };
+        blend.Save();
+
+        Assert.Equal(12.5, new Blend(userDB.dbinfo, blend.BlendID).FertilizerPct1);
+    }
 }
