@@ -202,8 +202,7 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
             // Resetting takes a fresh tick count, so a cleared object sorts as if newly created.
             _SortOrder = DateTime.UtcNow.Ticks;
             Deleted = false;
-            // A cleared object still reports ExistsInDatabase as true.
-            ExistsInDatabase = true;
+            ExistsInDatabase = false;
         }
 
 
