@@ -284,14 +284,14 @@ namespace CropRecordsClientDB
                         }
                     case ProductPriceDateTypeEnum.FallFertilizer:
                         {
-                            // Fall starts August 1. The same skip rule applies: a date already on
-                            // August 1 keeps its current mode.
+                            // Fall starts August 1. The same skip rule applies to the date; the
+                            // mode is always set.
                             if (!((_DateFrom.Month == 8) && (_DateFrom.Day == 1)) || (_DateFrom.Year < 1901))
                             {
                                 int year = _DateFrom.Year < 1901 ? DateTime.Now.Year : _DateFrom.Year;
                                 _DateFrom = new DateTime(year, 8, 1, 0, 0, 0, DateTimeKind.Utc);
-                                _DateFromMode = "FallFertilizer";
                             }
+                            _DateFromMode = "FallFertilizer";
                             break;
                         }
                     case ProductPriceDateTypeEnum.NoStartDate:
@@ -364,8 +364,8 @@ namespace CropRecordsClientDB
                                 // the current year.
                                 int year = (_DateTo.Year < 1901 || _DateTo.Year >= 2100) ? DateTime.Now.Year : _DateTo.Year;
                                 _DateTo = new DateTime(year, 7, 31, 23, 59, 59, DateTimeKind.Utc);
-                                _DateToMode = "SpringFertilizer";
                             }
+                            _DateToMode = "SpringFertilizer";
                             break;
                         }
                     case ProductPriceDateTypeEnum.FallFertilizer:
@@ -376,8 +376,8 @@ namespace CropRecordsClientDB
                             {
                                 int year = (_DateTo.Year < 1901 || _DateTo.Year >= 2100) ? DateTime.Now.Year : _DateTo.Year;
                                 _DateTo = new DateTime(year, 12, 31, 23, 59, 59, DateTimeKind.Utc);
-                                _DateToMode = "FallFertilizer";
                             }
+                            _DateToMode = "FallFertilizer";
                             break;
                         }
                     case ProductPriceDateTypeEnum.NoEndDate:
