@@ -97,7 +97,7 @@ namespace CropRecordsWPF
 
 		public static bool IsIntOrDouble(string text)
 		{
-			return Regex.Match(text, @"-?\d+(.\d+)?").Success;
+			return Regex.Match(text, @"^-?\d+(\.\d+)?$").Success;
 
 		}
 

@@ -90,9 +90,7 @@ public static class InputValidationHelper
     }
     public static bool IsIntOrDouble(string text)
     {
-        // Not anchored and the dot is unescaped, so this matches any text that contains a digit
-        // anywhere.
-        return Regex.Match(text, @"-?\d+(.\d+)?").Success;
+        return Regex.Match(text, @"^-?\d+(\.\d+)?$").Success;
     }
     public static bool IsListOfNumbers(this string text)
     {
