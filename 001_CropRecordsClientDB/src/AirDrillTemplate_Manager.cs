@@ -2,6 +2,7 @@ using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -81,7 +82,7 @@ namespace CropRecordsClientDB
         /// <summary>
         /// Splits the text on commas, keeps only the parts that parse as numbers, drops exact
         /// duplicates, sorts ascending and joins the values back with commas. For example, "10,
-        /// 5,abc,10,7.25" gives "5,7.25,10". Parsing uses the current culture.
+        /// 5,abc,10,7.25" gives "5,7.25,10". Parsing uses the invariant culture.
         /// </summary>
         public static string GetNewDrillWidthString(string drillWidthsString)
         {
@@ -96,7 +97,7 @@ namespace CropRecordsClientDB
                         d = 0;
                         // Parts that fail to parse are skipped rather than rejected, so "abc" or
                         // an empty piece between two commas simply disappears.
-                        if (double.TryParse(widthString, out d))
+                        if (double.TryParse(widthString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
                         {
                             // Duplicates are checked on the parsed double before rounding. So
                             // 1.0001 and 1.0002 both survive this step and both print as "1".
@@ -122,7 +123,7 @@ namespace CropRecordsClientDB
             {
                 // Rounds to at most three decimals and drops trailing zeros, so 7.12345 becomes
                 // "7.123" and 10.0 becomes "10".
-                drillWidthStrings.Add(dw.ToString("0.###"));
+                drillWidthStrings.Add(dw.ToString("0.###", CultureInfo.InvariantCulture));
             }
 
             var retVal = "";
@@ -159,7 +160,7 @@ namespace CropRecordsClientDB
                     foreach (string widthString in rowSpacingsString.Split(','))
                     {
                         d = 0;
-                        if (double.TryParse(widthString, out d))
+                        if (double.TryParse(widthString, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out d))
                         {
                             if (!rowSpacingsList.Contains(d))
                             {
@@ -181,7 +182,7 @@ namespace CropRecordsClientDB
             List<string> rowSpacingsStringsList = new List<string>();
             foreach (var dw in rowSpacingsList)
             {
-                rowSpacingsStringsList.Add(dw.ToString("0.###"));
+                rowSpacingsStringsList.Add(dw.ToString("0.###", CultureInfo.InvariantCulture));
             }
 
             var retVal = "";
