@@ -1,6 +1,7 @@
 using CropRecordsClientDB_Standard.Database.SQLiteWrapper;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Data.SQLite;
 
 namespace CropRecordsClientDB
@@ -87,9 +88,7 @@ namespace CropRecordsClientDB
                     foreach (string s in split)
                     {
                         double t = 0;
-                        // Parsing follows the current culture, so in locales that use a comma as
-                        // the decimal mark, values split on commas will not round-trip.
-                        if (double.TryParse(s, out t) == true)
+                        if (double.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out t) == true)
                         {
                             if (!doubles.Contains(t)) 
                             {
@@ -111,7 +110,7 @@ namespace CropRecordsClientDB
             List<string> strings = new List<string>();
             foreach (double d in doubles)
             {
-                strings.Add(d.ToString("0.###"));
+                strings.Add(d.ToString("0.###", CultureInfo.InvariantCulture));
             }
             string returnValue = "";
             if (strings.Count > 0)
