@@ -3,6 +3,7 @@ using CropRecordsPCL.ServerConnection;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Data.SQLite;
 using System.Linq;
 using System.Threading.Tasks;
@@ -240,9 +241,7 @@ namespace CropRecordsClientDB
                     foreach (string s1 in b)
                     {
                         double num = 0.0;
-                        // Parsing uses the current culture, so decimal separators follow the
-                        // device locale.
-                        if (double.TryParse(s1, out num))
+                        if (double.TryParse(s1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num))
                         {
                             if (!plantStandDoubleList.Contains(num))
                                 plantStandDoubleList.Add(num);
@@ -263,7 +262,7 @@ namespace CropRecordsClientDB
             {
                 // Rounding to three places can make two distinct values print the same, such as
                 // 1.0001 and 1.0002, both giving "1".
-                plantStandStringList.Add(num.ToString("0.###"));
+                plantStandStringList.Add(num.ToString("0.###", CultureInfo.InvariantCulture));
             }
             string plantStandStrings = "";
             if (plantStandStringList.Count > 0)
@@ -309,7 +308,7 @@ namespace CropRecordsClientDB
                     foreach (string s1 in splitPlantStandStrings)
                     {
                         double num = 0.0;
-                        if (double.TryParse(s1, out num))
+                        if (double.TryParse(s1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num))
                         {
                             if (!plantStandDoubleList.Contains(num))
                                 plantStandDoubleList.Add(num);
