@@ -11,7 +11,7 @@ public class FieldSoilPropertiesRepository(CRDataContext dataContext) : CropReco
     readonly CRDataContext db = dataContext;
     
 	/// <summary>
-	/// Never returns null: a missing row yields an object with an empty FieldID and
+	/// Never returns null: a missing row yields an object with the requested FieldID and
 	/// ExistsInDatabase false.
 	/// </summary>
 	public CropRecordsPCL.Models.IFieldSoilProperties? GetByID(Guid id)

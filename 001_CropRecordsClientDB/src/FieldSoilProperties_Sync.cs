@@ -11,8 +11,7 @@ public class FieldSoilProperties_Sync : IObj_Sync
 	}
 
 	/// <summary>
-	/// The row is loaded by the revision's row ID, and FieldID is set again because a failed load
-	/// clears it.
+	/// The row is loaded by the revision's row ID; FieldID keeps that ID even when no row is found.
 	/// </summary>
 	protected override object? GetSyncObject(Revision revision)
 	{
