@@ -1,4 +1,5 @@
 using CropRecordsPCL.GIS.SurferGrid;
+using JalmeDor.Core.GIS.EigenMaps.IO;
 
 namespace JalmeDor.Tests.Core;
 
@@ -46,6 +47,27 @@ public class SurferGridTests
             {
                 File.Delete(f);
             }
+        }
+    }
+
+    [Fact]
+    public void EigenMapsGridIsSampledFromTheRowAtThePointsNorthing()
+    {
+        // Row 0 is the south edge, as SurferGrdWriter and SurferGrdReader store it.
+        var raster = new double[,] { { 1, 2 }, { 3, 4 }, { 5, 6 } };
+        string file = Path.Combine(Path.GetTempPath(), "eigenmaps-" + Guid.NewGuid() + ".grd");
+        try
+        {
+            SurferGrdWriter.WriteAsciiDsaa(raster, file, 0, 10, 100, 120);
+            var loaded = SurferGrdReader.ReadAuto(file);
+
+            Assert.Equal(1, SurferGrdReader.SampleValueAt(loaded, 0, 100));
+            Assert.Equal(4, SurferGrdReader.SampleValueAt(loaded, 10, 110));
+            Assert.Equal(5, SurferGrdReader.SampleValueAt(loaded, 0, 120));
+        }
+        finally
+        {
+            File.Delete(file);
         }
     }
 }
