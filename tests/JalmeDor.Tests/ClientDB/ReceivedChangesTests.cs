@@ -37,8 +37,7 @@ public class ReceivedChangesTests : IDisposable
         var user = new ClientDeviceUser(new DBInfo { DBUserDirectory = folder }, null) { ClientDeviceUserID = Guid.NewGuid() };
         var services = new ServiceCollection();
         services.AddLogging();
-        // The core's SRDI scan takes public classes only; the received-object factories are internal.
-        services.Scan(scan => scan.FromAssemblyOf<SyncObjectFactory>().AddClasses(c => c.WithAttribute<SRDISingleton>(), false).AsSelf().WithSingletonLifetime());
+        services.RegisterDIForCropRecordsCore();
         using var provider = services.BuildServiceProvider();
         var sync = new ClientDeviceUser_Sync(NullLogger<ClientDeviceUser_Sync>.Instance, user, null, provider, provider.GetRequiredService<SyncObjectFactory>());
         Guid calcID = Guid.NewGuid(), batchID = Guid.NewGuid();

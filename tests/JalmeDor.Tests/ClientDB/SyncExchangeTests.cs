@@ -120,11 +120,6 @@ public class SyncExchangeTests : IDisposable
         services.AddSingleton<JalmeDorLoginRequestCoordinator>();
         services.AddSingleton<IMessageBoxWrapper, MessageBoxWrapper_AnswerYes>();
         services.RegisterDIForCropRecordsCore();
-        // The received-object factories are internal; Scrutor 7's AddClasses(filter) leaves them out
-        // (before 6.x it took internal classes too), so they are added as the program's scan did.
-        services.Scan(scan => scan.FromAssemblyOf<CropRecordsCoreAssemblyMarker>()
-            .AddClasses(classes => classes.WithAttribute<SRDISingleton>(), publicOnly: false)
-            .UsingRegistrationStrategy(Scrutor.RegistrationStrategy.Skip).AsSelf().WithSingletonLifetime());
         return services.BuildServiceProvider();
     }
 }
