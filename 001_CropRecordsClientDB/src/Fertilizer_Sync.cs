@@ -1,5 +1,6 @@
 using CropRecordsPCL.Sync;
 using System;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -42,8 +43,9 @@ namespace CropRecordsClientDB
                     obj_Fertilizer_V5.Description = fertilizer.Description;
                     obj_Fertilizer_V5.FertilizerName = fertilizer.FertilizerName;
                     // Numeric fields go out as strings, and receiving factories parse them with
-                    // TryParse.
-                    obj_Fertilizer_V5.GallonsUSPerTonne = fertilizer.GallonsUSPerTonne.ToString();
+                    // TryParse; the gallons are written with the invariant culture, as the V5
+                    // factory reads them.
+                    obj_Fertilizer_V5.GallonsUSPerTonne = fertilizer.GallonsUSPerTonne.ToString(CultureInfo.InvariantCulture);
                     obj_Fertilizer_V5.N = fertilizer.N.ToString();
                     obj_Fertilizer_V5.P = fertilizer.P.ToString();
                     obj_Fertilizer_V5.K = fertilizer.K.ToString();

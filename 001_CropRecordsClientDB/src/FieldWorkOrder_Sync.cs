@@ -1,5 +1,6 @@
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.Models;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -58,9 +59,9 @@ namespace CropRecordsClientDB
 					fieldworkorderSyncObj.Window = fieldworkorder.Window;
 					fieldworkorderSyncObj.WindowStart = fieldworkorder.WindowStart;
 					fieldworkorderSyncObj.WindowEnd = fieldworkorder.WindowEnd;
-					// Acres goes out as text, and the receiving factories parse it back with
-					// double.TryParse.
-					fieldworkorderSyncObj.Acres = fieldworkorder.Acres.ToString();
+					// Acres goes out as text in the invariant culture, and the receiving factories
+					// parse it back with double.TryParse in the same culture.
+					fieldworkorderSyncObj.Acres = fieldworkorder.Acres.ToString(CultureInfo.InvariantCulture);
 					fieldworkorderSyncObj.IsFertilizerWorkOrder = fieldworkorder.IsFertilizerWorkOrder;
 					fieldworkorderSyncObj.IsSeedWorkOrder = fieldworkorder.IsSeedWorkOrder;
 					fieldworkorderSyncObj.IsFieldWorkWorkOrder = fieldworkorder.IsFieldWorkWorkOrder;
