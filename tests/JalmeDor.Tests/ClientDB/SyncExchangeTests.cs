@@ -60,6 +60,10 @@ public class SyncExchangeTests : IDisposable
         seedRate.Save();
         var variety = new CropPlantingVariety(dbinfo) { Rate = 2.5 };
         variety.Save();
+        var workOrder = new FieldWorkOrder(dbinfo) { FieldID = field.FieldID, Acres = 80.5 };
+        workOrder.Save();
+        var product = new Fertilizer(dbinfo) { FertilizerName = "UAN 28", GallonsUSPerTonne = 205.5 };
+        product.Save();
 
         Exchange(senderCulture, receiverCulture);
 
@@ -74,6 +78,8 @@ public class SyncExchangeTests : IDisposable
         var seedRateIn = new FieldWorkOrderSeedRate(received, seedRate.FieldWorkOrderSeedRateID);
         Assert.Equal((1.5, 240.5), (seedRateIn.Rate, seedRateIn.TotalRequired));
         Assert.Equal(2.5, new CropPlantingVariety(received, variety.CropPlantingVarietyID).Rate);
+        Assert.Equal(80.5, new FieldWorkOrder(received, workOrder.FieldWorkOrderID).Acres);
+        Assert.Equal(205.5, new Fertilizer(received, product.FertilizerID).GallonsUSPerTonne);
     }
 
     void Exchange(string senderCulture, string receiverCulture)
