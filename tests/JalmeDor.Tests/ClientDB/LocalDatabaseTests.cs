@@ -113,27 +113,6 @@ public class LocalDatabaseTests : IDisposable
     }
 
     [Fact]
-    public void ListEntriesMarkedObsolete_StayObsoleteOnceSavedAgain()
-    {
-        var dbinfo = userDB.dbinfo;
-        var stage = new CropStage(dbinfo) { Stage = "Flag leaf" };
-        stage.Save();
-        var type = new EquipmentType(dbinfo) { EquipmentTypeName = "Sprayer" };
-        type.Save();
-        var maker = new EquipmentManufacturer(dbinfo) { Manufacturer = "Bourgault", Category = "Seeding" };
-        maker.Save();
-
-        stage.Obsolete = type.Obsolete = maker.Obsolete = true;
-        stage.Save();
-        type.Save();
-        maker.Save();
-
-        Assert.True(new CropStage(dbinfo, stage.CropStageID).Obsolete);
-        Assert.True(new EquipmentType(dbinfo, type.EquipmentTypeID).Obsolete);
-        Assert.True(new EquipmentManufacturer(dbinfo, maker.EquipmentManufacturerID).Obsolete);
-    }
-
-    [Fact]
     public void FarmLists_LeaveOutAnotherFarmsReports_AndAFieldRemovedFromTheFarm()
     {
         var dbinfo = userDB.dbinfo;

@@ -37,13 +37,23 @@ public class ReferenceListTests : IDisposable
         var workType = new FieldWorkType(dbinfo) { Description = "Tillage" };
         var rating = new OverallRating(dbinfo) { Rating = "Good" };
         var weedType = new WeedType(dbinfo) { WeedTypeName = "Grass" };
-        workType.Save(); rating.Save(); weedType.Save();
-        workType.Obsolete = rating.Obsolete = weedType.Obsolete = true;
-        workType.Save(); rating.Save(); weedType.Save();
+        var stage = new CropStage(dbinfo) { Stage = "Flag leaf" };
+        var equipmentType = new EquipmentType(dbinfo) { EquipmentTypeName = "Sprayer" };
+        var maker = new EquipmentManufacturer(dbinfo) { Manufacturer = "Bourgault", Category = "Seeding" };
+        var soilArea = new SoilTestFieldArea(dbinfo) { FieldArea = "North" };
+        var tissueArea = new TissueTestFieldArea(dbinfo) { FieldArea = "North" };
+        workType.Save(); rating.Save(); weedType.Save(); stage.Save(); equipmentType.Save(); maker.Save(); soilArea.Save(); tissueArea.Save();
+        workType.Obsolete = rating.Obsolete = weedType.Obsolete = stage.Obsolete = equipmentType.Obsolete = maker.Obsolete = soilArea.Obsolete = tissueArea.Obsolete = true;
+        workType.Save(); rating.Save(); weedType.Save(); stage.Save(); equipmentType.Save(); maker.Save(); soilArea.Save(); tissueArea.Save();
 
         Assert.True(new FieldWorkType(dbinfo, workType.FieldWorkTypeID).Obsolete);
         Assert.True(new OverallRating(dbinfo, rating.OverallRatingID).Obsolete);
         Assert.True(new WeedType(dbinfo, weedType.WeedTypeID).Obsolete);
+        Assert.True(new CropStage(dbinfo, stage.CropStageID).Obsolete);
+        Assert.True(new EquipmentType(dbinfo, equipmentType.EquipmentTypeID).Obsolete);
+        Assert.True(new EquipmentManufacturer(dbinfo, maker.EquipmentManufacturerID).Obsolete);
+        Assert.True(new SoilTestFieldArea(dbinfo, soilArea.SoilTestFieldAreaID).Obsolete);
+        Assert.True(new TissueTestFieldArea(dbinfo, tissueArea.TissueTestFieldAreaID).Obsolete);
     }
 
     [Fact]

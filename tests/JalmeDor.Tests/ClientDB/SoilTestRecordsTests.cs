@@ -50,23 +50,6 @@ public class SoilTestRecordsTests : IDisposable
     }
 
     [Fact]
-    public void StoredFieldArea_MarkedObsolete_StaysObsoleteAfterSave()
-    {
-        var dbinfo = userDB.dbinfo;
-        var soilArea = new SoilTestFieldArea(dbinfo) { FieldArea = "North" };
-        soilArea.Save();
-        soilArea = new SoilTestFieldArea(dbinfo, soilArea.SoilTestFieldAreaID) { Obsolete = true };
-        soilArea.Save();
-        Assert.True(new SoilTestFieldArea(dbinfo, soilArea.SoilTestFieldAreaID).Obsolete);
-
-        var tissueArea = new TissueTestFieldArea(dbinfo) { FieldArea = "North" };
-        tissueArea.Save();
-        tissueArea = new TissueTestFieldArea(dbinfo, tissueArea.TissueTestFieldAreaID) { Obsolete = true };
-        tissueArea.Save();
-        Assert.True(new TissueTestFieldArea(dbinfo, tissueArea.TissueTestFieldAreaID).Obsolete);
-    }
-
-    [Fact]
     public void SoilPropertiesOfAFieldWithoutARow_AreSavedUnderThatField()
     {
         var field = new Field(userDB.dbinfo) { FieldName = "Home Quarter" };
