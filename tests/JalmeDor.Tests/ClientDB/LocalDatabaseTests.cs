@@ -1,13 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using CropRecordsClientDB;
+using Microsoft.Extensions.Logging.Abstractions;
+using SoldaNex;
 
 namespace JalmeDor.Tests.ClientDB;
 
 /// <summary>
 /// The local database through the program's own code: UserDB creates a new file, rows are saved
-/// and read back, and the managers' write-access rule refuses who it should.
+/// and read back, and the managers' write-access rule refuses who it should; the edited drop-down
+/// lists, price dates, fertility plan entries and soil test records as their editors use them.
 /// </summary>
 public class LocalDatabaseTests : IDisposable
 {
@@ -144,5 +148,132 @@ public class LocalDatabaseTests : IDisposable
         blend.Save();
 
         Assert.Equal(12.5, new Blend(userDB.dbinfo, blend.BlendID).FertilizerPct1);
+    }
+
+    [Fact]
+    public void ObsoleteSetOnASavedEntry_IsStored()
+    {
+        var dbinfo = userDB.dbinfo;
+        var workType = new FieldWorkType(dbinfo) { Description = "Tillage" };
+        var rating = new OverallRating(dbinfo) { Rating = "Good" };
+        var weedType = new WeedType(dbinfo) { WeedTypeName = "Grass" };
+        var stage = new CropStage(dbinfo) { Stage = "Flag leaf" };
+        var equipmentType = new EquipmentType(dbinfo) { EquipmentTypeName = "Sprayer" };
+        var maker = new EquipmentManufacturer(dbinfo) { Manufacturer = "Bourgault", Category = "Seeding" };
+        var soilArea = new SoilTestFieldArea(dbinfo) { FieldArea = "North" };
+        var tissueArea = new TissueTestFieldArea(dbinfo) { FieldArea = "North" };
+        workType.Save(); rating.Save(); weedType.Save(); stage.Save(); equipmentType.Save(); maker.Save(); soilArea.Save(); tissueArea.Save();
+        workType.Obsolete = rating.Obsolete = weedType.Obsolete = stage.Obsolete = equipmentType.Obsolete = maker.Obsolete = soilArea.Obsolete = tissueArea.Obsolete = true;
+        workType.Save(); rating.Save(); weedType.Save(); stage.Save(); equipmentType.Save(); maker.Save(); soilArea.Save(); tissueArea.Save();
+
+        Assert.True(new FieldWorkType(dbinfo, workType.FieldWorkTypeID).Obsolete);
+        Assert.True(new OverallRating(dbinfo, rating.OverallRatingID).Obsolete);
+        Assert.True(new WeedType(dbinfo, weedType.WeedTypeID).Obsolete);
+        Assert.True(new CropStage(dbinfo, stage.CropStageID).Obsolete);
+        Assert.True(new EquipmentType(dbinfo, equipmentType.EquipmentTypeID).Obsolete);
+        Assert.True(new EquipmentManufacturer(dbinfo, maker.EquipmentManufacturerID).Obsolete);
+        Assert.True(new SoilTestFieldArea(dbinfo, soilArea.SoilTestFieldAreaID).Obsolete);
+        Assert.True(new TissueTestFieldArea(dbinfo, tissueArea.TissueTestFieldAreaID).Obsolete);
+    }
+
+    [Fact]
+    public void DeletedEntries_AreAnnouncedWithTheirIDs()
+    {
+        var dbinfo = userDB.dbinfo;
+        var events = dbinfo.CREventSource;
+        var destroyed = new List<Guid>();
+        void Note(CR_EventArgs args, Guid id) { if (args.EventTypeVerb == CREventTypeVerb.Destroy) destroyed.Add(id); }
+        events.WeedType_Event += (s, a) => Note(a, a.WeedTypeID);
+        events.Weed_Event += (s, a) => Note(a, a.WeedID);
+        events.WeedSeverity_Event += (s, a) => Note(a, a.WeedSeverityID);
+        events.WeedStage_Event += (s, a) => Note(a, a.WeedStageID);
+        events.HerbicideGroup_Event += (s, a) => Note(a, a.HerbicideGroupID);
+        events.HerbicideRateUnit_Event += (s, a) => Note(a, a.HerbicideRateUnitID);
+        events.InsecticideGroup_Event += (s, a) => Note(a, a.InsecticideGroupID);
+        events.PartCategory_Event += (s, a) => Note(a, a.PartCategoryID);
+        events.HarvestOperationType_Event += (s, a) => Note(a, a.HarvestOperationTypeID);
+
+        var weedType = new WeedType(dbinfo); weedType.Save();
+        var weed = new Weed(dbinfo); weed.Save();
+        var severity = new WeedSeverity(dbinfo); severity.Save();
+        var stage = new WeedStage(dbinfo); stage.Save();
+        var herbicideGroup = new HerbicideGroup(dbinfo); herbicideGroup.Save();
+        var rateUnit = new HerbicideRateUnit(dbinfo); rateUnit.Save();
+        var insecticideGroup = new InsecticideGroup(dbinfo); insecticideGroup.Save();
+        var category = new PartCategory(dbinfo); category.Save();
+        var harvestType = new HarvestOperationType(dbinfo); harvestType.Save();
+        var ids = new List<Guid> { weedType.WeedTypeID, weed.WeedID, severity.WeedSeverityID, stage.WeedStageID,
+            herbicideGroup.HerbicideGroupID, rateUnit.HerbicideRateUnitID, insecticideGroup.InsecticideGroupID,
+            category.PartCategoryID, harvestType.HarvestOperationTypeID };
+
+        Assert.True(weedType.Delete());
+        weed.Delete(); severity.Delete(); stage.Delete(); herbicideGroup.Delete(); rateUnit.Delete();
+        insecticideGroup.Delete(); category.Delete(); harvestType.Delete();
+
+        Assert.DoesNotContain(Guid.Empty, ids);
+        Assert.Equal(ids, destroyed);
+    }
+
+    [Theory]
+    [InlineData(false, 1, 1, ProductPriceDateTypeEnum.SpringFertilizer)]
+    [InlineData(false, 8, 1, ProductPriceDateTypeEnum.FallFertilizer)]
+    [InlineData(true, 7, 31, ProductPriceDateTypeEnum.SpringFertilizer)]
+    [InlineData(true, 12, 31, ProductPriceDateTypeEnum.FallFertilizer)]
+    public void SeasonChosenForADateAlreadyOnItsBoundary_IsKept(bool end, int month, int day, ProductPriceDateTypeEnum season)
+    {
+        var price = new ProductPrice(userDB.dbinfo);
+        var date = new DateTime(2024, month, day, 0, 0, 0, DateTimeKind.Utc);
+        if (end)
+        {
+            price.DateTo = date;
+            price.DateToSelectionMode = season;
+            Assert.Equal(season, price.DateToSelectionMode);
+        }
+        else
+        {
+            price.DateFrom = date;
+            price.DateFromSelectionMode = season;
+            Assert.Equal(season, price.DateFromSelectionMode);
+        }
+    }
+
+    [Fact]
+    public void FertilityPlanEntries_LoadedByAnUnknownID_DoNotExist()
+    {
+        Assert.False(new FertilityPlanBlend(userDB.dbinfo, Guid.NewGuid()).ExistsInDatabase);
+        Assert.False(new FertilityPlanFieldWorkOrder(userDB.dbinfo, Guid.NewGuid()).ExistsInDatabase);
+    }
+
+    [Fact]
+    public void SoilSamplingRow_SavedAgainByANewObjectWithItsID_IsUpdated()
+    {
+        var dbinfo = userDB.dbinfo;
+        var sample = new SoilSample(dbinfo) { Notes = "first" };
+        sample.Save();
+        new SoilSample(dbinfo) { SoilSampleID = sample.SoilSampleID, Notes = "second" }.Save();
+        Assert.Equal("second", new SoilSample(dbinfo, sample.SoilSampleID).Notes);
+
+        var point = new FieldSoilSamplingHistory(dbinfo) { Label = "first" };
+        point.Save();
+        new FieldSoilSamplingHistory(dbinfo) { FieldSoilSamplingHistoryID = point.FieldSoilSamplingHistoryID, Label = "second" }.Save();
+        Assert.Equal("second", new FieldSoilSamplingHistory(dbinfo, point.FieldSoilSamplingHistoryID).Label);
+
+        var defaults = new FarmSoilSamplingDefault(dbinfo) { JsonVersion = "1" };
+        defaults.Save();
+        new FarmSoilSamplingDefault(dbinfo) { FarmSoilSamplingDefaultID = defaults.FarmSoilSamplingDefaultID, JsonVersion = "2" }.Save();
+        Assert.Equal("2", new FarmSoilSamplingDefault(dbinfo, defaults.FarmSoilSamplingDefaultID).JsonVersion);
+    }
+
+    [Fact]
+    public void SoilPropertiesOfAFieldWithoutARow_AreSavedUnderThatField()
+    {
+        var field = new Field(userDB.dbinfo) { FieldName = "Home Quarter" };
+        field.Save();
+        var repository = new FieldSoilPropertiesRepository(new CRDataContext(NullLogger<CRDataContext>.Instance, null, null, userDB.dbinfo));
+
+        var properties = (FieldSoilProperties)repository.GetByID(field.FieldID);
+        properties.Save();
+
+        Assert.True(new FieldSoilProperties(userDB.dbinfo, field.FieldID).ExistsInDatabase);
     }
 }

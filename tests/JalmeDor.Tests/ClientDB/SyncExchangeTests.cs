@@ -3,16 +3,8 @@ using System.Data.SQLite;
 using System.Globalization;
 using System.IO;
 using CropRecordsClientDB;
-using CropRecordsClientDB.Files;
-using CropRecordsClientDB_Standard;
-using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsPCL;
-using CropRecordsPCL.FileSync;
-using CropRecordsPCL.Helper.MessageBox;
-using CropRecordsPCL.Models;
-using CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.StandAlone;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.Logging;
 
 namespace JalmeDor.Tests.ClientDB;
 
@@ -99,32 +91,14 @@ public class SyncExchangeTests : IDisposable
     }
 
     /// <summary>
-    /// A signed-in device: its user and databases, and what the program supplies beside the core's
-    /// registered classes (as in CoreServiceProviderTests).
+    /// A signed-in device: its user and databases and what the program supplies beside the core's
+    /// registered classes, as CoreServiceProviderTests builds them.
     /// </summary>
     ServiceProvider Device(string name)
     {
-        var loginDB = new LoginDB(Path.Combine(folder, name), null);
-        var user = new ClientDeviceUser(loginDB.dbinfo, new ClientDeviceUserLoginSettings { JalmeDorLoginFactory = null })
-        {
-            ClientDeviceUserID = Guid.NewGuid(),
-            ClientDeviceID = Guid.NewGuid(),
-        };
-        var dataContext = user.CRDataContext();
         var services = new ServiceCollection();
         services.AddNLogLogger();
-        services.AddSingleton(dataContext);
-        services.AddSingleton(dataContext.UserDBInfo);
-        services.AddSingleton(user);
-        services.AddSingleton<IClientDeviceUser>(user);
-        services.AddSingleton(_ => user.GetSRServerConnection());
-        services.AddSingleton<ICRIO, CRIO>();
-        services.AddSingleton(sp => new CRHttpWrapper(sp.GetRequiredService<ILogger<CRHttpWrapper>>(), sp.GetRequiredService<ICRIO>()));
-        services.AddSingleton(FileSyncGlobalStatic.FileSyncGlobal);
-        services.AddSingleton(new CRFileSyncClientOptions { ClientType = CRFileSyncClientType.Windows64 });
-        services.AddSingleton(new FileSyncStatusStruct(false));
-        services.AddSingleton<JalmeDorLoginRequestCoordinator>();
-        services.AddSingleton<IMessageBoxWrapper, MessageBoxWrapper_AnswerYes>();
+        JalmeDor.Tests.Core.CoreServiceProviderTests.AddWhatTheProgramSupplies(services, Path.Combine(folder, name));
         services.RegisterDIForCropRecordsCore();
         return services.BuildServiceProvider();
     }

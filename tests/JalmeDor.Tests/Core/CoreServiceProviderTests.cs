@@ -32,7 +32,7 @@ public class CoreServiceProviderTests : IDisposable
     {
         var services = new ServiceCollection();
         services.AddNLogLogger();
-        AddWhatTheProgramSupplies(services);
+        AddWhatTheProgramSupplies(services, folder);
         var before = services.Count;
         services.RegisterDIForCropRecordsCore();
 
@@ -66,12 +66,13 @@ public class CoreServiceProviderTests : IDisposable
     /// message box (the stand-alone one that answers yes). The user's folder and databases are
     /// made by the program's own code under the login store's folder.
     /// </summary>
-    private void AddWhatTheProgramSupplies(IServiceCollection services)
+    internal static void AddWhatTheProgramSupplies(IServiceCollection services, string folder)
     {
         var loginDB = new LoginDB(folder, null);
         var user = new ClientDeviceUser(loginDB.dbinfo, new ClientDeviceUserLoginSettings { JalmeDorLoginFactory = null })
         {
-            ClientDeviceUserID = Guid.NewGuid()
+            ClientDeviceUserID = Guid.NewGuid(),
+            ClientDeviceID = Guid.NewGuid(),
         };
         var dataContext = user.CRDataContext();
 
