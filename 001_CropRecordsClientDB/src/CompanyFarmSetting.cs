@@ -356,7 +356,6 @@ cmd.Parameters.AddWithValue("@farmnumber", FarmNumber);
                 Guid CompanyFarmSetting_ID = CompanyFarmSettingID;
                 Guid CompanyFarmSetting_CompanyID = CompanyID; 
                 Guid CompanyFarmSetting_FarmID = FarmID;
-                Guid CompanyFarmSetting_CompanySalesRegionID = CompanySalesRegionID;
                 
                 string SQL = "UPDATE companyfarmsettings SET deleted=1 WHERE companyfarmsettingid=@companyfarmsettingid";
              

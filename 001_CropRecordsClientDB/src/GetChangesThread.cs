@@ -151,14 +151,13 @@ namespace CropRecordsClientDB
             List<TableDataRequest> requests = ClientDeviceUserManager.TableDataRequests(m_clientDeviceUser);
             // Requests are processed one at a time in the order they are listed.
             if (requests.Count <= 0) { return; }
-            _tableDataCancellationToken = cancellationToken;
 
             foreach (TableDataRequest tabledatarequest in requests)
             {
-                await ProcessSingleTableDataRequest(getChangesStatus, tabledatarequest).ConfigureAwait(false);
+                await ProcessSingleTableDataRequest(getChangesStatus, tabledatarequest, cancellationToken).ConfigureAwait(false);
             }
         }
-        private async Task ProcessSingleTableDataRequest(GetChangesStatus getChangesStatus, TableDataRequest tabledatarequest)
+        private async Task ProcessSingleTableDataRequest(GetChangesStatus getChangesStatus, TableDataRequest tabledatarequest, CancellationToken cancellationToken)
         {
 
             // A request that already has Errors is skipped and is kept, because it is not deleted.
@@ -167,7 +166,7 @@ namespace CropRecordsClientDB
 
             while (tabledatarequestdone == false)
             {
-                if (_tableDataCancellationToken.IsCancellationRequested) { return; }
+                if (cancellationToken.IsCancellationRequested) { return; }
 
 
                 string objectType = tabledatarequest.ObjectType;
@@ -417,6 +416,5 @@ namespace CropRecordsClientDB
         private int _maxchanges;
         private bool _SyncFiles;
         private SyncStatus _SyncStatus;
-        private CancellationToken _tableDataCancellationToken;
     }
 }
