@@ -5,13 +5,15 @@ using System.IO;
 using CropRecordsClientDB;
 using CropRecordsPCL;
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
 
 namespace JalmeDor.Tests.ClientDB;
 
 /// <summary>
 /// Changes made on one device reach another as the sync carries them: the sender's
 /// GetLocalChanges2 gives the revisions it would submit, the receiver's ProcessChanges applies
-/// them (both through each device's own service provider, as after sign-in).
+/// them, as it applies changes received from the server (both through each device's own service
+/// provider, as after sign-in).
 /// </summary>
 public class SyncExchangeTests : IDisposable
 {
@@ -73,6 +75,28 @@ public class SyncExchangeTests : IDisposable
         Assert.Equal(80.5, new FieldWorkOrder(received, workOrder.FieldWorkOrderID).Acres);
         Assert.Equal(205.5, new Fertilizer(received, product.FertilizerID).GallonsUSPerTonne);
     }
+
+    [Fact]
+    public void DeletedVRCalcAndBatch_ReceivedFromTheServer_AreStoredAsDeleted()
+    {
+        Guid calcID = Guid.NewGuid(), batchID = Guid.NewGuid();
+
+        Assert.True(receiver.GetRequiredService<ClientDeviceUser_Sync>().ProcessChanges(new(), new List<string>
+        {
+            Change("vrcalc", true, new { VRCalcID = calcID, VRCalcBatchID = batchID, Description = "Canola P" }),
+            Change("vrcalcbatch", true, new { VRCalcBatchID = batchID, Description = "Spring batch" }),
+        }));
+
+        var received = receiver.GetRequiredService<ClientDeviceUser>().dbinfo;
+        Assert.True(new VRCalc(received, calcID).Deleted);
+        Assert.True(new VRCalcBatch(received, batchID).Deleted);
+    }
+
+    static string Change(string objectType, bool deleted, object data) => JsonConvert.SerializeObject(new
+    {
+        Version = new { ObjectType = objectType, ObjectVersion = 1, UserID = Guid.NewGuid(), ClientDeviceID = Guid.NewGuid(), DateChanged = 0, PreviousDateChanged = 0, Deleted = deleted },
+        VersionedObject = data,
+    });
 
     void Exchange(string senderCulture, string receiverCulture)
     {
