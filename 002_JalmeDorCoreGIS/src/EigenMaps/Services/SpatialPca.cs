@@ -517,10 +517,11 @@ public static class SpatialPca
         var result = new Dictionary<string, RasterData?>();
         foreach (var (key, value) in cache)
         {
-            // Null entries are kept as null under the same key so later stacking skips them.
-            if (value == null)
+            // Null entries and entries without a raster are kept as they are under the same key so
+            // later stacking skips them.
+            if (value?.Raster == null)
             {
-                result[key] = null;
+                result[key] = value;
                 continue;
             }
 
