@@ -108,7 +108,9 @@ internal static class CatenaModelBuilder
             };
         }
 
-        Matrix<double> x6 = Matrix<double>.Build.DenseOfRowArrays(xRows.ToArray());
+        // The three constant columns only determine the sum of the intercepts, so the profile and
+        // plan intercepts are held at zero and the elevation intercept carries the whole sum.
+        Matrix<double> x6 = Matrix<double>.Build.DenseOfRowArrays(xRows.ToArray()).RemoveColumn(5).RemoveColumn(3);
         Vector<double> y6 = Vector<double>.Build.DenseOfArray(yRows.ToArray());
 
         Vector<double> solution;
@@ -116,7 +118,8 @@ internal static class CatenaModelBuilder
         {
             // Any exception from the solve is caught below and routed to the same fallback as too
             // few rows.
-            solution = x6.QR(QRMethod.Thin).Solve(y6);
+            Vector<double> reduced = x6.QR(QRMethod.Thin).Solve(y6);
+            solution = Vector<double>.Build.DenseOfArray([reduced[0], reduced[1], reduced[2], 0, reduced[3], 0]);
         }
         catch (Exception ex)
         {
