@@ -48,8 +48,8 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
 
         /// <summary>
         /// This overload derives centroids and bounds itself. Predictions are matched to
-        /// lmCodeFeatures by list index, so every feature must yield exactly one centroid in the
-        /// same order.
+        /// lmCodeFeatures in order, skipping features that yield no centroid (non-polygons and
+        /// features without a LandFormID).
         /// </summary>
         public static void CreateMaps(
             List<Feature> lmCodeFeatures,
@@ -772,9 +772,15 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
 
             var finalFeatures = new List<Feature>();
 
+            int predictionIndex = -1;
             for (int i = 0; i < originalFeatures.Count; i++)
             {
                 var feature = originalFeatures[i];
+                // Same filter as CreateVisualCentroids: only these features have a prediction.
+                bool hasCentroid = (feature.Geometry is Polygon || feature.Geometry is MultiPolygon)
+                    && !string.IsNullOrEmpty(feature.Attributes["LandFormID"]?.ToString());
+                if (hasCentroid)
+                    predictionIndex++;
                 
                 // Step 1: Check intersection
                 if (!preparedMask.Intersects(feature.Geometry))
@@ -799,10 +805,9 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                 foreach (var (nutrientName, nutrientPredictions) in allNutrientPredictions)
                 {
                     string columnName = uniqueColumnNames[nutrientName];
-                    // Index i is the position in originalFeatures. This assumes the prediction
-                    // list is the same length and in the same order.
-                    CentroidPrediction prediction = nutrientPredictions[i];
-                    newAttributes.Add(columnName, prediction.FinalValue);
+                    // predictionIndex counts only features that produced a centroid, in the same
+                    // order. Features without one get -1, as for a failed lookup.
+                    newAttributes.Add(columnName, hasCentroid ? nutrientPredictions[predictionIndex].FinalValue : -1);
                 }
 
                 // Find best matching ZoneID for this feature
