@@ -212,9 +212,9 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                         ? feature.Geometry
                         : feature.Geometry.Intersection(unionBoundary);
 
-                    // An intersection can still come out empty when a cell only touches the
-                    // boundary, and such cells are left out of the output.
-                    if (!geom.IsEmpty)
+                    // An intersection can come out empty, or as a line or point when a cell only
+                    // touches the boundary, and such cells are left out of the output.
+                    if (!geom.IsEmpty && geom is IPolygonal)
                     {
                         // The source attributes are copied into a new table so the prediction
                         // columns are never added to the input features.
