@@ -189,7 +189,7 @@ namespace JalmeDor.Core.GIS.NTS
         {
             var result = new List<Geometry>();
             var geometry = GeometryManagerNetTopologySuite.GetValidGeometry(feature);
-            if (geometry != null && geometry.IsValid)
+            if (geometry is Polygon && geometry.IsValid)
             {
                 var lineStrings = ConvertPolygonToComponentLineStrings((Polygon)geometry);
                 foreach (var lineString in lineStrings)
@@ -238,7 +238,7 @@ namespace JalmeDor.Core.GIS.NTS
                     {
                         // Strict comparisons exclude the endpoints, so splitting always
                         // terminates.
-                        if ((y > point1.Y && y < point2.Y) || (y < point1.Y && y > point2.Y))
+                        if (point1.X == point2.X && ((y > point1.Y && y < point2.Y) || (y < point1.Y && y > point2.Y)))
                         {
                             var middlePoint = new SRVectorD3(point1.X, y, 0);
                             lines.RemoveAt(i);
@@ -253,7 +253,7 @@ namespace JalmeDor.Core.GIS.NTS
                     // Check Y points
                     foreach (var x in yPoints[point1.Y])
                     {
-                        if ((x > point1.X && x < point2.X) || (x < point1.X && x > point2.X))
+                        if (point1.Y == point2.Y && ((x > point1.X && x < point2.X) || (x < point1.X && x > point2.X)))
                         {
                             var middlePoint = new SRVectorD3(x, point1.Y, 0);
                             lines.RemoveAt(i);
