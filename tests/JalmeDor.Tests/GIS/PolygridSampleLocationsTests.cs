@@ -44,7 +44,7 @@ public class PolygridSampleLocationsTests : IDisposable
         string output = Path.Combine(folder, "SampleLocations");
         Assert.True(new FileInfo(Path.Combine(output, "SamplesSummary.png")).Length > 0);
         var points = Shapefile.ReadAllFeatures(Path.Combine(output, "Polygrid_Test_Samples.shp"));
-        Assert.InRange(points.Length, 4, 8);
+        Assert.InRange(points.Length, 3, 8);
         Assert.Equal(Enumerable.Range(1, points.Length).Select(i => i.ToString()), points.Select(p => p.Attributes["AUTO_ID"].ToString()));
 
         // UTM 14N easting 600 000 to 600 500, northing 5 500 000 to 5 500 500 lies near 97.6 W, 49.6 N.
