@@ -56,10 +56,10 @@ public static class RasterIntersectionApplier
         GeoRaster<uint> overlay,
         out uint value)
     {
-        // Pixel index maps linearly onto the extent, so x=0 gives West and x=Width-1 gives East. A
-        // width of 1 divides by zero.
-        var easting = (targetX / (target.Raster.Width - 1)) * (target.LongitudeEast - target.LongitudeWest) + target.LongitudeWest;
-        var northing = (targetY / (target.Raster.Height - 1)) * (target.LatitudeNorth - target.LatitudeSouth) + target.LatitudeSouth;
+        // Pixel index maps onto the extent at cell centres, so x=0 gives the centre of the West
+        // column and x=Width-1 the centre of the East column.
+        var easting = ((targetX + 0.5) / target.Raster.Width) * (target.LongitudeEast - target.LongitudeWest) + target.LongitudeWest;
+        var northing = ((targetY + 0.5) / target.Raster.Height) * (target.LatitudeNorth - target.LatitudeSouth) + target.LatitudeSouth;
         if (!TrySampleAtWorldCoordinate(easting, northing, overlay, out value)) return false;
         // Only the low 16 bits of the overlay value are kept.
         value &= 0xFFFFu;
