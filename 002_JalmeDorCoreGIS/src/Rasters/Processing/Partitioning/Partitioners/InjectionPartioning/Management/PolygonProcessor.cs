@@ -59,9 +59,9 @@ namespace JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.Injecti
             Point polygonSplitWindowSize;
             if (polygonBoundsWidth > polygonBoundsHeight)
             {
-                // If the extent is under half a sample width, splitCount rounds to 0, no strips
-                // are made and the window size comes from Infinity.
-                var splitCount = (int)Math.Round(polygonBoundsWidth / sampleWidthInCells);
+                // If the extent is under half a sample width, splitCount is held at 1 so the
+                // whole extent forms a single strip.
+                var splitCount = Math.Max(1, (int)Math.Round(polygonBoundsWidth / sampleWidthInCells));
                 var fSplitWidth = (double)polygonBoundsWidth / splitCount;
                 polygonSplitWindowSize = new Point((int)Math.Round(fSplitWidth), 0);
 
@@ -88,7 +88,7 @@ namespace JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.Injecti
             }
             else
             {
-                var splitCount = (int)Math.Round(polygonBoundsHeight / sampleWidthInCells);
+                var splitCount = Math.Max(1, (int)Math.Round(polygonBoundsHeight / sampleWidthInCells));
                 var fSplitWidth = (double)polygonBoundsHeight / splitCount;
 
                 polygonSplitWindowSize = new Point(0, (int)Math.Round(fSplitWidth));
