@@ -178,9 +178,9 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.LandformSelection
       var selected = new List<string>();
       var selectedIndices = new HashSet<int>();
 
-      // ML.NET cluster ids are 1-based, so looping from 0 visits id 0, which never matches, and
-      // skips id k. Slots lost this way are filled further down.
-      for (uint clusterId = 0; clusterId < k; clusterId++)
+      // ML.NET cluster ids are 1-based, so the loop visits ids 1 through k. Any empty cluster's
+      // slot is filled further down.
+      for (uint clusterId = 1; clusterId <= k; clusterId++)
       {
         var clusterMembers = initialClusters.Where(x => x.Prediction.PredictedClusterId == clusterId && !selectedIndices.Contains(x.Index)).ToList();
 
