@@ -38,7 +38,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
                     landformSampleCount = Math.Min(landformSampleCount, remainingTargetSampleCount);
                     landformSampleCount = Math.Min(landformSampleCount, landformIdCellCounts[landformID]);
 
-                    if (landformSampleCount == 0 && targetSampleCount > 0)
+                    if (landformSampleCount <= 0 && targetSampleCount > 0)
                     {
                         landformSampleCount = 1;
                     }
@@ -132,7 +132,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
                     landformSampleCount = Math.Min(landformSampleCount, remainingTargetSampleCount);
                     landformSampleCount = Math.Min(landformSampleCount, landformIdCellCounts[landformID]);
 
-                    if (landformSampleCount == 0)
+                    if (landformSampleCount <= 0)
                     {
                         landformSampleCount = 1;
                     }
