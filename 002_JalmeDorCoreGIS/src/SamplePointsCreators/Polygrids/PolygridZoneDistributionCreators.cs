@@ -54,7 +54,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
                     int assigned = (int)Math.Round(Math.Sqrt(zoneCandidateCounts[zone]) / squareRootCounts * targetSampleCount);
 
                     // Cap to remaining needed
-                    assigned = Math.Min(assigned, remainingSamples);
+                    assigned = Math.Min(assigned, Math.Max(remainingSamples, 0));
 
                     // Cap to available candidates in zone
                     assigned = Math.Min(assigned, zoneCandidateCounts[zone]);
@@ -76,6 +76,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
 
             // Repair to ensure total equals targetSampleCount and within capacity
             RepairZoneSampleCounts(zoneSampleCounts, targetSampleCount);
+            CapZoneSampleCounts(zoneSampleCounts, allZones, zoneCandidateCounts);
 
             return zoneSampleCounts;
         }
@@ -135,7 +136,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
                     int assigned = (int)Math.Round((float)zoneCandidateCounts[zone] / totalCandidates * targetSampleCount);
 
                     // Cap to remaining needed
-                    assigned = Math.Min(assigned, remainingSamples);
+                    assigned = Math.Min(assigned, Math.Max(remainingSamples, 0));
 
                     // Cap to available candidates in zone
                     assigned = Math.Min(assigned, zoneCandidateCounts[zone]);
@@ -157,8 +158,19 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
 
             // Repair to ensure total equals targetSampleCount and within capacity
             RepairZoneSampleCounts(zoneSampleCounts, targetSampleCount);
+            CapZoneSampleCounts(zoneSampleCounts, allZones, zoneCandidateCounts);
 
             return zoneSampleCounts;
+        }
+
+        private static void CapZoneSampleCounts(List<int> sampleCounts, List<int> zones, Dictionary<int, int> zoneCandidateCounts)
+        {
+            for (int i = 0; i < sampleCounts.Count && i < zones.Count; i++)
+            {
+                int available;
+                zoneCandidateCounts.TryGetValue(zones[i], out available);
+                sampleCounts[i] = Math.Min(sampleCounts[i], available);
+            }
         }
 
         /// <summary>
