@@ -165,6 +165,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids {
                     compensationAdded++;
                     soilPolygonCounts[compensationCandidate.SoilPolygonID] = soilPolygonCounts.GetValueOrDefault(compensationCandidate.SoilPolygonID, 0) + 1;
                     remainingCells.Remove(compensationCandidate);
+                    remainingCells.RemoveAll(c => !IsValidProximity(c, selectedCells, minimumProximityDistance));
 
                     Console.WriteLine($"  COMPENSATION: Soil '{selectedSoilPolygon.SoilPolygon}' sample " +
                         $"(Size: {compensationCandidate.Size}, DistanceFromEdge: {compensationCandidate.DistanceFromEdge}, Zone: {compensationCandidate.ZoneGroupID})");
