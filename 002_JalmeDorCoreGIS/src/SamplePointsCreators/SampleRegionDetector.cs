@@ -39,7 +39,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators
             }
 
             // Sort regions in descending order of size
-            if (zoneSampleRegions.Count > 1)
+            if (zoneSampleRegions.Count > 0)
             {
                 zoneSampleRegions = zoneSampleRegions.OrderByDescending(x => x.Size).ToList();
 
