@@ -1354,11 +1354,10 @@ namespace JalmeDor.Core.GIS.WaterFlow.Validation
 			textY += lineHeight;
 
 			// Calculate how many non-target zones were also sampled
-			int nonTargetZones = samplingAnalysis.ZoneAnalysis.Count(z => !targetZones.Contains(z.Key));
-			// Counts keys, not samples. Because raw zones 1..10 are always present with a count of
-			// at least zero, a target value in that range counts as hit even when it was never
-			// sampled.
-			int targetZonesHit = samplingAnalysis.ZoneAnalysis.Count(z => targetZones.Contains(z.Key));
+			int nonTargetZones = samplingAnalysis.ZoneAnalysis.Count(z => z.Value > 0 && !targetZones.Contains((z.Key + 1) / 2));
+			// Each target is a zone group covering raw zones 2g-1 and 2g. A group counts as hit
+			// when at least one sample falls in either of its raw zones.
+			int targetZonesHit = targetZones.Count(g => samplingAnalysis.ZoneAnalysis.GetValueOrDefault(g * 2 - 1, 0) + samplingAnalysis.ZoneAnalysis.GetValueOrDefault(g * 2, 0) > 0);
 			canvas.DrawText($"SWAT Zone Groups - Target: {targetZones.Count}, Hit: {targetZonesHit}", offsetX + 20, textY, textPaint);
 			textY += lineHeight + 10;
 
