@@ -12,11 +12,13 @@ namespace CropRecordsJohnDeereAPICore2
         [JsonProperty("@type")]
         public string? AtType { get; set; }
         /// <summary>
-        /// Declared as int although named for a double; a fractional JSON number is converted to
-        /// int by the serializer, and a value out of int range fails deserialization.
+        /// Declared as int although named for a double; a fractional JSON number is rounded to
+        /// int on reading, and a value out of int range fails deserialization.
         /// </summary>
-        [JsonProperty("valueAsDouble")]
+        [JsonIgnore]
         public int ValueAsDouble { get; set; }
+        [JsonProperty("valueAsDouble")]
+        private double ValueAsDoubleJson { get => ValueAsDouble; set => ValueAsDouble = Convert.ToInt32(value); }
         [JsonProperty("links")]
         public Object? Links { get; set; }
         [JsonProperty("unit")]
