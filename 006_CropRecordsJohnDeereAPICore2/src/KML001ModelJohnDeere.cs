@@ -69,13 +69,13 @@ namespace CropRecordsJohnDeereAPICore2
     }
 
     /// <summary>
-    /// The Placemark is in the 2.2 namespace, but its LineString is read from the 2.1 namespace. A
-    /// LineString written under 2.2 is not bound.
+    /// The Placemark is in the 2.2 namespace, and its LineString is read from the 2.2 namespace as
+    /// well.
     /// </summary>
     [XmlRoot(ElementName = "Placemark", Namespace = "http://www.opengis.net/kml/2.2")]
     public class KML001Placemark
     {
-        [XmlElement(ElementName = "LineString", Namespace = "http://earth.google.com/kml/2.1")]
+        [XmlElement(ElementName = "LineString", Namespace = "http://www.opengis.net/kml/2.2")]
         public KML001LineString LineString { get; set; }
     }
 
@@ -204,7 +204,7 @@ namespace CropRecordsJohnDeereAPICore2
     [XmlRoot(ElementName = "LineString", Namespace = "http://earth.google.com/kml/2.1")]
     public class KML001LineString
     {
-        [XmlElement(ElementName = "coordinates", Namespace = "http://earth.google.com/kml/2.1")]
+        [XmlElement(ElementName = "coordinates", Namespace = "http://www.opengis.net/kml/2.2")]
         public string Coordinates { get; set; }
     }
 
