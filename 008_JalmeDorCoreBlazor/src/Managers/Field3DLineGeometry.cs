@@ -78,7 +78,7 @@ public class Field3DLineGeometry
 		var u1d = (Math.Min(vInt, grd.Ny - 1) * grd.Nx) + uInt;
 		var value = 0.0;
 		// A position outside the grid yields zero height instead of an index error.
-		if (u1d < mapValues.Length)
+		if (uInt >= 0 && vInt >= 0 && u1d < mapValues.Length)
 		{
 			// Heights are taken relative to the grid's lowest elevation so the lowest point sits
 			// at zero before scaling.
