@@ -69,11 +69,13 @@ public class Field3DSprites(SceneOptions sceneOrthogonal)
         }
         else
         {
-            // We want to draw the first element last, so just draw them in order
-            foreach (ImageBuffer image in layerSet.LegendImages)
+            // We want to draw the first element last, so add the rest in order and it after them
+            for (var i = 1; i < layerSet.LegendImages.Count; i++)
             {
-                sprites.Add(CreateLegendSprite(image, SpriteLabel));
+                sprites.Add(CreateLegendSprite(layerSet.LegendImages[i], SpriteLabel));
             }
+
+            sprites.Add(CreateLegendSprite(layerSet.LegendImages[0], SpriteLabel));
         }
 
         Legends = sprites;
@@ -101,16 +103,16 @@ public class Field3DSprites(SceneOptions sceneOrthogonal)
 
         Scene.Add(UpButton);
 
-        // The fixed Uuid key means a second Add with the same key throws, so the button must not
-        // already be registered in ClickableObjects.
-        Scene.ClickableObjects.Add(UpButton.Uuid, UpButton);
+        // The fixed Uuid key means a rebuild replaces any button already registered in
+        // ClickableObjects.
+        Scene.ClickableObjects[UpButton.Uuid] = UpButton;
 
         DownButton = CreateButton("DownButton", Field3DAssets.TouchInputDown);
         DownButton.Uuid = DownButtonId;
 
         Scene.Add(DownButton);
 
-        Scene.ClickableObjects.Add(DownButton.Uuid, DownButton);
+        Scene.ClickableObjects[DownButton.Uuid] = DownButton;
     }
 
     private Sprite CreateButton(string name, string dataUrl)
