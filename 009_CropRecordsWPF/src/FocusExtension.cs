@@ -28,11 +28,10 @@ namespace CropRecordsWPF
         {
             FrameworkElement target = (FrameworkElement)d;
 
-            if (e.OldValue == null)
-            {
-                target.GotFocus += FrameworkElement_GotFocus;
-                target.LostFocus += FrameworkElement_LostFocus;
-            }
+            target.GotFocus -= FrameworkElement_GotFocus;
+            target.LostFocus -= FrameworkElement_LostFocus;
+            target.GotFocus += FrameworkElement_GotFocus;
+            target.LostFocus += FrameworkElement_LostFocus;
 
             // Only true acts. Setting false does not move focus away.
             if (e.NewValue is bool b && b)
