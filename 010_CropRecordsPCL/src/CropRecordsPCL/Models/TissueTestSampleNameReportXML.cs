@@ -193,9 +193,8 @@ namespace CropRecordsPCL.Models
         }
 
         /// <summary>
-        /// Names that resolve to Guid.Empty are left out, so the ID list can be shorter than the
-        /// name list. SampleName columns then shift left relative to the FieldArea headings, which
-        /// are filled from the unfiltered names.
+        /// Names that resolve to Guid.Empty are kept as Guid.Empty, so each ID stays at the same
+        /// position as its name and its FieldArea heading.
         /// </summary>
         List<Guid> GetTissueTestFieldAreaIDs(List<string> TissueTestFieldAreas)
         {
@@ -204,8 +203,7 @@ namespace CropRecordsPCL.Models
             foreach(string tissueTestFieldArea in TissueTestFieldAreas)
             {
                 Guid id = _tissueTestFieldAreaService.GetTissueTestFieldAreaIDByName(tissueTestFieldArea);
-                if(id != Guid.Empty)
-                {ids.Add(id);}
+                ids.Add(id);
             }
 
             return ids;
@@ -219,31 +217,31 @@ namespace CropRecordsPCL.Models
             report_field.FieldName = field.FieldName;
             if(TissueTestFieldAreaIDs != null)
             { 
-                if (TissueTestFieldAreaIDs.Count > 0)
+                if (TissueTestFieldAreaIDs.Count > 0 && TissueTestFieldAreaIDs[0] != Guid.Empty)
                 {
                     var name1 = _fieldRepository.TissueTestSampleName(field, TissueTestFieldAreaIDs[0]);
                     report_field.SampleName1 = name1.TissueTestSampleName;
                 }
 
-                if (TissueTestFieldAreaIDs.Count > 1)
+                if (TissueTestFieldAreaIDs.Count > 1 && TissueTestFieldAreaIDs[1] != Guid.Empty)
                 {
                     var name2 = _fieldRepository.TissueTestSampleName(field, TissueTestFieldAreaIDs[1]);
                     report_field.SampleName2 = name2.TissueTestSampleName;
                 }
 
-                if (TissueTestFieldAreaIDs.Count > 2)
+                if (TissueTestFieldAreaIDs.Count > 2 && TissueTestFieldAreaIDs[2] != Guid.Empty)
                 {
                     var name3 = _fieldRepository.TissueTestSampleName(field, TissueTestFieldAreaIDs[2]);
                     report_field.SampleName3 = name3.TissueTestSampleName;
                 }
 
-                if (TissueTestFieldAreaIDs.Count > 3)
+                if (TissueTestFieldAreaIDs.Count > 3 && TissueTestFieldAreaIDs[3] != Guid.Empty)
                 {
                     var name4 = _fieldRepository.TissueTestSampleName(field, TissueTestFieldAreaIDs[3]);
                     report_field.SampleName4 = name4.TissueTestSampleName;
                 }
 
-                if (TissueTestFieldAreaIDs.Count > 4)
+                if (TissueTestFieldAreaIDs.Count > 4 && TissueTestFieldAreaIDs[4] != Guid.Empty)
                 {
                     var name5 = _fieldRepository.TissueTestSampleName(field, TissueTestFieldAreaIDs[4]);
                     report_field.SampleName5 = name5.TissueTestSampleName;
