@@ -16,13 +16,13 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
 		}
 
 		/// <summary>
-		/// An empty crop group is totalled under "Unknown". Matching uses Contains, so a new group
-		/// is added to any existing group whose name contains it.
+		/// An empty crop group is totalled under "Unknown". Matching uses the exact group name, so a
+		/// new group is added only to an existing group with the same name.
 		/// </summary>
 		public void AddToCropGroupTotals(string cropGroup, double fieldTotalCost, Area area)
 		{
 			var cropGroup2 = cropGroup == "" ? "Unknown" : cropGroup;
-			var cropTotal = _CropTotals.FirstOrDefault(t => t.CropGroup.Contains(cropGroup2));
+			var cropTotal = _CropTotals.FirstOrDefault(t => t.CropGroup == cropGroup2);
 			if (cropTotal != null)
 			{
 				cropTotal.TotalCost += fieldTotalCost;
