@@ -59,8 +59,8 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
             CropFertilityPlanProductTotal total = FindExistingCropFertilityPlanBlendFertilizerProductTotal(blendFertilizer, season);
             if (total == null)
             {
-                // When no N price exists, the returned total is not in the list, so the quantity
-                // added below is lost from the report.
+                // The returned total is already in the list, even when no N price exists, so the
+                // quantity added below reaches the report.
                 total = AddNewCropFertilityPlanBlendFertilizerProductTotal(blendFertilizer, quantity, farm, cropYear, season);
             }
             UpdateExistingCropFertilityPlanBlendFertilizerProductTotal(total, blendFertilizer, quantity);
@@ -193,10 +193,10 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
             if (pr.ProductID != Guid.Empty)
             {
                 IFertilizer rFt = pr.IFertilizer;
-                NPKS_Percent rnpks = rFt.ToNpks();
                 double costperlb = 0;
                 if (rFt != null)
                 {
+                    NPKS_Percent rnpks = rFt.ToNpks();
                     // Reference N cost per pound of actual N: 100 × $/lb of product / N%. For
                     // example, $0.40/lb at 46% N gives about $0.87.
                     costperlb = 100 * rFt.ProductPricePerLb(pr) / Convert.ToDouble(rnpks.N);
@@ -241,8 +241,8 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
         }
 
         /// <summary>
-        /// Blend version of the row builder. Unlike the fertilizer version, it adds the row only
-        /// when an N reference price exists.
+        /// Blend version of the row builder. Like the fertilizer version, it adds the row even
+        /// when no N reference price exists.
         /// </summary>
         private CropFertilityPlanProductTotal AddNewCropFertilityPlanBlendFertilizerProductTotal(IBlendFertilizer blendFertilizer, Quantity quantity, IFarm farm, int cropYear, Season season)
         {
@@ -291,8 +291,9 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
             if (pr.ProductID != Guid.Empty)
             {
                 IBlendFertilizer rbFt = pr.IBlendFertilizer;
-                // rbFt is used without a null check, unlike the fertilizer path.
-                double costperlb = 100*IBlendFertilizer_Manager.ProductPricePerLb(rbFt, pr)/Convert.ToDouble(rbFt.N);
+                // As in the fertilizer path, a missing reference blend leaves the N cost at 0. A
+                // straight fertilizer's price (urea) loads here as an empty blend with no N.
+                double costperlb = rbFt == null || rbFt.N == 0 ? 0 : 100*IBlendFertilizer_Manager.ProductPricePerLb(rbFt, pr)/Convert.ToDouble(rbFt.N);
                 if (!double.IsNaN(costperlb))
                 {
                     remainingDollarsPerLb -= (costperlb) * Convert.ToDouble(blendFertilizer.N) / 100.0;
@@ -322,7 +323,9 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
             }
             else
             {
-                return new CropFertilityPlanProductTotal();
+                productTotal.ProductPrice1 = "$ " + price?.Price.ToString("0.00");
+                productTotal.ProductPriceUnit1 = price?.PriceUnit ?? "";
+                _productTotals.Add(productTotal);
             }
             return productTotal;
         }
