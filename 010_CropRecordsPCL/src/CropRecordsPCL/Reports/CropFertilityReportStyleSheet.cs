@@ -519,8 +519,8 @@ namespace CropRecordsPCL.Reports
 			DataTable.TableLayout = "fixed";
 
 			// Nine columns for description, period, quantity and unit, tonnes and label, price and
-			// unit, and the per-nutrient cost block. Their widths total 65 + 6×20 + 15 + 25 = 225,
-			// which fits inside the 250 column of the outer table.
+			// unit, and the per-nutrient cost block. Their widths total 65 + 6×20 + 15 + 50 = 250,
+			// which fills the 250 column of the outer table.
 			DataTable.Columns.Add(new XSLFO_TableColumn(65));
 			DataTable.Columns.Add(new XSLFO_TableColumn(20));
 			DataTable.Columns.Add(new XSLFO_TableColumn(20));
@@ -529,7 +529,7 @@ namespace CropRecordsPCL.Reports
 			DataTable.Columns.Add(new XSLFO_TableColumn(20));
 			DataTable.Columns.Add(new XSLFO_TableColumn(20));
 			DataTable.Columns.Add(new XSLFO_TableColumn(15));
-			DataTable.Columns.Add(new XSLFO_TableColumn(25));
+			DataTable.Columns.Add(new XSLFO_TableColumn(50));
 
 			// A new row
 			XSLFO_If NoProductsIf = new XSLFO_If();
@@ -651,7 +651,7 @@ namespace CropRecordsPCL.Reports
 			tc13.Items.Add(PerAcreDollarTable);
 
 			PerAcreDollarTable.TableLayout = "fixed";
-			PerAcreDollarTable.Columns.Add(new XSLFO_TableColumn(25));
+			PerAcreDollarTable.Columns.Add(new XSLFO_TableColumn(20));
 			PerAcreDollarTable.Columns.Add(new XSLFO_TableColumn(30));
 
 			// A new row
