@@ -295,15 +295,15 @@ public class FarmSprayingReportXmlLoader(CropRecordsPCL.Models.ITempDirectoryPat
     }
 
     /// <summary>
-    /// Groups by product name alone; each group's unit comes from its first entry. A field with no
-    /// completed operations returns an empty list.
+    /// Groups by product name and unit, so one product recorded in two units gives two rows. A
+    /// field with no completed operations returns an empty list.
     /// </summary>
     public static List<FarmSprayingReportProductTotal> CalculateFarmSprayingReportFieldSprayTotals(FarmSprayingReportField farmSprayingReportField)
     {
         return farmSprayingReportField.SprayOperations
         .SelectMany(s => s.Sprays.Select(rs => CreateProductTotaller(rs, s.OrderAcres)))
-        .GroupBy(g => g.productName)
-        .Select(st => new FarmSprayingReportProductTotal(st.Key, st.Sum(v => v.rateTotal.TotalQuantityOfProduct), st.First().rateTotal.TotalQuantityUnit))
+        .GroupBy(g => new { Name = g.productName, Unit = g.rateTotal.TotalQuantityUnit })
+        .Select(st => new FarmSprayingReportProductTotal(st.Key.Name, st.Sum(v => v.rateTotal.TotalQuantityOfProduct), st.Key.Unit))
         .ToList();
     }
 
