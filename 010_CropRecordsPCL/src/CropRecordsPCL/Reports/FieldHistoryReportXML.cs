@@ -230,9 +230,9 @@ namespace CropRecordsPCL.Reports
 
             //version conditional based on reportdatajson
 
-            if (fieldhistoryreport.ReportDataVersion == "1.0.0.0")
+            if (fieldhistoryreportfield.ReportDataVersion == "1.0.0.0")
             {
-                FieldHistoryReportField_Data_V1 fieldHistoryReportField_Data = FieldHistoryReportField_Data_V1_Manager.FromJson(fieldhistoryreport.ReportDataJSON);
+                FieldHistoryReportField_Data_V1 fieldHistoryReportField_Data = FieldHistoryReportField_Data_V1_Manager.FromJson(fieldhistoryreportfield.ReportDataJSON);
 
                 reportPage.WeedRating = fieldHistoryReportField_Data.WeedRating;
 
