@@ -191,7 +191,8 @@ namespace CropRecordsPCL.Reports
                 string tempPath = Path.GetTempPath();
                 Guid guid = Guid.NewGuid();
                 // The text goes into the file name, so it must be legal in a file name.
-                string fName = $"{tempPath}{text}Rotated{guid}.png";
+                string safeText = string.Concat(text.Split(Path.GetInvalidFileNameChars()));
+                string fName = $"{tempPath}{safeText}Rotated{guid}.png";
 
                 Bitmap_Helper.SaveSKBitmapAsPNG(bitmap, fName, 100);
                 filePath = fName;
