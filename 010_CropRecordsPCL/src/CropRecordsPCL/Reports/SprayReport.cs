@@ -366,8 +366,9 @@ namespace CropRecordsPCL.Reports
                 case "litres / hectare": case "litres/hectare": case "litre / hectare": return "L/ha";
                 case "l/ac": return "L/ac";
                 case "l/ha": return "L/ha";
-                // Every millilitre spelling here, the per-hectare ones included, maps to "mL/ac".
-                case "ml / hectare": case "ml / acre": case "ml/ acre": case "ml /acre": case "ml/acre": case "ml / ac": case "ml/ ac": case "ml /ac": case "ml/ac": case "ml/hectare": return "mL/ac";
+                // Millilitre spellings map to "mL/ac" or "mL/ha" by their area unit.
+                case "ml / acre": case "ml/ acre": case "ml /acre": case "ml/acre": case "ml / ac": case "ml/ ac": case "ml /ac": case "ml/ac": return "mL/ac";
+                case "ml / hectare": case "ml/hectare": return "mL/ha";
                 case "grams / acre": case "g / acre": case "g/acre": case "grams/acre": return "g/ac";
                 case "grams/hectare": case "g / hectare": case "grams / hectare": case "g/ha": case "g/hectare": return "g/ha";
                 case "kg / acre": case "kg/acre": case "kg/ac": return "kg/ac";
