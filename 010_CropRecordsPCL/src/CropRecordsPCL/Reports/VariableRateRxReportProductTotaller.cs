@@ -137,7 +137,7 @@ namespace CropRecordsPCL.Reports
                             //volume bypasses the step of converting to farm unit, because can convert directly between them
                             if (f1.IsFungicide && (zoneWeightInProductUnit.QuantityUnit is VolumeUnit))
                             {
-                                summaryObject.ProductWeight = summaryObject.ProductWeight + zoneWeightInProductUnit.Value;
+                                summaryObject.ProductWeight = summaryObject.ProductWeight + QuantityManager.ConvertToNewUnits(zoneWeightInProductUnit, summaryObject.ProductWeightUnit).Value;
                             }
                             else  //weight must be converted to farm units first
                             {
