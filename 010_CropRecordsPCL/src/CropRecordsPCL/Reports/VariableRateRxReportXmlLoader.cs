@@ -71,14 +71,14 @@ public partial class VariableRateRxReportXmlLoader(
    /// </summary>
    private async Task LoadSingleVRMapReportPrescription(VariableRateRxReportXML report, IContact contact, IVariableRatePrescription prescription, IFarm farm, bool showActuals, bool showAnnualActuals, ISoilTestReportFormat soilTestReportFormat, string reportDateString)
    {
-      // A missing or unparsable date falls back to now. The header, however, prints printedDate,
-      // and the soil test load is passed printedDateTime.
+      // A missing or unparsable date falls back to now. The header prints printedDate,
+      // and the soil test load is passed printedDateTime, both taken from this date.
       if (!DateTime.TryParse(reportDateString, CultureInfo.CurrentCulture, DateTimeStyles.None, out var reportDate))
       {
          reportDate = DateTime.Now;
       }
 
-      var printedDateTime = DateTime.Now;
+      var printedDateTime = reportDate;
       string printedDate = printedDateTime.ToString("MMMM dd, yyyy");
       var field = prescription.IField;
       var cropPlanting = prescription.ICropPlanting;
