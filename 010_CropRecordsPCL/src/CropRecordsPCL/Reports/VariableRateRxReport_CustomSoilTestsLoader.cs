@@ -165,8 +165,8 @@ public class VariableRateRxReport_CustomSoilTestsLoader
     }
 
     /// <summary>
-    /// The rows are added for every column in the group, whatever its width, whereas the column
-    /// definitions and headers skip zero-width columns.
+    /// Like the column definitions and headers, the rows skip columns whose width is zero or
+    /// less.
     /// </summary>
     private static void AddSoilTestRows(XSLFO_Table soilTestTable, List<SoilTestReportColumn> reportColumns)
     {
@@ -205,6 +205,9 @@ public class VariableRateRxReport_CustomSoilTestsLoader
             soilTestRow.Cells.Add( zoneRowCell );
             foreach (var column in line)
             {
+                if (column.ColumnWidth <= 0)
+                    continue;
+
                 XSLFO_TableCell soilTestCell = new XSLFO_TableCell
                 {
                     BackgroundColor = "{$bgcolor}",
