@@ -53,6 +53,8 @@ public class YPPReportLoader
             new FilePathApp(report.TempDirectoryPath)
         );
 
+        LoadHeaderAndFooter(report, contact, cropPlanting.IFarm);
+
         // adding fields to the report
         AddField(report, cropPlanting, report.TempDirectoryPath, defaultImagePath, reportFooter, swatSmallImage, dpi);
 
