@@ -71,12 +71,13 @@ namespace JalmeDor.Core.Reports.Reports.SoilTestSampleNameReport
 						var farmReport = new SoilTestIDReportFarm();
 						farmReport.FarmName = farm.FarmName;
 
-						// Area names that do not resolve to an ID are dropped, so an ID's position
-						// can differ from its name's column in SetFarmFieldAreas.
+						// Area names that do not resolve to an ID are dropped from both the IDs and the
+						// column headers, so each ID keeps its name's column in SetFarmFieldAreas.
 						var ids = GetSoilTestFieldAreaIDs(sel.SoilTestFieldAreas);
+						var areaNames = sel.SoilTestFieldAreas.FindAll(n => _soilTestFieldAreaRepository.GetSoilTestFieldAreaIDByName(n) != Guid.Empty);
 
 
-						SetFarmFieldAreas(farmReport, sel.SoilTestFieldAreas);
+						SetFarmFieldAreas(farmReport, areaNames);
 
 
 
