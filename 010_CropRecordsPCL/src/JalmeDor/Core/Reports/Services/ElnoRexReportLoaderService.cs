@@ -93,6 +93,8 @@ namespace JalmeDor.Core.Reports.Services
             for (int i = 1; i < cropStatistics.Count; i++)
             {
                 var statistics = cropStatistics[i];
+                if (statistics.ImageCount == 0)
+                    continue;
                 // A zone with a zero average divides by zero and gives infinity or NaN, which then
                 // carries into the weighted total.
                 var deviation = 100.0 * statistics.StandardDeviation / statistics.Average;
