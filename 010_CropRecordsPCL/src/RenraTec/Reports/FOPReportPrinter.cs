@@ -53,7 +53,8 @@ namespace RenraTec.Reports
       {
         this._logger.LogError(ex.ToString());
         this.LogErrorsToAFileIntheSameTempDirectoryAsTheReport(tempDirectoryPath, ex.ToString());
-        Debugger.Break();
+        if (Debugger.IsAttached)
+          Debugger.Break();
       }
       return pdfFilePath1;
     }
