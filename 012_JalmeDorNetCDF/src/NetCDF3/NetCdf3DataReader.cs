@@ -386,7 +386,7 @@ internal sealed class NetCdf3DataReader
     {
         return typeCode switch
         {
-            NetCdf3Constants.TypeByte => (object)data[offset],
+            NetCdf3Constants.TypeByte => (object)(sbyte)data[offset],
             NetCdf3Constants.TypeUByte => (object)data[offset],
             NetCdf3Constants.TypeShort => (object)BinaryPrimitives.ReadInt16BigEndian(data.AsSpan(offset)),
             NetCdf3Constants.TypeUShort => (object)BinaryPrimitives.ReadUInt16BigEndian(data.AsSpan(offset)),
@@ -405,7 +405,7 @@ internal sealed class NetCdf3DataReader
         int typeSize = NetCdf3Constants.TypeSize(typeCode);
         return typeCode switch
         {
-            NetCdf3Constants.TypeByte => ExtractArray<byte>(data, nelems, typeSize, (d, o) => d[o]),
+            NetCdf3Constants.TypeByte => ExtractArray<sbyte>(data, nelems, typeSize, (d, o) => (sbyte)d[o]),
             NetCdf3Constants.TypeUByte => ExtractArray<byte>(data, nelems, typeSize, (d, o) => d[o]),
             NetCdf3Constants.TypeShort => ExtractArray<short>(data, nelems, typeSize, (d, o) => BinaryPrimitives.ReadInt16BigEndian(d.AsSpan(o))),
             NetCdf3Constants.TypeUShort => ExtractArray<ushort>(data, nelems, typeSize, (d, o) => BinaryPrimitives.ReadUInt16BigEndian(d.AsSpan(o))),
