@@ -671,7 +671,7 @@ internal sealed class NetCdf3FileWriter : INetCdfFileBuilder
             switch (dataType)
             {
                 case NetCdfDataType.Byte:
-                    span[0] = Convert.ToByte(value);
+                    span[0] = value is byte b ? b : (byte)Convert.ToSByte(value);
                     break;
                 case NetCdfDataType.UByte:
                     span[0] = Convert.ToByte(value);
