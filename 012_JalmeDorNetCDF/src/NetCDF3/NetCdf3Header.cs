@@ -124,7 +124,7 @@ internal sealed class NetCdf3Header
         {
             var name      = ReadName(stream);
             var ndims     = ReadNelems(stream);
-            // Each dimension id takes 4 bytes, so a count larger than the remaining bytes divided
+            // Each dimension id takes at least 4 bytes, so a count larger than the remaining bytes divided
             // by 4 cannot be real. A negative count is also rejected here.
             if (ndims < 0 || ndims > (stream.Length - stream.Position) / 4)
                 throw new InvalidDataException($"Invalid dimension count for variable '{name}': {ndims}");
@@ -132,12 +132,12 @@ internal sealed class NetCdf3Header
             
             for (int d = 0; d < ndims; d++)
             {
-                var dimId = ReadInt32(stream);
+                long dimId = IsCdf5 ? ReadInt64(stream) : ReadInt32(stream);
                 // Ids index the dimensions already parsed, so dimensions must be read before
                 // variables.
                 if (dimId < 0 || dimId >= Dimensions.Count)
                     throw new InvalidDataException($"Variable '{name}' references unknown dimension id {dimId}");
-                dimIds[d] = dimId;
+                dimIds[d] = (int)dimId;
             }
 
             var attrs     = new List<Nc3Attribute>();
