@@ -77,19 +77,18 @@ internal sealed class NetCdf4Group : INetCdfGroup
 
     private void EnsureInitialized()
     {
-        // _dimensions serves as the single initialized flag. It is assigned first, so an exception
-        // later in this method leaves the other dictionaries null while skipping
-        // re-initialization.
+        // _dimensions serves as the single initialized flag. It is assigned last, so an exception
+        // earlier in this method leaves it null and the next access initializes again.
         if (_dimensions is not null)
         {
             return;
         }
 
         var resolvedDims = _dimResolver.ResolveDimensions(_h5Group);
-        _dimensions = new Dictionary<string, INetCdfDimension>();
+        var dimensions = new Dictionary<string, INetCdfDimension>();
         foreach (var kvp in resolvedDims)
         {
-            _dimensions[kvp.Key] = kvp.Value;
+            dimensions[kvp.Key] = kvp.Value;
         }
 
         // Build variables and groups
@@ -128,6 +127,8 @@ internal sealed class NetCdf4Group : INetCdfGroup
                     break;
             }
         }
+
+        _dimensions = dimensions;
     }
 
     private Dictionary<string, INetCdfAttribute> BuildGroupAttributes()
