@@ -141,7 +141,15 @@ namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
         public async Task SetApp(CropRecordsApp app)
         {
             this.App = app;
-            LoadData();
+            try
+            {
+                await LoadData();
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
+                NoItemsText = "Unable to load growers";
+            }
         }
 
         /// <summary>
@@ -238,6 +246,9 @@ namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
 
         private void FilterFarmList()
         {
+            if (FarmServiceFilters == null || FarmCompanies == null)
+                return;
+
             if (!IsLoading)
             {
                 this.IsLoading = true;
