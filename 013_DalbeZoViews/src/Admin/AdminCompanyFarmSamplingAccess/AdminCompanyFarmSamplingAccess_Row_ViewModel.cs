@@ -120,7 +120,7 @@ namespace DalbeZo.Views.Admin.AdminCompanyFarmSamplingAccess
                 {
                     UpdateExistingSamplingAccess(farmAccess, farmStatus.IsChecked, saveList);
                 }
-                else if (farmStatus.IsChecked)
+                else if (farmStatus.IsChecked || _wholeFarmAccess)
                 {
                     var newCompanyFarmSamplingAccess = new CompanyFarmSamplingAccessDto
                     {
