@@ -287,9 +287,9 @@ namespace DalbeZo.Views.Admin.AdminEra5Data
                 sb.AppendLine("Timestamp,Latitude,Longitude,T2m_K,D2m_K,Sp_Pa,U10_ms,V10_ms,Tp_m,Sf_m,Ssr_Jm2,Ssrd_Jm2,Strd_Jm2,Pev_m,H3Index");
                 foreach (var row in Era5Data)
                 {
-                    // Numbers are written with the current culture; where the decimal separator is
-                    // a comma, the values will blend into the field delimiters.
-                    sb.AppendLine($"{row.Timestamp:yyyy-MM-dd HH:mm},{row.Latitude},{row.Longitude},{row.T2m},{row.D2m},{row.Sp},{row.U10},{row.V10},{row.Tp},{row.Sf},{row.Ssr},{row.Ssrd},{row.Strd},{row.Pev},{row.H3Index}");
+                    // Numbers are written with the invariant culture, so the decimal separator is
+                    // always a point and never blends into the field delimiters.
+                    sb.AppendLine(FormattableString.Invariant($"{row.Timestamp:yyyy-MM-dd HH:mm},{row.Latitude},{row.Longitude},{row.T2m},{row.D2m},{row.Sp},{row.U10},{row.V10},{row.Tp},{row.Sf},{row.Ssr},{row.Ssrd},{row.Strd},{row.Pev},{row.H3Index}"));
                 }
                 // Write errors are not caught here, so they go back to the command.
                 System.IO.File.WriteAllText(dialog.FileName, sb.ToString());
