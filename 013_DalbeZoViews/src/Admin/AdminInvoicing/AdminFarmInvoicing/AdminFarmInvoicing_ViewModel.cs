@@ -641,6 +641,8 @@ namespace DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing
             // earlier end month is allowed: May 2024 to March 2025 stays.
             if (_selectedStartMonth > _selectedEndMonth && _selectedEndYear <= _selectedStartYear)
             {
+                _selectedEndYear = _selectedStartYear;
+                RaisePropertyChanged(nameof(SelectedEndYear));
                 // Setting this through the property runs ValidateEndDateAndChangeDate, which
                 // itself calls ChangeStartEndDates and LoadFields.
                 SelectedEndMonth = SelectedStartMonth;
@@ -788,42 +790,60 @@ Guid farmID,
             ChangeStartEndDates();
         }
 
+        private bool _reloadRequested;
+
         public async Task LoadFields()
         {
-            // A load already in progress makes later calls return at once. Date changes that
-            // cascade through several setters in a row therefore start only one server request.
+            // A load already in progress makes later calls return at once and mark one more
+            // load, which runs after the current one with the latest date range.
             if (IsLoading)
-                return;
-
-            IsLoading = true;
-            // Rows are cleared before the request is awaited, so the grid stays empty while the
-            // fetch is in flight.
-            ViewModelBase_Manager.ClearBindingList(Fields);
-            VisibleFields.Clear();
-            var farmResponse = await GetLivingReportFieldsRequest.GetLivingReportFields(_serverConnection, _companyID, _farmID, _startDate, _endDate);
-            var fields = farmResponse.Fields;
-            // The display and export order is whatever ordering the field type's comparison
-            // defines.
-            fields.Sort();
-            foreach (var field in fields)
             {
-                var fieldRow = new AdminFarmInvoicing_FieldRow();
-                fieldRow.SetField(field, this);
-
-                _fields.Add(fieldRow);
+                _reloadRequested = true;
+                return;
             }
 
-            // The owner list is built from the rows first. FilterFields then applies the filters,
-            // rebuilds the owner list from the visible rows, rebuilds VisibleFields and
-            // recalculates totals.
-            UpdateFilters();
-            FilterFields();
+            IsLoading = true;
+            _reloadRequested = false;
+            try
+            {
+                // Rows are cleared before the request is awaited, so the grid stays empty while the
+                // fetch is in flight.
+                ViewModelBase_Manager.ClearBindingList(Fields);
+                VisibleFields.Clear();
+                var farmResponse = await GetLivingReportFieldsRequest.GetLivingReportFields(_serverConnection, _companyID, _farmID, _startDate, _endDate);
+                var fields = farmResponse.Fields;
+                // The display and export order is whatever ordering the field type's comparison
+                // defines.
+                fields.Sort();
+                foreach (var field in fields)
+                {
+                    var fieldRow = new AdminFarmInvoicing_FieldRow();
+                    fieldRow.SetField(field, this);
 
-            RaisePropertyChanged(nameof(Fields));
-            // Totals are calculated again after FilterFields already did so. The result is the
-            // same because nothing changes between the two calls.
-            CalculateTotals();
-            IsLoading = false;
+                    _fields.Add(fieldRow);
+                }
+
+                // The owner list is built from the rows first. FilterFields then applies the filters,
+                // rebuilds the owner list from the visible rows, rebuilds VisibleFields and
+                // recalculates totals.
+                UpdateFilters();
+                FilterFields();
+
+                RaisePropertyChanged(nameof(Fields));
+                // Totals are calculated again after FilterFields already did so. The result is the
+                // same because nothing changes between the two calls.
+                CalculateTotals();
+            }
+            finally
+            {
+                IsLoading = false;
+            }
+
+            if (_reloadRequested)
+            {
+                _reloadRequested = false;
+                await LoadFields();
+            }
         }
 
         /// <summary>
