@@ -86,6 +86,7 @@ public class AdminInvoicingOverview_ViewModel : ViewModelBase
         }
     }
 
+    int _loadVersion = 0;
     bool _isLoading = false;
     public bool IsLoading { get { return _isLoading; } set { _isLoading = value; RaisePropertyChanged("IsLoading"); } }
 
@@ -414,11 +415,14 @@ public class AdminInvoicingOverview_ViewModel : ViewModelBase
     public async Task LoadPartners()
     {
         IsLoading = true;
+        int version = ++_loadVersion;
         // Both the full list and the visible snapshot are emptied first. A refresh replaces rows
         // rather than appending to them.
         ViewModelBase_Manager.ClearBindingList<AdminInvoicingOverview_CompanyRow>(Partners);
         VisiblePartners.Clear();
         var dto = await GetLivingReportCompaniesRequest.GetLivingReportCompanies(_serverConnection);
+        if (version != _loadVersion)
+            return;
         // When the request returns null, the list stays empty. The visible list and totals are
         // still rebuilt below, so the screen shows zeros rather than the previous data.
         if (dto != null)
