@@ -84,6 +84,7 @@ namespace DalbeZo.Views.Admin.AdminSentinelImageryService
                     LoadFields(value.FarmID);
                 else
                     Fields.Clear();
+                SelectedField = null;
                 FarmInfo = null;
                 SentinelFields.Clear();
                 Blocks.Clear();
