@@ -480,7 +480,14 @@ namespace DalbeZo.Views.Admin.AdminTaskBusMessages
             if (localPath != null)
             {
                 FileStatusMessage = "";
-                OpenFileWithDefaultApp(localPath);
+                try
+                {
+                    OpenFileWithDefaultApp(localPath);
+                }
+                catch (System.ComponentModel.Win32Exception ex)
+                {
+                    FileStatusMessage = $"Could not open {file.FileName}: {ex.Message}";
+                }
             }
 
             IsDownloading = false;
