@@ -13,6 +13,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Windows.Threading;
@@ -46,6 +47,7 @@ namespace DalbeZo.Views.Admin.ElnoRexAdmin
         private readonly ISimpleRequestLogServerRequestRepository _simpleMessagesServerRequestRepository;
 
         private Field _selectedField;
+        private readonly SemaphoreSlim _fieldLoadLock = new SemaphoreSlim(1, 1);
         /// <summary>
         /// Kept separate from FarmList so it can be rebuilt before being copied into the bound
         /// collection. The first entry is always a blank farm with Guid.Empty.
@@ -277,7 +279,15 @@ namespace DalbeZo.Views.Admin.ElnoRexAdmin
                 // exception is lost.
                 Task.Run(async () =>
                 {
-                    await OnFieldSelectionChanged();
+                    await _fieldLoadLock.WaitAsync();
+                    try
+                    {
+                        await OnFieldSelectionChanged();
+                    }
+                    finally
+                    {
+                        _fieldLoadLock.Release();
+                    }
                 });
             }
         }
