@@ -93,10 +93,14 @@ namespace DalbeZo.Views.Admin
 
 				// cancel previous run (optional)
 				_cts?.Cancel();
-				_cts = new CancellationTokenSource();
+				var cts = new CancellationTokenSource();
+				_cts = cts;
 
 				var result = await _fetcher.FetchAsync(
-					NextPageIndex, PageSize, _cts.Token);
+					NextPageIndex, PageSize, cts.Token);
+
+				// A Reset during the fetch discards this page.
+				if (cts.IsCancellationRequested) return;
 
 				// The total is taken from the first page only and kept until Reset.
 				if (TotalCount == 0)
@@ -129,6 +133,7 @@ namespace DalbeZo.Views.Admin
 		/// </summary>
 		public void Reset()
 		{
+			_cts?.Cancel();
 			// Sets the field directly, so no TotalCount change is raised.
 			_totalCount = 0;
 			RetrievedAllPages = false;
