@@ -213,6 +213,8 @@ namespace DalbeZo.Views.AutoUpdate
         {
             if (e.Error != null || e.Cancelled)
             {
+                Downloading = false;
+                ErrorsCheckingForUpdates = true;
                 return;
             }
             if (File.Exists(destinationFilePath))
