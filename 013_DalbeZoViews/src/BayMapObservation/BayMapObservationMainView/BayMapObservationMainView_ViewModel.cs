@@ -155,7 +155,7 @@ namespace DalbeZo.Views.BayMapObservation.BayMapObservationMainView
                 }
                 else if (args.EventTypeVerb == CREventTypeVerb.Update)  //update BayMap listed
                 {
-                    var swatMap = new SwatMap(_CropPlanting.DBInfo, args.BayMapID);
+                    var swatMap = new BayMap(_CropPlanting.DBInfo, args.BayMapID);
                     var id = args.BayMapID;
                     var dt = new DateTime(swatMap.DateCreatedTicks);
                     dt = dt.ToLocalTime();
