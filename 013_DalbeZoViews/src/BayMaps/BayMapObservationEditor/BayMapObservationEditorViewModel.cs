@@ -69,16 +69,24 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
                 {
                     bayMapObservation.Reload();
                     // The record is reloaded first so the comparison is made against what is
-                    // stored, and Save runs only when the value really differs. Note that the
-                    // ticks written here come from the displayed farm-local date, not from a UTC
-                    // conversion.
-                    if (bayMapObservation.DateCreatedTicks != this.ObservationDate.Ticks)
+                    // stored, and Save runs only when the value really differs. The displayed
+                    // farm-local date is converted back to UTC ticks before it is stored.
+                    long utcTicks = FarmLocalToUtcTicks(this.ObservationDate);
+                    if (bayMapObservation.DateCreatedTicks != utcTicks)
                     {
-                        bayMapObservation.DateCreatedTicks = this.ObservationDate.Ticks;
+                        bayMapObservation.DateCreatedTicks = utcTicks;
                         bayMapObservation.Save();
                     }
                 }
             }
+        }
+
+        private long FarmLocalToUtcTicks(DateTime farmLocal)
+        {
+            DateTime guess = new DateTime(farmLocal.Ticks, DateTimeKind.Utc);
+            DateTime utc = guess - (CropRecordsPCL.Models.IFarm_Manager.ToFarmLocalTime(guess, farm) - guess);
+            utc = guess - (CropRecordsPCL.Models.IFarm_Manager.ToFarmLocalTime(utc, farm) - utc);
+            return utc.Ticks;
         }
 
 
