@@ -122,8 +122,9 @@ namespace DalbeZo.Views.CFV.ClimateFieldViewSetup
                             Linked = _org.CompanyID != Guid.Empty;
                             RaisePropertyChanged("Linked");
 
-                            // Farms is not cleared first, so moving from one linked company to
-                            // another adds the new farms after the existing ones.
+                            // Farms is cleared first, so moving from one linked company to
+                            // another shows only the new company's farms.
+                            ViewModelBase_Manager.ClearBindingList<ClimateFieldView_Setup_Organization_Farm_ViewModel>(Farms);
                             foreach (var farm in _org.Farms)
                             {
                                 ClimateFieldView_Setup_Organization_Farm_ViewModel farmViewModel = new ClimateFieldView_Setup_Organization_Farm_ViewModel();
