@@ -142,12 +142,13 @@ public class CompanyClimateFieldViewSettingsView_ViewModel : ViewModelBase {
 
     /// <summary>
     /// async void: exceptions thrown here are not seen by the caller. When setup is missing it
-    /// returns early and ScreenLoading stays true.
+    /// returns early and clears ScreenLoading.
     /// </summary>
     private async void CheckClimateFieldViewStatus() {
 
         bool hasSetup = await ClimateFieldViewConnection.CheckIfSetup();
         if (!hasSetup) {
+            ScreenLoading = false;
             return;
         }
 
