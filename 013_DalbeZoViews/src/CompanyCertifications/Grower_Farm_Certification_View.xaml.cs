@@ -40,11 +40,15 @@ namespace DalbeZo.Views.CompanyCertifications
 				string certificationCategory = _isSwatCertified ? "Certified" : "Uncertified";
 				Task.Run(async () =>
 				{
-					// The server result is not checked, so the checkbox keeps the new value even
-					// if the request fails.
-					await CropRecordsPCL.ServerConnection.SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyId, "SWAT", certificationCategory, "none").ConfigureAwait(true);
+					// If the request fails, the continuation below restores the previous value.
+					return await CropRecordsPCL.ServerConnection.SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyId, "SWAT", certificationCategory, "none").ConfigureAwait(true);
 				}).ContinueWith(t =>
 				{
+					if ((t.IsFaulted || t.Result == null || t.Result.Errors) && _isSwatCertified == value)
+					{
+						_isSwatCertified = !value;
+						RaisePropertyChanged(nameof(IsSWATCertified));
+					}
 				}, Task.Factory.CancellationToken, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
 				RaisePropertyChanged(nameof(IsSWATCertified));
 			}
