@@ -254,6 +254,7 @@ namespace DalbeZo.Views
                         // A new crop clears any earlier variety, so Add stays disabled until a
                         // variety is picked or a name is typed.
                         _CropVarietyID = Guid.Empty;
+                        _CropVarietyName = "";
 
                         textBoxCropDescription.Text = listView1.Items[Index].Text;
                         SelectCropVariety();
