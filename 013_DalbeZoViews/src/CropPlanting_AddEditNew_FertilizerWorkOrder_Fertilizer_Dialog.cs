@@ -36,14 +36,14 @@ namespace DalbeZo.Views
 
         public void RefreshData()
         {
-            // LoadData runs before the rate-unit items are refilled, so any saved rate unit is
-            // written to the combo text before the list is rebuilt.
-            LoadData();
+            // LoadData runs after the rate-unit items are refilled, so any saved rate unit is
+            // matched against the rebuilt list.
             comboBoxRateUnit.Items.Clear();
             foreach (FertilizerRateUnit unit in Common.FertilizerRateUnits(_App.NavigationState.dbinfo))
             {
                 comboBoxRateUnit.Items.Add(unit.Unit);
             }
+            LoadData();
             LoadFertilizers();
             UpdateButtonStates();
         }
@@ -235,8 +235,7 @@ namespace DalbeZo.Views
             {
                 if (double.TryParse(textBoxRate.Text, out double rate) && rate > 0)
                 {
-                    double total = FertilizerConversionHelper.CalculateTotalRequired(_Acres, textBoxRate.Text);
-                    textBoxTotalRequired.Text = total.ToString("F2");
+                    RateUnitChanged(sender, e);
                 }
             }
         }
