@@ -31,16 +31,16 @@ public partial class CropPlanting_AddEditNew_SeedWorkOrder_Fertilizer_Dialog
 
     public void RefreshData()
     {
-        // LoadData fills the rate unit box before its items are reloaded below, so a saved rate
-        // unit is set as text and not as a list selection.
-        LoadData();
-
+        // The rate unit items are reloaded before LoadData runs, so a saved rate unit can match
+        // an entry in the list.
         comboBoxRateUnit.Items.Clear();
 
         foreach (FertilizerRateUnit RateUnit in CropRecordsClientDB.Common.FertilizerRateUnits(_App.NavigationState.dbinfo))
         {
             comboBoxRateUnit.Items.Add(RateUnit.Unit);
         }
+
+        LoadData();
         
         LoadFertilizers();
         UpdateButtonStates();
@@ -210,9 +210,10 @@ public partial class CropPlanting_AddEditNew_SeedWorkOrder_Fertilizer_Dialog
         if (comboBoxRateUnit.SelectedIndex != -1 && double.TryParse(textBoxRate.Text, out double rate) && rate > 0)
         {
             double total = Helper.FertilizerConversionHelper.CalculateTotalRequired(_Acres, textBoxRate.Text);
-            // With 40 acres and a rate of 2.5, the field would show 100.00 in the rate's unit; it
-            // does not apply the total unit conversion.
+            // With 40 acres and a rate of 2.5, the field would show 100.00 in the rate's unit; a
+            // chosen total unit is then applied by the rate unit handler.
             textBoxTotalRequired.Text = total.ToString("F2");
+            RateUnitChanged(sender, e);
         }
     }
     #endregion
