@@ -628,6 +628,7 @@ namespace DalbeZo.Views
 
             try
             {
+                this._IsUpdating = true;
                 string rateUnit = this.dataGridViewRates.Rows[e.RowIndex].Cells["ColumnRateUnit"].Value != null ?
                         this.dataGridViewRates.Rows[e.RowIndex].Cells["ColumnRateUnit"].Value.ToString() : string.Empty;
                 string seed = this.dataGridViewRates.Rows[e.RowIndex].Cells["ColumnVariety"].Value != null ?
@@ -663,10 +664,9 @@ namespace DalbeZo.Views
                                 bushelRate = this.GetBushelRate(seed);
                             }
                             this.dataGridViewRates.Rows[e.RowIndex].Cells["ColumnBushelRate"].Value = bushelRate;
-                            // If the lookup also returns 0 for an unknown crop, this division by
-                            // zero gives infinity or NaN. The seeds branch below behaves the same
-                            // way.
-                            TotalRequired = (rate * this._Acres) / bushelRate;
+                            // If the lookup also returns 0 for an unknown crop, the total is 0.
+                            // The seeds branch below behaves the same way.
+                            TotalRequired = (bushelRate > 0) ? (rate * this._Acres) / bushelRate : 0;
                             break;
                         case "seeds":
                             if (seedRate <= 0)
@@ -674,7 +674,7 @@ namespace DalbeZo.Views
                                 seedRate = this.GetSeedRate(seed);
                             }
                             this.dataGridViewRates.Rows[e.RowIndex].Cells["ColumnSeedRate"].Value = seedRate;
-                            TotalRequired = (rate * this._Acres) / seedRate;
+                            TotalRequired = (seedRate > 0) ? (rate * this._Acres) / seedRate : 0;
                             break;
 
                     }
@@ -850,15 +850,15 @@ namespace DalbeZo.Views
                     newTotalRequired = rate * this._Acres;
                     break;
                 case "bushels":
-                    // For bushels, the stored total is divided by the bushel weight. Example: 9600
-                    // / 60 = 160. A weight of 0 leaves the result at 0 instead of dividing.
+                    // For bushels, rate × acres is divided by the bushel weight. Example: 2 × 100
+                    // / 60 = 3.33. A weight of 0 leaves the result at 0 instead of dividing.
                     if (bushelRate > 0)
-                        newTotalRequired = totalRequired / bushelRate;
+                        newTotalRequired = rate * this._Acres / bushelRate;
                     this.ColumnBushelRate.Visible = true;
                     break;
                 case "seeds":
                     if (seedRate > 0)
-                        newTotalRequired = totalRequired / seedRate;
+                        newTotalRequired = rate * this._Acres / seedRate;
                     this.ColumnSeedRate.Visible = true;
                     break;
             }
