@@ -633,11 +633,11 @@ namespace DalbeZo.Views
                         productfwu.SortOrder = sortorder;
                         productfwu.HoursRainFast = product.HoursRainFast;
                         productfwu.HerbicideGroup = product.HerbicideGroup;
-                        // Totals are worked out from the work order's Acres, which RefreshData
-                        // copies from the crop planting. Any edit in the Acres box is not written
-                        // to the work order until save, so a mix added after editing uses the
-                        // planting's acres.
-                        productfwu.CalculateTotals(fieldworkorder.Acres);
+                        // Totals are worked out from the Acres box, the same as for single
+                        // products added through the product dialog.
+                        double acres = 0;
+                        double.TryParse(textBoxAcres.Text, out acres);
+                        productfwu.CalculateTotals(acres);
 
                         AddListViewProduct(productfwu);
                         sortorder += 1;
