@@ -1103,10 +1103,14 @@ namespace DalbeZo.Views
 
         /// <summary>
         /// Links a prescription chosen from this crop planting to the order and marks the order
-        /// variable-rate. It relies on _SelectedFieldWorkOrder having been loaded.
+        /// variable-rate. It does nothing while no work order is loaded.
         /// </summary>
         private void toolStripButtonAddExisting_Click(object sender, EventArgs e)
         {
+            if (_App.NavigationState.FieldWorkOrderID == Guid.Empty || _SelectedFieldWorkOrder == null)
+            {
+                return;
+            }
             CropPlanting cropplanting = _SelectedFieldWorkOrder.CropPlanting;
             CropPlanting_FertilizerWorkOrderEditor_AddExistingVR_Dialog dialog = new CropPlanting_FertilizerWorkOrderEditor_AddExistingVR_Dialog();
             dialog.SetCropPlanting(_App, cropplanting);
