@@ -1211,6 +1211,10 @@ namespace DalbeZo.Views
         /// </summary>
         private void toolStripButtonAddExisting_Click(object sender, EventArgs e)
         {
+            if (_SelectedFieldWorkOrder == null || _SelectedFieldWorkOrder.FieldWorkOrderID != _App.NavigationState.FieldWorkOrderID)
+            {
+                return;
+            }
             CropRecordsClientDB.CropPlanting cropPlanting = _SelectedFieldWorkOrder.CropPlanting;
             CropPlanting_FertilizerWorkOrderEditor_AddExistingVR_Dialog dialog =
                 new CropPlanting_FertilizerWorkOrderEditor_AddExistingVR_Dialog();
