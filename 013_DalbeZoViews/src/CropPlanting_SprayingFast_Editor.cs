@@ -488,6 +488,13 @@ namespace DalbeZo.Views
             }
         }
 
+        private void listViewSprayWorkOrders_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            bool anyselected = (listViewSprayWorkOrders.SelectedItems.Count > 0);
+            toolStripButtonEditSprayWorkOrder.Enabled = anyselected;
+            toolStripButtonDeleteSprayWorkOrder.Enabled = anyselected;
+        }
+
         private void toolStripButtonEditSprayWorkOrder_Click(object sender, EventArgs e)
         {
             listViewSprayWorkOrders_DoubleClick(sender, e);
@@ -1205,6 +1212,7 @@ namespace DalbeZo.Views
             listViewSprayWorkOrders.UseCompatibleStateImageBehavior = false;
             listViewSprayWorkOrders.View = View.Details;
             listViewSprayWorkOrders.DoubleClick += new EventHandler(listViewSprayWorkOrders_DoubleClick);
+            listViewSprayWorkOrders.SelectedIndexChanged += new EventHandler(listViewSprayWorkOrders_SelectedIndexChanged);
             // 
             // columnHeaderWorkOrderDate
             // 
