@@ -131,6 +131,9 @@ namespace CropRecordsRepeater
                 panelVerticalScrollBar.Visible = false;
             }
 
+            // Once setup is done, move the content to the row the scroll bar now shows.
+            repeaterContent1.TopRow = vScrollBar1.Value;
+
             _InhibitEvents = false;
         }
 
