@@ -237,6 +237,7 @@ namespace DalbeZo.Views.Crops.FarmFieldCropPlantingsView_WPF
             
             CropPlantingModel.SetCropPlanting(cropPlanting, assignedAcres);
             AddChildViewModel(CropPlantingModel);
+            UpdateAcres();
         }
 
         /// <summary>
