@@ -110,10 +110,10 @@ namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
             _cropPlantings = _field.ICropPlantings().OrderBy(x => x.StartDate).ToList();
             _cropPlantingRowItemViewModels.Clear();
 
-            // Rows are first built only for plantings that start or end in the year of the first
+            // Rows are first built only for plantings that overlap the year of the first
             // visible month.
-            foreach (var cropPlanting in _cropPlantings.Where(x => x.StartDate.Year == _startMonth.Year
-                                                                   || x.EndDate.Year == _startMonth.Year))
+            foreach (var cropPlanting in _cropPlantings.Where(x => x.StartDate.Year <= _startMonth.Year
+                                                                   && x.EndDate.Year >= _startMonth.Year))
             {
                 _cropPlantingRowItemViewModels.Add(
                     new FarmCropPlantingRowItemViewModel(cropPlanting, _field.AcresNominal, _areaUnits, _startMonth));
