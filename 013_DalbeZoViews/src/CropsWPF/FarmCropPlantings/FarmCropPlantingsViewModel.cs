@@ -150,9 +150,9 @@ namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
                     if (args.PropertyName == nameof(FarmCropPlantingScrollView.StartMonth))
                     {
                         int selectedScrollViewStartMonthYear = _farmCropPlantingScrollView.StartMonth.Year;
-                        // Assumes a year is already selected; the handler only runs after the list
-                        // is bound.
-                        int selectedCropYearYear = _selectedCropYear.CropYear;
+                        // With no year selected (a requested year outside the list), the start
+                        // month's year is selected below.
+                        int? selectedCropYearYear = _selectedCropYear?.CropYear;
                         if (selectedScrollViewStartMonthYear != selectedCropYearYear)
                         {
                             var cropYearViewModel = _cropYears.FirstOrDefault(x => x.CropYear == FarmCropPlantingScrollView.StartMonth.Year);
@@ -248,7 +248,7 @@ namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
             {
                 // The selected fields and the chosen crop year go to batch edit; an empty
                 // selection is passed on unchanged.
-                _farmCropPlantingsOverViewTabNavigator.DisplayFarmCropPlantingsBatchEdit(TabbedView, _farm, _selectedCropYear.CropYear, selected);
+                _farmCropPlantingsOverViewTabNavigator.DisplayFarmCropPlantingsBatchEdit(TabbedView, _farm, _selectedCropYear?.CropYear ?? _cropYear, selected);
             }
             // If we have app then we are in Blazor
             else if (App != null)
@@ -256,7 +256,7 @@ namespace DalbeZo.Views.CropsWPF.FarmCropPlantings
                 var viewModel = App.Data.SelectedClientDeviceUser.CurrentUser.ServiceProvider.GetRequiredService<FarmCropPlantingsBatchEditViewModel>();
                 viewModel.TabbedView = TabbedView;
                 viewModel.App = App;
-                viewModel.SetApp(_farm, _selectedCropYear.CropYear, selected);
+                viewModel.SetApp(_farm, _selectedCropYear?.CropYear ?? _cropYear, selected);
                 App.DisplayWPFWindow(TabbedView, _farm.FarmName + "Batch Edit", System.Windows.ResizeMode.NoResize, new FarmCropPlantingsBatchEditView(), viewModel);
             }
             await Task.CompletedTask;
