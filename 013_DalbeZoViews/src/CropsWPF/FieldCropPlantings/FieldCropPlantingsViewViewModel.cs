@@ -186,6 +186,7 @@ namespace DalbeZo.Views.CropsWPF.FieldCropPlantings
 
             CropPlantingDataViewModel newViewModel = new(planting, _cropVarietyDropdownCache, AcresHeadingUnit);
             _fieldCropPlantingDataViewModels.Add(newViewModel);
+            RefreshTotalAcres();
             // The dropdown is cleared so the same variety is not added twice by a repeated click.
             CropVarietyDropdown.Reset();
 
