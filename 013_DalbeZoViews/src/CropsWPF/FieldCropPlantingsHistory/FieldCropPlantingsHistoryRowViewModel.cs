@@ -77,22 +77,22 @@ namespace DalbeZo.Views.CropsWPF.FieldCropPlantingsHistory
         public FieldCropPlantingsHistoryRowViewModel() { }
 
         /// <summary>
-        /// Fields are set directly without change notices. Reload depends on this, so after a
-        /// reload the bound text is not refreshed.
+        /// Values are set through the properties with change notices, so after a
+        /// reload the bound text is refreshed.
         /// </summary>
         public void SetCropPlanting(CropRecordsApp app, IField field, CropPlanting cropPlanting)
         {
             App = app;
             _field = field;
             _cropPlanting = cropPlanting;
-            _seedingDate = FormatDate(cropPlanting.StartDate);
-            _harvestDate = FormatDate(cropPlanting.EndDate);
-            _area = cropPlanting.Acres;
-            _cropVariety = cropPlanting.CropsAndVarietiesPlantedString();
-            _description = cropPlanting.PlantingDescription!;
+            SeedingDate = FormatDate(cropPlanting.StartDate);
+            HarvestDate = FormatDate(cropPlanting.EndDate);
+            Area = cropPlanting.Acres;
+            CropVariety = cropPlanting.CropsAndVarietiesPlantedString();
+            Description = cropPlanting.PlantingDescription!;
             var rowSpacing = RowSpacing_Manager.GetRowSpacing(cropPlanting);
             // Shows the value and unit joined by a space, for example "30 in".
-            _rowSpacing = $"{rowSpacing.RowSpacingValue} {rowSpacing.RowSpacingUnit}";
+            RowSpacing = $"{rowSpacing.RowSpacingValue} {rowSpacing.RowSpacingUnit}";
         }
 
         public void Reload()
