@@ -35,7 +35,7 @@ namespace DalbeZo.Helper
 
         /// <summary>
         /// Blacks out every date from DateTime.MinValue up to the new end. The end is pulled back
-        /// one day when it would cover the selected date. Each change adds a range and never
+        /// to the day before the selected date when it would cover it. Each change adds a range and never
         /// removes the old ones.
         /// </summary>
         private static void OnBlackoutEndChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs args)
@@ -50,7 +50,7 @@ namespace DalbeZo.Helper
             DateTime? newBlackoutEnd = (DateTime?)args.NewValue;
             if (newBlackoutEnd >= datePicker.SelectedDate)
             {
-                newBlackoutEnd = newBlackoutEnd.HasValue ? newBlackoutEnd.Value.AddDays(-1) : newBlackoutEnd = null;
+                newBlackoutEnd = datePicker.SelectedDate.Value.AddDays(-1);
             }
             // A null end gives default(DateTime), which is DateTime.MinValue, so the range is a
             // single day.
