@@ -94,7 +94,7 @@ public class ElnoRexHelperRepository : IElnoRexHelperRepository
 
             // PNG is lossless, so the quality argument has no visible effect here.
             using (SKData data = combinedBitmap.Encode(SKEncodedImageFormat.Png, 100))
-            using (FileStream stream = File.OpenWrite(resultImagePath))
+            using (FileStream stream = File.Create(resultImagePath))
             {
                 data.SaveTo(stream);
             }
