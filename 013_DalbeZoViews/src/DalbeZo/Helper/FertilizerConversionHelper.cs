@@ -51,8 +51,8 @@ namespace DalbeZo.Helper
 
             switch (currentUnit)
             {
-                // "g/acre" is built with Lbs as its unit.
-                case "g/acre": weight = new Weight(new Lbs(), totalRequired); break;
+                // "g/acre" is built with Kilograms as its unit, so grams are divided by 1000.
+                case "g/acre": weight = new Weight(new Kilograms(), totalRequired / 1000); break;
                 case "gal IMP/acre": volume = new Volume(new GallonsIMP(), totalRequired); break;
                 case "gal US/acre": volume = new Volume(new GallonsUS(), totalRequired); break;
                 case "kg/ha": weight = new Weight(new Kilograms(), totalRequired); break;
