@@ -27,6 +27,7 @@ namespace DalbeZo.Helper
             using (var ms = new MemoryStream())
             {
                 src.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+                ms.Seek(0, SeekOrigin.Begin);
                 bitmapImage = new BitmapImage();
                 bitmapImage.BeginInit();
                 // OnLoad makes the decoder read the whole stream at EndInit, which is why the
