@@ -135,6 +135,7 @@ namespace DalbeZo.Maps
         private CollectionContainer _imageTilesCollectionContainer;
         private CollectionContainer _landLocationsCollectionContainer;
         private bool canvasSizeChangedCalled;
+        private int tileLoadGeneration;
 
         CRTilePosition topLeftTilePosition;
         CRTilePosition bottomRightTilePosition;
@@ -450,6 +451,7 @@ namespace DalbeZo.Maps
                 viewPort.CenterLongitude != 0 && viewPort.CenterLatitude != 0)
             {
                 ImageTiles.Clear();
+                int generation = ++tileLoadGeneration;
 
                 CRTilePosition centerTilePosition = CRWebMercator.GetTilePositionAtLatLon(viewPort.Zoom, viewPort.CenterLatitude, viewPort.CenterLongitude);
                 CRTileInfo centerTileInfo = CRTilePosition_Manager.TileInfo(centerTilePosition);
@@ -497,7 +499,7 @@ namespace DalbeZo.Maps
                     // captured from the calling synchronization context.
                     await Task.Factory.StartNew(() =>
                     {
-                        ImageTiles.Add(mapTile);
+                        if (generation == tileLoadGeneration) ImageTiles.Add(mapTile);
                     }, CancellationToken.None, TaskCreationOptions.None, taskScheduler);
 
                 });
