@@ -124,7 +124,8 @@ namespace DalbeZo.Process.Startup
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached)
+                    System.Diagnostics.Debugger.Break();
                 _logger.Error(ex.ToString());
             }
         }
