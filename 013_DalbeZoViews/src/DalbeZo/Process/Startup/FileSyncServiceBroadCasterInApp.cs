@@ -15,12 +15,14 @@ namespace DalbeZo.Process.Startup
   {
     public void BroadcastEntraRequiredMessage(Guid entraRequiredID)
     {
-      Debugger.Break();
+      if (Debugger.IsAttached)
+        Debugger.Break();
     }
 
     public void BroadcastJalmeDorLoginRequiredMessage(Guid jalmeDorLoginRequiredID)
     {
-      Debugger.Break();
+      if (Debugger.IsAttached)
+        Debugger.Break();
     }
   }
 }
