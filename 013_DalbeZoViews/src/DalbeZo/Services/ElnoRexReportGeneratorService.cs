@@ -293,8 +293,8 @@ public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
                         // A gdw value in plants per acre divided by 43,560 square feet per acre
                         // gives plants per square foot. For example, 34,848 becomes 0.8, so the
                         // legend range matches the per-square-foot chart.
-                        gridData.MinDataValue = (float.Parse(gridData.MinDataValue) / 43560).ToString(CultureInfo.InvariantCulture);
-                        gridData.MaxDataValue = (float.Parse(gridData.MaxDataValue) / 43560).ToString(CultureInfo.InvariantCulture);
+                        gridData.MinDataValue = (float.Parse(gridData.MinDataValue, CultureInfo.InvariantCulture) / 43560).ToString(CultureInfo.InvariantCulture);
+                        gridData.MaxDataValue = (float.Parse(gridData.MaxDataValue, CultureInfo.InvariantCulture) / 43560).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -309,8 +309,8 @@ public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
                             // The plants-per-acre legend range is scaled down by 1000, matching
                             // the chart, which also divides zone values by 1000. For example,
                             // 32,000 is shown as 32.
-                            gridData.MinDataValue = (float.Parse(gridData.MinDataValue) / 1000).ToString(CultureInfo.InvariantCulture);
-                            gridData.MaxDataValue = (float.Parse(gridData.MaxDataValue) / 1000).ToString(CultureInfo.InvariantCulture);
+                            gridData.MinDataValue = (float.Parse(gridData.MinDataValue, CultureInfo.InvariantCulture) / 1000).ToString(CultureInfo.InvariantCulture);
+                            gridData.MaxDataValue = (float.Parse(gridData.MaxDataValue, CultureInfo.InvariantCulture) / 1000).ToString(CultureInfo.InvariantCulture);
                         }
                     }
 
@@ -331,7 +331,7 @@ public class ElnoRexReportGeneratorService : IElnoRexReportGeneratorService
                     {
                         reportObject.ChartLabels = chartMetaData;
                         // The legend always starts at zero, whatever the grid minimum is.
-                        SkiaReportGenerators.CreateLegend(legendBarImagePath, 0, float.Parse(gridData.MaxDataValue), chartMetaData.CoverageImageTitle);
+                        SkiaReportGenerators.CreateLegend(legendBarImagePath, 0, float.Parse(gridData.MaxDataValue, CultureInfo.InvariantCulture), chartMetaData.CoverageImageTitle);
                     }
 
                     reportObject.ChartImagePath = GetElnoRexReportChart(reportObject);
