@@ -424,7 +424,7 @@ namespace DalbeZo.Views
                 // Only year through second are copied, so milliseconds and smaller ticks are
                 // dropped before counting.
                 DateTime dateTimeLocal = new DateTime(ticksForDateDate.Year, ticksForDateDate.Month, ticksForDateDate.Day, ticksForDateDate.Hour, ticksForDateDate.Minute, ticksForDateDate.Second, DateTimeKind.Local);
-                DateTime dateTimeUTC = new DateTime(ticksForDateDate.Year, ticksForDateDate.Month, ticksForDateDate.Day, ticksForDateDate.Hour, ticksForDateDate.Minute, ticksForDateDate.Second, DateTimeKind.Utc);
+                DateTime dateTimeUTC = dateTimeLocal.ToUniversalTime();
 
                 TicksForDate_Local = dateTimeLocal.Ticks.ToString();
                 TicksForDate_UTC = dateTimeUTC.Ticks.ToString();
