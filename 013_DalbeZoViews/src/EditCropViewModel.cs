@@ -362,6 +362,11 @@ namespace DalbeZo.Views
             var cp = new CropPlanting(_app.NavigationState.dbinfo, _cropPlantingID);
             bool changed = false;
 
+            if (!cp.ExistsInDatabase)
+            {
+                return;
+            }
+
             if (cp.CropToNorth != CropToNorth)
             {
                 cp.CropToNorth = CropToNorth;
