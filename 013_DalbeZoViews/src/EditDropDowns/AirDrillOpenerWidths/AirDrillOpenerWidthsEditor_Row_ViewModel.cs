@@ -2,6 +2,7 @@ using CropRecordsClientDB;
 using CropRecordsPCL;
 using CropRecordsWPF;
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -32,7 +33,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerWidths
 
         private string openerWidth;
         /// <summary>
-        /// Only text that passes IsListOfNumbers is converted and saved; anything else turns the
+        /// Only text that passes IsListOfNumbers and parses as a single number is converted and saved; anything else turns the
         /// row red and leaves the stored width unchanged.
         /// </summary>
         public string OpenerWidth
@@ -41,10 +42,10 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillOpenerWidths
             set
             {
                 openerWidth = value;
-                if (InputValidationHelper.IsListOfNumbers(openerWidth))
+                double dbl_openerWidth;
+                if (InputValidationHelper.IsListOfNumbers(openerWidth) && double.TryParse(openerWidth, NumberStyles.Float, CultureInfo.CurrentCulture, out dbl_openerWidth))
                 {
                     ChangeColor = Brushes.Gray;
-                    double dbl_openerWidth = Convert.ToDouble(openerWidth);
                     // The save is skipped when the parsed number equals the stored one, so "2" and
                     // "2.0" do not both trigger a write.
                     if (airdrillopenerwidth.OpenerWidth != dbl_openerWidth)
