@@ -269,9 +269,8 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTemplates
         }
         void OkButtonCommand()
         {
-            // An empty string passes this check. Only null fields are rejected, and
-            // SetManufactureString starts every field at "".
-            if (this.Manufacture != null && this.Model != null && this.DrillType != null)
+            // Null or empty fields are rejected, and SetManufactureString starts every field at "".
+            if (!string.IsNullOrEmpty(this.Manufacture) && !string.IsNullOrEmpty(this.Model) && !string.IsNullOrEmpty(this.DrillType))
             {
                 this.EditSave();
             }
