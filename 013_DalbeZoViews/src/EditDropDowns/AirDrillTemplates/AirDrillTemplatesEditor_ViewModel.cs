@@ -83,19 +83,12 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTemplates
         /// <param name="sortList"></param>
         public void SortData(BindingList<AirDrillTemplatesEditor_Row_ViewModel> sortList)
         {
-            // Rows are rebuilt through their setters without a template, so those setters
-            // dereference a null airdrilltemplate. The new list is assigned to a property that
-            // raises no change notification.
+            // The existing rows keep their templates and are only reordered. The new list is
+            // announced so the view picks it up.
             List<AirDrillTemplatesEditor_Row_ViewModel> sortedlist = sortList.OrderBy(x => x.Manufacturer).ThenBy(x => x.Model)
-                      .Select(x => new AirDrillTemplatesEditor_Row_ViewModel
-                      {
-                          Manufacturer = x.Manufacturer,
-                          Model = x.Model,
-                          DrillType = x.DrillType,
-                          DrillWidth = x.DrillWidth,
-                          RowSpacing = x.RowSpacing
-                      }).ToList();
+                      .ToList();
             this.AirDrillItemLists = new BindingList<AirDrillTemplatesEditor_Row_ViewModel>(sortedlist);
+            RaisePropertyChanged("AirDrillItemLists");
         }
         #endregion
         #region MouseDown action
