@@ -14,6 +14,7 @@ namespace DalbeZo.Views.EditDropDowns.AirDrillTemplates
         {
             Window window1 = new Window();
             window1.DataContext = window1View;
+            window1.Content = window1View;
             window1.ShowDialog();
         }
     }
