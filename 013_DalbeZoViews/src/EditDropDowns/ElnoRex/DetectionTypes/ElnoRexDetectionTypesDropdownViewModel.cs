@@ -26,7 +26,14 @@ public class ElnoRexDetectionTypesDropdownViewModel : ViewModelBase
     /// </summary>
     private async void OnRequestUpdate(object sender, EventArgs e)
     {
-       await GetAll();
+        try
+        {
+            await GetAll();
+        }
+        catch (Exception ex)
+        {
+            MessageBox.Show(ex.StackTrace);
+        }
     }
 
     private async void OnFormDataFetched(object sender, ElnoRexDetectionType data)
