@@ -224,9 +224,9 @@ namespace DalbeZo.Views.EditDropDowns.WeedsEditor
             }
 
             this.SelectWeed(null);
-            // Set even when SelectedWeedType is null, since GetWeeds also runs when the type is
+            // Shown only while a weed type is selected, since GetWeeds also runs when the type is
             // cleared.
-            AddButtonVisible = true;
+            AddButtonVisible = SelectedWeedType != null;
 
             RefreshMenuIsEnabled();
         }
