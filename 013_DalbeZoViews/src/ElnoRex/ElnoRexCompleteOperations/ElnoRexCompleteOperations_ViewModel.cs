@@ -49,6 +49,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexCompleteOperations
             return typeof(ElnoRexCompleteOperationsView);
         }
 
+        int _loadVersion;
+
         bool _isLoading;
         public bool IsLoading
         {
@@ -116,9 +118,11 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexCompleteOperations
 
         async Task HandleDateChange()
         {
+            int version = System.Threading.Interlocked.Increment(ref _loadVersion);
             IsLoading = true;
             await LoadOperations();
-            IsLoading = false;
+            if (version == System.Threading.Volatile.Read(ref _loadVersion))
+                IsLoading = false;
         }
 
         private async Task LoadOperations()
@@ -137,7 +141,10 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexCompleteOperations
 
         private async Task GetAllElnoRexOperations()
         {
+            int version = System.Threading.Volatile.Read(ref _loadVersion);
             var result = await AdminGetElnoRexCompletedOperationsRequest.AdminGetElnoRexCompletedOperations(_serverConnection, this.SelectedDate);
+            if (version != System.Threading.Volatile.Read(ref _loadVersion))
+                return;
 
             if (result != null && result.Success)
             {
@@ -151,7 +158,10 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexCompleteOperations
 
         private async Task GetElnoRexOperationsForElnoRex()
         {
+            int version = System.Threading.Volatile.Read(ref _loadVersion);
             var result = await GetElnoRexCompletedOperationsForUserRequest.GetElnoRexCompletedOperationsForUser(_serverConnection, this.SelectedDate, this.ElnoRexName);
+            if (version != System.Threading.Volatile.Read(ref _loadVersion))
+                return;
 
             if (result != null && result.Success)
             {
