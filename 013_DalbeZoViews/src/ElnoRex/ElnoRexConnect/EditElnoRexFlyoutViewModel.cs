@@ -146,11 +146,12 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             };
         }
         
-        private async Task UpdateElnoRex(ElnoRexRowViewModel view)
+        private async Task<bool> UpdateElnoRex(ElnoRexRowViewModel view)
         {
             var elnoRex = CreateElnoRexFromViewModel(view);
 
-            if (_serverConnection != null) await AdminUpdateElnoRexRequest.AdminUpdateElnoRex(_serverConnection, elnoRex);
+            var result = _serverConnection != null ? await AdminUpdateElnoRexRequest.AdminUpdateElnoRex(_serverConnection, elnoRex) : null;
+            return result != null && !result.Errors;
         }
         
         private void SaveElnoRexInfo()
@@ -163,16 +164,34 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
                 return;
             }
 
+            var row = CurrentRow;
+            var oldOwner = row.SelectedOwner;
+            var oldMonth = row.SeedDateMonth;
+            var oldDay = row.SeedDateDay;
+            var oldDays = row.DaysUntilFiftyPercent;
+
             CurrentRow.SelectedOwner = CompanySearch.SelectedCompany;
             CurrentRow.SeedDateMonth = SeedDateMonth;
             CurrentRow.SeedDateDay = SeedDateDay;
             CurrentRow.DaysUntilFiftyPercent = DaysUntilFiftyPercent;
             
-            // Not awaited; the flyout closes before the server replies, and a failure there is not
-            // reported here.
-            _ = UpdateElnoRex(CurrentRow);
+            // Not awaited; the flyout closes before the server replies. If the update fails, the
+            // row gets its previous values back and a message is shown.
+            _ = UpdateElnoRexOrRestore(row, oldOwner, oldMonth, oldDay, oldDays);
 
             CurrentRow.ShowElnoRexFlyout = false;
+        }
+
+        private async Task UpdateElnoRexOrRestore(ElnoRexRowViewModel row, CompanySummary owner, string month, int day, int days)
+        {
+            if (!await UpdateElnoRex(row))
+            {
+                row.SelectedOwner = owner;
+                row.SeedDateMonth = month;
+                row.SeedDateDay = day;
+                row.DaysUntilFiftyPercent = days;
+                System.Windows.MessageBox.Show("The changes could not be saved to the server.");
+            }
         }
 
         public DelegateCommand SaveCommand => new DelegateCommand(SaveElnoRexInfo);
