@@ -246,7 +246,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
                     {
                         EditElnoRexFlyout.CurrentRow.ShowElnoRexFlyout = false;
                     }
-                    DisplayedElnoRexRowViewModels.Refresh();
+                    DisplayedElnoRexRowViewModels?.Refresh();
                     RaisePropertyChanged(nameof(DisplayedElnoRexRowViewModels));
                 }
             };
@@ -456,6 +456,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             // Switches the displayed view to the default view of whichever collection the toggle
             // selects. Both collections must already have been built by GetElnoRexs.
             DisplayedElnoRexRowViewModels = CollectionViewSource.GetDefaultView(currentSource);
+            DisplayedElnoRexRowViewModels.Filter = FilterCompanies;
 
             // Explicitly refresh the view after setting the source
             DisplayedElnoRexRowViewModels.Refresh();
@@ -474,7 +475,12 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             view.Archived = !view.Archived;
 
             var cc = CreateElnoRexFromViewModel(view);
-            AdminUpdateElnoRexRequest.AdminUpdateElnoRex(erd, cc);
+            var updateResult = await AdminUpdateElnoRexRequest.AdminUpdateElnoRex(erd, cc);
+            if (updateResult == null || updateResult.Errors)
+            {
+                view.Archived = !view.Archived;
+                return;
+            }
 
             // Toggle the archived status
             if (view.Archived)
