@@ -106,14 +106,16 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             // Writes the backing fields directly, so the property setters and their equality
             // checks are bypassed.
             _name = elnoRex.ElnoRexName;
-            // Raises notices named after the backing fields, not the public properties, so
-            // bindings to Name, SelectedOwner, DaysUntilFiftyPercent and Archived get no matching
-            // notice from these.
-            RaisePropertyChanged(nameof(_name));
-            // Mutates the existing owner object rather than assigning a new one.
-            _selectedOwner.CompanyName = elnoRex.OwnedByCompany;
-            _selectedOwner.CompanyID = elnoRex.OwnedByCompanyID;
-            RaisePropertyChanged(nameof(_selectedOwner));
+            // Raises notices named after the public properties, so bindings to Name,
+            // SelectedOwner, DaysUntilFiftyPercent and Archived refresh.
+            RaisePropertyChanged(nameof(Name));
+            // Assigns a new owner object rather than mutating the existing one.
+            _selectedOwner = new CompanySummary
+            {
+                CompanyName = elnoRex.OwnedByCompany,
+                CompanyID = elnoRex.OwnedByCompanyID
+            };
+            RaisePropertyChanged(nameof(SelectedOwner));
             _seedDateMonth = IntToMonth(elnoRex.AverageSeedingDateMonth);
             _seedDateDay = elnoRex.AverageSeedingDateDay;
             // Goes through the property so SeedDate does raise its own notice; it needs both month
@@ -121,9 +123,9 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             SeedDate = SetSeedDate();
             RaisePropertyChanged(nameof(_seedDate));
             _daysUntilFiftyPercent = elnoRex.DaysUntilFiftyPercentCover;
-            RaisePropertyChanged(nameof(_daysUntilFiftyPercent));
+            RaisePropertyChanged(nameof(DaysUntilFiftyPercent));
             _archived = elnoRex.Archived;
-            RaisePropertyChanged(nameof(_archived));
+            RaisePropertyChanged(nameof(Archived));
         }
 
         /// <summary>
