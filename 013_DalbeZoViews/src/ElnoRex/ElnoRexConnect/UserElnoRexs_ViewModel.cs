@@ -8,6 +8,7 @@ using CropRecordsWPF;
 using DynamicData;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Numerics;
 using System.Text.RegularExpressions;
 
 namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
@@ -160,11 +161,11 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
         private List<UserElnoRexRow_ViewModel> OrderElnoRexsByName(List<UserElnoRexRow_ViewModel> elnoRexs)
         {
             // Sorts by the first letter run, then by the first digit run as a number, so "Cam2"
-            // comes before "Cam10". int.Parse throws on a name with no digits, or with a digit run
-            // beyond the int range.
+            // comes before "Cam10". A name with no digits sorts before those with digits under the
+            // same letter run.
             return elnoRexs
                 .OrderBy(item => Regex.Match(item.Name, "[a-zA-Z]+").Value)
-                .ThenBy(item => int.Parse(Regex.Match(item.Name, "\\d+").Value))
+                .ThenBy(item => BigInteger.TryParse(Regex.Match(item.Name, "\\d+").Value, out var number) ? number : BigInteger.MinusOne)
                 .ToList();
         }
 
