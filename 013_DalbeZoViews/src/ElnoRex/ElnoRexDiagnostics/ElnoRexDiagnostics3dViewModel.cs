@@ -266,17 +266,19 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
             get => _layers;
             set
             {
-
-                if (value != null && value.Count > 0 &&
-                    Path.GetExtension(value[0].Item1)?.ToLowerInvariant() == ".kmz")
+                RunOnUIThread(() =>
                 {
-                    GetSwatZoneStatistics( Statistics, value[0].Item1);
-                }
-                else
-                {
-                    ViewModelBase_Manager.ClearBindingList(Statistics);
-                }
-                IsStatisticsAvailable = Statistics.Count > 0;
+                    if (value != null && value.Count > 0 &&
+                        Path.GetExtension(value[0].Item1)?.ToLowerInvariant() == ".kmz")
+                    {
+                        GetSwatZoneStatistics( Statistics, value[0].Item1);
+                    }
+                    else
+                    {
+                        ViewModelBase_Manager.ClearBindingList(Statistics);
+                    }
+                    IsStatisticsAvailable = Statistics.Count > 0;
+                });
                 
                 _layers = value;
                 RaisePropertyChanged();
@@ -338,7 +340,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         private ClientDeviceUser ClientDeviceUser { get; }
 
         /// <summary>
-        /// Setting an image opens the diagnostics image tab. Image Longitude and Latitude are
+        /// Setting an image opens the diagnostics image tab. Image LongitudeUtm and LatitudeUtm are
         /// passed to the UTM converter in easting-then-northing order, and the hemisphere flag
         /// comes from the farm's UTM zone letter. Assigning null clears ImageViewModel and opens
         /// nothing. SetImage is not awaited, so its failures do not reach this setter.
@@ -361,7 +363,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
                 var utmConverter = new LatLngUTMConverter();
                 string isNorthernHemisphere = Farm_Manager.GetUTMZoneNS(_selectedFarm) == "N" ? "true" : "false";
                 var latLon =
-                    utmConverter.convertUtmToLatLng(activeImage.Longitude, activeImage.Latitude,
+                    utmConverter.convertUtmToLatLng(activeImage.LongitudeUtm, activeImage.LatitudeUtm,
                         ElevationGrid.FarmUtmZone, isNorthernHemisphere == "true");
                 _elnoRexDiagnosticsImageViewModel.ShowTabCloseButton = false;
                 App.DisplayWPFTabbedWindow(false, "elnoreximage", ResizeMode.CanResizeWithGrip,
@@ -830,15 +832,19 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
 
         /// <summary>
         /// Only the first selected file becomes the overlay; the Layers setter recomputes the
-        /// statistics before the redraw. An empty selection returns while the loading state is
-        /// still on.
+        /// statistics before the redraw. An empty selection turns the loading state off and
+        /// returns.
         /// </summary>
         private void OverlaySelection_FocusChanged(object sender, EventArgs e)
         {
             ToggleLoadingState(false);
             var files = ((FileSelectionEventArgs)e).SelectedFiles;
 
-            if (files.Count <= 0) return;
+            if (files.Count <= 0)
+            {
+                ToggleLoadingState(true);
+                return;
+            }
             var newList = new List<(string, uint)>
                         {
                             files[0]
@@ -1013,9 +1019,11 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
                     (zoneStat.StandardDeviation / zoneStat.Average).ToString(@"N2")));
             }
 
-            // Find returns null when there is no zone-0 entry, so the "All" row needs that entry
-            // to be present.
+            // Find returns null when there is no zone-0 entry, so the "All" row is added only when
+            // that entry is present.
             var allZoneStat = kmz.GroundOverlaySWATStatistics.Find(x => x.Zone == 0);
+            if (allZoneStat is null)
+                return;
             swatZoneStatistics.Add(new ElnoRexZoneStatisticsViewModel(
                 "All",
                 allZoneStat.ImageCount.ToString(),
@@ -1095,7 +1103,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         /// </summary>
         public ICommand RerunAiCommand => new DelegateCommand(async () =>
         {
-            if(CurrentImages.Count <= 0)
+            if(CurrentImages is null || CurrentImages.Count <= 0)
             {
                 MessageBox.Show("Please change your filter to select images to process.", "SWAT CAM", MessageBoxButton.OK,
                                         MessageBoxImage.Information);
