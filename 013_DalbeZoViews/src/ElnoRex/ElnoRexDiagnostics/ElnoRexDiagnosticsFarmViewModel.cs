@@ -93,7 +93,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
                         OnPropertyChanged(nameof(FarmStatus));
                         return;
                     }
-                    break;
+                    return;
             }
             FarmStatus = fieldStatus;
             OnPropertyChanged(nameof(FarmStatus));
