@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
@@ -300,10 +301,10 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
                             elnoRexCropAndWeedsAIResult_ViewModel.ElnoRexName = elnoRexName;
                             elnoRexCropAndWeedsAIResult_ViewModel.BucketName = bucketName;
                             elnoRexCropAndWeedsAIResult_ViewModel.MaskImage = aiModel.MaskImage;
-                            // PercentCoverage arrives as text and is parsed with the current
+                            // PercentCoverage arrives as text and is parsed with the invariant
                             // culture, then rounded to one decimal place. Example: "12.46" becomes
                             // 12.5. Text that cannot be parsed throws.
-                            elnoRexCropAndWeedsAIResult_ViewModel.PercentCoverage = Math.Round(double.Parse(aiModel.PercentCoverage), 1);
+                            elnoRexCropAndWeedsAIResult_ViewModel.PercentCoverage = Math.Round(double.Parse(aiModel.PercentCoverage, CultureInfo.InvariantCulture), 1);
                             elnoRexCropAndWeedsAIResult_ViewModel.Crop = message.Crop;
                             // The server timestamp is converted to UTC, then to the farm's local
                             // time, and then shown as a short date.
@@ -527,8 +528,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
                     }
                 }
                 // This uses the baseImage field. After a failed load that field is null, and
-                // CreateOverlayedImage then reads PixelWidth from null.
-                Image = CreateOverlayedImage(this.baseImage, overlayImages);
+                // no image is drawn.
+                Image = this.baseImage == null ? null : CreateOverlayedImage(this.baseImage, overlayImages);
             });
 
         }
