@@ -26,6 +26,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         private ClientDeviceUser _clientDeviceUser;
         private int _selectedYear;
         private bool _isLoading;
+        private int _loadVersion;
         #endregion
 
 
@@ -308,6 +309,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         /// </summary>
         public async Task LoadFieldRowsForFarmId(Guid farmId)
         {
+            var version = Interlocked.Increment(ref _loadVersion);
             try
             {
                 IsLoading = true;
@@ -327,7 +329,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
 
                         RunOnUIThread(() =>
                         {
-                            FieldRows.Add(newFieldViewModel);
+                            if (version == Volatile.Read(ref _loadVersion)) FieldRows.Add(newFieldViewModel);
                         });
                     }
                 ));
@@ -343,7 +345,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
             }
             finally
             {
-                IsLoading = false;
+                if (version == Volatile.Read(ref _loadVersion)) IsLoading = false;
             }
         }
 
@@ -383,8 +385,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
 
         private void SetFarmRowYear()
         {
-            // Only farms in the current filter get the new year.
-            foreach (var row in FilteredFarmRows) row.SelectedYear = SelectedYear;
+            // Every farm gets the new year, whether or not it is in the current filter.
+            foreach (var row in FarmRows) row.SelectedYear = SelectedYear;
         }
     }
 }
