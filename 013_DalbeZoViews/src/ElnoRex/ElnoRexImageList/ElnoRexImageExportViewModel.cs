@@ -444,7 +444,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
                     // excluded because it is not a camera name.
                     var elnoRexFields = await Task.WhenAll(FilterViewModel.ElnoRexs.Where(name => name != AllSelection)
                         .Select(name => _elnoRexServerRequestRepository
-                            .GetElnoRexFarmFieldsBySingleFarm(name, FilterViewModel.Farm.FarmID,
+                            .GetElnoRexFarmFieldsBySingleFarm(name, FilterViewModel.Farm?.FarmID ?? Guid.Empty,
                                 true))
                         .ToList());
 
@@ -504,6 +504,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
             {
                 Console.WriteLine(e);
                 _logger.LogError($"Error fetching fields for farm: {e}");
+                FilterViewModel.IsFiltering = false;
+                IsLoading = false;
             }
         }
 
@@ -518,9 +520,9 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
 
             FilterViewModel.IsFiltering = true;
             ElnoRexImageRowViewModels.Clear();
-            // An unknown field name, including "All", maps to Guid.Empty.
+            // An unknown or missing field name, including "All", maps to Guid.Empty.
             FilterViewModel.FieldId =
-                ElnoRexFarmFields.TryGetValue(FilterViewModel.Field, out var fieldId) ? fieldId : Guid.Empty;
+                FilterViewModel.Field != null && ElnoRexFarmFields.TryGetValue(FilterViewModel.Field, out var fieldId) ? fieldId : Guid.Empty;
 
             await LoadImageRowsFromFilterSettings(FilterViewModel, NumberOfImages);
             FilterViewModel.IsFiltering = false;
@@ -544,7 +546,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
                 ? filterViewModel.ElnoRexs.ToList()
                 : new List<string>(1) {filterViewModel.ElnoRex};
 
-            Guid farmGuid = filterViewModel.Farm.FarmName is "" or AllSelection ? Guid.Empty : FilterViewModel.Farm.FarmID;
+            Guid farmGuid = filterViewModel.Farm?.FarmName is null or "" or AllSelection ? Guid.Empty : FilterViewModel.Farm.FarmID;
             var crop = filterViewModel.Crop is "" or AllSelection
                 ? string.Empty
                 : filterViewModel.Crop;
@@ -570,9 +572,11 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
             // On failure or errors, the rows and the cached image list stay as they were.
             if (elnoRexImagesResult is { Success: true, Errors: false })
             {
-                _filteredElnoRexImages = elnoRexImagesResult.ElnoRexImages;
+                _filteredElnoRexImages = NumberOfDisplayedImages == 0 || _filteredElnoRexImages == null
+                    ? elnoRexImagesResult.ElnoRexImages
+                    : _filteredElnoRexImages.Concat(elnoRexImagesResult.ElnoRexImages).ToList();
 
-                await PopulateImageRows(_filteredElnoRexImages);
+                await PopulateImageRows(elnoRexImagesResult.ElnoRexImages);
             }
         }
 
@@ -629,7 +633,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
                         CropPlantingID = image.CropPlantingID,
                         CropGroup = image.CropGroup,
                         ElnoRexName = image.ElnoRexName,
-                        LocalTime = image.SystemTimeRaw,
+                        LocalTime = image.LocalTimeTicks.ToString(),
                         ImageDate = new DateTime(image.LocalTimeTicks, DateTimeKind.Utc)
                     };
 
@@ -1076,7 +1080,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
             ServerSync_ElnoRex_Image_Result_V1? imageResult =
                 _filteredElnoRexImages.FirstOrDefault(x => x.ElnoRexImageID == rowViewModel.ElnoRexImageID);
 
-            // Nothing is written when the image is not in the latest page, or when its path would
+            // Nothing is written when the image is not in the loaded pages, or when its path would
             // resolve outside the chosen folder.
             if (imageResult != null && TryCombineWithinFolder(selectedFolderPath, rowViewModel.ImagePath, out var filePath))
                 ExportImage(imageResult.BucketName, imageResult.ImagePath, filePath);
@@ -1147,7 +1151,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
         
 
         /// <summary>
-        /// Downloads the checked images, matched against the most recently loaded page list.
+        /// Downloads the checked images, matched against the loaded pages.
         /// </summary>
         private async Task ExportSelectedImages()
         {
@@ -1211,9 +1215,9 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
                     {
                         List<string> maskImages = new();
 
-                        maskImages.Add(aiModel.MaskImage);
-                        maskImages.Add(aiModel.MaskImageBox);
-                        maskImages.Add(aiModel.MaskImageLines);
+                        maskImages.Add((string)aiModel.MaskImage);
+                        maskImages.Add((string)aiModel.MaskImageBox);
+                        maskImages.Add((string)aiModel.MaskImageLines);
 
                         foreach (var mask in maskImages)
                         {
