@@ -366,6 +366,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageTroubleshooting
             else
             {
                 plotPoints = PlotPoints.Where(x => Filters.CropGroup == ALL_CROPS || x.CropGroup == Filters.CropGroup)
+                    .Where(x => Filters.AllocatedToFarm ? x.FarmId == Filters.Farm.FarmID : x.FarmId == Guid.Empty)
                     .Where(x => Filters.AllocatedToField ? x.FieldId == Filters.Field.FieldId : x.FieldId == Guid.Empty)
                     .Where(x => Filters.SwatZones.Where(s => s.IsChecked).Select(i => i.Zone).ToList().Contains(x.SwatZone))
                     .Where(x => Filters.CropPlanting ? x.HasCropPlanting == true : x.HasCropPlanting == false)
