@@ -126,7 +126,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexOperationStatus
         /// <summary>
         /// Only an administrator with no camera name gets every camera's operations. Anyone else,
         /// including an administrator who gave a name, gets the per-user request, which is then
-        /// filtered by name.
+        /// filtered by name when one was given.
         /// </summary>
         private async Task LoadOperations()
         {
@@ -195,7 +195,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexOperationStatus
             // The filter works on the joined names and matches whole names after trimming. A row
             // is kept if any camera in the group matches, so the other cameras' names in that row
             // stay visible.
-            if (filterByElnoRexName)
+            if (filterByElnoRexName && !string.IsNullOrWhiteSpace(ElnoRexName))
             {
                 elnoRexOperationViewModelList = elnoRexOperationViewModelList
                     .Where(vm => vm.ElnoRexNames.Split(',').Select(name => name.Trim()).Contains(ElnoRexName))
