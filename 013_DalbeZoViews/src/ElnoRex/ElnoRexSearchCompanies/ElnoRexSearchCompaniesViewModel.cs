@@ -88,7 +88,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexSearchCompanies
             set {
                 if (_searchText != value) {
                     _searchText = value;
-                    _ = SetProperty(ref _searchText, value);
+                    OnPropertyChanged(nameof(SearchText));
                     _debounceTimer.Stop();
                     _debounceTimer.Start();
 
@@ -166,7 +166,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexSearchCompanies
                     if (wordMatches.Any())
                         filtered = wordMatches.OrderBy(c => c.CompanyName);
                     else
-                        filtered = _companiesFullCollection.Values.Where(c => c.CompanyName.Contains(query, StringComparison.OrdinalIgnoreCase)).OrderBy(c => c.CompanyName);
+                        filtered = _companiesFullCollection.Values.Where(c => c.CompanyName != null && c.CompanyName.Contains(query, StringComparison.OrdinalIgnoreCase)).OrderBy(c => c.CompanyName);
                 }
             }
             
