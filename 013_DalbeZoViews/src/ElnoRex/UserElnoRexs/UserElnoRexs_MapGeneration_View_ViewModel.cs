@@ -259,10 +259,11 @@ public class UserElnoRexs_MapGeneration_View_ViewModel : ViewModelBase {
     /// <summary>
     /// Elevation is loaded once and shared by every checked layer. Row names are lowercased to
     /// match the point and statistics keys, and a missing key throws KeyNotFoundException, which
-    /// ends the whole run and is only written to the console.
+    /// ends the whole run and is reported through ErrorMessage.
     /// </summary>
     private void ProcessRunCommand() {
         try {
+            ErrorMessage = "";
             var grdFile =
                 new CropRecordsPCL.GIS.MultiKMZExport.GrdFile(ElevationGridFile!, true, "COL_TAB");
             grdFile.PrepareGrdFileFor3DUsage(int.MaxValue);
@@ -276,6 +277,7 @@ public class UserElnoRexs_MapGeneration_View_ViewModel : ViewModelBase {
             }
         } catch (Exception e) {
             Console.WriteLine(e);
+            ErrorMessage = e.Message;
         }
     }
 
