@@ -75,7 +75,7 @@ public class ElnoRexAIModelUploadConnect_View_ViewModel : ViewModelBase
     public async Task GetElnoRexAIModels()
     {
         GetAllElnoRexAIModels_ResultDTO ElnoRexAIModels = await GetElnoRexAIModels1.GetAllElnoRexAIModels(_serverConnection);
-        List<ElnoRexAIModel_DTO> elnoRexAIModel_DtoList = ElnoRexAIModels.ElnoRexAIModels;
+        List<ElnoRexAIModel_DTO>? elnoRexAIModel_DtoList = ElnoRexAIModels?.ElnoRexAIModels;
         ViewModelBase_Manager.ClearBindingList<ElnoRexAIModelUpload_Row_ViewModel>(ElnoRexAIModelRowViewModels);
         // Rows are cleared before the success check, so a failed fetch leaves the list empty
         // rather than stale.
@@ -148,10 +148,16 @@ public class ElnoRexAIModelUploadConnect_View_ViewModel : ViewModelBase
 					// not.
 					ModelPath = string.Empty;
 					Description = string.Empty;
-				}).ContinueWith(async _ =>
+				}).ContinueWith(async t =>
 				{
                     // LoadingData is cleared in a continuation, so it is reset even if the upload
                     // task faults.
+                    if (t.IsFaulted)
+                    {
+                        ModelPath = string.Empty;
+                        Description = string.Empty;
+                        System.Windows.MessageBox.Show("FAILED TO UPLOAD - Please try again or Contact Support");
+                    }
                     LoadingData = false;
                 });
                 // The list reloads after the upload work finishes, so a new or failed record shows
