@@ -106,8 +106,8 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
         }
 
         /// <summary>
-        /// Names come from the current culture, but the SelectedMonth setter parses with the
-        /// invariant culture; the two agree only where the culture uses English month names.
+        /// Names come from the current culture, and the SelectedMonth setter parses with the
+        /// same culture.
         /// </summary>
         public List<string> Months { get; } =
             Enumerable.Range(1, 12)
@@ -119,16 +119,15 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
             get => System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(SelectedDate.Month);
             set
             {
-                var parsedValue = DateTime.ParseExact(value, "MMMM", System.Globalization.CultureInfo.InvariantCulture).Month;
+                var parsedValue = DateTime.ParseExact(value, "MMMM", System.Globalization.CultureInfo.CurrentCulture).Month;
 
                 if (SelectedDate.Month == parsedValue)
                 {
                     return;
                 }
 
-                // Keeps the day, so 31 March changed to April makes the DateTime constructor
-                // throw.
-                SelectedDate = new DateTime(SelectedDate.Year, parsedValue, SelectedDate.Day);
+                // Keeps the day where possible, so 31 March changed to April gives 30 April.
+                SelectedDate = new DateTime(SelectedDate.Year, parsedValue, Math.Min(SelectedDate.Day, DateTime.DaysInMonth(SelectedDate.Year, parsedValue)));
                 RaisePropertyChanged(nameof(SelectedMonth));
             }
         }
@@ -187,7 +186,18 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
             // OnSelectedDateChange are not observed by the raiser.
             _selectedDateChangedHandler = async (_, _) =>
             {
-                await OnSelectedDateChange();
+                try
+                {
+                    await OnSelectedDateChange();
+                }
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                    RunOnUIThread(() =>
+                    {
+                        IsLoading = false;
+                    });
+                }
             };
             SelectedDateChanged += _selectedDateChangedHandler;
         }
@@ -269,6 +279,8 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
         }
 
         private bool _isLoading;
+
+        private int _fieldRowsLoadVersion;
 
         public bool IsLoading
         {
@@ -453,6 +465,7 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
         /// </summary>
         private async Task PopulateFieldRows()
         {
+            var loadVersion = System.Threading.Interlocked.Increment(ref _fieldRowsLoadVersion);
             RunOnUIThread(() =>
             {
                 FieldRows.ClearObservableCollection();
@@ -556,6 +569,13 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
             // reapplied to these new rows.
             RunOnUIThread(() =>
             {
+                // Only the most recent reload replaces the rows.
+                if (loadVersion != System.Threading.Volatile.Read(ref _fieldRowsLoadVersion))
+                {
+                    return;
+                }
+
+                FieldRows.ClearObservableCollection();
                 FieldRows.AddRange(
                     rows.OrderByDescending(x => x.OperationDate)
                 );
