@@ -446,7 +446,12 @@ namespace DalbeZo.Views.ElnoRexImage
                 var narrowLeafJalmeDorSSMessage = JsonConvert.DeserializeObject<JalmeDor_ImageProcessingQueue_Message>(narrowLeafImageProcess.RequestJson);
                 var narrowLeafElnoRexResultMessage = JsonConvert.DeserializeObject<ElnorexProcessImageResultMessage>(narrowLeafImageProcess.ResultJson);
 
-                foreach (var narrowLeafAiModel in narrowLeafElnoRexResultMessage!.AIModels)
+                if (narrowLeafElnoRexResultMessage == null)
+                {
+                    return;
+                }
+
+                foreach (var narrowLeafAiModel in narrowLeafElnoRexResultMessage.AIModels)
                 {
                     var narrowLeafAiModel_ViewModel = new ElnoRexNarrowLeafAIResult_ViewModel()
                     {
