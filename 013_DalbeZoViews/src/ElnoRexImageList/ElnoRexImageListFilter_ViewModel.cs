@@ -37,6 +37,7 @@ namespace DalbeZo.Views.ElnoRexImageList
         private const string DefaultStartDate = "2021-01-01";
         private bool isLoading = false;
         private bool isMore = false;
+        private int loadGeneration = 0;
 
         private CropRecordsClientDB.Farm_Desktop Farm;
         private CropRecordsClientDB.Field Field;
@@ -620,6 +621,7 @@ namespace DalbeZo.Views.ElnoRexImageList
             // Resets paging, so any filter change starts again from row 0 with one batch of
             // LoadMoreCount.
             ViewModelBase_Manager.ClearBindingList(Images);
+            loadGeneration++;
             resultStartIndex = 0;
             ResultCount = LoadMoreCount;
             LoadFilteredImages(resultStartIndex, ResultCount);
@@ -627,6 +629,7 @@ namespace DalbeZo.Views.ElnoRexImageList
 
         private void LoadFilteredImages(long startIndex, long count)
         {
+            int generation = loadGeneration;
             Task.Run(async () =>
             {
                 ServerSync_ElnoRex_GetImages_RequestFilter_V1 filter = CreateFilter(startIndex, count, includeJunkImages: false);
@@ -714,7 +717,10 @@ namespace DalbeZo.Views.ElnoRexImageList
                     // BindingList is bound to the view.
                     RunOnUIThread(() =>
                     {
-                        Images.Add(elnoRexImage);
+                        if (generation == loadGeneration)
+                        {
+                            Images.Add(elnoRexImage);
+                        }
                     });
                 }
                                     
@@ -722,7 +728,10 @@ namespace DalbeZo.Views.ElnoRexImageList
                 {
                     // IsMore is true only when the list holds exactly ResultCount rows, meaning a
                     // full batch came back. A last batch of exactly 100 still shows it once more.
-                    IsMore = Images.Count == ResultCount;
+                    if (generation == loadGeneration)
+                    {
+                        IsMore = Images.Count == ResultCount;
+                    }
                 });
 
                 // The total count uses the same filter as the page, including its start index and
@@ -736,7 +745,10 @@ namespace DalbeZo.Views.ElnoRexImageList
                     {
                         if (serverImageListCountResult.Success)
                         {
-                            FullResultCount = serverImageListCountResult.ElnoRexImagesCount;
+                            if (generation == loadGeneration)
+                            {
+                                FullResultCount = serverImageListCountResult.ElnoRexImagesCount;
+                            }
                         }
                         else
                         {
