@@ -1729,11 +1729,19 @@ public class ElnoRexImagesBlazor3DMapViewModel : ViewModelBase
 
     private async Task<bool> TryExportImage(ElnoRexImageModel image, string path)
     {
-        var results = await _elnoRexServerRequestRepository.SyncGetFileDownloadUrl(image.BucketName,
-            image.ImagePath);
-        var bytes = await _httpWrapper.DownloadFileAsByteArray(results.Result.FileDownloadURL);
-        await File.WriteAllBytesAsync(path, bytes);
-        return true;
+        try
+        {
+            var results = await _elnoRexServerRequestRepository.SyncGetFileDownloadUrl(image.BucketName,
+                image.ImagePath);
+            var bytes = await _httpWrapper.DownloadFileAsByteArray(results.Result.FileDownloadURL);
+            await File.WriteAllBytesAsync(path, bytes);
+            return true;
+        }
+        catch (Exception ex)
+        {
+            _logger.LogError($"Error exporting image {image.ImagePath}: {ex}");
+            return false;
+        }
     }
 
     #endregion Map Point Generation
