@@ -61,8 +61,8 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 		}
 		/// <summary>
 		/// This is the entry point from the main screen. Setting ButtonFieldTodayChecked loads
-		/// today's maps straight away. Each date setter below reloads the list again, so opening
-		/// the dialog queries several times. The dates are set to UTC now, while the radio buttons
+		/// today's maps straight away. The date pickers are filled through their fields, so they
+		/// do not reload the list. The dates are set to UTC now, while the radio buttons
 		/// use local now.
 		/// </summary>
 		public void LoadBayMapObsForMainWindow(CropRecordsApp app, BayMaps_ViewModel bayMaps_ViewModel, bool maplistdtvisible, bool optdtlVisible, Farm_Desktop farm1)
@@ -80,12 +80,14 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 			{
 				BayMapObsChecked = true;
 			}
-			// SelectedToDate is set last, so the final load uses the range from SelectedFromDate
-			// to SelectedToDate, which is the same instant.
+			// The pickers are filled through their fields, so today's list stays as loaded.
 			date = DateTime.Now.ToUniversalTime();
-			SelectedSinceDate = date;
-			SelectedFromDate = date;
-			SelectedToDate = date;
+			selectedSinceDate = date;
+			selectedFromDate = date;
+			selectedToDate = date;
+			OnPropertyChanged("SelectedSinceDate");
+			OnPropertyChanged("SelectedFromDate");
+			OnPropertyChanged("SelectedToDate");
 			SelectedSinceDateEnable = false;
 			SelectedFromDateEnable = false;
 			SelectedToDateEnable = false;
@@ -452,7 +454,10 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 			{
 				var bayMapReport = new BayMapReport(dBInfo);
 				bayMapReport.FarmID = farm1.FarmID;
-				bayMapReport.FarmContactID = this.bayMap.FarmContactID;
+				if (this.bayMap != null)
+				{
+					bayMapReport.FarmContactID = this.bayMap.FarmContactID;
+				}
 				bayMapReport.ReportDateTicks = DateTime.Now.Ticks;
 				bayMapReport.Save();
 				foreach (BayMaplistViewModel f in BayMapLists)
