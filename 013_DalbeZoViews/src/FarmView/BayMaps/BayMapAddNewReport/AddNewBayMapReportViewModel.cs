@@ -109,8 +109,8 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
                     SelectedSinceDateEnable = false;
                     SelectedFromDateEnable = false;
                     SelectedToDateEnable = false;
-                    // Uses local time with its time of day, unlike the UTC value set on load.
-                    StartDate = DateTime.Now;
+                    // Midnight of today in local time, unlike the UTC value set on load.
+                    StartDate = DateTime.Now.Date;
 
                 }
             }
@@ -147,11 +147,12 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
                 OnPropertyChanged(nameof(ButtonFieldCheckedSinceDate));
                 if(ButtonFieldCheckedSinceDate == true)
                 {
-                    // Only the since picker is enabled; StartDate already follows it through the
-                    // SelectedSinceDate setter.
+                    // Only the since picker is enabled; StartDate is reset to its value and then
+                    // follows it through the SelectedSinceDate setter.
                     SelectedSinceDateEnable = true;
                     SelectedFromDateEnable = false;
                     SelectedToDateEnable = false;
+                    StartDate = SelectedSinceDate;
                 }
             }
         }
