@@ -84,6 +84,8 @@ namespace DalbeZo.Views.FarmView.FarmBlends
 
         List<ProductPrice> productPrices;
 
+        DispatcherTimer? refreshTimer;
+
         string description;
         public string Description
         {
@@ -732,17 +734,27 @@ namespace DalbeZo.Views.FarmView.FarmBlends
         }
 
         /// <summary>
-        /// Starts a one-second UI-thread timer that pushes queued solver updates. The timer lives
-        /// as long as its Tick handler is attached.
+        /// Starts a one-second UI-thread timer that pushes queued solver updates. The timer runs
+        /// until another blend is set or the view model is disposed.
         /// </summary>
         private void LoadBlendCalculator()
         {
             BlendSolver_ViewModel = new BlendSolver_ViewModel(SetRates, farm.AcresUnit);
-            var timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
-            timer.Tick += RefreshTimer_Tick;
-            timer.Start();
+            StopRefreshTimer();
+            refreshTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            refreshTimer.Tick += RefreshTimer_Tick;
+            refreshTimer.Start();
 
             BlendSolver_ViewModel.BlendCalculatorOpened += BlendSolver_ViewModel_BlendCalculatorOpened;
+        }
+
+        void StopRefreshTimer()
+        {
+            if (refreshTimer is null)
+                return;
+            refreshTimer.Stop();
+            refreshTimer.Tick -= RefreshTimer_Tick;
+            refreshTimer = null;
         }
 
         /// <summary>
@@ -874,9 +886,9 @@ namespace DalbeZo.Views.FarmView.FarmBlends
             var totalProductPricePerUnit = Blend_Manager.PricePerUnit(blend1!, currentTime);
             TotalProductPrice = totalProductPricePerUnit.ToString();
 
-            // Entries can be null when no price exists for a slot. This list is indexed directly
-            // by slot number.
-            productPrices = new List<ProductPrice>() { price1!, price2!, price3!, price4!, price5!, price6! };
+            // When no price exists for a slot, a default ProductPrice is stored. This list is
+            // indexed directly by slot number.
+            productPrices = new List<ProductPrice>() { price1 ?? new ProductPrice(), price2 ?? new ProductPrice(), price3 ?? new ProductPrice(), price4 ?? new ProductPrice(), price5 ?? new ProductPrice(), price6 ?? new ProductPrice() };
         }
 
         /// <summary>
@@ -941,6 +953,7 @@ namespace DalbeZo.Views.FarmView.FarmBlends
                 OrganicCarbon_PercentAvailable = 0,
             }.Save();
             LoadBlendFertilizers();
+            SetSolverProducts();
         });
 
         /// <summary>
@@ -1298,6 +1311,7 @@ namespace DalbeZo.Views.FarmView.FarmBlends
         public override void Dispose()
         {
             ViewModelBase_Manager.ClearBindingList(Products);
+            StopRefreshTimer();
             base.Dispose();
         }
 
