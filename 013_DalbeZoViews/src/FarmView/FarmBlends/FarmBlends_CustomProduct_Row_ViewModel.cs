@@ -686,7 +686,7 @@ namespace DalbeZo.Views.FarmView.FarmBlends
             {
                 return new CropRecordsWPF.DelegateCommand(async () =>
                 {
-                    _farmFertilizerPricesTabNavigator.DisplayFarmFertilizerPrices(this.TabbedView, _farm);
+                    _farmFertilizerPricesTabNavigator?.DisplayFarmFertilizerPrices(this.TabbedView, _farm);
                 });
             }
         }
