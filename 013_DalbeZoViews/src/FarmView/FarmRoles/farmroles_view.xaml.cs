@@ -187,8 +187,8 @@ namespace DalbeZo.Views.FarmView.FarmRoles
             {
                 if (args.EventTypeVerb == CREventTypeVerb.Create)
                 {
-                    // The new role is loaded by ID so its name is known. Any row with that name,
-                    // placeholder or stored, is removed before the new row is added.
+                    // The new role is loaded by ID so its name is known. Any placeholder row with
+                    // that name is removed before the new row is added.
                     FarmContactRole fcr = new FarmContactRole(_farm.DBInfo, args.FarmContactRoleID);
                     RemoveAnyPlaceHolderRowsForRole(fcr.Role);
 
@@ -218,14 +218,14 @@ namespace DalbeZo.Views.FarmView.FarmRoles
         }
 
         /// <summary>
-        /// Matches on role name only, regardless of IsDefaultRow.
+        /// Matches on role name, and only rows where IsDefaultRow is set.
         /// </summary>
         private void RemoveAnyPlaceHolderRowsForRole(string role)
         {
             List<FarmRoles_Role_View_ViewModel> toRemove = new List<FarmRoles_Role_View_ViewModel>();
             foreach(FarmRoles_Role_View_ViewModel vm in Roles)
             {
-                if(vm.Role == role)
+                if(vm.Role == role && vm.IsDefaultRow)
                 {
                     toRemove.Add(vm);
                 }
