@@ -347,9 +347,10 @@ namespace DalbeZo.Views.FarmView.FarmSettings
                 RaisePropertyChanged("SoilTestSampleDepth0");
                 ValidateDepth();
                 _farm.Reload();
-                if (_farm.SoilTestSampleDepth0 != _soilTestSampleDepth0)
+                if (_farm.SoilTestSampleDepth0 != _soilTestSampleDepth0 || _farm.SoilTestSampleDepth1 != _soilTestSampleDepth1)
                 {
                     _farm.SoilTestSampleDepth0 = _soilTestSampleDepth0;
+                    _farm.SoilTestSampleDepth1 = _soilTestSampleDepth1;
                     gds.Save(_farm);
                 }
             }
@@ -358,7 +359,7 @@ namespace DalbeZo.Views.FarmView.FarmSettings
         /// <summary>
         /// Keeps depth 1 strictly greater than depth 0. For example, setting depth 0 to 6 while
         /// depth 1 is 4 moves depth 1 to 7. Only the field and the notification change here; the
-        /// new depth 1 is saved only through the SoilTestSampleDepth1 setter's own save.
+        /// new depth 1 is saved by the calling setter's own save.
         /// </summary>
         private void ValidateDepth()
         {
