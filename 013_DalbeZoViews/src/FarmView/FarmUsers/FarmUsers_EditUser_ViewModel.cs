@@ -194,6 +194,7 @@ public class FarmUsers_EditUser_ViewModel : ViewModelBase
     }
     bool needsSaved = true;
     bool saving = false;
+    private readonly object _saveLock = new object();
     /// <summary>
     /// Coalesces rapid toggles. Each call sets needsSaved; only the call that finds saving false
     /// runs the loop, which keeps saving until no new request came in during the last pass. For
@@ -203,17 +204,33 @@ public class FarmUsers_EditUser_ViewModel : ViewModelBase
     {
         _ = Task.Run(async () =>
         {
-            needsSaved = true;
-            if (!saving)
+            lock (_saveLock)
             {
+                needsSaved = true;
+                if (saving)
+                    return;
                 saving = true;
-                while (needsSaved)
+            }
+            while (true)
+            {
+                lock (_saveLock)
                 {
+                    if (!needsSaved)
+                    {
+                        saving = false;
+                        return;
+                    }
                     needsSaved = false;
+                }
+                try
+                {
                     await SaveChanges2();
                 }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             }
-            return;
         });
     }
     /// <summary>
@@ -232,19 +249,29 @@ public class FarmUsers_EditUser_ViewModel : ViewModelBase
         }
         if (madechanges == true)
         {
-            var setPermissionRequest = await CropRecordsPCL.ServerConnection.SetFarmContactPermissionsRequest.SetFarmContactPermissions(_serverConnection, _farmUser.FarmContactID, _isConsultant, _isFarmer, _isSprayOperator, _isHarvestOperator, _isVariableRateOperator, _isSeederOperator,
-                _isSoilTestOperator, _isFieldOperator, _isFertilizerOperator, _isFieldScoutingOperator);
+            bool consultant = _isConsultant, farmer = _isFarmer, sprayOperator = _isSprayOperator, harvestOperator = _isHarvestOperator, variableRateOperator = _isVariableRateOperator,
+                seederOperator = _isSeederOperator, soilTestOperator = _isSoilTestOperator, fieldOperator = _isFieldOperator, fertilizerOperator = _isFertilizerOperator, fieldScoutingOperator = _isFieldScoutingOperator;
+            var setPermissionRequest = await CropRecordsPCL.ServerConnection.SetFarmContactPermissionsRequest.SetFarmContactPermissions(_serverConnection, _farmUser.FarmContactID, consultant, farmer, sprayOperator, harvestOperator, variableRateOperator, seederOperator,
+                soilTestOperator, fieldOperator, fertilizerOperator, fieldScoutingOperator);
             var request = setPermissionRequest.Item1;
             var result = setPermissionRequest.Item2;
 
             // The sync event fires only when the server returned a result; a null result skips it.
             if (result != null)
             {
+                _farmUser.IsConsultant = consultant;
+                _farmUser.IsFarmer = farmer;
+                _farmUser.IsSprayOperator = sprayOperator;
+                _farmUser.IsHarvestOperator = harvestOperator;
+                _farmUser.IsVariableRateOperator = variableRateOperator;
+                _farmUser.IsSeederOperator = seederOperator;
+                _farmUser.IsSoilTestOperator = soilTestOperator;
+                _farmUser.IsFieldOperator = fieldOperator;
+                _farmUser.IsFertilizerOperator = fertilizerOperator;
+                _farmUser.IsFieldScoutingOperator = fieldScoutingOperator;
                 _farm.DBInfo.CREventSource?.ServerSync_SetFarmContactPermissionsRequest_Changed(request);
             }
         }
-        // Clears the flag at the end of every pass, including passes that make no request.
-        saving = false;
     }
     /// <summary>
     /// Orders by ContactName using the current culture.
