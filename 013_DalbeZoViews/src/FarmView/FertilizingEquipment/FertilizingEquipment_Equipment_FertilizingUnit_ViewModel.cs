@@ -421,10 +421,11 @@ public class FertilizingEquipment_Equipment_FertilizingUnit_ViewModel : ViewMode
             Model = FertilizerManufacturer2.fertilizingunittemplate.Model;
             fertilizingunittemplate = FertilizerManufacturer2.fertilizingunittemplate;
 
-            // MeterType is set, which saves it, before its item list is cleared; the list is not
-            // refilled in this setter.
+            // MeterType is set, which saves it, before its item list is cleared; the list is then
+            // refilled from the stored meter types.
             MeterType = FertilizerManufacturer2.fertilizingunittemplate.MeterType;
             MetertypeItemLists.Clear();
+            LoadMetertypeItemLists();
 
             
 
