@@ -145,10 +145,8 @@ public class FertilizingEquipment_Equipment_ViewModel : ViewModelBase
     {
         get { return _addFertilizingUnitCommand ?? (_addFertilizingUnitCommand = new DelegateCommand(delegate
         {
-            // This creates a farm-equipment link row on every call, so adding several units writes
-            // several links for the same farm and equipment.
-            FarmEquipment farmequipment = new FarmEquipment(_farm.DBInfo) { FarmID = _farm.FarmID, EquipmentID = _equipment.EquipmentID};
-            farmequipment.Save();
+            // No farm-equipment link is written here: the equipment is listed through its link,
+            // which is made when the equipment is added.
 
             // Saving the unit assigns its ID, and the config below needs that ID. The unit view
             // model itself is added later by the FertilizingUnit add event.
