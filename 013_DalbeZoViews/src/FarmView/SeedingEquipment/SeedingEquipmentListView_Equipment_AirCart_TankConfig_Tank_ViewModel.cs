@@ -230,7 +230,7 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
                         TankProduct = "";
                         TankFertPlacement = "Seed Placed";
                     }
-                    else if (tankOperation == "Fertilizer")
+                    else if (tankOperation == "Fert")
                     {
                         TankProduct = "";
                     }
