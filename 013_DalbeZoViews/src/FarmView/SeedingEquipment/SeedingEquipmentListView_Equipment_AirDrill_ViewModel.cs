@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using System.Globalization;
 
 
 using CropRecordsWPF;
@@ -141,13 +142,15 @@ namespace DalbeZo.Views.FarmView.SeedingEquipment
                 string rowspacing = RowSpacing == "" ? "0" : RowSpacing;
 
                 // Text that fails this check stays in the box but is never saved to the record.
-                if (InputValidationHelper.IsListOfNumbers(rowspacing))
+                double parsedRowSpacing;
+                if (InputValidationHelper.IsListOfNumbers(rowspacing)
+                    && double.TryParse(rowspacing, NumberStyles.Float, CultureInfo.CurrentCulture, out parsedRowSpacing))
                 {
-                    // double.Parse uses the current culture, so the accepted decimal separator
+                    // Parsing uses the current culture, so the accepted decimal separator
                     // depends on the machine's settings.
-                    if (airdrill.RowSpacing != double.Parse(rowspacing))
+                    if (airdrill.RowSpacing != parsedRowSpacing)
                     {
-                        airdrill.RowSpacing = double.Parse(rowspacing);
+                        airdrill.RowSpacing = parsedRowSpacing;
                         airdrill.Save();
                     }
                 }
