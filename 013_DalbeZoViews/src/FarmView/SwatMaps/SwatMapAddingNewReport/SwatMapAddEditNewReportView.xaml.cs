@@ -111,12 +111,12 @@ public class SwatMapAddEditNewReportViewModel : ViewModelBase {
     {
         get { return buttonFieldTodayChecked; }
         set { buttonFieldTodayChecked = value; OnPropertyChanged("ButtonFieldTodayChecked");
-            // Today sets StartDate to the current local time with its clock part, not midnight.
+            // Today sets StartDate to midnight of the current local day.
             if (ButtonFieldTodayChecked) {
                 SelectedSinceDateEnable = false;
                 SelectedFromDateEnable = false;
                 SelectedToDateEnable = false;
-                StartDate = DateTime.Now;
+                StartDate = DateTime.Now.Date;
             }
         }
     }
@@ -144,11 +144,12 @@ public class SwatMapAddEditNewReportViewModel : ViewModelBase {
         set { buttonFieldCheckedSinceDate = value; OnPropertyChanged("ButtonFieldCheckedSinceDate"); 
             if (ButtonFieldCheckedSinceDate)
             {
-                // Only the since picker is active; the value it holds passes to StartDate when it
-                // changes.
+                // Only the since picker is active; the value it holds passes to StartDate now and
+                // when it changes.
                 SelectedSinceDateEnable = true;
                 SelectedFromDateEnable = false;
                 SelectedToDateEnable = false;
+                StartDate = SelectedSinceDate;
             }
         }
     }
@@ -164,6 +165,8 @@ public class SwatMapAddEditNewReportViewModel : ViewModelBase {
                 SelectedFromDateEnable = true;
                 SelectedToDateEnable = true;
                 SelectedSinceDateEnable = false;
+                StartDate = SelectedFromDate;
+                EndDate = SelectedToDate;
             }
         }
     }
