@@ -365,8 +365,9 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                 SwatMapReport swatMapReport = new SwatMapReport(dbinfo);
                 swatMapReport.FarmID = farm1.FarmID;
                 // swatMap is the last map GenerateMapList visited, so the contact comes from the
-                // last loaded row, not from a selected one.
-                swatMapReport.FarmContactID = swatMap.FarmContactID;
+                // last loaded row, not from a selected one; with no map loaded it is not set.
+                if (swatMap != null)
+                    swatMapReport.FarmContactID = swatMap.FarmContactID;
                 swatMapReport.ReportDateTicks = DateTime.Now.Ticks;
                 swatMapReport.Save();
 
@@ -489,11 +490,12 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
             }
 
             // Each of the three date setters below triggers its own reload, so this start-up makes
-            // three more list loads.
+            // three more list loads, and the Today list is then loaded again.
             date = DateTime.Now.ToUniversalTime();
             SelectedSinceDate = date;
             SelectedFromDate = date;
             SelectedToDate = date;
+            ButtonFieldTodayChecked = true;
 
             // The pickers are disabled after their values are set, because setting those values
             // does not touch the enable flags.
@@ -559,7 +561,7 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
         }
         public void LoadSortedSwatMapList()
         {
-            List<SwatMaplistViewModel> list = SwatMapLists.OrderByDescending(x => x.SwatMapObsDate).ToList();
+            List<SwatMaplistViewModel> list = SwatMapLists.OrderByDescending(x => x.swatMap?.DateCreatedTicks).ToList();
 
             // This replaces the collection instead of reordering it. The property raises no change
             // notice, so bindings made earlier keep the old unsorted list. Later loads fill this
@@ -691,8 +693,8 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
             long ticks = swatMap.DateCreatedTicks;
             DateTime myDateTime = new DateTime(ticks);
             this.myDateTime = myDateTime;
-            // The display string is "MMM dd yyyy", so the descending sort on it is alphabetical by
-            // month name, not by date. For example, "Sep" sorts after "Dec".
+            // The display string is "MMM dd yyyy". The list is sorted by the creation ticks, not
+            // by this string.
             SwatMapObsDate = myDateTime.ToString("MMM dd yyyy");
         }
     }
