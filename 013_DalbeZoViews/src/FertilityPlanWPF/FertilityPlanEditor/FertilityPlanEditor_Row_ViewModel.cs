@@ -35,6 +35,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
         private string _crop;
         private string _previousCrop;
         private string _totalNPKS;
+        private DispatcherTimer _refreshTimer;
 
         public FertilityPlanEditor_Row_ViewModel(BlendSolverHelpView_TabNavigator blendSolverHelpViewTabNavigator)
         {
@@ -249,13 +250,14 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
         private void LoadBlendCalculator()
         {
             // Each call creates a new solver and a new timer that keeps running. The earlier timer
-            // is not stopped here.
+            // is stopped here.
+            _refreshTimer?.Stop();
             BlendSolver_ViewModel = new BlendSolver_ViewModel(SetRates, _farm.AcresUnit);
 
             // Set a timer
-            var refreshTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
-            refreshTimer.Tick += RefreshTimer_Tick;
-            refreshTimer.Start();
+            _refreshTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            _refreshTimer.Tick += RefreshTimer_Tick;
+            _refreshTimer.Start();
 
             // Events
             BlendSolver_ViewModel.BlendCalculatorOpened += BlendSolver_ViewModel_BlendCalculatorOpened;
@@ -364,6 +366,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 
         public override void Dispose()
         {
+            _refreshTimer?.Stop();
             BlendCells.ClearBindingList<FertilityPlanEditor_BlendCell_ViewModel>();
             base.Dispose();
         }
