@@ -202,7 +202,7 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                     ? feature.Geometry
                     : feature.Geometry.Intersection(maskUnpreparedGeom);
 
-                if (clippedGeometry.IsEmpty)
+                if (clippedGeometry.IsEmpty || clippedGeometry is not IPolygonal)
                     continue;
 
 
@@ -791,7 +791,7 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                 var clippedGeometry = preparedMask.Covers(feature.Geometry)
                     ? feature.Geometry
                     : feature.Geometry.Intersection(finalGeometry);
-                if (clippedGeometry.IsEmpty)
+                if (clippedGeometry.IsEmpty || clippedGeometry is not IPolygonal)
                     continue;
 
                 // Step 3: Create new attributes with original + all nutrients on one shapefile
