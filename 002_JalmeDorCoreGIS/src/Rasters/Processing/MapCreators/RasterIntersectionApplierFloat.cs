@@ -51,10 +51,10 @@ public static class RasterIntersectionApplierFloat
         GeoRaster<float> overlay,
         out float value)
     {
-        // Uses the same linear pixel-to-world mapping as the uint version. The target is not
+        // Uses the same cell-centre pixel-to-world mapping as the uint version. The target is not
         // cleared here, so cells that are skipped keep their values.
-        var easting = (targetX / (target.Raster.Width - 1)) * (target.LongitudeEast - target.LongitudeWest) + target.LongitudeWest;
-        var northing = (targetY / (target.Raster.Height - 1)) * (target.LatitudeNorth - target.LatitudeSouth) + target.LatitudeSouth;
+        var easting = ((targetX + 0.5) / target.Raster.Width) * (target.LongitudeEast - target.LongitudeWest) + target.LongitudeWest;
+        var northing = ((targetY + 0.5) / target.Raster.Height) * (target.LatitudeNorth - target.LatitudeSouth) + target.LatitudeSouth;
 
         var uv = GeometryHelperGeneric.GetUVAtRealWorldPosition(easting, northing,
             overlay.LatitudeNorth, overlay.LatitudeSouth, overlay.LongitudeWest, overlay.LongitudeEast);
