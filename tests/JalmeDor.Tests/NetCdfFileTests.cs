@@ -33,4 +33,30 @@ public class NetCdfFileTests
             File.Delete(path);
         }
     }
+
+    [Fact]
+    public void SignedBytesReadBackWithTheirSignInAClassicFile()
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"nc-{Guid.NewGuid():N}.nc");
+        try
+        {
+            using (var builder = NetCdfFile.Create(path, NetCdfFormat.Classic))
+            {
+                builder.AddDimension("x", 3);
+                builder.AddVariable("flag", NetCdfDataType.Byte, "x")
+                       .AddAttribute("_FillValue", (sbyte)-127)
+                       .WriteData(new sbyte[] { -3, 0, 100 });
+                builder.Save();
+            }
+
+            using var file = NetCdfFile.Open(path);
+            var variable = file.GetVariable("flag");
+            Assert.Equal(new sbyte[] { -3, 0, 100 }, variable.Read<sbyte>());
+            Assert.Equal((sbyte)-127, variable.Attributes["_FillValue"].GetValue<sbyte>());
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
 }
