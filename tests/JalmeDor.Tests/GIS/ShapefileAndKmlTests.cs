@@ -61,6 +61,34 @@ public class ShapefileAndKmlTests : IDisposable
     }
 
     [Fact]
+    public void ADiagonalEdgeIsNotSplitAtANeighboursCornerOffTheEdge()
+    {
+        string path = Path.Combine(folder, "fields.shp");
+        static GISFeature Field(int zoneID, params (double X, double Y)[] ring) => new()
+        {
+            Attribute = new AttributesTable { { "ZoneID", zoneID } },
+            Polygons = [new GISPolygon { Points = ring.Select(p => new SRVectorD3(p.X, p.Y, 0)).ToList() }]
+        };
+        // A square whose north-east corner shares the triangle's west X, halfway up its diagonal
+        // edge but not on it.
+        var fields = new GISFeatureCollection
+        {
+            AttributeNames = ["ZoneID"],
+            FeatureList =
+            [
+                Field(1, (-97.010, 49.000), (-97.010, 49.005), (-97.000, 49.005), (-97.000, 49.000), (-97.010, 49.000)),
+                Field(2, (-97.000, 49.000), (-96.990, 49.010), (-96.990, 49.000), (-97.000, 49.000))
+            ]
+        };
+
+        GISFeatureCollectionShapeFileExporter.ExportToShapefile(fields, path);
+        GISFeatureCollection imported = GISFeatureCollectionShapeFileImporter.Import(path);
+
+        GISFeature triangle = imported.FeatureList.Single(f => Convert.ToInt32(f.Attribute["ZoneID"]) == 2);
+        Assert.Equal(4, triangle.Polygons[0].Points.Count);
+    }
+
+    [Fact]
     public void SwatMapShapefileBecomesAKmlDocumentWithAPlacemarkAndStylePerZone()
     {
         string shapePath = Path.Combine(folder, "zones.shp");
