@@ -2,6 +2,7 @@ using CropRecordsPCL.Models.Rasters;
 using JalmeDor.Core.GIS.EsriTools;
 using JalmeDor.Core.GIS.Models.Polygrids;
 using JalmeDor.Core.GIS.Models.Rasters;
+using JalmeDor.Core.GIS.SamplePointsCreators;
 using JalmeDor.Core.GIS.SamplePointsCreators.Polygrids;
 using NetTopologySuite.IO.Esri;
 
@@ -54,5 +55,17 @@ public class PolygridSampleLocationsTests : IDisposable
             Assert.InRange(p.Geometry.Coordinate.X, corner.Lon, corner.Lon + 0.01);
             Assert.InRange(p.Geometry.Coordinate.Y, corner.Lat, corner.Lat + 0.01);
         });
+    }
+
+    [Fact]
+    public void TheLargestSampleRegionOfABlockSpansItsWidth()
+    {
+        GeoRaster<PolygridCell> polygrid = Field();
+
+        var regions = SampleRegionFinder.GetSampleRegions(polygrid, true);
+
+        // Zone 1, watershed 1, landform LCR is a block 9 cells wide and 11 tall: a circle 9 cells
+        // across fits, and Size holds half of that.
+        Assert.Equal(4, regions.Where(r => polygrid.Raster[r.Location.X, r.Location.Y] == new PolygridCell(1, 1, 1)).Max(r => r.Size));
     }
 }
