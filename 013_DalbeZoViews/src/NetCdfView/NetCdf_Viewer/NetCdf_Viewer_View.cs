@@ -298,7 +298,7 @@ namespace DalbeZo.Views.NetCdfView.NetCdf_Viewer
                 NetCdfDataType.Double => variable.Read<double>()[0].ToString(),
                 NetCdfDataType.Int => variable.Read<int>()[0].ToString(),
                 NetCdfDataType.Short => variable.Read<short>()[0].ToString(),
-                NetCdfDataType.Byte => variable.Read<byte>()[0].ToString(),
+                NetCdfDataType.Byte => variable.Read<sbyte>()[0].ToString(),
                 NetCdfDataType.String => variable.Read<string>()[0],
                 NetCdfDataType.Int64 => variable.Read<long>()[0].ToString(),
                 _ => variable.Read<float>()[0].ToString()
@@ -317,7 +317,7 @@ namespace DalbeZo.Views.NetCdfView.NetCdf_Viewer
                 NetCdfDataType.Double => Array.ConvertAll(variable.Read<double>(), x => x.ToString()),
                 NetCdfDataType.Int => Array.ConvertAll(variable.Read<int>(), x => x.ToString()),
                 NetCdfDataType.Short => Array.ConvertAll(variable.Read<short>(), x => x.ToString()),
-                NetCdfDataType.Byte => Array.ConvertAll(variable.Read<byte>(), x => x.ToString()),
+                NetCdfDataType.Byte => Array.ConvertAll(variable.Read<sbyte>(), x => x.ToString()),
                 NetCdfDataType.String => variable.Read<string>(),
                 NetCdfDataType.Int64 => Array.ConvertAll(variable.Read<long>(), x => x.ToString()),
                 NetCdfDataType.UInt => Array.ConvertAll(variable.Read<uint>(), x => x.ToString()),
