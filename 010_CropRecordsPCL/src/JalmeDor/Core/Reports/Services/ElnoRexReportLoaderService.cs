@@ -127,8 +127,8 @@ namespace JalmeDor.Core.Reports.Services
                 var otherZoneStdDev = 100.0 * cropStatistics[zone + 2].StandardDeviation / (cropStatistics[zone + 2].Average);
 
                 // Plain mean of the two CVs, not weighted by image count as the overall figure is;
-                // e.g. 12 and 18 give 15 regardless of counts.
-                var combinedZoneStdDev = (zoneStdDev + otherZoneStdDev) / 2.0;
+                // e.g. 12 and 18 give 15 regardless of counts. A zone with no images is left out.
+                var combinedZoneStdDev = cropStatistics[zone + 1].ImageCount == 0 ? otherZoneStdDev : cropStatistics[zone + 2].ImageCount == 0 ? zoneStdDev : (zoneStdDev + otherZoneStdDev) / 2.0;
 
                 var imageCountCombined = cropStatistics[zone + 1].ImageCount + cropStatistics[zone + 2].ImageCount;
             
