@@ -25,6 +25,9 @@ public static class ZoneStatisticsHelper
 		var totalSize = 0.0;
 		foreach (var crop in cropStatistics)
 		{
+			// A crop with a zero average has no weight; 0/0 would make the whole sum NaN.
+			if (crop.Average == 0)
+				continue;
 			var variability = 100.0 * crop.StandardDeviation / crop.Average;
 			var size = crop.Average;
 
