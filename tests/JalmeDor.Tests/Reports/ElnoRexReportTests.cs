@@ -23,11 +23,12 @@ public class ElnoRexReportTests
         services.AddSingleton(new CRDataContext(NullLogger<CRDataContext>.Instance, new DBInfo(), new DBInfo(), new DBInfo()));
         using var provider = services.BuildServiceProvider();
 
-        // Zone 0 is the whole field; zones 1 and 2 vary twice as much (CV 50 %) as the others (CV 20 %).
-        var statistics = new List<ZoneStatistics> { new(0, 100, 50, 10) };
+        // Zone 0 is the whole field; zones 1 and 2 vary more (CV 50 %) than the others (CV 20 %), and
+        // zone 10 has no images, so its average is 0.
+        var statistics = new List<ZoneStatistics> { new(0, 90, 50, 10) };
         for (int zone = 1; zone <= 10; zone++)
         {
-            statistics.Add(new ZoneStatistics(zone, 10, 50, zone <= 2 ? 25 : 10));
+            statistics.Add(zone < 10 ? new ZoneStatistics(zone, 10, 50, zone <= 2 ? 25 : 10) : new ZoneStatistics(zone, 0, 0, 0));
         }
         var reportData = new ElnoRexReportItemsModel
         {
@@ -43,7 +44,9 @@ public class ElnoRexReportTests
 
         using PdfDocument pdf = PdfDocument.Open(pdfPath);
         string text = string.Join("\n", pdf.GetPages().Select(page => page.Text));
-        // The weighted CV over zones 1 to 10 is 26 %: very low; the pair of zones 1 and 2 rates low.
+        // The weighted CV over zones 1 to 9 is 27 %: very low; the pair of zones 1 and 2 rates low,
+        // and the pair of zones 9 and 10 is rated by zone 9 alone.
+        Assert.Equal("Very Low", report.Zone1to10Data[4].Variability);
         foreach (string value in new[] { "SWAT CAM Assessment Report", "Willow Creek - June/05/2024 - Canola", "Prairie Rose Farms",
                      "FieldCropCoverCVPercentRating: Very Low", "Zone 1 - 2", "Variability: Low", "Zone 9 - 10", "Reseed the low spot" })
         {
