@@ -110,8 +110,8 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingReportWPFMai
 		}
 
 		/// <summary>
-		/// Runs on a worker task. Any exception is swallowed after Debugger.Break, so a failed
-		/// print shows nothing to the user, and IsPrinting is always reset.
+		/// Runs on a worker task. Any exception is swallowed (with a break only when a debugger is
+		/// attached), so a failed print shows nothing to the user, and IsPrinting is always reset.
 		/// </summary>
 		public void PrintReport(bool IncludeNotes, FieldScoutingReportType fieldScoutingReportType)
 		{
@@ -132,7 +132,8 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingReportWPFMai
 				}
 				catch (Exception)
 				{
-					Debugger.Break();
+					if (Debugger.IsAttached)
+						Debugger.Break();
 				}
 				finally
 				{
