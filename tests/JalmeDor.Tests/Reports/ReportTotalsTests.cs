@@ -11,37 +11,62 @@ namespace JalmeDor.Tests.Reports;
 /// <summary>
 /// The totals that the crop fertility plan and farm spraying reports print.
 /// </summary>
-public class ReportTotalsTests
+public class ReportTotalsTests : IDisposable
 {
+    readonly string folder = Path.Combine(Path.GetTempPath(), "jalmedor-totals-" + Guid.NewGuid().ToString("N"));
+    readonly DBInfo dbinfo;
+    readonly Farm_Desktop farm;
+    readonly Fertilizer urea;
+    readonly ProductTotaller productTotaller;
+    readonly List<CropFertilityPlanProductTotal> productTotals = new();
+
+    public ReportTotalsTests()
+    {
+        Directory.CreateDirectory(folder);
+        dbinfo = new UserDB(Path.Combine(folder, "user.db"), new CREventSource()).dbinfo;
+        dbinfo.UserID = Guid.NewGuid();
+        dbinfo.ClientDeviceID = Guid.NewGuid();
+        farm = new Farm_Desktop(dbinfo) { FarmName = "Plan Farm" };
+        farm.Save();
+        // Urea is the farm's N reference product.
+        urea = new Fertilizer(dbinfo) { FertilizerName = "Urea", N = 46 };
+        urea.Save();
+        productTotaller = new ProductTotaller(new FarmRepository_Desktop(new CRDataContext(NullLogger<CRDataContext>.Instance, dbinfo, dbinfo, dbinfo)));
+        productTotaller.SetTotals(productTotals);
+    }
+
+    public void Dispose()
+    {
+        SQLiteConnection.ClearAllPools();
+        try { Directory.Delete(folder, true); } catch (IOException) { }
+    }
+
+    BlendFertilizer SavedBlendFertilizer(string name, double n, double p, double k)
+    {
+        var blendFertilizer = new BlendFertilizer(dbinfo) { FertilizerName = name, N = n, P = p, K = k };
+        blendFertilizer.Save();
+        return blendFertilizer;
+    }
+
     [Fact]
     public void FertilityPlanProductTotals_ABlendFertilizerWithNoNPriceForTheSeason_IsTotalled()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "jalmedor-totals-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        try
-        {
-            var userDB = new UserDB(Path.Combine(folder, "user.db"), new CREventSource());
-            userDB.dbinfo.UserID = Guid.NewGuid();
-            userDB.dbinfo.ClientDeviceID = Guid.NewGuid();
-            var farm = new Farm_Desktop(userDB.dbinfo) { FarmName = "Plan Farm" };
-            farm.Save();
-            // The N reference product has no price for the farm, year and season.
-            new Fertilizer(userDB.dbinfo) { FertilizerName = "Urea", N = 46 }.Save();
-            var blendFertilizer = new BlendFertilizer(userDB.dbinfo) { FertilizerName = "Starter 10-34-0", N = 10, P = 34 };
-            blendFertilizer.Save();
+        productTotaller.AddBlendFertilizerToTotals(SavedBlendFertilizer("Starter 10-34-0", 10, 34, 0), QuantityFactory.CreateQuantity(500, "lbs"), farm, 2024, Season.Spring);
 
-            var totals = new List<CropFertilityPlanProductTotal>();
-            var totaller = new ProductTotaller(new FarmRepository_Desktop(new CRDataContext(NullLogger<CRDataContext>.Instance, userDB.dbinfo, userDB.dbinfo, userDB.dbinfo)));
-            totaller.SetTotals(totals);
-            totaller.AddBlendFertilizerToTotals(blendFertilizer, QuantityFactory.CreateQuantity(500, "lbs"), farm, 2024, Season.Spring);
+        Assert.Equal(500, Assert.Single(productTotals).ProductQuantity);
+    }
 
-            Assert.Equal(500, Assert.Single(totals).ProductQuantity);
-        }
-        finally
-        {
-            SQLiteConnection.ClearAllPools();
-            try { Directory.Delete(folder, true); } catch (IOException) { }
-        }
+    [Fact]
+    public void FertilityPlanProductTotals_ABlendFertilizerWithAUreaNPrice_GetsNoNaNCost()
+    {
+        var priceList = new PriceList(dbinfo) { Active = true, Description = "Plan Farm prices" };
+        priceList.Save();
+        new PriceListPermission(dbinfo) { PriceListID = priceList.PriceListID, PartyID = farm.FarmID }.Save();
+        new ProductPrice(dbinfo) { PriceListID = priceList.PriceListID, ProductID = urea.FertilizerID, Price = 880, PriceUnit = "$/tonne", DateFrom = new DateTime(2024, 1, 1), DateTo = new DateTime(2024, 12, 31) }.Save();
+
+        productTotaller.AddBlendFertilizerToTotals(SavedBlendFertilizer("Liquid Potash 0-0-25", 0, 0, 25), QuantityFactory.CreateQuantity(500, "lbs"), farm, 2024, Season.Spring);
+
+        Assert.Equal(0, Assert.Single(productTotals).DollarsPerLbActualK);
     }
 
     [Fact]
