@@ -43,7 +43,7 @@ namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
                     return;
                 _cropYear = value;
                 RaisePropertyChanged(nameof(CropYear));
-                LoadData();
+                TryLoadData();
             }
         }
 
@@ -141,6 +141,11 @@ namespace DalbeZo.Views.Admin.AdminAdditionalFarmServices
         public async Task SetApp(CropRecordsApp app)
         {
             this.App = app;
+            await TryLoadData();
+        }
+
+        private async Task TryLoadData()
+        {
             try
             {
                 await LoadData();
