@@ -667,6 +667,8 @@ namespace DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing
         {
             if (_selectedEndMonth < _selectedStartMonth && _selectedEndYear <= _selectedStartYear)
             {
+                _selectedStartYear = _selectedEndYear;
+                RaisePropertyChanged(nameof(SelectedStartYear));
                 SelectedStartMonth = SelectedEndMonth;
             }
 
