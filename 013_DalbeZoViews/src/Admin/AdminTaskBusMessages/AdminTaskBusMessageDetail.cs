@@ -521,8 +521,15 @@ namespace DalbeZo.Views.Admin.AdminTaskBusMessages
                     var localPath = await DownloadFileToTemp(urlResult.DownloadUrl, file.FileName);
                     if (localPath != null)
                     {
-                        OpenFileWithDefaultApp(localPath);
-                        downloadedCount++;
+                        try
+                        {
+                            OpenFileWithDefaultApp(localPath);
+                            downloadedCount++;
+                        }
+                        catch (System.ComponentModel.Win32Exception)
+                        {
+                            // Not counted, so the summary shows it was not opened.
+                        }
                     }
                 }
             }
