@@ -55,9 +55,11 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
             {
                 _ObservationDate = value;
                 OnPropertyChanged("ObservationDate");
-                if (_swatMap.DateCreatedTicks != _ObservationDate.Ticks)
+                // The date is shown in local time, so it is stored back as UTC ticks.
+                long utcTicks = _ObservationDate.ToUniversalTime().Ticks;
+                if (_swatMap.DateCreatedTicks != utcTicks)
                 {
-                    _swatMap.DateCreatedTicks = _ObservationDate.Ticks;
+                    _swatMap.DateCreatedTicks = utcTicks;
                     _swatMap.Save();
                 }
             }
