@@ -126,8 +126,9 @@ namespace DalbeZo.Views.JD.MyJohnDeereSetup
 				Linked = org.CompanyID != System.Guid.Empty ? true : false;
 				RaisePropertyChanged("Linked");
 			}
-			// Farm rows are added to Farms without clearing it first, so the list is only empty
-			// here if it was cleared earlier.
+			// Farms is cleared first, so moving from one linked company to another shows only the
+			// new company's farms.
+			ViewModelBase_Manager.ClearBindingList(Farms);
 			foreach (CropRecordsPCL.JohnDeere.MJD_Configuration_Org_Farm farm in org.Farms)
 			{
 				MyJohnDeere_Setup_Organization_Farm_ViewModel farmVm = new();
