@@ -457,9 +457,8 @@ namespace DalbeZo.Views.UserView.CompanySettings
         }
 
         /// <summary>
-        /// The change is shown at once, and the server request runs in the background. The empty
-        /// continuation ignores the outcome, so a failed request leaves the checkbox out of step
-        /// with the server until the next load.
+        /// The change is shown at once, and the server request runs in the background. If the
+        /// request fails, the continuation restores the previous value.
         /// </summary>
         public bool IsSwatCertified
         {
@@ -476,10 +475,15 @@ namespace DalbeZo.Views.UserView.CompanySettings
                     RaisePropertyChanged(nameof(IsSwatCertified));
                     _ = Task.Run(async () =>
                     {
-                        await SetCompanyCertificationRequest.SetCompanyCertification(sc, _company.CompanyID, "SWAT", certificationCategory, "none");
+                        return await SetCompanyCertificationRequest.SetCompanyCertification(sc, _company.CompanyID, "SWAT", certificationCategory, "none");
                     })
                     .ContinueWith((t) =>
                     {
+                        if ((t.IsFaulted || t.Result == null || t.Result.Errors) && _isSwatCertified == value)
+                        {
+                            _isSwatCertified = !value;
+                            RaisePropertyChanged(nameof(IsSwatCertified));
+                        }
                     }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
