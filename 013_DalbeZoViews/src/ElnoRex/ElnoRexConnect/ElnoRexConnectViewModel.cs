@@ -13,6 +13,7 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
+using System.Numerics;
 using System.Text.RegularExpressions;
 using System.Windows.Data;
 
@@ -419,11 +420,11 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
         private List<ElnoRexRowViewModel> OrderElnoRexsByName(List<ElnoRexRowViewModel> elnoRexs)
         {
             // Sorts by the first run of letters, then by the first run of digits read as a number,
-            // so "A10" comes after "A9" rather than after "A1". Every name must contain a digit
-            // run that fits in an int, because int.Parse throws on an empty match or an overflow.
+            // so "A10" comes after "A9" rather than after "A1". A name with no digits sorts before
+            // those with digits under the same letter run.
             return elnoRexs
                 .OrderBy(item => Regex.Match(item.Name, @"[a-zA-Z]+").Value)
-                .ThenBy(item => int.Parse(Regex.Match(item.Name, @"\d+").Value))
+                .ThenBy(item => BigInteger.TryParse(Regex.Match(item.Name, @"\d+").Value, out var number) ? number : BigInteger.MinusOne)
                 .ToList();
         }
 
@@ -511,8 +512,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             }
 
             // Compare the numeric parts numerically
-            int number1 = int.Parse(Regex.Match(row1.Name, @"\d+").Value);
-            int number2 = int.Parse(Regex.Match(row2.Name, @"\d+").Value);
+            BigInteger number1 = BigInteger.TryParse(Regex.Match(row1.Name, @"\d+").Value, out var n1) ? n1 : BigInteger.MinusOne;
+            BigInteger number2 = BigInteger.TryParse(Regex.Match(row2.Name, @"\d+").Value, out var n2) ? n2 : BigInteger.MinusOne;
 
             return number1.CompareTo(number2);
         }
