@@ -11,6 +11,7 @@ using CropRecordsPCL.ServerConnection.ElnoRexImageProcessingRequests;
 using CropRecordsWPF;
 using Newtonsoft.Json;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
@@ -293,7 +294,7 @@ namespace DalbeZo.Views.ElnoRexImage
                                 ElnoRexName = ElnoRexName,
                                 BucketName = bucketName,
                                 MaskImage = cropAndWeedsAiModel.MaskImage,
-                                PercentCoverage = Math.Round(double.Parse(cropAndWeedsAiModel.PercentCoverage), 1),
+                                PercentCoverage = Math.Round(double.Parse(cropAndWeedsAiModel.PercentCoverage, CultureInfo.InvariantCulture), 1),
                                 Crop = cropAndWeedsJalmeDorSSMessage!.Crop,
                                 ProcessingDate = cropAndWeedsImageProcessingRequest.TimeStamp.ToDateTimeUtc().ToFarmLocalTime(farm).ToString("d"),
                                 Parent = this

@@ -7,6 +7,7 @@ using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CropRecordsPCL.ElnoRex
@@ -163,7 +164,7 @@ namespace CropRecordsPCL.ElnoRex
                         // The detection type is registered before the measure and zone are
                         // checked. A type whose values never parse still produces statistics, with
                         // zero image counts.
-                        if (!double.TryParse(aiModel.PercentCoverage, out double measure) || !int.TryParse(image.SwatZone, out int imageZone) || imageZone <= 0) continue;
+                        if (!double.TryParse(aiModel.PercentCoverage, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double measure) || !int.TryParse(image.SwatZone, out int imageZone) || imageZone <= 0) continue;
                         var rawData = new ElnoRexRawData
                         {
                             ImageId = image.ImageID,
@@ -204,7 +205,7 @@ namespace CropRecordsPCL.ElnoRex
 
                     // Rows are skipped when coverage does not parse as a number or the zone is
                     // missing, non-numeric or not positive.
-                    if (!double.TryParse(aiModel.PercentCoverage, out double measure) || !int.TryParse(image.SwatZone, out int imageZone) || imageZone <= 0) continue;
+                    if (!double.TryParse(aiModel.PercentCoverage, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double measure) || !int.TryParse(image.SwatZone, out int imageZone) || imageZone <= 0) continue;
                     var rawData = new ElnoRexRawData
                     {
                         ImageId = image.ElnoRexImageID,
@@ -435,7 +436,7 @@ namespace CropRecordsPCL.ElnoRex
                                 rawDataByDetectionType.Add(aiModel.DetectionType.ToLowerInvariant(), rawDataByMeasure);
                             }
 
-                            if (!double.TryParse(aiModel.PercentCoverage, out double measure)) continue;
+                            if (!double.TryParse(aiModel.PercentCoverage, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double measure)) continue;
                             if (!int.TryParse(image.SwatZone, out int imageZone)) continue;
                             if (imageZone <= 0) continue;
                             rawDataByMeasure[0].Add((image.ImageID, image.BucketName, image.ImagePath, measure));

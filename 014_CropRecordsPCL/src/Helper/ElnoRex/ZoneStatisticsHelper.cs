@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Globalization;
 using CropRecordsPCL.GIS.ElnoRex;
 using CropRecordsPCL.Models.ElnoRex;
 using CropRecordsPCL.ElnoRex;
@@ -458,7 +459,7 @@ public static class ZoneStatisticsHelper
 					};
 
 					// If parsing fails, the point is still added with the default value.
-					if (double.TryParse(set.PercentCoverage, out var v))
+					if (double.TryParse(set.PercentCoverage, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var v))
 					{
 						pWeedsCoverage.DetectionTypeValue = v;
 					}
@@ -501,7 +502,7 @@ public static class ZoneStatisticsHelper
 					DetectionType = detectionType
 				};
 
-				if (double.TryParse(set.PercentCoverage, out var v))
+				if (double.TryParse(set.PercentCoverage, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var v))
 				{
 					pc.DetectionTypeValue = v;
 				}
