@@ -8,6 +8,7 @@ using JalmeDor.Core.Reports.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging.Abstractions;
 using RenraTec.Reports;
+using System.Globalization;
 using UglyToad.PdfPig;
 
 namespace JalmeDor.Tests.Reports;
@@ -51,6 +52,30 @@ public class ElnoRexReportTests
                      "FieldCropCoverCVPercentRating: Very Low", "Zone 1 - 2", "Variability: Low", "Zone 9 - 10", "Reseed the low spot" })
         {
             Assert.Contains(value, text);
+        }
+    }
+
+    [Fact]
+    public void ZoneStatistics_ReadTheCameraCoverage_WithItsPointDecimals_OnACommaDecimalDevice()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            var images = new[] { "12.5", "7.5" }.Select(coverage => new ServerSync_ElnoRex_ImageProcessingResults_Result_V1
+            {
+                ElnoRexImageID = Guid.NewGuid(), SwatZone = "1", AiModelType = "CropAndWeeds",
+                ResultJson = "{\"AIModels\":[{\"DetectionType\":\"Vegetation\",\"PercentCoverage\":\"" + coverage + "\"}]}",
+            }).ToList();
+            var statistics = new Dictionary<string, List<ZoneStatistics>>();
+
+            ZoneStatistics.GenerateElnorexStatisticsCropAndWeeds2(images, statistics);
+
+            Assert.Equal(10, statistics["vegetation"][0].Average);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
         }
     }
 }
