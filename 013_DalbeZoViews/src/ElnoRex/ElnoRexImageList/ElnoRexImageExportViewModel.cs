@@ -963,7 +963,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
         /// </summary>
         private async Task ExportAllAsCsv()
         {
-            if (FilterViewModel.Field is "" or AllSelection)
+            if (FilterViewModel.Field is null or "" or AllSelection)
             {
                 MessageBox.Show("Please select a field in the data filter before exporting.", "Export Error",
                     MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -994,7 +994,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
             
             // The farm ID is looked up by name in ElnoRexFarms. An unmatched name yields
             // Guid.Empty.
-            Guid farmGuid = FilterViewModel.Farm.FarmName is "" or AllSelection ? Guid.Empty : ElnoRexFarms.FirstOrDefault(x => x.Value == FilterViewModel.Farm.FarmName).Key;
+            Guid farmGuid = FilterViewModel.Farm?.FarmName is null or "" or AllSelection ? Guid.Empty : ElnoRexFarms.FirstOrDefault(x => x.Value == FilterViewModel.Farm.FarmName).Key;
             var crop = FilterViewModel.Crop is "" or AllSelection
                 ? string.Empty
                 : FilterViewModel.Crop;
