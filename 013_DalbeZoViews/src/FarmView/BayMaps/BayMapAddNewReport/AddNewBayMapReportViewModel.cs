@@ -170,7 +170,9 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
                     SelectedFromDateEnable = true;
                     SelectedToDateEnable = true;
                     SelectedSinceDateEnable = false;
-
+                    // The range starts at the from picker's shown value; EndDate already follows
+                    // the to picker.
+                    StartDate = SelectedFromDate;
                 }
             }
         }
