@@ -225,9 +225,8 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 					SelectedSinceDateEnable = false;
 					SelectedFromDateEnable = false;
 					SelectedToDateEnable = false;
-					// DateTime.Now is used for both the start and the end, so the range is a
-					// single instant. Any day-widening is left to Farm_Manager.
-					StartDate = DateTime.Now;
+					// The range runs from midnight today to now.
+					StartDate = DateTime.Now.Date;
 					EndDate = DateTime.Now;
 					LoadBayMapList(StartDate, EndDate);
 				}
@@ -377,7 +376,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 				{
 					if (ButtonFieldTodayChecked)
 					{
-						StartDate = DateTime.Now;
+						StartDate = DateTime.Now.Date;
 						EndDate = DateTime.Now;
 						LoadBayMapList(StartDate, EndDate);
 					}
@@ -404,7 +403,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 				{
 					if (ButtonFieldTodayChecked)
 					{
-						StartDate = DateTime.Now;
+						StartDate = DateTime.Now.Date;
 						EndDate = DateTime.Now;
 						LoadBayMapList(StartDate, EndDate);
 					}
