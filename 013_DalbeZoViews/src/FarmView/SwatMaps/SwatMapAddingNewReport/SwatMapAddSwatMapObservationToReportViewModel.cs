@@ -100,9 +100,8 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                     SelectedFromDateEnable = false;
                     SelectedToDateEnable = false;
 
-                    // "Today" passes the current instant as both start and end, so the range has
-                    // zero width unless the managers widen it by date.
-                    StartDate = DateTime.Now;
+                    // "Today" runs from midnight today to now.
+                    StartDate = DateTime.Now.Date;
                     EndDate = DateTime.Now;
 
                     LoadSwatMapList(StartDate, EndDate);
@@ -283,7 +282,7 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                 {
                     if (ButtonFieldTodayChecked == true)
                     {
-                        StartDate = DateTime.Now;
+                        StartDate = DateTime.Now.Date;
                         EndDate = DateTime.Now;
 
                         LoadSwatMapList(StartDate, EndDate);
@@ -316,7 +315,7 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                 {
                     if (ButtonFieldTodayChecked == true)
                     {
-                        StartDate = DateTime.Now;
+                        StartDate = DateTime.Now.Date;
                         EndDate = DateTime.Now;
 
                         LoadSwatMapList(StartDate, EndDate);
