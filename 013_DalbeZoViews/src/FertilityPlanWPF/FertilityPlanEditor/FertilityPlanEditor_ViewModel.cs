@@ -219,7 +219,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 				BlendHeadingsList.Add(blendVM);
 			}
 
-			FertilityPlanCropPlantingsList.Clear();
+			ViewModelBase_Manager.ClearBindingList(FertilityPlanCropPlantingsList);
 			foreach (FertilityPlanCropPlantingRow row in FertilityPlan_Manager.FertilityPlanCropPlantingRows(_fertilityPlan))
 			{
 				// Rows come from the service provider, so each row is a new instance with its own
@@ -814,6 +814,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 			foreach (var rowVM in toBeRemoved)
 			{
 				FertilityPlanCropPlantingsList.Remove(rowVM);
+				rowVM.Dispose();
 			}
 		}
 		bool UpdateFertilityPlanRowsInList(Guid fertilityPlanCropPlantingID)
