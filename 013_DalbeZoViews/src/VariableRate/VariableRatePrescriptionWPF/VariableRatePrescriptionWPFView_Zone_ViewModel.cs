@@ -639,6 +639,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
         }
 
         private Func<string> GetYieldGoalUnits;
+        private DispatcherTimer refreshTimer;
 
         public void Initialize(TabbedView_ViewModel parentTabbedView, Func<string> getYieldGoalUnits)
         {
@@ -846,10 +847,11 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 
         private void LoadBlendCalculator()
         {
-            // Every call creates a new solver and a new one-second timer. The earlier timer is not
-            // stopped here and keeps ticking.
+            // Every call creates a new solver and a new one-second timer. The earlier timer is
+            // stopped here.
+            refreshTimer?.Stop();
             BlendSolver_ViewModel = new BlendSolver_ViewModel(SetRates, farm.AcresUnit);
-            var refreshTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            refreshTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
             refreshTimer.Tick += RefreshTimer_Tick;
             refreshTimer.Start();
 
@@ -938,6 +940,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
 
         public override void Dispose()
         {
+            refreshTimer?.Stop();
             base.Dispose();
 
         }
