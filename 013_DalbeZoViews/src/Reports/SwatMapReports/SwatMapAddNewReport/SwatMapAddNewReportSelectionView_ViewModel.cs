@@ -174,6 +174,8 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddNewReport
                     SelectedSinceDateEnable = true;
                     SelectedFromDateEnable = false;
                     SelectedToDateEnable = false;
+                    StartDate = SelectedSinceDate;
+                    EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(DateTime.Now);
                 }
             }
         }
@@ -191,6 +193,8 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddNewReport
                     SelectedFromDateEnable = true;
                     SelectedToDateEnable = true;
                     SelectedSinceDateEnable = false;
+                    StartDate = SelectedFromDate;
+                    EndDate = SelectedToDate;
                 }
             }
         }
