@@ -100,6 +100,8 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddNewReport
           SelectedSinceDateEnable = true;
           SelectedFromDateEnable = false;
           SelectedToDateEnable = false;
+          StartDate = SelectedSinceDate;
+          EndDate = CRDateTimeHelper.EndOfDay(DateTime.Now);
         }
       }
     }
@@ -115,6 +117,8 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddNewReport
           SelectedFromDateEnable = true;
           SelectedToDateEnable = true;
           SelectedSinceDateEnable = false;
+          StartDate = SelectedFromDate;
+          EndDate = SelectedToDate;
         }
       }
     }
