@@ -38,7 +38,14 @@ public class ElnoRexDetectionTypesDropdownViewModel : ViewModelBase
 
     private async void OnFormDataFetched(object sender, ElnoRexDetectionType data)
     {
-        await SetFormData(data);
+        try
+        {
+            await SetFormData(data);
+        }
+        catch (Exception ex)
+        {
+            MessageBox.Show(ex.StackTrace);
+        }
     }
 
     /// <summary>
