@@ -210,7 +210,7 @@ namespace DalbeZo.Views
             listViewPickFertilizer.Size = new Size(779, 286);
             listViewPickFertilizer.TabIndex = 0;                                       
             listViewPickFertilizer.UseCompatibleStateImageBehavior = false;
-            listViewPickFertilizer.View = View.Details;
+            listViewPickFertilizer.View = View.List;
             listViewPickFertilizer.SelectedIndexChanged += listView1_SelectedIndexChanged;
             // 
             // comboBoxRateUnit

@@ -160,7 +160,7 @@ namespace DalbeZo.Views
             this.listViewPickFertilizer.Size = new System.Drawing.Size(779, 286);
             this.listViewPickFertilizer.TabIndex = 0;
             this.listViewPickFertilizer.UseCompatibleStateImageBehavior = false;
-            this.listViewPickFertilizer.View = System.Windows.Forms.View.Details;
+            this.listViewPickFertilizer.View = System.Windows.Forms.View.List;
             this.listViewPickFertilizer.SelectedIndexChanged += new System.EventHandler(this.listView1_SelectedIndexChanged);
             // 
             // comboBoxRateUnit
