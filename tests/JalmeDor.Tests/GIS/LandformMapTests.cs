@@ -8,6 +8,7 @@ using Microsoft.Extensions.Logging.Abstractions;
 
 namespace JalmeDor.Tests.GIS;
 
+[Collection("Surface profiler")]
 public class LandformMapTests
 {
     /// <summary>

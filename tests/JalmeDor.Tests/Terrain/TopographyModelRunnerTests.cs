@@ -5,6 +5,9 @@ using CropRecordsSwatMapsVectorized;
 
 namespace JalmeDor.Tests.Terrain;
 
+// The surface profiler works in the machine's temp folder (dem.csv and the landform tables), so the
+// tests that run it share one collection and do not run side by side.
+[Collection("Surface profiler")]
 public class TopographyModelRunnerTests
 {
     /// <summary>
