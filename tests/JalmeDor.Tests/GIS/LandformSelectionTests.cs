@@ -14,6 +14,9 @@ public class LandformSelectionTests
 
         Assert.Equal(6, selected.Count);
         Assert.Equal(["BSL", "DBS", "CBS", "TSL"], selected.Take(4));
+        // Each of the two clusters gives its member nearest the cluster's mean; none is left to the
+        // fill in input order, which would take UDE.
+        Assert.Equal(["DEP", "MDE"], selected.Skip(4));
         Assert.DoesNotContain("LSM", selected);
         Assert.All(selected, landform => Assert.Contains(landform, available));
         Assert.Equal(selected.Count, selected.Distinct().Count());
