@@ -340,9 +340,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         private ClientDeviceUser ClientDeviceUser { get; }
 
         /// <summary>
-        /// Setting an image opens the diagnostics image tab. Image LongitudeUtm and LatitudeUtm are
-        /// passed to the UTM converter in easting-then-northing order, and the hemisphere flag
-        /// comes from the farm's UTM zone letter. Assigning null clears ImageViewModel and opens
+        /// Setting an image opens the diagnostics image tab with the image's own Latitude and
+        /// Longitude, in degrees. Assigning null clears ImageViewModel and opens
         /// nothing. SetImage is not awaited, so its failures do not reach this setter.
         /// </summary>
         public CRGIS_Image ActiveImage
@@ -360,17 +359,12 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
                 }
 
                 var activeImage = _activeImage as ElnoRexImageBase;
-                var utmConverter = new LatLngUTMConverter();
-                string isNorthernHemisphere = Farm_Manager.GetUTMZoneNS(_selectedFarm) == "N" ? "true" : "false";
-                var latLon =
-                    utmConverter.convertUtmToLatLng(activeImage.LongitudeUtm, activeImage.LatitudeUtm,
-                        ElevationGrid.FarmUtmZone, isNorthernHemisphere == "true");
                 _elnoRexDiagnosticsImageViewModel.ShowTabCloseButton = false;
                 App.DisplayWPFTabbedWindow(false, "elnoreximage", ResizeMode.CanResizeWithGrip,
                     _elnoRexDiagnosticsImageViewModel, 800, 600);
 
-                _elnoRexDiagnosticsImageViewModel.SetImage(App, ClientDeviceUser, _selectedFarm.FarmID, _selectedField.FieldID, activeImage.ElnoRexImageID, latLon.Lat,
-                    latLon.Lon, activeImage.GPSAccuracy, activeImage.ElnoRexName, activeImage.BucketName, activeImage.ImagePath, activeImage.FileSize.ToString(),
+                _elnoRexDiagnosticsImageViewModel.SetImage(App, ClientDeviceUser, _selectedFarm.FarmID, _selectedField.FieldID, activeImage.ElnoRexImageID, activeImage.Latitude,
+                    activeImage.Longitude, activeImage.GPSAccuracy, activeImage.ElnoRexName, activeImage.BucketName, activeImage.ImagePath, activeImage.FileSize.ToString(),
                     activeImage.SwatZone).ConfigureAwait(false);
             }
         }
@@ -832,19 +826,15 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
 
         /// <summary>
         /// Only the first selected file becomes the overlay; the Layers setter recomputes the
-        /// statistics before the redraw. An empty selection turns the loading state off and
-        /// returns.
+        /// statistics before the redraw. An empty selection returns without touching the loading
+        /// state.
         /// </summary>
         private void OverlaySelection_FocusChanged(object sender, EventArgs e)
         {
-            ToggleLoadingState(false);
             var files = ((FileSelectionEventArgs)e).SelectedFiles;
 
-            if (files.Count <= 0)
-            {
-                ToggleLoadingState(true);
-                return;
-            }
+            if (files.Count <= 0) return;
+            ToggleLoadingState(false);
             var newList = new List<(string, uint)>
                         {
                             files[0]

@@ -536,7 +536,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexImageList
         /// </summary>
         private async Task LoadImageRowsFromFilterSettings(ElnoRexSelectionFilterViewModel filterViewModel, int numberOfImages)
         {
-            List<Guid> farmFields = filterViewModel.Field is "" or AllSelection
+            List<Guid> farmFields = filterViewModel.Field is null or "" or AllSelection
                 ? new List<Guid>()
                 : new List<Guid>(1) { filterViewModel.FieldId };
 

@@ -340,7 +340,7 @@ namespace DalbeZo.Views.NetCdfView.NetCdf_Viewer
                 NetCdfDataType.Double => Array.ConvertAll(variable.Read<double>(origin, shape), x => x.ToString()),
                 NetCdfDataType.Int => Array.ConvertAll(variable.Read<int>(origin, shape), x => x.ToString()),
                 NetCdfDataType.Short => Array.ConvertAll(variable.Read<short>(origin, shape), x => x.ToString()),
-                NetCdfDataType.Byte => Array.ConvertAll(variable.Read<byte>(origin, shape), x => x.ToString()),
+                NetCdfDataType.Byte => Array.ConvertAll(variable.Read<sbyte>(origin, shape), x => x.ToString()),
                 NetCdfDataType.String => variable.Read<string>(origin, shape),
                 NetCdfDataType.Int64 => Array.ConvertAll(variable.Read<long>(origin, shape), x => x.ToString()),
                 NetCdfDataType.UInt => Array.ConvertAll(variable.Read<uint>(origin, shape), x => x.ToString()),
