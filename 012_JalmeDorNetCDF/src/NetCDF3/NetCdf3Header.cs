@@ -132,7 +132,7 @@ internal sealed class NetCdf3Header
             
             for (int d = 0; d < ndims; d++)
             {
-                long dimId = IsCdf5 ? ReadInt64(stream) : ReadInt32(stream);
+                long dimId = ReadNelems(stream);
                 // Ids index the dimensions already parsed, so dimensions must be read before
                 // variables.
                 if (dimId < 0 || dimId >= Dimensions.Count)
@@ -186,8 +186,8 @@ internal sealed class NetCdf3Header
 
     private long ReadNelems(Stream stream)
     {
-        // Counts and lengths are 8 bytes in CDF-5 and 4 bytes otherwise; every count field in the
-        // header goes through this.
+        // Counts, lengths and dimension ids are 8 bytes in CDF-5 and 4 bytes otherwise; every such
+        // field in the header goes through this.
         return IsCdf5 ? ReadInt64(stream) : ReadInt32(stream);
     }
 

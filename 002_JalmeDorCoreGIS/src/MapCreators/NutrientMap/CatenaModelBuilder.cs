@@ -85,7 +85,7 @@ internal static class CatenaModelBuilder
             }
         }
 
-        // Six unknowns need at least six distinct sampled landforms.
+        // The fit is only tried with at least six distinct sampled landforms.
         if (xRows.Count < 6)
         {
             Console.WriteLine($"⚠️ Insufficient data for 6-parameter regression ({xRows.Count} rows < 6). Using fallback.");

@@ -577,6 +577,13 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
         }
 
         /// <summary>
+        /// A polygon with a landform code: only these features get a centroid and a prediction.
+        /// </summary>
+        private static bool HasCentroid(Feature feature) =>
+            (feature.Geometry is Polygon || feature.Geometry is MultiPolygon)
+            && !string.IsNullOrEmpty(feature.Attributes["LandFormID"]?.ToString());
+
+        /// <summary>
         /// Creates centroid points for visualization and sampling.
         /// - Uses a polylabel-style interior maximum algorithm (better than plain centroid for concave shapes).
         /// - Ensures the point lies strictly inside the polygon, with margin.
@@ -589,7 +596,7 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
 
             foreach (var feature in shapefileFeatures)
             {
-                if (feature.Geometry is not Polygon && feature.Geometry is not MultiPolygon) continue;
+                if (!HasCentroid(feature)) continue;
 
                 // Get an interior point instead of the mathematical centroid
                 // Supports MultiPolygon by selecting internal point of the largest piece
@@ -597,8 +604,6 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                 var interiorPoint = VisualCentroid.PoleOfInaccessibility(feature.Geometry);
 
                 string landformCode = feature.Attributes["LandFormID"]?.ToString();
-
-                if (string.IsNullOrEmpty(landformCode)) continue;
 
                 var utmPoint = utmConverter.convertLatLngToUtm(interiorPoint.Y, interiorPoint.X);
 
@@ -776,9 +781,8 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
             for (int i = 0; i < originalFeatures.Count; i++)
             {
                 var feature = originalFeatures[i];
-                // Same filter as CreateVisualCentroids: only these features have a prediction.
-                bool hasCentroid = (feature.Geometry is Polygon || feature.Geometry is MultiPolygon)
-                    && !string.IsNullOrEmpty(feature.Attributes["LandFormID"]?.ToString());
+                // Only features that CreateVisualCentroids keeps have a prediction.
+                bool hasCentroid = HasCentroid(feature);
                 if (hasCentroid)
                     predictionIndex++;
                 

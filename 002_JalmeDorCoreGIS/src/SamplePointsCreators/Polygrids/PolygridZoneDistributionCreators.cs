@@ -167,9 +167,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
         {
             for (int i = 0; i < sampleCounts.Count && i < zones.Count; i++)
             {
-                int available;
-                zoneCandidateCounts.TryGetValue(zones[i], out available);
-                sampleCounts[i] = Math.Min(sampleCounts[i], available);
+                sampleCounts[i] = Math.Min(sampleCounts[i], zoneCandidateCounts.GetValueOrDefault(zones[i]));
             }
         }
 

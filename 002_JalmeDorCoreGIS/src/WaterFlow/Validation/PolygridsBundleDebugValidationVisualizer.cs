@@ -1354,7 +1354,7 @@ namespace JalmeDor.Core.GIS.WaterFlow.Validation
 			textY += lineHeight;
 
 			// Calculate how many non-target zones were also sampled
-			int nonTargetZones = samplingAnalysis.ZoneAnalysis.Count(z => z.Value > 0 && !targetZones.Contains((z.Key + 1) / 2));
+			int nonTargetZones = samplingAnalysis.ZoneAnalysis.Count(z => !targetZones.Contains(z.Key));
 			// Each target is a zone group covering raw zones 2g-1 and 2g. A group counts as hit
 			// when at least one sample falls in either of its raw zones.
 			int targetZonesHit = targetZones.Count(g => samplingAnalysis.ZoneAnalysis.GetValueOrDefault(g * 2 - 1, 0) + samplingAnalysis.ZoneAnalysis.GetValueOrDefault(g * 2, 0) > 0);

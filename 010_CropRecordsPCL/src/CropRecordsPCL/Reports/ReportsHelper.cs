@@ -190,8 +190,8 @@ namespace CropRecordsPCL.Reports
                 // Get the system's temporary directory
                 string tempPath = Path.GetTempPath();
                 Guid guid = Guid.NewGuid();
-                // The text goes into the file name, so it must be legal in a file name.
-                string safeText = string.Concat(text.Split(Path.GetInvalidFileNameChars()));
+                // The text goes into the file name, so characters not allowed there are replaced.
+                string safeText = FilePaths_Helper.MakeValidFileName(text);
                 string fName = $"{tempPath}{safeText}Rotated{guid}.png";
 
                 Bitmap_Helper.SaveSKBitmapAsPNG(bitmap, fName, 100);

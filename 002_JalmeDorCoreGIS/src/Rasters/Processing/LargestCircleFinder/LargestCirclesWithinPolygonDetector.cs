@@ -103,7 +103,9 @@ namespace JalmeDor.Core.GIS.Rasters.Processing.LargestCircleFinder
                             // Records the leading circle at the cell its centre falls on, about
                             // half its diameter down and right; for a diameter of 6 found at (10,
                             // 10) the value 6 is stored at (13, 13).
-                            largestCirclesAtCellLocations[x + (maxCircularRegionSizeLeading / 2), y + (maxCircularRegionSizeLeading / 2)] = Math.Max(largestCirclesAtCellLocations[x + (maxCircularRegionSizeLeading / 2), y + (maxCircularRegionSizeLeading / 2)], maxCircularRegionSizeLeading);
+                            // A smaller circle found later for the same centre keeps the larger one.
+                            int centre = maxCircularRegionSizeLeading / 2;
+                            largestCirclesAtCellLocations[x + centre, y + centre] = Math.Max(largestCirclesAtCellLocations[x + centre, y + centre], maxCircularRegionSizeLeading);
                             
                         }
                         // A centred search runs only where no leading circle has already placed a

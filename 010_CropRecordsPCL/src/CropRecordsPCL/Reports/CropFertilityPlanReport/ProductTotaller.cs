@@ -317,16 +317,11 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
                 {
                     productTotal.DollarsPerLbActualS = 100 * remainingDollarsPerLb * (Convert.ToDouble(blendFertilizer.S) / totalpks) / Convert.ToDouble(blendFertilizer.S);
                 }
-                productTotal.ProductPrice1 = "$ " + price?.Price.ToString("0.00");
-                productTotal.ProductPriceUnit1 = price?.PriceUnit ?? "";
-                _productTotals.Add(productTotal);
             }
-            else
-            {
-                productTotal.ProductPrice1 = "$ " + price?.Price.ToString("0.00");
-                productTotal.ProductPriceUnit1 = price?.PriceUnit ?? "";
-                _productTotals.Add(productTotal);
-            }
+            // As in the fertilizer version, a missing N price still gives a total.
+            productTotal.ProductPrice1 = "$ " + price?.Price.ToString("0.00");
+            productTotal.ProductPriceUnit1 = price?.PriceUnit ?? "";
+            _productTotals.Add(productTotal);
             return productTotal;
         }
 
