@@ -575,7 +575,6 @@ namespace DalbeZo.Views.ElnoRexFarmFieldList
                     return;
                 }
 
-                FieldRows.ClearObservableCollection();
                 FieldRows.AddRange(
                     rows.OrderByDescending(x => x.OperationDate)
                 );

@@ -479,15 +479,8 @@ namespace DalbeZo.Views.Admin.AdminTaskBusMessages
             // The progress message is then left as is.
             if (localPath != null)
             {
-                FileStatusMessage = "";
-                try
-                {
-                    OpenFileWithDefaultApp(localPath);
-                }
-                catch (System.ComponentModel.Win32Exception ex)
-                {
-                    FileStatusMessage = $"Could not open {file.FileName}: {ex.Message}";
-                }
+                var openError = OpenFileWithDefaultApp(localPath);
+                FileStatusMessage = openError == null ? "" : $"Could not open {file.FileName}: {openError}";
             }
 
             IsDownloading = false;
@@ -521,15 +514,9 @@ namespace DalbeZo.Views.Admin.AdminTaskBusMessages
                     var localPath = await DownloadFileToTemp(urlResult.DownloadUrl, file.FileName);
                     if (localPath != null)
                     {
-                        try
-                        {
-                            OpenFileWithDefaultApp(localPath);
+                        // A file that did not open is not counted, so the summary shows it.
+                        if (OpenFileWithDefaultApp(localPath) == null)
                             downloadedCount++;
-                        }
-                        catch (System.ComponentModel.Win32Exception)
-                        {
-                            // Not counted, so the summary shows it was not opened.
-                        }
                     }
                 }
             }
@@ -676,11 +663,22 @@ namespace DalbeZo.Views.Admin.AdminTaskBusMessages
             return fullPath;
         }
 
-        private static void OpenFileWithDefaultApp(string filePath)
+        /// <summary>
+        /// Returns the error message when no application could open the file, or null.
+        /// </summary>
+        private static string? OpenFileWithDefaultApp(string filePath)
         {
             // UseShellExecute is required to open a document with its associated application
             // rather than run it as an executable.
-            System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = filePath, UseShellExecute = true });
+            try
+            {
+                System.Diagnostics.Process.Start(new ProcessStartInfo { FileName = filePath, UseShellExecute = true });
+                return null;
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                return ex.Message;
+            }
         }
 
         private static void SetAllSelected(ObservableCollection<TaskBusFileItem> files, bool selected)

@@ -71,7 +71,7 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
                     // The record is reloaded first so the comparison is made against what is
                     // stored, and Save runs only when the value really differs. The displayed
                     // farm-local date is converted back to UTC ticks before it is stored.
-                    long utcTicks = FarmLocalToUtcTicks(this.ObservationDate);
+                    long utcTicks = CropRecordsPCL.Models.IFarm_Manager.FarmLocalTimeToUtc(this.ObservationDate, farm).Ticks;
                     if (bayMapObservation.DateCreatedTicks != utcTicks)
                     {
                         bayMapObservation.DateCreatedTicks = utcTicks;
@@ -79,14 +79,6 @@ namespace DalbeZo.Views.BayMaps.BayMapObservationEditor
                     }
                 }
             }
-        }
-
-        private long FarmLocalToUtcTicks(DateTime farmLocal)
-        {
-            DateTime guess = new DateTime(farmLocal.Ticks, DateTimeKind.Utc);
-            DateTime utc = guess - (CropRecordsPCL.Models.IFarm_Manager.ToFarmLocalTime(guess, farm) - guess);
-            utc = guess - (CropRecordsPCL.Models.IFarm_Manager.ToFarmLocalTime(utc, farm) - utc);
-            return utc.Ticks;
         }
 
 

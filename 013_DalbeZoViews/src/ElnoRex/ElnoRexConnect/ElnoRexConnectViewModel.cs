@@ -424,9 +424,15 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             // those with digits under the same letter run.
             return elnoRexs
                 .OrderBy(item => Regex.Match(item.Name, @"[a-zA-Z]+").Value)
-                .ThenBy(item => BigInteger.TryParse(Regex.Match(item.Name, @"\d+").Value, out var number) ? number : BigInteger.MinusOne)
+                .ThenBy(item => FirstNumber(item.Name))
                 .ToList();
         }
+
+        /// <summary>
+        /// The first run of digits as a number, or -1 for a name with no digits.
+        /// </summary>
+        private static BigInteger FirstNumber(string name) =>
+            BigInteger.TryParse(Regex.Match(name, @"\d+").Value, out var number) ? number : BigInteger.MinusOne;
 
         private ServerSync_Admin_GetElnoRexs_ElnoRex_Result_V1 CreateElnoRexFromViewModel(ElnoRexRowViewModel elnoRex)
         {
@@ -512,8 +518,8 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             }
 
             // Compare the numeric parts numerically
-            BigInteger number1 = BigInteger.TryParse(Regex.Match(row1.Name, @"\d+").Value, out var n1) ? n1 : BigInteger.MinusOne;
-            BigInteger number2 = BigInteger.TryParse(Regex.Match(row2.Name, @"\d+").Value, out var n2) ? n2 : BigInteger.MinusOne;
+            BigInteger number1 = FirstNumber(row1.Name);
+            BigInteger number2 = FirstNumber(row2.Name);
 
             return number1.CompareTo(number2);
         }

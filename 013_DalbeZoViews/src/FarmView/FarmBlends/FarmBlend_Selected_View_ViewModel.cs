@@ -740,21 +740,12 @@ namespace DalbeZo.Views.FarmView.FarmBlends
         private void LoadBlendCalculator()
         {
             BlendSolver_ViewModel = new BlendSolver_ViewModel(SetRates, farm.AcresUnit);
-            StopRefreshTimer();
+            refreshTimer?.Stop();
             refreshTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
             refreshTimer.Tick += RefreshTimer_Tick;
             refreshTimer.Start();
 
             BlendSolver_ViewModel.BlendCalculatorOpened += BlendSolver_ViewModel_BlendCalculatorOpened;
-        }
-
-        void StopRefreshTimer()
-        {
-            if (refreshTimer is null)
-                return;
-            refreshTimer.Stop();
-            refreshTimer.Tick -= RefreshTimer_Tick;
-            refreshTimer = null;
         }
 
         /// <summary>
@@ -1311,7 +1302,7 @@ namespace DalbeZo.Views.FarmView.FarmBlends
         public override void Dispose()
         {
             ViewModelBase_Manager.ClearBindingList(Products);
-            StopRefreshTimer();
+            refreshTimer?.Stop();
             base.Dispose();
         }
 

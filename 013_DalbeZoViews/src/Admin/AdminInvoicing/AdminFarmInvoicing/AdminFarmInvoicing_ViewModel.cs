@@ -843,7 +843,6 @@ Guid farmID,
 
             if (_reloadRequested)
             {
-                _reloadRequested = false;
                 await LoadFields();
             }
         }

@@ -166,7 +166,6 @@ public class SwatMapAddEditNewReportViewModel : ViewModelBase {
                 SelectedToDateEnable = true;
                 SelectedSinceDateEnable = false;
                 StartDate = SelectedFromDate;
-                EndDate = SelectedToDate;
             }
         }
     }

@@ -488,13 +488,14 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                 SwatMapObsChecked = true;
             }
 
-            // Each of the three date setters below triggers its own reload, so this start-up makes
-            // three more list loads, and the Today list is then loaded again.
+            // The pickers are filled through their fields, so today's list stays as loaded.
             date = DateTime.Now.ToUniversalTime();
-            SelectedSinceDate = date;
-            SelectedFromDate = date;
-            SelectedToDate = date;
-            ButtonFieldTodayChecked = true;
+            selectedSinceDate = date;
+            selectedFromDate = date;
+            selectedToDate = date;
+            OnPropertyChanged(nameof(SelectedSinceDate));
+            OnPropertyChanged(nameof(SelectedFromDate));
+            OnPropertyChanged(nameof(SelectedToDate));
 
             // The pickers are disabled after their values are set, because setting those values
             // does not touch the enable flags.
