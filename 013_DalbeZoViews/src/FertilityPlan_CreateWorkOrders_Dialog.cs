@@ -39,11 +39,11 @@ public class FertilityPlan_CreateWorkOrders_Dialog : System.Windows.Forms.Form
             }
             else if (_CreateWorkOrdersMode == CreateWorkOrdersMode.Completed)
             {
-                buttonOk.Text = "Create";
+                buttonOk.Text = "Done";
             }
             else
             {
-                buttonOk.Text = "Done";
+                buttonOk.Text = "Next";
             }
         }
     }
@@ -72,7 +72,7 @@ public class FertilityPlan_CreateWorkOrders_Dialog : System.Windows.Forms.Form
     //------------------------------------
     private void ShowDefaultsScreen()
     {
-        _CreateWorkOrdersMode = CreateWorkOrdersMode.SelectDefaults;
+        CreateWorkOrdersMode = CreateWorkOrdersMode.SelectDefaults;
         if (_workorderdefaultscontrol == null)
         {
             _workorderdefaultscontrol = new FertilityPlan_CreateWorkOrders_WorkOrderDefaults();
@@ -91,7 +91,7 @@ public class FertilityPlan_CreateWorkOrders_Dialog : System.Windows.Forms.Form
     //------------------------------------
     private void ShowBlendsScreen()
     {
-        _CreateWorkOrdersMode = CreateWorkOrdersMode.SelectBlends;
+        CreateWorkOrdersMode = CreateWorkOrdersMode.SelectBlends;
         if (_pickblendscontrol == null)
         {
             _pickblendscontrol = new FertilityPlan_CreateWorkOrders_PickBlends();
@@ -107,7 +107,7 @@ public class FertilityPlan_CreateWorkOrders_Dialog : System.Windows.Forms.Form
     //------------------------------------
     private void ShowCompletedScreen(System.Collections.Generic.List<string> messages)
     {
-        _CreateWorkOrdersMode = CreateWorkOrdersMode.Completed;
+        CreateWorkOrdersMode = CreateWorkOrdersMode.Completed;
         if (_workorderscreatedcontrol == null)
         {
             _workorderscreatedcontrol = new FertilityPlan_CreateWorkOrders_Created();
