@@ -260,7 +260,7 @@ namespace DalbeZo.Views.FieldFileSelector
                     }
 
                     // If the farm we are talking about is the right one do more checking
-                    if (farm.FarmID == targetFarm.FarmID)
+                    if (!isFarmOrFieldEmpty && farm.FarmID == targetFarm.FarmID)
                     {
                         foreach (var field in fields)
                         {
@@ -920,9 +920,9 @@ namespace DalbeZo.Views.FieldFileSelector
                     foreach (var fileNode in selected)
                     {
                         var full = fileNode.FilePath;
-                        // Only GRD files whose path contains the suffix are renamed; the match is
+                        // Only GRD files whose name contains the suffix are renamed; the match is
                         // case-sensitive.
-                        if (Path.GetExtension(full) == ".grd" && full.Contains(stringToSearchFor))
+                        if (Path.GetExtension(full) == ".grd" && Path.GetFileName(full).Contains(stringToSearchFor))
                         {
                             RenamePixelizeGRDFiles(full);
                         }
@@ -945,9 +945,9 @@ namespace DalbeZo.Views.FieldFileSelector
                 {
                     var containingDirectory = Path.GetDirectoryName(file);
                     var oldFileExtention = Path.GetExtension(file);
-                    // Replace works on the full path, so the suffix is removed from folder names
-                    // too, e.g. C:\A-Pixelize\m-Pixelize.grd becomes C:\A\m.grd.
-                    var newFileName = file.Replace(stringToSearchFor, "");
+                    // Only the file name is changed; folder names keep the suffix, e.g.
+                    // C:\A-Pixelize\m-Pixelize.grd becomes C:\A-Pixelize\m.grd.
+                    var newFileName = Path.Combine(containingDirectory, Path.GetFileName(file).Replace(stringToSearchFor, ""));
                     var newFileNameWithoutExtention = Path.GetFileNameWithoutExtension(newFileName);
 
                     //Check if file already exists and add "-COPY" to the name before hand if it does already exist
@@ -1212,6 +1212,11 @@ namespace DalbeZo.Views.FieldFileSelector
                         field.FieldID = virtualField.ID;
                         field.FieldName = virtualField.FieldName;
                         this.Fields.Add(field);
+                        if (field.FieldID == selectedFieldID)
+                        {
+                            SelectedField = field;
+                            set = true;
+                        }
                     }
                 }
             }
