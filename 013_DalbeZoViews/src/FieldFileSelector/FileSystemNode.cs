@@ -171,15 +171,17 @@ namespace DalbeZo.Views.FieldFileSelector
 
         /// <summary>
         /// Renames each file by replacing the root text in its name. For example, with root "map",
-        /// "map.shp" becomes "new.shp". Every occurrence of the root in the name is replaced.
+        /// "map.shp" becomes "new.shp". Only the first occurrence of the root in the name is replaced.
         /// </summary>
         public static void MoveFileSet(string currentFileNameRoot, string newFileNameRoot, string sourceDirectory, string destinationDirectory,
             List<string> sourceFileSet, List<string> destinationFileSet)
         {
+            if (sourceDirectory == destinationDirectory && currentFileNameRoot == newFileNameRoot) return;
+
             var s = new List<string>();
             foreach (var a in sourceFileSet)
             {
-                s.Add(Path.GetFileName(a).Replace(currentFileNameRoot, newFileNameRoot));
+                s.Add(ReplaceRoot(Path.GetFileName(a), currentFileNameRoot, newFileNameRoot));
             }
 
             var d = new List<string>();
@@ -226,12 +228,19 @@ namespace DalbeZo.Views.FieldFileSelector
                 foreach (var sourceFile in sourceFileSet)
                 {
                     var filename = Path.GetFileName(sourceFile);
-                    var newFilename = Path.Combine(destinationDirectory, filename.Replace(currentFileNameRoot, newFileNameRoot));
+                    var newFilename = Path.Combine(destinationDirectory, ReplaceRoot(filename, currentFileNameRoot, newFileNameRoot));
 
                     File.Move(sourceFile, newFilename);
                 }
             }
 
+        }
+
+        private static string ReplaceRoot(string fileName, string currentFileNameRoot, string newFileNameRoot)
+        {
+            var index = fileName.IndexOf(currentFileNameRoot, StringComparison.Ordinal);
+            if (index < 0) return fileName;
+            return fileName.Remove(index, currentFileNameRoot.Length).Insert(index, newFileNameRoot);
         }
 
 
