@@ -68,6 +68,7 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
         private JalmeDor.Core.Blazor.ValueObjects.ViewportSettings _viewportSettings = new JalmeDor.Core.Blazor.ValueObjects.ViewportSettings();
         // Track last mouse position to avoid redundant sampling
         private CropRecordsPCL.SRVectorD3 _lastMousePosition = new CropRecordsPCL.SRVectorD3(double.NaN, double.NaN, double.NaN);
+        private volatile bool _samplerStopped;
         #endregion
 
         #region Constructor, properties, and property overrides
@@ -426,17 +427,20 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
         /// </summary>
         private void StartLayerSampler()
         {
+            var uiDispatcher = Dispatcher.CurrentDispatcher;
             new Thread(() =>
             {
                 Thread.CurrentThread.IsBackground = true;
-                while (true)
+                while (!_samplerStopped)
                 {
-                    if (Layers is not null && HighlightedLayers is not null)
+                    // Captured before the thread starts, so this is the UI thread's dispatcher.
+                    uiDispatcher.Invoke(() =>
                     {
-                        // Dispatcher.CurrentDispatcher here is the dispatcher for this worker
-                        // thread, not the UI thread's.
-                        Dispatcher.CurrentDispatcher.Invoke(() => { SampleLayers(); });
-                    }
+                        if (!_samplerStopped && Layers is not null && HighlightedLayers is not null)
+                        {
+                            SampleLayers();
+                        }
+                    });
                     Thread.Sleep(100);
                 }
             }).Start();
@@ -1003,6 +1007,7 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
 
         public override void Dispose()
         {
+            _samplerStopped = true;
             if (FieldSelectorViewModel is not null)
             {
                 FieldSelectorViewModel.SelectedFieldChanged -= FieldSelection_SelectedFieldChanged;
