@@ -129,6 +129,7 @@ public class SetSelectedSwatMap_ViewModel : ViewModelBase
             {
                 // Ground truthing is recorded before the VR defaults refresh; the callback and tab
                 // close run even when the refresh gives up.
+                if (SelectedKmzFile == null) return;
                 SaveSelectedSwatMap();
                 await AutoUpdateVRDefaultMap();
                 _callbackCommand?.Execute(null);
