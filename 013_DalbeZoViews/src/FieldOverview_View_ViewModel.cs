@@ -250,6 +250,8 @@ namespace DalbeZo.Views
                 this.RaisePropertyChanged("AcresNominal");
                 acresGPS = _field.AcresGPS.ToString();
                 this.RaisePropertyChanged("AcresGPS");
+                acresUnitHeading = AcresConverter.AcresUnitHeading(_field.AcresUnit);
+                this.RaisePropertyChanged("AcresUnitHeading");
                 this.HeaderText = "Field " + this._field.FieldName;
             }
         }
