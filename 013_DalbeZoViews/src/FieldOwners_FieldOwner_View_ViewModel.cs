@@ -27,7 +27,7 @@ namespace DalbeZo.Views
 
         public override Type WPFViewType()
         {
-            return typeof(FieldOverview_FieldOwner_View);
+            return typeof(FieldOwners_FieldOwner_View);
         }
 
 	    /// <summary>
