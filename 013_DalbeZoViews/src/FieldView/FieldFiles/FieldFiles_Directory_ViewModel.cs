@@ -143,10 +143,11 @@ namespace DalbeZo.Views.FieldView.FieldFiles
 				}
 			}
 
-			// Throws if the tracked folder does not exist on disk. Paths are matched by exact
+			// Lists nothing from disk if the tracked folder does not exist there. Paths are matched by exact
 			// string equality, so differences in case or trailing separators make a tracked item
 			// appear a second time as untracked.
-			string[] folders = Directory.GetDirectories(fileSyncFile.FilePath.ToString());
+			bool folderExists = Directory.Exists(fileSyncFile.FilePath.ToString());
+			string[] folders = folderExists ? Directory.GetDirectories(fileSyncFile.FilePath.ToString()) : Array.Empty<string>();
 			foreach (string otherDirectory in folders)
 			{
 				if (!subChildFileSyncFiles.Any(t => t.FilePath.ToString() == otherDirectory))
@@ -160,7 +161,7 @@ namespace DalbeZo.Views.FieldView.FieldFiles
 				}
 			}
 
-			string[] files = Directory.GetFiles(fileSyncFile.FilePath.ToString());
+			string[] files = folderExists ? Directory.GetFiles(fileSyncFile.FilePath.ToString()) : Array.Empty<string>();
 			foreach (string otherFile in files)
 			{
 				if (!subChildFileSyncFiles.Any(t => t.FilePath.ToString() == otherFile))
