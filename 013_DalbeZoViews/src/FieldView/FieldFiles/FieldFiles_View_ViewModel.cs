@@ -294,8 +294,9 @@ namespace DalbeZo.Views.FieldView.FieldFiles
                     SelectedTopicPath = "";
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
