@@ -275,6 +275,7 @@ namespace DalbeZo.Views.Invoices.ChargePayments
 						_chargeRequest.CostType = _selectedCostType == SingleChargeValue
 							? InvoicePriceListChargeCostTypes.InvoiceCostTypes.Single : InvoicePriceListChargeCostTypes.InvoiceCostTypes.PerAcre;
 
+						bool saved = false;
 						try
 						{
 							IInvoiceDTO invoiceDto;
@@ -293,22 +294,27 @@ namespace DalbeZo.Views.Invoices.ChargePayments
 							}
 
 							// Other invoice views are told through the mediator only after a
-							// successful save. On failure the error is only logged, and the tab
-							// still closes.
+							// successful save. On failure the error is logged and shown, and the tab
+							// stays open.
 							_commandMediator.OnNotify(new CommandMediatorEventArgs(invoiceDto, "NewChargeAddedCommand"));
+							saved = true;
 						}
 						catch (Exception e)
 						{
-							_logger.LogInformation("An error occurred while trying " +
+							MessageBox.Show("The charge could not be saved. Please try again.");
+							_logger.LogError(e, "An error occurred while trying " +
 							                       $"to save this charge:{_chargeDescription} at {nameof(EditChargePaymentViewModel)}" +
 							                       ", It was not possible to get the invoice from the server." +
 							                       $" Error: {e.Message}");
 						}
 						finally
 						{
-							// The tab closes whether the save worked or failed, so nothing is left
-							// for a retry.
-							CloseTab();
+							// The tab closes only after a successful save, so a failed charge can
+							// be retried.
+							if (saved)
+							{
+								CloseTab();
+							}
 						}
 
 						Loading = false;
