@@ -66,11 +66,11 @@ namespace DalbeZo.Views.Invoices.ChargePayments
 
         public ICommand UpdateChargePaymentCommand => _updateChargePaymentCommand ??= new AsyncCommand(async () =>
         {
-            // The request sends the charge's original Billable value, not IsBillable as edited,
+            // The request sends IsBillable as edited,
             // and sends the new date as DateTime ticks.
             var updateControllerRequestDTO =
                 new ModifyDeferredAndDelayedChargesRequestDTO(_chargePayment.InvoiceId,
-                    ((HiddenChargePaymentProperties)_chargePayment.HiddenChargePaymentDto).InvoiceChargePaymentId, _chargePayment.Billable,
+                    ((HiddenChargePaymentProperties)_chargePayment.HiddenChargePaymentDto).InvoiceChargePaymentId, _isBillable,
                     _updatedPaymentDate.Ticks, _chargePayment.ChargeAcresUnit, _chargePayment.IsBeldavioInvoice);
 
             var updateChargePaymentRequestResponse = await ChargePayment_ServerRequests.UpdateDeferredAndDelayedCharges(_srServer, updateControllerRequestDTO);
@@ -78,7 +78,7 @@ namespace DalbeZo.Views.Invoices.ChargePayments
             // The charge counts as recalled only if it is billable and its new date falls on or
             // before today, compared at end of day. For example, a date later today counts, but
             // tomorrow does not.
-            if (isSuccess && _chargePayment.Billable)
+            if (isSuccess && _isBillable)
             {
                 var endOfDayToday = CRDateTimeHelper.EndOfDay(DateTime.Now);
                 var endOfDayUpdatedPaymentDate = CRDateTimeHelper.EndOfDay(_updatedPaymentDate);
