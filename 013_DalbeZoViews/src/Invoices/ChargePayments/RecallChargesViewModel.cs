@@ -115,6 +115,8 @@ namespace DalbeZo.Views.Invoices.ChargePayments
                     }
                 });
             }
+
+            LoadingData = false;
         }
 
         public override Type WPFViewType()
