@@ -280,14 +280,26 @@ namespace DalbeZo.Views.Invoices.CreateInvoices
             if (existingInvoice != null)
             {
                 var index = Invoices.IndexOf(existingInvoice);
-                // Replaces the item in the visible collection only; _allInvoices is not updated,
-                // so the next filter rebuilds from the list as it was loaded.
+                // Replaces the item in the visible collection; _allInvoices is updated below so
+                // the next filter keeps the change.
                 Invoices[index] = updatedInvoiceViewModel;
             }
             else
             {
                 Invoices.Add(updatedInvoiceViewModel);
             }
+
+            var allInvoicesList = _allInvoices?.ToList() ?? new List<IInvoice_Invoice_ViewModel>();
+            var allIndex = allInvoicesList.FindIndex(x => x.InvoiceID == updatedInvoiceViewModel.InvoiceID);
+            if (allIndex >= 0)
+            {
+                allInvoicesList[allIndex] = updatedInvoiceViewModel;
+            }
+            else
+            {
+                allInvoicesList.Add(updatedInvoiceViewModel);
+            }
+            _allInvoices = allInvoicesList;
         }));
 
         public ICommand GotFocusCommand => _gotFocusCommand ?? (_gotFocusCommand = new DelegateCommand(() =>
@@ -323,13 +335,21 @@ namespace DalbeZo.Views.Invoices.CreateInvoices
 
         /// <summary>
         /// Fire-and-forget: the work runs on a pool thread, returns at once, and any exception
-        /// stays in the unobserved task.
+        /// is logged and the loading state is cleared.
         /// </summary>
         public void LoadInvoices()
         {
             Task.Run(async () =>
             {
-                await LoadInvoicesForNewCharges();
+                try
+                {
+                    await LoadInvoicesForNewCharges();
+                }
+                catch (Exception ex)
+                {
+                    _logger.LogError(ex, "Loading invoices at CreateInvoicesSelection_ViewModel failed");
+                    Loading = false;
+                }
             });
         }
 
@@ -398,7 +418,7 @@ namespace DalbeZo.Views.Invoices.CreateInvoices
         private void FilterInvoices()
         {
             // Rebuilding from _allInvoices brings back invoices that were removed through the
-            // delegate and drops any added later by NewChargeAddedCommand.
+            // delegate.
             Invoices = new ObservableCollection<IInvoice_Invoice_ViewModel>(_allInvoices
                 .Where(i => i.CompanyName.ContainsIgnoreCase(_companySearchString)));
         }
