@@ -195,8 +195,8 @@ public class CreateInvoices_ViewModel : ViewModelBase
     {
         get
         {
-            // Closes the tab even when saving or printing failed, because the catch only logs the
-            // error and the continuation runs whatever the outcome.
+            // Closes the tab only when saving and printing succeeded. On failure the error is
+            // logged, shown to the user and the tab stays open.
             return _generateInvoicesCommand ??= new AsyncCommand(async () =>
             {
                 await Task.Run(async () =>
@@ -231,13 +231,21 @@ public class CreateInvoices_ViewModel : ViewModelBase
                     catch (Exception e)
                     {
                         _logger.LogError("There was an error try to save invoices or printing to PDF: " + e.Message);
+                        throw;
                     }
                     finally
                     {
                         IsPrinting = false;
                     }
-                }).ContinueWith(_ =>
+                }).ContinueWith(t =>
                 {
+                    if (t.IsFaulted)
+                    {
+                        MessageBox.Show("There was an error saving invoices or printing to PDF: " +
+                            t.Exception?.GetBaseException().Message, "Create Invoices",
+                            MessageBoxButton.OK, MessageBoxImage.Error);
+                        return;
+                    }
                     // Runs on the context captured when the command started, so disposing the view
                     // models and closing the tab happen on that thread rather than on the pool
                     // thread.
