@@ -155,10 +155,12 @@ public sealed class Invoice_InvoiceRow_ViewModel : ViewModelBase, IInvoice_Invoi
         // before this call.
         _farms = new ObservableCollection<Invoice_FarmRow_ViewModel>(fpp.MakeViewModels(farms, commandMediator, false, Completed));
 
-        // Subscriptions only keep a handle for disposal; the totals here are computed once and not
-        // refreshed when a tick changes.
+        // Each tick change recomputes the total and the header select state.
         _observableDisposables = _farms.Select(x => x.IsSelectedObservable.Subscribe(y =>
         {
+            Total = _farms.Where(f => f.IsSelected != false).Sum(g => g.TotalAmount);
+            _isSelected = _farms.All(f => f.IsSelected == true) ? true : _farms.All(f => f.IsSelected == false) ? false : (bool?)null;
+            RaisePropertyChanged(nameof(IsSelected));
         })).ToList();
 
         // Null counts as selected, the same rule the Beldavio invoice uses for its totals.
