@@ -192,7 +192,7 @@ public class EditInvoice_ViewModel : ViewModelBase
     var additionalChargeRequest = new AdditionalChargeRequest(
         CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.FarmCharge,
         IsBeldavioInvoice, currentInvoice.InvoiceID, this.Company.CompanyID,
-        Company_Manager.Contacts(Company).First().ContactID, currentInvoice.CompanyID, invoiceFarm.FarmID);
+        currentInvoice.CompanyID, Company_Manager.Contacts(Company).First().ContactID, invoiceFarm.FarmID);
 
     _editChargePaymentTabNavigator.ShowEditChargePaymentPage(TabbedView, _commandMediator, CropRecordsPCL.Models.Invoices.InvoiceCharges.InvoiceAdditionalCharges.ChargeRequestType.FarmCharge, additionalChargeRequest);
   });
