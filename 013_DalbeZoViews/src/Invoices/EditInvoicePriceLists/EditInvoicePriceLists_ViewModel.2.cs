@@ -196,6 +196,7 @@ namespace DalbeZo.Views.Invoices.EditInvoicePriceLists {
                 await LoadAdditionalFarmServices();
             }
             catch (Exception e) {
+                _logger.LogError(e, "Failed to load price lists, charge types or farm services");
             }
             IsLoading = false;
         }
@@ -322,6 +323,10 @@ namespace DalbeZo.Views.Invoices.EditInvoicePriceLists {
                     }
 
                     var selectedPriceList = _selectedPriceList;
+
+                    if (selectedPriceList == null) {
+                        return;
+                    }
                     
                     InvoicePriceListDTO retval = null;
 
@@ -529,10 +534,14 @@ namespace DalbeZo.Views.Invoices.EditInvoicePriceLists {
                         // IsLoading spans the save and the full reload, and is cleared whether or
                         // not the server accepted the charge.
                         IsLoading = true;
-                        if (await PriceListServerRequests.AddPriceListCharge(_srServer, charge, _selectedPriceList.InvoicePriceListId, true) != null) {
-                           await ReloadAfterEditing();
+                        try {
+                            if (await PriceListServerRequests.AddPriceListCharge(_srServer, charge, _selectedPriceList.InvoicePriceListId, true) != null) {
+                               await ReloadAfterEditing();
+                            }
                         }
-                        IsLoading = false;
+                        finally {
+                            IsLoading = false;
+                        }
                     }
                 }));
             }
@@ -595,11 +604,15 @@ namespace DalbeZo.Views.Invoices.EditInvoicePriceLists {
 
 
                         IsLoading = true;
-                        if (await PriceListServerRequests.EditPriceListCharge(_srServer, newCharge, _selectedPriceList.InvoicePriceListId) != null) {
+                        try {
+                            if (await PriceListServerRequests.EditPriceListCharge(_srServer, newCharge, _selectedPriceList.InvoicePriceListId) != null) {
 
-                            await ReloadAfterEditing();
+                                await ReloadAfterEditing();
+                            }
                         }
-                        IsLoading = false;
+                        finally {
+                            IsLoading = false;
+                        }
                     }
                 }));
             }
@@ -621,12 +634,16 @@ namespace DalbeZo.Views.Invoices.EditInvoicePriceLists {
                     }
 
                     IsLoading = true;
-                    // The request is not awaited, so the reload below can run before the server
-                    // has disabled the charge and may still show it.
-                    PriceListServerRequests.DisablePriceListCharge(_srServer, viewModel.InvoicePriceListChargeId, _selectedPriceList.InvoicePriceListId);
+                    try {
+                        // The request is awaited, so the reload below runs after the server has
+                        // disabled the charge.
+                        await PriceListServerRequests.DisablePriceListCharge(_srServer, viewModel.InvoicePriceListChargeId, _selectedPriceList.InvoicePriceListId);
 
-                    await ReloadAfterEditing();
-                    IsLoading = false;
+                        await ReloadAfterEditing();
+                    }
+                    finally {
+                        IsLoading = false;
+                    }
                 }));
             }
         }
