@@ -233,16 +233,38 @@ public class PastInvoices_ViewModel : ViewModelBase
             // than being replaced.
             CurrentPage += 1;
             Loading = true;
-            var invoicesPaginatedResult = await GetInvoicesFromServer();
-            InvoiceList.AddRange(invoicesPaginatedResult.invoices);
-            Loading = false;
+            try
+            {
+                var invoicesPaginatedResult = await GetInvoicesFromServer();
+                InvoiceList.AddRange(invoicesPaginatedResult.invoices);
+            }
+            catch (Exception ex)
+            {
+                CurrentPage -= 1;
+                _logger.LogError(ex, "Failed to load the next page of invoices");
+            }
+            finally
+            {
+                Loading = false;
+            }
         },
         () => CurrentPage < MaxPageCount && !Loading
     );
 
     private ICommand _filterBySearchStringCommand;
     public ICommand FilterBySearchStringCommand => _filterBySearchStringCommand ??= new AsyncCommand(
-        async () => await LoadInvoiceModels()
+        async () =>
+        {
+            try
+            {
+                await LoadInvoiceModels();
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, "Failed to load invoices");
+                Loading = false;
+            }
+        }
     );
 
     public override Type WPFViewType() => typeof(PastInvoices_View);
@@ -261,20 +283,31 @@ public class PastInvoices_ViewModel : ViewModelBase
     public void LoadInvoices()
     {
         // Fire-and-forget: the caller does not wait for the load to finish.
-        Task.Run(async () => await LoadInvoiceModels());
+        Task.Run(async () =>
+        {
+            try
+            {
+                await LoadInvoiceModels();
+            }
+            catch (Exception ex)
+            {
+                _logger.LogError(ex, "Failed to load invoices");
+                RunOnUIThread(() => Loading = false);
+            }
+        });
     }
 
     private async Task LoadInvoiceModels()
     {
         Loading = true;
+        // A new search or reload always restarts at page 1, so the next-page command pages forward
+        // from the first page again.
+        CurrentPage = 1;
         var invoicesPaginatedResult = await GetInvoicesFromServer();
         TotalCount = invoicesPaginatedResult.totalCount;
         // MaxPageCount is the total rounded up to whole pages: 23 invoices at 10 per page gives 3,
         // and a total of 0 gives 0, which keeps the next-page command disabled.
         MaxPageCount = (int)Math.Ceiling((double)TotalCount / PageSize);
-        // A new search or reload always restarts at page 1, so the next-page command pages forward
-        // from the first page again.
-        CurrentPage = 1;
         // The list is replaced and Loading is cleared on the UI thread, because LoadInvoices runs
         // this method on a worker thread and the collection is bound to the view.
         RunOnUIThread(() =>
