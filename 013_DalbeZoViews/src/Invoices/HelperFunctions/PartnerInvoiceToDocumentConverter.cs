@@ -16,7 +16,7 @@ public class PartnerInvoiceToDocumentConverter : IInvoiceToDocumentConverter
         foreach (var farm in invoice.Farms)
         {
             if (farm is null)
-                return invoiceReports;
+                continue;
 
             // A null owner list and an empty one both count as unowned.
             var fieldsWithoutOwners = farm.Fields.Where(f =>
