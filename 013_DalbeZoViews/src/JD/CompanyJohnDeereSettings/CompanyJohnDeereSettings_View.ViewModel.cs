@@ -25,6 +25,7 @@ namespace DalbeZo.Views.JD.CompanyJohnDeereSettings
         private readonly MELLAREXServerConnection _serverConnection;
         private readonly ILogger<CompanyJohnDeereSettingsView_ViewModel> _logger;
         private readonly MyJohnDeereSetupView_TabNavigator _myJohnDeereSetupViewTabNavigator;
+        private readonly System.Windows.Threading.DispatcherTimer refreshTimer;
 
         public CompanyJohnDeereSettingsView_ViewModel(
 
@@ -42,9 +43,8 @@ namespace DalbeZo.Views.JD.CompanyJohnDeereSettings
             _logger = logger;
             _myJohnDeereSetupViewTabNavigator = myJohnDeereSetupViewTabNavigator;
 
-            // The timer re-checks the status every 5 seconds for the life of this view model. It
-            // is never stopped, and the tick handler keeps the instance alive.
-            System.Windows.Threading.DispatcherTimer refreshTimer = new System.Windows.Threading.DispatcherTimer();
+            // The timer re-checks the status every 5 seconds until Dispose stops it.
+            refreshTimer = new System.Windows.Threading.DispatcherTimer();
             refreshTimer.Interval = new TimeSpan(0, 0, 5);
             refreshTimer.Tick += refreshTimer_Tick;
             refreshTimer.Start();
@@ -57,6 +57,12 @@ namespace DalbeZo.Views.JD.CompanyJohnDeereSettings
         private void refreshTimer_Tick(object? sender, EventArgs e)
         {
             Task.Run(() => { CheckMyJohnDeereStatus(); });
+        }
+
+        public override void Dispose()
+        {
+            refreshTimer.Stop();
+            base.Dispose();
         }
 
         #region -- WPF View --
