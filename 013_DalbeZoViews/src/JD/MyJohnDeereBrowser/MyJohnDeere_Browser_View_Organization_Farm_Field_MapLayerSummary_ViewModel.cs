@@ -14,6 +14,8 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
         private ClientDeviceUser _clientDeviceUser = null;
         private MJD_MapLayerSummary _mjdMaplayersummary = null;
         private Company _company = null;
+        private Task _refreshTask = Task.CompletedTask;
+        private int _refreshVersion = 0;
         public BindingList<MyJohnDeere_Browser_View_Organization_Farm_Field_MapLayer_ViewModel> MapLayers { get; set; }
         = new BindingList<MyJohnDeere_Browser_View_Organization_Farm_Field_MapLayer_ViewModel>();
         private string _title;
@@ -76,12 +78,16 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
             // Cleared first so a failed refresh leaves the node empty instead of showing stale
             // layers.
             CropRecordsWPF.ViewModelBase_Manager.ClearBindingList(MapLayers);
-            Task.Run(async () => {
+            var previousRefresh = _refreshTask;
+            var version = ++_refreshVersion;
+            _refreshTask = Task.Run(async () => {
+                try { await previousRefresh.ConfigureAwait(false); } catch { }
                 var result = await _mjdMaplayersummary.RefreshMapLayers().ConfigureAwait(true);
                 refreshedSuccessfully = result;
-            }).ContinueWith(t =>
+            });
+            _refreshTask.ContinueWith(t =>
             {
-                if (refreshedSuccessfully == false)
+                if (refreshedSuccessfully == false || version != _refreshVersion)
                 {
                     return;
                 }
