@@ -103,7 +103,7 @@ namespace DalbeZo.Views.LoadingView
             App = app;
 
             // The constructor runs off the UI thread. If it throws, the field stays null and the
-            // continuation fails on first use.
+            // continuation reports the failure.
             Task.Run(() => {
 
                 try
@@ -116,6 +116,12 @@ namespace DalbeZo.Views.LoadingView
 
             }).ContinueWith((t) =>
             {
+                if (applicationStartupProcess == null)
+                {
+                    MessageBox.Show("JALMEDOR Failed to load, please contact support@vendor.example");
+                    _parentWindow.Close();
+                    return;
+                }
 
                 applicationStartupProcess.StartupProcess_Step1_LoadDeviceSettingsDB_and_CheckForUpdates(StartupProcessStatusUpdated);
                 if (applicationStartupProcess.Step1Completed)
