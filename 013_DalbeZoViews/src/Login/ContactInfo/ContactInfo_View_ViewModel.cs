@@ -449,7 +449,7 @@ namespace DalbeZo.Views.Login.ContactInfo
                         }
                         catch (Exception e)
                         {
-
+                            System.Windows.MessageBox.Show("The contact could not be fully imported; some fields may already have been saved. " + e.Message, "Import VCard");
                         }
                     }
                 });
