@@ -599,6 +599,7 @@ namespace DalbeZo.Views.Login.LoginAsUser
             catch (Exception e)
             {
                 Debugger.Break();
+                LoginError = true;
                 return false;
             }
 
