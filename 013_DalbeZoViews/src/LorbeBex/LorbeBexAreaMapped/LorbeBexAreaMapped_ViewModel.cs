@@ -31,6 +31,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexAreaMapped
         private BindingList<string> _seasons;
         private string _totalArea;
         private string _selectedSeason;
+        private int _loadVersion;
 
         #endregion - Variables -
 
@@ -159,8 +160,13 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexAreaMapped
             LoadingData = true;
             Lorbebexes.Clear();
 
+            int loadVersion = ++_loadVersion;
             var retVal = await GetCompanyLorbebexAreaMappedCall.GetCompanyLorbebexAreaMapped(_connection,
                 SelectedSeason, _companyID);
+            if (loadVersion != _loadVersion)
+            {
+                return;
+            }
 
             foreach (GetCompanyLorbebexAreaMapped_DTO lorbebex in retVal.LorbebexData)
             {
@@ -179,7 +185,12 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexAreaMapped
             LoadingData = true;
             Lorbebexes.Clear();
 
+            int loadVersion = ++_loadVersion;
             var retVal = await GetAdminElnoRexAreaMappedCall.GetAdminLorbebexAreaMapped(_connection, SelectedSeason);
+            if (loadVersion != _loadVersion)
+            {
+                return;
+            }
 
             foreach (GetAdminLorbebexAreaMapped_DTO lorbebex in retVal.LorbebexData)
             {
