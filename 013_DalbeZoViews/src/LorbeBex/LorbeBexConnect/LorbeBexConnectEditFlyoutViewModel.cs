@@ -148,6 +148,8 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 			// was sent.
 			CurrentRow.LorbeBexOwner = SelectedCompany;
 			CurrentRow.Notes = Notes;
+			CurrentRow.Viewers.Clear();
+			CurrentRow.Viewers.AddRange(selectedViewers);
 			// Names the ticked companies in tick-list order, joined with ", ".
 			CurrentRow.ViewersText = string.Join(", ", selectedViewers.Select(v => v.CompanyName));
 		}
