@@ -96,7 +96,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 		/// Computed from LastKnownLocation and raises no change of its own, so a binding reads it
 		/// again only when the whole binding refreshes.
 		/// </summary>
-		public bool MapButtonVisible => string.IsNullOrWhiteSpace(LastKnownLocation);
+		public bool MapButtonVisible => !string.IsNullOrWhiteSpace(LastKnownLocation);
 
 		private ObservableCollection<CompanySummary> _companies;
 		public ObservableCollection<CompanySummary> Companies
