@@ -344,8 +344,7 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
         private async Task GetLorbeBexes()
         {
-            // Every early return below leaves IsLoading true and the list empty, because it is
-            // reset only at the end.
+            // Every early return below leaves the list empty and clears IsLoading, as the end does.
             IsLoading = true;
 
             LorbeBexConnectRowViewModels.Clear();
@@ -355,17 +354,11 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
             var lorbeBexResults = await AdminGetLorbeBexesRequest.AdminGetLorbeBexes(_serverConnection);
             var connectionResults = await AdminGetLorbeBexesConnectedRequest.AdminGetLorbeBexesConnected(_serverConnection);
 
-            if (lorbeBexResults == null)
+            if (lorbeBexResults == null || connectionResults == null || lorbeBexResults.Errors || connectionResults.Errors)
+            {
+                IsLoading = false;
                 return;
-
-            if (connectionResults == null)
-                return;
-
-            if (lorbeBexResults.Errors)
-                return;
-
-            if (connectionResults.Errors)
-                return;
+            }
 
             var companies = lorbeBexResults.Companies
                 .Select((ServerSync_Admin_GetLorbeBexes_Company_Result_V1 company) => new CompanySummary(company.CompanyID, company.CompanyName))
@@ -492,6 +485,9 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
         private async Task ExportDataDownloadAction()
         {
+            if (SelectedExportDataLorbeBex == null)
+                return;
+
             IsLoading = true;
 
             // get the filename using the date range and lorbebex name
