@@ -31,6 +31,8 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
         private bool _showAllRows = false;
 
+        private bool _restoringCheckedState = false;
+
         private string _lorbeBexName = "";
 
         #endregion - Variables -
@@ -152,6 +154,11 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
         /// </summary>
         public void IsCheckedChanged(LorbeBexViewersEditor_Row_View_ViewModel rowViewModel)
         {
+            if (_restoringCheckedState)
+            {
+                return;
+            }
+
             if (rowViewModel.IsChecked)
             {
                 AddSwatMapsViewer(rowViewModel);
@@ -169,6 +176,22 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
             return typeof(LorbeBexViewersEditor_View);
         }
 
+        /// <summary>
+        /// Puts the row's checkbox back to the given state without sending another request.
+        /// </summary>
+        private void RestoreCheckedState(LorbeBexViewersEditor_Row_View_ViewModel viewModel, bool isChecked)
+        {
+            _restoringCheckedState = true;
+            try
+            {
+                viewModel.IsChecked = isChecked;
+            }
+            finally
+            {
+                _restoringCheckedState = false;
+            }
+        }
+
         private void RemoveSwatMapsViewer(LorbeBexViewersEditor_Row_View_ViewModel viewModel)
         {
             AdminRemoveLorbeBexViewerResultDTO result = null;
@@ -183,23 +206,26 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
             })
             .ContinueWith(t =>
             {
-                // A null, an Errors flag or Success false each only write a debug line. The
-                // checkbox keeps the state the user set, even though the server did not change.
+                // A null, an Errors flag or Success false each write a debug line and put the
+                // checkbox back, since the server did not change.
                 if (result == null)
                 {
                     System.Diagnostics.Debug.WriteLine("AdminRemoveLorbeBexViewerRequest failed - result is null");
+                    RestoreCheckedState(viewModel, true);
                     return;
                 }
 
                 if (result.Errors)
                 {
                     System.Diagnostics.Debug.WriteLine("AdminRemoveLorbeBexViewerRequest failed - with an error");
+                    RestoreCheckedState(viewModel, true);
                     return;
                 }
 
                 if (result.Success == false)
                 {
                     System.Diagnostics.Debug.WriteLine("AdminRemoveLorbeBexViewerRequest failed - did not find a location to remove");
+                    RestoreCheckedState(viewModel, true);
 
                     return;
                 }
@@ -226,18 +252,21 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
                 if (result == null)
                 {
                     System.Diagnostics.Debug.WriteLine("AddLorbeBexViewerRequest failed - result is null");
+                    RestoreCheckedState(viewModel, false);
                     return;
                 }
 
                 if (result.Errors)
                 {
                     System.Diagnostics.Debug.WriteLine("AddLorbeBexViewerRequest failed - with an error");
+                    RestoreCheckedState(viewModel, false);
                     return;
                 }
 
                 if (result.Success == false)
                 {
                     System.Diagnostics.Debug.WriteLine("AddLorbeBexViewerRequest failed - did not set location true");
+                    RestoreCheckedState(viewModel, false);
 
                     return;
                 }
