@@ -30,6 +30,8 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
         private bool showAllRows = false;
 
+        private bool _revertingIsChecked = false;
+
         private string _lorbeBexName = "";
 
         #endregion - Variables -
@@ -144,6 +146,11 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
 
         public void IsCheckedChanged(UserLorbeBexViewersEditor_Row_View_ViewModel rowViewModel)
         {
+            if (_revertingIsChecked)
+            {
+                return;
+            }
+
             if (rowViewModel.IsChecked)
             {
                 AddSwatMapsViewer(rowViewModel);
@@ -161,6 +168,19 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
             return typeof(UserLorbeBexViewersEditor_View);
         }
 
+        private void RevertIsChecked(UserLorbeBexViewersEditor_Row_View_ViewModel viewModel, bool isChecked)
+        {
+            _revertingIsChecked = true;
+            try
+            {
+                viewModel.IsChecked = isChecked;
+            }
+            finally
+            {
+                _revertingIsChecked = false;
+            }
+        }
+
         private void RemoveSwatMapsViewer(UserLorbeBexViewersEditor_Row_View_ViewModel viewModel)
         {
             RemoveLorbeBexViewerResultDTO result = null;
@@ -174,23 +194,26 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
             })
             .ContinueWith(t =>
             {
-                // On any failure, the row's checkbox keeps the user's change and only a debug line
-                // is written.
+                // On any failure, a debug line is written and the row's checkbox is set back to
+                // its previous state.
                 if (result == null)
                 {
                     System.Diagnostics.Debug.WriteLine("RemoveLorbeBexViewerRequest failed - result is null");
+                    RevertIsChecked(viewModel, true);
                     return;
                 }
 
                 if (result.Errors)
                 {
                     System.Diagnostics.Debug.WriteLine("RemoveLorbeBexViewerRequest failed - with an error");
+                    RevertIsChecked(viewModel, true);
                     return;
                 }
 
                 if (result.Success == false)
                 {
                     System.Diagnostics.Debug.WriteLine("RemoveLorbeBexViewerRequest failed - did not find a location to remove");
+                    RevertIsChecked(viewModel, true);
 
                     return;
                 }
@@ -217,18 +240,21 @@ namespace DalbeZo.Views.LorbeBex.LorbeBexConnect
                 if (result == null)
                 {
                     System.Diagnostics.Debug.WriteLine("AddLorbeBexViewerRequest failed - result is null");
+                    RevertIsChecked(viewModel, false);
                     return;
                 }
 
                 if (result.Errors)
                 {
                     System.Diagnostics.Debug.WriteLine("AddLorbeBexViewerRequest failed - with an error");
+                    RevertIsChecked(viewModel, false);
                     return;
                 }
 
                 if (result.Success == false)
                 {
                     System.Diagnostics.Debug.WriteLine("AddLorbeBexViewerRequest failed - did not set location true");
+                    RevertIsChecked(viewModel, false);
 
                     return;
                 }
