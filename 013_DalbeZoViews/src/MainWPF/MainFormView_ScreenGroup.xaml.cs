@@ -131,9 +131,8 @@ namespace DalbeZo.Views.MainWPF
             bool isFiltered = !Screens.Any(t => t.IsVisible == true);
             if (isFiltered != _isFiltered)
             {
-                // The backing field is written directly, so no IsFiltered or IsVisible change
-                // notification is raised from this path.
-                _isFiltered = isFiltered;
+                // The property setter raises the IsFiltered and IsVisible change notifications.
+                IsFiltered = isFiltered;
             }
 
             // The group auto-expands only for non-empty search text. Clearing the search leaves
