@@ -19,12 +19,12 @@ namespace DalbeZo.Views.MainWPF.TabbedView
 
 
         /// <summary>
-        /// The key holds the device ID but not the company ID. While a removal tab is open, a call
-        /// for any other company only focuses that tab.
+        /// The key holds the device ID and the company ID. While a removal tab is open, a call
+        /// for the same company only focuses that tab.
         /// </summary>
         public void DisplayAdminConsultantGroupManagement_UserRemoval(TabbedView_ViewModel tabbedView, Guid companyId)
         {
-            string screenID = $"AdminConsultantGroupManagement_ConsultantGroup_RemoveUsers {_clientDeviceUser.ClientDeviceID}";
+            string screenID = $"AdminConsultantGroupManagement_ConsultantGroup_RemoveUsers {_clientDeviceUser.ClientDeviceID} {companyId}";
 
             if (tabbedView.ScreenAlreadyExists(screenID))
             {
