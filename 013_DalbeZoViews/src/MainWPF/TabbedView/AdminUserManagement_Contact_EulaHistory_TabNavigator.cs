@@ -36,8 +36,8 @@ namespace DalbeZo.Views.MainWPF.TabbedView {
             viewModel.TabbedView = tabbedView;
             viewModel.SetApp(tabbedView.App, contactID, userID, userName, companyName);
 
-            // The document is added with no screen key.
-            tabbedView.AddDocument(viewModel, null);
+            // The document is added under the screen key.
+            tabbedView.AddDocument(viewModel, screenID);
             // The tab is added before its data loads, so it appears at once and fills in when
             // LoadDataAsync finishes; callers awaiting this method wait for the load.
             await viewModel.LoadDataAsync();
