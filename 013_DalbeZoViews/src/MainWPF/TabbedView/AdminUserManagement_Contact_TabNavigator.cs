@@ -33,8 +33,8 @@ namespace DalbeZo.Views.MainWPF.TabbedView {
             viewModel.TabbedView = tabbedView;
             viewModel.SetApp(tabbedView.App, contactID, userID);
 
-            // The document is added with no screen key.
-            tabbedView.AddDocument(viewModel, null);
+            // The document is added under its screen key.
+            tabbedView.AddDocument(viewModel, screenID);
         }
     }
 }
