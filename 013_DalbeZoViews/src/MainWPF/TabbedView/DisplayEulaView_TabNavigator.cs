@@ -22,8 +22,14 @@ namespace DalbeZo.Views.MainWPF.TabbedView
 			}
 			else
 			{
-				// The view model is built with the EULA status awaited here.
-				var screenView_ViewModel = new DisplayEulaView_ViewModel(await eulaStatusService.CheckEulaStatus());
+				// The view model is built with the EULA status awaited here. CheckEulaStatus returns
+				// null when the status can't be had, and then no tab is opened.
+				var eulaStatus = await eulaStatusService.CheckEulaStatus();
+				if (eulaStatus == null)
+				{
+					return;
+				}
+				var screenView_ViewModel = new DisplayEulaView_ViewModel(eulaStatus);
 				screenView_ViewModel.TabbedView = tabbedView;
 				screenView_ViewModel.SetApp(tabbedView.App);
 				tabbedView.AddDocument(screenView_ViewModel, screenId);
