@@ -33,8 +33,9 @@ public class EditFieldViewView_TabNavigator(IServiceProvider serviceProvider)
                 // added.
                 tabbedView.AddDocument(viewModel, screenID);
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                NLog.LogManager.GetCurrentClassLogger().Error(e);
             }
         }
     }
