@@ -32,9 +32,9 @@ namespace DalbeZo.Views.MainWPF.TabbedView
             FarmerDesktopUsageReport_ViewModel viewModel = _serviceProvider.GetRequiredService<FarmerDesktopUsageReport_ViewModel>();
             viewModel.TabbedView = tabbedView;
             viewModel.SetApp(tabbedView.App, companyID, companyName);
-            // The document is added with a null key, so this screen ID does not reach the tabbed
-            // view with it.
-            tabbedView.AddDocument(viewModel, null);
+            // The document is added with this screen ID as its key, so the tabbed
+            // view can find it again.
+            tabbedView.AddDocument(viewModel, screenID);
         }
     }
 }
