@@ -7,7 +7,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace DalbeZo.Views.MainWPF.TabbedView
 {
     /// <summary>
-    /// Shows map generation details for a field, one tab per client device.
+    /// Shows map generation details for a field, one tab per client device and field.
     /// </summary>
     [SRDISingleton]
     public class QualeVexMapGenerationDetailsForField_TabNavigator
@@ -27,9 +27,8 @@ namespace DalbeZo.Views.MainWPF.TabbedView
                 return;
             }
 
-            // The key has no field ID, so asking for another field focuses the open tab and does
-            // not load the new field.
-            var screenIdentifier = $"QualeVexMapGenerationDetailsForField {_clientDeviceUser.ClientDeviceID}";
+            // The key holds the field ID, so asking for another field opens and loads its own tab.
+            var screenIdentifier = $"QualeVexMapGenerationDetailsForField {_clientDeviceUser.ClientDeviceID} {fieldID}";
             if (tabbedView.ScreenAlreadyExists(screenIdentifier))
             {
                 tabbedView.FocusTab(screenIdentifier);
