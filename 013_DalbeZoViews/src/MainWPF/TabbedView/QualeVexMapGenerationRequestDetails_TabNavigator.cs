@@ -7,7 +7,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace DalbeZo.Views.MainWPF.TabbedView
 {
     /// <summary>
-    /// Shows the details of one map generation request, one tab per client device.
+    /// Shows the details of one map generation request, one tab per request and client device.
     /// </summary>
     [SRDISingleton]
     public class QualeVexMapGenerationRequestDetails_TabNavigator
@@ -26,9 +26,9 @@ namespace DalbeZo.Views.MainWPF.TabbedView
                 return;
             }
 
-            // The request ID is not in the key, so a second request only focuses the tab already
-            // showing the first.
-            var screenIdentifier = $"DisplayQualeVexMapGenerationRequestDetails {_clientDeviceUser.ClientDeviceID}";
+            // The request ID is in the key, so asking again for the same request focuses the tab
+            // already showing it.
+            var screenIdentifier = $"DisplayQualeVexMapGenerationRequestDetails {_clientDeviceUser.ClientDeviceID} {qualeVexMapRequestID}";
             if (tabbedView.ScreenAlreadyExists(screenIdentifier))
             {
                 tabbedView.FocusTab(screenIdentifier);
