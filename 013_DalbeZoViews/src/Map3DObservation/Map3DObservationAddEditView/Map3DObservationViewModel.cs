@@ -126,11 +126,11 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
                 _observationDate = value;
                 RaisePropertyChanged("ObservationDate"); //trigger INotifyPropertyChanged to update the UI with the new value
 
-                // The ticks of the value are stored as given. Comparing first avoids a save when
-                // the binding pushes back the same date.
-                if (map3D.DateCreatedTicks != _observationDate.Ticks)
+                // The ticks are stored as UTC, matching how SetMap3D reads them. Comparing first
+                // avoids a save when the binding pushes back the same date.
+                if (map3D.DateCreatedTicks != _observationDate.ToUniversalTime().Ticks)
                 {
-                    map3D.DateCreatedTicks = _observationDate.Ticks;
+                    map3D.DateCreatedTicks = _observationDate.ToUniversalTime().Ticks;
                     map3D.Save();
                 }
             }
@@ -265,8 +265,8 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
                         string tempRootDirectory = App.NavigationState.dbinfo.TempDirectoryDaily;
 
-                        // A failed conversion returns "" rather than null. SaveImage passes "" to
-                        // the setter, and the setter treats "" as removing the attachment.
+                        // A failed conversion returns "" rather than null. SaveImage ignores "",
+                        // so the slot keeps its current image.
                         jpgpath = convertSHPTOJPG(localFileFullpath,  tempFileName, tempRootDirectory);
 
                     }
@@ -305,14 +305,14 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
         /// <summary>
         /// Routes a path to the setter for the chosen slot. The setter handles the import, the save
-        /// and the attached flag. A null path is ignored, and a type with no matching branch is
+        /// and the attached flag. A null or empty path is ignored, and a type with no matching branch is
         /// ignored as well.
         /// </summary>
         private void  SaveImage(SwatmapImageType swatMapImageType, string newZoneImagepath)
 
         {
 
-            if (newZoneImagepath != null)
+            if (!string.IsNullOrEmpty(newZoneImagepath))
             {
 
                 if (swatMapImageType == SwatmapImageType.Map1)
@@ -374,6 +374,11 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
                 // This uses the data context's temp folder, while picked shapefiles and KMZ files
                 // use App.NavigationState.dbinfo.
                 string Download_folder = _dataContext.UserDBInfo.TempDirectoryDaily;
+
+                if (!Directory.Exists(Download_folder))
+                {
+                    Directory.CreateDirectory(Download_folder);
+                }
                             
 
                 string imageName = Guid.NewGuid().ToString() + ".png";
