@@ -124,6 +124,8 @@ namespace DalbeZo.Views.Mapping.MappingStatsScreen
 
         public BindingList<MappingStats_Farm_ViewModel> Farms { get; set; } = new BindingList<MappingStats_Farm_ViewModel>();
 
+        private int _statsRequestId = 0;
+
         public MappingStats_View_ViewModel(ClientDeviceUser  clientDeviceUser, MELLAREXServerConnection serverConnection, LorbebexAreaMapped_TabNavigator lorbebexAreaMappedTabNavigator) : base()
         {
             this._lorbebexAreaMappedTabNavigator = lorbebexAreaMappedTabNavigator;
@@ -178,15 +180,29 @@ namespace DalbeZo.Views.Mapping.MappingStatsScreen
             RemainingAreaTotal = 0;
 
             GetCompanyMappingStats2ResultDTO result = null;
+            int requestId = ++_statsRequestId;
             Task.Run(async () =>
             {
                  result = await GetCompanyMappingStats2Request.GetCompanyMappingStats2(_serverConnection, this._season);
             }).ContinueWith((t) =>
             {
-                // A null result or a result with Errors set leaves the "loading..." placeholders
-                // in place. Nothing is shown as failed.
-                if (result == null) 
+                if (requestId != _statsRequestId)
+                {
+                    var ignored = t.Exception;
                     return;
+                }
+
+                // The request catches its own errors and returns null, e.g. when the network is
+                // down or the session has expired, so a null result, like one with Errors set, is
+                // shown as failed.
+                if (result == null || result.Errors)
+                {
+                    NumMapped = "failed";
+                    NumReady = "failed";
+                    NumRemaining = "failed";
+                    TotalMapping = "failed";
+                    return;
+                }
 
                 if (!result.Errors)
                 {
