@@ -309,7 +309,7 @@ namespace DalbeZo.Views.MultiKMZExport
             // With EC checked, the KMZ is always named "Electrical Conductivity.kmz", so several
             // EC rows in one folder share the same output path. SHP and KML keep the source name.
             var fileName = _ecChecked ? "Electrical Conductivity" : System.IO.Path.GetFileNameWithoutExtension(_fileName);
-            DestinationPath = System.IO.Path.Combine(_destinationFolder, System.IO.Path.GetFileNameWithoutExtension(fileName) + ".kmz");
+            DestinationPath = System.IO.Path.Combine(_destinationFolder, fileName + ".kmz");
             DestinationFileName = System.IO.Path.GetFileName(_destinationPath);
             // The existence flags are a snapshot and go stale until the next refresh.
             DestinationFileExists = System.IO.File.Exists(_destinationPath);
