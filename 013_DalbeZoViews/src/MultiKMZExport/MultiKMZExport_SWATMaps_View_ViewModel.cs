@@ -120,14 +120,18 @@ namespace DalbeZo.Views.MultiKMZExport
             }
 
             var currentSourceFolder = System.IO.Path.GetDirectoryName(selectedFile.Item1);
-            // For a folder not seen before, a destination is added only when AutoUpdateDestination
-            // is "Always" or "Prompt".
+            // For a folder not seen before, a new destination is chosen only when
+            // AutoUpdateDestination is "Always" or "Prompt"; otherwise the current one is used.
             if (!directoryTranslations.ContainsKey(currentSourceFolder))
             {
                 //new folder: get a folder translation
                 if (AutoUpdateDestination == "Always" || AutoUpdateDestination == "Prompt")
                 {
                     DestinationFolder = GetDestinationFolder(selectedFile.Item1, AutoUpdateDestination, DestinationFolder);
+                    directoryTranslations.Add(currentSourceFolder, DestinationFolder);
+                }
+                else
+                {
                     directoryTranslations.Add(currentSourceFolder, DestinationFolder);
                 }
             }
@@ -228,7 +232,7 @@ namespace DalbeZo.Views.MultiKMZExport
                 UpdateSwatMapsWorkOrdersForConvertedGrids(affectedRows, batchConversionResult);
             }).ContinueWith(t =>
             {
-                if (batchConversionResult.FailedCount > 0)
+                if (t.Exception != null || batchConversionResult.FailedCount > 0)
                 {
                     converting = false;
                     System.Windows.MessageBox.Show("One or more Errors Converting to KMZ.", "Warning - Convert to KMZ", System.Windows.MessageBoxButton.OK);
@@ -281,10 +285,11 @@ namespace DalbeZo.Views.MultiKMZExport
         }
         public override void Dispose()
         {
-            // Only SelectionChanged is removed here; SelectedFieldChanged stays subscribed.
+            // Both selector event handlers are removed here.
             if (State != null)
             {
                 State.FieldSelectorViewModel.SelectionChanged -= FieldSelection_SelectionChanged;
+                State.FieldSelectorViewModel.SelectedFieldChanged -= FieldSelection_SelectedFieldChanged;
             }
             base.Dispose();
         }
