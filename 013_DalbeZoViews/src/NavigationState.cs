@@ -26,7 +26,7 @@ namespace DalbeZo.Views
 			{
 				this._ClientDeviceUser = value;
 
-				if (! this._ClientDeviceUser.ExistsInDatabase)
+				if (this._ClientDeviceUser == null || ! this._ClientDeviceUser.ExistsInDatabase)
 				{
 					// With no stored user, UserID is left empty. This makes the FarmID setter skip
 					// the farm-contact lookup. CropYear falls back to 1930.
