@@ -96,15 +96,15 @@ namespace DalbeZo.Views.NetCdfView.NetCdf_Viewer
 
         public void LoadNetCdfFile(string filePath)
         {
-            // Release the previous handle before opening the next one, so switching files does not
+            // Open the next file first, then release the previous handle, so switching files does not
             // leave the old one open.
+            var newFile = NetCdfFile.Open(filePath);
             _netCdfFile?.Dispose();
+            _netCdfFile = newFile;
             NetCdfFileName = filePath;
             HeaderText = $"NetCDF - {Path.GetFileName(filePath)}";
 
-            // If Open throws, the name and header already show the new path while _netCdfFile
-            // still refers to the disposed handle.
-            _netCdfFile = NetCdfFile.Open(filePath);
+            // If Open throws, the name, header and current handle still describe the previous file.
 
             var info = new List<string>();
             info.Add($"Format: {_netCdfFile.Format}");
