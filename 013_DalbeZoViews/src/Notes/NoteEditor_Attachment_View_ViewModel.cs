@@ -84,7 +84,7 @@ public class NoteEditor_Attachment_View_ViewModel : ViewModelBase,IComparable<No
                 // in place.
                 if (System.Windows.Forms.MessageBox.Show(App.MainForm, "Are you sure you want to remove this attachment?", "Confirm Delete", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    NoteFile noteFile = new NoteFile(_clientDeviceUser.UserDB.dbinfo, noteAttachmentStub.NoteFileID);
+                    NoteFile noteFile = new NoteFile(_dbinfo, noteAttachmentStub.NoteFileID);
                     // Checks existence first, because the file may already have been removed
                     // elsewhere.
                     if (noteFile.ExistsInDatabase)
