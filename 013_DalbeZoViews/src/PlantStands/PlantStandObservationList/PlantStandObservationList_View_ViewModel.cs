@@ -237,7 +237,10 @@ namespace DalbeZo.Views.PlantStands.PlantStandObservationList
                     if(SelectedPlantStandObservationViewModel != null)
                     {
                         SelectedPlantStandObservationViewModel.PlantStandObservation.Delete();
+                        SelectedPlantStandObservationViewModel.Dispose();
                         SelectedPlantStandObservationViewModel = null;
+                        RaisePropertyChanged("SelectedPlantStandObservationViewModel");
+                        GetPlantStandObservations();
                     }
                 });
             }
