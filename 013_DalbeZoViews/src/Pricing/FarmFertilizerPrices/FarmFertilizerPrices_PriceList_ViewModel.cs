@@ -31,7 +31,7 @@ namespace DalbeZo.Views.Pricing.FarmFertilizerPrices
         }
         public override Type WPFViewType()
         {
-            return typeof(FarmFertilizerPrices_FertilizerPrice_View);
+            return typeof(FarmFertilizerPrices_PriceList_View);
         }
         public string PriceListDescription
         {
