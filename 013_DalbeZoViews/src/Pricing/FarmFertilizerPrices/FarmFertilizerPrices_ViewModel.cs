@@ -415,8 +415,8 @@ namespace DalbeZo.Views.Pricing.FarmFertilizerPrices
 						// The permission is added after Save, so the new list has to be saved
 						// first.
 						PriceList_Manager.AddFarmPermission(pricelist, _farm1);
-						NewPriceListConsultantDescription = "";
-						AddPriceListPopupOpen = true;
+						NewPriceListDescription = "";
+						AddPriceListPopupOpen = false;
 					}
 				});
 			}
