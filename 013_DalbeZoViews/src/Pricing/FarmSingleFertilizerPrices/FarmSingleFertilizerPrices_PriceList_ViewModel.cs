@@ -34,7 +34,7 @@ public class FarmSingleFertilizerPrices_PriceList_ViewModel : ViewModelBase
 
     public override Type WPFViewType()
     {
-        return typeof(FarmSingleFertilizerPrices_FertilizerPrice_View);
+        return typeof(FarmSingleFertilizerPrices_PriceList_View);
     }
 
 
