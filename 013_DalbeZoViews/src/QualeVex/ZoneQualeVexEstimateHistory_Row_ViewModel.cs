@@ -20,7 +20,7 @@ public class ZoneQualeVexEstimateHistory_Row_ViewModel : ViewModelBase
 
     public override Type WPFViewType()
     {
-        return typeof(ZoneQualeVexEstimateHistory_View);
+        return typeof(ZoneQualeVexEstimateHistory_Row_View);
 
     }
 
