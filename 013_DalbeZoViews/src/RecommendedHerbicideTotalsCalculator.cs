@@ -301,11 +301,11 @@ public class RecommendedHerbicideTotalsCalculator : UserControl
     {
         if (OnOkClicked != null)
         {
-            double tr = 0;
+            double tr = _TotalRequired;
             try
             {
                  // The total is read back from the editable text box, so anything typed by hand
-                 // wins over the list choice. Text that cannot be parsed is sent as 0.
+                 // wins over the list choice. Text that cannot be parsed keeps the current total.
                  tr = double.Parse(textBoxTotalRequired.Text);
             }
             catch { }
@@ -320,7 +320,7 @@ public class RecommendedHerbicideTotalsCalculator : UserControl
     {
         if (OnOkClicked != null)
         {
-            double tr = 0;
+            double tr = _TotalRequired;
             try
             {
                 tr = double.Parse(textBoxTotalRequired.Text);
