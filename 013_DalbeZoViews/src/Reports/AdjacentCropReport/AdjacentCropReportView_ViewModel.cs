@@ -227,6 +227,10 @@ namespace DalbeZo.Views.Reports.AdjacentCropReport
 
                             this._reportsLauncher.PrintAndLaunchPDF(myReport);
                         }
+                        catch (Exception ex)
+                        {
+                            this._logger.LogError(ex, "Adjacent crop report printing failed.");
+                        }
                         finally
                         {
                             this.IsPrinting = false;
