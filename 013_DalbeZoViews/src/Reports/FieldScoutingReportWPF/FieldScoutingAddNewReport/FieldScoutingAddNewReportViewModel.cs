@@ -81,9 +81,9 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddNewReport
           SelectedFromDateEnable = false;
           SelectedToDateEnable = false;
           StartDate = CRDateTimeHelper.StartOfDay(DateTime.Now).AddDays(-1);
-          // Yesterday only: both ends are moved back one day, unlike the list view, which spans
-          // yesterday and today.
-          EndDate = CRDateTimeHelper.EndOfDay(DateTime.Now).AddDays(-1);
+          // Yesterday and today: only the start is moved back one day, as in the list view, which
+          // spans yesterday and today.
+          EndDate = CRDateTimeHelper.EndOfDay(DateTime.Now);
         }
       }
     }
