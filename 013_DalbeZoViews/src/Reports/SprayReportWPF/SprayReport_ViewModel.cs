@@ -649,7 +649,8 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
                 foreach (SprayWorkOrderJob_ViewModel sprayWorkOrderJob in ((SprayWorkOrder_ViewModel)row).SprayWorkOrderJobs)
                 {
                     // we're selecting on the spray job level.
-                    if (selectedFieldWorkOrderIDs.Any(x => x == sprayWorkOrderJob.FieldWorkOrderID))
+                    if (selectedFieldWorkOrderIDs.Any(x => x == sprayWorkOrderJob.FieldWorkOrderID)
+                        && sprayWorkOrderJob.SprayJobSelectedState != HideableCheckBoxStateWPF.Hidden)
                     {
                         sprayWorkOrderJob.SprayJobSelectedState = HideableCheckBoxStateWPF.Checked;
                     }
@@ -716,6 +717,10 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
             // handle individual fields here.
             foreach (SprayWorkOrderJob_ViewModel checkedFieldRow in FieldsOnReport_GetSelectedFieldWorkOrders(ReportRowsSelectedItem)) //make a copy
             {
+                if (selectedFieldWorkOrderIDs.Contains(checkedFieldRow.FieldWorkOrderID))
+                {
+                    continue;
+                }
                 selectedFieldWorkOrderIDs.Add(checkedFieldRow.FieldWorkOrderID);
                 
                 SprayReportWorkOrder sprayReportWorkOrder =
@@ -761,6 +766,10 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
             // handle individual fields here.
             foreach (SprayWorkOrderJob_ViewModel checkedFieldRow in FieldsOnReport_GetSelectedFieldWorkOrders(ReportRowsSelectedItem).ToArray().Reverse()) //make a copy
             {
+                if (selectedFieldWorkOrderIDs.Contains(checkedFieldRow.FieldWorkOrderID))
+                {
+                    continue;
+                }
                 selectedFieldWorkOrderIDs.Add(checkedFieldRow.FieldWorkOrderID);
                 
                 SprayReportWorkOrder sprayReportWorkOrder =
