@@ -51,8 +51,8 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DAddFields
             this.SelectedToDateEnable = false;
 
             // These are the map IDs already on the report, kept without duplicates so rows can
-            // show what is present. Note that this list is filled after the loads above have
-            // already run.
+            // show what is present. The loads above ran before this list was filled, so the rows
+            // are loaded once more after it.
             foreach (Map3DReportField map3DReportRow in Map3DReport_Manager.GetMap3DReportFields(map3DReport))
             {
                 if (!map3DIDsOnReport.Contains(map3DReportRow.Map3DID))
@@ -60,6 +60,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DAddFields
                     map3DIDsOnReport.Add(map3DReportRow.Map3DID);
                 }
             }
+            LoadSwatMap3DObslistWithSelection(StartDate, EndDate);
         }
         /// <summary>
         /// The parameters are not used; the current StartDate and EndDate properties decide the
