@@ -69,12 +69,11 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DReportMainView
 			{
 				map3DReportID = Guid.Empty;
 				SelectedReportDate = "";
-				// The backing field is set directly so the description setter does not save, but
-				// the notification uses the field name. A TextBox bound to
-				// SelectedReportDescription is therefore not told about the change.
+				// The backing field is set directly so the description setter does not save, and
+				// the change is then announced under the property name so a bound TextBox updates.
 				selectedReportDescription = "";
 
-				RaisePropertyChanged("selectedReportDescription");
+				RaisePropertyChanged("SelectedReportDescription");
 				CreatedBy = "";
 			}
 			else
@@ -85,7 +84,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DReportMainView
 				DateTime reportDate = new DateTime(map3DReport.ReportDateTicks, DateTimeKind.Utc).ToLocalTime();
 				SelectedReportDate = reportDate.ToString("ddd MMM dd, yyyy");
 				selectedReportDescription = map3DReport.Description;
-				RaisePropertyChanged("selectedReportDescription");
+				RaisePropertyChanged("SelectedReportDescription");
 				CreatedBy = map3DReport.FarmContact.Contact.FullName;
 				List<Map3DReportField> map3DReportFields = Map3DReport_Manager.GetMap3DReportFields(map3DReport);
 				foreach (Map3DReportField swatMap3Dreportfield in map3DReportFields)
