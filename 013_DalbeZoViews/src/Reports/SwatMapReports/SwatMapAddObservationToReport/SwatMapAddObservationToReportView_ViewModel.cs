@@ -369,10 +369,9 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddObservationToReport
                 selectedFromDate = value;
                 OnPropertyChanged("SelectedFromDate");
 
-                // EndDate takes SelectedToDate as it is; nothing here forces it to the end of that
-                // day.
+                // EndDate is the end of the SelectedToDate day, so that whole day is included.
                 StartDate = SelectedFromDate;
-                EndDate = SelectedToDate;
+                EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
 
                 LoadSwatMapObslistWithSelection(StartDate, EndDate);
             }
@@ -388,7 +387,7 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddObservationToReport
 
                 // StartDate is reassigned too, so both ends always come from the two pickers.
                 StartDate = SelectedFromDate;
-                EndDate = SelectedToDate;
+                EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
                 LoadSwatMapObslistWithSelection(StartDate, EndDate);
             }
         }
