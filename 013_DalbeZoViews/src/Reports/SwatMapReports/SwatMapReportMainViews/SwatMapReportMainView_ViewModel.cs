@@ -309,7 +309,7 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
 
         SelectedReportDate = swatMapReportDateListViewModel.ReportDate;
         CreatedBy = swatMapReportDateListViewModel.CreatedBy;
-        SelectedReportDescription = swatMapReportDateListViewModel.Description;
+        SelectedReportDescription = swatMapReport?.Description ?? swatMapReportDateListViewModel.Description;
         ReportLoadGridEnable = true;
         ReportLoadGridVisible = true;
 
@@ -399,6 +399,13 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
                 {
                     datelistChileViewModel = null;
                 }
+                if (swatMapReport != null && swatMapReport.SwatMapReportID == args.SwatMapReportID)
+                {
+                    swatMapReport = null;
+                    ObservationMapListInfo.Clear();
+                    ReportLoadGridEnable = false;
+                    ReportLoadGridVisible = false;
+                }
             }
             else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
@@ -410,9 +417,8 @@ public class SwatMapReportMainView_ViewModel : ViewModelBase
             else if (args.EventTypeVerb == CREventTypeVerb.Update)
             {
                 SwatMapReport sReport = new SwatMapReport(farm1.DBInfo, args.SwatMapReportID);
-                // The text comes from the current detail description rather than the report just
-                // loaded.
-                UpdateHistoryList(args.SwatMapReportID, SelectedReportDescription);
+                // The text comes from the report just loaded.
+                UpdateHistoryList(args.SwatMapReportID, sReport.Description);
                 if (datelistChileViewModel != null && datelistChileViewModel.swatMapReport.SwatMapReportID == args.SwatMapReportID)
                 {
                     datelistChileViewModel.Reload();
