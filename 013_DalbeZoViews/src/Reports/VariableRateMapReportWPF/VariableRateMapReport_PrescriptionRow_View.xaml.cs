@@ -572,9 +572,9 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
 			}
 			else
 			{
-				// ErrorMessage is not cleared on success, but DisplayErrorMessage still returns
-				// it, so earlier text can remain visible.
+				// ErrorMessage is cleared on success so no earlier text remains visible.
 				HasErrors = false;
+				ErrorMessage = string.Empty;
 			}
 
 			HasCaution = hasCautionMessage;
