@@ -545,14 +545,12 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
 
                     ISoilTestReportFormat soilTestFormat;
                     // With no override, the company default format is looked up. If that id is not
-                    // in SoilTestReportFormats, soilTestFormat ends up null. The list is only
-                    // filled by PrintOptionsToggleCommand, so before the flyout has been opened
-                    // the lookup finds nothing.
+                    // among the formats returned by the repository, soilTestFormat ends up null.
                     if(SoilTestReportFormatOverride == null)
                     {
                         var companyFormat = _companyDefaultSoilTestFormatRepository.GetByID(_clientDeviceUser.Contact.CompanyID);
                         var soilTestFormatId = companyFormat.SoilTestReportFormatID;
-                        soilTestFormat = SoilTestReportFormats.FirstOrDefault(x => x.SoilTestReportFormatID == soilTestFormatId);
+                        soilTestFormat = _soilTestReportFormatsRepository.GetSoilTestFormats(_clientDeviceUser.Contact).FirstOrDefault(x => x.SoilTestReportFormatID == soilTestFormatId);
 
                     }
                     else
