@@ -104,7 +104,7 @@ public class VariableRatePrescriptionGenerator
         string workingDirectory = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
             "TASKDATA_Exports",
-            $"TASKDATA_{field.FieldName}_{Guid.NewGuid()}");
+            $"TASKDATA_{string.Join("_", (field.FieldName ?? string.Empty).Split(Path.GetInvalidFileNameChars()))}_{Guid.NewGuid()}");
         // Each export gets its own folder under the desktop, named with the field name and a fresh
         // GUID, so repeated exports of one field never overwrite each other.
         Directory.CreateDirectory(workingDirectory);
