@@ -193,8 +193,8 @@ namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 
 		/// <summary>
 		/// Rebuilds the farm-level operation list and counts each child's RxStatus. The counts
-		/// start from zero on every call, but Fields is not cleared, so a field row already present
-		/// is reused and its children are updated in place.
+		/// start from zero on every call, and Fields is cleared too, so every field row is rebuilt
+		/// with the current operation list.
 		/// </summary>
 		public void SetFarmDataFromServer(ServerSync_GetCompanyLogisticsRxReport_Farm_V1 farm)
 		{
@@ -209,6 +209,7 @@ namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 			//so here is here we want to make a behind the scenes list of the farms individual fieldOperation results
 			//however we also have to keep in mind this is temporary so we want to clear things out first
 			ViewModelBase_Manager.ClearBindingList(FieldOperations);
+			ViewModelBase_Manager.ClearBindingList(Fields);
 			// Distinct names, so the farm columns and each field's children line up one for one.
 			// This full list goes to every new field row.
 			var allFieldOperationNames = farm.FieldOperations.Select(t => t.Operation).Distinct().ToList();
