@@ -179,16 +179,17 @@ namespace DalbeZo.Views.RxandReportsLogistics.CompanyLogisticsRxReportScreen
 			if (farmIDs.Count > 0)
 			{
 				GetCompanyLogisticsRxReportResultDTO result = null;
+				string requestedCropYear = _cropYear;
 
 				Task.Run(async () =>
 				{
-					long.TryParse(_cropYear, out var cropYear);
+					long.TryParse(requestedCropYear, out var cropYear);
 
 					result = await GetCompanyLogisticsRxReportRequest.GetCompanyLogisticsRxReport(_serverConnection, cropYear, farmIDs);
 
 				}).ContinueWith(t =>
 				{
-					if (result != null && result.Errors == false)
+					if (result != null && result.Errors == false && requestedCropYear == _cropYear)
 					{
 						foreach (ServerSync_GetCompanyLogisticsRxReport_Farm_V1 resultFarm in result.Farms)
 						{
