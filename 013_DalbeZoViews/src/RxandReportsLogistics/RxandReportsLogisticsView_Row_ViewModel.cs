@@ -163,6 +163,10 @@ public class RxandReportsLogisticsView_Row_ViewModel : ViewModelBase
     }
     public override void Dispose()
     {
+        if (Operations != null)
+        {
+            Operations.ListChanged -= Operations_ListChanged;
+        }
         ViewModelBase_Manager.ClearBindingList(OperationVMs);
         base.Dispose();
     }
