@@ -102,6 +102,8 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
             if (selectedVM is UnLinkedComboBoxTextAndIDViewModel)
             {
                 UnLinkedComboBoxTextAndIDViewModel linkedVM = (UnLinkedComboBoxTextAndIDViewModel)selectedVM;
+                Guid previousBuilderContactID = BuilderContactID;
+                string previousBuilderDisplayName = BuilderDisplayName;
                 BuilderContactID = linkedVM.ID;
                 BuilderDisplayName = linkedVM.Text;
                 SetCompanyDefaultMapBuilderResultDTO responDTO = null;
@@ -111,9 +113,13 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
                     responDTO = await SetCompanyDefaultMapBuilderRequest.SetCompanyDefaultMapBuilder(_serverConnection, this.CompanyID, this.BuilderContactID);
                 }).ContinueWith(t =>
                 {
-                    // If the request threw, responDTO stays null and this line throws inside the
-                    // continuation.
-                    _ = responDTO.Errors;
+                    // The request catches its own errors and returns null, so a null result or
+                    // one with errors set puts the row back to the builder it showed before.
+                    if (responDTO == null || responDTO.Errors)
+                    {
+                        BuilderContactID = previousBuilderContactID;
+                        BuilderDisplayName = previousBuilderDisplayName;
+                    }
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
