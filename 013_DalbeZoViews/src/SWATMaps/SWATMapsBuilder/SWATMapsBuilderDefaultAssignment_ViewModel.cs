@@ -130,9 +130,9 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
                             row.BuilderLastName = tup.Item2.LastName;
                             row.BuilderContactID = tup.Item2.ContactID;
                             // Looks the display name up in SwatMapBuilders, which
-                            // GetSwatMapBuilders fills by a separate request. First throws if that
-                            // list does not yet hold this ContactID.
-                            row.BuilderDisplayName = SwatMapBuilders.First(x => x.ID == tup.Item2.ContactID).Text;
+                            // GetSwatMapBuilders fills by a separate request. The builder's own name is
+                            // shown if that list does not yet hold this ContactID.
+                            row.BuilderDisplayName = SwatMapBuilders?.FirstOrDefault(x => x.ID == tup.Item2.ContactID)?.Text ?? $"{tup.Item2.FirstName} {tup.Item2.LastName}";
                         }
 
                         // SetupRow is called only after every field is set, so the row sees the
@@ -188,8 +188,13 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
         /// </summary>
         public void FilterCompanies()
         {
-            // Companies is still null until the first load finishes, so typing before then makes
-            // this loop throw.
+            // Companies is still null until the first load finishes, so typing before then does
+            // nothing.
+            if (Companies == null)
+            {
+                return;
+            }
+
             foreach (SWATMapsBuilderDefaultAssignment_Row_ViewModel row in Companies)
             {
                 row.Filter(CompanySearchText);
