@@ -86,14 +86,16 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
             }
             if (fieldvm is UnLinkedComboBoxTextAndIDViewModel)
             {
+                var previousName = AssignedToName;
+                var previousContactID = AssignedToContactID;
                 try
                 {
                     UnLinkedComboBoxTextAndIDViewModel linkedvm = (UnLinkedComboBoxTextAndIDViewModel)fieldvm;
                     // The old-role check must be read before the fields change, since it decides
                     // whether the delete runs.
                     var hasValue = this.AssignedToFarmContactID != Guid.Empty;
-                    // The name and contact change at once. If the server call then fails, the row
-                    // still shows the new mapper.
+                    // The name and contact change at once. If the server call then fails, the
+                    // previous mapper is restored.
                     AssignedToName = linkedvm.Text;
                     AssignedToContactID = linkedvm.ID;
                     if (hasValue)
@@ -104,29 +106,35 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
                     var result = await SetSwatMapBuilderFieldWorkOrderRoleRequest.SetSwatMapBuilderFieldWorkOrderRole(_serverConnection, FieldWorkOrderId, AssignedToContactID);
                     if (result == null)
                     {
+                        AssignedToName = previousName;
+                        AssignedToContactID = previousContactID;
                         return;
                     }
 
                     if (result.Errors)
                     {
+                        AssignedToName = previousName;
+                        AssignedToContactID = previousContactID;
                         return;
                     }
 
-                    // Returning here also skips storing the new role ID and farm contact. The next
-                    // change would then try to delete the old role ID again.
+                    // These are saved only after a successful response, so a failed call keeps the
+                    // previous role ID for later deletes.
+                    AssignedToFarmContactID = result.FarmContactID;
+                    FieldWorkOrderRoleId = result.FieldWorkOrderRoleID;
+
+                    // Without a refresher the list is not refiltered.
                     if (_swatMapsBuilderViewModelRefresher == null)
                     {
                         return;
                     }
                     _swatMapsBuilderViewModelRefresher.FilterWorkOrderRows();
                         
-                    // These are saved only after a successful response, so a failed call keeps the
-                    // previous role ID for later deletes.
-                    AssignedToFarmContactID = result.FarmContactID;
-                    FieldWorkOrderRoleId = result.FieldWorkOrderRoleID;
                 }
                 catch (Exception)
                 {
+                    AssignedToName = previousName;
+                    AssignedToContactID = previousContactID;
                 }
             }
         }
