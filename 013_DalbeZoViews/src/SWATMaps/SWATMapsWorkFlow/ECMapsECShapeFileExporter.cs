@@ -4,6 +4,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.LorbeBex;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Windows.Documents;
 
@@ -206,23 +207,23 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
                         CR_DBF_Row cr_dbf_row = new CR_DBF_Row();
                         CR_DBF_Number_Cell cr_dbf_cell_Latitude = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Latitude.Value = point.lat.ToString();
+                        cr_dbf_cell_Latitude.Value = point.lat.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Latitude);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Longitude = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Longitude.Value = point.lon.ToString();
+                        cr_dbf_cell_Longitude.Value = point.lon.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Longitude);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Speed = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Speed.Value = point.speed.ToString();
+                        cr_dbf_cell_Speed.Value = point.speed.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Speed);
 
                         CR_DBF_Number_Cell cr_dbf_cell_ec05 = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_ec05.Value = point.ec05.ToString();
+                        cr_dbf_cell_ec05.Value = point.ec05.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_ec05);
 
                         CR_DBF_Number_Cell cr_dbf_cell_ec10 = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_ec10.Value = point.ec10.ToString();
+                        cr_dbf_cell_ec10.Value = point.ec10.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_ec10);
 
                         CR_DBF_Character_Cell cr_dbf_cell_DateTime = new CR_DBF_Character_Cell();
@@ -254,7 +255,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                         cr_dbf_row.Cells.Add(cr_dbf_cell_field);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Heading = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Heading.Value = point.trackingAngle.ToString();
+                        cr_dbf_cell_Heading.Value = point.trackingAngle.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Heading);
 
                         CR_DBF_Character_Cell cr_dbf_cell_locLocation = new CR_DBF_Character_Cell();
@@ -280,7 +281,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                         cr_dbf_row.Cells.Add(cr_dbf_cell_note);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Height = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Height.Value = point.height.ToString();
+                        cr_dbf_cell_Height.Value = point.height.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Height);
 
                         CR_DBF_Character_Cell cr_dbf_cell_email = new CR_DBF_Character_Cell();
