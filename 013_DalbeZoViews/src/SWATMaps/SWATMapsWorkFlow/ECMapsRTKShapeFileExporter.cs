@@ -4,6 +4,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.LorbeBex;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
@@ -227,31 +228,31 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
                         CR_DBF_Row cr_dbf_row = new CR_DBF_Row();
                         CR_DBF_Number_Cell cr_dbf_cell_Latitude = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Latitude.Value = point.lat.ToString();
+                        cr_dbf_cell_Latitude.Value = point.lat.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Latitude);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Longitude = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Longitude.Value = point.lon.ToString();
+                        cr_dbf_cell_Longitude.Value = point.lon.ToString(CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Longitude);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Speed = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Speed.Value = point.speed.ToString();
+                        cr_dbf_cell_Speed.Value = Convert.ToString(point.speed, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Speed);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Satellites = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Satellites.Value = point.satellites.ToString();
+                        cr_dbf_cell_Satellites.Value = Convert.ToString(point.satellites, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Satellites);
 
                         CR_DBF_Number_Cell cr_dbf_cell_HDOP = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_HDOP.Value = point.hdop.ToString();
+                        cr_dbf_cell_HDOP.Value = Convert.ToString(point.hdop, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_HDOP);
 
                         CR_DBF_Number_Cell cr_dbf_cell_VDOP = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_VDOP.Value = point.vdop.ToString();
+                        cr_dbf_cell_VDOP.Value = Convert.ToString(point.vdop, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_VDOP);
 
                         CR_DBF_Number_Cell cr_dbf_cell_RTK = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_RTK.Value = point.rtk.ToString();
+                        cr_dbf_cell_RTK.Value = Convert.ToString(point.rtk, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_RTK);
 
 
@@ -284,11 +285,18 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
 
                         CR_DBF_Character_Cell cr_dbf_cell_locLocation = new CR_DBF_Character_Cell();
-                        cr_dbf_cell_locLocation.Value = point.landLocation.ToString();
+                        if (point.landLocation.ToString().Length >= 20)
+                        {
+                            cr_dbf_cell_locLocation.Value = point.landLocation.ToString().Substring(0, 20);
+                        }
+                        else
+                        {
+                            cr_dbf_cell_locLocation.Value = point.landLocation.ToString();
+                        }
                         cr_dbf_row.Cells.Add(cr_dbf_cell_locLocation);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Fix = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Fix.Value = point.fix.ToString();
+                        cr_dbf_cell_Fix.Value = Convert.ToString(point.fix, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Fix);
 
                         CR_DBF_Character_Cell cr_dbf_cell_note = new CR_DBF_Character_Cell();
@@ -303,7 +311,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                         cr_dbf_row.Cells.Add(cr_dbf_cell_BorderOffsetMeasured);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Heading = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_Heading.Value = point.trackingAngle.ToString();
+                        cr_dbf_cell_Heading.Value = Convert.ToString(point.trackingAngle, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Heading);
 
                         CR_DBF_Character_Cell cr_dbf_cell_email = new CR_DBF_Character_Cell();
@@ -311,11 +319,11 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                         cr_dbf_row.Cells.Add(cr_dbf_cell_email);
 
                         CR_DBF_Number_Cell cr_dbf_cell_HeightOfGeoid = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_HeightOfGeoid.Value = point.heightofgeoid.ToString();
+                        cr_dbf_cell_HeightOfGeoid.Value = Convert.ToString(point.heightofgeoid, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_HeightOfGeoid);
 
                         CR_DBF_Number_Cell cr_dbf_cell_RTKGMod = new CR_DBF_Number_Cell();
-                        cr_dbf_cell_RTKGMod.Value = point.rtkgmod.ToString();
+                        cr_dbf_cell_RTKGMod.Value = Convert.ToString(point.rtkgmod, CultureInfo.InvariantCulture);
                         cr_dbf_row.Cells.Add(cr_dbf_cell_RTKGMod);
 
                         // Record and row are added together, keeping shape n and row n on the same
