@@ -21,9 +21,9 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             int numberOfFilledInZonesOrganicMatter = 0;
             for (int row = 0; row < hydrologyRows.Count; row++)
             {
-                if (hydrologyRows[row].Sand.HasValue) { numberOfFilledInZonesSand += 1; }
-                if (hydrologyRows[row].Clay.HasValue) { numberOfFilledInZonesClay += 1; }
-                if (hydrologyRows[row].OrganicMatter.HasValue) { numberOfFilledInZonesOrganicMatter += 1; }
+                if (hydrologyRows[row].Sand.HasValue && hydrologyRows[row].SandMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually) { numberOfFilledInZonesSand += 1; }
+                if (hydrologyRows[row].Clay.HasValue && hydrologyRows[row].ClayMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually) { numberOfFilledInZonesClay += 1; }
+                if (hydrologyRows[row].OrganicMatter.HasValue && hydrologyRows[row].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Manually) { numberOfFilledInZonesOrganicMatter += 1; }
             }
 
             // All three properties need at least two entered zones each. Counting runs first so
@@ -36,47 +36,47 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // Linear interpolation can't reach the ends, so each property needs an entered value
             // in zone 1 or 2 and in zone 9 or 10. These seeds give the end extrapolation two
             // points to work from.
-            if (hydrologyRows[0].Sand == null)
+            if (hydrologyRows[0].Sand == null || hydrologyRows[0].SandMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
             {
-                if (hydrologyRows[1].Sand == null)
+                if (hydrologyRows[1].Sand == null || hydrologyRows[1].SandMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     return "At least zone 1 or 2 for sand must be filled in... you get bad results if you don't have one of these zones.";
                 }
             }
-            if (hydrologyRows[8].Sand == null)
+            if (hydrologyRows[8].Sand == null || hydrologyRows[8].SandMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
             {
-                if (hydrologyRows[9].Sand == null)
+                if (hydrologyRows[9].Sand == null || hydrologyRows[9].SandMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     return "At least zone 9 or 10 for sand must be filled in... you get bad results if you don't have one of these zones.";
                 }
             }
 
 
-            if (hydrologyRows[0].Clay == null)
+            if (hydrologyRows[0].Clay == null || hydrologyRows[0].ClayMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
             {
-                if (hydrologyRows[1].Clay == null)
+                if (hydrologyRows[1].Clay == null || hydrologyRows[1].ClayMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     return "At least zone 1 or 2 for clay must be filled in... you get bad results if you don't have one of these zones.";
                 }
             }
-            if (hydrologyRows[8].Clay == null)
+            if (hydrologyRows[8].Clay == null || hydrologyRows[8].ClayMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
             {
-                if (hydrologyRows[9].Clay == null)
+                if (hydrologyRows[9].Clay == null || hydrologyRows[9].ClayMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     return "At least zone 9 or 10 for clay must be filled in... you get bad results if you don't have one of these zones.";
                 }
             }
 
-            if (hydrologyRows[0].OrganicMatter == null)
+            if (hydrologyRows[0].OrganicMatter == null || hydrologyRows[0].OrganicMatterMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
             {
-                if (hydrologyRows[1].OrganicMatter == null)
+                if (hydrologyRows[1].OrganicMatter == null || hydrologyRows[1].OrganicMatterMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     return "At least zone 1 or 2 for organic matter must be filled in... you get bad results if you don't have one of these zones.";
                 }
             }
-            if (hydrologyRows[8].OrganicMatter == null)
+            if (hydrologyRows[8].OrganicMatter == null || hydrologyRows[8].OrganicMatterMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
             {
-                if (hydrologyRows[9].OrganicMatter == null)
+                if (hydrologyRows[9].OrganicMatter == null || hydrologyRows[9].OrganicMatterMethodOfEntry != HydrologyRow.HowThisWasEnteredIs.Manually)
                 {
                     return "At least zone 9 or 10 for organic matter must be filled in... you get bad results if you don't have one of these zones.";
                 }
