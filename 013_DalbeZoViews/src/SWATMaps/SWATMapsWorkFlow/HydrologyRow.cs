@@ -268,7 +268,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             {
                 var organicMatter = OrganicMatter != null ? (double)OrganicMatter : 2.5 /* default value when OM is missing */;
                 var swc = HydrologyWaterModel.CalcSoilWaterCharacteristics((double)Sand, (double)Clay, organicMatter, Gravels, DensityFactor, Salinity);
-                FieldCapacity = string.Format("{0:0.00} %Vol", swc.FieldCapacity);
+                FieldCapacity = string.Format("{0:0.00} %Vol", swc.FieldCapacity * 100.0);
                 return;
             }
             else
@@ -289,7 +289,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             {
                 var organicMatter = OrganicMatter != null ? (double)OrganicMatter : 2.5 /* default value when OM is missing */;
                 var swc = HydrologyWaterModel.CalcSoilWaterCharacteristics((double)Sand, (double)Clay, organicMatter, Gravels, DensityFactor, Salinity);
-                WiltPoint = string.Format("{0:0.00} %Vol", swc.WiltingPoint);
+                WiltPoint = string.Format("{0:0.00} %Vol", swc.WiltingPoint * 100.0);
                 return;
             }
             else
