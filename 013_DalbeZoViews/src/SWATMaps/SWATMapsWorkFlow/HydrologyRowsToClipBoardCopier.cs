@@ -34,6 +34,8 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                     $"{hydrologyRows.ElementAt(i).Salinity}\t" +
                     $"{hydrologyRows.ElementAt(i).StartingMoisture}\t" +
                     $"{hydrologyRows.ElementAt(i).SoilClassification}\t" +
+                    $"{hydrologyRows.ElementAt(i).AvailableWater.Replace(" cm/cm", "")}\t" +
+                    $"{hydrologyRows.ElementAt(i).FieldCapacity.Replace(" %Vol", "")}\t" +
                     $"{hydrologyRows.ElementAt(i).WiltPoint.Replace(" %Vol", "")}\t" +
                     $"{hydrologyRows.ElementAt(i).StartingMoistureFraction}\t" +
                     $"{hydrologyRows.ElementAt(i).AssumedMoistureIfCalculatingMOPOrMP}\t" +
