@@ -236,6 +236,10 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
 
                         for (int i = 0; i < CANSIS.Count; ++i)
                         {
+                            if (CANSIS[i].TotalSand != CurMaxSand)
+                            {
+                                continue;
+                            }
                             if (CANSIS[i].TotalClay == CurMinClay)
                             {
                                 ++num2;
@@ -275,6 +279,10 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
 
                                     for (int i = 0; i < CANSIS.Count; ++i)
                                     {
+                                        if (CANSIS[i].TotalSand != CurMaxSand || CANSIS[i].TotalClay != CurMinClay)
+                                        {
+                                            continue;
+                                        }
                                         // The tie count here compares TotalClay with
                                         // CurMaxPercent, so equal percentages are not what is
                                         // counted.
@@ -377,6 +385,10 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
 
                         for (int i = 0; i < CANSIS.Count; ++i)
                         {
+                            if (CANSIS[i].TotalClay != CurMaxClay)
+                            {
+                                continue;
+                            }
                             if (CANSIS[i].TotalSand == CurMinSand)
                             {
                                 ++num2;
@@ -414,6 +426,10 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
 
                                     for (int i = 0; i < CANSIS.Count; ++i)
                                     {
+                                        if (CANSIS[i].TotalClay != CurMaxClay || CANSIS[i].TotalSand != CurMinSand)
+                                        {
+                                            continue;
+                                        }
                                         if (CANSIS[i].TotalClay == CurMaxPercent)
                                         {
                                             ++num3;
