@@ -333,8 +333,16 @@ public static class LayerPrepDtoMapper
             source.LidarLMRExportLandformGridSaveGrid,
             destination.LidarLMRExportLandformGridSaveGrid);
 
+        // ButtonLidarLMRExportLandformAlternativeRepeat
+        SWATMapsWorkFlowCheckBoxViewButtonPath_FromDto(source.LidarLMRExportLandformAlternativeGrid, destination.LidarLMRExportLandformAlternative);
+
+        // ButtonLidarLMRExportLandformAlternativeRepeat
+        SWATMapsWorkFlowCheckBoxIntegerEntryViewButton_FromDto(source.LidarLMRExportLandformAlternativeRepeatGrid, destination.LidarLMRExportLandformAlternativeRepeat);
         destination.LidarLMRExportLandformAlternativeRepeatSmoothGridCheckbox = source.LidarLMRExportLandformAlternativeRepeatSmoothGridCheckbox;
         destination.LidarLMRExportLandformAlternativeRepeatSmoothGridRadius = source.LidarLMRExportLandformAlternativeRepeatSmoothGridRadius;
+
+        destination.LidarLMRExportLandformRepeatSmoothGridCheckbox = source.LidarLMRExportLandformRepeatSmoothGridCheckbox;
+        destination.LidarLMRExportLandformRepeatSmoothGridRadius = source.LidarLMRExportLandformRepeatSmoothGridRadius;
 
         // ButtonLidarLMRExportLandformAlternativeRepeatSaveGrid
         SWATMapsWorkFlowCheckBoxViewButtonPath_FromDto(
