@@ -8,7 +8,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow.LayerPrep
     /// <summary>
     /// Interaction logic for LayerPrepFilesOverWriterWindow.xaml
     /// </summary>
-    public partial class LayerPrepFilesOverWriterWindow : Window
+    public partial class LayerPrepFilesOverWriterWindow : Window, INotifyPropertyChanged
     {
         /// <summary>
         /// The window is its own DataContext, so bindings to FileNames listen on this event.
