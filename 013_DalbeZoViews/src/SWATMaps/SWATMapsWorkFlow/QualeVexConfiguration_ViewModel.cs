@@ -652,9 +652,11 @@ public class QualeVexConfiguration_ViewModel : ViewModelBase, IQualeVexStatusUpd
                 shortFile = shortFile.Substring(2);
             }
 
-            // Directory.GetFiles throws if the ZoneMaps folder does not exist. It is listed again
+            // No zone grid is matched when the ZoneMaps folder does not exist. It is listed again
             // for every bitmap.
-            var zoneMapFiles = Directory.GetFiles(gkFieldFolderPath + @"\ZoneMaps\");
+            var zoneMapsFolder = gkFieldFolderPath + @"\ZoneMaps\";
+            if (!Directory.Exists(zoneMapsFolder)) continue;
+            var zoneMapFiles = Directory.GetFiles(zoneMapsFolder);
             foreach (var zoneMapFile in zoneMapFiles)
             {
                 if (zoneMapFile.ToLower().Contains(shortFile.ToLower()) &&
