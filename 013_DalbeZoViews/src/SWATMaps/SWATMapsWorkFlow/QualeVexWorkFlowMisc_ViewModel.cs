@@ -1139,7 +1139,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 {
                     Helper.Dialog.showMessageBox(this.ParentWindow, message, "Info", MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK);
                 });
-                return true;
+                return false;
             }
         }
 
