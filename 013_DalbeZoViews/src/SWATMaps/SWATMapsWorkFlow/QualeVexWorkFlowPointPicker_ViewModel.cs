@@ -72,7 +72,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 // CircularZoneMapSaveGrid must already exist when the path is non-empty.
                 if(!string.IsNullOrEmpty(CircularZoneMapGrid.Path))
                 {
-                    string sample = CircularZoneMapGrid.Path.Replace(".grd",".circular.grd");
+                    string sample = CircularZoneMapGrid.Path.Replace(".grd",".circular.grd", StringComparison.OrdinalIgnoreCase);
                     CircularZoneMapSaveGrid.Path = sample;
                 }
 
@@ -337,9 +337,13 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
             string oSampledZonePath = CircularZoneMapSaveGrid.Path;
             // The sampled-zone name derives from the save path, for example "a.circular.grd"
-            // becomes "a.circular.SZ.grd". If the save path lacks ".circular.grd", both outputs
-            // share one path and the second save writes to the same file.
-            oSampledZonePath = oSampledZonePath.Replace(".circular.grd", ".circular.SZ.grd");
+            // becomes "a.circular.SZ.grd". If the save path lacks ".circular.grd", its extension
+            // is changed to ".SZ.grd" so the two outputs keep separate files.
+            oSampledZonePath = oSampledZonePath.Replace(".circular.grd", ".circular.SZ.grd", StringComparison.OrdinalIgnoreCase);
+            if (string.Equals(oSampledZonePath, CircularZoneMapSaveGrid.Path, StringComparison.OrdinalIgnoreCase))
+            {
+                oSampledZonePath = Path.ChangeExtension(oSampledZonePath, ".SZ.grd");
+            }
             GridSaver.SaveGrid(sampledZoneGrid, _state.FieldSelectorViewModel.GKFieldFolderPath + @"\" + oSampledZonePath);
 
             RunTextCircularZoneMap = _runTextCircularZoneMap_init;
