@@ -438,10 +438,10 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
         void updateGoogleMapsEarthLinks()
         {
-            // The links use the current culture's number format; under a culture that writes the
-            // decimal separator as a comma the coordinates run together with the separating comma.
-            GoogleMapsLink = $"https://maps.google.com/maps?t=k&q=loc:{Latitude},{Longitude}";
-            GoogleEarthLink = $"https://earth.google.com/web/search/{Latitude},{Longitude}/";
+            // The links use the invariant number format, so the decimal separator is always a dot
+            // whatever the current culture.
+            GoogleMapsLink = FormattableString.Invariant($"https://maps.google.com/maps?t=k&q=loc:{Latitude},{Longitude}");
+            GoogleEarthLink = FormattableString.Invariant($"https://earth.google.com/web/search/{Latitude},{Longitude}/");
         }
 
         public string GoogleMapsLink
