@@ -34,6 +34,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
         private DalbeZo.Views.FieldMapsBlazor3D.FieldMapsBlazor3D_ViewModel _fieldMaps3D_ViewModel;
         private string _GKFieldFolderPath = "";
         private readonly System.Windows.Threading.DispatcherTimer _applyPendingTimer = new();
+        private readonly System.Threading.SemaphoreSlim _updateSelectedFieldLock = new(1, 1);
 
         public override Type WPFViewType()
         {
@@ -179,11 +180,19 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             }
 
             // The field update, including the hydrology database read and a possible save, runs on
-            // a worker thread so the selection event returns at once. Nothing awaits it, so two
-            // quick selections can overlap, and an exception there is not seen by this handler.
+            // a worker thread so the selection event returns at once. Runs are handled one at a
+            // time, so two quick selections do not overlap, and an exception there is not seen by this handler.
             Task.Run(async () =>
             {
-                await UpdateSelectedField(_fieldSelectorViewModel).ConfigureAwait(false);
+                await _updateSelectedFieldLock.WaitAsync().ConfigureAwait(false);
+                try
+                {
+                    await UpdateSelectedField(_fieldSelectorViewModel).ConfigureAwait(false);
+                }
+                finally
+                {
+                    _updateSelectedFieldLock.Release();
+                }
             });
         }
 
