@@ -250,16 +250,16 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             }
         }
 
-        void CancelRun(string statusMessage)
+        async void CancelRun(string statusMessage)
         {
-            // Blocks the calling thread in 100 ms steps until the worker sees the flag and resets
+            // Waits asynchronously in 100 ms steps until the worker sees the flag and resets
             // it, at a step check or in the finally of ExecuteRunCommandAsync.
             if (IsCancelable)
             {
                 _isCancelling = true;
                 while (_isCancelling)
                 {
-                    Thread.Sleep(100);
+                    await Task.Delay(100);
                 }
             }
 
@@ -307,7 +307,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
         #region async
 
-        bool _isCancelling = false;
+        volatile bool _isCancelling = false;
 
 
         public Task ProcessRunCommandAsync()
