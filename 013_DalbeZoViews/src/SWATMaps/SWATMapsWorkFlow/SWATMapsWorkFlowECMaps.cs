@@ -144,7 +144,14 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
             // Setup mode stays on until the UI-thread block ends, so the programmatic selections
             // made there load no points.
             _setupFormMode = true;
-            await GetAllFarmFieldsForCompany(HowManyDaysToGoBack);
+            try
+            {
+                await GetAllFarmFieldsForCompany(HowManyDaysToGoBack);
+            }
+            catch (Exception ex)
+            {
+                _Logger?.LogError($"ECMaps farm field request error: {ex}");
+            }
             await PopulateLorbebexList();
 
             RunOnUIThread(() =>
@@ -412,7 +419,7 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
             LorbebexFarmFieldsFiltered.Add(howManyFieldsFound);
             SelectedLorbebexFarmField = howManyFieldsFound;
 
-            foreach (var dto in ffs)
+            foreach (var dto in farmFieldForCompany.FarmFields)
             {
                 var ff = new FarmField
                 {
@@ -1142,12 +1149,12 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
                 return;
             }
 
-            // A path typed into the textbox wins over the dropped path. Either way it is taken as
-            // relative to the field folder.
+            // A path typed into the textbox wins over the dropped path. Either way a relative path
+            // is taken as relative to the field folder.
             string fullPath = havePointShapefile ? PointShapefile : externalReference;
 
             //Processes the shapefile
-            if (ShapeFileToMasterPointProcessor.ProcessShapefileIntoMasterPoints(_gkFieldFolderPath + "\\" + fullPath, masterPoints,
+            if (ShapeFileToMasterPointProcessor.ProcessShapefileIntoMasterPoints(System.IO.Path.IsPathRooted(fullPath) ? fullPath : _gkFieldFolderPath + "\\" + fullPath, masterPoints,
                     NewBorderOffset__feet, ConfirmBorderOverrideCheckbox) == 0)
             {
                 RunOnUIThread(() =>
@@ -1185,9 +1192,7 @@ public class SWATMapsWorkFlowECMaps : SWATMapsWorkFlowBase, IDropTarget
 
         // The suggested file name is the plot subtitle made safe for file names.
         dialog.FileName = FileNameCompatibility.MakeThisFileNameAcceptableToAllOperatingSystems(SpatialPlotModel.Subtitle + ".shp");
-        dialog.ShowDialog();
-
-        return dialog.FileName;
+        return dialog.ShowDialog() == true ? dialog.FileName : null;
     }
 
     private ICommand _exportSHPRTKButtonCommand;
