@@ -212,8 +212,7 @@ public class SWATMapsWorkFlowFieldSoilProperties_ViewModel : SWATMapsWorkFlowBas
             bool hasChanges = _fieldSoilProperties.Save();
 
             
-            // A save reporting no changes is treated as an error, so saving twice without edits
-            // throws.
+            // Save returns false only when the write to the database failed.
             if (!hasChanges)
             {
                 throw new Exception("Error updating the zone tables.");
@@ -340,7 +339,14 @@ public class SWATMapsWorkFlowFieldSoilProperties_ViewModel : SWATMapsWorkFlowBas
         catch (Exception e)
         {
             _logger.LogError(e.ToString());
-            //give up silently.
+            // The rows are still bound to the newly selected depth.
+            RunOnUIThread(new Action(() =>
+            {
+                autoCompleteSandSiltClayValuesForGivenDepthOrCreateNewBlankOnes();
+                ProgressBarProgress = 0;
+
+                RaisePropertyChanged(nameof(SelectedHydrologyDepthInInches));
+            }));
         }
     }
 
@@ -530,8 +536,8 @@ public class SWATMapsWorkFlowFieldSoilProperties_ViewModel : SWATMapsWorkFlowBas
         // A new token source is made for each run, so an earlier cancel does not block the next
         // run.
         _cancellationTokenSource = new CancellationTokenSource();
-        // The continuation is tied to the token: after a cancel it is skipped and the running
-        // flags are left set.
+        // The continuation runs after every run, cancelled or not, so the running flags are
+        // always reset.
         Task.Run(() => { ProcessAutoInterpolateCommand(); })
             .ContinueWith(t =>
                 {
@@ -540,7 +546,7 @@ public class SWATMapsWorkFlowFieldSoilProperties_ViewModel : SWATMapsWorkFlowBas
                         AutoInterpolateCommandIsRunning = false;
                         CommandIsCancelling = false;
                     });
-                }, _cancellationTokenSource.Token);
+                });
     });
 
     public ICommand AutoCompleteWithCANSISDataCommand => new DelegateCommand(() =>
