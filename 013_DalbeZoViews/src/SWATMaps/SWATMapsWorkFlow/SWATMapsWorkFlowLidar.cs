@@ -168,9 +168,8 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                     dropInfo.Effects = items.Any(item =>
                     {
                         var ext = Path.GetExtension(item);
-                        // An extension can never equal itself with a dot prepended, so this lambda
-                        // is always false and OS file drops always get None.
-                        return ext != null && ext.ToLower().Equals("." + ext.ToLower());
+                        // Only a shapefile is accepted from an OS file drop.
+                        return ext != null && ext.ToLower().Equals(".shp");
                     }) && items.Count() == 1 ?
                         DragDropEffects.Copy :
                         DragDropEffects.None;
@@ -506,14 +505,15 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
         {
             try
             {
-                // When the request fails or returns Errors, _TilesFromWeb is left untouched, so
-                // searchTiles rebuilds the grid from the previous search's tiles rather than an
-                // empty list.
+                // When the request returns Errors or null, _TilesFromWeb is cleared, so
+                // searchTiles rebuilds an empty grid. A failed request is logged and passed on
+                // to searchTiles.
                 GetLidarTilesGivenWKT_V2ResultDTO Row = await GetLidarTilesGivenWKT_V2Request.GetLidarTilesGivenWKT_V2(_serverConnection, wkt, GenerateADMSFriendlyTiles).ConfigureAwait(false);
 
                 if (Row == null || Row.Errors)
                 {
                     TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod().Name + ": Row.Errors is true: " + Row?.ErrorMessage + ".");
+                    _TilesFromWeb.Clear();
                 }
                 else
                 {
@@ -619,6 +619,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             {
                 string errorMsg = TimeStamped.StringMessage(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod().Name + ": Error 32NaU398LoBHPV5G72NH: " + ex.Message + ". StackTrace = " + ex.StackTrace);
                 _logger?.LogError(errorMsg);
+                throw;
             }
         }
 
