@@ -352,9 +352,8 @@ public class SWATMapsWorkFlowMisc(ECShapeFileLoader ecShapeFileLoader, GridCorre
         if(File.Exists(_state.FieldSelectorViewModel.GKFieldFolderPath + "\\MapsData\\Elevation.grd") ||
             File.Exists(_state.FieldSelectorViewModel.GKFieldFolderPath + "\\MapsData\\Lidar.grd"))
         {
-            // A non-empty path is not replaced, so a user's choice survives field changes only
-            // when one of the two files exists in the new field.
-            if (string.IsNullOrWhiteSpace(TopographyModellerElevationGridFile.Path))
+            // A non-empty path is replaced only when overwrite is set.
+            if (overwrite || string.IsNullOrWhiteSpace(TopographyModellerElevationGridFile.Path))
             {
                 if (File.Exists(_state.FieldSelectorViewModel.GKFieldFolderPath + "\\MapsData\\Elevation.grd"))
                 {
@@ -364,13 +363,13 @@ public class SWATMapsWorkFlowMisc(ECShapeFileLoader ecShapeFileLoader, GridCorre
                 {
                     this.TopographyModellerElevationGridFile.Path = @"MapsData\Lidar.grd";
                 }
-                // Returning here skips the clear below.
-                return;
             }
+            // Returning here skips the clear below.
+            return;
         }
-        // This clears the path when neither file exists in the field, or when a path was already
-        // set.
-        this.TopographyModellerElevationGridFile.Path = "";
+        // This clears the path when neither file exists in the field and overwrite is set.
+        if (overwrite)
+            this.TopographyModellerElevationGridFile.Path = "";
     }
 
 
@@ -388,7 +387,7 @@ public class SWATMapsWorkFlowMisc(ECShapeFileLoader ecShapeFileLoader, GridCorre
                 if (!file.IsDirectory)
                 {
                     var ext = Path.GetExtension(file.FilePath);
-                    dropInfo.Effects = ext?.ToLower().Equals("." + ext.ToLower()) == true ? DragDropEffects.Copy : DragDropEffects.None;
+                    dropInfo.Effects = ext?.ToLower().Equals(".grd") == true ? DragDropEffects.Copy : DragDropEffects.None;
                 }
                 else
                 {
@@ -404,7 +403,7 @@ public class SWATMapsWorkFlowMisc(ECShapeFileLoader ecShapeFileLoader, GridCorre
                 var fileAndExtensionOk = fileDrops.Any(item =>
                 {
                     var ext = Path.GetExtension(item);
-                    return ext?.ToLower().Equals("." + ext.ToLower()) == true;
+                    return ext?.ToLower().Equals(".grd") == true;
                 });
                 // Exactly one file may be dropped, because Drop writes a single path into the text
                 // box.
