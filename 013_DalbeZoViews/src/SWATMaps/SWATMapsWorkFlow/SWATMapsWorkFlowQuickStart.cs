@@ -244,7 +244,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             {
                 // The getter builds a new DelegateCommand on each read. Raising PropertyChanged
                 // for RunCommand therefore gives bindings a fresh command object.
-                return new DelegateCommand(() =>
+                return new DelegateCommand(async () =>
                 {
                     _state.Status.PreviewImage = null;
                     var f = _state.SwatMapsGenerator;
@@ -412,11 +412,10 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                         }
                     });
 
-                    // Blocks the calling thread until both background tasks finish. Either task's
+                    // Waits, without blocking the calling thread, until both background tasks finish. Either task's
                     // catch block sets IsCancelable to false, so the check below can tell whether
                     // phase 1 and phase 2 both succeeded.
-                    ecShapeToGridTask.Wait();
-                    lidarTask.Wait();
+                    await Task.WhenAll(ecShapeToGridTask, lidarTask);
 
                     // IsCancelable is still true only when neither task failed. The run then
                     // pauses here and waits for a breakpoint and a press of Continue.
@@ -739,19 +738,19 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             }
         }
 
-        private void CancelRun(string statusMessage)
+        private async void CancelRun(string statusMessage)
         {
             if (IsContinuing)
             {
                
                 _isCancelling = true;
-                // Busy-waits until the continue work reaches a cancel checkpoint and clears the
+                // Waits, without blocking, until the continue work reaches a cancel checkpoint and clears the
                 // flag, or until ExecuteContinueCommandAsync's finally block resets it. The work
                 // checks the flag only after the smoothing blocks, so a cancel may wait for the
                 // current block to end.
-                while (_isCancelling)
+                while (System.Threading.Volatile.Read(ref _isCancelling))
                 {
-                    System.Threading.Thread.Sleep(100);
+                    await Task.Delay(100);
                 }
             }
             CompleteRun(statusMessage);
