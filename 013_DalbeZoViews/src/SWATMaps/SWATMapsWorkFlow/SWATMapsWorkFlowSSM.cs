@@ -129,12 +129,19 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
     }
 
     /// <summary>
-    /// A field change drops the loaded grids and ends any run in progress, then reselects the
-    /// default grids for the new field.
+    /// A field change ends any run in progress, drops the loaded grids when no run is using them,
+    /// then reselects the default grids for the new field.
     /// </summary>
     private void FieldSelection_SelectedFieldChanged(object sender, EventArgs e)
     {
-        ClearGrids();
+        if (IsContinuing)
+        {
+            _isCancelling = true;
+        }
+        else
+        {
+            ClearGrids();
+        }
 
         ProgressBarProgress = 0;
 
@@ -175,7 +182,7 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
 
     private int _progressBarMaximum = 870;
 
-    private bool _isCancelling;
+    private volatile bool _isCancelling;
 
     private bool _isCancelable;
     private bool _isContinuing;
@@ -395,7 +402,7 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
     public ICommand CancelCommand => new DelegateCommand(() =>
     {
         // Grids and progress are cleared only while no run is in progress; during a run CancelRun
-        // waits for the run to stop first.
+        // asks the run to stop and the grids are left to it.
         if (IsCancelable && !IsContinuing)
         {
             ClearGrids();
@@ -409,13 +416,9 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
     {
         if (IsContinuing)
         {
-            // Waits on the caller's thread until the running job clears the flag; the run's
-            // finally block always resets it, so the loop ends when that work ends.
+            // Asks the running job to stop at its next check; the run's finally block always
+            // resets the flag when that work ends.
             _isCancelling = true;
-            while (_isCancelling)
-            {
-                Thread.Sleep(100);
-            }
         }
 
         CompleteRun(statusMessage);
@@ -626,6 +629,11 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
             // every weight has finished.
             Parallel.ForEach(weights, weight =>
             {
+                if (_isCancelling)
+                {
+                    return;
+                }
+
                 var filename = GenerateFileNameZoneMaps(Prefix, weight, E3BGridFile.Path, "BRANELOR");
 
                 filename = filename.Trim();
@@ -681,6 +689,11 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
                         _okToOverwrite = true;
                     }
                 });
+
+                if (_isCancelling)
+                {
+                    return;
+                }
 
                 if (_okToOverwrite)
                 {
@@ -742,20 +755,22 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
                         _state.FieldSelectorViewModel.GKFieldFolderPath + @"\" + SaveDirDirectory + @"\" + filenameXyz);
                 }
 
-                // This return only ends the current weight's delegate; the other weights keep
-                // going and the run still completes and records its statistics afterward.
+                // This return only ends the current weight's delegate; the other weights stop at
+                // their own checks and the run ends without reporting completion.
                 if (_isCancelling)
                 {
-                    _isCancelling = false;
                     return;
                 }
             });
 
             UpdateProgress(1);
 
-            // All weights are done here, so any cancel request set during the loop is dropped
-            // rather than carried into the next run.
-            _isCancelling = false;
+            // All weights are done here; a cancel request set during the loop ends the run before
+            // it is reported finished, and the run's finally block resets the flag.
+            if (_isCancelling)
+            {
+                return;
+            }
             ProgressBarProgress = ProgressBarMaximum;
             CompleteRun("Finished Special E3B/BRANELOR Swat Map Creation.");
             _statisticsObjectOfSpecialSwatMapsForm.dt04_ended = DateTime.Now;
