@@ -546,9 +546,9 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
         }
     }
     /// <summary>
-    /// Blocks the calling thread until the running job clears _isCancelling_RunCommand, either at
-    /// its cancel check or in the finally of ExecuteRunCommandAsync. Only then does it reset the
-    /// run text and status.
+    /// While a run is active, only requests the cancel. The running job clears
+    /// _isCancelling_RunCommand at its cancel check, where it resets the run text and status, or in
+    /// the finally of ExecuteRunCommandAsync. With no active run, it resets the run text and status.
     /// </summary>
     private void CancelRun(string statusMessage)
     {
@@ -556,11 +556,8 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
         {
             _isCancelling_RunCommand = true;
             // The run only looks at the flag once, after the KMZ has been written, so cancelling
-            // never interrupts the file writes. It only waits for them to finish.
-            while (_isCancelling_RunCommand)
-            {
-                System.Threading.Thread.Sleep(100);
-            }
+            // never interrupts the file writes. The run reports the cancel itself at that check.
+            return;
         }
  
         CompleteRun(statusMessage);
@@ -791,12 +788,12 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                     if (KMZTitle == "Add Title Here...")
                     {
                         var message = "You have not supplied a title. Please enter a title for the time series KMZ to continue.";
-                        Helper.Dialog.showMessageBox(
+                        RunOnUIThread(() => Helper.Dialog.showMessageBox(
                             ParentWindow,
                             message,
                             "Error",
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error,
-                            System.Windows.MessageBoxResult.OK);
+                            System.Windows.MessageBoxResult.OK));
                         return;
                     }
                     // The list always ends with an empty placeholder row. If the first row still
@@ -804,12 +801,12 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                     if (TimeSeries[0].Filename == "Drag selected grid here")
                     {
                         var message = "You have not supplied any grids. Please add at least two grids to the time series KMZ to continue.";
-                        Helper.Dialog.showMessageBox(
+                        RunOnUIThread(() => Helper.Dialog.showMessageBox(
                             ParentWindow,
                             message,
                             "Error",
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error,
-                            System.Windows.MessageBoxResult.OK);
+                            System.Windows.MessageBoxResult.OK));
                         return;
                     }
                     // Because of the trailing placeholder row, the row count is one more than the
@@ -818,12 +815,12 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                     if (TimeSeries.Count <= 2)
                     {
                         var message = "Please add at least two grids to the time series KMZ to continue.";
-                        Helper.Dialog.showMessageBox(
+                        RunOnUIThread(() => Helper.Dialog.showMessageBox(
                             ParentWindow,
                             message,
                             "Error",
                             System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error,
-                            System.Windows.MessageBoxResult.OK);
+                            System.Windows.MessageBoxResult.OK));
                         return;
                     }
                     
@@ -910,11 +907,11 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                         {
                             // If the user answers No, nothing is written. The run still goes on to
                             // delete the temp folder and report Finished.
-                            if (Helper.Dialog.showMessageBox(
+                            if (System.Windows.Application.Current.Dispatcher.Invoke(() => Helper.Dialog.showMessageBox(
                                     ParentWindow,
                                     "File " + kmzFilename + " exists. Overwrite?", "Question",
                                     System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question,
-                                    System.Windows.MessageBoxResult.Yes) == System.Windows.MessageBoxResult.Yes)
+                                    System.Windows.MessageBoxResult.Yes)) == System.Windows.MessageBoxResult.Yes)
                             {
                                 File.Delete(kmzFilename);
                                 System.IO.Compression.ZipFile.CreateFromDirectory(zipFolder, kmzFilename);
@@ -939,12 +936,12 @@ public class  SWATMapsWorkFlowTimeSeries_ViewModel : SWATMapsWorkFlowBase, IDrop
                     UpdateProgress(1);
                     TemporaryFilesFolders.DeleteLocalTempFolderAndAllContents(zipFolder);
                     
-                    // A pending cancel is acknowledged here by clearing the flag, which releases
-                    // the wait loop in CancelRun. Returning skips the finish message and the
-                    // statistics record.
+                    // A pending cancel is acknowledged here by clearing the flag and reporting
+                    // the cancel. Returning skips the finish message and the statistics record.
                     if (_isCancelling_RunCommand)
                     {
                         _isCancelling_RunCommand = false;
+                        CompleteRun("TimeSeries Cancelled");
                         return;
                     }
                     UpdateProgress(1); 
