@@ -1110,18 +1110,18 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             CancelRun("Zone2Val Cancelled");
 
         });
-        private void CancelRun(string statusMessage)
+        private async void CancelRun(string statusMessage)
         {
             if (IsCancelable_RunCommand)
             {
                 _isCancelling_RunCommand = true;
-                // This blocks the calling thread, polling every 100 ms until the run clears the
-                // flag. The run clears it at the cancellation check after the grid loads, at the
+                // This waits, without blocking the calling thread, polling every 100 ms until the run
+                // clears the flag. The run clears it at the cancellation check after the grid loads, at the
                 // end of a completed run, and in the finally block of ExecuteRunCommandAsync. A
                 // run that returns some other way still clears it, through that finally block.
                 while (_isCancelling_RunCommand) //wait until cancellation finished
                 {
-                    System.Threading.Thread.Sleep(100);
+                    await Task.Delay(100);
                 }
             }
             CompleteRun(statusMessage);
@@ -1529,6 +1529,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                     // This throws if the chosen label matches no unit.fullName. The catch block
                     // below then reports the message and ends the run.
                     _workingGrid.Units = DetermineUnitsFromSelectedZoneMap(SelectedZoneMap);
+                    Zone2ValTransmogrified.Grid.SurferGrid = _workingGrid;
 
                     if (Zone2ValGridSave.IsChecked)
                     {
@@ -1630,13 +1631,14 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                             }
                             else
                             {
+                                CropRecordsPCL.Helper.FilePaths_Helper.MakeFoldersIfTheyDontExist(destination);
                                 File.Move(fullPathOutput, destination);
                             }
                         }
                         else
                         {
                             // Without WarnMe, an existing KMZ is deleted without asking. The
-                            // destination folder is created only on this branch, before the move.
+                            // destination folder is created before the move.
                             if (File.Exists(destination))
                             {
                                 File.Delete(destination);
