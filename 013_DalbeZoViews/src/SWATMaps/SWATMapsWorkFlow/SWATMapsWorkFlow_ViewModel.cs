@@ -103,8 +103,16 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             FieldSelectorViewModel.RaiseSelectedFieldChangedEvents = false;
 
             // Child loading runs on a worker thread to keep the screen responsive; UI work inside
-            // it goes through RunOnUIThread.
-            await Task.Run(async () => AwaitableInitialize(app));
+            // it goes through RunOnUIThread. A failure is logged here, as this method is async void.
+            try
+            {
+                await Task.Run(() => AwaitableInitialize(app));
+            }
+            catch (Exception ex)
+            {
+                LogManager.GetCurrentClassLogger().Error(ex);
+                IsLoading = false;
+            }
         }
 
         private static List<VirtualField> GetVirtualFields()
@@ -189,8 +197,8 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
             RunOnUIThread(() =>
             {
-                // Without both a farm and a field, no handlers are attached and the timer never
-                // starts, so later selections have no effect here.
+                // Without both a farm and a field, the 3D map is not opened here; handlers and the
+                // timer are still attached so later selections take effect.
                 if (FieldSelectorViewModel.SelectedFarm is not null && FieldSelectorViewModel.SelectedField is not null)
                 {
                     _fieldMaps3D_ViewModel = _fieldMapsBlazor3DTabNavigator.DisplayFieldMapsBlazor3D(
@@ -202,18 +210,18 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
                     TabbedView.FocusTab("SWATMapsWorkFlow");
                     IsFolderPathOwner = FieldSelectorViewModel.FieldTopicIsFolderPathOwner;
-
-                    State.FieldSelectorViewModel.SelectedFieldChanged += FieldSelection_SelectedFieldChanged;
-                    State.FieldSelectorViewModel.HierarchyRefreshed += FieldSelection_HierarchyRefreshed;
-
-                    _applyPendingTimer.Interval = TimeSpan.FromMilliseconds(1000);
-                    _applyPendingTimer.Tick += applyPendingTimer_Tick;
-                    _applyPendingTimer.Start();
-
-                    // Set last so the first raised change finds the 3D map and handlers already in
-                    // place.
-                    FieldSelectorViewModel.RaiseSelectedFieldChangedEvents = true;
                 }
+
+                State.FieldSelectorViewModel.SelectedFieldChanged += FieldSelection_SelectedFieldChanged;
+                State.FieldSelectorViewModel.HierarchyRefreshed += FieldSelection_HierarchyRefreshed;
+
+                _applyPendingTimer.Interval = TimeSpan.FromMilliseconds(1000);
+                _applyPendingTimer.Tick += applyPendingTimer_Tick;
+                _applyPendingTimer.Start();
+
+                // Set last so the first raised change finds the 3D map and handlers already in
+                // place.
+                FieldSelectorViewModel.RaiseSelectedFieldChangedEvents = true;
             });
         }
         public GeoprospectorsTab_ViewModel GeoprospectorsTab
