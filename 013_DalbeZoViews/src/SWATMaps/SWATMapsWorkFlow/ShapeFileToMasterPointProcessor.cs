@@ -1,4 +1,5 @@
 using CropRecordsPCL.LorbeBex;
+using System.Globalization;
 
 namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow;
 
@@ -64,19 +65,19 @@ public class ShapeFileToMasterPointProcessor
             LorbebexFieldPoint fieldPoint = new LorbebexFieldPoint();
             CropRecordsPCL.GIS.CR_DBF_Row thisDbfRow = currentShapeFile.CR_DBF.Rows[currentRow];
 
-            // double.Parse follows the current culture and throws on a blank cell, which stops the
+            // double.Parse reads with the invariant culture and throws on a blank cell, which stops the
             // whole load with masterPoints partly filled.
-            fieldPoint.lat = double.Parse(thisDbfRow.Cells[latColumn] + "");
-            fieldPoint.lon = double.Parse(thisDbfRow.Cells[lonColumn] + "");
+            fieldPoint.lat = double.Parse(thisDbfRow.Cells[latColumn] + "", CultureInfo.InvariantCulture);
+            fieldPoint.lon = double.Parse(thisDbfRow.Cells[lonColumn] + "", CultureInfo.InvariantCulture);
 
             if (foundEC05Column)
             {
-                fieldPoint.ec05 = double.Parse(thisDbfRow.Cells[EC05ColumnToUse] + "");
+                fieldPoint.ec05 = double.Parse(thisDbfRow.Cells[EC05ColumnToUse] + "", CultureInfo.InvariantCulture);
             }
 
             if (foundEC10Column)
             {
-                fieldPoint.ec10 = double.Parse(thisDbfRow.Cells[EC10ColumnToUse] + "");
+                fieldPoint.ec10 = double.Parse(thisDbfRow.Cells[EC10ColumnToUse] + "", CultureInfo.InvariantCulture);
             }
 
             // The compensated values start as copies of the raw readings, so any later
@@ -104,23 +105,23 @@ public class ShapeFileToMasterPointProcessor
             else if ((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Contains("s"))
             {
                 fieldPoint.borderGenerationStart = true;
-                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Replace("(s)", ""));
+                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Replace("(s)", ""), CultureInfo.InvariantCulture);
             }
             else if ((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Contains("e"))
             {
                 fieldPoint.borderGenerationEnd = true;
-                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Replace("(e)", ""));
+                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Replace("(e)", ""), CultureInfo.InvariantCulture);
             }
             else if ((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Contains("p"))
             {
                 fieldPoint.borderGenerationPaused = true;
-                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Replace("(p)", ""));
+                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble((thisDbfRow.Cells[BorderColumn] + "").ToString().ToLower().Replace("(p)", ""), CultureInfo.InvariantCulture);
             }
             else
             {
                 // A cell with none of the markers must be a plain number, or the conversion
                 // throws.
-                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble(thisDbfRow.Cells[BorderColumn] + "");
+                fieldPoint.borderOffsetAsDefinedByDriverInField__feet = System.Convert.ToDouble(thisDbfRow.Cells[BorderColumn] + "", CultureInfo.InvariantCulture);
             }
 
             // When the box is unchecked, borderOffsetOverridden__feet keeps whatever value the
@@ -130,7 +131,7 @@ public class ShapeFileToMasterPointProcessor
                 fieldPoint.borderOffsetOverridden__feet = NewBorderOffset__feet;
             }
 
-            fieldPoint.trackingAngle = double.Parse(thisDbfRow.Cells[TrackingAngleColumn] + "");
+            fieldPoint.trackingAngle = double.Parse(thisDbfRow.Cells[TrackingAngleColumn] + "", CultureInfo.InvariantCulture);
 
             masterPoints.Add(fieldPoint);
         }
