@@ -576,6 +576,12 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             WebClient webClient = new WebClient();
 
             string url = await GetURL();
+            if (string.IsNullOrEmpty(url))
+            {
+                DownloadStatus = "Download failed.";
+                DownloadInProgress = false;
+                return;
+            }
             // The file is saved under its own tile name, so an earlier download with the same name
             // is replaced.
             var downloadLocation = this.FieldRoot__text + "\\" + this.TileName;
@@ -663,6 +669,8 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 RunOnUIThread(new Action(() => { Helper.Dialog.showMessageBox(ParentWindow, "Error LCY3cHyalI5t2vn6cS: Problem downloading tiles.", "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error, System.Windows.MessageBoxResult.OK); }));
             }
 
+            DownloadInProgress = false;
+
 
         }
 
@@ -681,13 +689,13 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
         //The event that will trigger when the WebClient is completed
         private void DownloadCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            // Only a WebClient sender clears the in-progress flag; the completion arguments,
-            // including any error, are not examined.
+            // Only a WebClient sender clears the in-progress flag; an error or cancellation in
+            // the completion arguments is reported as a failed download.
             if (sender.GetType() == typeof(WebClient))
             {
                 WebClient webClient = (WebClient)sender;
 
-                DownloadStatus = "Download completed.";
+                DownloadStatus = (e.Error != null || e.Cancelled) ? "Download failed." : "Download completed.";
                 DownloadInProgress = false;
             }
         }
