@@ -35,6 +35,8 @@ public class ECMapsECDebugShapeFileExporter
             // folder name is rewritten too.
             saveFileName = saveFileName.Replace(".gz", ".shp");
             saveFileName = saveFileName.Replace(".zip", "");
+            if (!saveFileName.EndsWith(".shp", StringComparison.OrdinalIgnoreCase))
+                saveFileName += ".shp";
         }
 
         FilePathApp shapeFileSavePath = new FilePathApp(saveFileName);
@@ -46,9 +48,9 @@ public class ECMapsECDebugShapeFileExporter
         FilePathApp PELDANEX_VAFFileSavePath = shapeFileSavePath.Replace(".shp", ".PELDANEX_VAF", StringComparison.OrdinalIgnoreCase);
 
         //Set up the length for the Notes column.
-        int maxNote = lorbebexPoints.Max(x => x.Note.Length);
-        // The result is discarded, so this line only throws if any Email is null.
-        lorbebexPoints.Max(x => x.Email.Length);
+        int maxNote = lorbebexPoints.Max(x => x.Note?.Length ?? 0);
+        // The result is discarded.
+        lorbebexPoints.Max(x => x.Email?.Length ?? 0);
 
         ShapeFile shapeFile = new ShapeFile();
 
