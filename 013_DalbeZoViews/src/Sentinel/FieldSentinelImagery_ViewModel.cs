@@ -39,6 +39,7 @@ namespace DalbeZo.Views.Sentinel
         private SentinelViewModeItem _selectedViewMode;
         private bool _isDownloading;
         private bool _isLoadingFiles;
+        private int _loadFilesVersion;
         private SentinelDateGroup? _selectedDateGroup;
         
         /// <summary>
@@ -284,7 +285,9 @@ namespace DalbeZo.Views.Sentinel
                 _selectedDateGroup = null;
                 _allFiles.Clear();
                 
+                int version = ++_loadFilesVersion;
                 var files = await GetListOfSentinelFilesAsync(_selectedCropYear);
+                if (version != _loadFilesVersion) return; // a newer load has started
                 // On an empty or failed listing, return still runs the finally block, so the
                 // loading flag is cleared.
                 if (files == null || files.Count == 0) return;
