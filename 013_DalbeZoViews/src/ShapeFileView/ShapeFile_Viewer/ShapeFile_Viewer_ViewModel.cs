@@ -116,7 +116,7 @@ namespace DalbeZo.Views.ShapeFileView.ShapeFile_Viewer
                     var filepath = new FilePathApp( dialog.FileName);
                     // The .shx index is written next to the .shp file under the same base name,
                     // because the two files are saved together as a pair.
-                    var filePathShx = filepath.Replace(".shp",".shx");
+                    var filePathShx = new FilePathApp(System.IO.Path.ChangeExtension(dialog.FileName, ".shx"));
                     if (shp==null)
                     {
                         return;
