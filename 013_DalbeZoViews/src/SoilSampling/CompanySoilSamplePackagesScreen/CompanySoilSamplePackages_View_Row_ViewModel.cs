@@ -39,6 +39,8 @@ namespace DalbeZo.Views.SoilSampling.CompanySoilSamplePackagesScreen
         public override void Refresh()
         {
             this.companySoilSamplePackage.Reload();
+            this.soilSamplePackageName = this.companySoilSamplePackage.SoilSamplePackageName;
+            this.OnPropertyChanged(nameof(SoilSamplePackageName));
         }
         public override void CreateFromID(DBInfo dbinfo, Guid ID)
         {
