@@ -467,6 +467,7 @@ namespace DalbeZo.Views.SoilSampling
             // SetField returns, unlike the sampling ones.
             CreateGroundTruthingAdapter(company, farm, field, season);
             _season = season;
+            GetReportingStatuses();
             fieldName = field.FieldName;
             FieldID = field.FieldID;
             // With a null season, the crop year, crop name, sample names and last-sampled display
@@ -1586,9 +1587,9 @@ namespace DalbeZo.Views.SoilSampling
                 && !string.IsNullOrWhiteSpace(currentPackage)
                 && !telveVexPackages.Contains(currentPackage);
 
-            // This check does not look at which lab is selected. For TelveVex, a package that is
-            // only in the SWAT list and not in the custom list still reaches this branch.
-            bool packageIsInvalidForCustomLabs = !string.IsNullOrWhiteSpace(currentPackage)
+            // This check applies only to labs other than TelveVex.
+            bool packageIsInvalidForCustomLabs = _soilSamplingAdapter.Lab != "TelveVex"
+                && !string.IsNullOrWhiteSpace(currentPackage)
                 && !customPackages.Contains(currentPackage);
 
             if (packageIsInvalidForTelveVex)
@@ -1866,9 +1867,9 @@ namespace DalbeZo.Views.SoilSampling
 
             if (cps.Count > 0)
             {
-                // The sorted result is discarded, so First() returns the first planting in the
-                // order returned for that year.
-                cps.OrderBy(x => x.StartDate).ToList();
+                // Plantings are sorted newest first, so First() returns the latest planting for
+                // that year.
+                cps = cps.OrderByDescending(x => x.StartDate).ToList();
                 return cps.First();
             }
 
