@@ -124,7 +124,11 @@ namespace DalbeZo.Views.SoilTests.SoilTestImportWPF
             set
             {
                 if (value)
-                    DefaultSoilTestNYear(SoilTestReportDate);
+                {
+                    var reportDate = _soilTestReportDate;
+                    DefaultSoilTestNYear(reportDate);
+                    _soilTestReportDate = reportDate;
+                }
                 _useForNitrateSummaries = value;
                 UpdateImportButtonEnabled();
                 RaisePropertyChanged(nameof(UseForNitrateSummaries));
@@ -134,7 +138,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestImportWPF
         /// <summary>
         /// Each get builds a new command. The log is cleared before the dialog opens, so a cancel
         /// leaves only "Import Cancelled" in it. Exceptions from the dialog or the import are
-        /// caught and discarded without a log entry.
+        /// caught and reported in the log.
         /// </summary>
         public ICommand SoilTestImportCommand
         {
@@ -157,8 +161,11 @@ namespace DalbeZo.Views.SoilTests.SoilTestImportWPF
                         else
                             ImportLog.Add("Import Cancelled");
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        while (_statusMessages.TryDequeue(out var pending))
+                            ImportLog.Add(pending);
+                        ImportLog.Add("Import Failed: " + ex.Message);
                     }
                 });
             }
@@ -290,7 +297,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestImportWPF
 
             var soilTestImporter = _serviceProvider.GetRequiredService<CropRecordsClientDB.SoilTestImporter>();
             // This requires a signed-in user with a contact. A null user or contact throws, and
-            // the command's catch swallows the exception.
+            // the command's catch reports the exception in the log.
             soilTestImporter.SetImportDetails(_statusMessages,
                 _clientDeviceUser!.Contact!.Company, filename,
                 ImportDescription, nYear, _soilTestReportDate, DateTime.Now);
