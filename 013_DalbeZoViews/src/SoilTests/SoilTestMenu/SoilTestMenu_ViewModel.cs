@@ -245,6 +245,7 @@ public class SoilTestMenu_ViewModel : ViewModelBase
                     // longer belong to a listed farm.
                     farm = null;
                     FarmName = "";
+                    ViewModelBase_Manager.ClearBindingList(Fields);
                     RaisePropertyChanged("FarmSelected");
                     FieldName = "";
                     _field = null;
