@@ -615,6 +615,14 @@ If you wish to keep the soil tests on the Variable Rate Rx report limited to one
     /// </summary>
     void LoadSampleDataForSelectedFormat()
     {
+        if (farm == null)
+        {
+            SoilTestsReportPreviewRows.RaiseListChangedEvents = false;
+            ViewModelBase_Manager.ClearBindingList(SoilTestsReportPreviewRows);
+            SoilTestsReportPreviewRows.RaiseListChangedEvents = true;
+            SoilTestsReportPreviewRows.ResetBindings();
+            return;
+        }
         //Sample Data for formatting.
         (long topSoilStartInt, long topSoilEndInt, string sampleDepthUnits) = _soilTestManager.GetDefaultSoilTestSampleDepths((CropRecordsPCL.Models.ICompany)clientDeviceUser.Contact.Company, farm.FarmID);
         string sampleDepth = SoilTestHelper.CreateFormattedSampleDepth(0, topSoilStartInt,
@@ -663,14 +671,17 @@ If you wish to keep the soil tests on the Variable Rate Rx report limited to one
                         // through the report-XML name.
                         string binding = TranslateBindingFromSoilTestToSoilTestReportXMLFieldArea(item.Binding);
                         consolidatedSoilTestsReportRow.Attributes.Add(item.Binding, GetPropertyValue(consolidatedSoilTest, binding, item.Type, reportDisplayFormat));
-
-                        item.Dispose();
                     }
 
                     allRows.Add(consolidatedSoilTestsReportRow);
                     break;
                 }
             }
+        }
+
+        foreach (ListColumn item in listColumns)
+        {
+            item.Dispose();
         }
 
         List<SoilTestsReportRow> lr = allRows.OrderBy(o => o.FieldArea).ToList();
@@ -741,7 +752,7 @@ If you wish to keep the soil tests on the Variable Rate Rx report limited to one
         if (isLoadingCustomFormat) return;
         BindingList<SoilTestsReportRowConfiguration> l = sender as
             BindingList<SoilTestsReportRowConfiguration>;
-        RowConfigurationChanged(l[e.OldIndex]);
+        RowConfigurationChanged(l[e.NewIndex]);
         SaveCustomFormatRows();
         LoadSampleDataForSelectedFormat();
     }
@@ -752,7 +763,7 @@ If you wish to keep the soil tests on the Variable Rate Rx report limited to one
     /// </summary>
     void SaveCustomFormatRows()
     {
-        SoilTestReportFormat_Data data = CustomReportFormatsSelectedItem.SoilTestReportFormat.soilTestReportFormat_Data;
+        SoilTestReportFormat_Data data = CustomReportFormatsSelectedItem?.SoilTestReportFormat.soilTestReportFormat_Data;
         if (data is SoilTestReportFormat_Data_V2 data_v2)
         {
             data_v2.Columns.Clear();
