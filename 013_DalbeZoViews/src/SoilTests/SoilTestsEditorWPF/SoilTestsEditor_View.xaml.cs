@@ -168,7 +168,7 @@ public class SoilTestsEditor_ViewModel : ViewModelBase
             // matches, SortList toggles it, and a new year first shows descending.
             lastSortColumn = nameof(SoilTestRow.ReportDate);
             lastSortDirection = System.ComponentModel.ListSortDirection.Ascending;
-            CreateSoilTestsList(nameof(SoilTestRow.ReportDate));
+            CreateSoilTestsList(nameof(SoilTestRow.ReportDate)).GetAwaiter().GetResult();
         }
     }
 
@@ -303,6 +303,8 @@ public class SoilTestsEditor_ViewModel : ViewModelBase
         // Events are suppressed while the list is refilled, so the list handler does not save or
         // count each added row. A single reset follows.
         SoilTests.RaiseListChangedEvents = false;
+        try
+        {
         ViewModelBase_Manager.ClearBindingList(SoilTests);
         foreach (var soilTest in soilTestsList)
         {
@@ -315,8 +317,14 @@ public class SoilTestsEditor_ViewModel : ViewModelBase
             if (this.ShowVRMR || soilTest.ImportType.ToLowerInvariant() != "vrmr")
                 SoilTests.Add(soilTest);
         }
+        }
+        finally
+        {
         SoilTests.RaiseListChangedEvents = true;
         SoilTests.ResetBindings();
+        itemsSelected = 0;
+        RaisePropertyChanged(nameof(IsDeleteButtonEnabled));
+        }
     }
 
     private void SoilTestRow_RefreshRequired(object sender, EventArgs e)
