@@ -56,11 +56,15 @@ namespace DalbeZo.Views.SoilTests.SoilTestsNutrientHistory
             Dictionary<SoilTestNutrientHistoryKey, SoilTestNutrientHistoryValue> results = SoilTest_Manager.GetSoilTestNutrientHistory((App.NavigationState.dbinfo), _field.FieldID);
 
             // With no results, the column configuration set by Refresh stays in place and the list
-            // keeps whatever rows it already had, because nothing is cleared.
+            // is cleared.
             if (results.Count > 0)
             {
                 CreateSoilTestsSummariesListColumnConfiguration(results);
                 CreateSoilTestSummaries(results);
+            }
+            else
+            {
+                CropRecordsWPF.ViewModelBase_Manager.ClearBindingList<SoilTestsNutrientHistoryRow>(SoilTestNutrientHistory);
             }
         }
         private void CreateSoilTestsSummariesListColumnConfiguration(Dictionary<SoilTestNutrientHistoryKey, SoilTestNutrientHistoryValue> results)
