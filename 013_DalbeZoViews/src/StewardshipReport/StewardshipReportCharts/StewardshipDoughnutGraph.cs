@@ -165,7 +165,7 @@ namespace DalbeZo.Views.StewardshipReport.StewardshipReportCharts
                 var sweepAngle = colorValuePair.Value / totalArea * 360;
                 canvas.DrawArc(doughnutOval, startAngle, sweepAngle, false, arcPaint);
                 var midpointOfArc = (startAngle + sweepAngle / 2) * Math.PI / 180;
-                var textSpawnRadius = doughnutOval.MidX / 2 + doughnutWidth / 2 + ComponentPadding;
+                var textSpawnRadius = doughnutOval.Width / 2 + doughnutWidth / 2 + ComponentPadding;
                 // Arcs smaller than 20 degrees get their label pushed further out so it does not
                 // overlap the neighbouring labels.
                 if (sweepAngle < 20)
