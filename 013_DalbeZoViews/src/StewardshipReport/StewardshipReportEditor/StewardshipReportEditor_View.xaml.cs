@@ -63,8 +63,7 @@ namespace DalbeZo.Views.StewardshipReport.StewardshipReportEditor
             {
                 _stewardshipReportComments = value;
                 RaisePropertyChanged();
-                // Every change to the comments saves the whole report right away, including the
-                // value loaded by GetReportInformation.
+                // Every change to the comments saves the whole report right away.
                 UpdateReportDataCommand.Execute(null);
             }
         }
@@ -88,6 +87,7 @@ namespace DalbeZo.Views.StewardshipReport.StewardshipReportEditor
                 LoadCropPlantingsForSelectedYear(StewardshipCropPlantings, value);
                 PopulateRows();
                 RaisePropertyChanged();
+                GetReportDataCommand.Execute(null);
             }
         }
 
@@ -256,13 +256,15 @@ namespace DalbeZo.Views.StewardshipReport.StewardshipReportEditor
             FarmAreaUnits = areaUnits;
             StewardshipCropPlantings =  stewardshipCropPlantings;
             LoadCropPlantingYears();
-            // This assignment repeats the year load when LoadCropPlantingYears has already chosen
-            // a year, and it can set the year to 0 after a default was chosen.
-            SelectedYear = selectedYear;
+            // The given year is only used when the plantings contain it; otherwise the default
+            // chosen by LoadCropPlantingYears stays.
+            if (CropPlantingYears.Contains(selectedYear))
+            {
+                SelectedYear = selectedYear;
+            }
             LoadCropPlantingsForSelectedYear(stewardshipCropPlantings, SelectedYear);
             
-            // Loading the report sets the comments and the crop-group option, and both of those
-            // setters then trigger a save.
+            // Loading the report sets the comments and the crop-group option without saving.
             GetReportDataCommand.Execute(null);
         }
 
@@ -327,11 +329,15 @@ namespace DalbeZo.Views.StewardshipReport.StewardshipReportEditor
 
         private async Task GetReportInformation()
         {
+            var year = SelectedYear;
             var getReport = await CropRecordsPCL.ServerConnection.StewardshipReport.GetStewardshipManagementReportRequest.GetStewardshipManagementReport(
-                _serverConnection, _farmId, SelectedYear);
+                _serverConnection, _farmId, year);
+            if (year != SelectedYear) return;
             var report = getReport.ReportInfo;
-            StewardshipReportComments = report.Comments;
-            UseCropGroup = report.UseCropGroup;
+            _stewardshipReportComments = report.Comments;
+            RaisePropertyChanged(nameof(StewardshipReportComments));
+            _useCropGroup = report.UseCropGroup;
+            RaisePropertyChanged(nameof(UseCropGroup));
         }
         private async Task UpdateReportInformation()
         {
