@@ -99,7 +99,7 @@ namespace DalbeZo.Views.SwatMapsLogistics
             // The stored text is already limited to two decimals by SetField and is shown rounded
             // to one, so 12.37 shows as 12.4. Null text converts to 0.
             get { return Math.Round(Convert.ToDouble(_totalArea), 1).ToString(); }
-            set { _totalArea = value; OnPropertyChanged("TotalAcres"); }
+            set { _totalArea = value; OnPropertyChanged("TotalArea"); }
         }
         public string TotalAreaUnits
         {
