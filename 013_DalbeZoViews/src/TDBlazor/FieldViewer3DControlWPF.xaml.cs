@@ -48,8 +48,18 @@ public partial class FieldViewer3DControlWPF : UserControl, IAsyncDisposable
 
         // This assignment goes through the CLR setter below, which is what wires up the pointer
         // subscriptions. Scene, Layers and ViewportSettings values set before this point are not
-        // forwarded by their change callbacks.
+        // forwarded by their change callbacks, so values that were set are pushed here.
         FieldViewer3DViewModel = await ViewModelCommunicationService.GetViewModelAsync();
+
+        if (FieldViewer3DViewModel != null)
+        {
+            if (DependencyPropertyHelper.GetValueSource(this, FieldViewer3DSceneProperty).BaseValueSource != BaseValueSource.Default)
+                FieldViewer3DViewModel.FieldViewer3DScene = FieldViewer3DScene;
+            if (DependencyPropertyHelper.GetValueSource(this, LayersProperty).BaseValueSource != BaseValueSource.Default)
+                FieldViewer3DViewModel.LayerSet = Layers;
+            if (DependencyPropertyHelper.GetValueSource(this, ViewportSettingsProperty).BaseValueSource != BaseValueSource.Default)
+                FieldViewer3DViewModel.ViewportSettings = ViewportSettings;
+        }
     }
 
     public FieldViewer3DScene FieldViewer3DScene
@@ -64,8 +74,8 @@ public partial class FieldViewer3DControlWPF : UserControl, IAsyncDisposable
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsMeasure, OnFieldViewer3DSceneChanged));
 
     /// <summary>
-    /// Forwards the new scene only once a view model exists. A change made earlier is not replayed
-    /// when the view model arrives.
+    /// Forwards the new scene only once a view model exists. A scene set earlier is pushed by
+    /// InitializeViewModelAsync when the view model arrives.
     /// </summary>
     private static void OnFieldViewer3DSceneChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
@@ -151,10 +161,10 @@ public partial class FieldViewer3DControlWPF : UserControl, IAsyncDisposable
                         // "41.5".
                         mousePositionDescription += "Lat/Lon: " + String.Format("{0:0.0####}", MouseCoordinatesWorld.Z) + ", " + String.Format("{0:0.0####}", MouseCoordinatesWorld.X);
                         mousePositionDescription += " | Elevation: " + String.Format("{0:0.0}", MouseCoordinatesWorld.Y);
-                        // Reads FieldViewer3DScene on every move, so the scene must be set before
-                        // pointer events arrive. UTM values use 1 to 2 decimals, for example
+                        // Reads FieldViewer3DScene on every move; the zone is left blank while no
+                        // scene is set. UTM values use 1 to 2 decimals, for example
                         // 512345.678 becomes "512345.68".
-                        mousePositionDescription += " Feet | UTM: Zone " + this.FieldViewer3DScene.FarmUtmZone.ToString() + ", " + String.Format("{0:0.0#}", MouseCoordinatesWorldUtm.Z) + ", " + String.Format("{0:0.0#}", MouseCoordinatesWorldUtm.X);
+                        mousePositionDescription += " Feet | UTM: Zone " + this.FieldViewer3DScene?.FarmUtmZone.ToString() + ", " + String.Format("{0:0.0#}", MouseCoordinatesWorldUtm.Z) + ", " + String.Format("{0:0.0#}", MouseCoordinatesWorldUtm.X);
                         SetMousePositionDescription(mousePositionDescription);
                     });
 
