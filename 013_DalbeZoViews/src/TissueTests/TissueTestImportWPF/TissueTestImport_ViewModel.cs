@@ -119,8 +119,14 @@ public class TissueTestImport_ViewModel : ViewModelBase
                         SetSampleIdErrorMessage();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    LogManager.GetCurrentClassLogger().Error(ex, "Tissue test import failed");
+                    TissueTests.RaiseListChangedEvents = true;
+                    TissueTests.ResetBindings();
+                    ImportLog.RaiseListChangedEvents = true;
+                    ImportLog.Add("Error: " + ex.Message);
+                    ImportLog.ResetBindings();
                 }
             });
         }
