@@ -92,9 +92,8 @@ namespace DalbeZo.Views.TissueTests.TissueTestSampleIDs.TissueTestSampleIDEditor
             }
 
             this.FieldName = HeaderText;
-            // This dereferences field with no null check, so a null field throws here even though
-            // the header branch above allows for it.
-            this.dbinfo = _field.DBInfo;
+            // A null field leaves dbinfo null, as the header branch above allows for.
+            this.dbinfo = _field?.DBInfo;
 
             LoadTissueTestFieldAreas();
             LoadFieldData();
@@ -103,7 +102,7 @@ namespace DalbeZo.Views.TissueTests.TissueTestSampleIDs.TissueTestSampleIDEditor
         private void LoadTissueTestFieldAreas()
         {
             ViewModelBase_Manager.ClearBindingList<TissueTestSampleIDEditor_TissueTestFieldArea_ViewModel>(TissueTestFieldAreaViewModels);
-            List<TissueTestFieldArea> tissueTestFieldAreas = Common.TissueTestFieldAreas(dbinfo);
+            List<TissueTestFieldArea> tissueTestFieldAreas = dbinfo != null ? Common.TissueTestFieldAreas(dbinfo) : new List<TissueTestFieldArea>();
             // The "None" entry with Guid.Empty comes first so a sample can be left with no field
             // area.
             TissueTestFieldAreaViewModels.Add(new TissueTestSampleIDEditor_TissueTestFieldArea_ViewModel() { TissueTestFieldAreaID = Guid.Empty, FieldArea = "None" });
