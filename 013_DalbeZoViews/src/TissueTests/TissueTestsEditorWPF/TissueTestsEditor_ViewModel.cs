@@ -245,7 +245,7 @@ public class TissueTestsEditor_ViewModel : ViewModelBase
                 else
                 {
                     // The count assumes every untick follows a tick seen here; rebuilding the list
-                    // does not reset it.
+                    // resets it.
                     this.itemsSelected--;
                 }
 
@@ -329,6 +329,8 @@ public class TissueTestsEditor_ViewModel : ViewModelBase
         TissueTests.RaiseListChangedEvents = true;
         // One reset tells the bound grid to reload all rows after the silent rebuild.
         TissueTests.ResetBindings();
+        this.itemsSelected = 0;
+        RaisePropertyChanged("IsDeleteButtonEnabled");
     }
 
     /// <summary>
