@@ -116,7 +116,10 @@ namespace DalbeZo.Views.Tools
                         System.Diagnostics.Process.Start(info);
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    System.Windows.Forms.MessageBox.Show(ex.Message, HeaderText);
+                }
             }).ContinueWith(t => GetCSVButtonEnabled = true, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
         }
 
