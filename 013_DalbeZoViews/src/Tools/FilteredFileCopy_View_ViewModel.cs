@@ -161,7 +161,7 @@ namespace DalbeZo.Views.Tools
                 }
             }).ContinueWith(t =>
             {
-                ErrorText = newErrorText;
+                ErrorText = newErrorText + (t.IsFaulted ? Environment.NewLine + "Error: " + t.Exception.GetBaseException().Message : "");
                 CopyFilesButtonEnabled = true;
             }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
         }
@@ -184,9 +184,9 @@ namespace DalbeZo.Views.Tools
             for (var i = 0; i < sourceFilePaths.Length; i++)
             {
                 var sourceFileName = sourceFilePaths[i];
-                // The match is a case-insensitive substring test against the full path, so folder
-                // names can match too. The duplicate check is a linear scan.
-                if (searchTermsList.Any(t => sourceFileName.IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0) &&
+                // The match is a case-insensitive substring test against the file name only. The
+                // duplicate check is a linear scan.
+                if (searchTermsList.Any(t => Path.GetFileName(sourceFileName).IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0) &&
                     !files.Any(t => t == sourceFileName))
                 {
                     files.Add(sourceFileName);
