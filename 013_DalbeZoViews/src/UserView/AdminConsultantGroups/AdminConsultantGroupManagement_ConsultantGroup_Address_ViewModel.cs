@@ -188,8 +188,9 @@ public class AdminConsultantGroupManagement_ConsultantGroup_Address_ViewModel
                 SavingChanges = true;
 
                 // Each field that differs is copied into _companyAddress before the request goes
-                // out. That means a cancel after a save restores the saved values, even if the
-                // server rejects them.
+                // out. If the server rejects them, the previous values are put back.
+                var previous = new ServerSync_ConsultantGroupManagement_GetConsultantGroup_CompanyAddress_V1();
+                CopyAddressFields(_companyAddress, previous);
                 Boolean saveChanges = false;
                 if(_companyAddress.Description != _description)
                 {
@@ -243,10 +244,16 @@ public class AdminConsultantGroupManagement_ConsultantGroup_Address_ViewModel
                         result = await ConsultantGroupManagementEditConsultantGroupAddressRequest.ConsultantGroupManagementEditConsultantGroupAddress(_serverConnection, _companyId, false, _companyAddress);
                     }).ContinueWith(t =>
                     {
-                        // If the result is null or has errors, SavingChanges stays true; nothing
-                        // else here clears it.
-                        if (result == null) return;
-                        if (result.Errors) return;
+                        // On an exception, a null result or errors, the previous values go back
+                        // into _companyAddress and the form reopens for editing.
+                        if (t.Exception != null || result == null || result.Errors)
+                        {
+                            CopyAddressFields(previous, _companyAddress);
+                            SavingChanges = false;
+                            IsBeingEdited = true;
+                            System.Windows.MessageBox.Show("The address changes could not be saved.");
+                            return;
+                        }
                         SavingChanges = false;
                     }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
@@ -308,15 +315,33 @@ public class AdminConsultantGroupManagement_ConsultantGroup_Address_ViewModel
                     result = await ConsultantGroupManagementEditConsultantGroupAddressRequest.ConsultantGroupManagementEditConsultantGroupAddress(_serverConnection, _companyId, true, _companyAddress);
                 }).ContinueWith(t =>
                 {
-                    // On a null or error result the row stays in the list and SavingChanges stays
-                    // true.
-                    if (result == null) return;
-                    if (result.Errors) return;
+                    // On an exception, a null or error result the row stays in the list and the
+                    // user is told.
+                    if (t.Exception != null || result == null || result.Errors)
+                    {
+                        SavingChanges = false;
+                        System.Windows.MessageBox.Show("The address could not be deleted.");
+                        return;
+                    }
                     _parentViewModel.RemoveConsultantAddress(this);
                     SavingChanges = false;
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             });
         }
+    }
+
+    private static void CopyAddressFields(
+        ServerSync_ConsultantGroupManagement_GetConsultantGroup_CompanyAddress_V1 from,
+        ServerSync_ConsultantGroupManagement_GetConsultantGroup_CompanyAddress_V1 to)
+    {
+        to.Description = from.Description;
+        to.DefaultAddress = from.DefaultAddress;
+        to.Country = from.Country;
+        to.State = from.State;
+        to.City = from.City;
+        to.Street = from.Street;
+        to.PostalCode = from.PostalCode;
+        to.Attn = from.Attn;
     }
 
 }
