@@ -712,9 +712,11 @@ namespace DalbeZo.Views.UserView.AdminConsultantGroups
                 PriceListsLoading = true;
             });
 
-            var result = await PriceListServerRequests.SetBeldavioPriceListForPartner(_srServerConnection, CompanyID, _selectedPriceList.InvoicePriceListId);
+            var selectedPriceList = _selectedPriceList;
 
-            var isSuccessful = result != null && result.PriceList.InvoicePriceListId == _selectedPriceList.InvoicePriceListId;
+            var result = selectedPriceList == null ? null : await PriceListServerRequests.SetBeldavioPriceListForPartner(_srServerConnection, CompanyID, selectedPriceList.InvoicePriceListId);
+
+            var isSuccessful = result != null && result.PriceList != null && result.PriceList.InvoicePriceListId == selectedPriceList.InvoicePriceListId;
 
             RunOnUIThread(() =>
             {
