@@ -378,9 +378,12 @@ namespace DalbeZo.Views.UserView.AdminInvoicingOverview
 
             // Raised by hand because the adds above do not go through the Partners setter.
             RaisePropertyChanged("Partners");
-            // Totals are recalculated after all rows are added, so they reflect the full set of
-            // rows at their initial visibility.
-            CalculateTotals();
+            // Totals are recalculated after all rows are added. Any search text still entered is
+            // applied to the reloaded rows first, so the totals match the visible rows.
+            if (!string.IsNullOrEmpty(_searchText))
+                FilterCompanies();
+            else
+                CalculateTotals();
             // Cleared only after totals are raised, so the loading state covers the whole reload.
             IsLoading = false;
         }
