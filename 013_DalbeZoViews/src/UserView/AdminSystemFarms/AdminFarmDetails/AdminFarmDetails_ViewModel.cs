@@ -121,8 +121,8 @@ namespace DalbeZo.Views.UserView.AdminSystemFarms.AdminFarmDetails
         {
             get
             {
-                // The displayed name and ID change at once, before the server confirms, and the
-                // result is not checked, so a failed save still shows the new choice.
+                // The displayed name and ID change only after the server confirms the save, so a
+                // failed save keeps the previous choice.
                 return new RelayCommand<ViewModelBaseWPF>(async (viewModelBase) =>
                 {
                     // Only combo box entries carry a provider ID; any other parameter does
@@ -131,17 +131,18 @@ namespace DalbeZo.Views.UserView.AdminSystemFarms.AdminFarmDetails
                     {
                         UnLinkedComboBoxTextAndIDViewModel serviceProviderVM = (viewModelBase as UnLinkedComboBoxTextAndIDViewModel);
 
-                        PrimaryServiceProvider = serviceProviderVM.Text;
-                        _primaryServiceProviderID = serviceProviderVM.ID;
-
                         bool updatePrimaryServiceProviderResult = false;
 
                         Task.Run(async () =>
                         {
-                            updatePrimaryServiceProviderResult = await FarmAdminSetPrimaryServiceProviderRequest.FarmAdminSetPrimaryServiceProvider(_srServerConnection, _farmID, _primaryServiceProviderID);
+                            updatePrimaryServiceProviderResult = await FarmAdminSetPrimaryServiceProviderRequest.FarmAdminSetPrimaryServiceProvider(_srServerConnection, _farmID, serviceProviderVM.ID);
                         }).ContinueWith((Task t) =>
                         {
-
+                            if (!t.IsFaulted && updatePrimaryServiceProviderResult)
+                            {
+                                PrimaryServiceProvider = serviceProviderVM.Text;
+                                _primaryServiceProviderID = serviceProviderVM.ID;
+                            }
                         },
                         TaskScheduler.FromCurrentSynchronizationContext());
                     }
