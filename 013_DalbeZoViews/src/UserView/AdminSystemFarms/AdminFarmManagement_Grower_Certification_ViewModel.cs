@@ -60,15 +60,27 @@ public class AdminFarmManagement_Grower_Certification_ViewModel : ViewModelBase
             if (selectedCertificationCategory == value)
                 return;
 
+            var previousCategory = selectedCertificationCategory;
+            var category = value;
             selectedCertificationCategory = value;
             RaisePropertyChanged("SelectedCertificationCategory");
 
-            // Fire-and-forget. The response is ignored and the empty continuation does nothing.
+            // Fire-and-forget. If the request fails, the selection is restored.
+            SetCompanyCertificationResultDTO result = null;
             Task.Run(async () =>
             {
-                await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, SelectedCertificationCategory, "none");
+                result = await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, category, "none");
             }).ContinueWith(t =>
             {
+                if (t.IsFaulted || result == null || result.Errors)
+                {
+                    System.Diagnostics.Debug.WriteLine(t.Exception);
+                    if (selectedCertificationCategory == category)
+                    {
+                        selectedCertificationCategory = previousCategory;
+                        RaisePropertyChanged("SelectedCertificationCategory");
+                    }
+                }
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
