@@ -444,7 +444,7 @@ public class AdminFarmManagement_Grower_ViewModel : ViewModelBase
             // and EULA are processed even when these fail.
             if (getFarmCompanyResult != null && getCertificationTypesResult != null && getCompanyCertificationsResult != null)
             {
-                if (getFarmCompanyResult.Errors == false && getCompanyCertificationsResult.Errors == false)
+                if (getFarmCompanyResult.Errors == false && getCertificationTypesResult.Result != null && getCompanyCertificationsResult.Errors == false)
                 {
                     FarmManagementGetFarmCompanyResultDTO syncSeasonFieldResult = getFarmCompanyResult;
                     ServerSync_Admin_GetCertificationTypes_Result_V1 certificationTypes =
