@@ -64,7 +64,7 @@ namespace DalbeZo.Views.UserView.AdminSystemFarms.AdminFieldQualeVexDetails
             FilePath = topicHistoryDto.FilePath;
             Sha1Checksum = topicHistoryDto.Sha1Checksum;
             FileSize = topicHistoryDto.FileSize;
-            OpTimeStamp = topicHistoryDto.OpTimeStamp == 0 ? "" : new DateTime(topicHistoryDto.OpTimeStamp, DateTimeKind.Utc).ToString("yyyyMMdd hh:mm:ss");
+            OpTimeStamp = topicHistoryDto.OpTimeStamp == 0 ? "" : new DateTime(topicHistoryDto.OpTimeStamp, DateTimeKind.Utc).ToString("yyyyMMdd HH:mm:ss");
         }
 
         /// <summary>
