@@ -127,8 +127,8 @@ namespace DalbeZo.Views.UserView.AdminSystemFarms.AdminFieldQualeVexDetails
 
                     // A tick value of zero means no check has happened and shows as blank. Any
                     // other value is formatted as UTC.
-                    LastTimeAutoChecked = fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckedTicks == 0 ? "" : new DateTime(fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckedTicks, DateTimeKind.Utc).ToString("yyyyMMdd hh:mm:ss");
-                    LastTimeAutoCheckSucceeded = fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckSucceededTicks == 0 ? "" : new DateTime(fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckSucceededTicks, DateTimeKind.Utc).ToString("yyyyMMdd hh:mm:ss");
+                    LastTimeAutoChecked = fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckedTicks == 0 ? "" : new DateTime(fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckedTicks, DateTimeKind.Utc).ToString("yyyyMMdd HH:mm:ss");
+                    LastTimeAutoCheckSucceeded = fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckSucceededTicks == 0 ? "" : new DateTime(fieldQualeVexHistory.FieldSchedulerConfig.LastTimeAuthCheckSucceededTicks, DateTimeKind.Utc).ToString("yyyyMMdd HH:mm:ss");
 
                     // The list is cleared before it is refilled, so repeated loads do not
                     // duplicate rows.
