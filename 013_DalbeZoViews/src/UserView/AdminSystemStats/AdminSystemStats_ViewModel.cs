@@ -291,6 +291,10 @@ public class AdminSystemStats_ViewModel : ViewModelBase
                 this.windowsDevicesSynchedInLastYear = getSystemStatsResult.Result.windowsDevicesSynchedInLastYear;
                 this.NumberOfUsersInLastYear = getSystemStatsResult.Result.NumberOfUsersInLastYear;
 
+                SWATCertifiedCount = 0;
+                ClimateFieldViewIntegrationCount = 0;
+                JohnDeereIntegrationCount = 0;
+
                 // A company counts as SWAT certified only when its first SWAT entry exists and its
                 // category is anything other than "Uncertified". Each integration is counted at
                 // most once per company, however many matching entries it has.
