@@ -22,7 +22,7 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
         private readonly AdminUserManagement_Contact_TabNavigator _adminUserManagementContactTabNavigator;
 
         public override Type WPFViewType()
-        { return typeof(AdminUserManagement_User_View); }
+        { return typeof(AdminUserManagement_User_Contact_View); }
 
         public AdminUserManagement_User_Contact_ViewModel
         (
