@@ -193,16 +193,17 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
             {
                 return new DelegateCommand(async () =>
                 {
-                    // IsLoading hides the download button, so every exit path below must set it
-                    // back to false.
+                    // IsLoading hides the download button, so the finally below sets it back to
+                    // false on every exit path, a cancelled save dialog included.
                     IsLoading = true;                    
+                    try
+                    {
                     CropRecordsPCL.ServerConnection.UserManagementGetUsersCSVResultDTO result = await CropRecordsPCL.ServerConnection.UserManagementGetUsersCSVRequest.UserManagementGetUsersCSV(_serverConnection);
                     // An empty CSV is treated as a failure, the same as a null result or an error
                     // flag.
                     if ((result == null)||(result.Errors == true)|| (result.CSVData == ""))
                     {
                         MessageBox.Show("Error Downloading CSV");
-                        IsLoading = false;
                         return;
                     }
 
@@ -222,8 +223,11 @@ namespace DalbeZo.Views.UserView.AdminUserManagement
                         };
                         System.Diagnostics.Process.Start(p);
                     }
-                    // Also reached when the save dialog is cancelled.
-                    IsLoading = false;
+                    }
+                    finally
+                    {
+                        IsLoading = false;
+                    }
                 });
             }
         }
