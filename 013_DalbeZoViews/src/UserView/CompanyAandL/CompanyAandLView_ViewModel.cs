@@ -144,14 +144,14 @@ namespace DalbeZo.Views.UserView.CompanyAandL
 
         /// <summary>
         /// Sends the user name, the password typed in the view, the active flag and the error email
-        /// for the signed-in user's own company.
+        /// for the company passed to SetApp.
         /// </summary>
         public void UpdateCompanyAandLSettings()
         {
             UpdateCompanyAandLSettingsResultDTO result = null;
 
             Task.Run(async () => {
-                    result = await UpdateCompanyAandLSettingsRequest.UpdateCompanyAandLSettings(_serverConnection, _clientDeviceUser.Contact.Company.CompanyID, UserName, String_Helper.SecureStringToString(CompanyAandLView.Password), Active, ErrorEmail);
+                    result = await UpdateCompanyAandLSettingsRequest.UpdateCompanyAandLSettings(_serverConnection, _company.CompanyID, UserName, String_Helper.SecureStringToString(CompanyAandLView.Password), Active, ErrorEmail);
             }).ContinueWith((t) => {
                 // A null result is reported too; the ?. makes its error text empty rather than
                 // throwing.
