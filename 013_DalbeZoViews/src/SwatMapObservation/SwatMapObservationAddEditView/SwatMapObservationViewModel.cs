@@ -532,7 +532,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
                         MessageBox.Show("Not a regular file", "File attachment warning", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
 
-                    if (newZoneImagepath != null)
+                    if (!string.IsNullOrEmpty(newZoneImagepath))
                     {
                         if (swatMapImageType == SwatmapImageType.Map1)
                         {
