@@ -170,9 +170,8 @@ namespace DalbeZo.Views.BayMapObservation
                         // through "All Files". No image is attached.
                         System.Windows.MessageBox.Show("Not a regular file", "File attachment warning", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
-                    // A failed shp or kmz conversion returns "", not null, so it gets past this
-                    // check and clears the zone through its setter.
-                    if (newZoneImagepath != null)
+                    // A failed shp or kmz conversion returns "", which leaves the zone as it was.
+                    if (!string.IsNullOrEmpty(newZoneImagepath))
                     {
                         if (swatMapImageType == SwatmapImageType.Map1)
                             Zone1ImagePath = newZoneImagepath;
