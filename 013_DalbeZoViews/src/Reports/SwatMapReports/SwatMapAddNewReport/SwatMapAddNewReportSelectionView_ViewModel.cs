@@ -151,10 +151,10 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddNewReport
                     SelectedFromDateEnable = false;
                     SelectedToDateEnable = false;
 
-                    // Covers yesterday only: its start through its end. The picker's version of
-                    // this button runs through the end of today.
+                    // Covers yesterday's start through the end of today, as the picker's version of
+                    // this button does.
                     StartDate = CropRecordsPCL.Helper.CRDateTimeHelper.StartOfDay(DateTime.Now).AddDays(-1);
-                    EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(DateTime.Now).AddDays(-1);
+                    EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(DateTime.Now);
                 }
             }
         }
