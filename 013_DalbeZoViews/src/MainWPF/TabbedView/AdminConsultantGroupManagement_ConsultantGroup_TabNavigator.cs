@@ -34,9 +34,8 @@ namespace DalbeZo.Views.MainWPF.TabbedView
             AdminConsultantGroupManagement_ConsultantGroup_ViewModel viewModel = _serviceProvider.GetRequiredService<AdminConsultantGroupManagement_ConsultantGroup_ViewModel>();
             viewModel.TabbedView = tabbedView;
             // The document is added before the awaited SetApp, so the tab shows at once while its
-            // data loads. It is added with a null key, so this screen ID does not reach the tabbed
-            // view with the document.
-            tabbedView.AddDocument(viewModel, null);
+            // data loads. It is added under the screen ID, so the tabbed view can find it again.
+            tabbedView.AddDocument(viewModel, screenID);
             await viewModel.SetApp(tabbedView.App, companyID);
         }
 
