@@ -338,8 +338,9 @@ namespace DalbeZo.Views.FarmView.FarmSettings
 					this.PostalCode = crvcf.PostalCode;
 					this.State = crvcf.Province;
 				}
-				catch (Exception)
+				catch (Exception e)
 				{
+					MessageBox.Show("The address could not be fully imported; some fields may already have been saved. " + e.Message, "Import VCard");
 				}
 			}
 		}
