@@ -311,8 +311,9 @@ namespace DalbeZo.Views.UserView.CompanyAddresses
                     PostalCode = theVCF.PostalCode;
                     State = theVCF.Province;
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    MessageBox.Show("The address could not be fully imported; some fields may already have been saved. " + e.Message, "Import VCard");
                 }
             }
         }
