@@ -284,7 +284,7 @@ namespace DalbeZo.Views.Reports.BayMapReports {
                 StartDate = SelectedFromDate;
                 // Pairs the new From date with the current To date. A From later than To gives a
                 // reversed range.
-                EndDate = SelectedToDate;
+                EndDate = SelectedToDate.EndOfDay();
                 LoadBayMapObslistWithSelection(StartDate, EndDate);
             }
         }
@@ -295,7 +295,7 @@ namespace DalbeZo.Views.Reports.BayMapReports {
                 selectedToDate = value;
                 OnPropertyChanged("SelectedToDate");
                 StartDate = SelectedFromDate;
-                EndDate = SelectedToDate;
+                EndDate = SelectedToDate.EndOfDay();
                 LoadBayMapObslistWithSelection(StartDate, EndDate);
             }
         }
