@@ -118,7 +118,7 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddNewReport
           SelectedToDateEnable = true;
           SelectedSinceDateEnable = false;
           StartDate = SelectedFromDate;
-          EndDate = SelectedToDate;
+          EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
         }
       }
     }
@@ -149,7 +149,7 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddNewReport
       set {
         selectedToDate = value;
         OnPropertyChanged("SelectedToDate");
-        EndDate = SelectedToDate;
+        EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
       }
     }
 
