@@ -274,7 +274,7 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddObservati
         // The range uses whatever SelectedToDate holds right now. If From is later than To, the
         // range is reversed, and no check is made.
         StartDate = SelectedFromDate;
-        EndDate = SelectedToDate;
+        EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
         LoadFieldScoutingObslistWithSelection(StartDate, EndDate);
       }
     }
@@ -285,7 +285,7 @@ namespace DalbeZo.Views.Reports.FieldScoutingReportWPF.FieldScoutingAddObservati
         selectedToDate = value;
         OnPropertyChanged("SelectedToDate");
         StartDate = SelectedFromDate;
-        EndDate = SelectedToDate;
+        EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
         LoadFieldScoutingObslistWithSelection(StartDate, EndDate);
       }
     }
