@@ -312,7 +312,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
         // Both range setters rebuild the whole window from the two pickers, so a From later than
         // To gives an inverted window and whatever the query returns for it.
         this.StartDate = this.SelectedFromDate;
-        this.EndDate = this.SelectedToDate;
+        this.EndDate = CRDateTimeHelper.EndOfDay(this.SelectedToDate);
         this.LoadPlantStandObslistWithSelection(this.StartDate, this.EndDate);
       }
     }
@@ -325,7 +325,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
         this.selectedToDate = value;
         this.OnPropertyChanged(nameof (SelectedToDate));
         this.StartDate = this.SelectedFromDate;
-        this.EndDate = this.SelectedToDate;
+        this.EndDate = CRDateTimeHelper.EndOfDay(this.SelectedToDate);
         this.LoadPlantStandObslistWithSelection(this.StartDate, this.EndDate);
       }
     }
