@@ -360,7 +360,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DAddFields
                 StartDate = SelectedFromDate;
                 // The range uses whichever To date is current, even if it is earlier than From,
                 // and it is not validated here.
-                EndDate = SelectedToDate;
+                EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
                 LoadSwatMap3DObslistWithSelection(StartDate, EndDate);
             }
         }
@@ -376,7 +376,7 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DAddFields
                 selectedToDate = DateTime.SpecifyKind(value, DateTimeKind.Local);
                 OnPropertyChanged("SelectedToDate");
                 StartDate = SelectedFromDate;
-                EndDate = SelectedToDate;
+                EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
                 LoadSwatMap3DObslistWithSelection(StartDate, EndDate);
             }
         }
