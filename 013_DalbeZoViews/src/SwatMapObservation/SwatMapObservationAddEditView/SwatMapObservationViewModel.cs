@@ -564,6 +564,8 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
                 {
                     var img = Clipboard.GetImage();
                     var tempDirectory = dataContext.UserDBInfo.TempDirectoryDaily;
+                    if (!System.IO.Directory.Exists(tempDirectory))
+                        System.IO.Directory.CreateDirectory(tempDirectory);
                     var tempFileName = Guid.NewGuid().ToString() + ".png";
                     var tempfilePath = Path.Combine(tempDirectory, tempFileName);
                     using (var fileStream = new FileStream(tempfilePath, FileMode.Create))
