@@ -170,7 +170,8 @@ namespace DalbeZo.Views.BayMapObservation
                         // through "All Files". No image is attached.
                         System.Windows.MessageBox.Show("Not a regular file", "File attachment warning", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
-                    // A failed shp or kmz conversion returns "", which leaves the zone as it was.
+                    // A failed shp or kmz conversion returns "", not null, so "" is skipped too and
+                    // the zone keeps its current image.
                     if (!string.IsNullOrEmpty(newZoneImagepath))
                     {
                         if (swatMapImageType == SwatmapImageType.Map1)
@@ -199,6 +200,10 @@ namespace DalbeZo.Views.BayMapObservation
 
                     BitmapSource image = Clipboard.GetImage();
                     string tempDirectory = this.dataContext.UserDBInfo.TempDirectoryDaily;
+                    if (!System.IO.Directory.Exists(tempDirectory))
+                    {
+                        System.IO.Directory.CreateDirectory(tempDirectory);
+                    }
                     var temFileName = System.Guid.NewGuid().ToString() + ".png";
                     var fullFileName = Path.Combine(tempDirectory, temFileName);
 
