@@ -112,7 +112,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // name.
             if (CircularZoneMap.RelativePath.Text != null && CircularZoneMap.RelativePath.Text != "Drag/Drop File" && (CircularSaveGrid.RelativePath.Text == ""))
             {
-                string sample = CircularZoneMap.RelativePath.Text.Replace(".grd", ".circular.grd");
+                string sample = CircularZoneMap.RelativePath.Text.Replace(".grd", ".circular.grd", StringComparison.OrdinalIgnoreCase);
                 CircularSaveGrid.RelativePath.Text = sample;
             }
         }
