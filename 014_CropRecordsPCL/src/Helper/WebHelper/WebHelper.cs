@@ -89,9 +89,9 @@ namespace CropRecordsPCL.Helper.WebHelper
             /// <summary>
             /// A null coordinate interpolates as an empty string.
             /// </summary>
-            public static string GoogleMapsLink(double? latitude, double? longitude) => $"https://maps.google.com/maps?t=k&q=loc:{latitude}+{longitude}";
-            public static string GoogleEarthLink(double? latitude, double? longitude) => $"https://earth.google.com/web/search/{latitude},{longitude}/";
-            public static string GoogleMapsLinkShowingFromAndTo(double fromLatitude, double fromLongitude, double toLatitude, double toLongitude) => $"https://www.google.ca/maps/dir/'{fromLatitude},{fromLongitude}'/'{toLatitude},{toLongitude}'/";
+            public static string GoogleMapsLink(double? latitude, double? longitude) => FormattableString.Invariant($"https://maps.google.com/maps?t=k&q=loc:{latitude}+{longitude}");
+            public static string GoogleEarthLink(double? latitude, double? longitude) => FormattableString.Invariant($"https://earth.google.com/web/search/{latitude},{longitude}/");
+            public static string GoogleMapsLinkShowingFromAndTo(double fromLatitude, double fromLongitude, double toLatitude, double toLongitude) => FormattableString.Invariant($"https://www.google.ca/maps/dir/'{fromLatitude},{fromLongitude}'/'{toLatitude},{toLongitude}'/");
 
 
         }
