@@ -28,6 +28,7 @@ public class CompanyClimateFieldViewSettingsView_ViewModel : ViewModelBase {
     private readonly IServiceProvider _serviceProvider;
     private readonly ILogger<CompanyClimateFieldViewSettingsView_ViewModel>? _logger;
     private readonly ClimateFieldViewSetupView_TabNavigator _climateFieldViewSetupViewTabNavigator;
+    private readonly System.Windows.Threading.DispatcherTimer refreshTimer;
     public ClimateFieldViewConnection ClimateFieldViewConnection { get; set; }
 
     private string _companyName = "";
@@ -106,9 +107,9 @@ public class CompanyClimateFieldViewSettingsView_ViewModel : ViewModelBase {
         _logger = logger;
         _climateFieldViewSetupViewTabNavigator = climateFieldViewSetupViewTabNavigator;
 
-        // Polls every 5 seconds so the screen notices when a sign-in finished in the browser. The
-        // timer is never stopped here, so it keeps the view model alive.
-        System.Windows.Threading.DispatcherTimer refreshTimer = new System.Windows.Threading.DispatcherTimer();
+        // Polls every 5 seconds so the screen notices when a sign-in finished in the browser,
+        // until Dispose stops the timer.
+        refreshTimer = new System.Windows.Threading.DispatcherTimer();
         refreshTimer.Interval = TimeSpan.FromSeconds(5);
         refreshTimer.Tick += refreshTimer_Tick;
         refreshTimer.Start();
@@ -120,6 +121,11 @@ public class CompanyClimateFieldViewSettingsView_ViewModel : ViewModelBase {
         Task.Run(() => {
             CheckClimateFieldViewStatus();
         });
+    }
+
+    public override void Dispose() {
+        refreshTimer.Stop();
+        base.Dispose();
     }
 
 
