@@ -115,6 +115,7 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
                 {
                     return;
                 }
+                CropRecordsWPF.ViewModelBase_Manager.ClearBindingList(Fields);
                 foreach (var field in _mjdFarm.Fields)
                 {
                     var vm = new MyJohnDeere_Browser_View_Organization_Farm_Field_ViewModel();
