@@ -156,6 +156,7 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
                 {
                     return;
                 }
+                CropRecordsWPF.ViewModelBase_Manager.ClearBindingList(MapLayerSummaries);
                 foreach(var mjd_maplayersummary in _mjd_field.MapLayerSummaries)
                 {
                     var newmaplayersummary = new MyJohnDeere_Browser_View_Organization_Farm_Field_MapLayerSummary_ViewModel();
@@ -192,6 +193,7 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
                 {
                     return;
                 }
+                CropRecordsWPF.ViewModelBase_Manager.ClearBindingList(FieldOperations);
                 foreach (var mjd_fieldoperation in _mjd_field.FieldOperations)
                 {
                     var newfieldoperation = new MyJohnDeere_Browser_View_Organization_Farm_Field_FieldOperation_ViewModel();
