@@ -159,6 +159,7 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
                 {
                     return;
                 }
+                CropRecordsWPF.ViewModelBase_Manager.ClearBindingList(MeasurementTypes);
                 foreach (var mjd_fieldoperationmeasurementtype in _mjd_fieldoperation.FieldOperationMeasurementTypes)
                 {
                     var newfieldoperationmesaurmenttype = new MyJohnDeere_Browser_View_Organization_Farm_Field_FieldOperationMeasurementType_ViewModel();
