@@ -1596,7 +1596,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 _StatusUpdater.UpdateProgress(1);
 
                 // Cancellation is checked only between steps, so a step that is running always
-                // finishes first. Clearing the flag releases CancelRun, which is busy-waiting for
+                // finishes first. Clearing the flag releases CancelRun, which is waiting for
                 // exactly that.
                 if(_isCancelling)
                 {
@@ -2070,12 +2070,12 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             LidarLMRExportLandformAlternativeRepeatRGTGrid_RHFS.HomogenizeFillSave.Path = savePath;
         }
 
-        void CancelRun(string statusMessage)
+        async void CancelRun(string statusMessage)
         {
             if (IsContinuing)
             {
                 _isCancelling = true;
-                while (_isCancelling) Thread.Sleep(100);
+                while (_isCancelling) await Task.Delay(100);
             }
 
             CompleteRun(statusMessage);
