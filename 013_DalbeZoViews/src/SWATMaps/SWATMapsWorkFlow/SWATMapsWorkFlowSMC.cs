@@ -351,8 +351,15 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
         private void FieldSelection_SelectedFieldChanged(object sender, EventArgs e)
         {
-            // New field (or no field); abort/clear everything.
-            ClearGrids();
+            // New field (or no field); abort the run, and clear the grids when no run is using them.
+            if (IsContinuing)
+            {
+                _cancellationTokenSource.Cancel();
+            }
+            else
+            {
+                ClearGrids();
+            }
             ProgressBarProgress = 0;
             if (IsCancelable)
             {
