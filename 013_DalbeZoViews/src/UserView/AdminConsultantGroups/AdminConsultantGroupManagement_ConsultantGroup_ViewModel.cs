@@ -638,9 +638,8 @@ namespace DalbeZo.Views.UserView.AdminConsultantGroups
             }).ContinueWith(new Action<Task>((t) =>
             {
                 if (result != null && getCertificationTypesResult != null && getCompanyCertificationsResult != null &&
-                        result.Errors == false && getCompanyCertificationsResult.Errors == false)
+                        result.Errors == false && getCertificationTypesResult.Result != null && getCompanyCertificationsResult.Errors == false)
                 {
-                    // getCertificationTypesResult has no Errors check here, only a null check.
                     var certificationTypes = getCertificationTypesResult.Result;
 
                     setUserData(result, certificationTypes, getCompanyCertificationsResult);
