@@ -47,15 +47,22 @@ public class AdminConsultantGroupManagement_ConsultantGroup_Certification_ViewMo
             // Skipping an unchanged value avoids sending a server request when the binding re-sets
             // the same selection.
             if (_selectedCertificationCategory == value) return;
+            var previousCategory = _selectedCertificationCategory;
+            var category = value;
             _selectedCertificationCategory = value;
             RaisePropertyChanged("SelectedCertificationCategory");
+            SetCompanyCertificationResultDTO result = null;
             Task.Run(async () =>
             {
-                // Fire-and-forget: the result is ignored and the continuation is empty, so a
-                // failed call leaves the new selection showing.
-                await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, SelectedCertificationCategory, "none");
+                // Fire-and-forget: if the call fails, the previous selection is restored.
+                result = await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, category, "none");
             }).ContinueWith(t =>
             {
+                if ((t.IsFaulted || result == null || result.Errors) && _selectedCertificationCategory == category)
+                {
+                    _selectedCertificationCategory = previousCategory;
+                    RaisePropertyChanged("SelectedCertificationCategory");
+                }
             }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
