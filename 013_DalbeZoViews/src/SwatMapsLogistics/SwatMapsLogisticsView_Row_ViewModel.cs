@@ -104,7 +104,7 @@ namespace DalbeZo.Views.SwatMapsLogistics
         public string TotalAreaUnits
         {
             get { return _totalAreaUnits; }
-            set { _totalAreaUnits = value; OnPropertyChanged("TotalAcresUnits"); }
+            set { _totalAreaUnits = value; OnPropertyChanged("TotalAreaUnits"); }
         }
         public System.Guid FieldID = System.Guid.Empty;
         #endregion
