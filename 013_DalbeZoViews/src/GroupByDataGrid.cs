@@ -24,7 +24,7 @@ namespace DalbeZo.Views
 		{
 			base.OnCellFormatting(e);
 			// Row 0 has no row above to compare with.
-			if (e.RowIndex == 0) return;
+			if (e.RowIndex < 1) return;
 			if (IsRepeatedCellValue(e.RowIndex, e.ColumnIndex))
 			{
 				e.Value = string.Empty;
