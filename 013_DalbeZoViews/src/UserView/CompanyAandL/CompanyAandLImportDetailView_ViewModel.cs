@@ -110,11 +110,11 @@ namespace DalbeZo.Views.UserView.CompanyAandL
                     GetCompanyAandLImportDetailsResultDTO r = result;
 
                     // ImportDateTicks is read as UTC ticks and shown in local time, e.g. ticks for
-                    // 14:00 UTC show as 09:00 on a UTC-5 machine. The "hh" format gives a 12-hour
-                    // clock with no AM/PM marker.
+                    // 14:00 UTC show as 09:00 on a UTC-5 machine. The "HH" format gives a 24-hour
+                    // clock.
                     DateTime importLocalDateTime = new DateTime(r.ImportDateTicks, DateTimeKind.Utc);
                     importLocalDateTime = importLocalDateTime.ToLocalTime();
-                    ImportDate = importLocalDateTime.ToString("MMM dd, yyyy hh:mm:ss");
+                    ImportDate = importLocalDateTime.ToString("MMM dd, yyyy HH:mm:ss");
 
                     ImportStatus = GetImportStatus(r);
 
@@ -183,11 +183,11 @@ namespace DalbeZo.Views.UserView.CompanyAandL
             }).ContinueWith((t) => {
                 if (result != null && !result.Errors)
                 {
-                    // Same UTC-to-local conversion and 12-hour format as the detail load, so both
+                    // Same UTC-to-local conversion and 24-hour format as the detail load, so both
                     // paths display dates alike.
                     DateTime importLocalDateTime = new DateTime(result.ImportDateTicks, DateTimeKind.Utc);
                     importLocalDateTime = importLocalDateTime.ToLocalTime();
-                    ImportDate = importLocalDateTime.ToString("MMM dd, yyyy hh:mm:ss");
+                    ImportDate = importLocalDateTime.ToString("MMM dd, yyyy HH:mm:ss");
 
                     ImportStatus = GetImportStatus(result);
 
