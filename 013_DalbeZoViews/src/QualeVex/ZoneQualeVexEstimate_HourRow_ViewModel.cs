@@ -270,8 +270,8 @@ namespace DalbeZo.Views.QualeVex
 
         #region Life Stuff
         /// <summary>
-        /// The header text is the same as the zone view model's, and WPFViewType points at the zone
-        /// view, so rows have no view of their own.
+        /// The header text is the same as the zone view model's; WPFViewType points at the hour row
+        /// view.
         /// </summary>
         public ZoneQualeVexEstimate_HourRow_ViewModel(CropRecordsApp app)
         {
@@ -284,7 +284,7 @@ namespace DalbeZo.Views.QualeVex
 
         public override Type WPFViewType()
         {
-            return typeof(ZoneQualeVexEstimate_View);
+            return typeof(ZoneQualeVexEstimate_HourRow_View);
         }
 
         #endregion
