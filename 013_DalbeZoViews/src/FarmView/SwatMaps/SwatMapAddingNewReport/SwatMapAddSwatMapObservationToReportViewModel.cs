@@ -209,7 +209,7 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                 StartDate = SelectedFromDate;
                 // SelectedToDate may still hold its old value here, so the range can be reversed
                 // until the to date is set.
-                EndDate = SelectedToDate;
+                EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 
                 LoadSwatMapList(StartDate, EndDate);
             }
@@ -226,7 +226,7 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                 OnPropertyChanged(nameof(SelectedToDate));
 
                 StartDate = SelectedFromDate;
-                EndDate = SelectedToDate;
+                EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 
                 LoadSwatMapList(StartDate, EndDate);
             }
@@ -306,7 +306,7 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                     if (ButtonFieldCheckedInDateRange == true)
                     {
                         StartDate = SelectedFromDate;
-                        EndDate = SelectedToDate;
+                        EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 
                         LoadSwatMapList(StartDate, EndDate);
                     }
@@ -339,7 +339,7 @@ namespace DalbeZo.Views.FarmView.SwatMaps.SwatMapAddingNewReport
                     if (ButtonFieldCheckedInDateRange == true)
                     {
                         StartDate = SelectedFromDate;
-                        EndDate = SelectedToDate;
+                        EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 
                         LoadSwatMapList(StartDate, EndDate);
                     }
