@@ -190,7 +190,7 @@ public class SwatMapAddEditNewReportViewModel : ViewModelBase {
     {
         get { return selectedToDate; }
         set { selectedToDate = value; OnPropertyChanged("SelectedToDate");
-            EndDate = SelectedToDate;
+            EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
         }
     }
 
