@@ -237,10 +237,8 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                     if ((ddo is not null) && ddo.ContainsFileDropList())
                     {
                         var collections = ddo.GetFileDropList().Cast<string>();
-                        // The extension test compares an extension with itself, so it passes for
-                        // any item that has an extension. In practice the result depends on there
-                        // being exactly one file.
-                        dropInfo.Effects = (collections.Any(item => Path.GetExtension(item)?.ToLower()?.Equals(@"." + Path.GetExtension(item)?.ToLower()) == true)
+                        // As from the file tree, only a single .shp file is accepted.
+                        dropInfo.Effects = (collections.Any(item => Path.GetExtension(item)?.ToLower()?.Equals(".shp") == true)
                                             && collections.Count() == 1 ? System.Windows.DragDropEffects.Copy : System.Windows.DragDropEffects.None);
                     }
                     else
