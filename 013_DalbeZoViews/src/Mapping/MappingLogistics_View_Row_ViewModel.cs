@@ -216,6 +216,7 @@ public class MappingLogistics_View_Row_ViewModel : ViewModelBase
         }
         CreateSoilSamplingAdapter(company, farm, field, season);
         CreateSwatMapsAdapter(company, farm, field, season);
+        GetReportingStatuses();
 
         // LastMapped comes from the latest EndTimeStamp among the operations of the most recent
         // complete SWAT maps job for this field and company. It is formatted with the full month
