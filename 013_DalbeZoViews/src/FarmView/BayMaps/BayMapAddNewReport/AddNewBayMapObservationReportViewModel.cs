@@ -317,7 +317,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 				selectedFromDate = value;
 				OnPropertyChanged("SelectedFromDate");
 				StartDate = SelectedFromDate;
-				EndDate = SelectedToDate;
+				EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 				LoadBayMapList(StartDate, EndDate);
 			}
 		}
@@ -329,7 +329,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 				selectedToDate = value;
 				OnPropertyChanged("SelectedToDate");
 				StartDate = SelectedFromDate;
-				EndDate = SelectedToDate;
+				EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 				LoadBayMapList(StartDate, EndDate);
 			}
 		}
@@ -395,7 +395,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 					if (ButtonFieldCheckedInDateRange)
 					{
 						StartDate = SelectedFromDate;
-						EndDate = SelectedToDate;
+						EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 						LoadBayMapList(StartDate, EndDate);
 					}
 				}
@@ -422,7 +422,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
 					if (ButtonFieldCheckedInDateRange)
 					{
 						StartDate = SelectedFromDate;
-						EndDate = SelectedToDate;
+						EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
 						LoadBayMapList(StartDate, EndDate);
 					}
 				}
