@@ -39,8 +39,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
             DateTime addNewBMRDate = DateTime.Now.ToUniversalTime();
             SelectedSinceDate = addNewBMRDate;
             SelectedFromDate = addNewBMRDate;
-            // Setting SelectedToDate also sets EndDate, so both ends of the window start at the
-            // same instant.
+            // Setting SelectedToDate also sets EndDate, to the end of that same day.
             SelectedToDate = addNewBMRDate;
             SelectedSinceDateEnable = false;
             SelectedFromDateEnable = false;
@@ -213,7 +212,7 @@ namespace DalbeZo.Views.FarmView.BayMaps.BayMapAddNewReport
                 selectedToDate = value;
                 OnPropertyChanged(nameof(SelectedToDate));
                 // EndDate is only ever set from the to picker.
-                EndDate = SelectedToDate;
+                EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
             }
         }
 
