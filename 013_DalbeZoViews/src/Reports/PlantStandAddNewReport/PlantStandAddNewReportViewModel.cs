@@ -50,7 +50,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddNewReport
         OnPropertyChanged("ButtonFieldCheckedInDateRange");
         if (value) {
           StartDate = SelectedFromDate;
-          EndDate = SelectedToDate;
+          EndDate = CRDateTimeHelper.EndOfDay(SelectedToDate);
         }
       }
     }
