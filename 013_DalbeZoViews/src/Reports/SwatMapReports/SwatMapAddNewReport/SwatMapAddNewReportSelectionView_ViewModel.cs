@@ -194,7 +194,7 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddNewReport
                     SelectedToDateEnable = true;
                     SelectedSinceDateEnable = false;
                     StartDate = SelectedFromDate;
-                    EndDate = SelectedToDate;
+                    EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
                 }
             }
         }
@@ -237,7 +237,7 @@ namespace DalbeZo.Views.Reports.SwatMapReports.SwatMapAddNewReport
                 selectedToDate = value;
                 OnPropertyChanged("SelectedToDate");
 
-                EndDate = SelectedToDate;
+                EndDate = CropRecordsPCL.Helper.CRDateTimeHelper.EndOfDay(SelectedToDate);
             }
         }
 
