@@ -172,7 +172,6 @@ namespace CropRecordsClientDB
                         if (isComplete2)
                         {
                             errorMessages.Enqueue("Farm Subscriptions Complete");
-                            if (isComplete) ClientDeviceUser.Initialized = true;
                         }
                     }
 
