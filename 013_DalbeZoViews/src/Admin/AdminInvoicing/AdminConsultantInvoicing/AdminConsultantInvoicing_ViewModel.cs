@@ -933,18 +933,10 @@ namespace DalbeZo.Views.Admin.AdminInvoicing.AdminConsultantInvoicing
             // raised by hand whenever the rows change.
             RaisePropertyChanged(nameof(ShowBillingTiers));
             // Rows are first added to _farms and only then copied into VisibleFarms. Each row's
-            // IsVisible starts from the state that SetFarm gives it; any search text still entered
-            // is applied to the reloaded rows first.
-
-            // Totals are summed only over visible rows, so they must be recalculated after the
-            // rows are rebuilt, not before.
-            if (!string.IsNullOrEmpty(_searchText))
-                FilterFarms();
-            else
-            {
-                RebuildVisibleFarms();
-                CalculateTotals();
-            }
+            // IsVisible starts from the state that SetFarm gives it; FilterFarms applies any search
+            // text still entered (an empty one keeps every row), rebuilds VisibleFarms and only then
+            // recalculates the totals, which are summed over visible rows.
+            FilterFarms();
             // IsLoading stays true until the billing tiers have also been fetched, so a refresh is
             // blocked for the whole sequence.
             await FetchBillingTiers();
