@@ -444,15 +444,10 @@ public class AdminInvoicingOverview_ViewModel : ViewModelBase
         // explicitly to make bindings on the list re-read it.
         RaisePropertyChanged("Partners");
         // The visible list must be rebuilt after all rows are added, because it is a snapshot of
-        // _partners filtered by IsVisible and does not track later additions. Any search text still
-        // entered is applied to the reloaded rows first, so the list and totals match it.
-        if (!string.IsNullOrEmpty(_searchText))
-            FilterCompanies();
-        else
-        {
-            RebuildVisiblePartners();
-            CalculateTotals();
-        }
+        // _partners filtered by IsVisible and does not track later additions. FilterCompanies
+        // applies any search text still entered (an empty one keeps every row) before rebuilding
+        // it and the totals, so the list and totals match it.
+        FilterCompanies();
         IsLoading = false;
     }
 
