@@ -431,7 +431,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
         /// <summary>
         /// The first run of digits as a number, or -1 for a name with no digits.
         /// </summary>
-        private static BigInteger FirstNumber(string name) =>
+        internal static BigInteger FirstNumber(string name) =>
             BigInteger.TryParse(Regex.Match(name, @"\d+").Value, out var number) ? number : BigInteger.MinusOne;
 
         private ServerSync_Admin_GetElnoRexs_ElnoRex_Result_V1 CreateElnoRexFromViewModel(ElnoRexRowViewModel elnoRex)

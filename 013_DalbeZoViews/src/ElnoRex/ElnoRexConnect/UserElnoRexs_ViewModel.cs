@@ -8,7 +8,6 @@ using CropRecordsWPF;
 using DynamicData;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Numerics;
 using System.Text.RegularExpressions;
 
 namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
@@ -165,7 +164,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexConnect
             // same letter run.
             return elnoRexs
                 .OrderBy(item => Regex.Match(item.Name, "[a-zA-Z]+").Value)
-                .ThenBy(item => BigInteger.TryParse(Regex.Match(item.Name, "\\d+").Value, out var number) ? number : BigInteger.MinusOne)
+                .ThenBy(item => ElnoRexConnectViewModel.FirstNumber(item.Name))
                 .ToList();
         }
 
