@@ -128,12 +128,8 @@ namespace DalbeZo.Views.MultiKMZExport
                 if (AutoUpdateDestination == "Always" || AutoUpdateDestination == "Prompt")
                 {
                     DestinationFolder = GetDestinationFolder(selectedFile.Item1, AutoUpdateDestination, DestinationFolder);
-                    directoryTranslations.Add(currentSourceFolder, DestinationFolder);
                 }
-                else
-                {
-                    directoryTranslations.Add(currentSourceFolder, DestinationFolder);
-                }
+                directoryTranslations.Add(currentSourceFolder, DestinationFolder);
             }
             var parentFolder = Folders.FirstOrDefault(t => t.FolderPath == currentSourceFolder);
             if (parentFolder == null)
