@@ -97,14 +97,13 @@ namespace DalbeZo.Views.NetCdfView.NetCdf_Viewer
         public void LoadNetCdfFile(string filePath)
         {
             // Open the next file first, then release the previous handle, so switching files does not
-            // leave the old one open.
+            // leave the old one open. If Open throws, the name, header and current handle still
+            // describe the previous file.
             var newFile = NetCdfFile.Open(filePath);
             _netCdfFile?.Dispose();
             _netCdfFile = newFile;
             NetCdfFileName = filePath;
             HeaderText = $"NetCDF - {Path.GetFileName(filePath)}";
-
-            // If Open throws, the name, header and current handle still describe the previous file.
 
             var info = new List<string>();
             info.Add($"Format: {_netCdfFile.Format}");
