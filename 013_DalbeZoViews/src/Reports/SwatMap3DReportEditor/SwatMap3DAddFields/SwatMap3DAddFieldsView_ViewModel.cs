@@ -28,6 +28,16 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DAddFields
             this.farm1 = farm;
             this.map3DReport = map3DReport;
 
+            // These are the map IDs already on the report, kept without duplicates so rows can
+            // show what is present. The list is filled before the loads below, which read it.
+            foreach (Map3DReportField map3DReportRow in Map3DReport_Manager.GetMap3DReportFields(map3DReport))
+            {
+                if (!map3DIDsOnReport.Contains(map3DReportRow.Map3DID))
+                {
+                    map3DIDsOnReport.Add(map3DReportRow.Map3DID);
+                }
+            }
+
             // This goes through the property setter so that it loads today's rows at once; the
             // other three modes write their fields directly and raise the change by hand, so their
             // setters never run or trigger a reload.
@@ -49,18 +59,6 @@ namespace DalbeZo.Views.Reports.SwatMap3DReportEditor.SwatMap3DAddFields
             this.SelectedSinceDateEnable = false;
             this.SelectedFromDateEnable = false;
             this.SelectedToDateEnable = false;
-
-            // These are the map IDs already on the report, kept without duplicates so rows can
-            // show what is present. The loads above ran before this list was filled, so the rows
-            // are loaded once more after it.
-            foreach (Map3DReportField map3DReportRow in Map3DReport_Manager.GetMap3DReportFields(map3DReport))
-            {
-                if (!map3DIDsOnReport.Contains(map3DReportRow.Map3DID))
-                {
-                    map3DIDsOnReport.Add(map3DReportRow.Map3DID);
-                }
-            }
-            LoadSwatMap3DObslistWithSelection(StartDate, EndDate);
         }
         /// <summary>
         /// The parameters are not used; the current StartDate and EndDate properties decide the
