@@ -285,14 +285,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
 
                         CR_DBF_Character_Cell cr_dbf_cell_locLocation = new CR_DBF_Character_Cell();
-                        if (point.landLocation.ToString().Length >= 20)
-                        {
-                            cr_dbf_cell_locLocation.Value = point.landLocation.ToString().Substring(0, 20);
-                        }
-                        else
-                        {
-                            cr_dbf_cell_locLocation.Value = point.landLocation.ToString();
-                        }
+                        cr_dbf_cell_locLocation.Value = CropRecordsPCL.Helper.String_Helper.Truncate(point.landLocation.ToString(), 20, "");
                         cr_dbf_row.Cells.Add(cr_dbf_cell_locLocation);
 
                         CR_DBF_Number_Cell cr_dbf_cell_Fix = new CR_DBF_Number_Cell();
