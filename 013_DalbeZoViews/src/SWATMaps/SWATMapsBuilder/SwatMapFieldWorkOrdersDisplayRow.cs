@@ -104,14 +104,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsBuilder
                     }
 
                     var result = await SetSwatMapBuilderFieldWorkOrderRoleRequest.SetSwatMapBuilderFieldWorkOrderRole(_serverConnection, FieldWorkOrderId, AssignedToContactID);
-                    if (result == null)
-                    {
-                        AssignedToName = previousName;
-                        AssignedToContactID = previousContactID;
-                        return;
-                    }
-
-                    if (result.Errors)
+                    if (result == null || result.Errors)
                     {
                         AssignedToName = previousName;
                         AssignedToContactID = previousContactID;
