@@ -49,8 +49,6 @@ public class ECMapsECDebugShapeFileExporter
 
         //Set up the length for the Notes column.
         int maxNote = lorbebexPoints.Max(x => x.Note?.Length ?? 0);
-        // The result is discarded.
-        lorbebexPoints.Max(x => x.Email?.Length ?? 0);
 
         ShapeFile shapeFile = new ShapeFile();
 
