@@ -754,13 +754,6 @@ public class SWATMapsWorkFlowSSM : SWATMapsWorkFlowBase
                     GridXYZExporter.ExportXYZ(E3B_BRANELOR_Grid,
                         _state.FieldSelectorViewModel.GKFieldFolderPath + @"\" + SaveDirDirectory + @"\" + filenameXyz);
                 }
-
-                // This return only ends the current weight's delegate; the other weights stop at
-                // their own checks and the run ends without reporting completion.
-                if (_isCancelling)
-                {
-                    return;
-                }
             });
 
             UpdateProgress(1);
