@@ -48,17 +48,16 @@ public class AdminConsultantGroupManagement_ConsultantGroup_Certification_ViewMo
             // the same selection.
             if (_selectedCertificationCategory == value) return;
             var previousCategory = _selectedCertificationCategory;
-            var category = value;
             _selectedCertificationCategory = value;
             RaisePropertyChanged("SelectedCertificationCategory");
             SetCompanyCertificationResultDTO result = null;
             Task.Run(async () =>
             {
                 // Fire-and-forget: if the call fails, the previous selection is restored.
-                result = await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, category, "none");
+                result = await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, value, "none");
             }).ContinueWith(t =>
             {
-                if ((t.IsFaulted || result == null || result.Errors) && _selectedCertificationCategory == category)
+                if ((t.IsFaulted || result == null || result.Errors) && _selectedCertificationCategory == value)
                 {
                     _selectedCertificationCategory = previousCategory;
                     RaisePropertyChanged("SelectedCertificationCategory");
