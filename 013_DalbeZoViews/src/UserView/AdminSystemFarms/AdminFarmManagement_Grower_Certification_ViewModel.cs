@@ -61,7 +61,6 @@ public class AdminFarmManagement_Grower_Certification_ViewModel : ViewModelBase
                 return;
 
             var previousCategory = selectedCertificationCategory;
-            var category = value;
             selectedCertificationCategory = value;
             RaisePropertyChanged("SelectedCertificationCategory");
 
@@ -69,13 +68,13 @@ public class AdminFarmManagement_Grower_Certification_ViewModel : ViewModelBase
             SetCompanyCertificationResultDTO result = null;
             Task.Run(async () =>
             {
-                result = await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, category, "none");
+                result = await SetCompanyCertificationRequest.SetCompanyCertification(_serverConnection, _companyID, CertificationType, value, "none");
             }).ContinueWith(t =>
             {
                 if (t.IsFaulted || result == null || result.Errors)
                 {
                     System.Diagnostics.Debug.WriteLine(t.Exception);
-                    if (selectedCertificationCategory == category)
+                    if (selectedCertificationCategory == value)
                     {
                         selectedCertificationCategory = previousCategory;
                         RaisePropertyChanged("SelectedCertificationCategory");
