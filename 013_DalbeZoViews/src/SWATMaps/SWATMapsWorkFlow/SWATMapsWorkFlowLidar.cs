@@ -510,15 +510,14 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 // to searchTiles.
                 GetLidarTilesGivenWKT_V2ResultDTO Row = await GetLidarTilesGivenWKT_V2Request.GetLidarTilesGivenWKT_V2(_serverConnection, wkt, GenerateADMSFriendlyTiles).ConfigureAwait(false);
 
+                _TilesFromWeb.Clear();
+
                 if (Row == null || Row.Errors)
                 {
                     TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod().Name + ": Row.Errors is true: " + Row?.ErrorMessage + ".");
-                    _TilesFromWeb.Clear();
                 }
                 else
                 {
-                    _TilesFromWeb.Clear();
-
                     TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." + System.Reflection.MethodBase.GetCurrentMethod().Name + ": " + $"Rows found: {Row.Tiles.Count}.");
 
                     foreach (ServerSync_Lidar_GetLidarTilesGivenWKT_Tile_Result_V2 ourRow in Row.Tiles)
