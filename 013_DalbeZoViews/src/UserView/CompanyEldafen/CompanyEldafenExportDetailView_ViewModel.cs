@@ -171,23 +171,22 @@ namespace DalbeZo.Views.UserView.CompanyEldafen
 
                         ExportStatus = sMsg;
 
-                        // The parsed results are not used further here, but a null or malformed
-                        // ResultsJson will still make this call throw inside the continuation.
-                        List<CropRecordsPCL.Models.EldafenSoilTest2> soilTests =
+                        // The parsed results are not used further here; a null ResultsJson is skipped,
+                        // but a malformed one will still make this call throw inside the continuation.
+                        List<CropRecordsPCL.Models.EldafenSoilTest2> soilTests = export.ResultsJson == null ? null :
                             Newtonsoft.Json.JsonConvert.DeserializeObject<List<CropRecordsPCL.Models.EldafenSoilTest2>>(export.ResultsJson);
                             
                         // Cleared again because the list may have been filled since the request
                         // began.
                         CropRecordsWPF.ViewModelBase_Manager.ClearBindingList(SoilTests);
-                        // Only an empty string skips parsing; a null FailedItemsJson still reaches
-                        // the deserializer.
-                        if (export.FailedItemsJson != "")
+                        // A null or empty FailedItemsJson skips parsing.
+                        if (!string.IsNullOrEmpty(export.FailedItemsJson))
                         {
                             CropRecordsPCL.Models.ImportEldafenResults results =
                                 Newtonsoft.Json.JsonConvert.DeserializeObject<CropRecordsPCL.Models.ImportEldafenResults>(export.FailedItemsJson);
                             // Each import error becomes one row that the user can review and
                             // retry.
-                            foreach (var soilTest in results.ImportErrors)
+                            foreach (var soilTest in results?.ImportErrors ?? new())
                             {
                                 var soilTestVM = new CompanyEldafenExportDetailSoilTestView_ViewModel();
                                 
@@ -282,15 +281,15 @@ namespace DalbeZo.Views.UserView.CompanyEldafen
 
                         ExportStatus = sMsg;
 
-                        List<CropRecordsPCL.Models.EldafenSoilTest2> soilTests =
+                        List<CropRecordsPCL.Models.EldafenSoilTest2> soilTests = export.ResultsJson == null ? null :
                             Newtonsoft.Json.JsonConvert.DeserializeObject<List<CropRecordsPCL.Models.EldafenSoilTest2>>(export.ResultsJson);
 
                         CropRecordsWPF.ViewModelBase_Manager.ClearBindingList(SoilTests);
-                        if (export.FailedItemsJson != "")
+                        if (!string.IsNullOrEmpty(export.FailedItemsJson))
                         {
                             CropRecordsPCL.Models.ImportEldafenResults results =
                                 Newtonsoft.Json.JsonConvert.DeserializeObject<CropRecordsPCL.Models.ImportEldafenResults>(export.FailedItemsJson);
-                            foreach (var soilTest in results.ImportErrors)
+                            foreach (var soilTest in results?.ImportErrors ?? new())
                             {
                                 var soilTestVM = new CompanyEldafenExportDetailSoilTestView_ViewModel();
                                     soilTestVM.SetApp(App, soilTest);
