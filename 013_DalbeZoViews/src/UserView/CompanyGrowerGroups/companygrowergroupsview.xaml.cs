@@ -242,8 +242,8 @@ namespace DalbeZo.Views.UserView.CompanyGrowerGroups
         }
 
         /// <summary>
-        /// Unlike the landform screen, this does not filter by company and does not check that an
-        /// inserted record exists, so a notice for another company's group adds a row here.
+        /// Unlike the landform screen, this does not check that an inserted record exists; a notice
+        /// for another company's group is ignored.
         /// </summary>
         public void On_CompanyGrowerGroup_Event(object Source, CompanyGrowerGroup_EventArgs args)
         {
@@ -254,6 +254,10 @@ namespace DalbeZo.Views.UserView.CompanyGrowerGroups
             else if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
                 CompanyGrowerGroup companyGrowerGroup = new CompanyGrowerGroup(hpe.UserDBInfo, args.CompanyGrowerGroupID);
+                if (companyGrowerGroup.CompanyID != company.CompanyID)
+                {
+                    return;
+                }
                 CompanyGrowerGroupsView_Row_ViewModel vm = new CompanyGrowerGroupsView_Row_ViewModel();
                 vm.SetCompanyGrowerGroup(App, companyGrowerGroup);
                 GrowerGroups.Add(vm);
