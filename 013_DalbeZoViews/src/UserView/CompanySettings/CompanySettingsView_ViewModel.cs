@@ -344,9 +344,10 @@ namespace DalbeZo.Views.UserView.CompanySettings
 
                 _company.Reload();
 
-                if (_company.SoilTestSampleDepth0 != _soilTestSampleDepth0)
+                if (_company.SoilTestSampleDepth0 != _soilTestSampleDepth0 || _company.SoilTestSampleDepth1 != _soilTestSampleDepth1)
                 {
                     _company.SoilTestSampleDepth0 = _soilTestSampleDepth0;
+                    _company.SoilTestSampleDepth1 = _soilTestSampleDepth1;
                     _company.Save();
                 }
             }
@@ -355,8 +356,7 @@ namespace DalbeZo.Views.UserView.CompanySettings
         /// <summary>
         /// Keeps depth 1 strictly greater than depth 0 by pushing depth 1 to depth 0 plus 1. For
         /// example, setting depth 0 to 12 while depth 1 is 6 makes depth 1 equal 13. Only the field
-        /// changes here; when depth 0 is the one edited, the new depth 1 is not saved to the
-        /// company.
+        /// changes here; the calling setter saves the new depth 1 to the company.
         /// </summary>
         private void ValidateDepth()
         {
@@ -744,6 +744,8 @@ namespace DalbeZo.Views.UserView.CompanySettings
             RaisePropertyChanged("FileSyncDirectoryName");
 
             RaisePropertyChanged("CompanyLogo");
+
+            RaisePropertyChanged("SoilSamplingNotificationDaysThreshold");
 
             RaisePropertyChanged("SoilTestSampleDepth0");
             RaisePropertyChanged("SoilTestSampleDepth1");
