@@ -894,9 +894,10 @@ namespace DalbeZo.Views.UserView.Polygrids
                 {
                     RunOnUIThread(() =>
                     {
-                        // The selected field is not cleared here, so a field from the previous
-                        // farm can stay selected and creation stays enabled.
+                        // Clearing the field also sets CanCreateJob to false through the
+                        // SelectedField setter.
                         Fields.Clear();
+                        SelectedField = null;
                         foreach (var field in fieldResult.Fields)
                         {
                             Fields.Add(new FieldInfo
