@@ -219,7 +219,9 @@ namespace DalbeZo.Views.UserView.UserViewWPF
             // no client is present.
             if( ClientDeviceUserManager.DeleteFromMachine(_clientDeviceUser))
             {
-                await FileSyncService_IPCClient_Provider.FileSyncService_Client?.RestartService();
+                var fileSyncClient = FileSyncService_IPCClient_Provider.FileSyncService_Client;
+                if (fileSyncClient != null)
+                    await fileSyncClient.RestartService();
             }
         });
 
