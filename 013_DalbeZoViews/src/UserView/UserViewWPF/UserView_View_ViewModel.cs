@@ -620,7 +620,9 @@ namespace DalbeZo.Views.UserView.UserViewWPF
             {
                 return new DelegateCommand(() =>
                 {
-                    var scopedServices = _clientDeviceUser.CurrentUser.ServiceProvider;
+                    var scopedServices = _clientDeviceUser.CurrentUser?.ServiceProvider;
+                    if (scopedServices == null)
+                        return;
                     var viewModel = scopedServices.GetRequiredService<DalbeZo.Views.ElnoRex.ElnoRexReportViewModel>();
 
                     viewModel.Load();
@@ -637,7 +639,9 @@ namespace DalbeZo.Views.UserView.UserViewWPF
             {
                 return new DelegateCommand(() =>
                 {
-                    var scopedServices = _clientDeviceUser.CurrentUser.ServiceProvider;
+                    var scopedServices = _clientDeviceUser.CurrentUser?.ServiceProvider;
+                    if (scopedServices == null)
+                        return;
                     var viewModel = scopedServices.GetRequiredService<DalbeZo.Views.ElnoRexImagesBlazor3DMap.ElnoRexImagesBlazor3DMapViewModel>();
                     viewModel.Setup(App, true);
 
@@ -653,7 +657,9 @@ namespace DalbeZo.Views.UserView.UserViewWPF
             {
                 return new DelegateCommand(() =>
                 {
-                    var scopedServices = _clientDeviceUser.CurrentUser.ServiceProvider;
+                    var scopedServices = _clientDeviceUser.CurrentUser?.ServiceProvider;
+                    if (scopedServices == null)
+                        return;
                     var viewModel = scopedServices.GetRequiredService<CompanySoilSamplingStats_View_ViewModel>();
                     viewModel.SetApp(App, _clientDeviceUser.Contact.Company!, ViewModelHelpers.GetCurrentSeason());
 
@@ -711,7 +717,7 @@ namespace DalbeZo.Views.UserView.UserViewWPF
         public void On_FarmContact_Event(object Source, FarmContact_EventArgs args)
         {
             // Only changes to this user's own contact affect which farms are listed.
-            if (args.ContactID == _contact.ContactID)
+            if (_contact != null && args.ContactID == _contact.ContactID)
             {
                 GetFarms();
             }
@@ -735,7 +741,7 @@ namespace DalbeZo.Views.UserView.UserViewWPF
 
         public void On_CompanyFarmPermission_Event(object Source, CompanyFarmPermission_EventArgs args)
         {
-            if (args.CompanyID == _contact.CompanyID)
+            if (_contact != null && args.CompanyID == _contact.CompanyID)
             {
                 // A permission change for the user's own company can alter both the farm list and
                 // the admin flags, so SetApp runs in full.
