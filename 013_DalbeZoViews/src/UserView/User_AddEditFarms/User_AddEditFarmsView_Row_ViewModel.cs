@@ -127,6 +127,7 @@ namespace DalbeZo.Views.UserView.User_AddEditFarms
                 _archiveForCompany = !companyFarmPermissions.Any(t => t.Active);
             }
             RaisePropertyChanged("ArchiveForUser");
+            RaisePropertyChanged("ArchiveForCompany");
         }
 
         /// <summary>
