@@ -314,10 +314,15 @@ namespace DalbeZo.Views.UserView.User_FileSyncSetup_WPF
                     this.fileSyncService_Client.StartSynching(_clientDeviceUser.ClientDeviceUserID);
                 });
 
-                // FromCurrentSynchronizationContext runs CloseTab on the UI thread. It runs
-                // whether the setup task completed or faulted.
+                // FromCurrentSynchronizationContext runs this on the UI thread. A faulted setup
+                // shows its error and leaves the tab open; otherwise the tab closes.
                 t.ContinueWith(t =>
                 {
+                    if (t.IsFaulted)
+                    {
+                        System.Windows.MessageBox.Show("File Sync Setup Failed: " + t.Exception?.GetBaseException().Message);
+                        return;
+                    }
                     this.CloseTab();
                 }, TaskScheduler.FromCurrentSynchronizationContext());
 
