@@ -541,7 +541,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
 
                         if (i == 0)
                         {
-                            if (!pathsMatch && updatePaths)
+                            if (!pathsMatch && updatePaths && !string.IsNullOrEmpty(gkFolderPath))
                             {
                                 //Kill GKADMS
                                 bool killed = false;
