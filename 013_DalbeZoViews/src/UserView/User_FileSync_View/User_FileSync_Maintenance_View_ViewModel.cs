@@ -180,7 +180,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
             ClearDeleteFileStatus();
             DeleteFilesStatusVisible = true;
             ReEnableFilesStatusVisible = false;
-            // With no farm chosen the panel shows "Starting" and nothing is sent; Apply is not
+            // With no farm chosen the panel shows "Starting" and nothing is sent; Apply is
             // re-enabled on this path.
             if (farmID != Guid.Empty)
             {
@@ -194,7 +194,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
                     {
                         Guid requestID = await fileSyncService_Client.RemoveFarmFileSyncFiles(_clientDeviceUser.ClientDeviceUserID, farmID);
                         // An empty request ID means the service did not accept the request, so
-                        // polling is skipped and the hide button stays disabled.
+                        // polling is skipped and an error is shown.
                         if (requestID != Guid.Empty)
                         {
                             // The first status read waits one second to give the service time to
@@ -220,10 +220,22 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
                             // final stage.
                             HideButtonEnabled = true;
                         }
+                        else
+                        {
+                            RunOnUIThread(() =>
+                            {
+                                DeleteFilesStatus = "Error: the file sync service did not accept the request";
+                                HideButtonEnabled = true;
+                            });
+                        }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-
+                        RunOnUIThread(() =>
+                        {
+                            DeleteFilesStatus = "Error: " + ex.Message;
+                            HideButtonEnabled = true;
+                        });
                     }
                 }, removeFilesCancellationTokenSource.Token).ContinueWith((t) =>
                 {
@@ -231,6 +243,10 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
                     // finished, failed or was cancelled.
                     ApplyButtonEnabled = true;
                 }, TaskScheduler.FromCurrentSynchronizationContext());
+            }
+            else
+            {
+                ApplyButtonEnabled = true;
             }
         }
 
@@ -245,9 +261,10 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
             ClearReEnableFileStatus();
             DeleteFilesStatusVisible = false;
             ReEnableFilesStatusVisible = true;
-            // With no farm chosen the status panel stays on "Starting" and Apply stays disabled.
+            // With no farm chosen the status panel stays on "Starting" and Apply is enabled again.
             if (farmID == Guid.Empty)
             {
+                ApplyButtonEnabled = true;
                 return;
             }
             Farm_Desktop farm = new Farm_Desktop(dbinfo, farmID);
@@ -275,10 +292,22 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
                         // The re-enable panel can be hidden only after a final stage is reached.
                         HideReEnableButtonEnabled = true;
                     }
+                    else
+                    {
+                        RunOnUIThread(() =>
+                        {
+                            ReEnableFilesStatus = "Error: the file sync service did not accept the request";
+                            HideReEnableButtonEnabled = true;
+                        });
+                    }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    RunOnUIThread(() =>
+                    {
+                        ReEnableFilesStatus = "Error: " + ex.Message;
+                        HideReEnableButtonEnabled = true;
+                    });
                 }
             }, reEnableFarmFilesCancellationTokenSource.Token).ContinueWith((t) =>
             {
