@@ -103,15 +103,20 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
             {
                 return new DelegateCommand(async () =>
                 {
-                    // Set before the test and cleared after it; an exception from the tester
-                    // leaves it set.
+                    // Set before the test and cleared after it, also when the tester throws.
                     SpeedTestRunning = true;
-                    var speedTester = new FileSyncSpeedTester(_clientDeviceUser, _srServerConnection, _crS3, _crHttpWrapper);
-                    var results = await speedTester.RunSpeedTest();
+                    try
+                    {
+                        var speedTester = new FileSyncSpeedTester(_clientDeviceUser, _srServerConnection, _crS3, _crHttpWrapper);
+                        var results = await speedTester.RunSpeedTest();
 
-                    SpeedTestResult += "------------------------------------------------------------------\n";
-                    SpeedTestResult += results.ResultText;
-                    SpeedTestRunning = false;
+                        SpeedTestResult += "------------------------------------------------------------------\n";
+                        SpeedTestResult += results.ResultText;
+                    }
+                    finally
+                    {
+                        SpeedTestRunning = false;
+                    }
                 });
             }
         }   
