@@ -249,9 +249,10 @@ namespace DalbeZo.Views.VariableRate
                         Guid blendId = vm.FertilityPlanBlend.BlendID;
                         lst.Add(blendId);
                     }
-                    foreach (Guid blendId in lst)
+                    foreach (Guid blendId in Enumerable.Reverse(lst))
                     {
-                        // Same per-ID stepping as moving up, in list order.
+                        // Same per-ID stepping as moving up, in reverse list order so checked
+                        // neighbours keep their relative order.
                         FertilityPlan_Manager.MoveBlendDown(_fertilityPlan, blendId);
                     }
                     PopulateSelectedBlends();
