@@ -929,6 +929,16 @@ public class FieldVRDefaultsView_ViewModel : ViewModelBase
             acresZone8 = vrPrescription.ZoneAcres[7].ToString();
             acresZone9 = vrPrescription.ZoneAcres[8].ToString();
             acresZone10 = vrPrescription.ZoneAcres[9].ToString();
+            RaisePropertyChanged(nameof(AcresZone1));
+            RaisePropertyChanged(nameof(AcresZone2));
+            RaisePropertyChanged(nameof(AcresZone3));
+            RaisePropertyChanged(nameof(AcresZone4));
+            RaisePropertyChanged(nameof(AcresZone5));
+            RaisePropertyChanged(nameof(AcresZone6));
+            RaisePropertyChanged(nameof(AcresZone7));
+            RaisePropertyChanged(nameof(AcresZone8));
+            RaisePropertyChanged(nameof(AcresZone9));
+            RaisePropertyChanged(nameof(AcresZone10));
 
             TotalAcres = string.Format("{0:0.}", vrPrescription.TotalAcres);
 
