@@ -596,10 +596,9 @@ public class RxExportWizard_ViewModel : ViewModelBase, IDataErrorInfo
 
             try
             {
-                // ConfigureAwait(false) lets the code after this await run off the UI thread.
-                // ExportStatus, ExportCompleteMessage and the page change then raise property
-                // notifications from that thread.
-                var (exportStatus, exportMessage) = await this._exportService.RunExport(SelectedPrescriptions, SelectedPrescriptionGroups, this.ExportSettings).ConfigureAwait(false);
+                // The code after this await resumes on the calling (UI) context, so ExportStatus,
+                // ExportCompleteMessage and the page change raise property notifications there.
+                var (exportStatus, exportMessage) = await this._exportService.RunExport(SelectedPrescriptions, SelectedPrescriptionGroups, this.ExportSettings);
                 ExportStatus = exportStatus;
 
                 switch (this.ExportStatus)
