@@ -148,9 +148,9 @@ namespace DalbeZo.Views.VariableRate.RxExportWizard.Service
                 }
                 catch (Exception ex)
                 {
-                    // Dictionary.Add throws if the same prescription is added twice. That
-                    // exception would happen inside this catch block and would not be caught here.
-                    prescriptionsWithErrors.Add(prescription, ex.Message);
+                    // The indexer replaces any earlier error for the same prescription instead of
+                    // throwing inside this catch block.
+                    prescriptionsWithErrors[prescription] = ex.Message;
                 }
             }
 
@@ -408,9 +408,9 @@ namespace DalbeZo.Views.VariableRate.RxExportWizard.Service
             {
                 int totalSelected = selectedPrescriptions.Count() + selectedGroups.Count();
                 int skippedCount = skippedPrescriptions.Count() + skippedGroups.Count();
-                // Only skipped items are subtracted, not items that failed with errors. Example: 5
-                // selected, 1 skipped and 1 error gives "Exported 4 / 5".
-                int exportedCount = totalSelected - skippedCount;
+                // Skipped items and items that failed with errors are both subtracted. Example: 5
+                // selected, 1 skipped and 1 error gives "Exported 3 / 5".
+                int exportedCount = totalSelected - skippedCount - prescriptionsWithErrors.Count - groupErrors.Count;
 
                 if (prescriptionsWithErrors.Any() || groupErrors.Any())
                 {
