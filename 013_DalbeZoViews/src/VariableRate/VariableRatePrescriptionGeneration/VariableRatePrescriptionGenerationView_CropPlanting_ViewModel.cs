@@ -310,10 +310,14 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
                 }
                 else if (seedrates.Count == 1)
                 {
-                    // With exactly one lot, SeedLotViewModels is not rebuilt and
-                    // FarmSeedRateCalcID is not set here.
+                    // With exactly one lot, that lot becomes the selection.
                     ShowSeedLot = true;
                     SeedRateStatus = "Found";
+                    ViewModelBase_Manager.ClearBindingList<VariableRatePrescriptionGenerationView_CropPlanting_SeedLot_ViewModel>(SeedLotViewModels);
+                    VariableRatePrescriptionGenerationView_CropPlanting_SeedLot_ViewModel singleVM = new VariableRatePrescriptionGenerationView_CropPlanting_SeedLot_ViewModel(seedrates[0]);
+                    SeedLotViewModels.Add(singleVM);
+                    SelectedSeedLotDescription = singleVM.SeedLotDescription;
+                    FarmSeedRateCalcID = singleVM.FarmSeedRateCalcID;
                 }
                 else if (seedrates.Count > 1)
                 {
