@@ -529,12 +529,12 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
         }
 
         /// <summary>
-        /// Loads the plantings for the chosen year without assigning CropYear. The crop year used
-        /// by the Add event filter and by the generator stays as it was.
+        /// Assigns CropYear, whose setter loads the plantings for the chosen year. The Add event
+        /// filter and the generator then use the same year.
         /// </summary>
         private async Task YearSelectedButtonPressed(int cropYear)
         {
-            GetCropPlantings(cropYear);
+            this.CropYear = cropYear;
             this.YearListVisible = false;
         }
 
