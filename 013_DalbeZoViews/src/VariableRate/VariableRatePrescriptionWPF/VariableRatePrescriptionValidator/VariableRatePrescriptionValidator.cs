@@ -132,6 +132,11 @@ public class VariableRatePrescriptionWPFView_Validator
             // Caution is always false for products, so a product can only warn or be clear.
             ToggleProductWarning(!isValid, false, index + 1, errorMessage);
         }
+
+        for (int index = products.Length; index < 5; index++)
+        {
+            ToggleProductWarning(false, false, index + 1, String.Empty);
+        }
     }
 
     public bool OperationIsMissing(int operationIndex)
