@@ -271,6 +271,22 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                             _blendLazyLoader.RemoveByID(args.BlendID);
                             _fertilizerLazyLoader.RemoveByID(args.FertilizerID);
 
+                            // A synced delete arrives as an update with Deleted set, so that
+                            // entry is not added back.
+                            VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel vm = new VariableRatePrescriptionWPFView_OperationProduct_Row_ViewModel();
+                            if (!fpb.Deleted && fpb.BlendID != Guid.Empty)
+                            {
+                                Blend blend = fpb.Blend;
+                                vm.SetReport(dbinfo, blend.Description, "Blend", blend.BlendID, blend.VRShortName);
+                                ProductsOnFertilityPlan.Add(vm);
+                            }
+                            else if (!fpb.Deleted && fpb.FertilizerID != Guid.Empty)
+                            {
+                                Fertilizer fertilizer = fpb.Fertilizer;
+                                vm.SetReport(dbinfo, fertilizer.FertilizerName, "Fertilizer", fertilizer.FertilizerID, fertilizer.VRShortName);
+                                ProductsOnFertilityPlan.Add(vm);
+                            }
+
                             List<VariableRatePrescription> prescriptions = FieldManager.VariableRatePrescriptions(_field);
 
                             RecalculateNPKS(null, prescriptions);
@@ -499,7 +515,6 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                     suppressed.Add(test.Cu);
                     suppressed.Add(test.Zn);
                     csvFile.AddRow(suppressed);
-                    i++;
 
                     List<string> planned = new List<string>();
                     planned.Add(Zones[i].ZoneNum.ToString());
