@@ -125,9 +125,9 @@ namespace DalbeZo.Views.VariableRate.YieldDefaultEditorWPF
 
             if (args.EventTypeVerb == CREventTypeVerb.Create)
             {
-                // Events are not filtered by contact here, so any NewRow event adds a row to this
-                // list.
+                // Only NewRow events for records of this contact add a row to this list.
                 CropRecordsClientDB.VariableRateYieldDefault variableRateYieldDefault = new CropRecordsClientDB.VariableRateYieldDefault(contact.DBInfo, args.VariableRateYieldDefaultID);
+                if (variableRateYieldDefault.ContactID != contact.ContactID) { return; }
                 AddYieldDefaultRow(variableRateYieldDefault);
                 return;
             }
