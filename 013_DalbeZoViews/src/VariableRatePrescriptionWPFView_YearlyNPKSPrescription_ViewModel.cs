@@ -88,17 +88,17 @@ public class VariableRatePrescriptionWPFView_YearlyNPKSPrescription_ViewModel : 
         variableRatePrescriptionID = variableRatePrescription.VariableRatePrescriptionID;
         HeaderText = string.Format($"Prescription " + field.FieldName);
 
-        // CropYear must be set before IsIncluded below, since its setter writes CropYear into the
-        // prescription.
+        // CropYear is set before IsIncluded below, since that setter writes CropYear into the
+        // prescription when the user ticks the row.
         CropYear = cropYear;
 
         PrescriptionDate = variableRatePrescription.PrescriptionDate.ToLocalTime().ToLongDateString();
         CreatedBy = variableRatePrescription.FarmContact.Contact.FullName;
         Crop = variableRatePrescription.CropPlanting.CropsAndVarietiesPlantedString();
 
-        // This setter can save. It does so when the stored year is nonzero but differs from
-        // cropYear, because that year is then replaced by cropYear.
-        IsIncluded = variableRatePrescription.NPKSTotalsCropYear != 0;
+        // The backing field is used so that loading the row never changes or saves the stored year.
+        isIncluded = variableRatePrescription.NPKSTotalsCropYear != 0;
+        RaisePropertyChanged(nameof(IsIncluded));
 
         // The backing field is used to avoid a change notice for each product appended. Notice
         // that no PropertyChanged is raised for ProductList here.
