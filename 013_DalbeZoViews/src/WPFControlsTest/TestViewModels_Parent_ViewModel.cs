@@ -29,9 +29,9 @@ namespace DalbeZo.Views.WPFControlsTest
 
             TestViewModels_Child_ViewModel childViewModel = new TestViewModels_Child_ViewModel();
             childViewModel.SetApp(this.App);
-            // The child is wired up here but never added to ChildViewModels, so the list stays
-            // empty after this call.
+            // The child is wired up here and then added to ChildViewModels.
             childViewModel.OnEditButtonPressedCommand = this.ChildEditButtonPressedCommand;
+            this.ChildViewModels.Add(childViewModel);
         }
 
         private RelayCommand<TestViewModels_Child_ViewModel> childEditButtonPressedCommand;
