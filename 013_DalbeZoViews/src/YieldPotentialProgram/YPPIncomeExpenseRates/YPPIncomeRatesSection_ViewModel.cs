@@ -159,7 +159,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.YPPIncomeExpenseRates
                         CropGroupName = groupName,
                         IsGroupRow = true,
                         PricePerUnit = groupPrice,
-                        Unit = "bu",
+                        Unit = varietyItems.OrderByDescending(v => v.PricePerUnit).First().Unit,
                     };
                     groupItem.PropertyChanged += OnItemPropertyChanged;
                     CropPrices.Add(groupItem);
