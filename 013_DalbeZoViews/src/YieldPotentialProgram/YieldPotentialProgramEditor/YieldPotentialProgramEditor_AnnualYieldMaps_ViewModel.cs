@@ -86,6 +86,11 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_annualYieldMapOneYearAgoMap);
             YieldPotentialProgramEditorImages.Add(_annualYieldMapThisYearLegend);
             YieldPotentialProgramEditorImages.Add(_annualYieldMapThisYearMap);
+
+            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
+            {
+                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
+            }
         }
         
         /// <summary>
