@@ -370,6 +370,7 @@ public class YieldPotentialProgramEditor_ViewModel: ViewModelBase
             // refreshed as well.
             _swatMapGrdPath = filePathString;
             RaisePropertyChanged(nameof(SwatMapGrdPath));
+            RaisePropertyChanged(nameof(AutoGenerateEnabled));
         }
     }
 
