@@ -584,7 +584,7 @@ namespace CropRecordsPCL.ADAPT
             {
                 //the bearing angle (received from the caller, relative to north) must be adjusted to 
                 //ccw coordinate system, based on aftachment bearing info
-                double atatanLocalYEastToXNorth = Math.Atan(distanceInMY / distanceInMX) * (180 / Math.PI);
+                double atatanLocalYEastToXNorth = Math.Atan2(distanceInMY, distanceInMX) * (180 / Math.PI);
                 double combinedBearing = bearingInDegrees + atatanLocalYEastToXNorth;
 
                 //wrap the bearing into 0..360 and convert it to radians
