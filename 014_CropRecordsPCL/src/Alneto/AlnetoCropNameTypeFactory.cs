@@ -34,6 +34,7 @@ public class AlnetoCropNameTypeFactory : IAlnetoCropNameTypeFactory
         // "chickpea" must come before "pea". "pea" also matches "peanut", so peanut must stay
         // above this line.
         if (cropName.Contains("chickpea", StringComparison.OrdinalIgnoreCase)) return AlnetoCropNameType.CHICKPEAS;
+        if (cropName.Contains("pearl millet", StringComparison.OrdinalIgnoreCase)) return AlnetoCropNameType.MILLET;
         if (cropName.Contains("pea", StringComparison.OrdinalIgnoreCase)) return AlnetoCropNameType.PEAS;
         // Silage is checked before plain sorghum and corn. "Sweet corn silage" gives CORN_SILAGE.
         if (cropName.Contains("corn", StringComparison.OrdinalIgnoreCase) && cropName.Contains("silage", StringComparison.OrdinalIgnoreCase)) return AlnetoCropNameType.CORN_SILAGE;
