@@ -23,10 +23,10 @@ public enum ProductNameType
     [Description("BLACK RIVER")]
     BLACK_RIVER,
     /// <summary>
-    /// CALCIUM_ACETATE and CALCIUM_NITRATE share the same Description, so both give the same string
-    /// and text cannot be mapped back to a single member.
+    /// CALCIUM_ACETATE and CALCIUM_NITRATE have separate Descriptions, so each gives its own string
+    /// and text can be mapped back to a single member.
     /// </summary>
-    [Description("CALCIUM NITRATE")]
+    [Description("CALCIUM ACETATE")]
     CALCIUM_ACETATE,
     [Description("B")]
     B,
