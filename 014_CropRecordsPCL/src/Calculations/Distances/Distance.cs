@@ -37,12 +37,17 @@ namespace CropRecordsPCL.Calculations.Distances
         }
 
         /// <summary>
-        /// The result is expressed in the left operand's unit. For example, 1 ft + 6 in converts 6
+        /// The result is expressed in the left operand's unit, or is a copy of the right operand when
+        /// it cannot be converted to that unit. For example, 1 ft + 6 in converts 6
         /// in to 0.5 ft and gives 1.5 ft. Swapping the operands changes the result's unit.
         /// </summary>
         public static Distance operator +(Distance lhs, Distance rhs)
         {
             Distance convertedRhs = rhs.ConvertTo(lhs.UnitOfMeasure);
+            if (convertedRhs == null)
+            {
+                return rhs.Clone();
+            }
 
             double newLength = lhs.Length + convertedRhs.Length;
 
