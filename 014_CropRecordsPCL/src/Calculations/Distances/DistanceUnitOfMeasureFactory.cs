@@ -15,6 +15,7 @@ namespace CropRecordsPCL.Calculations.Distances
                 // Only these exact spellings are accepted. Other abbreviations or plurals, and
                 // inch text, fall to the default.
                 case "m":
+                case "meter":
                 case "meters":
                     return new DistanceUnitOfMeasureMeter();
 
