@@ -90,6 +90,12 @@ namespace CropRecordsClientDB.Http
                     crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Errors;
                     crFileDownloadStatus.RaiseChangedEvent();
                 }
+                catch (Exception ex)
+                {
+                    Console.WriteLine($"The download failed: {ex.Message}");
+                    crFileDownloadStatus.Status = CRFileDownloadStatusEnum.Errors;
+                    crFileDownloadStatus.RaiseChangedEvent();
+                }
             });
 
             myThread.Start();
