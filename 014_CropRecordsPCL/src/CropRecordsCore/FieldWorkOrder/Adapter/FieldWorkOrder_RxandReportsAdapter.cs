@@ -397,9 +397,19 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
             // Literal "RxandReports" must match reportType.
             List<IFieldWorkOrder> reportingJobs = fieldRepository.ReportingJobs(_field, _company, _season, "RxandReports", _companyFarmRxOperationId);
 
-            // The step flags are reset only when a job exists; with no job, values from an earlier
-            // SetField on this instance remain.
+            // The step flags and names are reset first, so with no job none remain from an earlier
+            // SetField on this instance.
             reportRequired = false;
+            reportMade = false;
+            reportSent = false;
+            reportApproved = false;
+            filesMade = false;
+            filesSent = false;
+            this.ReportMadeBy = "";
+            this.ReportSentBy = "";
+            this.ReportApprovedBy = "";
+            this.FilesMadeBy = "";
+            this.FilesSentBy = "";
 
             if (reportingJobs.Count > 0)
             {
