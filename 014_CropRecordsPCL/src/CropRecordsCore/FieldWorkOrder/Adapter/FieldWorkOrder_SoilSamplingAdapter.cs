@@ -117,6 +117,7 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
         {
             SamplingJobs = GetSoilSamplingJobs();
             samplingRequired = false;
+            readyToSample = false;
 
             if (SamplingJobs.Count > 0)
             {
@@ -418,6 +419,7 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
                     if (readyToSample && !samplingRequired)
                     {
                         SamplingRequired = true;
+                        readyToSample = value;
                     }
 
                     foreach (var fwo in SamplingJobs)
