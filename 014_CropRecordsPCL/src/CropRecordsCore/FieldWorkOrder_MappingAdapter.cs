@@ -215,15 +215,16 @@ namespace CropRecordsCore
         /// </summary>
         private void LoadFieldWorkOrders()
         {
-            // MappedByGroups is not cleared here, unlike the three lists. Each reload appends to
-            // it again.
+            // MappedByGroups is cleared here, like the three lists, so each reload rebuilds it.
+            MappedByGroups.Clear();
             MappedByList.Clear();
             LorbeBexesList.Clear();
             ElevationsList.Clear();
             var jobs = brh.MappingJobs(_field, _company, _season);
-            // readyToMap and notes are not reset here. A reload can only set readyToMap to true,
-            // and notes from jobs are appended to the text already held.
+            // readyToMap and notes are reset here and rebuilt from the jobs.
             mapThisField = false;
+            readyToMap = false;
+            notes = string.Empty;
             if (jobs.Count > 0)
             {
                 mapThisField = true;
