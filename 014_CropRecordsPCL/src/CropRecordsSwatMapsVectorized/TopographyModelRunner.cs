@@ -52,6 +52,8 @@ namespace CropRecordsSwatMapsVectorized
                 upDownSlopeCellCount,
                 upDownSlopeCellCount,
                 "");
+            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "dem.csv"));
+            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv"));
             topographyModeller_Wrapper.Run();
             string demCsv = System.IO.Path.Combine(wkDir, "dem.csv");
             string lsmCsv = System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv");
@@ -94,6 +96,9 @@ namespace CropRecordsSwatMapsVectorized
                 300,
                 300,
                 "");
+            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "dem.csv"));
+            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv"));
+            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "Relz_all.csv"));
             topographyModeller_Wrapper.Run();
             string demCsv = System.IO.Path.Combine(wkDir, "dem.csv");
             string lsmCsv = System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv");
@@ -421,6 +426,7 @@ namespace CropRecordsSwatMapsVectorized
 
             // Each pass adds points only to the grids whose group matches its own. A group or map
             // that was never asked for is skipped inside ProcessPoint.
+            ProcessCondensedLSMFuzzyClassesPoints(elevationGrid, mask, mapDictionary, result);
             ProcessDemPoints(elevationGrid, mask, mapDictionary, result);
             ProcessFillPoints(elevationGrid, mask, mapDictionary, result);
             ProcessFormAllPoints(elevationGrid, mask, mapDictionary, result);
