@@ -537,16 +537,16 @@ namespace CropRecordsSwatMapsVectorized
                 }
             }
 
-            // Shifts every value, null cells included, by the magnitude of the lowest log volume.
+            // Shifts every value, null cells included, so that the lowest log volume becomes 0.
             // With a low of -2.3, all values rise by 2.3 and the low becomes 0. With a low of 1.5
-            // the values also rise by 1.5, so the low becomes 3.0. When no cell had a volume,
-            // actualVlo is still double.MaxValue and that is added to every point.
+            // the values fall by 1.5, so the low also becomes 0. When no cell had a volume,
+            // actualVlo is still double.MaxValue and that is subtracted from every point.
             if (landform == "Volumetric Depression Grid")
             {
                 double adjustValue = 0.0;
                 if (actualVlo > 0.0)
                 {
-                    adjustValue = actualVlo;
+                    adjustValue = -1.0 * actualVlo;
                 } else if (actualVlo < 0.0)
                 {
                     adjustValue = -1.0 * actualVlo;
