@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using SkiaSharp;
 
@@ -40,7 +41,10 @@ namespace CropRecordsPCL.DopplerRadar
             FindRadarStation("GRR");
             // The whole GIF is decoded into an in-memory bitmap before the scan. The scan makes
             // one GetPixel call per pixel, so a 600 × 550 image costs 330,000 calls.
-            var image = SKBitmap.FromImage(SkiaSharp.SKImage.FromEncodedData(grrPath));
+            var encodedImage = SkiaSharp.SKImage.FromEncodedData(grrPath);
+            if (encodedImage == null)
+                return;
+            var image = SKBitmap.FromImage(encodedImage);
             // Columns are the outer loop, so pixels are visited top to bottom within a column,
             // moving left to right across columns.
             for (var x = 0; x < image.Width; x++)
@@ -48,11 +52,10 @@ namespace CropRecordsPCL.DopplerRadar
                 for (var y = 0; y < image.Height; y++)
                 {
                     var sc = image.GetPixel(x, y);
-                    // Only pixels whose red, green and blue are all nonzero get looked up. Black
-                    // is skipped, and so is every colour with any zero channel, including the
-                    // legend entries whose blue is 0. Alpha is not tested, so a transparent pixel
-                    // with nonzero colour channels is still looked up.
-                    if (sc.Red != 0 && sc.Green != 0 && sc.Blue != 0)
+                    // Every pixel except pure black gets looked up, including the legend entries
+                    // whose blue is 0. Alpha is not tested, so a transparent pixel with nonzero
+                    // colour channels is still looked up.
+                    if (sc.Red != 0 || sc.Green != 0 || sc.Blue != 0)
                     {
                         GetPrecipitationAmount(sc);
                     }
@@ -70,6 +73,11 @@ namespace CropRecordsPCL.DopplerRadar
             // and nothing carries over between calls.
             var req = new WebClient { Headers = { { "user-agent", "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; .NET CLR 1.0.3705;)" }, { "Accept-Encoding", "gzip,deflate" }, { "Accept", "*/*" } } };
             var resp = req.OpenRead(URI);
+            var contentEncoding = (req.ResponseHeaders?["Content-Encoding"] ?? "").ToLowerInvariant();
+            if (contentEncoding.Contains("gzip"))
+                resp = new GZipStream(resp, CompressionMode.Decompress);
+            else if (contentEncoding.Contains("deflate"))
+                resp = new DeflateStream(resp, CompressionMode.Decompress);
             // StreamReader turns the bytes into text, using UTF-8 unless a byte-order mark
             // indicates another encoding. The returned string is that decoded text, not the raw
             // bytes.
