@@ -15,8 +15,8 @@ public class ELNOREXShapefileColumnTranslator
         if (colName == "Future Weeds") return "FutureW_LAI";
         if (colName.ToLowerInvariant() == "crop-early stage" || colName.ToLowerInvariant() == "crop_earlystage") return "Crop_Early";
         if (colName.ToLowerInvariant() == "crop-mid stage" || colName.ToLowerInvariant() == "crop_midstage") return "Crop_MidSt";
-        // Any name starting with "crop", such as "Crop2", returns here. The later "Crop2" check is
-        // therefore never reached.
+        if (colName == "Crop2") return "Crop2";
+        // Any other name starting with "crop" returns here, so "Crop2" is checked just above.
         if (colName.ToLowerInvariant().StartsWith("crop"))return "Crop";
         if (colName == "Narrowleaf Weeds") return "NarrowLeaf";
         if (colName == "Kochia") return "Kochia";
