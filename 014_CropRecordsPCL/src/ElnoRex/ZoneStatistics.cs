@@ -309,8 +309,8 @@ namespace CropRecordsPCL.ElnoRex
             var results2 = new ElnoRexAiImageProcessedRawData()
             {
                 { "PlantsPerA", plantsPerAcreDetectionTypeRawData },
-                { "PlantsPerS", plantsPerSqftDetectionTypeRawData },
-                { "PlantsPerF", plantsPerFootDetectionTypeRawData },
+                { "PlantsPerF", plantsPerSqftDetectionTypeRawData },
+                { "PlantsPerL", plantsPerFootDetectionTypeRawData },
                 { "PlantSpace", plantSpaceDetectionTypeRawData },
                 { "PlantCount", plantCountDetectionTypeRawData },
                 { "PlantInRow", plantInRowDetectionTypeRawData },
@@ -326,8 +326,8 @@ namespace CropRecordsPCL.ElnoRex
             // Images without a positive numeric zone contribute no plant-stand measures at all.
             if (!int.TryParse(imageSwatZone, out int imageZone) || imageZone <= 0) return;
             // Only the first AI model and its first raw-data row are read for each image.
-            var model = result.AIModels[0];
-            var modelData = model.RawData?[0];
+            var model = result.AIModels.FirstOrDefault();
+            var modelData = model?.RawData?.FirstOrDefault();
             try
             {
                 // Rows failing the plant-stand validation against the box data add nothing to any
