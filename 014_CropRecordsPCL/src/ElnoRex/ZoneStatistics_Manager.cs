@@ -30,7 +30,7 @@ namespace CropRecordsPCL.ElnoRex
                 if (detection.ToLowerInvariant().StartsWith("crop"))
                 {
                     // Starting at -1 lets a layer whose first Average is 0 still win.
-                    var currMax = -1;
+                    double currMax = -1;
                     var currBestName = string.Empty;
 
                     foreach (var entry in statistics.Where(x => x.Key.ToLowerInvariant().StartsWith("crop")))
@@ -43,9 +43,9 @@ namespace CropRecordsPCL.ElnoRex
 
                         if (zoneStatistics[0].Average > currMax)
                         {
-                            // The stored maximum is truncated, so a later 12.4 beats an earlier
-                            // 12.9 once the latter is held as 12.
-                            currMax = (int)zoneStatistics[0].Average;
+                            // The stored maximum keeps its fraction, so a later 12.4 does not
+                            // beat an earlier 12.9.
+                            currMax = zoneStatistics[0].Average;
                             currBestName = entry.Key;
                         }
                     }
@@ -56,7 +56,7 @@ namespace CropRecordsPCL.ElnoRex
                 {
                     // For weeds the lowest first-zone Average wins, so the search starts from the
                     // largest int.
-                    var currMin = int.MaxValue;
+                    double currMin = int.MaxValue;
                     var currBestName = string.Empty;
 
                     foreach (var entry in statistics.Where(x => x.Key.ToLowerInvariant().StartsWith("weeds")))
@@ -67,9 +67,8 @@ namespace CropRecordsPCL.ElnoRex
 
                         if (zoneStatistics[0].Average < currMin)
                         {
-                            // Truncation applies here too: a later 3.5 does not beat a stored 3
-                            // and is skipped.
-                            currMin = (int)zoneStatistics[0].Average;
+                            // The fraction is kept here too: a later 3.5 beats a stored 3.9.
+                            currMin = zoneStatistics[0].Average;
                             currBestName = entry.Key;
                         }
                     }
