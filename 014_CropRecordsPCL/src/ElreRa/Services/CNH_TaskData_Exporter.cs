@@ -2,6 +2,7 @@ using ElreRa.Models;
 using ElreRa.Services;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -150,14 +151,14 @@ namespace ElreRa.Services
 
                             var grid = new TaskDataGrid
                             {
-                                GridMinimumNorthPosition = wgsLat.ToString("F8"),
-                                GridMinimumEastPosition = wgsLon.ToString("F8"),
-                                GridCellNorthSize = northDeg.ToString("F8"),
-                                GridCellEastSize = eastDeg.ToString("F8"),
+                                GridMinimumNorthPosition = wgsLat.ToString("F8", CultureInfo.InvariantCulture),
+                                GridMinimumEastPosition = wgsLon.ToString("F8", CultureInfo.InvariantCulture),
+                                GridCellNorthSize = northDeg.ToString("F8", CultureInfo.InvariantCulture),
+                                GridCellEastSize = eastDeg.ToString("F8", CultureInfo.InvariantCulture),
                                 GridMaximumColumn = field.CellsEastCount.ToString(),
                                 GridMaximumRow = field.CellsNorthCount.ToString(),
                                 Filename = $"GRD{gridCount:D5}",
-                                GridType = "2",
+                                GridType = "1",
                                 TreatmentZoneCode = "1"  // Match the Default DataVariable TreatmentZoneCode
                             };
                             task.Grids.Add(grid);
@@ -246,11 +247,11 @@ namespace ElreRa.Services
             {
                 for (var east = 0; east < field.CellsEastCount; east++)
                 {
-                    ushort zone;
+                    byte zone;
                     // A cell is zone 1 when any product has a positive rate there, and zone 253
-                    // otherwise. Each cell is written as a 2-byte little-endian ushort, row by row
+                    // otherwise. Each cell is written as a 1-byte zone code, row by row
                     // from the minimum-north row and east-major inside each row, so the file is
-                    // CellsNorthCount * CellsEastCount * 2 bytes long.
+                    // CellsNorthCount * CellsEastCount bytes long.
                     if (field.Products.Any(p => p.ProductValues[north, east] > 0))
                         zone = 1;  // Inside field - has products
                     else
