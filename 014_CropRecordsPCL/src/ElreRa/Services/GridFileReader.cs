@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using ElreRa;
 using ElreRa.Models;
@@ -254,28 +255,28 @@ namespace ElreRa.Services
         }
 
         /// <summary>
-        /// Each header field is set only if its string parses. TryParse uses the current culture,
-        /// so a decimal comma or point can fail to parse depending on the machine's locale.
+        /// Each header field is set only if its string parses. Decimal fields are parsed with the
+        /// invariant culture, so a decimal point is read the same on any machine's locale.
         /// </summary>
         private void PopulateHeaderFromGridInfo(GridData gridData, TaskDataGrid taskDataGridInfo)
         {
             // Parse header values from TaskDataGrid if available
-            if (double.TryParse(taskDataGridInfo.GridMinimumNorthPosition, out var minNorth))
+            if (double.TryParse(taskDataGridInfo.GridMinimumNorthPosition, NumberStyles.Float, CultureInfo.InvariantCulture, out var minNorth))
             {
                 gridData.Header.MinimumNorthCoordinate = minNorth;
             }
 
-            if (double.TryParse(taskDataGridInfo.GridMinimumEastPosition, out var minEast))
+            if (double.TryParse(taskDataGridInfo.GridMinimumEastPosition, NumberStyles.Float, CultureInfo.InvariantCulture, out var minEast))
             {
                 gridData.Header.MinimumEastCoordinate = minEast;
             }
 
-            if (float.TryParse(taskDataGridInfo.GridCellNorthSize, out var northSize))
+            if (float.TryParse(taskDataGridInfo.GridCellNorthSize, NumberStyles.Float, CultureInfo.InvariantCulture, out var northSize))
             {
                 gridData.Header.CellSizeNorth = northSize;
             }
 
-            if (float.TryParse(taskDataGridInfo.GridCellEastSize, out var eastSize))
+            if (float.TryParse(taskDataGridInfo.GridCellEastSize, NumberStyles.Float, CultureInfo.InvariantCulture, out var eastSize))
             {
                 gridData.Header.CellSizeEast = eastSize;
             }
