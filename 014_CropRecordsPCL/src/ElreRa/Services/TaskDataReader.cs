@@ -161,7 +161,15 @@ namespace ElreRa.Services
                 // A reference that has both a .xml and a .bin file only loads the XML, because the
                 // .bin check sits in the else branch.
                 var externalFilePath = Path.Combine(directoryPath, externalRef.Filename + ".xml");
+                if (!File.Exists(externalFilePath))
+                {
+                    externalFilePath = Path.Combine(directoryPath, externalRef.Filename + ".XML");
+                }
                 var binaryFilePath = Path.Combine(directoryPath, externalRef.Filename + ".bin");
+                if (!File.Exists(binaryFilePath))
+                {
+                    binaryFilePath = Path.Combine(directoryPath, externalRef.Filename + ".BIN");
+                }
 
                 if (File.Exists(externalFilePath))
                 {
@@ -187,6 +195,10 @@ namespace ElreRa.Services
                     if (!string.IsNullOrEmpty(grid.Filename))
                     {
                         var gridPath = Path.Combine(directoryPath, grid.Filename + ".bin");
+                        if (!File.Exists(gridPath))
+                        {
+                            gridPath = Path.Combine(directoryPath, grid.Filename + ".BIN");
+                        }
                         // A grid already loaded raw through an external reference is skipped, so
                         // the first loader of a filename wins and that grid is not parsed.
                         if (File.Exists(gridPath) && !gridFiles.ContainsKey(grid.Filename + ".bin"))
