@@ -138,6 +138,7 @@ namespace CropRecordsPCL.FileSync
                         var changerequest = new FileSync_DownloadServerChanges_ProcessServerChangeFileRequest();
                         changerequest.FileSyncTopic = request.FileSyncTopic;
                         bool doneGettingHistories = false;
+                        bool historyComplete = true;
                         long getFromTimeStamp = request.LastOpTimeStamp;
                         while (!doneGettingHistories)
                         {
@@ -159,10 +160,14 @@ namespace CropRecordsPCL.FileSync
                                     doneGettingHistories = false;
                                 }
                             }
+                            else if (getHistoriesResult == null || getHistoriesResult.Errors)
+                            {
+                                historyComplete = false;
+                            }
                         }
 
                         // Send the changedata back to process and save on file.
-                        if (changerequest.FileSyncTopicHistoryFile != null)
+                        if (historyComplete && changerequest.FileSyncTopicHistoryFile != null)
                         {
                             // ServerVersion is the changed-date stamp reported in the first check,
                             // not the last page's MaxOpTimeStamp. It is stored as the topic's
@@ -273,7 +278,10 @@ namespace CropRecordsPCL.FileSync
                 insertBlock = new ActionBlock<IBaseRow_FastUpdate3[]>(async (fastUpdates) => {
                     try
                     {
-                        await _fileSyncDBFastUpdater.FileSyncDBUpdateFastAsync(fastUpdates.ToList<IBaseRow_FastUpdate3>()).ConfigureAwait(false);
+                        if (!await _fileSyncDBFastUpdater.FileSyncDBUpdateFastAsync(fastUpdates.ToList<IBaseRow_FastUpdate3>()).ConfigureAwait(false))
+                        {
+                            throw new InvalidOperationException("FileSyncDBUpdateFastAsync failed");
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -281,6 +289,7 @@ namespace CropRecordsPCL.FileSync
                         {
                             _logger.LogError("ERR4005 - " + ex.ToString());
                         }
+                        throw;
                     }
                 }, new ExecutionDataflowBlockOptions { MaxDegreeOfParallelism = 1, BoundedCapacity = 1, CancellationToken = cancellationSource.Token });
 
