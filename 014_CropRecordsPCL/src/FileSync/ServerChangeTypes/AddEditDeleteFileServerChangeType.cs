@@ -290,7 +290,7 @@ namespace CropRecordsPCL.FileSync.ServerChangeTypes
 		{
 			// actually set fields
 			// check if file needed deleting - do it before we change the fsf.checksum
-			if (!fileSyncFile.Deleted & checksumOrDateChanged)
+			if (!fileSyncFile.Deleted & fileSyncFile.SHA1Checksum != fileSyncTopicHistory.SHA1Checksum)
 			{
 				await DeleteTheExistingFileFromDiskToReplaceWithAnotherFile(fileSyncTopicHistory, fileSyncFile).ConfigureAwait(false);
 				// Don't change fileSyncFIle.FileDateChangedTicksLocal - used for checking which fields need updating
@@ -303,6 +303,7 @@ namespace CropRecordsPCL.FileSync.ServerChangeTypes
 			// Reachable only for Add or Update entries, since Delete entries are handled earlier,
 			// so this sets false.
 			fileSyncFile.Deleted = fileSyncTopicHistory.Operation == "Delete";
+			var wasDownloaded = fileSyncFile.Downloaded;
 			fileSyncFile.Downloaded = false;
 			fileSyncFile.FileDateChangedTicks = fileSyncTopicHistory.DateChangedTicks;
 			fileSyncFile.FileDateCreatedTicks = fileSyncTopicHistory.DateCreatedTicks;
@@ -362,9 +363,8 @@ namespace CropRecordsPCL.FileSync.ServerChangeTypes
 				{
 					//change File Name by using a temporary file name
 					await fileSyncStatus.IncrementCounter("NumberOfFilesCaseChanged").ConfigureAwait(false);
-					// Downloaded was set to false above, so as written this branch is never
-					// entered and the rename below does not run.
-					if (fileSyncFile.Downloaded)
+					// Only a file that was downloaded before this update is renamed on disk.
+					if (wasDownloaded)
 					{
 
 						var fileFullPathFrom = fileSyncFile.FilePath;
@@ -380,6 +380,7 @@ namespace CropRecordsPCL.FileSync.ServerChangeTypes
 							{
 								cfp.File.Move(fileFullPathFrom, fileFileFullPathTemp);
 								cfp.File.Move(fileFileFullPathTemp, fileFileFullPathTo);
+								fileSyncFile.Downloaded = true;
 							}
 							catch (Exception e)
 							{
@@ -390,6 +391,8 @@ namespace CropRecordsPCL.FileSync.ServerChangeTypes
 						}
 						else
 						{
+							// RemoveFromDisk acts only on a record marked downloaded.
+							fileSyncFile.Downloaded = true;
 							await fileSyncFile_Manager.RemoveFromDisk(fileSyncFile, cfp).ConfigureAwait(false);
 						}
 					}
