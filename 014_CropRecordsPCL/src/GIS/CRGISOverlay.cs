@@ -242,13 +242,11 @@ namespace CropRecordsPCL.GIS
                 {
                     cr_FillColor = cgm.DrawingAttributes.DrawingFillColor.toCF_RGBA();
                 }
-                cr_FillColor = new CR_RGBA(0, 255, 255, 255);
                 var cr_LineColor = new CR_RGBA(255, 0, 0, 255);
                 if (cgm.DrawingAttributes.DrawingLineColor != null)
                 {
                     cr_LineColor = cgm.DrawingAttributes.DrawingLineColor.toCF_RGBA();
                 }
-                cr_LineColor = new CR_RGBA(0, 255, 255, 255);
                 double labelSize = 18;
                 double pointSize = 1;
                 double pointStyle = 0;
