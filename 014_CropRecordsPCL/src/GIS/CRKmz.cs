@@ -179,10 +179,10 @@ public class CRKmz
 	{
 		var entries = archive.Entries.ToList();
 		if (entries.Any(t => t.Name == "doc.kml"))
-			return "doc.kml";
+			return entries.First(t => t.Name == "doc.kml").FullName;
 		var kmlEntries = entries.Where(t => t.Name.ToLower().EndsWith(".kml", true, System.Globalization.CultureInfo.InvariantCulture))
 									.ToList();
-		return kmlEntries.Count > 0 ? kmlEntries[0].Name : "";
+		return kmlEntries.Count > 0 ? kmlEntries[0].FullName : "";
 	}
 
 	private void ParseKmlFromArchive(ZipArchive archive, string entryName)
@@ -645,14 +645,17 @@ public class CRKmz
 	    {
 		    return;
 	    }
-	    foreach (var zoneStatistics in dynamicXml.ExtendedData.SWATStatistics.ZoneStatistics)
+	    var zoneStatisticsList = dynamicXml.ExtendedData.SWATStatistics.ZoneStatistics;
+	    if (zoneStatisticsList is ExpandoObject)
+		    zoneStatisticsList = new List<object> { zoneStatisticsList };
+	    foreach (var zoneStatistics in zoneStatisticsList)
 	    {
 		    var zoneStat = new ZoneStatistics()
 		    {
-				ImageCount = int.Parse(zoneStatistics.ImageCount),
-				Zone = int.Parse(zoneStatistics.Zone),
-				Average = double.Parse(zoneStatistics.Average),
-				StandardDeviation  =double.Parse(zoneStatistics.StandardDeviation),
+				ImageCount = int.Parse(zoneStatistics.ImageCount, System.Globalization.CultureInfo.InvariantCulture),
+				Zone = int.Parse(zoneStatistics.Zone, System.Globalization.CultureInfo.InvariantCulture),
+				Average = double.Parse(zoneStatistics.Average, System.Globalization.CultureInfo.InvariantCulture),
+				StandardDeviation  =double.Parse(zoneStatistics.StandardDeviation, System.Globalization.CultureInfo.InvariantCulture),
 				OverlayFileName = overlayFileName
 		    };
 			GroundOverlaySWATStatistics.Add(zoneStat);
@@ -699,11 +702,11 @@ public class CRKmz
 	private void ProcessCoordinates(XElement element, List<SRVectorD2> points)
 	{
 		string coordinates = element.Value;
-		var coordPairs = coordinates.Trim(['\r', '\n', '\t']).Split(' ');
+		var coordPairs = coordinates.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		foreach (var coordPair in coordPairs)
 		{
 			var coord = coordPair.Split(',');
-			if (coord.Length == 3)
+			if (coord.Length >= 2)
 			{
 				double x = 0;
 				double y = 0;
