@@ -15,7 +15,7 @@ namespace CropRecordsPCL.GIS
             double dist =
                 System.Math.Sin(rlat1) * System.Math.Sin(rlat2) + System.Math.Cos(rlat1) *
                 System.Math.Cos(rlat2) * System.Math.Cos(rtheta);
-            dist = System.Math.Acos(dist);
+            dist = System.Math.Acos(System.Math.Max(-1.0, System.Math.Min(1.0, dist)));
             dist = dist * 180 / System.Math.PI;
             dist = dist * 60 * 1.1515;
 
