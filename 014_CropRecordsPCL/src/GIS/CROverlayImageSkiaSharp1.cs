@@ -155,7 +155,7 @@ namespace CropRecordsPCL.GIS
                 IsAntialias = true,
                 Color = toSKColor(lineColor),  // don't forget to have some alpha
                 Style = SKPaintStyle.Stroke,
-                StrokeWidth = 2
+                StrokeWidth = (float)lineWidth
 
             };
 
