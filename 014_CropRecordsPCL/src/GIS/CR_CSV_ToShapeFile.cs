@@ -23,15 +23,15 @@ namespace CropRecordsPCL.GIS
 
     /// <summary>
     /// This is a singleton, and its headers, column indexes, records and per-sensor history are all
-    /// fields. Nothing is cleared between calls, so a second Convert adds to the first one's
-    /// columns and rows.
+    /// fields. Each Convert resets them before reading, so one call does not carry over the
+    /// previous one's columns and rows.
     /// </summary>
     [SRDISingleton]
     public class CR_CSV_ToShapeFile
     {
         private string[] headers;
-        private readonly ShapeFile shp;
-        private readonly CR_DBF dbf;
+        private ShapeFile shp;
+        private CR_DBF dbf;
         private int latitude_column = -1;
         private int longitude_column = -1;
         private int zda_column = -1;
@@ -60,6 +60,19 @@ namespace CropRecordsPCL.GIS
         public bool Convert(FilePathApp csvFilePath, FilePathApp shpFilePath, double minPointSpacing)
         {
             this.minPointSpacing = minPointSpacing;
+
+            headers = null;
+            shp = new ShapeFile();
+            shp.ShapeType = ShapeType.Point;
+            dbf = new CR_DBF();
+            latitude_column = -1;
+            longitude_column = -1;
+            zda_column = -1;
+            sensor_column = -1;
+            note_column = -1;
+            borderoffset_column = -1;
+            email_column = -1;
+            previousLatLonDict.Clear();
 
             try
             {
