@@ -226,6 +226,9 @@ namespace CropRecordsPCL.GIS
                                                             //[31)   0X00
             }
 
+            // The header ends with the 0x0D terminator right after the last column descriptor.
+            data[headerLength - 1] = 0x0D;
+
             //  Data records start at the header length, one record after another.
             long recordCounter = 0;
             for (int i = 0; i < this.Rows.Count; i++)
