@@ -234,8 +234,8 @@ namespace CropRecordsPCL.GIS
             for (int i = 0; i < this.Rows.Count; i++)
             {
                 var row = this.Rows[i];
-                // Each row is written at a fixed offset, so a cell value longer than its
-                // FieldLength overwrites the start of the next field.
+                // Each row is written at a fixed offset; a cell value longer than its
+                // FieldLength is cut to that length.
                 row.SaveToBytes(ref data, headerLength + i * lengthOfEachRecord, ref this.Columns);
                 recordCounter++;
             }
