@@ -79,9 +79,9 @@ https://en.wikibooks.org/wiki/Algorithm_Implementation/Geometry/Convex_hull/Mono
             {
                 ConvexHullSimplePoint q = lowerPoints[lowerPoints.Count - 1];
                 ConvexHullSimplePoint r = lowerPoints[lowerPoints.Count - 2];
-                // A cross product >= 0 means q does not make a strict right turn. Popping it on
+                // A cross product <= 0 means q does not make a strict left turn. Popping it on
                 // equality also drops collinear points from the hull.
-                if ((q.x - r.x) * (p.y - r.y) >= (q.y - r.y) * (p.x - r.x))
+                if ((q.x - r.x) * (p.y - r.y) <= (q.y - r.y) * (p.x - r.x))
                 {
                     lowerPoints.RemoveAt(lowerPoints.Count - 1);
                 }
@@ -106,7 +106,7 @@ https://en.wikibooks.org/wiki/Algorithm_Implementation/Geometry/Convex_hull/Mono
 
                 ConvexHullSimplePoint q = upperPoints[upperPoints.Count - 1];
                 ConvexHullSimplePoint r = upperPoints[upperPoints.Count - 2];
-                if ((q.x - r.x) * (p.y - r.y) >= (q.y - r.y) * (p.x - r.x))
+                if ((q.x - r.x) * (p.y - r.y) <= (q.y - r.y) * (p.x - r.x))
                 {
                     upperPoints.RemoveAt(upperPoints.Count - 1);
                 }
