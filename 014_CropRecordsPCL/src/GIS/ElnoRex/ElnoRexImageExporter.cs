@@ -196,8 +196,10 @@ public abstract class ElnoRexImageExporter
         {
             WriteLine(e.ToString());
         }
-
-        rows.Add(columns);
+        finally
+        {
+            rows.Add(columns);
+        }
     }
 
     /// <summary>
@@ -334,9 +336,9 @@ public abstract class ElnoRexImageExporter
                             plantsPerSqft.Value.ToString(CultureInfo.InvariantCulture)));
                         columnValues.Add(("PlantsPerFoot", ColumnType.PlantsPerFoot,
                             deserialize.PlantsPerFoot.ToString(CultureInfo.InvariantCulture)));
-                        columnValues.Add(("PlantCount", ColumnType.PlantCount, deserialize.TotalPlants.ToString()));
-                        columnValues.Add(("PlantSpace", ColumnType.PlantSpace, deserialize.PlantSpacing.ToString()));
-                        columnValues.Add(("PlantInRow", ColumnType.PlantInRow, deserialize.PlantInRow.ToString()));
+                        columnValues.Add(("PlantCount", ColumnType.PlantCount, deserialize.TotalPlants.ToString(CultureInfo.InvariantCulture)));
+                        columnValues.Add(("PlantSpace", ColumnType.PlantSpace, deserialize.PlantSpacing.ToString(CultureInfo.InvariantCulture)));
+                        columnValues.Add(("PlantInRow", ColumnType.PlantInRow, deserialize.PlantInRow.ToString(CultureInfo.InvariantCulture)));
                     }
                 }
 
@@ -383,7 +385,7 @@ public abstract class ElnoRexImageExporter
                             plantsPerSqft.Value.ToString(CultureInfo.InvariantCulture)));
                         columnValues.Add(("PlantsPerFoot", ColumnType.PlantsPerFoot,
                             deserialize.PlantsPerFoot.ToString(CultureInfo.InvariantCulture)));
-                        columnValues.Add(("PlantCount", ColumnType.PlantCount, deserialize.TotalPlants.ToString()));
+                        columnValues.Add(("PlantCount", ColumnType.PlantCount, deserialize.TotalPlants.ToString(CultureInfo.InvariantCulture)));
                     }
                 }
 
@@ -496,15 +498,15 @@ public abstract class ElnoRexImageExporter
             {
                 if (columnLookup.TryGetValue(column.columnName, out var crop))
                 {
-                    // double.Parse uses the current culture, while the plant values were written
-                    // with the invariant culture.
-                    rowColumns[crop.columnPosition] = double.Parse(column.columnValue).ToString("#0.#####");
+                    // double.Parse uses the invariant culture, matching how the plant values were
+                    // written.
+                    rowColumns[crop.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString("#0.#####");
                     if (columnLookup.TryGetValue(column.columnName.Replace(CropDetectionType, "weeds"), out var findWeed))
                     {
                         // The derived weed value is vegetation minus crop, floored at 0. For
                         // example, 40 vegetation and 15 crop gives 25, while 10 vegetation and 15
                         // crop gives 0. With no vegetation entry it is 0.
-                        rowColumns[findWeed.columnPosition] = Math.Max(vegetation - double.Parse(column.columnValue), 0).ToString("#0.#####");
+                        rowColumns[findWeed.columnPosition] = Math.Max(vegetation - double.Parse(column.columnValue, CultureInfo.InvariantCulture), 0).ToString("#0.#####");
                     }
                 }
             }
@@ -512,7 +514,7 @@ public abstract class ElnoRexImageExporter
             {
                 if (columnLookup.TryGetValue(column.columnName, out var weed))
                 {
-                    rowColumns[weed.columnPosition] = double.Parse(column.columnValue).ToString("#0.#####");
+                    rowColumns[weed.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString("#0.#####");
                 }
             }
             else if (column.columnType == ColumnType.PlantsPerAcre)
@@ -521,14 +523,14 @@ public abstract class ElnoRexImageExporter
                 {
                     // N5 adds group separators, for example 12,345.00000, unlike the other plant
                     // columns.
-                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue).ToString("N5");
+                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString("N5");
                 }
             }
             else if (column.columnType == ColumnType.PlantsPerSqft)
             {
                 if (columnLookup.TryGetValue(column.columnName, out var plantsInRow))
                 {
-                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue).ToString
+                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString
                         ("#0.#####");
                 }
             }
@@ -536,7 +538,7 @@ public abstract class ElnoRexImageExporter
             {
                 if (columnLookup.TryGetValue(column.columnName, out var plantsInRow))
                 {
-                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue).ToString
+                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString
                         ("#0.#####");
                 }
             }
@@ -544,7 +546,7 @@ public abstract class ElnoRexImageExporter
             {
                 if (columnLookup.TryGetValue(column.columnName, out var plantsInRow))
                 {
-                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue).ToString
+                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString
                         ("#0.#####");
                 }
             }
@@ -552,7 +554,7 @@ public abstract class ElnoRexImageExporter
             {
                 if (columnLookup.TryGetValue(column.columnName, out var plantsInRow))
                 {
-                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue).ToString
+                    rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString
                         ("#0.#####");
                 }
             }
@@ -562,7 +564,7 @@ public abstract class ElnoRexImageExporter
                 {
                     if (columnLookup.TryGetValue(column.columnName, out var plantsInRow))
                     {
-                        rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue).ToString
+                        rowColumns[plantsInRow.columnPosition] = double.Parse(column.columnValue, CultureInfo.InvariantCulture).ToString
                             ("#0.#####");
                     }
                 }
@@ -589,7 +591,7 @@ public abstract class ElnoRexImageExporter
                 rowColumns[vegetation.columnPosition] = column.columnValue;
                 if (column.columnType == ColumnType.Vegetation)
                 {
-                    amount = double.Parse(column.columnValue);
+                    amount = double.Parse(column.columnValue, CultureInfo.InvariantCulture);
                     break;
                 }
             }
