@@ -141,12 +141,12 @@ namespace CropRecordsPCL.GIS.ElnoRex
                     if(i == 1)
                     {
                         /// Latitude
-                        point.Y = double.Parse(theField);
+                        point.Y = double.Parse(theField.Trim('"'));
                     }
                     else if(i == 2)
                     {
                         /// Longitude
-                        point.X = double.Parse(theField);
+                        point.X = double.Parse(theField.Trim('"'));
                     }
                 }
                 else
