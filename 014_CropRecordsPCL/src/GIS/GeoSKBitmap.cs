@@ -56,6 +56,7 @@ namespace CropRecordsPCL.GIS {
       // at 0.5 m per pixel gives 203 pixels.
       Bitmap = new SKBitmap(new SKImageInfo((int)Math.Ceiling((utmMax.Easting - utmMin.Easting) / metersPerPixelX),
                                                 (int)Math.Ceiling((utmMax.Northing - utmMin.Northing) / metersPerPixelY)));
+      Bitmap.Erase(SKColors.Transparent);
 
       SKColor color = Helper.SWAT.GetZoneColors()[1];
       // Fill and stroke share one colour and the stroke width is set to zero, so the zone draws as
@@ -128,8 +129,8 @@ namespace CropRecordsPCL.GIS {
       LongitudeEast = bounds.MaxX;
 
       if(kmz.MultiPolygons.Count > 0) {
-        // Each renderer clears the whole canvas first, so when lines are present they replace the
-        // polygons drawn here, and the overlay image is wiped by whichever renderer runs.
+        // The renderers draw on top of the existing pixels, so lines are drawn over these polygons
+        // and both sit over the overlay image.
         RenderMultiPolygonsToBitmap(kmz.MultiPolygons, bitmap, LatitudeNorth, LatitudeSouth, LongitudeWest, LongitudeEast, pixelsPerMeterX, pixelsPerMeterY);
       }
 
@@ -154,6 +155,7 @@ namespace CropRecordsPCL.GIS {
       UTMPoint utmMax = converter.convertLatLngToUtm(bounds.MaxY, bounds.MaxX);
       bitmap = new SKBitmap(new SKImageInfo((int)Math.Ceiling((utmMax.Easting - utmMin.Easting) * pixelsPerMeterX),
                                                 (int)Math.Ceiling((utmMax.Northing - utmMin.Northing) * pixelsPerMeterY)));
+      bitmap.Erase(SKColors.Transparent);
     }
 
     public override bool Equals(object? obj) {
@@ -189,8 +191,6 @@ namespace CropRecordsPCL.GIS {
     public static void RenderMultiPolygonsToBitmap(List<CRMultiPolygon> multiPolygons, SKBitmap bitmap, double latitudeNorth, double latitudeSouth, double longitudeWest, double longitudeEast, double pixelsPerMeterX, double pixelsPerMeterY) {
       using (SKCanvas canvas = new SKCanvas(bitmap)) {
 
-        canvas.Clear(SKColors.Transparent);
-
         // The X axis is stretched by the ratio of the two resolutions, so Y keeps its scale and X
         // makes up the difference. For example, 2 px/m across and 1 px/m down gives a scale of 2.
         double scaleX = pixelsPerMeterX / pixelsPerMeterY;
@@ -206,8 +206,6 @@ namespace CropRecordsPCL.GIS {
 
     public static void RenderLineStringsToBitmap(List<CRLineString> lineStrings, SKBitmap bitmap, double latitudeNorth, double latitudeSouth, double longitudeWest, double longitudeEast, double pixelsPerMeterX, double pixelsPerMeterY) {
       using (SKCanvas canvas = new SKCanvas(bitmap)) {
-
-        canvas.Clear(SKColors.Transparent);
 
         double scaleX = pixelsPerMeterX / pixelsPerMeterY;
         // Strokes are capped at two meters' worth of pixels along the finer axis. At 0.5 px/m, no
