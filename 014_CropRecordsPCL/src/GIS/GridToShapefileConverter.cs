@@ -59,16 +59,16 @@ public class GridToShapefileConverter
                     continue;
                 }
 
-                // Indices are taken relative to each grid's own Xlo/Ylo. Grids with different
-                // origins therefore fall on different cell lattices.
-                int xIndex = (int)((gridPoint.X - grid.Xlo) / _resolution);
-                int yIndex = (int)((gridPoint.Y - grid.Ylo) / _resolution);
+                // Indices are taken relative to the combined extent's lower-left corner, so all
+                // grids share one cell lattice.
+                int xIndex = (int)((gridPoint.X - extent.MinX) / _resolution);
+                int yIndex = (int)((gridPoint.Y - extent.MinY) / _resolution);
 
                 var attributeCoordinates = new ValueTuple<int, int>(xIndex, yIndex);
 
                 if (!attributeAndMapCoordinatesToFeature.TryGetValue(attributeCoordinates, out Feature feature))
                 {
-                    feature = new Feature(CreatePolygon(xIndex, yIndex, grid.Xlo, grid.Ylo, _resolution, geometryFactory).TransformCoordinates(transform.Transform), new AttributesTable());
+                    feature = new Feature(CreatePolygon(xIndex, yIndex, extent.MinX, extent.MinY, _resolution, geometryFactory).TransformCoordinates(transform.Transform), new AttributesTable());
 
                     // Every field is pre-created as null, so each feature has the same attribute
                     // schema even when some grids have no value there.
