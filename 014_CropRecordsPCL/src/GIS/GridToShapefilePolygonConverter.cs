@@ -134,10 +134,10 @@ namespace CropRecordsPCL.GIS
                     var mods = matchingPrescriptions.Mods;
 
                     FeatureCollection featureCollection = AddFeaturesToCollectionForZoneFromProduct(products, zonePolygons);
-                    var temporaryFileName = Path.GetFileNameWithoutExtension(fileName);
-                    // The temporary path comes only from the grid's file name without extension.
-                    // Grids that share a base name therefore write to the same temporary
-                    // shapefile.
+                    var temporaryFileName = $"{Path.GetFileNameWithoutExtension(fileName)}_{temporaryPolygonPathsToMerge.Count}";
+                    // The temporary path comes from the grid's file name without extension plus
+                    // its position in the merge list, so grids that share a base name write to
+                    // separate temporary shapefiles.
                     var shapefilePath = Path.ChangeExtension(Path.Combine(Path.GetTempPath(), temporaryFileName), ".shp");
                     temporaryPolygonPathsToMerge.Add(shapefilePath);
 
