@@ -172,7 +172,7 @@ public class GrdFile : RasterFileSet
             Nx = (short)Map.Width;
             Ny = (short)Map.Height;
             Xhi = Xlo + Nx * downScaleRatio * Xres;
-            Yhi = Ylo - Ny * downScaleRatio * Yres;
+            Yhi = Ylo + Ny * downScaleRatio * Yres;
             Xres /= downScaleRatio;
             Yres /= downScaleRatio;
             CreatePointFabric();
@@ -250,11 +250,13 @@ public class GrdFile : RasterFileSet
                 colorIndex = 0.0;
             else
             {
-                // Maps the value linearly onto the colour range. Only the upper side is clamped
-                // here, so values below Zlo give a negative index.
+                // Maps the value linearly onto the colour range. Both sides are clamped, so
+                // values below Zlo give index 0.
                 var positionRatio = (pt - Zlo) / (Zhi - Zlo);
 
                 if (positionRatio > 1f) positionRatio = 1.0;
+
+                if (positionRatio < 0f) positionRatio = 0.0;
 
                 colorIndex = GetColorIndexFromPositionRatio(positionRatio);
             }
@@ -394,6 +396,7 @@ public class GrdFile : RasterFileSet
             {
                 var positionRatio = (point - Zlo) / (Zhi - Zlo);
                 if (positionRatio > 1f) positionRatio = 1.0;
+                if (positionRatio < 0f) positionRatio = 0.0;
                 colorGroupIndex = (int)GetColorIndexFromPositionRatio(positionRatio);
             }
         }
@@ -417,7 +420,7 @@ public class GrdFile : RasterFileSet
             {
                 // Values are rescaled linearly into the integer range. For example, with Zlo 0,
                 // Zhi 10 and range 1 to 5, a value of 5 becomes round(0.5 * 4 + 1) = 3.
-                var positionRatio = (value - Zlo) / totalRange;
+                var positionRatio = totalRange == 0 ? 0.0 : (value - Zlo) / totalRange;
                 map_values[i] = (float)Math.Round(positionRatio * proposedRange + lowerValue);
             }
         }
