@@ -60,16 +60,16 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
 				IsThisATopographyModellerConcavePlanarConvexGrid = IsThisATopographyModellerConcavePlanarConvexGrid
 			});
 
-			// Pixels are coloured before any custom colour map replaces ColorGroups below, so that
-			// replacement reaches the legend style.
-			LoadKMLImageData(grdFile, isUTMCorrect, theWrongUTMThatThisGridIsCalculatedIn, kml, legendType.GridColorRange);
-			var groundOverlayName = grdFile.DestinationFileName;
-			var groundOverlay = CreateGroundOverlay(kml);
-
+			// Pixels are coloured after any custom colour map replaces ColorGroups, so the image
+			// and the legend style share the same colours.
 			if (gridLegendSettings.ColorMapMode == GridColorMapMode.UseCustomLimits)
 			{
 				grdFile.ColorGroups = GridColTabColorMap_ToListOfSKColorsConverter.ToListOfSKColors(GridColTabColorMap_Factory.GetGridColTabColorMap(gridLegendSettings.ColorMap));
 			}
+
+			LoadKMLImageData(grdFile, isUTMCorrect, theWrongUTMThatThisGridIsCalculatedIn, kml, legendType.GridColorRange);
+			var groundOverlayName = grdFile.DestinationFileName;
+			var groundOverlay = CreateGroundOverlay(kml);
 
 			var legendStyle = new LegendStyle()
 			{
