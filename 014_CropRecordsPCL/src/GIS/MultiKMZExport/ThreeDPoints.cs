@@ -468,11 +468,10 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
 
 
             UpperLeftLatLong = GetWGSLatLong(0, 0, UTM, north);
-            // The first argument is the column and the second the row, so these corners swap Nx-1
-            // and Ny-1 and are correct only for square grids.
-            UpperRightLatLong = GetWGSLatLong(0, Nx - 1, UTM, north);
-            LowerLeftLatLong = GetWGSLatLong(Ny - 1, 0, UTM, north);
-            LowerRightLatLong = GetWGSLatLong(Ny - 1, Nx - 1, UTM, north);
+            // The first argument is the column and the second the row.
+            UpperRightLatLong = GetWGSLatLong(0, Ny - 1, UTM, north);
+            LowerLeftLatLong = GetWGSLatLong(Nx - 1, 0, UTM, north);
+            LowerRightLatLong = GetWGSLatLong(Nx - 1, Ny - 1, UTM, north);
 
             UTMConversionUL = UtmConverter.convertLatLngToUtm(UpperLeftLatLong.Lat, UpperLeftLatLong.Lon);
 
