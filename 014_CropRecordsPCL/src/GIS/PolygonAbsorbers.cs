@@ -36,6 +36,7 @@ public static class PolygonAbsorbers
         // The list is sorted once; merged and returned entries are appended at the end, so later
         // picks follow list order rather than true area order.
         var sortedBySmallest = allPolygons.OrderBy(p => p.polygon.Area).ToList();
+        int requeuedInRow = 0;
         while (sortedBySmallest.Count > maxNumberPolygons)
         {
             var smallestEntry = sortedBySmallest.First();
@@ -47,11 +48,13 @@ public static class PolygonAbsorbers
                 .ToList();
 
             // A polygon without eligible neighbours goes to the back of the list; if no remaining
-            // polygon has one, the loop never ends.
+            // polygon has one, merging stops.
             if (neighbors.Count == 0)
             {
                 // We must put it back to be processed later
                 sortedBySmallest.Add(smallestEntry);
+                if (++requeuedInRow >= sortedBySmallest.Count)
+                    break;
                 continue;
             }
 
@@ -68,12 +71,15 @@ public static class PolygonAbsorbers
                 // The cast assumes the union is a single Polygon; a union yielding a MultiPolygon
                 // throws here.
                 sortedBySmallest.Add(new(zoneKey, (Polygon)mergedPolygon));
+                requeuedInRow = 0;
             }
             else
             {
                 // A neighbour touching only at points gives zero shared border; the small polygon
-                // is requeued, so the loop can also repeat forever.
+                // is requeued, and merging stops once no polygon can be merged.
                 sortedBySmallest.Add((smallestEntry.zoneValue, smallPolygon));
+                if (++requeuedInRow >= sortedBySmallest.Count)
+                    break;
             }
         }
 
@@ -99,6 +105,7 @@ public static class PolygonAbsorbers
     public static List<ContourPolygon> AbsorbPolygons(List<ContourPolygon> polygons, int maxPolygons)
     {
         var sortedBySmallest = polygons.OrderBy(x => x.Geometry.Area).ToList();
+        int requeuedInRow = 0;
         while (sortedBySmallest.Count > maxPolygons)
         {
             var smallestPolygon = sortedBySmallest.First();
@@ -113,6 +120,8 @@ public static class PolygonAbsorbers
             {
                 // Put it back to be processed later
                 sortedBySmallest.Add(smallestPolygon);
+                if (++requeuedInRow >= sortedBySmallest.Count)
+                    break;
                 continue;
             }
 
@@ -128,10 +137,13 @@ public static class PolygonAbsorbers
                     FileName = neighbourFound.FileName
                 };
                 sortedBySmallest.Add(tempPolygon);
+                requeuedInRow = 0;
             }
             else
             {
                 sortedBySmallest.Add(smallestPolygon);
+                if (++requeuedInRow >= sortedBySmallest.Count)
+                    break;
             }
         }
 
