@@ -144,8 +144,7 @@ public class PolygonRecord: ShapeFileRecord
         return true;
     }
     /// <summary>
-    /// Only the header, bounds and counts are written here; parts and points are not written by
-    /// this method.
+    /// Writes the header, bounds and counts, then the part index table and the points.
     /// </summary>
     protected override void GetRecordContentsBytes(ref byte[] bytes, int currentIndex, ShapeFile shapeFile)
     {
@@ -157,5 +156,24 @@ public class PolygonRecord: ShapeFileRecord
 
         Array.Copy(BitConverter.GetBytes(_NumParts), 0, bytes, currentIndex + 36, 4);
         Array.Copy(BitConverter.GetBytes(_NumPoints), 0, bytes, currentIndex + 40, 4);
+
+        int index = currentIndex + 44;
+        int firstPointIndex = 0;
+        foreach (PolygonPart Part in Parts)
+        {
+            Array.Copy(BitConverter.GetBytes(firstPointIndex), 0, bytes, index, 4);
+            index += 4;
+            firstPointIndex += Part.Points.Count();
+        }
+
+        foreach (PolygonPart Part in Parts)
+        {
+            for (int i = 0; i < Part.Points.Count(); i++)
+            {
+                Array.Copy(BitConverter.GetBytes(Part.Points[i].X), 0, bytes, index, 8);
+                Array.Copy(BitConverter.GetBytes(Part.Points[i].Y), 0, bytes, index + 8, 8);
+                index += 16;
+            }
+        }
     }
 }
