@@ -1675,9 +1675,9 @@ namespace CropRecordsPCL.GIS
                 double x = Convert.ToDouble(((CR_DBF_Number_Cell)row.Cells[LonColumn]).Value);
                 var cell = (CR_DBF_Number_Cell)row.Cells[GridCellColumn];
                 double value = 0;
-                // For non-ELNOREX types an empty cell counts as value 0. ELNOREX rows with blank
-                // or whitespace values are skipped entirely below.
-                if (cell.Value == "")
+                // For non-ELNOREX types an empty or whitespace cell counts as value 0. ELNOREX rows
+                // with blank or whitespace values are skipped entirely below.
+                if (string.IsNullOrWhiteSpace(cell.Value))
                 {
                     value = 0;
                 }
