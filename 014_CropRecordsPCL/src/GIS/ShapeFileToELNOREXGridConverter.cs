@@ -15,7 +15,7 @@ namespace CropRecordsPCL.GIS;
 public class ShapeFileToElnoRexGridConverter
 {
     private const float Epsilon = 1e-6f;
-    private const double OutlierPercentile = 0.95;
+    private const double OutlierPercentile = 95;
 
     /// <summary>
     /// Returns null when the points cannot be built from the shapefile for the given column, so
@@ -113,7 +113,7 @@ public class ShapeFileToElnoRexGridConverter
             }
         }
     });
-    // CalculatePercentile divides by 100, so 0.95 stands for the 0.95th percentile, not the 95th.
+    // CalculatePercentile divides by 100, so 95 stands for the 95th percentile.
     // NaN cells stay as they are, because a comparison with NaN is false.
     mapValues = ClampExtremeOutliers(mapValues, OutlierPercentile);
     var floatMap = new FloatMap((int)elevationGrid.Nx, (int)elevationGrid.Ny, mapValues);
@@ -180,7 +180,13 @@ public class ShapeFileToElnoRexGridConverter
     /// </summary>
     private static float[] ClampExtremeOutliers(float[] mapData, double percentile = 0.99)
     {
-        var limit = CalculatePercentile(mapData, percentile);
+        var validValues = mapData.Where(v => !float.IsNaN(v)).ToArray();
+        if (validValues.Length == 0)
+        {
+            return mapData;
+        }
+
+        var limit = CalculatePercentile(validValues, percentile);
         for (var i = 0; i < mapData.Length; i++)
         {
             if (IsGreaterThan(mapData[i], limit))
