@@ -28,7 +28,12 @@ public static class SoilTestPoints
 
             var blobIndex = 0;
             // Blobs are visited in round-robin order. For example, 5 points over 2 blobs gives 3
-            // from blob 0 and 2 from blob 1. If no blob was found, this fails.
+            // from blob 0 and 2 from blob 1. If no blob was found, the zone gets no points.
+            if (blobs.Count == 0)
+            {
+                continue;
+            }
+
             for (var pointCount = 1; pointCount <= pointsPerZone; pointCount++)
             {
                 if (blobIndex > blobs.Count - 1)
