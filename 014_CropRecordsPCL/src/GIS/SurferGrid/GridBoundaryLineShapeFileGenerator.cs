@@ -41,11 +41,11 @@ namespace CropRecordsPCL.GIS.SurferGrid
                     }
                     else if (SimpleRegex.regexMatches(possibleBoundaryFilename, @".*?\d+.*"))
                     {
-                        // These patterns run on the whole base path, not the last segment, so the
-                        // number is the first digit run in the path.
-                        string number = SimpleRegex.firstGroupMatchJustLikeInPerl(basePath, @"\s*?(\d+).*");
-                        string space = SimpleRegex.firstGroupMatchJustLikeInPerl(basePath, @"\s*?\d+(\s+).*");
-                        string name = SimpleRegex.firstGroupMatchJustLikeInPerl(basePath, @"\s*?\d+\s+(.*)$");
+                        // These patterns run on the last path segment, so the number is the first
+                        // digit run in the field name.
+                        string number = SimpleRegex.firstGroupMatchJustLikeInPerl(possibleBoundaryFilename, @"\s*?(\d+).*");
+                        string space = SimpleRegex.firstGroupMatchJustLikeInPerl(possibleBoundaryFilename, @"\s*?\d+(\s+).*");
+                        string name = SimpleRegex.firstGroupMatchJustLikeInPerl(possibleBoundaryFilename, @"\s*?\d+\s+(.*)$");
                         string withSpace = $"({number}){space}{name}";
                         string withoutSpace = $"({number}) {name}";
                         // Equal forms are added once so the same file is not tested twice.
@@ -71,7 +71,7 @@ namespace CropRecordsPCL.GIS.SurferGrid
                         }
                         // Strips a leading "digits space" prefix, e.g. "12 North" gives "North"; a
                         // name without it yields nothing here.
-                        string potentialFilenameNoNumber = SimpleRegex.firstGroupMatchJustLikeInPerlNoError(potentialFilename, @"\d+ (.*?)$");
+                        string potentialFilenameNoNumber = SimpleRegex.firstGroupMatchJustLikeInPerlNoError(potentialFilename, @"^\d+ (.*?)$");
                         
                         if (!String.IsNullOrWhiteSpace(potentialFilenameNoNumber))
                         {
