@@ -14,6 +14,8 @@ namespace CropRecordsPCL.GIS.SurferGrid
         public static Grid MakeE3BGrid(this Grid g, bool enabled)
         {
             var gE3B = g.Clone(); //may or may not be used.
+            if (!enabled)
+                return gE3B;
             // Compresses each value toward ValueHigh, keeping 5% of its distance from the top.
             // With range 42.38..119, 42.38 becomes 115.17. It uses the ValueHigh held before the
             // loop.
