@@ -190,8 +190,8 @@ namespace CropRecordsPCL.GIS.SurferGrid
                         localZoneBounds = kmeansStats.KMeansMid[swatzone] - kmeansStats.KMeansMin[swatzone];
                     }
                     // The cell's signed fraction of the way from its zone mid to its zone edge. If
-                    // that edge equals the mid, this divides by zero.
-                    double percentAwayFromMid = distanceFromMidInUnits / localZoneBounds * isBiggerThanThisBinsMid;
+                    // that edge equals the mid, the fraction is taken as zero.
+                    double percentAwayFromMid = localZoneBounds == 0 ? 0 : distanceFromMidInUnits / localZoneBounds * isBiggerThanThisBinsMid;
                     double cumulOfBoundsKnownLocalZoneBounds = 0;
                     //This works because the bounds values for the curve are consistent with the kmeans bounds. The Min and Max are the first and last. This
                     //means the curve has the same count of entries as KMCBounds and the same order.
