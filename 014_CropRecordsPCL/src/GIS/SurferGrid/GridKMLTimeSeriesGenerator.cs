@@ -1,6 +1,7 @@
 using SkiaSharp;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using CropRecordsPCL.GIS.MultiKMZExport;
 
@@ -40,9 +41,8 @@ namespace CropRecordsPCL.GIS.SurferGrid
                 }
             }
 
-            // The path is joined with a backslash, so the file location depends on Windows-style
-            // separators.
-            File.WriteAllBytes(myFileDirectory + "\\Legend.png", fileData);
+            // The path is joined with the platform's directory separator.
+            File.WriteAllBytes(Path.Combine(myFileDirectory, "Legend.png"), fileData);
 
             // Legend overlay
             outputKML += "<ScreenOverlay>\n";
@@ -68,7 +68,7 @@ namespace CropRecordsPCL.GIS.SurferGrid
                     fileData = ms.ToArray();
                 }
             }
-            File.WriteAllBytes(myFileDirectory + "\\Copyright.png", fileData);
+            File.WriteAllBytes(Path.Combine(myFileDirectory, "Copyright.png"), fileData);
 
             // Copyright overlay
             outputKML += "<ScreenOverlay>\n";
@@ -98,12 +98,11 @@ namespace CropRecordsPCL.GIS.SurferGrid
                 outputKML += "    </Icon>\n";
                 outputKML += "    <LatLonBox>\n";
                 // Every overlay uses the bounds of tempGrid, so all images in the series must
-                // cover the same extent. ToString uses the current culture, so a comma decimal
-                // separator would break the coordinates.
-                outputKML += "      <north>" + tempGrid.YhiGPS.ToString() + "</north>\n";
-                outputKML += "      <south>" + tempGrid.YloGPS.ToString() + "</south>\n";
-                outputKML += "      <east>" + tempGrid.XhiGPS.ToString() + "</east>\n";
-                outputKML += "      <west>" + tempGrid.XloGPS.ToString() + "</west>\n";
+                // cover the same extent. Coordinates are written with the invariant culture.
+                outputKML += "      <north>" + tempGrid.YhiGPS.ToString(CultureInfo.InvariantCulture) + "</north>\n";
+                outputKML += "      <south>" + tempGrid.YloGPS.ToString(CultureInfo.InvariantCulture) + "</south>\n";
+                outputKML += "      <east>" + tempGrid.XhiGPS.ToString(CultureInfo.InvariantCulture) + "</east>\n";
+                outputKML += "      <west>" + tempGrid.XloGPS.ToString(CultureInfo.InvariantCulture) + "</west>\n";
                 outputKML += "    </LatLonBox>\n";
                 outputKML += "  </GroundOverlay>\n";
             }
