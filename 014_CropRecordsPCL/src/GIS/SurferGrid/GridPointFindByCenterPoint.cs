@@ -81,6 +81,10 @@ public static class GridPointFindByCenterPoint
         // rounds halves to the nearest even number.
         xIndex = Convert.ToInt32(Math.Round(Math.Abs(dX / g.XResolution)));
         yIndex = Convert.ToInt32(Math.Round(Math.Abs(dY / g.YResolution)));
+        if (yIndex >= yDimLen)
+            return pxlist;
+        if (xIndex >= xDimLen)
+            return pxlist;
         var pxx = lookupTable[xIndex, yIndex];
 
         var xx = pxx.X;
@@ -133,21 +137,17 @@ public static class GridPointFindByCenterPoint
                 while (IsPointWithinBounds(xLo, xHi, yLo, yHi, pxx.X, pxx.Y))
                 {
                     pxlist.Add(pxx); //right
-                    if (pxx.YPos - 1 < 0)
-                        break;
-                    var nextpoint = lookupTable[pxx.XPos, pxx.YPos - 1];
-                    while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    var nextpoint = lookupTable[pxx.XPos, Math.Max(pxx.YPos - 1, 0)];
+                    while (pxx.YPos - 1 >= 0 && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
                     {
                         pxlist.Add(nextpoint); //dn
                         if (nextpoint.YPos - 1 < 0)
                             break;
                         nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos - 1];
                     }
-                    if (pxx.YPos + 1 >= yDimLen)
-                        break;
 
-                    nextpoint = lookupTable[pxx.XPos, pxx.YPos + 1];
-                    while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    nextpoint = lookupTable[pxx.XPos, Math.Min(pxx.YPos + 1, yDimLen - 1)];
+                    while (pxx.YPos + 1 < yDimLen && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
                     {
                         pxlist.Add(nextpoint); //up
                         if (nextpoint.YPos + 1 >= yDimLen)
@@ -167,20 +167,16 @@ public static class GridPointFindByCenterPoint
                 while (IsPointWithinBounds(xLo, xHi, yLo, yHi, pxx.X, pxx.Y))
                 {
                     pxlist.Add(pxx); //left
-                    if (pxx.YPos - 1 < 0)
-                        break;
-                    var nextpoint = lookupTable[pxx.XPos, pxx.YPos - 1];
-                    while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    var nextpoint = lookupTable[pxx.XPos, Math.Max(pxx.YPos - 1, 0)];
+                    while (pxx.YPos - 1 >= 0 && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
                     {
                         pxlist.Add(nextpoint); //dn
                         if (nextpoint.YPos - 1 < 0)
                             break;
                         nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos - 1];
                     }
-                    if (pxx.YPos + 1 >= yDimLen)
-                        break;
-                    nextpoint = lookupTable[pxx.XPos, pxx.YPos + 1];
-                    while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    nextpoint = lookupTable[pxx.XPos, Math.Min(pxx.YPos + 1, yDimLen - 1)];
+                    while (pxx.YPos + 1 < yDimLen && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
                     {
                         pxlist.Add(nextpoint); //up
                         if (nextpoint.YPos + 1 >= yDimLen)
