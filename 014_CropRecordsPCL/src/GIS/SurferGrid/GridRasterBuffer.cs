@@ -20,9 +20,9 @@ public static class GridRasterBuffer
     }
 
     /// <summary>
-    /// Every non-null cell writes its value into its 8 neighbours. Where two regions touch, which
-    /// value wins depends on parallel scheduling, because neighbouring columns run on different
-    /// threads.
+    /// Every non-null cell writes its value into those of its 8 neighbours that are null. Where two
+    /// regions grow into the same null cell, which value wins depends on parallel scheduling,
+    /// because neighbouring columns run on different threads.
     /// </summary>
     public static GridRaster Buffer2DArrayByOnePixel(this GridRaster array) 
     {
@@ -37,21 +37,21 @@ public static class GridRasterBuffer
                     var val = array[x, yi];
                     newTable[x, yi] = val;
 
-                    if (yi - 1 >= 0) newTable[x, yi - 1] = val;
-                    if (yi + 1 < array.YRows) newTable[x, yi + 1] = val;
+                    if (yi - 1 >= 0 && array[x, yi - 1] == newTable.NullValueFloat) newTable[x, yi - 1] = val;
+                    if (yi + 1 < array.YRows && array[x, yi + 1] == newTable.NullValueFloat) newTable[x, yi + 1] = val;
 
                     if (x - 1 >= 0)
                     {
-                        newTable[x - 1, yi] = val;
-                        if (yi - 1 >= 0) newTable[x - 1, yi - 1] = val;
-                        if (yi + 1 < array.YRows) newTable[x - 1, yi + 1] = val;
+                        if (array[x - 1, yi] == newTable.NullValueFloat) newTable[x - 1, yi] = val;
+                        if (yi - 1 >= 0 && array[x - 1, yi - 1] == newTable.NullValueFloat) newTable[x - 1, yi - 1] = val;
+                        if (yi + 1 < array.YRows && array[x - 1, yi + 1] == newTable.NullValueFloat) newTable[x - 1, yi + 1] = val;
                     }
 
                     if (x + 1 < array.XCols)
                     {
-                        newTable[x + 1, yi] = val;
-                        if (yi - 1 >= 0) newTable[x + 1, yi - 1] = val;
-                        if (yi + 1 < array.YRows) newTable[x + 1, yi + 1] = val;
+                        if (array[x + 1, yi] == newTable.NullValueFloat) newTable[x + 1, yi] = val;
+                        if (yi - 1 >= 0 && array[x + 1, yi - 1] == newTable.NullValueFloat) newTable[x + 1, yi - 1] = val;
+                        if (yi + 1 < array.YRows && array[x + 1, yi + 1] == newTable.NullValueFloat) newTable[x + 1, yi + 1] = val;
                     }
                 }
             }
