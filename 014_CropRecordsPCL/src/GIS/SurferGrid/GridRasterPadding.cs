@@ -14,8 +14,8 @@ namespace CropRecordsPCL.GIS.SurferGrid
         /// </summary>
         public static GridRaster GridRasterPadByOnePixel(this GridRaster array, int distanceForAveragingFunctionInPixels)
         {
-            // The output starts as all null, so a valid pixel's own value is only copied when it
-            // is not treated as an edge pixel.
+            // The output starts as all null, and each valid pixel's own value is copied from the
+            // source grid.
             GridRaster newTable = GridRasterCreateNew.CreateNewGridRasterOfSameSize(array);
             GridRasterFill.FillWIthNullValueFloat(newTable);
             
@@ -28,11 +28,10 @@ namespace CropRecordsPCL.GIS.SurferGrid
                 {
                     if (array[x, y] != array.NullValueFloat)
                     {
-                        // The neighbour check reads the new grid, which starts as all null. So
-                        // every valid pixel usually takes this branch and its own value is not
-                        // copied here.
-                        if (GridRasterNeighboringNullPixelChecker.DoesThisPixelHaveANeighboringNullPixel(newTable, x, y))
+                        // The neighbour check reads the source grid.
+                        if (GridRasterNeighboringNullPixelChecker.DoesThisPixelHaveANeighboringNullPixel(array, x, y))
                         {
+                            newTable[x, y] = array[x, y];
                             //for safety with the 'Parallel' function, don't write to the passed in array only to the newly created array
                             if (y + 1 < array.YRows && array[x, y + 1] == array.NullValueFloat && newTable[x, y + 1] == array.NullValueFloat)
                             {
@@ -82,10 +81,10 @@ namespace CropRecordsPCL.GIS.SurferGrid
                 {
                     if (array[x, y] != array.NullValueFloat)
                     {
-                        // As in the unscaled version, the neighbour check reads the new grid
-                        // rather than the source.
-                        if (GridRasterNeighboringNullPixelChecker.DoesThisPixelHaveANeighboringNullPixel(newTable, x, y))
+                        // As in the unscaled version, the neighbour check reads the source grid.
+                        if (GridRasterNeighboringNullPixelChecker.DoesThisPixelHaveANeighboringNullPixel(array, x, y))
                         {    //for safety with the 'Parallel' function, don't write to the passed in array only to the newly created array
+                            newTable[x, y] = array[x, y];
                             if (y + 1 < array.YRows && array[x, y + 1] == array.NullValueFloat && newTable[x, y + 1] == array.NullValueFloat)
                             {
                                 double valueToSet = GridRasterAverageValueNearPixelCalculator.getAverageValueNearPixel(array, x, y + 1, distanceForAveragingFunctionInPixels);
