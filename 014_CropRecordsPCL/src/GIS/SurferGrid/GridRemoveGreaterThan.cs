@@ -76,11 +76,12 @@ namespace CropRecordsPCL.GIS.SurferGrid
             if (enabled)
             {
                 System.Collections.Generic.List<GridPoint> resultList = new System.Collections.Generic.List<GridPoint>();
+                var sourcePoints = grid.Points;
                 grid.Points = resultList;
 
-                // Iterates the source points, not the converted grid, so a sparse source gives
-                // only its own stored points.
-                foreach (GridPoint p in g.Points)
+                // Iterates the converted grid's points. The cells the conversion added hold the
+                // null value, so the test below removes them again.
+                foreach (GridPoint p in sourcePoints)
                 {
                     if (p.Value < removeGreaterThan)
                     {
