@@ -49,10 +49,11 @@ namespace CropRecordsPCL.GIS.SurferGrid
 
             if (enabled)
             {
+                var sourcePoints = grid.Points;
                 List<GridPoint> resultList = new List<GridPoint>();
                 grid.Points = resultList;
 
-                foreach (GridPoint p in g.Points)
+                foreach (GridPoint p in sourcePoints)
                 {
                     if (p.Value > removeLessThan)
                     {
