@@ -123,6 +123,7 @@ namespace CropRecordsPCL.GIS.SurferGrid
                 if (sourceGrid.GridTypeFull == false)
                 {
                     outputGrid = GridSparseToFullConverter.CloneAndConvertSparseGridToFull(sourceGrid);
+                    sourceGridConvertedAndMaybeFixed = GridSparseToFullConverter.CloneAndConvertSparseGridToFull(sourceGrid);
                 }
 
 
@@ -139,9 +140,9 @@ namespace CropRecordsPCL.GIS.SurferGrid
 
 
 
-                // Convert grids into 2D arrays referencing original points, not cloned
+                // Convert grids into 2D arrays; the mask array references original points, the working array a separate copy
                 var maskGrid2D = GridPoint2DCollectionFactory.Make2DPointArrayByReferenceFromGridParallel(maskGrid);
-                var workingGrid2D = GridPoint2DCollectionFactory.Make2DPointArrayByReferenceFromGridParallel(sourceGridConvertedAndMaybeFixed);
+                var workingGrid2D = GridPoint2DCollectionFactory.Make2DPointArrayByReferenceFromGridParallel(GridCloner.Clone(sourceGridConvertedAndMaybeFixed));
 
 
                 // Erase all grid points from outputGrid, because we'll be adding new ones below
