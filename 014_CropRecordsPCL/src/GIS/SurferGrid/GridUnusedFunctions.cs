@@ -101,10 +101,10 @@ namespace CropRecordsPCL.GIS.SurferGrid
                     // If the data value is a real data value
                     if (p.Value != outputGrid.NullValueFloat && p.Value != 0)
                     {
-                        int x0 = p.XPos - (int)Math.Abs(Math.Round(xRadius__m * xResolution / 2.0 / 2.0));
-                        int x1 = p.XPos + (int)Math.Abs(Math.Round(xRadius__m * xResolution / 2.0 / 2.0));
-                        int y0 = p.YPos - (int)Math.Abs(Math.Round(yRadius__m * yResolution / 2.0 / 2.0));
-                        int y1 = p.YPos + (int)Math.Abs(Math.Round(yRadius__m * yResolution / 2.0 / 2.0));
+                        int x0 = p.XPos - (int)Math.Abs(Math.Round(xRadius__m / xResolution / 2.0 / 2.0));
+                        int x1 = p.XPos + (int)Math.Abs(Math.Round(xRadius__m / xResolution / 2.0 / 2.0));
+                        int y0 = p.YPos - (int)Math.Abs(Math.Round(yRadius__m / yResolution / 2.0 / 2.0));
+                        int y1 = p.YPos + (int)Math.Abs(Math.Round(yRadius__m / yResolution / 2.0 / 2.0));
 
                         if (x0 < 0) { x0 = 0; };
                         if (y0 < 0) { y0 = 0; };
