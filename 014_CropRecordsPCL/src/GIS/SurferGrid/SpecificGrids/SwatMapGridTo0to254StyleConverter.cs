@@ -34,7 +34,7 @@ public static class SwatMapGridTo0to254StyleConverter
                 // Values outside the low-high range, such as null markers, are left untouched.
                 continue;
             }
-            point.Value = Math.Floor(254 * (point.Value - minValue) / range);
+            point.Value = range == 0 ? 0 : Math.Floor(254 * (point.Value - minValue) / range);
         }
         // After rescaling, the stored low and high must be updated, or the next call would rescale
         // again.
