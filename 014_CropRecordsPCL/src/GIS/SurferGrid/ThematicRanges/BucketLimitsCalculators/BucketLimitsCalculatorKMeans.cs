@@ -8,7 +8,7 @@ namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges.BucketLimitsCalculators
     public class BucketLimitsCalculatorKMeans : IBucketLimitsCalculator
     {
         /// <summary>
-        /// Clusters the values into 10 groups with a fixed seed, so runs repeat. Each group's min
+        /// Clusters the values into at most 10 groups with a fixed seed, so runs repeat. Each group's min
         /// and max become one band.
         /// </summary>
         public void CalculateLimits(GridThematicRange gridThematicRange, GridDataSorted gridDataSorted)
@@ -20,7 +20,7 @@ namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges.BucketLimitsCalculators
 
             // Define the pipeline
             var pipeline = mlContext.Transforms.Concatenate("Features", "Features")
-                .Append(mlContext.Clustering.Trainers.KMeans(new Microsoft.ML.Trainers.KMeansTrainer.Options { NumberOfClusters = 10, MaximumNumberOfIterations = 10, OptimizationTolerance = 1e-4f, InitializationAlgorithm = Microsoft.ML.Trainers.KMeansTrainer.InitializationAlgorithm.KMeansPlusPlus })); // Specify the algorithm and initialization method
+                .Append(mlContext.Clustering.Trainers.KMeans(new Microsoft.ML.Trainers.KMeansTrainer.Options { NumberOfClusters = Math.Min(10, gridThematicRange.Ranges.Count), MaximumNumberOfIterations = 10, OptimizationTolerance = 1e-4f, InitializationAlgorithm = Microsoft.ML.Trainers.KMeansTrainer.InitializationAlgorithm.KMeansPlusPlus })); // Specify the algorithm and initialization method
 
             // Fit the model to the data
             var model = pipeline.Fit(trainingData);
@@ -29,10 +29,10 @@ namespace CropRecordsPCL.GIS.SurferGrid.ThematicRanges.BucketLimitsCalculators
             var predictions = model.Transform(trainingData);
 
             var disPoints = mlContext.Data.CreateEnumerable<Prediction>(predictions, reuseRowObject: false).ToList();
-            // Groups come in first-seen order, not value order, so bands are not sorted by value.
-            // More than Ranges.Count clusters would index past the list. Gaps between clusters
-            // match no band.
-            var predictionValues = disPoints.GroupBy(x => x.PredictedLabel).ToArray();
+            // Groups are sorted by their lowest value, so bands ascend by value.
+            // No more clusters are asked for than there are bands. Gaps between clusters match no
+            // band.
+            var predictionValues = disPoints.GroupBy(x => x.PredictedLabel).OrderBy(g => g.Min(x => x.Label)).ToArray();
             int count = 0;
             foreach (var predictionGroup in predictionValues)
             {
