@@ -30,8 +30,8 @@ namespace CropRecordsPCL.GIS
             // Clamping to the last pixel keeps a position exactly on the east or south edge (uv of
             // 1.0) on the map. Values below zero are not clamped and fail the bounds check
             // instead.
-            var pixelX = (int)(Math.Min(Math.Round(uv.X * swatMap.Bitmap.Width), swatMap.Bitmap.Width - 1));
-            var pixelY = (int)(Math.Min(Math.Round(uv.Y * swatMap.Bitmap.Height), swatMap.Bitmap.Height - 1));
+            var pixelX = uv.X > 1 ? -1 : (int)(Math.Min(Math.Round(uv.X * swatMap.Bitmap.Width), swatMap.Bitmap.Width - 1));
+            var pixelY = uv.Y > 1 ? -1 : (int)(Math.Min(Math.Round(uv.Y * swatMap.Bitmap.Height), swatMap.Bitmap.Height - 1));
             // A negative uv rounds to a negative pixel, so points west or north of the map give -1
             // rather than an edge pixel.
             var onMap = pixelX >= 0 && pixelX < swatMap.Bitmap.Width && pixelY >= 0 && pixelY < swatMap.Bitmap.Height;
@@ -52,8 +52,8 @@ namespace CropRecordsPCL.GIS
         public static bool TryGetColor(GeoSKBitmap swatMap, double latitude, double longitude, out SkiaSharp.SKColor pixel)
         {
             var uv = CropRecordsPCL.TD.GeometryHelperGeneric.GetUVAtRealWorldPositionYFlipped(longitude, latitude, swatMap.LatitudeNorth, swatMap.LatitudeSouth, swatMap.LongitudeWest, swatMap.LongitudeEast);
-            var pixelX = (int)(Math.Min(Math.Round(uv.X * swatMap.Bitmap.Width), swatMap.Bitmap.Width - 1));
-            var pixelY = (int)(Math.Min(Math.Round(uv.Y * swatMap.Bitmap.Height), swatMap.Bitmap.Height - 1));
+            var pixelX = uv.X > 1 ? -1 : (int)(Math.Min(Math.Round(uv.X * swatMap.Bitmap.Width), swatMap.Bitmap.Width - 1));
+            var pixelY = uv.Y > 1 ? -1 : (int)(Math.Min(Math.Round(uv.Y * swatMap.Bitmap.Height), swatMap.Bitmap.Height - 1));
             var onMap = pixelX >= 0 && pixelX < swatMap.Bitmap.Width && pixelY >= 0 && pixelY < swatMap.Bitmap.Height;
             pixel = SkiaSharp.SKColors.Transparent;
             if (onMap)
@@ -84,8 +84,8 @@ namespace CropRecordsPCL.GIS
                     swatMap.Xlo,
                     swatMap.Xhi
                     );
-            var pixelX = (int)(Math.Min(Math.Round(uv.X * swatMap.Nx), swatMap.Nx - 1));
-            var pixelY = (int)(Math.Min(Math.Round(uv.Y * swatMap.Ny), swatMap.Ny - 1));
+            var pixelX = uv.X > 1 ? -1 : (int)(Math.Min(Math.Round(uv.X * swatMap.Nx), swatMap.Nx - 1));
+            var pixelY = uv.Y > 1 ? -1 : (int)(Math.Min(Math.Round(uv.Y * swatMap.Ny), swatMap.Ny - 1));
             var onMap = pixelX >= 0 && pixelX < swatMap.Nx && pixelY >= 0 && pixelY < swatMap.Ny;
             var zone = -1;
             if (onMap)
