@@ -57,6 +57,7 @@ namespace CropRecordsPCL.GIS.WKT
                             Geometries.Add(polygon);
                         }
                     }
+                    BoundingBox = bb_GeomCol;
                 }
 
             }
