@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CropRecordsPCL.GIS.WKT
@@ -14,7 +15,7 @@ namespace CropRecordsPCL.GIS.WKT
             // Arguments 0 and 1 are latitudes and 2 and 3 are longitudes, so each vertex is
             // written longitude then latitude.
             string rectangleWkt = "POLYGON (({3} {0}, {3} {1}, {2} {1}, {2} {0}))";
-            CRWKT rect = CRWKT.GetWKT(string.Format(rectangleWkt, minLatitude, maxLatitude, minLongitude, maxLongitude));
+            CRWKT rect = CRWKT.GetWKT(string.Format(CultureInfo.InvariantCulture, rectangleWkt, minLatitude, maxLatitude, minLongitude, maxLongitude));
             return wkts.Where((t) => { return t.BoundingBoxIntersects(rect); }).ToList();
         }
     }
