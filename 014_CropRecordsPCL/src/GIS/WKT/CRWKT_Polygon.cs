@@ -56,10 +56,10 @@ namespace CropRecordsPCL.GIS.WKT
                                 {
                                     double latitude = 0;
                                     double longitude = 0;
-                                    // The first token goes to latitude here, the reverse of the
-                                    // multipolygon parser, so WKT x is stored as latitude.
-                                    double.TryParse(latLon[0], System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out latitude);
-                                    double.TryParse(latLon[1], System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out longitude);
+                                    // The first token goes to longitude here, as in the
+                                    // multipolygon parser, so WKT x is stored as longitude.
+                                    double.TryParse(latLon[0], System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out longitude);
+                                    double.TryParse(latLon[1], System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture.NumberFormat, out latitude);
 
                                     if (minLatitude > latitude) minLatitude = latitude;
                                     if (maxLatitude < latitude) maxLatitude = latitude;
