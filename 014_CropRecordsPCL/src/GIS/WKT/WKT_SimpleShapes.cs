@@ -4,9 +4,9 @@ namespace CropRecordsPCL.GIS.WKT
     {
         public static string GetRectangleWKT(double maxLat, double minLat, double maxLon, double minLon)
         {
-            // Writes five vertices to close the ring. Interpolation uses the current culture, like
-            // WKTPoint.ToString.
-            return $"POLYGON(({minLon} {maxLat},{maxLon} {maxLat},{maxLon} {minLat},{minLon} {minLat},{minLon} {maxLat}))";
+            // Writes five vertices to close the ring. Numbers are formatted with the invariant
+            // culture.
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "POLYGON(({0} {1},{2} {1},{2} {3},{0} {3},{0} {1}))", minLon, maxLat, maxLon, minLat);
 
         }
     }
