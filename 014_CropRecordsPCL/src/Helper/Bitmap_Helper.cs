@@ -73,13 +73,13 @@ namespace CropRecordsPCL.Helper
 							return orientedBitmap;
 
 						case SKEncodedOrigin.LeftBottom:
-							// Uses the same translate and 90 degree turn as the RightTop case, so
-							// both origins come out with the same orientation.
+							// Shifts down by the new height and turns 90 degrees counter-clockwise,
+							// the opposite of the RightTop case.
 							var canvasleft = new SKBitmap(orientedBitmap.Height, orientedBitmap.Width);
 							using (var canvas = new SKCanvas(canvasleft))
 							{
-								canvas.Translate(canvasleft.Width, 0);
-								canvas.RotateDegrees(90);
+								canvas.Translate(0, canvasleft.Height);
+								canvas.RotateDegrees(-90);
 								canvas.DrawBitmap(orientedBitmap, 0, 0);
 							}
 
