@@ -66,6 +66,10 @@ namespace CropRecordsPCL.Helper
 								if (splitStrings.Length > 1)
 									FullName = lineValue.Substring(3);
 								break;
+							case "ORG":
+								if (splitStrings.Length > 1)
+									Company = lineValue.Substring(4);
+								break;
 							case "TEL;HOME;VOICE":
 								if (splitStrings.Length > 1)
 									HomePhone = lineValue.Substring(15);
