@@ -110,7 +110,7 @@ namespace CropRecordsPCL.Helper
                     break;
                 }
                 else if (NewDateRange.EndDate >= dr.StartDate.AddDays(-1)
-                    && NewDateRange.EndDate <= dr.EndDate.AddDays(1))
+                    && NewDateRange.StartDate <= dr.EndDate.AddDays(1))
                 {
                     //expand the range
                     if (dr.EndDate < NewDateRange.EndDate)
