@@ -62,7 +62,7 @@ public sealed class DaymetClient
     /// </summary>
     private static string BuildApiUrl(double lat, double lon, string variables, DateTime start, DateTime end)
     {
-        return $"{BaseUrl}?lat={lat:F6}&lon={lon:F6}&vars={variables}&start={start:yyyy-MM-dd}&end={end:yyyy-MM-dd}&format=json";
+        return FormattableString.Invariant($"{BaseUrl}?lat={lat:F6}&lon={lon:F6}&vars={variables}&start={start:yyyy-MM-dd}&end={end:yyyy-MM-dd}&format=json");
     }
     
     /// <summary>
