@@ -19,9 +19,9 @@ public static class DaymetPotentialEvaporationHelper
     /// <returns>Potential evaporation in mm/day</returns>
     public static double CalcPotentialEvap(double Rs, double tmin, double tmax, double ea, double lenSeconds)
     {
-        // 0.0864 is 86400 seconds divided by 1e6. It turns the daily mean W/m² into MJ/m² per day,
-        // so 200 W/m² becomes 17.28.
-        var gs = Rs * 0.0864;
+        // Multiplying by the day length in seconds and dividing by 1e6 turns the daylight mean W/m² into MJ/m² per day,
+        // so 200 W/m² over 12 hours becomes 8.64.
+        var gs = Rs * lenSeconds / 1e6;
         var tavg = (tmin + tmax) / 2; // Average temperature for calculations
 
         // A negative range is clamped to 0 so the square root never returns NaN. The result is
