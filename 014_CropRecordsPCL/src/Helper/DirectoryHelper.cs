@@ -8,7 +8,7 @@ namespace CropRecordsPCL.Helper
     {
         /// <summary>
         /// Creates every folder on the path of filename. Windows and Linux use the platform Path
-        /// API, and other systems split the path on backslashes.
+        /// API, and other systems split the path on backslashes and forward slashes.
         /// </summary>
         public static void MakeFoldersIfTheyDontExist(string filename)
         {
@@ -47,13 +47,13 @@ namespace CropRecordsPCL.Helper
         /// </summary>
         private static void MakeFoldersIfTheyDontExist_Legacy(string filename)
         {
-            string[] FilenameParts = filename.Split('\\');
+            string[] FilenameParts = filename.Split('\\', '/');
             int FilenamePartsNumber = FilenameParts.Count();
             string fn = "";
             for (int i = 0; i < FilenamePartsNumber - 1; i++)
             {
                 string tmp = FilenameParts[i];
-                fn += tmp + "\\";
+                fn += tmp + System.IO.Path.DirectorySeparatorChar;
                 if (System.IO.Directory.Exists(fn) == false)
                 {
                     System.IO.Directory.CreateDirectory(fn);
