@@ -61,7 +61,7 @@ namespace CropRecordsPCL.Helper
                 string filename1 = Path.GetFileName(New);
                 if (filename1.StartsWith("."))
                 {
-                    New = Path.GetFullPath(New) + filename1.Substring(2, filename1.Length);
+                    New = Path.GetDirectoryName(New) + filename1.Substring(1);
                 }
 
             return New;
