@@ -16,7 +16,7 @@ namespace CropRecordsPCL.Helper
             string filenamenoextension = Path.GetFileNameWithoutExtension(filename);
             string extension = Path.GetExtension(filename);
             string directory = Path.GetDirectoryName(filename);
-            return directory + "\\" + filenamenoextension + thingToAppend + extension;
+            return (string.IsNullOrEmpty(directory) ? "" : directory + "\\") + filenamenoextension + thingToAppend + extension;
         }
 
 
