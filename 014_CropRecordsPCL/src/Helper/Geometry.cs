@@ -153,7 +153,7 @@ namespace CropRecordsPCL.Helper
                 l1 = Math.Min(items.Length - 1, l1);
                 
                 // built this because i was getting index out of bounds
-                int maxSampleCount = Math.Min(i - l0, (items.Length - 1 - l1));
+                int maxSampleCount = Math.Min(i - l0, (l1 - i));
 
                 int index = 0;
                 // The sum starts at default(T), so add must accept that starting value.
