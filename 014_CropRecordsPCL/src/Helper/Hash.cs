@@ -52,8 +52,8 @@ namespace CropRecordsPCL.Helper
         {
             if (File.Exists(fileName))
             {
-                // Returns uppercase hex, while the other overloads return lowercase. Comparisons
-                // with == are case-sensitive.
+                // Returns uppercase hex, while the other overloads return lowercase, so the checks
+                // below compare without case.
                 return GetChecksumBuffered(File.Open(fileName, FileMode.OpenOrCreate, FileAccess.Read));
             }
             else
@@ -94,17 +94,17 @@ namespace CropRecordsPCL.Helper
 
             string colTabHashCalculated = ComputeSha256HashFromFile(colTabFileName);
 
-            if (grdHashCalculated != gridHash)
+            if (!string.Equals(grdHashCalculated, gridHash, StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
 
-            if (gdwHashCalculated != gdwHash)
+            if (!string.Equals(gdwHashCalculated, gdwHash, StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
 
-            if (colTabHashCalculated != colTabHash)
+            if (!string.Equals(colTabHashCalculated, colTabHash, StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
@@ -120,7 +120,7 @@ namespace CropRecordsPCL.Helper
             if (File.Exists(filename))
             {
                 string actual = ComputeSha256HashFromFile(filename);
-                return actual == expectedHash;
+                return string.Equals(actual, expectedHash, StringComparison.OrdinalIgnoreCase);
             }
             throw new Exception("File ("+ filename +") does not exist.");
         }
@@ -136,8 +136,8 @@ namespace CropRecordsPCL.Helper
             else
             {
 
-                // Other platforms join the parts with a backslash by hand.
-                return Path.GetDirectoryName(filename) + @"\" + Path.GetFileNameWithoutExtension(filename) + extension;
+                // Other platforms join the parts with the platform separator.
+                return Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + extension);
             }
 
 
