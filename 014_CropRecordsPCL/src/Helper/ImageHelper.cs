@@ -8,8 +8,9 @@ public static class ImageHelper
 {
     /// <summary>
     /// Crops the image to the bounding box of every pixel that differs from backgroundColor,
-    /// widened by padding on each side, and writes it as JPEG. Returns false only when the source
-    /// file does not exist; a failed save still returns true.
+    /// widened by padding on each side, and writes it as JPEG. Returns false when the source
+    /// file does not exist, cannot be decoded or has no pixel that differs from backgroundColor;
+    /// a failed save still returns true.
     /// </summary>
     public static bool TrimImageToExtents(string sourceFilePath, string destinationFilePath, int padding, SKColor backgroundColor)
     {
@@ -19,12 +20,16 @@ public static class ImageHelper
         }
         using (SKBitmap sourceImage = SKBitmap.Decode(sourceFilePath))
         {
+            if (sourceImage == null)
+            {
+                return false;
+            }
             int srcWidth = sourceImage.Width;
             int srcHeight = sourceImage.Height;
 
             // Start values are set past the far edge so the first non-background pixel replaces
-            // them. If every pixel matches the background they stay inverted, and the size
-            // computed below comes out zero or negative.
+            // them. If every pixel matches the background they stay inverted, and nothing is
+            // written.
             int startX = srcWidth, endX = 0;
             int startY = srcHeight, endY = 0;
 
@@ -47,6 +52,11 @@ public static class ImageHelper
                             startY = y;
                     }
                 }
+            }
+
+            if (startX > endX)
+            {
+                return false;
             }
 
             // add padding to boundaries
