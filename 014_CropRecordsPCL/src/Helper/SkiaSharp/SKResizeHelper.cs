@@ -77,6 +77,8 @@ namespace CropRecordsPCL.Helper.SkiaSharp
             float targetWidthPx = (targetWidthMm * dpi) / 25.4f;
 
             using var codec = SKCodec.Create(new SKMemoryStream(imageBytes));
+            if (codec == null)
+                return false;
             // **Original-Orientierung speichern**
             var origin = codec.EncodedOrigin;
             // Decoding from the codec allows both the origin and the pixels to come from a single
