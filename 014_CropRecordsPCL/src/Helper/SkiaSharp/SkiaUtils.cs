@@ -76,6 +76,8 @@ namespace CropRecordsPCL.Helper.SkiaSharp
         public static bool SaveJpgFromBytes(byte[] imageBytes, string outputPath, int quality = 100)
         {
             using var codec = SKCodec.Create(new SKMemoryStream(imageBytes));
+            if (codec == null)
+                return false;
             using var originalBitmap = SKBitmap.Decode(codec);
 
             if (originalBitmap == null)
