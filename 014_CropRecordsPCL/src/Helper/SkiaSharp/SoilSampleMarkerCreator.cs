@@ -101,6 +101,7 @@ namespace CropRecordsPCL.Helper.SkiaSharp
                 Color = SKColors.Black.WithAlpha(60), // Transparenter Schatten
                 Style = SKPaintStyle.Fill,
                 IsAntialias = true,
+                BlendMode = SKBlendMode.DstOver,
                 MaskFilter = SKMaskFilter.CreateBlur(SKBlurStyle.Normal, 2) // Schattenweichzeichnung
             };
 
@@ -115,8 +116,8 @@ namespace CropRecordsPCL.Helper.SkiaSharp
                 iconXOffset + iconWidth + shadowOffsetX,
                 iconYOffset + iconHeight + shadowOffsetY);
 
-            // The shadow is drawn after the icon, so it lies over the pole and flag rather than
-            // behind them.
+            // The shadow is drawn after the icon, but its blend mode places it behind the pole
+            // and flag.
             flagCanvas.DrawRect(shadowRect, shadowPaint);
 
             // Schatten von Flagge
