@@ -140,9 +140,8 @@ public class TemporaryFilesFolders
     {
         try
         {
-            // Splits only on backslashes, so forward-slash paths are treated as a single file name
-            // and nothing is created.
-            var filePathParts = filename.Split('\\');
+            // Splits on both backslashes and forward slashes.
+            var filePathParts = filename.Split('\\', '/');
             var lengthOfFilePathParts = filePathParts.Length;
             var directoryWithFilePath = "";
 
@@ -150,7 +149,7 @@ public class TemporaryFilesFolders
             for (var i = 0; i < lengthOfFilePathParts - 1; i++)
             {
                 var directoryName = filePathParts[i];
-                directoryWithFilePath = directoryWithFilePath + directoryName + @"\";
+                directoryWithFilePath = directoryWithFilePath + directoryName + Path.DirectorySeparatorChar;
                 if (!Directory.Exists(directoryWithFilePath))
                 {
                     Directory.CreateDirectory(directoryWithFilePath);
@@ -185,9 +184,9 @@ public class TemporaryFilesFolders
         try
         {
             var filePathParts = new string[1];
-            // On platforms other than Windows and Linux the array keeps one null entry.
+            // Windows splits on backslashes; every other platform splits on forward slashes.
             if (OperatingSystem.IsWindows()) filePathParts = directory.Split('\\');
-            if (OperatingSystem.IsLinux()) filePathParts = directory.Split('/');
+            if (!OperatingSystem.IsWindows()) filePathParts = directory.Split('/');
 
             var lengthOfFilePathParts = filePathParts.Length;
             var directoryWithFilePath = "";
@@ -197,7 +196,7 @@ public class TemporaryFilesFolders
             {
                 var directoryName = filePathParts[i];
                 if (OperatingSystem.IsWindows()) directoryWithFilePath = directoryWithFilePath + directoryName + @"\";
-                if (OperatingSystem.IsLinux()) directoryWithFilePath = directoryWithFilePath + directoryName + "/";
+                if (!OperatingSystem.IsWindows()) directoryWithFilePath = directoryWithFilePath + directoryName + "/";
                 if (!Directory.Exists(directoryWithFilePath))
                 {
                     Directory.CreateDirectory(directoryWithFilePath);
