@@ -46,12 +46,12 @@ namespace CropRecordsPCL.Helper
         }
 
         /// <summary>
-        /// Seconds is only the seconds component, so 1 minute 0.5 seconds falls to the milliseconds
-        /// branch and shows "500 milliseconds".
+        /// Spans of one second or more in total are shown as hours, minutes, seconds and milliseconds;
+        /// shorter spans show only milliseconds.
         /// </summary>
         public string HumanReadableTime(TimeSpan ts)
         {
-            if (ts.Seconds >= 1)
+            if (ts.TotalSeconds >= 1)
             {
                 string elapsedTime = String.Format("{0:00}:{1:00}:{2:00}.{3:00}",
         ts.Hours, ts.Minutes, ts.Seconds,
