@@ -27,7 +27,7 @@ public static class UnicodeStringExtensions
     {
         return Regex.Replace(
             value,
-            @"\\u(?<Value>[a-zA-Z0-9]{4})",
+            @"\\u(?<Value>[a-fA-F0-9]{4})",
             m => ((char)int.Parse(m.Groups["Value"].Value, System.Globalization.NumberStyles.HexNumber)).ToString());
     }
 }
