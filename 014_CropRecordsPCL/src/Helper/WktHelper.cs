@@ -1,5 +1,6 @@
 using CropRecordsPCL.GIS;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace CropRecordsPCL.Helper
@@ -30,10 +31,10 @@ namespace CropRecordsPCL.Helper
 
                 if (coordinates.Length == 2)
                 {
-                    // Parses in the current culture, so a comma-decimal locale misreads "1.5". The
+                    // Parses in the invariant culture, so "1.5" reads the same in every locale. The
                     // first value is passed as the first CRPointD2 argument.
-                    double lat = double.Parse(coordinates[0]);
-                    double lon = double.Parse(coordinates[1]);
+                    double lat = double.Parse(coordinates[0], CultureInfo.InvariantCulture);
+                    double lon = double.Parse(coordinates[1], CultureInfo.InvariantCulture);
                     points.Add(new CRPointD2(lat, lon));
                 }
             }
@@ -56,9 +57,9 @@ namespace CropRecordsPCL.Helper
 
             foreach (CRPointD2 point in points)
             {
-                // Formats with the current culture, so the output reads back correctly only under
-                // the same culture.
-                pointStrings.Add($"{point.X} {point.Y}");
+                // Formats with the invariant culture, so the output reads back correctly under
+                // any culture.
+                pointStrings.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1}", point.X, point.Y));
             }
 
             wkt.Append($"({string.Join(", ", pointStrings)})");
