@@ -218,6 +218,8 @@ namespace CropRecordsPCL.Images
                         if (colorType == 3 && paletteData is null)
                             throw new InvalidDataException("PNG palette image has no PLTE chunk.");
                         pixels = new CR_PNG_Pixel[imageWidth, imageHeight];
+                        if (colorType == 3)
+                            UnfilterIndexRows(afterInflateBytes);
 
 
 
@@ -233,10 +235,9 @@ namespace CropRecordsPCL.Images
                                 int pixelOffset = (y * (imageWidth * bytesPerPixel + 1)) + 1 + x * bytesPerPixel;
                                 if (colorType == 3)
                                 {
-                                    // For palette images the filter is applied to the RGB values
-                                    // looked up from the palette, not to the raw index bytes. The
-                                    // result therefore matches standard PNG decoding only for
-                                    // filter type 0. Alpha is set to 0 in this branch.
+                                    // For palette images the filter has already been undone on the
+                                    // raw index bytes, so every such row arrives here as filter
+                                    // type 0. Alpha is set to 0 in this branch.
                                     if (filterType == 0) //"None" filter type
                                     {
 
@@ -651,6 +652,32 @@ namespace CropRecordsPCL.Images
                 return b;
             else
                 return c;
+        }
+
+        /// <summary>
+        /// Undoes the per-row filter on one-byte palette indices in place and marks each such row
+        /// as filter type 0.
+        /// </summary>
+        private void UnfilterIndexRows(byte[] data)
+        {
+            int stride = imageWidth + 1;
+            for (int y = 0; y < imageHeight; y++)
+            {
+                int rowStart = y * stride;
+                byte filterType = data[rowStart];
+                if (filterType < 1 || filterType > 4)
+                    continue;
+                for (int x = 0; x < imageWidth; x++)
+                {
+                    int i = rowStart + 1 + x;
+                    byte a = x > 0 ? data[i - 1] : (byte)0;
+                    byte b = y > 0 ? data[i - stride] : (byte)0;
+                    byte c = x > 0 && y > 0 ? data[i - stride - 1] : (byte)0;
+                    int predictor = filterType == 1 ? a : filterType == 2 ? b : filterType == 3 ? (a + b) / 2 : PaethPredictor(a, b, c);
+                    data[i] = (byte)((data[i] + predictor) % 256);
+                }
+                data[rowStart] = 0;
+            }
         }
 
 
