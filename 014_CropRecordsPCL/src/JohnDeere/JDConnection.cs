@@ -179,7 +179,7 @@ namespace CropRecordsPCL.JohnDeere
 						configFarm.CompanyID = dto.CompanyID;
 						configFarm.JDFarmName = dtoFarm.JDFarmName;
 						configFarm.JDFarmID = dtoFarm.JDFarmID;
-						configFarm.JDOrgID = dtoFarm.JDOrgID;
+						configFarm.JDOrgID = dto.JDOrgID;
 						configFarm.FarmID = dtoFarm.FarmID;
 						configFarm.FarmName = dtoFarm.FarmName;
 
