@@ -75,9 +75,9 @@ namespace CropRecordsPCL.LandLocations
 
         public LandLocations_Result_Field FieldAtPoint(double latitude, double longitude)
         {
-            // The doubles are formatted with the current culture. In cultures that use a comma as
-            // the decimal separator, the query would become something like Lat=52,1.
-            var result = HttpGet<LandLocations_Result_Field>($"/api1/LandLocations/AtPoint?Lat={latitude}&Lon={longitude}");
+            // The doubles are formatted with the invariant culture, so the decimal separator is
+            // always a point whatever the current culture.
+            var result = HttpGet<LandLocations_Result_Field>(FormattableString.Invariant($"/api1/LandLocations/AtPoint?Lat={latitude}&Lon={longitude}"));
 
             return result;
         }
@@ -85,13 +85,13 @@ namespace CropRecordsPCL.LandLocations
         public LandLocations_Result_FieldsInRectangle FieldsInRectangle(double maxLatitude, double minLatitude, double maxLongitude, double minLongitude, int maxRows)
         {
 
-            var result = HttpGet<LandLocations_Result_FieldsInRectangle>($"/api1/LandLocations/InRectangle?maxlat={maxLatitude}&minlat={minLatitude}&maxlon={maxLongitude}&minlon={minLongitude}&maxrows={maxRows}");
+            var result = HttpGet<LandLocations_Result_FieldsInRectangle>(FormattableString.Invariant($"/api1/LandLocations/InRectangle?maxlat={maxLatitude}&minlat={minLatitude}&maxlon={maxLongitude}&minlon={minLongitude}&maxrows={maxRows}"));
 
             return result;
         }
         public LandLocations_Result_TownshipsInRectangle TownshipsInRectangle(double maxLatitude, double minLatitude, double maxLongitude, double minLongitude, int maxRows)
         {
-            var result = HttpGet<LandLocations_Result_TownshipsInRectangle>($"/api1/Township/InRectangle?maxlat={maxLatitude}&minlat={minLatitude}&maxlon={maxLongitude}&minlon={minLongitude}&maxrows={maxRows}");
+            var result = HttpGet<LandLocations_Result_TownshipsInRectangle>(FormattableString.Invariant($"/api1/Township/InRectangle?maxlat={maxLatitude}&minlat={minLatitude}&maxlon={maxLongitude}&minlon={minLongitude}&maxrows={maxRows}"));
 
             return result;
         }
