@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Reflection;
@@ -59,10 +60,10 @@ namespace CropRecordsPCL.LandLocations
 		public JSONLandLocationsCountry WhatCountryAmIIn(double latitude, double longitude)
 		{
 
-			// Coordinates are formatted with the current culture, so a locale using a comma
-			// decimal separator sends "49,5" instead of "49.5". The query keys differ in case
+			// Coordinates are formatted with the invariant culture, so the decimal separator is
+			// always a point. The query keys differ in case
 			// between endpoints ("Lat" here, "lat" for State), so keep each as written.
-			string apiName = "/api1/Country?Lat=" + latitude.ToString() + "&Lon=" + longitude.ToString();
+			string apiName = "/api1/Country?Lat=" + latitude.ToString(CultureInfo.InvariantCulture) + "&Lon=" + longitude.ToString(CultureInfo.InvariantCulture);
 			string httpAddress = serverToUse + apiName;
 
 			return JsonConvert.DeserializeObject<JSONLandLocationsCountry>(HttpGet(httpAddress));
@@ -71,7 +72,7 @@ namespace CropRecordsPCL.LandLocations
 		public JSONLandLocationsState WhatStateAmIIn(double latitude, double longitude)
 		{
 
-			string apiName = "/api1/State?lat=" + latitude.ToString() + "&lon=" + longitude.ToString();
+			string apiName = "/api1/State?lat=" + latitude.ToString(CultureInfo.InvariantCulture) + "&lon=" + longitude.ToString(CultureInfo.InvariantCulture);
 			string httpAddress = serverToUse + apiName;
 
 			return JsonConvert.DeserializeObject<JSONLandLocationsState>(HttpGet(httpAddress));
@@ -80,7 +81,7 @@ namespace CropRecordsPCL.LandLocations
 		public JSONLandLocationsTownship WhatTownshipAmIIn(double latitude, double longitude)
 		{
 
-			string apiName = "/api1/Township/AtPoint?Lat=" + latitude.ToString() + "&Lon=" + longitude.ToString();
+			string apiName = "/api1/Township/AtPoint?Lat=" + latitude.ToString(CultureInfo.InvariantCulture) + "&Lon=" + longitude.ToString(CultureInfo.InvariantCulture);
 			string httpAddress = serverToUse + apiName;
 
 			return JsonConvert.DeserializeObject<JSONLandLocationsTownship>(HttpGet(httpAddress));
@@ -89,7 +90,7 @@ namespace CropRecordsPCL.LandLocations
 
 		public JSONLandLocationsFieldWKT WhatWKTFieldAmIIn(double latitude, double longitude)
 		{
-			string apiName = "/api1/LandLocationsFields/GetFieldsWKT?Lat=" + latitude.ToString() + "&Lon=" + longitude.ToString();
+			string apiName = "/api1/LandLocationsFields/GetFieldsWKT?Lat=" + latitude.ToString(CultureInfo.InvariantCulture) + "&Lon=" + longitude.ToString(CultureInfo.InvariantCulture);
 			string httpAddress = serverToUse + apiName;
 
 			return JsonConvert.DeserializeObject<JSONLandLocationsFieldWKT>(HttpGet(httpAddress));
@@ -97,7 +98,7 @@ namespace CropRecordsPCL.LandLocations
 
 		public JSONLandLocationsFieldWKB WhatWKBFieldAmIIn(double latitude, double longitude)
 		{
-			string apiName = "/api1/LandLocationsFields/GetFieldsWKB?Lat=" + latitude.ToString() + "&Lon=" + longitude.ToString();
+			string apiName = "/api1/LandLocationsFields/GetFieldsWKB?Lat=" + latitude.ToString(CultureInfo.InvariantCulture) + "&Lon=" + longitude.ToString(CultureInfo.InvariantCulture);
 			string httpAddress = serverToUse + apiName;
 
 			return JsonConvert.DeserializeObject<JSONLandLocationsFieldWKB>(HttpGet(httpAddress));
@@ -123,10 +124,10 @@ namespace CropRecordsPCL.LandLocations
 		public JSONLegalLandLocationsAndShapes LegalLandLocationsAndShapes(double bottomLeftlatitude, double bottomLeftlongitude, double topRightlatitude, double topRightlongitude)
 		{
 			string apiName = "/api1/LandLocations/GetLandLocationsAndShapesInRectangle?" +
-				"minlat=" + bottomLeftlatitude.ToString() +
-				"&minlon=" + bottomLeftlongitude.ToString() +
-				"&maxlat=" + topRightlatitude.ToString() +
-				"&maxlon=" + topRightlongitude.ToString() +
+				"minlat=" + bottomLeftlatitude.ToString(CultureInfo.InvariantCulture) +
+				"&minlon=" + bottomLeftlongitude.ToString(CultureInfo.InvariantCulture) +
+				"&maxlat=" + topRightlatitude.ToString(CultureInfo.InvariantCulture) +
+				"&maxlon=" + topRightlongitude.ToString(CultureInfo.InvariantCulture) +
 				"&MaxRows=100";
 
 			string httpAddress = serverToUse + apiName;
