@@ -31,9 +31,9 @@ namespace CropRecordsPCL.Maps
             string fileType = ".png";
 
             string localFileName = Path.Combine(dir, y.ToString() + fileType);
-            // Any existing file counts as cached, even a zero-length one. MapTileManager, by
-            // contrast, checks for length above zero.
-            if (File.Exists(localFileName) == true)
+            // An existing file counts as cached only when its length is above zero, the same
+            // check MapTileManager makes.
+            if (File.Exists(localFileName) == true && new FileInfo(localFileName).Length > 0)
             {
                 return localFileName;
             }
