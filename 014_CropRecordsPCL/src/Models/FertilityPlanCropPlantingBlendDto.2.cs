@@ -30,8 +30,8 @@ public static class FertilityPlanCropPlantingBlendExtensions {
     };
 
     /// <summary>
-    /// Builds the full DTO from its parts. Fertilizer is not copied here, so the result's
-    /// Fertilizer keeps the null set by the constructor.
+    /// Builds the full DTO from its parts. Blend and Fertilizer are copied only when set, so
+    /// a missing one keeps the null set by the constructor.
     /// </summary>
     public static FertilityPlanFullCropPlantingBlendDto ToDto<
         TFertilityPlanBlend
@@ -64,9 +64,9 @@ public static class FertilityPlanCropPlantingBlendExtensions {
         where TFertilityPlanCropPlanting : IFertilityPlanCropPlantingProperties
         where TCropPlanting : ICropPlantingProperties
         where TFertilityCropPlantingBlend : IFertilityPlanCropPlantingBlendProperties => new() {
-        // Blend is dereferenced without a null check even though the collection overload treats a
-        // null Blend as possible.
-        Blend = that.Blend.ToDto(),
+        // Blend and Fertilizer may each be null, as in the collection overload.
+        Blend = that.Blend != null ? that.Blend.ToDto() : null,
+        Fertilizer = that.Fertilizer != null ? that.Fertilizer.ToDto() : null,
         CropPlanting = that.CropPlanting.ToDto(),
         FertilityPlanBlend = that.FertilityPlanBlend.ToDto(),
         FertilityPlanCropPlanting = that.FertilityPlanCropPlanting.ToDto(),
