@@ -51,9 +51,9 @@ public abstract class BaseProductNutrientsRepository : CropRecordsPCL.Models.IPr
         var customProducts = (await GetCustomProducts(source)).ToList();
         var customFertilizerFactor =
             customProducts.ToNutrientLbsPerAcresFactors(source);
-        // The custom parts' original factors are summed at full strength, not scaled by
-        // BlendPercent, unlike the catalog components below.
-        var customFertilizerNutrientOriginalFactors = customProducts.Select(b => b.ToNutrients()).GetNutrientsSum();
+        // The custom parts' original factors are scaled by BlendPercent, like the catalog
+        // components below.
+        var customFertilizerNutrientOriginalFactors = customProducts.Select(b => b.ToNutrients().ForEachNutrient(n => n * (b.BlendPercent / 100d))).GetNutrientsSum();
         // Each component's factors are weighted by its blend percentage, e.g. 50% of a product
         // with 46 N adds 23 N.
         var nutrientsFactors =
