@@ -20,7 +20,7 @@ public class FieldSingleMapFilesDto
     /// layer; a third non-empty companion makes this false.
     /// </summary>
     public bool CanBuild => Grd?.FileBytes is not null and { Length: > 0 } &&
-                            Grd.CompanionFiles.Count(x => x.FileBytes.Length != 0) == 2 && 
+                            Grd.CompanionFiles.Count(x => x.FileBytes is { Length: not 0 }) == 2 && 
                             KeyholeMarkupLayer?.FileBytes is not null and { Length: > 0 };
 
     /// <summary>
