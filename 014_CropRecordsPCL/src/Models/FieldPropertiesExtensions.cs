@@ -94,10 +94,10 @@ public static class FieldPropertiesExtensions
 
         var currentUnits = source.AcresUnit;
 
-        // A null AcresUnit on a non-null source throws here.
-        if (SwatConstants.Areas.MetricSet.Contains(currentUnits.ToLower()))
+        // A null AcresUnit on a non-null source falls back to the default unit below.
+        if (currentUnits != null && SwatConstants.Areas.MetricSet.Contains(currentUnits.ToLower()))
             return currentUnits;
-        if (SwatConstants.Areas.ImperialSet.Contains(currentUnits.ToLower()))
+        if (currentUnits != null && SwatConstants.Areas.ImperialSet.Contains(currentUnits.ToLower()))
             return currentUnits;
         if (isMetric == false)
             return "ac"; //default english
