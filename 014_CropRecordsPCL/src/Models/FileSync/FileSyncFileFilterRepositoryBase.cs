@@ -484,6 +484,7 @@ namespace CropRecordsPCL.Models.FileSync
                 filter1.FilterPriority = 300; // This needs to be high because we're going to assume that this file shouldn't be filtered
                 filter1.FilterType = "Include";
                 await filter1.Save().ConfigureAwait(false);
+                await FiltersChanged(new List<IFileSyncFileFilter> { filter1 }).ConfigureAwait(false);
                 retval = filter1;
             }
 
