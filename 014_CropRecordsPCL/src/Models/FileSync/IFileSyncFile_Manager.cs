@@ -133,8 +133,8 @@ namespace CropRecordsPCL.Models.FileSync
                     fileSyncFile.AddLineToOpDiagnostics("Trace1060:RequestFile - Copied Successfully ");
 
                     // Keeps the actual on-disk write time when dates could not be set. When they
-                    // were set, the result's date is left at its default.
-                    fileSyncFile.FileDateChangedTicksLocal = copyval.FileDateChanged.Ticks;
+                    // were set, the result's date is left at its default, so the record's own change time is used.
+                    fileSyncFile.FileDateChangedTicksLocal = fileSyncClientOptions.CanSetFileDates ? fileSyncFile.FileDateChangedTicks : copyval.FileDateChanged.Ticks;
                     
 
                     // With delaySaving the caller saves later, but this record is not added to
