@@ -42,9 +42,9 @@ public static class IBlend_NPKS_Manager
                 // product.
                 case "lbs/ac Actual N":
                     // First, calculate the blend percentages and determine the N percentage
-                    var npkTmp = blend.NPKS_Total_PercentDouble(new Lbs());
+                    var npkTmp = blend.NPKS_Total_PercentDouble(new Lbs(), fertilizerLazyLoader);
                     // npkTmp.NutrientN / 100) is the standarized N percentage for adjusting LbsPerAcreActualN rate to standard LbsPerAcre rate
-                    rateAsLbsAcre = 100 * rate / npkTmp.GetNutrientQuantity(new Nutrient_N()).Quantity!.Value;
+                    rateAsLbsAcre = 100 * rate / npkTmp.GetNutrientQuantity(new Nutrient_N()).Quantity!.Value * 1.12085;
                     // The N quantity must be present and non-zero. A null throws, and zero yields
                     // infinity.
                     break;
@@ -92,7 +92,7 @@ public static class IBlend_NPKS_Manager
 
                 case "lbs/ac Actual N":
                     // First, calculate the blend percentages and determine the N percentage
-                    var npkTmp = blend.NPKS_Total_PercentDouble(new Lbs());
+                    var npkTmp = blend.NPKS_Total_PercentDouble(new Lbs(), fertilizerLazyLoader);
                     // npkTmp.NutrientN / 100) is the standarized N percentage for adjusting LbsPerAcreActualN rate to standard LbsPerAcre rate
                     rateAsLbsAcre = rate * 100 / npkTmp.GetNutrientQuantity(new Nutrient_N()).Quantity!.Value;
                     break;
