@@ -54,9 +54,9 @@ public static class ICropPlanting_Manager
 
     public static string CropVarietiesString(this ICropPlanting cropPlanting)
     {
-        // Throws if any variety has no ICropVariety.
+        // A variety with no ICropVariety contributes an empty entry.
         return string.Join(", ",
-            cropPlanting.IVarieties().Select(variety => variety.ICropVariety.Description));
+            cropPlanting.IVarieties().Select(variety => variety.ICropVariety?.Description));
     }
 
     /// <summary>
