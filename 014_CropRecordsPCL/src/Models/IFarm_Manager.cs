@@ -68,7 +68,7 @@ namespace CropRecordsPCL.Models
                     timeZone = "Canada Central Standard Time";
                     break;
                 case "Central Standard Time((UTC-06:00) Central Time (US & Canada))":
-                    timeZone = "Canada Central Standard Time";
+                    timeZone = "Central Standard Time";
                     break;
                 case "Mountain Standard Time((UTC-07:00) Mountain Time (US & Canada))":
                     timeZone = "Mountain Standard Time";
