@@ -94,7 +94,7 @@ namespace CropRecordsPCL.Models
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "NO3 6-24\"", soilTest.NO3_6_24, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Total N", soilTest.Total_N, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "VAST", soilTest.VAST, soilTest.ImportDate, soilTest.SampleDepth);
-                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "SLAN", soilTest.VAST, soilTest.ImportDate, soilTest.SampleDepth);
+                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "SLAN", soilTest.SLAN, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Excess Lime", soilTest.ExcessLime, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "pH SubSoil", soilTest.PH_SubSoil, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Solvita", soilTest.Solvita, soilTest.ImportDate, soilTest.SampleDepth);
@@ -167,7 +167,7 @@ namespace CropRecordsPCL.Models
                 result.AddString(soilTest.SoilTestFieldAreaID, "Sampling Date", soilTest.Sampling_Date, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "PH CaCl2", soilTest.PH_CaCl2, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Organic_Carbon", soilTest.Organic_Carbon, soilTest.ImportDate, soilTest.SampleDepth);
-                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "WalkleyBlackOrganicMatter_Percent", soilTest.Organic_Carbon, soilTest.ImportDate, soilTest.SampleDepth);
+                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "WalkleyBlackOrganicMatter_Percent", soilTest.WalkleyBlackOrganicMatter_Percent, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddString(soilTest.SoilTestFieldAreaID, "Texture 2", soilTest.Texture2, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "NH4", soilTest.NH4, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "P Colwell", soilTest.P_Colwell, soilTest.ImportDate, soilTest.SampleDepth);
@@ -200,8 +200,8 @@ namespace CropRecordsPCL.Models
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Total_An_ppm", soilTest.Total_Zn_ppm, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Total_C_Percent", soilTest.Total_C_Percent, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "POX_C_ppm", soilTest.POX_C_ppm, soilTest.ImportDate, soilTest.SampleDepth);
-                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "PermanentWiltingPoint_Percent", soilTest.POX_C_ppm, soilTest.ImportDate, soilTest.SampleDepth);
-                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Total_N_Percent", soilTest.POX_C_ppm, soilTest.ImportDate, soilTest.SampleDepth);
+                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "PermanentWiltingPoint_Percent", soilTest.PermanentWiltingPoint_Percent, soilTest.ImportDate, soilTest.SampleDepth);
+                result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "Total_N_Percent", soilTest.Total_N_Percent, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "H3A_Nitrate_ppm", soilTest.H3A_Nitrate_ppm, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "P_M3", soilTest.P_M3, soilTest.ImportDate, soilTest.SampleDepth);
                 result.AddIfIsPositiveDecimal(soilTest.SoilTestFieldAreaID, "S_M3", soilTest.S_M3, soilTest.ImportDate, soilTest.SampleDepth);
