@@ -306,6 +306,7 @@ namespace CropRecordsPCL.Models
                 HasErrors = hasErrors,
                 HasCaution = hasCaution,
                 HasDefaultAcresErrors = state.HasDefaultAcresErrors,
+                HasDefaultMapErrors = defaultMapError.Length > 0,
                 HasSourceMapWarning = state.HasSourceMapWarning,
                 HasAcresErrors = !state.AcresAreValid,
                 ErrorMessage = errors.Length == 0 ? string.Empty : errors.ToString(),
