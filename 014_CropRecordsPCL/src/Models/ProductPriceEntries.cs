@@ -120,7 +120,7 @@ namespace CropRecordsPCL.Models
         public IEnumerable<KeyValuePair<Guid, ProductPriceEntry>> WithPrices => _prices.Where(kv => kv.Value.Price != null);
 
         // Only the fertilizers that currently have a selling price.
-        public IEnumerable<KeyValuePair<Guid, ProductPriceEntry>> WithFertilizerPrices => _prices.Where(kv => kv.Value.Price != null);
+        public IEnumerable<KeyValuePair<Guid, ProductPriceEntry>> WithFertilizerPrices => _prices.Where(kv => kv.Value is not BlendPriceEntry && kv.Value.Price != null);
 
         // Only the blends that currently have a selling price, as BlendPriceEntry.
         public IEnumerable<KeyValuePair<Guid, BlendPriceEntry>> WithBlendPrices =>
