@@ -3,8 +3,7 @@ namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT.QualeVexIOTDaymetNormals;
 public static class QualeVexIOTDaymetNormalsExtensions
 {
     /// <summary>
-    /// PotentialEvapotranspiration is not copied here, so the DTO always carries its default of
-    /// zero for it.
+    /// PotentialEvapotranspiration is copied along with the other values.
     /// </summary>
     public static QualeVexIOTDaymetNormalsDto ToDto(this IQualeVexIOTDaymetNormalsProperties properties)
     {
@@ -15,12 +14,13 @@ public static class QualeVexIOTDaymetNormalsExtensions
             Day = properties.Day,
             Precipitation = properties.Precipitation,
             TemperatureHigh = properties.TemperatureHigh,
-            TemperatureLow = properties.TemperatureLow
+            TemperatureLow = properties.TemperatureLow,
+            PotentialEvapotranspiration = properties.PotentialEvapotranspiration
         };
     }
     
     /// <summary>
-    /// PotentialEvapotranspiration is not copied either, so the target keeps its existing value.
+    /// PotentialEvapotranspiration is copied along with the other values.
     /// </summary>
     public static void FromDto(this IQualeVexIOTDaymetNormalsProperties properties, IQualeVexIOTDaymetNormalsProperties dto, bool includeId = false)
     {
@@ -29,6 +29,7 @@ public static class QualeVexIOTDaymetNormalsExtensions
         properties.Precipitation = dto.Precipitation;
         properties.TemperatureHigh = dto.TemperatureHigh;
         properties.TemperatureLow = dto.TemperatureLow;
+        properties.PotentialEvapotranspiration = dto.PotentialEvapotranspiration;
         
         // The key is copied only on request, so the target keeps its own ID by default.
         if (includeId)
