@@ -167,7 +167,7 @@ public class QualeVexIOTSoilProfileInterpolator
             FieldCapacity = Lerp(lower.TextureData.FieldCapacity, upper.TextureData.FieldCapacity, ratio),
             WiltingPoint = Lerp(lower.TextureData.WiltingPoint, upper.TextureData.WiltingPoint, ratio),
             Porosity = Lerp(lower.TextureData.Porosity, upper.TextureData.Porosity, ratio),
-            Tau = lower.TextureData.Tau
+            Tau = Lerp(lower.TextureData.Tau, upper.TextureData.Tau, ratio)
         };
     }
 
