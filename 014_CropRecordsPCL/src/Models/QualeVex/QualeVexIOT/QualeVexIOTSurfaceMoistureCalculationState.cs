@@ -105,7 +105,7 @@ namespace CropRecordsPCL.Models.QualeVex.QualeVexIOT
                 _stageTwoEvapAccum = 0;
                 _stageTwoRainAccum = 0;
 
-                if (swcPrevMinusEvap >= _esu)
+                if (swcPrevMinusEvap <= _esu)
                 {
                     _stageTwoDays = timestepDays;
                     _stageTwoEvapAccum = evap;
