@@ -153,9 +153,8 @@ namespace CropRecordsPCL.Models.Reports.LivingReports
             field.FallDemoArea = dr1[prefix + "falldemoacres"] is DBNull ? 0 : (double)dr1[prefix + "falldemoacres"];
 
             field.AnnualSwatArea = dr1[prefix + "annualswatacres"] is DBNull ? 0 : (double)dr1[prefix + "annualswatacres"];
-            // This column is read without the prefix, so it must exist under the bare name even
-            // when prefix is set.
-            field.HasAnnualAcres = (int)dr1["annualacrescount"] > 0;
+            // This column is read with the prefix, like the other columns.
+            field.HasAnnualAcres = (int)dr1[prefix + "annualacrescount"] > 0;
 
             field.RXFilesMadeByBeldavio = dr1[prefix + "rxfilesmadebybeldavio"] is DBNull ? 0 : (int)dr1[prefix + "rxfilesmadebybeldavio"];
             field.RXFilesTotal = dr1[prefix + "rxfilestotal"] is DBNull ? 0 : (int)dr1[prefix + "rxfilestotal"];
