@@ -232,7 +232,7 @@ public static class SoilSamplePropertiesExtensions
   public static SoilSampleState.ReportedNutrientStates GetReportedNutrientState(this ISoilSampleProperties source)
   {
     var packageRequiredMachines = source.GetPackageRequiredMachines();
-    if (source.MachinesImported >= packageRequiredMachines)
+    if (source.MachinesImported > 0 && source.MachinesImported >= packageRequiredMachines)
       return SoilSampleState.ReportedNutrientStates.All;
 
     return source.MachinesImported > 0
