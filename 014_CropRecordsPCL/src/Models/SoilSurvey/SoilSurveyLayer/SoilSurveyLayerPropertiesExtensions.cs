@@ -159,5 +159,5 @@ public static class SoilSurveyLayerPropertiesExtensions
   }
 
   // ! Could be calculated
-  public static string OrganicMatter(this ISoilSurveySoilLayerProperties source) => (source.OrgCarb * 1.72).ToString("0.#");
+  public static string OrganicMatter(this ISoilSurveySoilLayerProperties source) => source.OrgCarb == -9 ? string.Empty : (source.OrgCarb * 1.72).ToString("0.#");
 }
