@@ -280,7 +280,7 @@ public class SoilTestFormat_Element2 : SoilTestFormat
             new SoilTestFormatColumnHeader("Calcium_PPM",                SoilTestDBColumn.Ca_UNK_ppm),
             new SoilTestFormatColumnHeader("Calcium_Percentage",         SoilTestDBColumn.BaseSatCa_UNK_Percent),
             new SoilTestFormatColumnHeader("CEC_MeqPer100g",             SoilTestDBColumn.CEC_UNK_meq),
-            new SoilTestFormatColumnHeader("Chloride_MgPerKg",           SoilTestDBColumn.Cl_UNK_lbs),
+            new SoilTestFormatColumnHeader("Chloride_MgPerKg",           SoilTestDBColumn.Cl_UNK_ppm),
             new SoilTestFormatColumnHeader("Copper_PPM",                 SoilTestDBColumn.Cu_UNK_ppm),
             new SoilTestFormatColumnHeader("ElectricalConductivity_dSPerM", SoilTestDBColumn.EC_UNK_UNK),
             new SoilTestFormatColumnHeader("Iron_PPM",                   SoilTestDBColumn.Fe_UNK_ppm),
