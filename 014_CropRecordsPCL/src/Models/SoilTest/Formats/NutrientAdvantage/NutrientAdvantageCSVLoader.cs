@@ -73,14 +73,18 @@ public class NutrientAdvantageCSVLoader
         {
             var currentRow = allRows[x];
             Array.Resize(ref currentRow, currentRow.Length + 1);
-            // Looks up the from/to depth columns by their exact combined header text, with no unit
-            // appended.
-            uniqueHeaders.TryGetValue("Sample Depth From", out int fromIndex);
-            uniqueHeaders.TryGetValue("Sample Depth To", out int toIndex);
-            var from = currentRow[fromIndex];
-            var to = currentRow[toIndex];
-            // Example: from 0 and to 6 gives "0-6 in".
-            var mergedSampleDepth = from + "-" + to + " in"; //hard coding inches for now
+            // Looks up the from/to depth columns by combined header text that starts with the
+            // expected name, ignoring case, so an appended unit still matches.
+            var fromKey = uniqueHeaders.Keys.FirstOrDefault(k => k.StartsWith("Sample Depth From", StringComparison.OrdinalIgnoreCase));
+            var toKey = uniqueHeaders.Keys.FirstOrDefault(k => k.StartsWith("Sample Depth To", StringComparison.OrdinalIgnoreCase));
+            var mergedSampleDepth = string.Empty;
+            if (fromKey != null && toKey != null)
+            {
+                var from = currentRow[uniqueHeaders[fromKey]];
+                var to = currentRow[uniqueHeaders[toKey]];
+                // Example: from 0 and to 6 gives "0-6 in".
+                mergedSampleDepth = from + "-" + to + " in"; //hard coding inches for now
+            }
             currentRow[(currentRow.Length - 1)] = mergedSampleDepth;
             allRows[x] = currentRow;
         }
