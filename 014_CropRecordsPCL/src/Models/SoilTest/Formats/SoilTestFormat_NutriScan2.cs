@@ -245,7 +245,7 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
 #nullable disable
         /// <summary>
         /// Returns false as soon as one expected unit doesn't match. A line shorter than the
-        /// largest unit column index throws instead of returning false.
+        /// largest unit column index also returns false.
         /// </summary>
         private bool LineHasValidUnits(string line)
         {
@@ -263,7 +263,7 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
                 // A unit column that is present but holds a different string, such as "lb/ac"
                 // instead of "lb/acre", rejects the whole file. The comparison is exact and
                 // case-sensitive.
-                if (lineParts[unitIndex] != _expectedUnits[key])
+                if (unitIndex >= lineParts.Length || lineParts[unitIndex] != _expectedUnits[key])
                 {
                     return false;
                 }
