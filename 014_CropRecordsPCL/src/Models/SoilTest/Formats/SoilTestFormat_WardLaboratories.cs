@@ -331,21 +331,24 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
         private static void AddSampleDepthValues(List<string> importFileLines, int startDepthIndex, int endDepthIndex, List<string> result)
         {
             // The first line is treated as the header and is never copied as data. Every later
-            // line, including a blank one, is processed as a data row. The data rows therefore
+            // non-blank line is processed as a data row. The data rows therefore
             // appear in the result only when both depth columns were found.
             foreach (var row in importFileLines.Skip(1))
             {
-                // The split is done on every comma, so the column positions found from the header
-                // line are valid for a row only when that row splits into the same layout.
-                var columns = row.Split(',');
+                if (string.IsNullOrWhiteSpace(row))
+                    continue;
 
-                // GetValue reads by position from the split row. A row with fewer fields than the
-                // depth index throws IndexOutOfRangeException, and the whole preprocessing step
-                // fails with it.
-                var startDepth = columns.GetValue(startDepthIndex)?.ToString();
+                // The split is done on every comma outside double quotes, so the column positions
+                // found from the header line are valid for a row only when that row splits into
+                // the same layout.
+                var columns = SplitRow(row);
+
+                // The depth is read by position from the split row. A row with fewer fields than
+                // the depth index gives an empty value.
+                var startDepth = startDepthIndex < columns.Length ? columns[startDepthIndex] : string.Empty;
                 // The end depth is read the same way as the start depth and is subject to the same
                 // length rule.
-                var endDepth = columns.GetValue(endDepthIndex)?.ToString();
+                var endDepth = endDepthIndex < columns.Length ? columns[endDepthIndex] : string.Empty;
                 // Both depths are copied as text with no parsing or unit conversion, and " in" is
                 // always appended. For example, B Depth "0" and E Depth "6" give "0-6 in". Empty
                 // cells give "- in", which is still written and imported as the sample depth.
@@ -360,6 +363,27 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
                 // replaced by its split fields joined again.
                 result.Add(string.Join(',', addedDepth));
             }
+        }
+
+        private static string[] SplitRow(string row)
+        {
+            var fields = new List<string>();
+            var inQuotes = false;
+            var start = 0;
+            for (var i = 0; i < row.Length; i++)
+            {
+                if (row[i] == '"')
+                {
+                    inQuotes = !inQuotes;
+                }
+                else if (row[i] == ',' && !inQuotes)
+                {
+                    fields.Add(row.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            fields.Add(row.Substring(start));
+            return fields.ToArray();
         }
 
         /// <summary>
