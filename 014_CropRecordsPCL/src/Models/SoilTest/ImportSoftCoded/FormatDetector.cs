@@ -68,8 +68,8 @@ namespace CropRecordsPCL.Models.SoilTest.ImportSoftCoded
 
         private FormatDetectionResult TryMatchFormat(SoilTestFormat format, List<List<string>> rows, int? overrideHeaderRow = null)
         {
-            // The override changes only the header row; the unit row still comes from the format's
-            // own UnitRowIndex.
+            // The override moves the header row; the unit row keeps its declared offset from the
+            // header row.
             var headerRowIndex = overrideHeaderRow ?? format.HeaderRowIndex;
             if (headerRowIndex >= rows.Count)
                 return FormatDetectionResult.Failed("Header row index out of range");
@@ -77,8 +77,9 @@ namespace CropRecordsPCL.Models.SoilTest.ImportSoftCoded
             var headers = rows[headerRowIndex];
 
             List<string>? unitRow = null;
-            if (format.UnitRowIndex.HasValue && format.UnitRowIndex.Value < rows.Count)
-                unitRow = rows[format.UnitRowIndex.Value];
+            var unitRowIndex = format.UnitRowIndex + headerRowIndex - format.HeaderRowIndex;
+            if (unitRowIndex.HasValue && unitRowIndex.Value >= 0 && unitRowIndex.Value < rows.Count)
+                unitRow = rows[unitRowIndex.Value];
 
             // Forward-only scan: each CSV column must match the next format column
             // (in format order) at or after the current position.
