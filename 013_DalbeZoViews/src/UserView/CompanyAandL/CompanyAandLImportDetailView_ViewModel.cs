@@ -118,20 +118,20 @@ namespace DalbeZo.Views.UserView.CompanyAandL
 
                     ImportStatus = GetImportStatus(r);
 
-                    var resultsDict = JsonConvert.DeserializeObject<List<ExpandoObject>>(r.ResultsJson);
+                    var resultsDict = r.ResultsJson == null ? null : JsonConvert.DeserializeObject<List<ExpandoObject>>(r.ResultsJson);
                     // Cleared again here because a second load may have added rows while this
                     // request was in flight.
                     ViewModelBase_Manager.ClearBindingList(SoilTests);
 
                     // Add the failed results
-                    if (r.FailedItemsJson != "")
+                    if (!string.IsNullOrEmpty(r.FailedItemsJson))
                     {
-                        // Only the ImportErrors list of the failed-items payload is shown; an
-                        // empty string means there are no failures, and the deserialize step is
-                        // skipped.
+                        // Only the ImportErrors list of the failed-items payload is shown; a
+                        // null or empty string means there are no failures, and the deserialize
+                        // step is skipped.
                         var failedDict = JsonConvert.DeserializeObject<ImportAandLResults>(r.FailedItemsJson);
 
-                        foreach (ImportAandLSoilTestResult importAndLSoilTestResult in failedDict.ImportErrors)
+                        foreach (ImportAandLSoilTestResult importAndLSoilTestResult in failedDict?.ImportErrors ?? new())
                         {
                             CompanyAandLImportDetailSoilTestView_ViewModel vm = new CompanyAandLImportDetailSoilTestView_ViewModel();
                             vm.SetApp(App, importAndLSoilTestResult);
@@ -191,15 +191,15 @@ namespace DalbeZo.Views.UserView.CompanyAandL
 
                     ImportStatus = GetImportStatus(result);
 
-                    var resultsDict = JsonConvert.DeserializeObject<List<ExpandoObject>>(result.ResultsJson);
+                    var resultsDict = result.ResultsJson == null ? null : JsonConvert.DeserializeObject<List<ExpandoObject>>(result.ResultsJson);
                     ViewModelBase_Manager.ClearBindingList(SoilTests);
 
                     // Add the failed results
-                    if (result.FailedItemsJson != "")
+                    if (!string.IsNullOrEmpty(result.FailedItemsJson))
                     {
                         var failedDict = JsonConvert.DeserializeObject<ImportAandLResults>(result.FailedItemsJson);
 
-                        foreach (ImportAandLSoilTestResult importAndLSoilTestResult in failedDict.ImportErrors)
+                        foreach (ImportAandLSoilTestResult importAndLSoilTestResult in failedDict?.ImportErrors ?? new())
                         {
                             CompanyAandLImportDetailSoilTestView_ViewModel importAndLSoilTestView_ViewModel = new CompanyAandLImportDetailSoilTestView_ViewModel();
                             importAndLSoilTestView_ViewModel.SetApp(App, importAndLSoilTestResult);
