@@ -656,7 +656,8 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 				if (blend.IsSelected)
 					fertilityPlanBlendIDs.Add(blend.FertilityPlanBlendID);
 			}
-			foreach (var fertilityPlanBlendID in fertilityPlanBlendIDs)
+			// Moved in reverse order so checked neighbours keep their relative order.
+			foreach (var fertilityPlanBlendID in Enumerable.Reverse(fertilityPlanBlendIDs))
 			{
 				FertilityPlan_Manager.MoveBlendDown(_fertilityPlan, fertilityPlanBlendID);
 			}
