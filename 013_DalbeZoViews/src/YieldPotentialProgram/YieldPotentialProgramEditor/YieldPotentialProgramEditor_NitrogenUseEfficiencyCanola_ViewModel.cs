@@ -77,6 +77,11 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyCanolaMapLegend);
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyCanolaMap);
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyCanolaByZoneChart);
+
+            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
+            {
+                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
+            }
         }
 
         /// <summary>
