@@ -100,6 +100,11 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_inSeasonSatelliteImageryMap2);
             YieldPotentialProgramEditorImages.Add(_inSeasonSatelliteImageryMap3);
             YieldPotentialProgramEditorImages.Add(_fieldBiomassVsYieldByZone);
+
+            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
+            {
+                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
+            }
             
         }
 
