@@ -80,6 +80,11 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyMapLegend);
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyMap);
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyByZoneChart);
+
+            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
+            {
+                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
+            }
         }
 
         /// <summary>
