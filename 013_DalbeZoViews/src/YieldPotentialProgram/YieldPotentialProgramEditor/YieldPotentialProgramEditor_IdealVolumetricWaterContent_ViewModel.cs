@@ -83,6 +83,11 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_idealVolumetricWaterContentLegend);
             YieldPotentialProgramEditorImages.Add(_idealVolumetricWaterContentMap);
             YieldPotentialProgramEditorImages.Add(_idealVolumetricWaterContentByZoneChart);
+
+            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
+            {
+                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
+            }
         }
 
         /// <summary>
