@@ -1,6 +1,7 @@
 using CropRecordsPCL.GIS.SurferGrid;
 using ElreRa.Models;
 using System;
+using System.Globalization;
 
 namespace DalbeZo.Views.Reports.VariableRateMapReportWPF.Extensions;
 
@@ -21,10 +22,10 @@ public static class GridConversionExtensions
         // grid stored with negative resolution still gives positive sizes.
         return new TaskDataGrid
         {
-            GridMinimumNorthPosition = surferGrid.Ylo.ToString("F6"),
-            GridMinimumEastPosition = surferGrid.Xlo.ToString("F6"),
-            GridCellNorthSize = Math.Abs(surferGrid.YResolution).ToString("F6"),
-            GridCellEastSize = Math.Abs(surferGrid.XResolution).ToString("F6"),
+            GridMinimumNorthPosition = surferGrid.Ylo.ToString("F6", CultureInfo.InvariantCulture),
+            GridMinimumEastPosition = surferGrid.Xlo.ToString("F6", CultureInfo.InvariantCulture),
+            GridCellNorthSize = Math.Abs(surferGrid.YResolution).ToString("F6", CultureInfo.InvariantCulture),
+            GridCellEastSize = Math.Abs(surferGrid.XResolution).ToString("F6", CultureInfo.InvariantCulture),
             GridMaximumColumn = surferGrid.XCols.ToString(),
             GridMaximumRow = surferGrid.YRows.ToString(),
             GridType = gridType
