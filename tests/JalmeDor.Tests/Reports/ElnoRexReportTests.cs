@@ -56,6 +56,21 @@ public class ElnoRexReportTests
     }
 
     [Fact]
+    public void TheReportTakesTheCropAndWeedsLayers_ByTheirWholeFieldAverage_NotItsWholeNumber()
+    {
+        var statistics = new Dictionary<string, List<ZoneStatistics>>
+        {
+            ["cropearlystage"] = new() { new ZoneStatistics(0, 10, 12.9, 1) },
+            ["cropmidstage"] = new() { new ZoneStatistics(0, 10, 12.4, 1) },
+            ["weeds_earlystage"] = new() { new ZoneStatistics(0, 10, 3.9, 1) },
+            ["weeds_midstage"] = new() { new ZoneStatistics(0, 10, 3.5, 1) },
+        };
+
+        Assert.Equal("cropearlystage", ZoneStatistics_Manager.GetDetectionType("Crop", statistics));
+        Assert.Equal("weeds_midstage", ZoneStatistics_Manager.GetDetectionType("Weeds", statistics));
+    }
+
+    [Fact]
     public void ZoneStatistics_ReadTheCameraCoverage_WithItsPointDecimals_OnACommaDecimalDevice()
     {
         var culture = CultureInfo.CurrentCulture;
