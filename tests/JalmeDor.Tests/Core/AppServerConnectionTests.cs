@@ -1,5 +1,6 @@
 using CropRecordsClientDB;
 using CropRecordsPCL;
+using CropRecordsPCL.FileDownloads;
 using CropRecordsPCL.ServerConnection;
 using JaldaRen.JalmeDorLogins;
 using JalmeDor.Core;
@@ -7,6 +8,8 @@ using JalmeDor.Core.Login;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using StandInServer;
+using System.Net;
+using System.Net.Sockets;
 
 namespace JalmeDor.Tests.Core;
 
@@ -78,6 +81,23 @@ public class AppServerConnectionTests : IAsyncLifetime
         Assert.False(answer.Success);
         Assert.Contains("401", answer.ErrorMessage);
         Assert.Null(await user.GetSRServerConnection().GetUserEulaInformationAsync(user.UserID, user.ContactID));
+    }
+
+    [Fact]
+    public async Task ADownloadFromAServerThatCannotBeReached_EndsInErrors()
+    {
+        var user = NewUser("grower@example.com");
+        var closedPort = new TcpListener(IPAddress.Loopback, 0);
+        closedPort.Start();
+        user.ServerName = $"http://127.0.0.1:{((IPEndPoint)closedPort.LocalEndpoint).Port}";
+        closedPort.Stop();
+        string destination = Path.Combine(Path.GetTempPath(), $"lorbebex{Guid.NewGuid()}.csv");
+
+        var status = await user.GetSRServerConnection().DownloadLorbeBexCSV("Box 7", 0, 1, destination, null, "");
+
+        Assert.True(SpinWait.SpinUntil(() => status.Status != CRFileDownloadStatusEnum.Downloading, TimeSpan.FromSeconds(30)));
+        Assert.Equal(CRFileDownloadStatusEnum.Errors, status.Status);
+        Assert.False(File.Exists(destination));
     }
 
     /// <summary>
