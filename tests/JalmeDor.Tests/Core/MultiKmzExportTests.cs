@@ -1,5 +1,7 @@
 using System.IO.Compression;
 using System.Xml.Linq;
+using CropRecordsPCL.ElnoRex;
+using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.MultiKMZExport;
 using CropRecordsPCL.GIS.SurferGrid;
 using SkiaSharp;
@@ -8,6 +10,39 @@ namespace JalmeDor.Tests.Core;
 
 public class MultiKmzExportTests
 {
+    /// <summary>
+    /// A 20 x 20 grid of 10 m cells in UTM zone 13N, its values rising from west to east, exported
+    /// to a KMZ in folder.
+    /// </summary>
+    private static GrdFile ExportRisingGrid(string folder, List<ZoneStatistics>? swatStatistics)
+    {
+        var grid = GridCreator.CreateGrid<Grid>();
+        grid.XCols = 20;
+        grid.YRows = 20;
+        grid.Xlo = 500000;
+        grid.Xhi = 500200;
+        grid.Ylo = 5600000;
+        grid.Yhi = 5600200;
+        for (int y = 0; y < grid.YRows; y++)
+        {
+            for (int x = 0; x < grid.XCols; x++)
+            {
+                grid.Points.Add(new GridPoint(grid.Xlo + x * 10 + 5, grid.Yhi - y * 10 - 5, x, x, x, y, 5, 5));
+            }
+        }
+        grid.SaveGrid(Path.Combine(folder, "FieldElevation.grd"));
+
+        // Joined as the multi-KMZ export does it: the grid file, its point fabric in the chosen
+        // UTM zone, then the KMZ.
+        var gridFile = new GrdFile(folder, "FieldElevation.grd", "");
+        Assert.True(gridFile.CreatePointFabric());
+        gridFile.pointfabric.LoadUTM(13, true);
+        bool utmIsCorrect = gridFile.pointfabric.IsSuppliedUTMCorrectForThisGrid(13, true);
+        KMZCreator.CreateKmz(gridFile, folder, true, "", new GridLegendSettings(), "", "Rainbow", "Elevation",
+            utmIsCorrect, utmIsCorrect ? 0 : 13, swatStatistics);
+        return gridFile;
+    }
+
     [Fact]
     public void GridExportedAsKmzHoldsTheKmlAndItsOverlay()
     {
@@ -15,31 +50,7 @@ public class MultiKmzExportTests
         Directory.CreateDirectory(folder);
         try
         {
-            // A 20 x 20 grid of 10 m cells in UTM zone 13N, its values rising from west to east.
-            var grid = GridCreator.CreateGrid<Grid>();
-            grid.XCols = 20;
-            grid.YRows = 20;
-            grid.Xlo = 500000;
-            grid.Xhi = 500200;
-            grid.Ylo = 5600000;
-            grid.Yhi = 5600200;
-            for (int y = 0; y < grid.YRows; y++)
-            {
-                for (int x = 0; x < grid.XCols; x++)
-                {
-                    grid.Points.Add(new GridPoint(grid.Xlo + x * 10 + 5, grid.Yhi - y * 10 - 5, x, x, x, y, 5, 5));
-                }
-            }
-            grid.SaveGrid(Path.Combine(folder, "FieldElevation.grd"));
-
-            // Joined as the multi-KMZ export does it: the grid file, its point fabric in the chosen
-            // UTM zone, then the KMZ.
-            var gridFile = new GrdFile(folder, "FieldElevation.grd", "");
-            Assert.True(gridFile.CreatePointFabric());
-            gridFile.pointfabric.LoadUTM(13, true);
-            bool utmIsCorrect = gridFile.pointfabric.IsSuppliedUTMCorrectForThisGrid(13, true);
-            KMZCreator.CreateKmz(gridFile, folder, true, "", new GridLegendSettings(), "", "Rainbow", "Elevation",
-                utmIsCorrect, utmIsCorrect ? 0 : 13, null);
+            var gridFile = ExportRisingGrid(folder, null);
 
             string kmzPath = Path.Combine(folder, gridFile.DestinationFileName + ".kmz");
             using var kmz = ZipFile.OpenRead(kmzPath);
@@ -60,6 +71,26 @@ public class MultiKmzExportTests
             using var image = SKBitmap.Decode(imageStream.ToArray());
             Assert.NotNull(image);
             Assert.Contains(image.Pixels, p => p.Alpha > 0);
+        }
+        finally
+        {
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void KmzWithOneZonesStatisticsLoadsBackWithItsOverlayAndTheStatistic()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "kmz-" + Guid.NewGuid());
+        Directory.CreateDirectory(folder);
+        try
+        {
+            var gridFile = ExportRisingGrid(folder, [new ZoneStatistics(1, 12, 40.5, 3.25)]);
+
+            var kmz = new CRKmz(Path.Combine(folder, gridFile.DestinationFileName + ".kmz"));
+
+            Assert.Single(kmz.Overlays, o => o.GetType() == typeof(CRGIS_GroundOverlay));
+            Assert.Equal(40.5, Assert.Single(kmz.GroundOverlaySWATStatistics).Average);
         }
         finally
         {
