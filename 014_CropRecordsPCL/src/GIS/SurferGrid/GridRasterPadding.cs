@@ -140,7 +140,7 @@ namespace CropRecordsPCL.GIS.SurferGrid
                     if (x < xCols && y < yRows && array[x, y] != array.NullValueFloat)
                     {
                         // The check runs against the output grid, which is still mostly null at
-                        // this point.
+                        // this point. A pixel that fails it is copied as it is below.
                         if (GridRasterNeighboringNullPixelChecker.DoesThisPixelHaveANeighboringNullPixel(newTable, x, y))
                         {
                             // A null neighbour is set to homogenizedValue unless it already holds
@@ -171,6 +171,10 @@ namespace CropRecordsPCL.GIS.SurferGrid
                             {
                                 newTable[x, y] = array[x, y];
                             }
+                        }
+                        else
+                        {
+                            newTable[x, y] = array[x, y];
                         }
                         
                     
