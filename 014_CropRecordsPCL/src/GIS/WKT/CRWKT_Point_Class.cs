@@ -18,9 +18,8 @@ namespace CropRecordsPCL.GIS.WKT
         }
         public override string ToString()
         {
-            // The default culture is used, so a culture with a decimal comma gives text that
-            // cannot be read back as WKT.
-            return string.Format("{0} {1}", Longitude, Latitude);
+            // Numbers are formatted with the invariant culture, so the text reads back as WKT.
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}", Longitude, Latitude);
         }
     }
     public static class WKTPoint_Manager
