@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using GeoLibrary.Model;
 using System.Text.RegularExpressions;
@@ -36,11 +37,11 @@ namespace CropRecordsPCL.Helper
         public static string WKTSquare(double minLat, double minLon, double maxLat, double maxLon)
         {
             string returnThis = "POLYGON(";
-            returnThis = returnThis + maxLon.ToString() + " " + maxLat.ToString() + ", "; // ne
-            returnThis = returnThis + minLon.ToString() + " " + maxLat.ToString() + ", "; // nw
-            returnThis = returnThis + minLon.ToString() + " " + minLat.ToString() + ", "; // sw
-            returnThis = returnThis + maxLon.ToString() + " " + minLat.ToString() + ", "; // se
-            returnThis = returnThis + maxLon.ToString() + " " + maxLat.ToString();        // ne final
+            returnThis = returnThis + maxLon.ToString(CultureInfo.InvariantCulture) + " " + maxLat.ToString(CultureInfo.InvariantCulture) + ", "; // ne
+            returnThis = returnThis + minLon.ToString(CultureInfo.InvariantCulture) + " " + maxLat.ToString(CultureInfo.InvariantCulture) + ", "; // nw
+            returnThis = returnThis + minLon.ToString(CultureInfo.InvariantCulture) + " " + minLat.ToString(CultureInfo.InvariantCulture) + ", "; // sw
+            returnThis = returnThis + maxLon.ToString(CultureInfo.InvariantCulture) + " " + minLat.ToString(CultureInfo.InvariantCulture) + ", "; // se
+            returnThis = returnThis + maxLon.ToString(CultureInfo.InvariantCulture) + " " + maxLat.ToString(CultureInfo.InvariantCulture);        // ne final
             returnThis += ")";
             return returnThis;
         }
@@ -114,11 +115,11 @@ namespace CropRecordsPCL.Helper
 
             string WKT = "POLYGON((";
 
-            WKT = WKT + polygon.LineStrings[0][0].Longitude.ToString() + " " + polygon.LineStrings[0][0].Latitude.ToString();
+            WKT = WKT + polygon.LineStrings[0][0].Longitude.ToString(CultureInfo.InvariantCulture) + " " + polygon.LineStrings[0][0].Latitude.ToString(CultureInfo.InvariantCulture);
             for (int i = 1; i < polygon.LineStrings[0].Count; i++)
             {
 
-                WKT = WKT + ", " + polygon.LineStrings[0][i].Longitude.ToString() + " " + polygon.LineStrings[0][i].Latitude.ToString();
+                WKT = WKT + ", " + polygon.LineStrings[0][i].Longitude.ToString(CultureInfo.InvariantCulture) + " " + polygon.LineStrings[0][i].Latitude.ToString(CultureInfo.InvariantCulture);
 
             }
             WKT += "))";
