@@ -51,6 +51,38 @@ public class SurferGridTests
     }
 
     [Fact]
+    public void FillFromACellInTheTopRowReachesEveryCellOfItsBox()
+    {
+        Grid Make(Func<int, int, double> value)
+        {
+            var g = GridCreator.CreateGrid<Grid>();
+            g.XCols = 5;
+            g.YRows = 3;
+            g.Xhi = 50;
+            g.Yhi = 30;
+            for (int y = 0; y < g.YRows; y++)
+            {
+                for (int x = 0; x < g.XCols; x++)
+                {
+                    // Row 0 is the top row, as GridLoader lays the cells out.
+                    g.Points.Add(new GridPoint(5 + x * 10, 25 - y * 10, value(x, y), value(x, y), x, y, 5, 5));
+                }
+            }
+            return g;
+        }
+        var grid = Make((x, y) => x == 1 && y == 0 ? 7 : GridConstants.NullValueFloat);
+        var mask = Make((x, y) => 1);
+
+        var filled = GridFiller.CloneAndFill(grid, true, 3, 3, "pixels", mask);
+
+        double At(int x, int y) => filled.Points.Single(p => p.XPos == x && p.YPos == y).Value;
+        Assert.Equal(7, At(0, 1));
+        Assert.Equal(7, At(2, 1));
+        Assert.Equal(7, At(2, 2));
+        Assert.Equal(GridConstants.NullValueFloat, At(3, 0));
+    }
+
+    [Fact]
     public void EigenMapsGridIsSampledFromTheRowAtThePointsNorthing()
     {
         // Row 0 is the south edge, as SurferGrdWriter and SurferGrdReader store it.
