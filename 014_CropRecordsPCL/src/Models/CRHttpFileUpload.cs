@@ -31,7 +31,8 @@ namespace CropRecordsPCL.Models
                     }
                     catch (Exception)
                     {
-
+                        crFileUploadStatus.Errors = true;
+                        crFileUploadStatus.RaiseChangedEvent();
                     }
                     return;
                 });
@@ -45,6 +46,7 @@ namespace CropRecordsPCL.Models
             // The status records the total bytes sent so far, not the amount sent since the last
             // update.
             crFileUploadStatus.BytesUploaded = e.BytesSent;
+            crFileUploadStatus.BytesToUpload = e.TotalBytesToSend;
             crFileUploadStatus.RaiseChangedEvent();
         }
 
