@@ -119,17 +119,17 @@ namespace CropRecordsPCL.Helper
         }
 
         /// <summary>
-        /// This path only splits on '\\'. A name with no backslash creates nothing.
+        /// This path splits on '\\' and '/'.
         /// </summary>
         private static void MakeFoldersIfTheyDontExist_Legacy(string filename)
         {
-            string[] arr = filename.Split('\\');
+            string[] arr = filename.Split('\\', '/');
             int sectionCount = arr.Count();
             string deeper = "";
             for (int i = 0; i < sectionCount - 1; i++)
             { // not including the file part at the end
                 string str = arr[i];
-                deeper = deeper + str + @"\";
+                deeper = deeper + str + Path.DirectorySeparatorChar;
 
                 if (!Directory.Exists(deeper))
                 {
