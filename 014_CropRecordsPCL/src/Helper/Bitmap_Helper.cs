@@ -21,6 +21,8 @@ namespace CropRecordsPCL.Helper
 				{
 					using (var codec = SKCodec.Create(inputSKStream))
 					{
+						if (codec == null)
+							return null;
 						var orientedBitmap = SKBitmap.Decode(codec);
 
 						var origin = codec.EncodedOrigin;
