@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Globalization;
 using System.IO;
 using CropRecordsClientDB;
+using CropRecordsPCL.GIS;
 using Microsoft.Extensions.Logging.Abstractions;
 using SoldaNex;
 
@@ -262,6 +264,25 @@ public class LocalDatabaseTests : IDisposable
         defaults.Save();
         new FarmSoilSamplingDefault(dbinfo) { FarmSoilSamplingDefaultID = defaults.FarmSoilSamplingDefaultID, JsonVersion = "2" }.Save();
         Assert.Equal("2", new FarmSoilSamplingDefault(dbinfo, defaults.FarmSoilSamplingDefaultID).JsonVersion);
+    }
+
+    [Fact]
+    public void SoilSampleLocations_SavedOnACommaDecimalDevice_ReadBackUnchanged()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            var sample = new SoilTestSampleName(userDB.dbinfo) { SampleName = "A1", Locations = { new CRPointD2(-106.5, 52.1), new CRPointD2(-106.6, 52.2) } };
+            sample.Save();
+
+            var again = new SoilTestSampleName(userDB.dbinfo, sample.SoilTestSampleNameID);
+            Assert.Equal(new[] { (-106.5, 52.1), (-106.6, 52.2) }, again.Locations.Select(p => (p.X, p.Y)));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
