@@ -267,12 +267,12 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
 			foreach (var key in _expectedUnits.Keys)
 			{
 				// The index comes from the header list, not from the file's own header row. A
-				// header missing from ColumnHeaderList gives -1, and a short line gives an index
-				// past the end. Either one throws instead of returning false.
+				// header missing from ColumnHeaderList gives -1, which throws; a short line gives an
+				// index past the end, which returns false.
 				int index = ColumnHeaderList.FindIndex(x => x.ColumnName == key);
 				// Any single mismatch rejects the line, and nothing is trimmed, so a value with
 				// surrounding spaces fails too.
-				if (lineAsArray[index] != _expectedUnits[key]){ return false; }
+				if (index >= lineAsArray.Length || lineAsArray[index] != _expectedUnits[key]){ return false; }
 			}
 
 			return true;
