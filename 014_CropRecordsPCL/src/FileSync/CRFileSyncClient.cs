@@ -1796,7 +1796,7 @@ namespace CropRecordsPCL.FileSync
                             {
                                 // The local change time is stored from the copy, so the next local
                                 // crawl does not see the copied file as a user edit.
-                                fsf.FileDateChangedTicksLocal = factoryResult.FileDateChanged.Ticks;
+                                fsf.FileDateChangedTicksLocal = _crFileSyncClientOptions.CanSetFileDates ? fsf.FileDateChangedTicks : factoryResult.FileDateChanged.Ticks;
                                 fsf.Downloaded = true;
                                 fsf.Replacing = false;
                                 fsf.AddLineToOpDiagnostics("Trace5099");
@@ -1884,7 +1884,7 @@ namespace CropRecordsPCL.FileSync
                             fileSyncFile.Downloaded = true;
                             fileSyncFile.Replacing = false;
                             fileSyncFile.AddLineToOpDiagnostics("Trace1057");
-                            fileSyncFile.FileDateChangedTicksLocal = factoryResult.FileDateChanged.Ticks;
+                            fileSyncFile.FileDateChangedTicksLocal = _crFileSyncClientOptions.CanSetFileDates ? fileSyncFile.FileDateChangedTicks : factoryResult.FileDateChanged.Ticks;
                             await fileSyncFile.SaveAsync().ConfigureAwait(false);
                         }
                     }
