@@ -154,7 +154,7 @@ namespace CropRecordsPCL.Models
                         // Actual-N rates are scaled to product weight: 46 lb N at 46% N is 100 lb
                         // of product. An N analysis of 0 gives Infinity, which the NPKS_lbsPerAcre
                         // constructor turns into all zeros.
-                        lbsPerAcre = 100.0 * rate / Convert.ToDouble(npks.N);
+                        lbsPerAcre = 100.0 * rate / Convert.ToDouble(npks.N) * 1.12085;
                         break;
                     case "gal/ac IMP":
                         lbsPerAcre = rate * fertilizer.LbsPerImperialGallon() * 1.12085;
