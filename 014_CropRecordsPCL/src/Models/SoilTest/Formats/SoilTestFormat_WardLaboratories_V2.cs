@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace CropRecordsPCL.Models.SoilTest.Formats;
 
@@ -110,10 +111,10 @@ public class SoilTestFormat_WardLaboratories_V2 : SoilTestFormat
     {
         foreach (var line in importFileLines.Skip(1))
         {
-            var columns = line.Split(',');
-            // GetValue throws IndexOutOfRangeException if a row has fewer columns than the header
-            // position of the sample ID.
-            var sampleId = columns.GetValue(sampleIdIndex)?.ToString();
+            // Commas inside double quotes do not split, so a quoted field keeps later columns in place.
+            var columns = Regex.Split(line, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+            // A row with fewer columns than the header position of the sample ID gets an empty ID.
+            var sampleId = sampleIdIndex < columns.Length ? columns[sampleIdIndex] : string.Empty;
             string mappedSampleDepth = string.Empty;
 
             if (sampleId.EndsWith(topDepthSampleIdSuffix))
@@ -130,7 +131,7 @@ public class SoilTestFormat_WardLaboratories_V2 : SoilTestFormat
             // The depth is appended before the ID is overwritten, so it lines up with the header
             // that AddSampleDepthHeader appended.
             var newRowData = columns.Append(mappedSampleDepth).ToList();
-            newRowData[sampleIdIndex] = sampleId;
+            if (sampleIdIndex < columns.Length) newRowData[sampleIdIndex] = sampleId;
             result.Add(string.Join(',', newRowData));
         }
     }
@@ -157,8 +158,8 @@ public class SoilTestFormat_WardLaboratories_V2 : SoilTestFormat
 
         foreach (var line in importFileLines.Skip(1))
         {
-            var columns = line.Split(',');
-            var sampleId = columns.GetValue(sampleIdIndex)?.ToString();
+            var columns = Regex.Split(line, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+            var sampleId = sampleIdIndex < columns.Length ? columns[sampleIdIndex] : string.Empty;
             if (string.IsNullOrEmpty(sampleId)) { continue; }
 
             // The top suffix is tested first, so an ID ending in "T" is never treated as a bottom
