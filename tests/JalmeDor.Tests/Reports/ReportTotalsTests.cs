@@ -70,6 +70,19 @@ public class ReportTotalsTests : IDisposable
     }
 
     [Fact]
+    public void FertilityPlanFieldNPKS_AnActualNRateOnAHectareFarm_IsCountedInKgPerHa()
+    {
+        // 46 lb N/ac of urea is 100 lb/ac of product, 112 kg/ha, which carries 52 kg N/ha.
+        urea.DefaultUnitsMetric = "lbs/ac Actual N";
+        urea.Save();
+        var blend = new Blend(dbinfo) { Description = "Urea only", FertilizerID1 = urea.FertilizerID, FertilizerPct1 = 100, DefaultUnits = "lbs/ac Actual N" };
+        blend.Save();
+
+        Assert.Equal(52, new FertilityPlanCropPlantingBlend(dbinfo) { BlendID = blend.BlendID, Rate = 46 }.npks_lbsPerAcre(true).N);
+        Assert.Equal(52, new FertilityPlanCropPlantingBlend(dbinfo) { FertilizerID = urea.FertilizerID, Rate = 46 }.npks_lbsPerAcre(true).N);
+    }
+
+    [Fact]
     public void FertilityPlanCropTotals_AGroupNamedInsideALongerGroup_GetsItsOwnRow()
     {
         var totals = new List<CropFertilityPlanCropTotal>();
