@@ -1,0 +1,45 @@
+using CropRecordsPCL.Models.SoilTest.Formats;
+
+namespace JalmeDor.Tests.Core;
+
+/// <summary>
+/// Lab files as the soil test import reads them: every layout's pre-processing runs over the
+/// file's lines and the first layout whose headers fit is used.
+/// </summary>
+public class SoilTestFormatTests
+{
+    [Fact]
+    public void WardLaboratoriesFiles_WithACompanyNameHoldingACommaAndAShortFooterRow_GetTheirSampleDepths()
+    {
+        var v1 = Detect(new SoilTestFormat_WardLaboratories(), "Sample ID", "5");
+        Assert.IsType<SoilTestFormat_WardLaboratories>(v1.Format);
+        Assert.EndsWith(",0-6 in", v1.ProcessedLines[1]);
+
+        var v2 = Detect(new SoilTestFormat_WardLaboratories_V2(), "Sample ID 1", "5T", "5B");
+        Assert.IsType<SoilTestFormat_WardLaboratories_V2>(v2.Format);
+        Assert.EndsWith(",Standard", v2.ProcessedLines[1]);
+        Assert.EndsWith(",Sub-soil", v2.ProcessedLines[2]);
+    }
+
+    /// <summary>
+    /// A file in the layout's own columns (without the "Sample Depth" the import adds), one row per
+    /// sample ID, sampled from 0 to 6 in, whose Company cell is quoted because it holds a comma;
+    /// a one-cell footer line ends it.
+    /// </summary>
+    static SoilTestFormatDetector.FormatDetectionResult Detect(SoilTestFormat layout, string sampleIdColumn, params string[] sampleIds)
+    {
+        var columns = layout.ColumnHeaderList.Select(c => c.ColumnName).Where(c => c != "Sample Depth").ToList();
+        var lines = new List<string> { string.Join(",", columns) };
+        foreach (var sampleId in sampleIds)
+            lines.Add(string.Join(",", columns.Select(c => c switch
+            {
+                "Company" => "\"Smith Farms, Inc\"",
+                "B Depth" => "0",
+                "E Depth" => "6",
+                _ => c == sampleIdColumn ? sampleId : "1"
+            })));
+        lines.Add("End of report");
+
+        return SoilTestFormatDetector.TryDetectFormat(lines);
+    }
+}
