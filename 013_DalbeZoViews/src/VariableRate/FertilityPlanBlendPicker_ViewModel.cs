@@ -215,12 +215,12 @@ namespace DalbeZo.Views.VariableRate
                 {
                     List<FertilityPlanBlendPicker_Blend_ViewModel> selected = SelectedBlends.Where(t => t.IsSelected).ToList();
                     
-                    // Blend IDs are captured before moving because the manager works by blend ID,
+                    // Plan blend IDs are captured before moving because the manager works by plan blend ID,
                     // not by row.
                     List<Guid> lst = new List<Guid>();
                     foreach (FertilityPlanBlendPicker_Blend_ViewModel vm in selected)
                     {
-                        Guid blendId = vm.FertilityPlanBlend.BlendID;
+                        Guid blendId = vm.FertilityPlanBlend.FertilityPlanBlendID;
                         lst.Add(blendId);
                     }
                     foreach (Guid blendId in lst)
@@ -246,7 +246,7 @@ namespace DalbeZo.Views.VariableRate
                     List<Guid> lst = new List<Guid>();
                     foreach (FertilityPlanBlendPicker_Blend_ViewModel vm in selected)
                     {
-                        Guid blendId = vm.FertilityPlanBlend.BlendID;
+                        Guid blendId = vm.FertilityPlanBlend.FertilityPlanBlendID;
                         lst.Add(blendId);
                     }
                     foreach (Guid blendId in Enumerable.Reverse(lst))
