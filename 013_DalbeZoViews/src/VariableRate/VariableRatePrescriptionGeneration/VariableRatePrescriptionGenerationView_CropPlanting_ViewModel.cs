@@ -255,10 +255,10 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
             { IsCereal = false; }
 
             // "pea" matches as a substring, so any crop name that contains those letters also sets
-            // IsPulse.
+            // IsPulse, except pearl millet.
             if (Crop.ToLower().Contains("lentil") ||
                 Crop.ToLower().Contains("bean") ||
-                Crop.ToLower().Contains("pea"))
+                (Crop.ToLower().Contains("pea") && !Crop.ToLower().Contains("pearl millet")))
             { IsPulse = true; }
             else
             { IsPulse = false; }
