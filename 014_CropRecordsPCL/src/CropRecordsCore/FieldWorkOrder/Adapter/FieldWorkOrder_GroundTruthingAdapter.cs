@@ -124,6 +124,7 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
                     if (readyToGroundTruth && !groundTruthingRequired)
                     {
                         this.GroundTruthingRequired = true;
+                        readyToGroundTruth = value;
                     }
 
                     // Unlike the other setters, this one updates every ground-truth job for the
@@ -320,9 +321,12 @@ namespace CropRecordsCore.FieldWorkOrder.Adapter
         {
             List<IFieldWorkOrder> reportingJobs = fieldRepository.GroundTruthJobs(_field, _company, _season);
 
-            // The flags are set only to true in the loop below; readyToGroundTruth and
-            // groundTruthed are never reset here, so a reload keeps earlier true values.
+            // The flags and name are reset first and set again from the jobs below, so a reload
+            // keeps no earlier values.
             groundTruthingRequired = false;
+            readyToGroundTruth = false;
+            groundTruthed = false;
+            GroundTruthedBy = "";
 
             if (reportingJobs.Count > 0)
             {
