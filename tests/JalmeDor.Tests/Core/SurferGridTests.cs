@@ -83,6 +83,32 @@ public class SurferGridTests
     }
 
     [Fact]
+    public void HomogenizedPaddingKeepsTheValidCellsBesideThePaddedOne()
+    {
+        // A 2 x 2 grid whose top-left cell is null, padded as the WelsaRex overlay steps pad
+        // their masks.
+        var grid = GridCreator.CreateGrid<Grid>();
+        grid.XCols = 2;
+        grid.YRows = 2;
+        grid.Xhi = 20;
+        grid.Yhi = 20;
+        var values = new double[,] { { GridConstants.NullValueFloat, 5 }, { 5, 6 } };
+        for (int y = 0; y < grid.YRows; y++)
+        {
+            for (int x = 0; x < grid.XCols; x++)
+            {
+                grid.Points.Add(new GridPoint(5 + x * 10, 15 - y * 10, values[x, y], values[x, y], x, y, 5, 5));
+            }
+        }
+
+        var padded = RenraTec.GIS.SurferGrid.GridPadding.CloneAndPadHomogenizedGridByOnePixel(grid, 9);
+
+        double At(int x, int y) => padded.Points.Single(p => p.XPos == x && p.YPos == y).Value;
+        Assert.Equal(9, At(0, 0));
+        Assert.Equal(6, At(1, 1));
+    }
+
+    [Fact]
     public void EigenMapsGridIsSampledFromTheRowAtThePointsNorthing()
     {
         // Row 0 is the south edge, as SurferGrdWriter and SurferGrdReader store it.
