@@ -87,10 +87,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_annualYieldMapThisYearLegend);
             YieldPotentialProgramEditorImages.Add(_annualYieldMapThisYearMap);
 
-            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
-            {
-                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
-            }
+            base.YieldPotentialProgramEditorImages.AddRange(YieldPotentialProgramEditorImages);
         }
         
         /// <summary>
