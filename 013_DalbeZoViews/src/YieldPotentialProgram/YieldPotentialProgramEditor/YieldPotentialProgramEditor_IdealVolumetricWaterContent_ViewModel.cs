@@ -84,10 +84,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_idealVolumetricWaterContentMap);
             YieldPotentialProgramEditorImages.Add(_idealVolumetricWaterContentByZoneChart);
 
-            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
-            {
-                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
-            }
+            base.YieldPotentialProgramEditorImages.AddRange(YieldPotentialProgramEditorImages);
         }
 
         /// <summary>
