@@ -101,10 +101,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_inSeasonSatelliteImageryMap3);
             YieldPotentialProgramEditorImages.Add(_fieldBiomassVsYieldByZone);
 
-            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
-            {
-                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
-            }
+            base.YieldPotentialProgramEditorImages.AddRange(YieldPotentialProgramEditorImages);
             
         }
 
