@@ -78,10 +78,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyCanolaMap);
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyCanolaByZoneChart);
 
-            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
-            {
-                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
-            }
+            base.YieldPotentialProgramEditorImages.AddRange(YieldPotentialProgramEditorImages);
         }
 
         /// <summary>
