@@ -81,10 +81,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.YieldPotentialProgramEditor
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyMap);
             YieldPotentialProgramEditorImages.Add(_nitrogenUseEfficiencyByZoneChart);
 
-            foreach (var yieldPotentialProgramEditorImage in YieldPotentialProgramEditorImages)
-            {
-                base.YieldPotentialProgramEditorImages.Add(yieldPotentialProgramEditorImage);
-            }
+            base.YieldPotentialProgramEditorImages.AddRange(YieldPotentialProgramEditorImages);
         }
 
         /// <summary>
