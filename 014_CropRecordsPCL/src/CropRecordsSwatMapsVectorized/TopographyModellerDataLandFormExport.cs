@@ -544,10 +544,7 @@ namespace CropRecordsSwatMapsVectorized
             if (landform == "Volumetric Depression Grid")
             {
                 double adjustValue = 0.0;
-                if (actualVlo > 0.0)
-                {
-                    adjustValue = -1.0 * actualVlo;
-                } else if (actualVlo < 0.0)
+                if (actualVlo != 0.0)
                 {
                     adjustValue = -1.0 * actualVlo;
                 }
