@@ -52,11 +52,11 @@ namespace CropRecordsSwatMapsVectorized
                 upDownSlopeCellCount,
                 upDownSlopeCellCount,
                 "");
-            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "dem.csv"));
-            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv"));
-            topographyModeller_Wrapper.Run();
             string demCsv = System.IO.Path.Combine(wkDir, "dem.csv");
             string lsmCsv = System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv");
+            System.IO.File.Delete(demCsv);
+            System.IO.File.Delete(lsmCsv);
+            topographyModeller_Wrapper.Run();
             // Both output tables are needed, because rows of one are paired with rows of the
             // other. Only their presence on disk is taken as proof that the run happened.
             if (System.IO.File.Exists(demCsv) && System.IO.File.Exists(lsmCsv))
@@ -96,13 +96,13 @@ namespace CropRecordsSwatMapsVectorized
                 300,
                 300,
                 "");
-            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "dem.csv"));
-            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv"));
-            System.IO.File.Delete(System.IO.Path.Combine(wkDir, "Relz_all.csv"));
-            topographyModeller_Wrapper.Run();
             string demCsv = System.IO.Path.Combine(wkDir, "dem.csv");
             string lsmCsv = System.IO.Path.Combine(wkDir, "_Condensed_LSM_fuzzy_classes.csv");
             string relzAll = System.IO.Path.Combine(wkDir, "Relz_all.csv");
+            System.IO.File.Delete(demCsv);
+            System.IO.File.Delete(lsmCsv);
+            System.IO.File.Delete(relzAll);
+            topographyModeller_Wrapper.Run();
             if (System.IO.File.Exists(demCsv) && System.IO.File.Exists(lsmCsv) && System.IO.File.Exists(relzAll))
             {
                 retVal = LoadALLTopographyModellerData(demCsv, lsmCsv, relzAll, g.XCols, g.YRows);
