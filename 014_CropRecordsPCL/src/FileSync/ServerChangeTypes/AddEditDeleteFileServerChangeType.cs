@@ -289,8 +289,11 @@ namespace CropRecordsPCL.FileSync.ServerChangeTypes
 			bool fileNameCaseHasChanged)
 		{
 			// actually set fields
+			// Captured before the checksum is overwritten; it alone decides between queuing a
+			// download and a name-case rename.
+			var sha1ChecksumChanged = fileSyncFile.SHA1Checksum != fileSyncTopicHistory.SHA1Checksum;
 			// check if file needed deleting - do it before we change the fsf.checksum
-			if (!fileSyncFile.Deleted & fileSyncFile.SHA1Checksum != fileSyncTopicHistory.SHA1Checksum)
+			if (!fileSyncFile.Deleted & sha1ChecksumChanged)
 			{
 				await DeleteTheExistingFileFromDiskToReplaceWithAnotherFile(fileSyncTopicHistory, fileSyncFile).ConfigureAwait(false);
 				// Don't change fileSyncFIle.FileDateChangedTicksLocal - used for checking which fields need updating
@@ -315,9 +318,6 @@ namespace CropRecordsPCL.FileSync.ServerChangeTypes
 			fileSyncFile.ParentFolder = cfp.Directory.GetParent(fileSyncFile.Folder).FullName;
 			fileSyncFile.RelativePath = fileSyncTopicHistory.FilePathApp;
 
-			// Captured before the checksum is overwritten; it alone decides between queuing a
-			// download and a name-case rename.
-			var sha1ChecksumChanged = fileSyncFile.SHA1Checksum != fileSyncTopicHistory.SHA1Checksum;
 			fileSyncFile.SHA1Checksum = fileSyncTopicHistory.SHA1Checksum;
 			fileSyncFile.FileName = fileSyncTopicHistory.FileName;
 
