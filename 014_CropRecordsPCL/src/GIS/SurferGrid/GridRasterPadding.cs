@@ -28,10 +28,10 @@ namespace CropRecordsPCL.GIS.SurferGrid
                 {
                     if (array[x, y] != array.NullValueFloat)
                     {
+                        newTable[x, y] = array[x, y];
                         // The neighbour check reads the source grid.
                         if (GridRasterNeighboringNullPixelChecker.DoesThisPixelHaveANeighboringNullPixel(array, x, y))
                         {
-                            newTable[x, y] = array[x, y];
                             //for safety with the 'Parallel' function, don't write to the passed in array only to the newly created array
                             if (y + 1 < array.YRows && array[x, y + 1] == array.NullValueFloat && newTable[x, y + 1] == array.NullValueFloat)
                             {
@@ -53,10 +53,6 @@ namespace CropRecordsPCL.GIS.SurferGrid
                                 double valueToSet = GridRasterAverageValueNearPixelCalculator.getAverageValueNearPixel(array, x - 1, y, distanceForAveragingFunctionInPixels);
                                 newTable[x - 1, y] = valueToSet;
                             }
-                        }
-                        else
-                        {
-                            newTable[x, y] = array[x, y];
                         }
                     }
                 }
@@ -81,10 +77,10 @@ namespace CropRecordsPCL.GIS.SurferGrid
                 {
                     if (array[x, y] != array.NullValueFloat)
                     {
+                        newTable[x, y] = array[x, y];
                         // As in the unscaled version, the neighbour check reads the source grid.
                         if (GridRasterNeighboringNullPixelChecker.DoesThisPixelHaveANeighboringNullPixel(array, x, y))
                         {    //for safety with the 'Parallel' function, don't write to the passed in array only to the newly created array
-                            newTable[x, y] = array[x, y];
                             if (y + 1 < array.YRows && array[x, y + 1] == array.NullValueFloat && newTable[x, y + 1] == array.NullValueFloat)
                             {
                                 double valueToSet = GridRasterAverageValueNearPixelCalculator.getAverageValueNearPixel(array, x, y + 1, distanceForAveragingFunctionInPixels);
@@ -107,10 +103,6 @@ namespace CropRecordsPCL.GIS.SurferGrid
                                 double valueToSet = GridRasterAverageValueNearPixelCalculator.getAverageValueNearPixel(array, x - 1, y, distanceForAveragingFunctionInPixels);
                                 newTable[x - 1, y] = valueToSet * scalingFactor;
                             }
-                        }
-                        else
-                        {
-                            newTable[x, y] = array[x, y];
                         }
                     }
                 }
