@@ -129,16 +129,7 @@ namespace CropRecordsPCL.Helper
         private static string BuildSiblingPath(string filename, string extension)
         {
 
-            if (OperatingSystem.IsWindows() || OperatingSystem.IsLinux())
-            {
-                return Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + extension);
-            }
-            else
-            {
-
-                // Other platforms join the parts with the platform separator.
-                return Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + extension);
-            }
+            return Path.Combine(Path.GetDirectoryName(filename), Path.GetFileNameWithoutExtension(filename) + extension);
 
 
         }
