@@ -67,16 +67,17 @@ public class NutrientAdvantageCSVLoader
         // this index lands on the merged depth.
         uniqueHeaders.Add("Sample Depth", allRows[2].Length);
 
+        // Looks up the from/to depth columns by combined header text that starts with the
+        // expected name, ignoring case, so an appended unit still matches.
+        var fromKey = uniqueHeaders.Keys.FirstOrDefault(k => k.StartsWith("Sample Depth From", StringComparison.OrdinalIgnoreCase));
+        var toKey = uniqueHeaders.Keys.FirstOrDefault(k => k.StartsWith("Sample Depth To", StringComparison.OrdinalIgnoreCase));
+
         // a column in the Nutrient Advantage cvs is 'Sample depth from', and the other is 'Sample depth to'
         //we need to combine these into one column
         for (var x = 2; x < allRows.Count; x++)
         {
             var currentRow = allRows[x];
             Array.Resize(ref currentRow, currentRow.Length + 1);
-            // Looks up the from/to depth columns by combined header text that starts with the
-            // expected name, ignoring case, so an appended unit still matches.
-            var fromKey = uniqueHeaders.Keys.FirstOrDefault(k => k.StartsWith("Sample Depth From", StringComparison.OrdinalIgnoreCase));
-            var toKey = uniqueHeaders.Keys.FirstOrDefault(k => k.StartsWith("Sample Depth To", StringComparison.OrdinalIgnoreCase));
             var mergedSampleDepth = string.Empty;
             if (fromKey != null && toKey != null)
             {
