@@ -50,28 +50,32 @@ public class SurferGridTests
         }
     }
 
+    /// <summary>
+    /// A grid of 10 m cells from (0, 0), each cell holding value(x, y).
+    /// </summary>
+    static Grid Make(int cols, int rows, Func<int, int, double> value)
+    {
+        var g = GridCreator.CreateGrid<Grid>();
+        g.XCols = cols;
+        g.YRows = rows;
+        g.Xhi = cols * 10;
+        g.Yhi = rows * 10;
+        for (int y = 0; y < g.YRows; y++)
+        {
+            for (int x = 0; x < g.XCols; x++)
+            {
+                // Row 0 is the top row, as GridLoader lays the cells out.
+                g.Points.Add(new GridPoint(5 + x * 10, rows * 10 - 5 - y * 10, value(x, y), value(x, y), x, y, 5, 5));
+            }
+        }
+        return g;
+    }
+
     [Fact]
     public void FillFromACellInTheTopRowReachesEveryCellOfItsBox()
     {
-        Grid Make(Func<int, int, double> value)
-        {
-            var g = GridCreator.CreateGrid<Grid>();
-            g.XCols = 5;
-            g.YRows = 3;
-            g.Xhi = 50;
-            g.Yhi = 30;
-            for (int y = 0; y < g.YRows; y++)
-            {
-                for (int x = 0; x < g.XCols; x++)
-                {
-                    // Row 0 is the top row, as GridLoader lays the cells out.
-                    g.Points.Add(new GridPoint(5 + x * 10, 25 - y * 10, value(x, y), value(x, y), x, y, 5, 5));
-                }
-            }
-            return g;
-        }
-        var grid = Make((x, y) => x == 1 && y == 0 ? 7 : GridConstants.NullValueFloat);
-        var mask = Make((x, y) => 1);
+        var grid = Make(5, 3, (x, y) => x == 1 && y == 0 ? 7 : GridConstants.NullValueFloat);
+        var mask = Make(5, 3, (x, y) => 1);
 
         var filled = GridFiller.CloneAndFill(grid, true, 3, 3, "pixels", mask);
 
@@ -87,19 +91,8 @@ public class SurferGridTests
     {
         // A 2 x 2 grid whose top-left cell is null, padded as the WelsaRex overlay steps pad
         // their masks.
-        var grid = GridCreator.CreateGrid<Grid>();
-        grid.XCols = 2;
-        grid.YRows = 2;
-        grid.Xhi = 20;
-        grid.Yhi = 20;
         var values = new double[,] { { GridConstants.NullValueFloat, 5 }, { 5, 6 } };
-        for (int y = 0; y < grid.YRows; y++)
-        {
-            for (int x = 0; x < grid.XCols; x++)
-            {
-                grid.Points.Add(new GridPoint(5 + x * 10, 15 - y * 10, values[x, y], values[x, y], x, y, 5, 5));
-            }
-        }
+        var grid = Make(2, 2, (x, y) => values[x, y]);
 
         var padded = RenraTec.GIS.SurferGrid.GridPadding.CloneAndPadHomogenizedGridByOnePixel(grid, 9);
 
