@@ -82,8 +82,8 @@ namespace CropRecordsClientDB
             // empty.
             if (_deviceSettingsDb == null)
             {
-                _deviceSettingsDb = _LocalApplicationDataPath == "" ? new DeviceSettingsDB() : new DeviceSettingsDB(_LocalApplicationDataPath);
-                _deviceSettingsDb.Load();
+                // The getter builds it from the configured path.
+                DeviceSettingsDB.Load();
             }
 
             return ret;
