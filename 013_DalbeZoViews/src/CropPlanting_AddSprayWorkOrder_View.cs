@@ -622,6 +622,10 @@ namespace DalbeZo.Views
                     // the mix keeps its internal order. Example: a three-product mix gets T, T+1
                     // and T+2.
                     long sortorder = DateTime.UtcNow.Ticks;
+                    // Totals are worked out from the Acres box, the same as for single
+                    // products added through the product dialog.
+                    double acres = 0;
+                    double.TryParse(textBoxAcres.Text, out acres);
                     foreach (var product in CropRecordsClientDB.ProductMix_Manager.ProductMixProducts(mix))
                     {
                         var productfwu = new FieldWorkOrder_Product_Unsaved();
@@ -633,10 +637,6 @@ namespace DalbeZo.Views
                         productfwu.SortOrder = sortorder;
                         productfwu.HoursRainFast = product.HoursRainFast;
                         productfwu.HerbicideGroup = product.HerbicideGroup;
-                        // Totals are worked out from the Acres box, the same as for single
-                        // products added through the product dialog.
-                        double acres = 0;
-                        double.TryParse(textBoxAcres.Text, out acres);
                         productfwu.CalculateTotals(acres);
 
                         AddListViewProduct(productfwu);
