@@ -439,9 +439,10 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
         void updateGoogleMapsEarthLinks()
         {
             // The links use the invariant number format, so the decimal separator is always a dot
-            // whatever the current culture.
+            // whatever the current culture. The Maps link keeps a comma between the coordinates,
+            // where GPS.GoogleMapsLink puts a '+', so only the Earth link comes from GPS.
             GoogleMapsLink = FormattableString.Invariant($"https://maps.google.com/maps?t=k&q=loc:{Latitude},{Longitude}");
-            GoogleEarthLink = FormattableString.Invariant($"https://earth.google.com/web/search/{Latitude},{Longitude}/");
+            GoogleEarthLink = CropRecordsPCL.Helper.GPS.GoogleEarthLink(Latitude, Longitude);
         }
 
         public string GoogleMapsLink
