@@ -207,10 +207,12 @@ namespace CropRecordsPCL.Models.SoilTest.ImportSoftCoded
 
         private string NormalizeValue(string value)
         {
-            // Any value starting with "<" or ">" becomes "0", e.g. "<0.5" and ">100" both give
-            // "0". Other text is kept unparsed.
-            if (value.StartsWith("<") || value.StartsWith(">"))
+            // Any value starting with "<" becomes "0", e.g. "<0.5" gives "0"; a value starting
+            // with ">" keeps its limit, e.g. ">100" gives "100". Other text is kept unparsed.
+            if (value.StartsWith("<"))
                 return "0";
+            if (value.StartsWith(">"))
+                return value.Substring(1).Trim();
             return value;
         }
     }
