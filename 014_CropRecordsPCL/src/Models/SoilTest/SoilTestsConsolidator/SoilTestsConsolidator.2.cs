@@ -128,7 +128,8 @@ namespace CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator
             foreach (var consolidatedSoilTest in f1.FieldAreas.OrderBy(x => x.Name, stringComparer).ThenBy(x => x.SampleDepth, stringComparer))
             {
                 // A name like "zone 1,2" splits into "zone 1" and "2"; numeric parts are kept as
-                // they are, others keep only their last character, giving keys "1" and "2".
+                // they are, others keep their trailing digits (or last character when there are
+                // none), giving keys "1" and "2"; empty parts add no key.
                 var fieldKeys = consolidatedSoilTest.Name.Split(',');
                 var newKeys = new List<string>();
                 foreach (var fieldKey in fieldKeys)
@@ -139,9 +140,11 @@ namespace CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator
                     }
                     else
                     {
-                        // Only one trailing character is kept, so "zone 10" yields "0", not "10",
-                        // and an empty part throws.
-                        newKeys.Add(fieldKey.Substring((fieldKey.Length-1)));
+                        // All trailing digits are kept, so "zone 10" yields "10".
+                        int start = fieldKey.Length;
+                        while (start > 0 && char.IsDigit(fieldKey[start - 1])) start--;
+                        if (start < fieldKey.Length) newKeys.Add(fieldKey.Substring(start));
+                        else if (fieldKey.Length > 0) newKeys.Add(fieldKey.Substring((fieldKey.Length-1)));
                     }
                 }
                 foreach (var newKey in newKeys)
