@@ -1207,10 +1207,10 @@ namespace CropRecordsPCL.Models
                 // A single value is read as a depth measured from the surface, so start is always
                 // 0 here.
                 case 1:
-                    if (ConvertNumbers.IsPositiveDecimal(depthParts[0]))
+                    if (ConvertNumbers.IsPositiveDecimal(depthParts[0]) && long.TryParse(depthParts[0], out long parsedSingleEnd))
                     {
                         start = 0;
-                        end = long.Parse(depthParts[0]);
+                        end = parsedSingleEnd;
                         unit = usedUnit;
                     }
                     else
