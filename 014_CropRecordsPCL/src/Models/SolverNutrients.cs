@@ -378,17 +378,15 @@ public class SolverNutrients : ISolverNutrients, INutrients, IComparable<SolverN
     }
     #region IComparable, > and <
     /// <summary>
-    /// Returns 1 only when every field, price included, exceeds the other by more than the
-    /// tolerance; any mixed or smaller difference returns -1, so a pair can compare -1 both ways.
+    /// Orders by the first field, price first, whose difference is not within the tolerance; the
+    /// sign of that difference gives the result.
     /// </summary>
     public int CompareTo(SolverNutrients other) {
         int compareOut;
         if (AreEqualUsingEpsilon(this, other, Epsilon)) {
             compareOut = 0;
-        } else if (GreaterThan(this, other, Epsilon)) {
-            compareOut = 1;
         } else {
-            compareOut = -1;
+            compareOut = CompareFieldsInOrder(this, other, Epsilon);
         }
 
         return compareOut;
@@ -420,6 +418,15 @@ public class SolverNutrients : ISolverNutrients, INutrients, IComparable<SolverN
 
     private static bool LessThan(SolverNutrients objA, SolverNutrients objB, double epsilon) {
         return GreaterThan(objB, objA, epsilon);
+    }
+
+    private static int CompareFieldsInOrder(SolverNutrients objA, SolverNutrients objB, double epsilon) {
+        var diff = objA - objB;
+        foreach (var d in new[] { diff.Price, diff.N, diff.P, diff.K, diff.S, diff.Cu, diff.B, diff.Zn, diff.Mn, diff.Fe, diff.Mg, diff.Ca }) {
+            if (Math.Abs(d) >= epsilon) return d > 0 ? 1 : -1;
+        }
+
+        return 0;
     }
 
     /// <summary>
@@ -462,9 +469,9 @@ public class SolverNutrients : ISolverNutrients, INutrients, IComparable<SolverN
         if (ReferenceEquals(this, obj)) return true;
         if (obj is null) return false;
 
-        // Casts without a type check, so a non-null object of another type throws
-        // InvalidCastException.
-        return AreEqualUsingEpsilon(this, (SolverNutrients)obj, Epsilon);
+        // A non-null object of another type is not equal.
+        if (obj is not SolverNutrients other) return false;
+        return AreEqualUsingEpsilon(this, other, Epsilon);
     }
 
     #endregion
