@@ -285,9 +285,10 @@ public static class Spraying_Helper
 
                 break;
 
-            // Singular "box", "container" and "package" are matched here, while GetTotalProduct
-            // produces the plural forms, so those totals do not round-trip.
+            // Singular and plural "box", "container" and "package" are matched here, so the plural
+            // totals GetTotalProduct produces round-trip.
             case "box":
+            case "boxes":
                 srs.Rate = Acres / TotalQuantity;
                 srs.RateUnit = "acres/box";
 
@@ -300,6 +301,7 @@ public static class Spraying_Helper
                 break;
 
             case "container":
+            case "containers":
 
                 srs.Rate = Acres / TotalQuantity;
                 srs.RateUnit = "acres/container";
@@ -313,6 +315,7 @@ public static class Spraying_Helper
                 break;
 
             case "package":
+            case "packages":
 
                 srs.Rate = Acres / TotalQuantity;
                 srs.RateUnit = "acres/package";
@@ -369,7 +372,14 @@ public static class Spraying_Helper
 
                 break;
 
-            // There is no "kg" case, so kg totals from GetTotalProduct come back as an empty rate.
+            // Kg totals from GetTotalProduct come back as kilograms per acre.
+            case "kg":
+
+                srs.Rate = TotalQuantity / Acres;
+                srs.RateUnit = "kg/ac";
+
+                break;
+
             case "mL":
 
                 srs.Rate = TotalQuantity / Acres;
