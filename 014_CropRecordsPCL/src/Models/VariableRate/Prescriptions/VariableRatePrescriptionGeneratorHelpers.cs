@@ -362,16 +362,11 @@ public static class VariableRatePrescriptionGeneratorHelpers
       return typeof(object);
     }
 
-    //Preserve integer type if stored as a double with no decimal, 
-    //otherwise detect as a non-integer floating point type.
-    if (value is double numericValue)
+    //Doubles are always detected as a floating point type, even with no decimal,
+    //so later features with fractional values keep their precision.
+    if (value is double)
     {
-      // Instead of checking Math.Truncate(doubleValue) == doubleValue
-      // (which fails for very large numbers), check for a decimal part:
-      if (numericValue % 1 == 0)
-        return typeof(long);
-      else
-        return typeof(double);
+      return typeof(double);
     }
     else if (value is string stringValue)
     {
