@@ -389,18 +389,18 @@ namespace CropRecordsPCL.Models
 
 		public bool IsCustom => IsCustomLegendName(LegendName);
 		/// <summary>
-		/// Checks the raw string first. Since a JSON blob is never a known name, the first test
-		/// returns true for any stored JSON, and the Load path is reached only for known names.
+		/// Loads the data first, so a JSON blob is judged by the legend name it holds. If loading
+		/// gives null, the raw string is checked instead.
 		/// </summary>
 		public static bool IsCustomLegend(string legendData)
 		{
-			if (IsCustomLegendName(legendData))
-			{
-				return true;
-			}
-
 			//Need to load custom legend based off of the new format
 			var legend = Load(legendData);
+			if (legend == null)
+			{
+				return IsCustomLegendName(legendData);
+			}
+
 			return IsCustomLegendName(legend.LegendName);
 		}
 
