@@ -63,11 +63,11 @@ public class NutrientMapsZoneRatesLoader
             string pH = StringDoubleHelper.LimitDecimals(nutrientSummary.pH, 1);
             string salinityString = nutrientSummary.Salinity;
             double salinityDouble = 0;
-            // An empty salinity string stays 0; any other text goes to Double.Parse, which throws
-            // if the text is not a number.
+            // An empty salinity string stays 0; any other text is parsed, and text that is not
+            // a number also stays 0.
             if (String.Compare(salinityString, "") != 0)
             {
-                salinityDouble = Double.Parse(salinityString); 
+                salinityDouble = GetDoubleOrDefault(salinityString); 
             }
             // Formats salinity to two decimals, for example 1.234 becomes "1.23".
             string salinity = string.Format("{0:0.00}", salinityDouble);
