@@ -19,14 +19,14 @@ public class ActualVsTargetByMetricChartGenerator
     
     public bool DrawChart(string filePath, ActualVsTargetByMetricChartData data, ActualVsTargetByMetricChartParameters parameters)
     {
-        if (!data.IsValid())
+        if (!data.IsValid() || data.GetLargestValue() <= 0)
         {
             return false;
         }
         
         // create bitmap of chart
         SKImageInfo imageInfo = new SKImageInfo(parameters.TotalWidth, parameters.TotalHeight);
-        SKBitmap bitmap = new SKBitmap(imageInfo);  // set pixel size to original image size
+        using SKBitmap bitmap = new SKBitmap(imageInfo);  // set pixel size to original image size
         using (SKCanvas canvas = new SKCanvas(bitmap))
         {
             canvas.Clear(SKColors.White);
