@@ -18,8 +18,8 @@ public class BoxPlotZoneChartData
 	}
 
 	/// <summary>
-	/// Valid only when at least one zone has a value. Zones with empty lists still pass, so later
-	/// Min and Max calls can throw on them.
+	/// Valid only when at least one zone has a value. Zones with empty lists still pass; the
+	/// generator leaves them out of the axis range and draws no box for them.
 	/// </summary>
 	public bool IsValid()
 	{

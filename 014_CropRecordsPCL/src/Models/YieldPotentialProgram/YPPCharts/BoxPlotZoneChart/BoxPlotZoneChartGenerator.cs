@@ -30,7 +30,8 @@ public class BoxPlotZoneChartGenerator
 
 	public bool DrawChart(string filePath, BoxPlotZoneChartData data, BoxPlotZoneChartParameters parameters)
 	{
-		if (!data.IsValid()) 
+		// With no value above zero the y-axis interval is zero, so nothing is drawn.
+		if (!data.IsValid() || data.Data.Values.SelectMany(x => x).Max() <= 0) 
 			return false;
 
 		SKBitmap bitmap = new SKBitmap(new SKImageInfo(parameters.TotalWidth, parameters.TotalHeight));
@@ -59,9 +60,9 @@ public class BoxPlotZoneChartGenerator
 		SKPaint circlePaint = GraphPaint();
 
 		// Find min and max values of all data
-		double minValue = data.Data.Min(kvp => kvp.Value.Min());
+		double minValue = data.Data.Where(kvp => kvp.Value.Count > 0).Min(kvp => kvp.Value.Min());
 		// This spans every zone, so all box plots share one y scale.
-		double maxValue = data.Data.Max(kvp => kvp.Value.Max());
+		double maxValue = data.Data.Where(kvp => kvp.Value.Count > 0).Max(kvp => kvp.Value.Max());
 
 		// Determine a reasonable range for the y-axis
 		double interval = GetYAxisInterval(maxValue);
@@ -71,6 +72,8 @@ public class BoxPlotZoneChartGenerator
 		// Min and max are snapped outward to whole intervals. Example: an interval of 10 with data
 		// from 23 to 87 gives an axis from 20 to 90.
 		maxValue = Math.Ceiling(maxValue / interval) * interval;
+		if (maxValue <= minValue)
+			maxValue = minValue + interval;
 
 		float graphTop = 100; // total height of the title and subtitle section
 		float xAxisLabelHeight = 50; // total height of the section taken by the evenly spaced rotated zone labels
@@ -95,8 +98,7 @@ public class BoxPlotZoneChartGenerator
 
 		// Determine y-axis positions
 		float yAxisLabelCount = (float)((maxValue - minValue) / interval);
-		// A flat data set where min equals max gives zero labels here, and the divisions in this
-		// method then produce infinities.
+		// The axis range spans at least one interval, so this is never zero.
 		float yAxisInterval = (graphDrawingBottom - graphDrawingTop) / yAxisLabelCount;
 
 		float yLabelLeft = graphDrawingLeft - yAxisTitleSectionWidth;
