@@ -54,8 +54,8 @@ public class PackedBubbleChartGenerator
 	}
 
 	/// <summary>
-	/// Returns false without writing a file when the data is invalid; otherwise the PNG is written
-	/// and true is returned.
+	/// Returns false without writing a file when the data is invalid or every value is zero;
+	/// otherwise the PNG is written and true is returned.
 	/// </summary>
 	public bool DrawChart(string filePath, PackedBubbleChartData data, PackedBubbleChartParameters parameters)
 	{
@@ -63,6 +63,8 @@ public class PackedBubbleChartGenerator
 			return false;
 
 		List<BubbleItem> placedBubbles = GetPlacedBubbleItems(data, parameters);
+		if (placedBubbles.Count == 0)
+			return false;
 
 		float headerHeight = 50;
 
@@ -177,7 +179,7 @@ public class PackedBubbleChartGenerator
 
 	private static PackedBubbleChartGraphBounds GetGraphBounds(List<BubbleItem> placedBubbleItems)
 	{
-		// This throws on an empty list, which happens when every value is zero.
+		// This throws on an empty list; DrawChart returns early when every value is zero.
 		var graphTop = (float)placedBubbleItems.Min(x => x.Position.Y - x.Radius);
 		var graphBottom = (float)placedBubbleItems.Max(x => x.Position.Y + x.Radius);
 		var graphLeft = (float)placedBubbleItems.Min(x => x.Position.X - x.Radius);
