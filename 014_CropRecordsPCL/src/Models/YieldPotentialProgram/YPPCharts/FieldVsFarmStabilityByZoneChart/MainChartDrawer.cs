@@ -19,8 +19,8 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram.YPPCharts.FieldVsFarmStabi
             DrawHorizontalGridLinesAndLabels(canvas, rect, yAxisMax);
             // Farm bars are drawn first and field bars second, so field bars paint over any
             // overlap.
-            DrawStabilityBars(canvas, rect, plotColumnWidth, averageFarmStabilities, yAxisMax, false);
-            DrawStabilityBars(canvas, rect, plotColumnWidth, fieldStabilities, yAxisMax, true);
+            DrawStabilityBars(canvas, rect, plotColumnWidth, averageFarmStabilities, yAxisMax, true);
+            DrawStabilityBars(canvas, rect, plotColumnWidth, fieldStabilities, yAxisMax, false);
         }
         private static void DrawStabilityBars(SKCanvas canvas, SKRect rect, float plotColumnWidth, List<double> actualYields, double yAxisMax, bool farmYields)
         {
