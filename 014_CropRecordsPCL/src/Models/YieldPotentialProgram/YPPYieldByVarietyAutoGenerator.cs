@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -76,9 +77,7 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
         {
             var dataBySeriesName =
                 new Dictionary<string, List<YieldByVarietyItem>>();
-            // yearIndex counts plantings, not distinct years. It increases once per planting, even
-            // when that planting adds nothing.
-            var yearIndex = 0;
+            var sampleCounts = new Dictionary<Tuple<string, int>, int>();
             foreach (var cropPlanting in cropPlantingData)
             {
                 var varieties = cropPlanting.IVarieties();
@@ -114,19 +113,21 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
                         var existingItem = item.FirstOrDefault(x => x.Zone == zone);
                         if (existingItem != null)
                         {
-                            // Running mean weighted by planting position. Example: an existing 40
-                            // with yearIndex 1 and a new 50 gives (40*1+50)/2 = 45. The mean is
-                            // only equal-weight when each earlier planting added this zone exactly
-                            // once.
-                            existingItem.YieldAverage = (existingItem.YieldAverage * yearIndex + yieldAverage) / (yearIndex + 1);
+                            // Running mean weighted by the number of samples already averaged
+                            // into this zone. Example: an existing 40 from one sample and a new
+                            // 50 gives (40*1+50)/2 = 45.
+                            var countKey = Tuple.Create(itemName, zone);
+                            var count = sampleCounts[countKey];
+                            existingItem.YieldAverage = (existingItem.YieldAverage * count + yieldAverage) / (count + 1);
+                            sampleCounts[countKey] = count + 1;
                         }
                         else
                         {
                             item.Add(new YieldByVarietyItem(zone, yieldAverage));
+                            sampleCounts[Tuple.Create(itemName, zone)] = 1;
                         }
                     }
                 }
-                yearIndex++;
             }
 
             return new YieldByVarietyZoneChartData(title, "Variety / Zone", string.Empty, "Yield bu/ac", dataBySeriesName);
