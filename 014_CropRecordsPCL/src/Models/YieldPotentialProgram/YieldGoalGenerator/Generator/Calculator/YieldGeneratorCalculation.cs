@@ -125,6 +125,7 @@ public class YieldGeneratorCalculation
             YieldTargets = outputs,
             FieldFactor = AverageFieldFactor,
             DefaultData = false,
+            YieldGoalUnit = Benchmark.BenchmarkYield.YieldUnit,
         };
     }
 
