@@ -43,11 +43,15 @@ namespace CropRecordsPCL.NutrientPPM
         public static string GetNutrientInPoundsFromQuantityAndUnit(string nutrient, string nutrientUnit, double sampleStartInInches, double sampleEndInInches)
         {
             string lbsNutrient = string.Empty;
-            // The match is exact and case-sensitive, and double.Parse throws on text that is not
-            // numeric.
+            // The match is exact and case-sensitive, and text that is not numeric gives an empty
+            // string.
             if (nutrientUnit == "ppm")
             {
-                lbsNutrient = ConvertPPMNutrientToPoundsEvdaRaMethod(sampleEndInInches - sampleStartInInches, double.Parse(nutrient)).ToString();
+                double nutrientInPPM;
+                if (double.TryParse(nutrient, out nutrientInPPM))
+                {
+                    lbsNutrient = ConvertPPMNutrientToPoundsEvdaRaMethod(sampleEndInInches - sampleStartInInches, nutrientInPPM).ToString();
+                }
             }
             else if (ConvertNumbers.IsPositiveDecimal(nutrient))
             {
