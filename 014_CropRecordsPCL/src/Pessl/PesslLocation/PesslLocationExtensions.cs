@@ -44,13 +44,12 @@ namespace CropRecordsPCL.Pessl.PesslLocation
         }
 
         /// <summary>
-        /// Overwrites the target's fields from the source. The identifier is copied whatever
-        /// includedId says, so passing false does not keep the target's own id.
+        /// Overwrites the target's fields from the source. The identifier is copied only when
+        /// includedId is true, so passing false keeps the target's own id.
         /// </summary>
         public static void FromDto(this IPesslLocationProperties that, IPesslLocationProperties dto,
     bool includedId = false)
         {
-            that.PesslLocationsID = dto.PesslLocationsID;
             that.StationID = dto.StationID;
             that.StationName = dto.StationName;
             that.Latitude = dto.Latitude;
@@ -67,7 +66,6 @@ namespace CropRecordsPCL.Pessl.PesslLocation
             that.AdditionalParametersInJson = dto.AdditionalParametersInJson;
             that.StationKey1 = dto.StationKey1;
 
-            // This repeats the copy made above, so the flag changes nothing in the result.
             if (includedId)
             {
                 that.PesslLocationsID = dto.PesslLocationsID;
