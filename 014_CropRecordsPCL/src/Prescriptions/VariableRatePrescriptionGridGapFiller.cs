@@ -305,14 +305,10 @@ namespace CropRecordsPCL.Prescriptions
             // Update GdwData to match the trimmed grid boundaries.
             result.GridGdw.Easting = trimMinX;
             result.GridGdw.Northing = trimMaxY;
-            // Resolution is span / (cols - 1) here, so it is not the same as cellSizeX. A single
-            // column or row gives 0.
-            result.GridGdw.Xres = trimCols > 1
-                ? (float)(Math.Abs(trimMaxX - trimMinX) / (trimCols - 1))
-                : 0f;
-            result.GridGdw.Yres = trimRows > 1
-                ? (float)(Math.Abs(trimMaxY - trimMinY) / (trimRows - 1))
-                : 0f;
+            // Resolution is span / cols here, since the bounds span whole cells, so it equals
+            // cellSizeX and cellSizeY.
+            result.GridGdw.Xres = (float)(Math.Abs(trimMaxX - trimMinX) / trimCols);
+            result.GridGdw.Yres = (float)(Math.Abs(trimMaxY - trimMinY) / trimRows);
             result.GridGdw.MinDataValue = result.ValueLow;
             result.GridGdw.MaxDataValue = result.ValueHigh;
 
