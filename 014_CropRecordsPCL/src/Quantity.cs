@@ -84,6 +84,7 @@ public class QuantityWithUnits
             case "lb":
                 return convertToLbs(quantity1);
             case "kg":
+            case "Kg":
                 return convertToKgs(quantity1);
             case "tonne":
                 return convertToTonnes(quantity1);
@@ -146,6 +147,10 @@ public class QuantityWithUnits
 
         switch (quantity1.Unit)
         {
+            case "kg":
+            case "Kg":
+                quantity.Quantity = quantity1.Quantity;
+                break;
             case "lb":
                 quantity.Quantity = quantity1.Quantity / 2.20462;
                 break;
@@ -228,6 +233,9 @@ public class QuantityWithUnits
                 break;
             case "gal US":
                 quantity.Quantity = quantity1.Quantity * 0.832674;
+                break;
+            case "gal IMP":
+                quantity.Quantity = quantity1.Quantity;
                 break;
             case "L":
                 quantity.Quantity = quantity1.Quantity / 4.54609;
