@@ -221,7 +221,7 @@ namespace CropRecordsPCL
             {
                 return new RatePerArea()
                 {
-                    Rate = Helper.UnitConversion.ConvertUnits(rate, new AreaUOMAcre().AreaUnitAbbrev, areaUom.AreaUnitAbbrev),
+                    Rate = rate * 2.471053815,
                     RatePerAreaUnitOfMeasure = new LbsPerHectareActualN()
                 };
             }
