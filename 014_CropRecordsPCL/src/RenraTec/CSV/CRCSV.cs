@@ -66,7 +66,7 @@ namespace RenraTec.CSV
 
         /// <summary>
         /// Double quotes are removed, not escaped, so a cell never contains one. A cell with a
-        /// comma is then wrapped in quotes: a,"b" becomes "a,b".
+        /// comma or line break is then wrapped in quotes: a,"b" becomes "a,b".
         /// </summary>
         string Delimit(string col)
         {
@@ -78,7 +78,7 @@ namespace RenraTec.CSV
 
             col = col.Replace("\"", "");
 
-            if (col.Contains(","))
+            if (col.Contains(",") || col.Contains("\n") || col.Contains("\r"))
             {
                 col = "\"" + col + "\"";
             }
