@@ -106,7 +106,7 @@ namespace RenraTec.ClimateFieldView
             var requestUri = ApiBaseUri + "/uploads";
             var httpPost = CreateHttpRequestMessage(HttpMethod.Post, requestUri, accessToken);
 
-            var postData = "{\"contentType\":\"image/vnd.climate.rgb.geotiff\",\"md5\":\"" + sourceId.ToString() + "\",\"length\":" + data.Length + ",\"metadata\":{\"additionalProp1\":{}}}";
+            var postData = "{\"contentType\":\"image/vnd.climate.rgb.geotiff\",\"md5\":\"" + Convert.ToBase64String(MD5.HashData(data)) + "\",\"length\":" + data.Length + ",\"metadata\":{\"additionalProp1\":{}}}";
 
             httpPost.Content = new StringContent(postData, Encoding.UTF8, "application/json");
 
