@@ -405,7 +405,7 @@ namespace RenraTec.FileSync
 					// block and into insertBlock.
 					await Task.WhenAll(insertBlock.Completion).ConfigureAwait(false);
 				}
-				catch (AggregateException e)
+				catch (Exception e)
 				{
 					var eHResult = e.InnerException?.HResult;
 				}
@@ -632,9 +632,9 @@ namespace RenraTec.FileSync
 
 
 
-				// With MinimizeCaching the cache copy is removed even after copy errors, so a
-				// retry has no cached file to copy from.
-				if (fileSyncCache.MinimizeCaching)
+				// With MinimizeCaching the cache copy is removed only after every destination
+				// copied, so a retry still has a cached file to copy from.
+				if (fileSyncCache.MinimizeCaching && !CopyErrors)
 				{
 					fileSyncCache.RemoveFromDisk(fileSyncCachedFile);
 				}
