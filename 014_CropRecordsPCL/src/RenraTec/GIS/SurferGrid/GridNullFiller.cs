@@ -43,10 +43,13 @@ namespace RenraTec.GIS.SurferGrid
                                     numberOfPoints++;
                                 }
                             }
-                            // When every neighbour is null, numberOfPoints is zero and the mean
-                            // comes out NaN.
-                            var mean = runningSum / (double)numberOfPoints;
-                            lookupTableWorking[p.XPos, p.YPos].Value = mean;
+                            // When every neighbour is null, numberOfPoints is zero and the cell
+                            // is left null.
+                            if (numberOfPoints > 0)
+                            {
+                                var mean = runningSum / (double)numberOfPoints;
+                                lookupTableWorking[p.XPos, p.YPos].Value = mean;
+                            }
                         }
                     }
                 });
