@@ -142,8 +142,10 @@ namespace RenraTec.GIS.SurferGrid
                         {
                             actualOverlayOrMergeCount++;
                             // Weighted merge, e.g. original 10 at 0.7 and mask 20 at 0.3 gives 13;
-                            // a null original value is blended in as its raw number.
-                            originalGridP.Value = originalGridP.Value * weightOriginalMergeLayer + wa * weightMaskMergeLayer;
+                            // a null original value takes the mask average.
+                            originalGridP.Value = originalGridP.Value == originalGrid.NullValueFloat
+                                ? wa
+                                : originalGridP.Value * weightOriginalMergeLayer + wa * weightMaskMergeLayer;
                         }
                         else if (twoLayerMergeOnly)
                         {
