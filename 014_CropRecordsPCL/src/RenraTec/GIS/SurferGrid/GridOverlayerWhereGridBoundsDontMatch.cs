@@ -43,12 +43,9 @@ namespace RenraTec.GIS.SurferGrid
         private static void UpdateGridPointFromSourceGrid2(this GridPoint gridPoint,
             Grid destinationGrid, Grid sourceGrid, GridRaster rr)
         {
-            //careful about grid pixels - bottom and to the left is where it's defined for surfer grids.
-            //get the half pix added - now it's central
-            var x = gridPoint.X + sourceGrid.XResolution / 2.0;
-            // The half-pixel shift moves the sample from the cell's lower-left corner, where the
-            // grid defines it, to its centre.
-            var y = gridPoint.Y + sourceGrid.YResolution / 2.0;
+            // Loaded grid points already sit at their cell centres, so the point is sampled as is.
+            var x = gridPoint.X;
+            var y = gridPoint.Y;
             var (cX, cY) = GetPositionInSourceGridRaster(x, y, sourceGrid);
             // A -1 position on either axis marks a point outside the source bounds.
             if (cX <= -1 || cY <= -1)
