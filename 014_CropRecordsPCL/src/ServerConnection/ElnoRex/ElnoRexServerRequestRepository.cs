@@ -169,7 +169,7 @@ namespace CropRecordsPCL.ServerConnection.ElnoRex
                 FieldIDs = new List<Guid>(1) { fieldId },               
                 OperationDates = dates,
                 ElnoRexNames = new List<string>(),
-                IncludeJunkImages = false
+                IncludeJunkImages = includeJunk
             };
 
             GetElnoRexImagesByDatesRequestDTO request = new GetElnoRexImagesByDatesRequestDTO
