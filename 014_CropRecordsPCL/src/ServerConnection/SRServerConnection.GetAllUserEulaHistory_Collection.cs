@@ -54,6 +54,11 @@ namespace CropRecordsPCL.ServerConnection
 		private readonly object _lockObject;
 
 		/// <summary>
+		/// Incremented on each Reset so loads started earlier can tell that their results are stale.
+		/// </summary>
+		private int _generation;
+
+		/// <summary>
 		/// initializes virtualizing collection with server connection
 		/// </summary>
 		public GetAllUserEulaHistoryVirtualizingCollection(MELLAREXServerConnection serverConnection)
@@ -99,6 +104,7 @@ namespace CropRecordsPCL.ServerConnection
 				_isLoadingPage.Clear();
 				_hasMorePages = true;
 				_totalCount = -1;
+				_generation++;
 				// Refreshing the bound lets records accepted since the last reset appear on page
 				// 0.
 				_maxAcceptedDateUtcTicks = DateTime.UtcNow.Ticks;
@@ -175,14 +181,16 @@ namespace CropRecordsPCL.ServerConnection
 			}
 			set
 			{
+				UserEulaHistoryDTO oldValue;
 				lock (_lockObject)
 				{
 					// Writes only to the cache; the base list is not changed by this setter.
+					_cache.TryGetValue(index, out oldValue);
 					_cache[index] = value;
 				}
 				OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
 				OnCollectionChanged(new NotifyCollectionChangedEventArgs(
-					NotifyCollectionChangedAction.Replace, value, index));
+					NotifyCollectionChangedAction.Replace, value, oldValue, index));
 			}
 		}
 
@@ -222,6 +230,11 @@ namespace CropRecordsPCL.ServerConnection
 		{
 			try
 			{
+				int generation;
+				lock (_lockObject)
+				{
+					generation = _generation;
+				}
 				// First absolute index of this page, for example page 3 starts at 300.
 				int startIndex = pageNumber * _maxResultsPerPage;
 				// The server pages by time, not offset, so page n needs the last timestamp of page
@@ -236,8 +249,8 @@ namespace CropRecordsPCL.ServerConnection
 					_contactIDFilter
 				);
 
-				// A null result, including a failed request, leaves the in-flight flag set, so
-				// that page is not requested again until Reset.
+				// A null result, including a failed request, clears the in-flight flag so a
+				// later access can try that page again.
 				if (result?.UserEulaHistoryList != null)
 				{
 					var items = result.UserEulaHistoryList.ToList();
@@ -245,6 +258,9 @@ namespace CropRecordsPCL.ServerConnection
 					// update cache and determine if more pages exist
 					lock (_lockObject)
 					{
+						if (generation != _generation)
+							return;
+
 						for (int i = 0; i < items.Count; i++)
 						{
 							_cache[startIndex + i] = items[i];
@@ -282,6 +298,13 @@ namespace CropRecordsPCL.ServerConnection
 							}
 						}
 					});
+				}
+				else
+				{
+					lock (_lockObject)
+					{
+						_isLoadingPage.Remove(pageNumber);
+					}
 				}
 			}
 			catch (Exception)
