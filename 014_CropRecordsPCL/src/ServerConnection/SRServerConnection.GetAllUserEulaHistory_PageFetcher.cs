@@ -8,7 +8,7 @@ using NLog;
 namespace CropRecordsPCL.ServerConnection
 {
 	/// <summary>
-	/// Time-keyed pager: each fetch asks for records no later than the oldest acceptance time seen
+	/// Time-keyed pager: each fetch asks for records earlier than the oldest acceptance time seen
 	/// so far.
 	/// </summary>
 	[SRDITransient]
@@ -101,7 +101,7 @@ namespace CropRecordsPCL.ServerConnection
 			_pages.Add(pageIndex, pageResult);
 
 			// Update timestamp for next page fetch
-			_maxAcceptedDateUtcTicks = newestItem;
+			_maxAcceptedDateUtcTicks = newestItem - 1;
 
 			return pageResult;
 		}
