@@ -16,6 +16,7 @@ namespace CropRecordsPCL
         {
             IConfigurationRoot config = new ConfigurationBuilder()
                 .SetBasePath(Directory.GetCurrentDirectory())
+                .AddJsonFile("appsettings.json", optional: true, reloadOnChange: false)
                 .Build();
 
             serviceCollection.AddLogging(loggingBuilder =>
