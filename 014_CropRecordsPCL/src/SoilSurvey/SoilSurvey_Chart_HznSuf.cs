@@ -158,7 +158,7 @@ namespace CropRecordsPCL.SoilSurvey
 
 			// Longer codes must come before the single letters they begin with ("ca", "cc" before
 			// "c"; "sa", "ss" before "s"). Otherwise "Ckca" would yield "c" and leave a stray "a".
-			string[] sufs = { "b", "ca", "cc", "c", "e", "f", "g", "h", "j", "k", "m", "n", "p", "sa", "ss", "s", "t", "v", "x" };
+			string[] sufs = { "b", "ca", "cc", "c", "e", "f", "g", "h", "j", "k", "m", "n", "p", "sa", "ss", "s", "t", "u", "v", "x" };
 
 			foreach (var s in sufs)
             {
