@@ -794,7 +794,7 @@ namespace CropRecordsPCL
 
                 public static ShapefileFormat? ShapefileFormatValue(string name)
                 {
-                    return Names.Where(x => x.Value == name).FirstOrDefault().Key;
+                    return Names.Where(x => x.Value == name).Select(x => (ShapefileFormat?)x.Key).FirstOrDefault();
                 }
 
                 public static readonly System.Collections.Frozen.FrozenSet<ShapefileFormat> All =
@@ -834,7 +834,7 @@ namespace CropRecordsPCL
                 /// </summary>
                 public static ExportFormat? ExportFormatValue(string name)
                 {
-                    return All.Where(x => x.Value == name).FirstOrDefault().Key;
+                    return All.Where(x => x.Value == name).Select(x => (ExportFormat?)x.Key).FirstOrDefault();
                 }
 
                 /// <summary>
@@ -957,8 +957,8 @@ namespace CropRecordsPCL
             };
 
             /// <summary>
-            /// Converts a composite "Year + Period" string (e.g. "2025 Spring" or "2025 Fall")
-            /// to "Year + DisplayName" (e.g. "2025 Jan-Jun" or "2025 July-Dec").
+            /// Converts a composite "Period + Year" string (e.g. "Spring 2025" or "Fall 2025")
+            /// to "DisplayName + Year" (e.g. "Jan-Jun 2025" or "July-Dec 2025").
             /// </summary>
             public static string SeasonYearToDisplay(string seasonYearData)
             {
@@ -976,8 +976,8 @@ namespace CropRecordsPCL
             }
 
             /// <summary>
-            /// Converts a composite "Year + DisplayName" string (e.g. "2025 Jan-Jun")
-            /// to "Year + DataValue" (e.g. "2025 Spring").
+            /// Converts a composite "DisplayName + Year" string (e.g. "Jan-Jun 2025")
+            /// to "DataValue + Year" (e.g. "Spring 2025").
             /// </summary>
             public static string SeasonYearFromDisplay(string seasonYearDisplay)
             {
@@ -987,8 +987,8 @@ namespace CropRecordsPCL
                     return seasonYearDisplay;
                 }
 
-                // The same split rule applies here. The display names contain no spaces, so "2025
-                // July-Dec" still splits into two parts.
+                // The same split rule applies here. The display names contain no spaces, so "July-Dec
+                // 2025" still splits into two parts.
                 var parts = seasonYearDisplay.Split(' ');
                 return parts.Length == 2 ? $"{FromDisplayName(parts[0])} {parts[1]}" : seasonYearDisplay;
             }
