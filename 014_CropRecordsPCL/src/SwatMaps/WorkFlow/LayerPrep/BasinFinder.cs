@@ -13,7 +13,8 @@ internal static class BasinFinder
     {
         ConcurrentBag<Basin> basins = new();
         // Shared by all rows without locking, so a basin can be found more than once by different
-        // rows; globalVisited only skips work and does not remove duplicates.
+        // rows; globalVisited only skips work, and only the search started at the basin's first
+        // cell in row-major order adds it.
         bool[,] globalVisited = new bool[height, width];
 
         Parallel.For(0, height, y =>
@@ -31,7 +32,8 @@ internal static class BasinFinder
                     continue;
 
                 Array.Clear(localVisited);
-                if (TryDetectBasin(elevationMap, x, y, width, height, nullValue, localVisited, out var basinMembers, out var basinEdgeMembers))
+                if (TryDetectBasin(elevationMap, x, y, width, height, nullValue, localVisited, out var basinMembers, out var basinEdgeMembers)
+                    && basinMembers.TrueForAll(p => p.Y > y || (p.Y == y && p.X >= x)))
                 {
                     Basin basin = new Basin(elevationMap[idx], new Point(x, y), basinMembers, basinEdgeMembers);
                     basins.Add(basin);
