@@ -13,15 +13,13 @@ namespace CropRecordsPCL.SwatMaps.WorkFlow.LayerPrep.LayerPrepSteps.ContSteps
             StatusUpdater.UpdateStatusMessage("Loading Depressions Grid " + LayerPrepDto.DepressionsGridFile.FilePath);
             LayerPrepDto.LayerPrepLogger.Log("ProcessContinueCommand: Loading Depressions Grid " + LayerPrepDto.DepressionsGridFile.FilePath);
             // With the topography depressions option on, a file found in the watershed folder
-            // fills the flow accumulation grid and not the depressions grid. The depressions grid
-            // is then not loaded in this step, so the resolution check below reads whatever
-            // depressions grid was there before.
+            // fills the depressions grid.
             if (LayerPrepDto.UseLMRDep == true)
             {
                 string dgff = Path.Combine(LayerPrepDto.GKFieldFolderPath, "MapsData", "BRANELORWatershed", "BRANELOR-mm_of_Rain_To_Flood.grd");
                 if (File.Exists(dgff))
                 {
-                    LayerPrepDto.FlowAccumulationGridFile.Grid = GridLoader.LoadGridFromFile(dgff);
+                    LayerPrepDto.DepressionsGridFile.Grid = GridLoader.LoadGridFromFile(dgff);
                 }
                 else
                 {
