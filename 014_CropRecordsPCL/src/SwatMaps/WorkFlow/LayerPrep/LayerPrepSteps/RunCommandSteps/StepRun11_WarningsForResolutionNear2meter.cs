@@ -14,8 +14,9 @@ public class StepRun11_WarningsForResolutionNear2meter : LayerPrepStep
         // Abs is applied because a resolution can be stored as a negative number, depending on
         // axis direction. For example, a Y resolution of -2.0 passes, but 2.5 x 2.0 gives a
         // warning.
-        if (Math.Abs(emcShallowGrid.XResolution) < 1.8 || Math.Abs(emcShallowGrid.XResolution) > 2.2 ||
-            Math.Abs(emcShallowGrid.YResolution) < 1.8 || Math.Abs(emcShallowGrid.YResolution) > 2.2)
+        if (emcShallowGrid != null &&
+            (Math.Abs(emcShallowGrid.XResolution) < 1.8 || Math.Abs(emcShallowGrid.XResolution) > 2.2 ||
+            Math.Abs(emcShallowGrid.YResolution) < 1.8 || Math.Abs(emcShallowGrid.YResolution) > 2.2))
         {
             var message =
                 $"Usually, grids are processed in this program using a 2m x 2m resolution. " +
@@ -30,8 +31,9 @@ public class StepRun11_WarningsForResolutionNear2meter : LayerPrepStep
         // Same test as for the shallow grid. The two grids are checked on their own, so each can
         // add its own warning.
         var emcDeepGrid = LayerPrepDto.EMCDeepGrid;
-        if (Math.Abs(emcDeepGrid.XResolution) < 1.8 || Math.Abs(emcDeepGrid.XResolution) > 2.2 ||
-            Math.Abs(emcDeepGrid.YResolution) < 1.8 || Math.Abs(emcDeepGrid.YResolution) > 2.2)
+        if (emcDeepGrid != null &&
+            (Math.Abs(emcDeepGrid.XResolution) < 1.8 || Math.Abs(emcDeepGrid.XResolution) > 2.2 ||
+            Math.Abs(emcDeepGrid.YResolution) < 1.8 || Math.Abs(emcDeepGrid.YResolution) > 2.2))
         {
             var message =
                 $"Usually, grids are processed in this program using a 2m x 2m resolution. " +
