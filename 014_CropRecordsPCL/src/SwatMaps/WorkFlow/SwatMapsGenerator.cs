@@ -200,13 +200,12 @@ namespace CropRecordsPCL.SwatMaps.WorkFlow
             //The first saves the COL_TAB colour table
             //this second one get the .gdw dynamix file naming used by SWAT
             string col_tab_filename = filename;
-            // The sidecar names come from replacing ".grd"; if the filename has no ".grd", both
-            // sidecars get the grid's own path and overwrite the file just written.
-            col_tab_filename = col_tab_filename.Replace(".grd", ".COL_TAB");
+            // The sidecar names come from replacing the file's extension.
+            col_tab_filename = Path.ChangeExtension(col_tab_filename, ".COL_TAB");
             CropRecordsPCL.GIS.SurferGrid.GridColTab_Saver.SaveCol_Tab(fullGridVersion, col_tab_filename, fullGridVersion.LegendSettings.ColorMap, null);
 
             var gdw_filename = filename;
-            gdw_filename = gdw_filename.Replace(".grd", ".gdw");
+            gdw_filename = Path.ChangeExtension(gdw_filename, ".gdw");
             //we need to set the gdwString based on what is in the map actually, since we show the user that via js but also because the executor is going to need the values to be set right.
             //old way would Write a legend that has a bunch of negs or other values with -0.01
             CropRecordsPCL.GIS.SurferGrid.GridGDWSaver2.SaveGDWWithCustomRanges(fullGridVersion, gdw_filename, lowerRange, upperRange);
@@ -400,10 +399,14 @@ namespace CropRecordsPCL.SwatMaps.WorkFlow
                             if (!double.IsNaN(newWeightedAverage))
                             {
                                 foundPoint = true;
-                                if (twoLayerMergeOnly)
+                                if (point.Value == originalGrid.NullValueFloat)
                                 {
-                                    // Merge with a null original uses the null number itself in
-                                    // the weighted sum.
+                                    point.Value = newWeightedAverage;
+                                }
+                                else if (twoLayerMergeOnly)
+                                {
+                                    // Merge with a non-null original blends both values by
+                                    // weight.
                                     point.Value = point.Value * __originalWeight + newWeightedAverage*__maskWeight;
                                 }
                                 else
