@@ -22,10 +22,10 @@ namespace CropRecordsPCL.Sync
         [JsonProperty]
         public string ShapeFormat { get; set; } = "";
         /// <summary>
-        /// Obsolete defaults to true, so a payload that omits it yields a region flagged obsolete.
+        /// Obsolete defaults to false, so a payload that omits it yields a live region.
         /// </summary>
         [JsonProperty]
-        public bool Obsolete { get; set; } = true;
+        public bool Obsolete { get; set; } = false;
 
         public Guid RowID { get => FieldRegionID; set => FieldRegionID = value; }
     }
