@@ -299,9 +299,8 @@ namespace CropRecordsPCL.TD
             // The bitmap from CreateSKBitmap is not placed in a using block here.
             using var img = SKImage.FromBitmap(CreateSKBitmap());
             using var data = img.Encode(SKEncodedImageFormat.Png, 80);
-            // OpenWrite does not shorten an existing file, so a larger old file keeps its trailing
-            // bytes.
-            using var stream = System.IO.File.OpenWrite(path);
+            // Create shortens an existing file, so no trailing bytes of a larger old file remain.
+            using var stream = System.IO.File.Create(path);
             data.SaveTo(stream);
         }
 
