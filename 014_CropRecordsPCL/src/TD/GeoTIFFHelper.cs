@@ -14,9 +14,19 @@ namespace CropRecordsPCL.TD
         {
             // The name is only a label for LibTiff; data comes from the stream, which the caller
             // keeps owning.
-            using (var tiff = Tiff.ClientOpen("InMemory", "r", stream, new TiffStream()))
+            using (var tiff = Tiff.ClientOpen("InMemory", "r", stream, new NonClosingTiffStream()))
             {
                 return FromTiff(tiff);
+            }
+        }
+
+        /// <summary>
+        /// Stream adapter that leaves the underlying stream open when the image is disposed.
+        /// </summary>
+        private sealed class NonClosingTiffStream : TiffStream
+        {
+            public override void Close(object clientData)
+            {
             }
         }
 
