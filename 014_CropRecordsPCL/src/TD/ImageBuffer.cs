@@ -121,8 +121,8 @@ namespace CropRecordsPCL.TD
             }
 
             // Convert x and y to pixel coordinates
-            x = x * _width - 0.5f;
-            y = y * _height - 0.5f;
+            x = Math.Max(x * _width - 0.5f, 0.0f);
+            y = Math.Max(y * _height - 0.5f, 0.0f);
 
             int x0 = (int)x;
             // Clamped so the right and bottom neighbours never go past the last column or row.
