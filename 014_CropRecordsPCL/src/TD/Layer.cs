@@ -232,7 +232,7 @@ public class Layer : UrhoSkiaBase
 
     private void LoadLayerFromGrdStream(Stream stream, Stream colTabStream)
     {
-        GrdFile grid = new GrdFile(new BufferedStream(stream), new BufferedStream(colTabStream), true);
+        GrdFile grid = new GrdFile(new BufferedStream(stream), colTabStream != null ? new BufferedStream(colTabStream) : null, true);
         LoadLayerFromGrd(grid);
     }
 
@@ -319,6 +319,7 @@ public class Layer : UrhoSkiaBase
             shp.SetDBF(ref dbfBytes);
         }
 
+        Opacity = opacity;
         LoadLayerFromShape(shp);
     }
 
@@ -380,8 +381,8 @@ public class Layer : UrhoSkiaBase
         if (kmz?.MultiPolygons.Count > 0)
         {
             RenderLatLonGeometryToTextureImage(kmz.MultiPolygons);
-            // Only the first 255 entries fit; CopyTo throws if the source array is longer than
-            // Names or Descriptions.
+            // CRKmz's Names and Descriptions hold 255 entries, the same as this layer's, so the
+            // copy always fits.
             kmz.Names.CopyTo(Names, 0);
             kmz.Descriptions.CopyTo(Descriptions, 0);
         }
@@ -517,7 +518,7 @@ public class Layer : UrhoSkiaBase
 
         // With no texture yet, the bitmap is sized from the whole layer extent at 0.5 pixels per
         // metre; e.g. 400 m east by 200 m north gives 200 x 100 pixels. With a texture, geometry
-        // is drawn over a copy of it and the scale comes from the geometry bounds instead.
+        // is drawn over a copy of it and the scale comes from the layer extent it spans.
         if (TextureImage == null)
         {
             AddBounds(bounds.MaxY, bounds.MinY, bounds.MinX, bounds.MaxX);
@@ -532,8 +533,8 @@ public class Layer : UrhoSkiaBase
         }
         else
         {
-            upperLeft = utmConverter.convertLatLngToUtm(bounds.MinY, bounds.MinX);
-            lowerRight = utmConverter.convertLatLngToUtm(bounds.MaxY, bounds.MaxX);
+            upperLeft = utmConverter.convertLatLngToUtm(LatitudeSouth, LongitudeWest);
+            lowerRight = utmConverter.convertLatLngToUtm(LatitudeNorth, LongitudeEast);
             
             bitmap = TextureImage.CreateSKBitmap();
         }
