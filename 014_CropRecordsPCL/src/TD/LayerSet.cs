@@ -194,11 +194,11 @@ namespace CropRecordsPCL.TD
                             byte[] topLayerPixel = TopLayer.TextureImage.GetPixel(j, i);
 
                             byte[] pixel = new byte[4];
-                            // Bounded by Layers.Count - 1 rather than layers.Count; both lists
-                            // have the same count.
-                            for (int k = 0; k < Layers.Count - 1; k++)
+                            // Every textured layer except TopLayer is blended here; TopLayer is
+                            // applied last.
+                            for (int k = 0; k < layers.Count; k++)
                             {
-                                if (layers[k].TextureImage != null)
+                                if (layers[k].TextureImage != null && layers[k] != TopLayer)
                                 {
                                     byte[] candidatePixel = layers[k].GetPixelAtRealWorldPosition(lonScale, latScale, TopLayer.IsUTM, FarmUTMZone, FarmIsNorthernHemisphere);
 
@@ -295,7 +295,7 @@ namespace CropRecordsPCL.TD
 
         /// <summary>
         /// All bounds are expressed in the top layer's system: UTM layers go to lat/lon using
-        /// FarmUTMZone and the northern hemisphere, and lat/lon layers are converted to UTM
+        /// FarmUTMZone and FarmIsNorthernHemisphere, and lat/lon layers are converted to UTM
         /// otherwise.
         /// </summary>
         private CRBounds GetLayerSetBounds(List<Layer> layers)
@@ -327,9 +327,9 @@ namespace CropRecordsPCL.TD
                     {
                         if (layer.IsUTM)
                         {
-                            CRLatLon pointSW = utmconverter.convertUtmToLatLng(layer.LongitudeWest, layer.LatitudeSouth, FarmUTMZone, true);
+                            CRLatLon pointSW = utmconverter.convertUtmToLatLng(layer.LongitudeWest, layer.LatitudeSouth, FarmUTMZone, FarmIsNorthernHemisphere);
                             layerSetBounds.AddPoint(new SRVectorD2(pointSW.Lon, pointSW.Lat));
-                            CRLatLon pointNE = utmconverter.convertUtmToLatLng(layer.LongitudeEast, layer.LatitudeNorth, FarmUTMZone, true);
+                            CRLatLon pointNE = utmconverter.convertUtmToLatLng(layer.LongitudeEast, layer.LatitudeNorth, FarmUTMZone, FarmIsNorthernHemisphere);
                             layerSetBounds.AddPoint(new SRVectorD2(pointNE.Lon, pointNE.Lat));
                         }
                         else
