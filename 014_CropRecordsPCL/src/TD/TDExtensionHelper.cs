@@ -195,8 +195,8 @@ namespace CropRecordsPCL.TD
         public static HashSet<string> GetRequiredFileSetPaths(string path)
         {
             var fileSetPath = new HashSet<string>();
-            // Keeps the caller's casing, so GetFileSetExtensions finds nothing for uppercase
-            // extensions like ".TIF".
+            // Keeps the caller's casing; the extension is lowercased only for the companion
+            // lookup, so uppercase extensions like ".TIF" still match.
             string originalPath = TrimExtraExtensions(path);
             string ext = Path.GetExtension(originalPath);
             string filepath = Path.GetFileNameWithoutExtension(originalPath);
@@ -205,7 +205,7 @@ namespace CropRecordsPCL.TD
             int directoryLength = originalPath.Length - filepath.Length - ext.Length;
             string directory = originalPath.Substring(0, (directoryLength < 0) ? 0 : directoryLength);
 
-            foreach (string item in GetFileSetExtensions(ext))
+            foreach (string item in GetFileSetExtensions(ext.ToLower()))
             {
                 fileSetPath.Add(directory + filepath + item);
             }
