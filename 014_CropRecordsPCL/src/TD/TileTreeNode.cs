@@ -39,9 +39,9 @@ namespace CropRecordsPCL.TD
         {
             get
             {
-                // A path set by the download counts as loaded; a cleared path means it must be
-                // downloaded again.
-                return !String.IsNullOrWhiteSpace(tilePath);
+                // A set path counts as loaded, including the root's empty one; a cleared (null)
+                // path means it must be downloaded again.
+                return tilePath != null;
             }
         }
 
@@ -289,6 +289,7 @@ namespace CropRecordsPCL.TD
             SubNodes.Add(new TileTreeNode<T>(initializationOptions, (int)X * 2 + 1, (int)Y * 2, (int)Level + 1));
             SubNodes.Add(new TileTreeNode<T>(initializationOptions, (int)X * 2, (int)Y * 2 + 1, (int)Level + 1));
             SubNodes.Add(new TileTreeNode<T>(initializationOptions, (int)X * 2 + 1, (int)Y * 2 + 1, (int)Level + 1));
+            SetMapTileDownloader(_mapTileDownloader);
         }
     }
 }
