@@ -114,10 +114,9 @@ namespace CropRecordsPCL.TalreVans
                 // single 55-pixel cell.
                 using (var paint = getZoneBoxLabelSKPaint(isHorizontal? 12: 24))
                 {
-                    // Horizontal: x1 = 50 * i + 25 moves 5 pixels further left of its box centre
-                    // with each step; for example, for i = 2 the value is 125 while the box spans
-                    // 110 to 165.
-                    float x1 = isHorizontal ? boxWidth*i + 25: 30;
+                    // Horizontal: x1 = 55 * i + 27 sits at the centre of box i; for example, for
+                    // i = 2 the value is 137 while the box spans 110 to 165.
+                    float x1 = isHorizontal ? 55 * i + 25 + 2 : 30;
                                    
                     float x2;
 
@@ -132,11 +131,12 @@ namespace CropRecordsPCL.TalreVans
                         x2 = 55 + _rightColumnWidth / 2;
                     }
                     
-                    // Horizontal: value and label share baseline 95, below the boxes, which end at
-                    // y = 67.
+                    // Horizontal: the value is drawn inside its box and the label on baseline 95,
+                    // below the boxes, which end at y = 67.
                     float y2 =  isHorizontal ? 95 : boxHeight * (i + 1) + 20 - 5;
+                    float y1 = isHorizontal ? y + 28 : y2;
 
-                    canvas.DrawText(zoneValues[i], x1, y2, paint);
+                    canvas.DrawText(zoneValues[i], x1, y1, paint);
 
 
                     canvas.DrawText(zoneLabels[i], x2, y2, paint);
