@@ -50,7 +50,7 @@ namespace CropRecordsPCL.TelveVex.Data.OutputMap
 				if ( !ColLabels.TryGetValue( reportableColumn, out var colName ) )
 					continue;
 
-				Map( propInfo.GetType(), propInfo )
+				Map( typeof( SoilTestDto ), propInfo )
 					.Name( colName );
 			}
 		}
