@@ -24,7 +24,7 @@ public static class CropRootDepth
     public static IEnumerable<RootDepthValueItem> GetRootDepthValues() =>
         CropDepths.Select(kvp => new RootDepthValueItem
         {
-            Name = kvp.Value / 100 + " cm",
+            Name = kvp.Value / 10.0 + " cm",
             Value = kvp.Value
         });
 
