@@ -72,9 +72,8 @@ namespace CropRecordsPCL.WaterModel
             if (zoneNum < 1) return null;
             if (zoneNum > _numberOfZones) return null;
 
-            // The result always has four slots; more than four layers throws and fewer leave
-            // trailing nulls.
-            var soils = new EvapotranspirationDailySnapshot[4];
+            // The result has one slot per layer.
+            var soils = new EvapotranspirationDailySnapshot[_numberOfLayers];
 
             for (var i = 1; i <= _numberOfLayers; i++)
                 soils[i - 1] = _evapotranspirationDailySnapshots[i][zoneNum - 1];
