@@ -49,9 +49,8 @@ namespace CropRecordsPCL.WaterModel
             IHydrologyGridDepth hydrologyGridDepth)
         {
             int numberOfZones = evapotranspirationCollection.NumberOfZones;
-            // The buffer is fixed at 10 slots. A collection with more than 10 zones throws
-            // IndexOutOfRangeException, and unused slots stay 0.
-            double[] zoneEstimatesThisDate = new double[10];
+            // The buffer has at least 10 slots and grows to hold every zone; unused slots stay 0.
+            double[] zoneEstimatesThisDate = new double[Math.Max(10, numberOfZones)];
             for (int zoneNumber = 1; zoneNumber <= numberOfZones; zoneNumber++)
             {
                 Evapotranspiration evapotranspiration =
