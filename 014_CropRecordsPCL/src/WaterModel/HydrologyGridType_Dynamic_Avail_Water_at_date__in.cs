@@ -70,11 +70,11 @@ namespace CropRecordsPCL.WaterModel
             double min = 0;
             double max;
             // Min and Max throw InvalidOperationException when the soil list is empty;
-            // WiltingPoint and FieldCapacity are multiplied by 10 before use as per-depth water
-            // amounts.
+            // WiltingPoint and FieldCapacity are multiplied by 10 (mm per cm of soil), and
+            // drainableWater takes the 10 back out, so times a depth in inches it gives inches.
             double minDrainableWater = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint) * 10;
             double maxDrainableWater = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity) * 10;
-            double drainableWater = (maxDrainableWater - minDrainableWater);
+            double drainableWater = (maxDrainableWater - minDrainableWater) / 10;
             //m to in conv 39.37        
             double tempRootZone__in = UnitConversion.ConvertUnits(evapotranspiration.Zpr__m.Value, "m", "in");
             double tempSub1__in = UnitConversion.ConvertUnits(0.1, "m", "in"); //set at 10cm
