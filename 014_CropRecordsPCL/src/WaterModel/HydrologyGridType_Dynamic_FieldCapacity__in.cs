@@ -68,8 +68,8 @@ namespace CropRecordsPCL.WaterModel
 
             // Empty lists make Min and Max throw InvalidOperationException. Bounds here run from
             // wilting amount to field capacity amount rather than starting at 0.
-            double minDrainableWater = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint) * 10;
-            double maxDrainableWater = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity) * 10;
+            double minDrainableWater = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint);
+            double maxDrainableWater = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity);
             //m to in conv 39.37        
             double tempRootZone__in = UnitConversion.ConvertUnits(evapotranspiration.Zpr__m.Value, "m", "in");
             double tempSub1__in = UnitConversion.ConvertUnits(0.1, "m", "in"); //set at 10cm
