@@ -56,10 +56,10 @@ namespace CropRecordsPCL.WaterModel
             var hgd = args.HydrologyGridDepth;
             var e = args.Evapotranspiration;
             var soilWaterPropertiesList = args.SoilWaterPropertiesList;
-            // Limits come straight from the soil characteristics and are the same for every zone.
-            // An empty list throws.
-            double wPMin = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint);
-            double fCMax = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity);
+            // Limits are the soil characteristics scaled by 100 like the cell values, and are the
+            // same for every zone. An empty list throws.
+            double wPMin = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint) * 100;
+            double fCMax = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity) * 100;
 
             if (hgd is EvaporableZoneHydrologyGridDepth)
                 return (wPMin, fCMax);
