@@ -76,8 +76,8 @@ namespace CropRecordsPCL.WaterModel
             var et = args.Evapotranspiration;
             var soilWaterPropertiesList = args.SoilWaterPropertiesList;
 
-            var min = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint)*10;
-            var max = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity)*10;
+            var min = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint);
+            var max = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity);
 
             // Potential root depth in inches, used as the thickness of the lower layers.
             var zpr = UnitConversion.ConvertUnits(et.Zpr__m.Value, "m", "in");
