@@ -304,6 +304,9 @@ namespace CropRecordsPCL.WaterModel
                 case PotentialRootZoneHydrologyGridDepth _:
                     value = evapotranspiration.TAW_potential_rootzone__mm / System.Convert.ToDouble(25.4);
                     break;
+                case TotalRootZoneGridDepth _:
+                    value = (evapotranspiration.TAW_rootzone__mm + evapotranspiration.TAW_potential_rootzone__mm) / System.Convert.ToDouble(25.4);
+                    break;
                 case SubsoilHydrologyGridDepth _:
                     value = evapotranspiration.TAW_subsoil__mm / System.Convert.ToDouble(25.4);
                     break;
