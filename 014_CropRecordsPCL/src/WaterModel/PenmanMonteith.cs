@@ -219,7 +219,7 @@ namespace CropRecordsPCL.WaterModel {
             }
             else if (this.UseRHmax && !this.UseRHmin) {
                 vaporPressure = (meanSaturationVaporPressureDerivedFromAirTemperature_eSubTmin_kPa() *
-                                 (rhMax / 100)) / 2.0;
+                                 (rhMax / 100));
             }
             else if (this.UseRHmean) {
                 vaporPressure = rhMean / 100 *
@@ -269,7 +269,7 @@ namespace CropRecordsPCL.WaterModel {
             // 24*60/π converts the per-minute solar constant into a daily integral over the sunset
             // hour angle.
             return 24.0 * 60.0 / Math.PI * Gsc_MJ_per_m_per_m_per_min * inverseRelativeDistanceBetweenEarthAndSun_dSubr_per_m() *
-                (sunsetHourAngle()  * Math.Sin(latitude_radians() * Math.Sin(solarDeclination_J_radians())) +
+                (sunsetHourAngle()  * Math.Sin(latitude_radians()) * Math.Sin(solarDeclination_J_radians()) +
                  Math.Cos(latitude_radians()) * Math.Cos(solarDeclination_J_radians()) * Math.Sin(sunsetHourAngle()));
         }
 
@@ -320,25 +320,24 @@ namespace CropRecordsPCL.WaterModel {
 
         //Eq.  2-36 RADIATION TERM for            _ET r  _3,  pg19                       Radiation term: Thanks NOAA.
         public double etSubrad_mm_per_day() {
-            // delta multiplies net radiation directly, with no denominator here.
-            return delta() * (netRadiation_mm());
+            // DT() weights net radiation by delta over the full denominator.
+            return DT() * (netRadiation_mm());
         }
 
         public double PT() {
-            // Denominator term: delta + γ(1 + 0.34·u2).
-            double result = delta() / (delta() + psychrometricConstant_gamma_kPa_per_degC() * (1  + (0.34 * windSpeed_uSub2_m_per_s())));
+            // Wind weighting: γ over delta + γ(1 + 0.34·u2).
+            double result = psychrometricConstant_gamma_kPa_per_degC() / (delta() + psychrometricConstant_gamma_kPa_per_degC() * (1  + (0.34 * windSpeed_uSub2_m_per_s())));
             return result;
         }
 
         public double TT() {
-            // Precedence makes this (900/Tmean + 273) * u2, not 900/(Tmean+273). At Tmean = 0 it
-            // divides by zero and gives infinity.
-            double result = ((900 / this.meanDailyTemperature_Tmean() + 273) * windSpeed_uSub2_m_per_s());
+            // This is 900/(Tmean + 273) * u2.
+            double result = ((900 / (this.meanDailyTemperature_Tmean() + 273)) * windSpeed_uSub2_m_per_s());
             return result;
         }
 
         public double DT() {
-            // Same expression as PT(). The shown code does not call it.
+            // Radiation weighting: delta over the same denominator as PT().
             double result = delta() / (delta() + psychrometricConstant_gamma_kPa_per_degC() * (1 + (0.34 * windSpeed_uSub2_m_per_s())));
             return result;
         }
