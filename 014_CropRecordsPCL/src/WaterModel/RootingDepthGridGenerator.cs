@@ -71,8 +71,14 @@ public class RootingDepthGridGenerator : IHydrologyGridGenerator
         var totalFraction = totalFractionOfRootsForCanola12Inches + totalFractionOfRootsForCanola24Inches +
                             totalFractionOfRootsForCanola36Inches + totalFractionOfRootsForCanola48Inches;
 
-        // If every band fraction is zero, this double division yields Infinity and the weights
-        // become NaN, with no exception raised.
+        // With no roots in any band there is nothing to weight, so the run ends unsuccessfully.
+        if (totalFraction == 0)
+        {
+            retval.DebugMessages.Add("No roots in any depth band");
+            return retval;
+        }
+
+        // The total is non-zero here, so this division gives a finite multiplier.
         var multiplyValue = 1 / totalFraction;
 
         totalFractionOfRootsForCanola12Inches = totalFractionOfRootsForCanola12Inches * multiplyValue;
