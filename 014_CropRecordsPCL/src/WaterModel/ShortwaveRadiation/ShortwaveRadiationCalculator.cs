@@ -127,9 +127,9 @@ namespace CropRecordsPCL.WaterModel.ShortwaveRadiation
             var multiplicationFactor = 0.282;
             var poweredTo = -0.431;
 
-            // Math.Pow of a negative latitude to a fractional power gives NaN, so southern
-            // latitudes produce NaN here and in the winter formula.
-            var toReturn = multiplicationFactor * Math.Pow(latitude_phi__radians, poweredTo);
+            // The magnitude of the latitude is used, so southern latitudes are handled here and in
+            // the winter formula.
+            var toReturn = multiplicationFactor * Math.Pow(Math.Abs(latitude_phi__radians), poweredTo);
             return toReturn;
         }
         private double TauD_b_Winter(double latitude_phi__radians)
@@ -137,7 +137,7 @@ namespace CropRecordsPCL.WaterModel.ShortwaveRadiation
             var mult = 0.17;
             var powerTo = -0.979;
 
-            var power = Math.Pow(latitude_phi__radians, powerTo);
+            var power = Math.Pow(Math.Abs(latitude_phi__radians), powerTo);
             var toReturn = mult * power;
             return toReturn;
         }
