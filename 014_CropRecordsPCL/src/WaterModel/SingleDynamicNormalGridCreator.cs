@@ -452,9 +452,9 @@ public class SingleDynamicNormalGridCreator : ISingleNormalGridCreator
         }
 
 
-        // The loop starts at index 1, so the first depth's compositions are never range-checked
-        // here. Null depth entries are skipped.
-        for (var zoneSoilCompositionsAtDepthIndex = 1;
+        // Every depth's compositions are range-checked here, starting at the first depth.
+        // Null depth entries are skipped.
+        for (var zoneSoilCompositionsAtDepthIndex = 0;
              zoneSoilCompositionsAtDepthIndex < zoneSoilCompositionsAtDepths.Count;
              zoneSoilCompositionsAtDepthIndex++)
 
