@@ -41,9 +41,9 @@ namespace CropRecordsPCL.WaterModel
             int dayOfYear = currentColumnET.Weather.IntervalDateTime.DayOfYear;
             int year = currentColumnET.Weather.IntervalDateTime.Year;
 
-            // This uses a day-of-year difference, so a season that crosses the new year yields a
-            // negative or wrapped count.
-            currentColumnET.DaysSinceSeeding = currentColumnET.Weather.IntervalDateTime.DayOfYear - evapotranspirationArgs.SeedDate.DayOfYear;
+            // This counts calendar days between the two dates, so a season that crosses the new
+            // year keeps counting upward.
+            currentColumnET.DaysSinceSeeding = (currentColumnET.Weather.IntervalDateTime.Date - evapotranspirationArgs.SeedDate.Date).Days;
             currentColumnET.TAW_evaporable_zone__mm = previousColumnET.TAW_evaporable_zone__mm;
             currentColumnET.TAW_subsoil__mm = previousColumnET.TAW_subsoil__mm;
             currentColumnET.WPe__mm = previousColumnET.WPe__mm;
@@ -197,7 +197,7 @@ namespace CropRecordsPCL.WaterModel
 
             // The evaporable layer's wilting point is stored halved (WPe is built from 0.5·WP).
             // That matches its TAW of FC − 0.5·WP.
-            currentColumnET.VWC_evaporable_zone__mm = currentColumnET.AW_evaporable_zone__mm + 0.5 * currentColumnET.WPe__mm;
+            currentColumnET.VWC_evaporable_zone__mm = currentColumnET.AW_evaporable_zone__mm + currentColumnET.WPe__mm;
             currentColumnET.VWC_rootzone__mm = currentColumnET.AW_rootzone__mm + currentColumnET.WPr__mm;
             currentColumnET.VWC_potential_rootzone__mm = currentColumnET.AW_potential_rootzone__mm + currentColumnET.WPpr__mm;
             currentColumnET.VWC_subsoil__mm = currentColumnET.AW_subsoil__mm + currentColumnET.WPs__mm;
