@@ -13,8 +13,8 @@ namespace CropRecordsPCL.WaterModel
         }
 
         /// <summary>
-        /// Passes every depth in one call. The creator's result object is discarded and Success is
-        /// always set to true, so a failed run shows up only as null grids.
+        /// Passes every depth in one call. The creator's result is kept, and its Success and, on
+        /// failure, its errors are passed on.
         /// </summary>
         public async Task<ProcessAndCombineDepthGridsResult> ProcessAndCombineDepthGrids(CancellationToken cancellationToken, IHydrologyMaps_Generator_ProgressUpdater progressUpdater, HydrologyMaps_Generator_ProcessGrid_Args args, HydrologyMap_FieldInfo hydrologyMapFieldInfo, List<DepthGrid> depthGrids)
         {
@@ -25,13 +25,16 @@ namespace CropRecordsPCL.WaterModel
             args.SelectedHydrologyDepthsInInches = depthGrids.Select(grid => grid.Depth).ToList();
 
             var singleNormalGridCreator = _singleNormalGridCreatorFactory.GetSingleNormalGridCreator(args.SelectedHydrologyGrid);
-            (_, Grid finalGrid, Grid trackedGrid, EvapotranspirationCollection  evapotranspirationCollection) = await singleNormalGridCreator.ProcessRunCommandForNormalGrid(progressUpdater, args, hydrologyMapFieldInfo, cancellationToken).ConfigureAwait(false);
+            (HydrologyMaps_Generator_Result oResult, Grid finalGrid, Grid trackedGrid, EvapotranspirationCollection  evapotranspirationCollection) = await singleNormalGridCreator.ProcessRunCommandForNormalGrid(progressUpdater, args, hydrologyMapFieldInfo, cancellationToken).ConfigureAwait(false);
 
             retval.FinalGrid = finalGrid;
             retval.TrackedGrid = trackedGrid;
             retval.EvapotranspirationCollection = evapotranspirationCollection;
             
-            retval.Success = true;
+            retval.GeneratorResults.Add(oResult);
+            retval.Success = oResult.Success;
+            if (!oResult.Success)
+                retval.ErrorsAndWarnings.AddRange(oResult.ErrorsAndWarnings);
 
             return retval;
         }
