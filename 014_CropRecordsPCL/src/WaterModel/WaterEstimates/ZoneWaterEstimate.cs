@@ -33,18 +33,24 @@ public class DailyWaterEstimate
 }
 
 /// <summary>
-/// Zones are 1-based. The list starts empty and is never filled here, so any index throws until
-/// entries exist.
+/// Zones are 1-based. The list starts empty and grows on access, adding new estimates up to the
+/// requested zone.
 /// </summary>
 public class FieldZoneWaterEstimates
 {
     public ZoneWaterEstimate this[int zone]
     {
-        get => _zoneWaterEstimates[zone - 1];
-        set => _zoneWaterEstimates[zone - 1] = value;
+        get { EnsureZone(zone); return _zoneWaterEstimates[zone - 1]; }
+        set { EnsureZone(zone); _zoneWaterEstimates[zone - 1] = value; }
     }
 
     private readonly List<ZoneWaterEstimate> _zoneWaterEstimates = [];
+
+    private void EnsureZone(int zone)
+    {
+        while (_zoneWaterEstimates.Count < zone)
+            _zoneWaterEstimates.Add(new ZoneWaterEstimate(_zoneWaterEstimates.Count + 1));
+    }
 }
 
 /// <summary>
