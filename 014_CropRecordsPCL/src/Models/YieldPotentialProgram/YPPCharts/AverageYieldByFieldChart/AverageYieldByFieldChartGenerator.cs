@@ -20,19 +20,19 @@ public class AverageYieldByFieldChartGenerator
     }
     
     /// <summary>
-    /// Returns false without creating a file when the data fails IsValid; otherwise the PNG is
-    /// written to filePath and true is returned.
+    /// Returns false without creating a file when the data fails IsValid or has no value above
+    /// zero; otherwise the PNG is written to filePath and true is returned.
     /// </summary>
     public bool DrawChart(string filePath, AverageYieldByFieldChartData data, AverageYieldByFieldChartParameters parameters)
     {
-        if (!data.IsValid())
+        if (!data.IsValid() || data.GetLargestValue() <= 0)
         {
             return false;
         }
         
         // create bitmap of chart
         SKImageInfo imageInfo = new SKImageInfo(parameters.TotalWidth, parameters.TotalHeight);
-        SKBitmap bitmap = new SKBitmap(imageInfo);  // set pixel size to original image size
+        using SKBitmap bitmap = new SKBitmap(imageInfo);  // set pixel size to original image size
         using (SKCanvas canvas = new SKCanvas(bitmap))
         {
             canvas.Clear(SKColors.White);
@@ -92,8 +92,6 @@ public class AverageYieldByFieldChartGenerator
         
         // draw y axis labels
         float stepCount = (float)((yAxisMax - yAxisMin) / yAxisInterval);
-        // If the largest value is zero the step count can be zero or NaN, which makes this step
-        // infinite or undefined.
         float yAxisPixelStep = (graphBottom - graphTop) / stepCount;
         float yAxisLabelX = (float) (graphLeft - yAxisLabelPadding);
         for (int i = 0; i <= stepCount; i++)
