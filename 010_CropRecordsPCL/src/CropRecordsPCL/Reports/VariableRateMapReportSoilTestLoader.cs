@@ -108,11 +108,11 @@ namespace CropRecordsPCL.Reports
                 soilTestRow.B = String.Format("{0:0.0}", BDouble);
 
                 double salinityDouble = 0;
-                // Only an exact empty string skips parsing. A null or non-numeric salinity reaches
-                // double.Parse and throws, which aborts the whole row.
+                // Only an exact empty string skips parsing. A null or non-numeric salinity stays 0,
+                // like the nutrients above.
                 if (String.Compare(salinity, "") != 0)
                 {
-                    salinityDouble = double.Parse(salinity);
+                    if (double.TryParse(salinity, out salinityDouble) == false) salinityDouble = 0;
                 }
                 soilTestRow.Salinity = String.Format("{0:0.00}", salinityDouble);
             }
