@@ -424,14 +424,14 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescription_SoilTests_WPF
             var salinity = mostRecentValuesForFieldArea.Salinity;
             double salinityVal = 0.0;
             // An empty salinity string shows as 0.00, not blank. Any other text must parse as a
-            // double or Parse throws. For example, "1.234" shows as "1.23".
+            // double or it shows as 0.00. For example, "1.234" shows as "1.23".
             if (string.Compare(salinity, "") != 0)
-                salinityVal = Double.Parse(salinity);
+                Double.TryParse(salinity, out salinityVal);
             Salinity = String.Format("{0:0.00}", salinityVal);
             var salinitySubSoil = mostRecentValuesForFieldArea.SalinitySubSoil;
             double salinitySubSoilVal = 0.0;
             if (string.Compare(salinitySubSoil, "") != 0)
-                salinitySubSoilVal = Double.Parse(salinitySubSoil);
+                Double.TryParse(salinitySubSoil, out salinitySubSoilVal);
             SalinitySubSoil = $"{salinitySubSoilVal:0.00}";
             // These values are copied as returned, with no rounding, unlike the LimitDecimals
             // values around them.
