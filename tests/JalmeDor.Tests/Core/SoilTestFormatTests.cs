@@ -1,4 +1,7 @@
+using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.SoilTest.Formats;
+using CropRecordsPCL.Models.SoilTest.ImportSoftCoded;
+using LabFormat = CropRecordsPCL.Models.SoilTest.ImportSoftCoded.Models.SoilTestFormat;
 
 namespace JalmeDor.Tests.Core;
 
@@ -19,6 +22,20 @@ public class SoilTestFormatTests
         Assert.IsType<SoilTestFormat_WardLaboratories_V2>(v2.Format);
         Assert.EndsWith(",Standard", v2.ProcessedLines[1]);
         Assert.EndsWith(",Sub-soil", v2.ProcessedLines[2]);
+    }
+
+    [Fact]
+    public void ASoftCodedLabCellAboveTheLimit_KeepsTheLimit_AndAFractionalDepthIsNotADepth()
+    {
+        var format = new LabFormat
+        {
+            FormatId = "lab", DisplayName = "Lab",
+            Columns = new() { new() { Header = new() { "Sample" }, Role = "SampleName" }, new() { Header = new() { "K" }, Nutrient = "K" } }
+        };
+        var sample = new RowProcessor(format, new(), new() { "Sample", "K" }).ProcessRow(new() { "1", ">500" }, 2);
+        Assert.Equal("500", Assert.Single(sample.Results).Value);
+
+        Assert.False(SoilTestHelper.TryParseSoilTestSampleDepth("6.5", "in", out _, out _, out _));
     }
 
     /// <summary>
