@@ -139,4 +139,15 @@ public class BlendSolverTests
         Assert.Equal(100 / 12.8, solution.BlendProducts[0].Amount, 4);
         Assert.Equal(28, solution.SolutionNutrients.N, 4);
     }
+
+    [Fact]
+    public void SolverNutrients_MixedAmountsOrderOneWay_AndAnotherTypeIsNotEqual()
+    {
+        var a = new SolverNutrients { N = 10, P = 5 };
+        var b = new SolverNutrients { N = 5, P = 10 };
+
+        Assert.Equal(-a.CompareTo(b), b.CompareTo(a));
+        Assert.NotEqual(0, a.CompareTo(b));
+        Assert.False(a.Equals("10-5-0-0"));
+    }
 }
