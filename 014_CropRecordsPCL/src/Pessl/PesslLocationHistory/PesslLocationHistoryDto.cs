@@ -46,13 +46,12 @@ namespace CropRecordsPCL.Pessl.PesslLocationHistory
         }
 
         /// <summary>
-        /// Overwrites all fields on the target from the source. The history id is always copied, so
-        /// includedId has no effect on the outcome.
+        /// Overwrites all fields on the target from the source. The history id is copied only when
+        /// includedId is true, so passing false keeps the target's own id.
         /// </summary>
         public static void FromDto(this IPesslLocationHistoryProperties that, IPesslLocationHistoryProperties dto,
     bool includedId = false)
         {
-            that.PesslLocationHistoryId = dto.PesslLocationHistoryId;
             that.PesslLocationsId = dto.PesslLocationsId;
             that.StationId = dto.StationId;
             that.Latitude = dto.Latitude;
