@@ -16,11 +16,6 @@ namespace CropRecordsPCL
             this.AreaUom = new AreaUOMHectare();
         }
 
-        /// <summary>
-        /// Unlike the kg, litre and gallon units, the acre factor here comes from
-        /// UnitConversion.ConvertUnits on the area abbreviations and not from the hard-coded
-        /// 2.471053815.
-        /// </summary>
         public override RatePerArea ConvertToNewArea(AreaUOM areaUom, Double rate)
         {
             if (areaUom is AreaUOMHectare)
@@ -32,7 +27,7 @@ namespace CropRecordsPCL
                 // the area changes.
                 return new RatePerArea
                 {
-                    Rate = UnitConversion.ConvertUnits(rate, new AreaUOMHectare().AreaUnitAbbrev, areaUom.AreaUnitAbbrev),
+                    Rate = rate / 2.471053815,
                     RatePerAreaUnitOfMeasure = new LbsPerAcreActualN()
                 };
             }
