@@ -402,8 +402,10 @@ namespace RenraTec.GIS.SurferGrid
                         {
                             actualOverlayOrMergeCount++;
                             // Weights are percentages applied to the original and the mask
-                            // average.
-                            originalGridP.Value = originalGridP.Value * weightOriginalMergeLayer + wa * weightMaskMergeLayer;
+                            // average; a null original value takes the mask average.
+                            originalGridP.Value = originalGridP.Value == originalGrid.NullValueFloat
+                                ? wa
+                                : originalGridP.Value * weightOriginalMergeLayer + wa * weightMaskMergeLayer;
                         }
                         else if (twoLayerMergeOnly)
                         {
