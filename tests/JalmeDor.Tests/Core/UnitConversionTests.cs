@@ -1,0 +1,30 @@
+using CropRecordsPCL;
+using CropRecordsPCL.NutrientPPM;
+
+namespace JalmeDor.Tests.Core;
+
+public class UnitConversionTests
+{
+    [Fact]
+    public void QuantitiesInKgAndImperialGallonsConvert()
+    {
+        Assert.Equal(5, QuantityWithUnits.ConvertUnits(new QuantityWithUnits { Quantity = 5, Unit = "Kg" }, "kg").Quantity);
+        Assert.Equal(7, (new QuantityWithUnits { Quantity = 5, Unit = "Kg" } + new QuantityWithUnits { Quantity = 2, Unit = "kg" }).Quantity);
+        Assert.Equal(9.09218, QuantityWithUnits.ConvertUnits(new QuantityWithUnits { Quantity = 2, Unit = "gal IMP" }, "L").Quantity, 4);
+    }
+
+    [Fact]
+    public void ActualNRateGoesToPerHectareAndBack()
+    {
+        var perHectare = new RatePerArea(100, new LbsPerAcreActualN()).ConvertToAreaUOM(new AreaUOMHectare());
+
+        Assert.Equal(247.1054, perHectare.Rate, 3);
+        Assert.Equal(100, perHectare.ConvertToAreaUOM(new AreaUOMAcre()).Rate, 6);
+    }
+
+    [Fact]
+    public void BlankPpmNutrientGivesNoPounds()
+    {
+        Assert.Equal("", NutrientWeightPerAcreCalculator.GetNutrientInPoundsFromQuantityAndUnit("", "ppm", 0, 6));
+    }
+}
