@@ -1,5 +1,9 @@
 using CropRecordsPCL.GIS.SurferGrid;
+using CropRecordsPCL;
+using CropRecordsPCL.Prescriptions;
 using JalmeDor.Core.GIS.EigenMaps.IO;
+using RenraTec.GIS.SurferGrid;
+using RenraTec.Prescriptions;
 
 namespace JalmeDor.Tests.Core;
 
@@ -120,5 +124,57 @@ public class SurferGridTests
         {
             File.Delete(file);
         }
+    }
+
+    [Fact]
+    public void NullFillLeavesACellWithOnlyNullNeighboursNull()
+    {
+        var grid = Make(5, 2, (x, y) => x == 0 ? 7 : GridConstants.NullValueFloat);
+
+        var filled = grid.CloneAndNullFill(true, 2, 2, "pixels", Make(5, 2, (x, y) => 1));
+
+        Assert.Equal(7, filled.Points.Single(p => p.XPos == 1 && p.YPos == 0).Value);
+        Assert.Equal(GridConstants.NullValueFloat, filled.Points.Single(p => p.XPos == 3 && p.YPos == 0).Value);
+    }
+
+    [Fact]
+    public void MergeIntoANullOriginalCellTakesTheMaskValue()
+    {
+        var original = Make(2, 2, (x, y) => x == 0 && y == 0 ? GridConstants.NullValueFloat : 10);
+        var mask = Make(2, 2, (x, y) => 20);
+        var overlayer = new GridOverlayer(null);
+
+        var (merged, _) = overlayer.OverlayOrMerge(original, mask, true, "merge", 50, 50, false, new ProcessorInformation { NumLogicalProcessors = 1 });
+        var merged2 = overlayer.OverlayOrMergeGridOntoAnother(original, mask, true, true, "merge", 50, 50, false);
+
+        foreach (var g in new[] { merged, merged2 })
+        {
+            Assert.Equal(20, g.Points.Single(p => p.XPos == 0 && p.YPos == 0).Value);
+            Assert.Equal(15, g.Points.Single(p => p.XPos == 1 && p.YPos == 1).Value);
+        }
+    }
+
+    [Fact]
+    public void GapFilledPrescriptionGridKeepsItsCellSizeAsResolution()
+    {
+        var group = new PrescriptionGroup_Dto();
+        group.Prescriptions.Add(new Prescription_Dto { PrescriptionFieldSwatMapGrid = Make(3, 2, (x, y) => 1) });
+        group.Prescriptions.Add(new Prescription_Dto { PrescriptionFieldSwatMapGrid = Make(3, 2, (x, y) => 2) });
+
+        VariableRatePrescriptionGridGapFiller.ExpandGridsToFillGaps(group);
+
+        var gdw = group.Prescriptions[0].PrescriptionFieldSwatMapGrid.GridGdw;
+        Assert.Equal(10, gdw.Xres, 4);
+        Assert.Equal(10, gdw.Yres, 4);
+    }
+
+    [Fact]
+    public void GridTransformedOntoItsOwnBoundsKeepsEachCellsValue()
+    {
+        var grid = Make(4, 3, (x, y) => x * 10 + y);
+
+        var moved = grid.CloneAndTransformToDestinationGridBounds(Make(4, 3, (x, y) => 0));
+
+        Assert.All(moved.Points, p => Assert.Equal(p.XPos * 10 + p.YPos, p.Value));
     }
 }
