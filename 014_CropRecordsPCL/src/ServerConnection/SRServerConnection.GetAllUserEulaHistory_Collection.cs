@@ -331,7 +331,7 @@ namespace CropRecordsPCL.ServerConnection
 			lock (_lockObject)
 			{
 				if (_cache.TryGetValue(previousPageLastIndex, out var lastItem))
-					return lastItem.AcceptedDateUtcTicks;
+					return lastItem.AcceptedDateUtcTicks - 1;
 			}
 
 			// Loads pages one after another back to a cached one; page 5 with nothing cached means
@@ -341,7 +341,7 @@ namespace CropRecordsPCL.ServerConnection
 			lock (_lockObject)
 			{
 				if (_cache.TryGetValue(previousPageLastIndex, out var lastItem))
-					return lastItem.AcceptedDateUtcTicks;
+					return lastItem.AcceptedDateUtcTicks - 1;
 			}
 
 			// Falls back to the page 0 bound when the earlier page could not be loaded, which
