@@ -41,10 +41,10 @@ namespace CropRecordsClientDB
         public string Shape { get; set; } = "";
         public string ShapeFormat { get; set; } = "";
         /// <summary>
-        /// Defaults to true, so a region built with the plain constructor is obsolete until the
+        /// Defaults to false, so a region built with the plain constructor is live until the
         /// caller sets it otherwise.
         /// </summary>
-        public bool Obsolete { get; set; } = true;
+        public bool Obsolete { get; set; } = false;
         #endregion
 
         #region Standard COsntructors	
@@ -159,8 +159,8 @@ namespace CropRecordsClientDB
             FieldRegionType = "";
             Shape = "";
             ShapeFormat = "";
-            // Cleared state mirrors the property defaults, including Obsolete = true.
-            Obsolete = true;
+            // Cleared state mirrors the property defaults, including Obsolete = false.
+            Obsolete = false;
             Deleted = false;
         }
 
