@@ -39,6 +39,25 @@ public class SwatMapsGridTests
     }
 
     [Fact]
+    public void SavingToAnUpperCaseGrdNameKeepsTheGridAndPutsTheSidecarsBesideIt()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "swatmap-" + Guid.NewGuid() + ".GRD");
+        try
+        {
+            new SwatMapsGenerator(null).SaveGridWithCustomRanges(Square(1, 2, 3, 4), file, false, 1, 4);
+
+            Assert.Equal(4, GridLoader.LoadGridFromFile(file).Points.Count);
+            Assert.True(File.Exists(Path.ChangeExtension(file, ".COL_TAB")));
+            Assert.True(File.Exists(Path.ChangeExtension(file, ".gdw")));
+        }
+        finally
+        {
+            foreach (var ext in new[] { ".GRD", ".COL_TAB", ".gdw" })
+                File.Delete(Path.ChangeExtension(file, ext));
+        }
+    }
+
+    [Fact]
     public void SavingAPngOverALargerFileLeavesOnlyThePng()
     {
         string file = Path.Combine(Path.GetTempPath(), "floatmap-" + Guid.NewGuid() + ".png");
