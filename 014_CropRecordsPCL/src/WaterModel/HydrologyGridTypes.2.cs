@@ -219,7 +219,7 @@ namespace CropRecordsPCL.WaterModel
             const int MIN = 0;
             var MIN_WILTING_POINT = soilWaterPropertiesList.Min(swp => swp.SoilWaterCharacteristics.WiltingPoint);
             var MAX_FIELD_CAPACITY = soilWaterPropertiesList.Max(swp => swp.SoilWaterCharacteristics.FieldCapacity);
-            var maxAvTotValue = MAX_FIELD_CAPACITY - MIN_WILTING_POINT;
+            var maxAvTotValue = (MAX_FIELD_CAPACITY - MIN_WILTING_POINT) * 100;
 
             (int MIN, double MAX) legendBounds;
             // For the percent grid, every zone except the evaporable layer shares the same bound,
@@ -228,8 +228,8 @@ namespace CropRecordsPCL.WaterModel
             {
                 case EvaporableZoneHydrologyGridDepth _:
                     // Unlike the mm grid, no layer depth multiplies this term. For example, FC
-                    // 0.35 and WP 0.20 give 0.35 - 0.10 = 0.25.
-                    legendBounds = (MIN, MAX_FIELD_CAPACITY - (MIN_WILTING_POINT/2));
+                    // 0.35 and WP 0.20 give (0.35 - 0.10) * 100 = 25.
+                    legendBounds = (MIN, (MAX_FIELD_CAPACITY - (MIN_WILTING_POINT/2)) * 100);
                     break;
                 case RootZoneHydrologyGridDepth _:
                     legendBounds = (MIN, maxAvTotValue);
