@@ -5,7 +5,9 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.ServerConnection;
 using CropRecordsPCL.Sync;
 using CropRecordsPCL.WaterModel;
+using CropRecordsPCL.QualeVex.HydrologyGrids.HydrologyGridDepths;
 using CropRecordsPCL.WaterModel.HydrologyGrids;
+using CropRecordsPCL.WaterModel.SoilWaterPropertiesModels;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace JalmeDor.Tests.Core;
@@ -44,6 +46,7 @@ public class WaterModelTests : IDisposable
         {
             Assert.InRange(day.AW_rootzone__mm, 0, day.TAW_rootzone__mm);
             Assert.InRange(day.VWC_rootzone__mm, day.WPr__mm, day.FCr__mm);
+            Assert.Equal(day.FCe__mm - day.De__mm, day.VWC_evaporable_zone__mm, 6);
             Assert.InRange(day.Runoff__mm, 0, day.Weather.Precipitation_mm);
         }
         for (int d = 1; d < RainDay; d++)
@@ -94,6 +97,65 @@ public class WaterModelTests : IDisposable
         Assert.False(ok);
         Assert.Single(errors);
         Assert.Contains("Zone 3", errors[0].Message);
+    }
+
+    [Fact]
+    public void AnOutOfRangeSoilInTheTopLayerIsRefusedBeforeTheRun()
+    {
+        using var provider = Services(WeekOfWeather());
+        var (fieldInfo, args) = Field(startingMoisture__mm: 60);
+        fieldInfo.FieldSoilPropertiesTable.GetFieldSoilPropertiesForZoneAtDepth(2, 12).OrganicMatter_Percentage = 12;
+        var errors = new List<HydrologyMaps_Error>();
+
+        var ok = provider.GetRequiredService<SingleDynamicNormalGridCreator>().GenerateSingleGrid_CheckForAllRequiredInformation(errors,
+            new HydrologyGridType_Dynamic_Volumetric_Water_Content_At_Time__mm(), fieldInfo.FieldHydrology, fieldInfo.CropPlanting,
+            fieldInfo.CropPlantingHydrology, args.FarmingSeasonEndToUseInCalculation, args.ZoneMapPath, DateTime.MinValue, 0,
+            Compositions(fieldInfo), Depths[0]);
+
+        Assert.False(ok);
+        Assert.Contains(errors, e => e.Message.Contains("Zone 2 values are out of the ranges"));
+    }
+
+    [Fact]
+    public async Task ATotalMapWhoseRunIsRefusedReturnsTheErrorInsteadOfCrashing()
+    {
+        using var provider = Services(WeekOfWeather());
+        var (fieldInfo, args) = Field(startingMoisture__mm: 60);
+        fieldInfo.FieldSoilPropertiesTable.GetFieldSoilPropertiesForZoneAtDepth(3, 24).StartingMoisture__mm = 0;
+        args.FinalGridType = HydrologyFinalGridType.Total;
+        args.SelectedHydrologyGrid = new HydrologyGridType_Dynamic_Volumetric_Water_Content_At_Time__mm();
+        args.HydrologyGridDepth = new RootZoneHydrologyGridDepth();
+
+        var result = await provider.GetRequiredService<IHydrologyMaps_Generator>().ProcessGrid(CancellationToken.None, null, args, fieldInfo, null, null);
+
+        Assert.False(result.Success);
+        Assert.Contains(result.ErrorsAndWarnings, e => e.Message.Contains("Zone 3"));
+    }
+
+    /// <summary>
+    /// An inch grid is its mm twin over 25.4, legend included; percent legends are on the cells'
+    /// 0-100 scale. Soil: WP 0.1, FC 0.3; roots to 1 m.
+    /// </summary>
+    [Fact]
+    public void InchGridsAreTheirMillimetreTwinsOver25_4AndPercentLegendsArePercent()
+    {
+        var et = new Evapotranspiration(null) { Zpr__m = RootZoneDepth.From(1.0), TAW_rootzone__mm = 50, TAW_potential_rootzone__mm = 77 };
+        var soil = new List<SoilWaterProperties> { new() { SoilWaterCharacteristics = new SoilWaterCharacteristics { WiltingPoint = 0.1, FieldCapacity = 0.3 } } };
+        var legend = new GetLegendBoundsFromEvapotranspirationArgs { HydrologyGridDepth = new RootZoneHydrologyGridDepth(), Evapotranspiration = et, SoilWaterPropertiesList = soil };
+        foreach (var (inch, mm) in new (HydrologyGridType, HydrologyGridType)[]
+        {
+            (new HydrologyGridType_Dynamic_Avail_Water_at_date__in(), new HydrologyGridType_Dynamic_Avail_Water_at_date__mm()),
+            (new HydrologyGridType_Dynamic_FieldCapacity__in(), new HydrologyGridType_Dynamic_FieldCapacity__mm()),
+            (new HydrologyGridType_Dynamic_Volumetric_Water_Content_At_Time__in(), new HydrologyGridType_Dynamic_Volumetric_Water_Content_At_Time__mm())
+        })
+        {
+            Assert.Equal(mm.GetLegendBoundsFromEvapotranspiration(legend).Item1 / 25.4, inch.GetLegendBoundsFromEvapotranspiration(legend).Item1, 6);
+            Assert.Equal(mm.GetLegendBoundsFromEvapotranspiration(legend).Item2 / 25.4, inch.GetLegendBoundsFromEvapotranspiration(legend).Item2, 6);
+        }
+        var totalRootZone = new GetWaterModelValuesFromEvapotranspirationArgs { HydrologyGridDepth = new TotalRootZoneGridDepth(), Evapotranspiration = et };
+        Assert.Equal(127 / 25.4, new HydrologyGridType_Dynamic_Potential_Avail_Water_at_date__in().GetWaterModelValuesFromEvapotranspiration(totalRootZone), 6);
+        Assert.Equal((10, 30), new HydrologyGridType_Dynamic_FieldCapacity__percent().GetLegendBoundsFromEvapotranspiration(legend));
+        Assert.Equal(20, new HydrologyGridType_Dynamic_Moisture_Deficit_at_date__percent().GetLegendBoundsFromEvapotranspiration(legend).Item2, 6);
     }
 
     private async Task<List<Evapotranspiration>> Run(ServiceProvider provider, HydrologyMap_FieldInfo fieldInfo, HydrologyMaps_Generator_ProcessGrid_Args args)
