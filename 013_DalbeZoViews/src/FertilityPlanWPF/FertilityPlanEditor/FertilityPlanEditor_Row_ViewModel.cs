@@ -249,8 +249,8 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
 
         private void LoadBlendCalculator()
         {
-            // Each call creates a new solver and a new timer that keeps running. The earlier timer
-            // is stopped here.
+            // Each call creates a new solver and a new timer; the earlier timer is stopped first, so
+            // only one runs.
             _refreshTimer?.Stop();
             BlendSolver_ViewModel = new BlendSolver_ViewModel(SetRates, _farm.AcresUnit);
 
