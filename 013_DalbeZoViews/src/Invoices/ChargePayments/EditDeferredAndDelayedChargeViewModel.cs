@@ -66,8 +66,7 @@ namespace DalbeZo.Views.Invoices.ChargePayments
 
         public ICommand UpdateChargePaymentCommand => _updateChargePaymentCommand ??= new AsyncCommand(async () =>
         {
-            // The request sends IsBillable as edited,
-            // and sends the new date as DateTime ticks.
+            // The request sends IsBillable as edited, and the new date as DateTime ticks.
             var updateControllerRequestDTO =
                 new ModifyDeferredAndDelayedChargesRequestDTO(_chargePayment.InvoiceId,
                     ((HiddenChargePaymentProperties)_chargePayment.HiddenChargePaymentDto).InvoiceChargePaymentId, _isBillable,
