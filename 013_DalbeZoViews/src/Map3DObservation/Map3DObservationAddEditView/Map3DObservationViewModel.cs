@@ -128,9 +128,10 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
 
                 // The ticks are stored as UTC, matching how SetMap3D reads them. Comparing first
                 // avoids a save when the binding pushes back the same date.
-                if (map3D.DateCreatedTicks != _observationDate.ToUniversalTime().Ticks)
+                long utcTicks = _observationDate.ToUniversalTime().Ticks;
+                if (map3D.DateCreatedTicks != utcTicks)
                 {
-                    map3D.DateCreatedTicks = _observationDate.ToUniversalTime().Ticks;
+                    map3D.DateCreatedTicks = utcTicks;
                     map3D.Save();
                 }
             }
