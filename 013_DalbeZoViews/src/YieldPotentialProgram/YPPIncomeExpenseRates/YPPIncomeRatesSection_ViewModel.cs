@@ -159,7 +159,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.YPPIncomeExpenseRates
                         CropGroupName = groupName,
                         IsGroupRow = true,
                         PricePerUnit = groupPrice,
-                        Unit = varietyItems.OrderByDescending(v => v.PricePerUnit).First().Unit,
+                        Unit = varietyItems.MaxBy(v => v.PricePerUnit).Unit,
                     };
                     groupItem.PropertyChanged += OnItemPropertyChanged;
                     CropPrices.Add(groupItem);
