@@ -72,7 +72,7 @@ namespace DalbeZo.Views.MainWPF.TabbedView
                 // Set whenever the input is a ViewModelBase, even if the document is not added
                 // below.
                 viewModel.TabbedView = tabbedView;
-                if (this.TabbedViews.Count > 0 && this.TabbedViews.Contains(tabbedView))
+                if (this.TabbedViews.Contains(tabbedView))
 				{
 					tabbedView.Documents.Add((ViewModelBaseWPF)viewModel);
 					tabbedView.TabControlSelectedIndex = tabbedView.Documents.Count - 1;
