@@ -178,8 +178,9 @@ public class CRKmz
 	private string GetKmlEntryFromKmzArchive(ZipArchive archive)
 	{
 		var entries = archive.Entries.ToList();
-		if (entries.Any(t => t.Name == "doc.kml"))
-			return entries.First(t => t.Name == "doc.kml").FullName;
+		var docEntry = entries.FirstOrDefault(t => t.Name == "doc.kml");
+		if (docEntry != null)
+			return docEntry.FullName;
 		var kmlEntries = entries.Where(t => t.Name.ToLower().EndsWith(".kml", true, System.Globalization.CultureInfo.InvariantCulture))
 									.ToList();
 		return kmlEntries.Count > 0 ? kmlEntries[0].FullName : "";
