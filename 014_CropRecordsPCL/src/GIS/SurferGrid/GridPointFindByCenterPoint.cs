@@ -137,22 +137,28 @@ public static class GridPointFindByCenterPoint
                 while (IsPointWithinBounds(xLo, xHi, yLo, yHi, pxx.X, pxx.Y))
                 {
                     pxlist.Add(pxx); //right
-                    var nextpoint = lookupTable[pxx.XPos, Math.Max(pxx.YPos - 1, 0)];
-                    while (pxx.YPos - 1 >= 0 && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    if (pxx.YPos - 1 >= 0)
                     {
-                        pxlist.Add(nextpoint); //dn
-                        if (nextpoint.YPos - 1 < 0)
-                            break;
-                        nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos - 1];
+                        var nextpoint = lookupTable[pxx.XPos, pxx.YPos - 1];
+                        while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                        {
+                            pxlist.Add(nextpoint); //dn
+                            if (nextpoint.YPos - 1 < 0)
+                                break;
+                            nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos - 1];
+                        }
                     }
 
-                    nextpoint = lookupTable[pxx.XPos, Math.Min(pxx.YPos + 1, yDimLen - 1)];
-                    while (pxx.YPos + 1 < yDimLen && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    if (pxx.YPos + 1 < yDimLen)
                     {
-                        pxlist.Add(nextpoint); //up
-                        if (nextpoint.YPos + 1 >= yDimLen)
-                            break;
-                        nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos + 1];
+                        var nextpoint = lookupTable[pxx.XPos, pxx.YPos + 1];
+                        while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                        {
+                            pxlist.Add(nextpoint); //up
+                            if (nextpoint.YPos + 1 >= yDimLen)
+                                break;
+                            nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos + 1];
+                        }
                     }
                     if (pxx.XPos + 1 >= xDimLen)
                         break;
@@ -167,21 +173,27 @@ public static class GridPointFindByCenterPoint
                 while (IsPointWithinBounds(xLo, xHi, yLo, yHi, pxx.X, pxx.Y))
                 {
                     pxlist.Add(pxx); //left
-                    var nextpoint = lookupTable[pxx.XPos, Math.Max(pxx.YPos - 1, 0)];
-                    while (pxx.YPos - 1 >= 0 && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    if (pxx.YPos - 1 >= 0)
                     {
-                        pxlist.Add(nextpoint); //dn
-                        if (nextpoint.YPos - 1 < 0)
-                            break;
-                        nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos - 1];
+                        var nextpoint = lookupTable[pxx.XPos, pxx.YPos - 1];
+                        while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                        {
+                            pxlist.Add(nextpoint); //dn
+                            if (nextpoint.YPos - 1 < 0)
+                                break;
+                            nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos - 1];
+                        }
                     }
-                    nextpoint = lookupTable[pxx.XPos, Math.Min(pxx.YPos + 1, yDimLen - 1)];
-                    while (pxx.YPos + 1 < yDimLen && IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                    if (pxx.YPos + 1 < yDimLen)
                     {
-                        pxlist.Add(nextpoint); //up
-                        if (nextpoint.YPos + 1 >= yDimLen)
-                            break;
-                        nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos + 1];
+                        var nextpoint = lookupTable[pxx.XPos, pxx.YPos + 1];
+                        while (IsPointWithinBounds(xLo, xHi, yLo, yHi, nextpoint.X, nextpoint.Y))
+                        {
+                            pxlist.Add(nextpoint); //up
+                            if (nextpoint.YPos + 1 >= yDimLen)
+                                break;
+                            nextpoint = lookupTable[nextpoint.XPos, nextpoint.YPos + 1];
+                        }
                     }
                     if (pxx.XPos - 1 < 0)
                         break;
