@@ -183,10 +183,9 @@ public class TemporaryFilesFolders
     {
         try
         {
-            var filePathParts = new string[1];
-            // Windows splits on backslashes; every other platform splits on forward slashes.
-            if (OperatingSystem.IsWindows()) filePathParts = directory.Split('\\');
-            if (!OperatingSystem.IsWindows()) filePathParts = directory.Split('/');
+            // Splits on the platform's separator: backslashes on Windows, forward slashes on every
+            // other platform.
+            var filePathParts = directory.Split(Path.DirectorySeparatorChar);
 
             var lengthOfFilePathParts = filePathParts.Length;
             var directoryWithFilePath = "";
@@ -195,8 +194,7 @@ public class TemporaryFilesFolders
             for (var i = 0; i <= lengthOfFilePathParts - 1; i++)
             {
                 var directoryName = filePathParts[i];
-                if (OperatingSystem.IsWindows()) directoryWithFilePath = directoryWithFilePath + directoryName + @"\";
-                if (!OperatingSystem.IsWindows()) directoryWithFilePath = directoryWithFilePath + directoryName + "/";
+                directoryWithFilePath = directoryWithFilePath + directoryName + Path.DirectorySeparatorChar;
                 if (!Directory.Exists(directoryWithFilePath))
                 {
                     Directory.CreateDirectory(directoryWithFilePath);
