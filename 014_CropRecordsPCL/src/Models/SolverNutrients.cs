@@ -382,14 +382,8 @@ public class SolverNutrients : ISolverNutrients, INutrients, IComparable<SolverN
     /// sign of that difference gives the result.
     /// </summary>
     public int CompareTo(SolverNutrients other) {
-        int compareOut;
-        if (AreEqualUsingEpsilon(this, other, Epsilon)) {
-            compareOut = 0;
-        } else {
-            compareOut = CompareFieldsInOrder(this, other, Epsilon);
-        }
-
-        return compareOut;
+        // Fields that are all within the tolerance give 0 here, as AreEqualUsingEpsilon would.
+        return CompareFieldsInOrder(this, other, Epsilon);
     }
     /// <summary>
     /// Requires all twelve differences above epsilon, not any one of them.
