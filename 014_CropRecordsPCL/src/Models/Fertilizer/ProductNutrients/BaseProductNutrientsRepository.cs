@@ -53,7 +53,7 @@ public abstract class BaseProductNutrientsRepository : CropRecordsPCL.Models.IPr
             customProducts.ToNutrientLbsPerAcresFactors(source);
         // The custom parts' original factors are scaled by BlendPercent, like the catalog
         // components below.
-        var customFertilizerNutrientOriginalFactors = customProducts.Select(b => b.ToNutrients().ForEachNutrient(n => n * (b.BlendPercent / 100d))).GetNutrientsSum();
+        var customFertilizerNutrientOriginalFactors = customProducts.ToBlendPercentWeightedNutrientsDto();
         // Each component's factors are weighted by its blend percentage, e.g. 50% of a product
         // with 46 N adds 23 N.
         var nutrientsFactors =
