@@ -189,9 +189,9 @@ namespace JalmeDor.Core.GIS.NTS
         {
             var result = new List<Geometry>();
             var geometry = GeometryManagerNetTopologySuite.GetValidGeometry(feature);
-            if (geometry is Polygon && geometry.IsValid)
+            if (geometry is Polygon polygon && polygon.IsValid)
             {
-                var lineStrings = ConvertPolygonToComponentLineStrings((Polygon)geometry);
+                var lineStrings = ConvertPolygonToComponentLineStrings(polygon);
                 foreach (var lineString in lineStrings)
                 {
                     var lines = GetPolygonLines(lineString);
