@@ -77,8 +77,8 @@ namespace CropRecordsClientDB
         public List<ClientDeviceUser> Initialize()
         {
             List<ClientDeviceUser> ret = new List<ClientDeviceUser>();
-            // Only the lazily built settings instance is loaded here; one created through the
-            // DeviceSettingsDB getter is not loaded by this method. The returned list is always
+            // Only an instance built here is loaded; one already built or set through the
+            // DeviceSettingsDB property is not loaded by this method. The returned list is always
             // empty.
             if (_deviceSettingsDb == null)
             {
