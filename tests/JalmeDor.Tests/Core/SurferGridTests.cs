@@ -75,6 +75,11 @@ public class SurferGridTests
         return g;
     }
 
+    /// <summary>
+    /// The value of g's cell at column x, row y.
+    /// </summary>
+    static double At(Grid g, int x, int y) => g.Points.Single(p => p.XPos == x && p.YPos == y).Value;
+
     [Fact]
     public void FillFromACellInTheTopRowReachesEveryCellOfItsBox()
     {
@@ -83,11 +88,10 @@ public class SurferGridTests
 
         var filled = GridFiller.CloneAndFill(grid, true, 3, 3, "pixels", mask);
 
-        double At(int x, int y) => filled.Points.Single(p => p.XPos == x && p.YPos == y).Value;
-        Assert.Equal(7, At(0, 1));
-        Assert.Equal(7, At(2, 1));
-        Assert.Equal(7, At(2, 2));
-        Assert.Equal(GridConstants.NullValueFloat, At(3, 0));
+        Assert.Equal(7, At(filled, 0, 1));
+        Assert.Equal(7, At(filled, 2, 1));
+        Assert.Equal(7, At(filled, 2, 2));
+        Assert.Equal(GridConstants.NullValueFloat, At(filled, 3, 0));
     }
 
     [Fact]
@@ -100,9 +104,8 @@ public class SurferGridTests
 
         var padded = RenraTec.GIS.SurferGrid.GridPadding.CloneAndPadHomogenizedGridByOnePixel(grid, 9);
 
-        double At(int x, int y) => padded.Points.Single(p => p.XPos == x && p.YPos == y).Value;
-        Assert.Equal(9, At(0, 0));
-        Assert.Equal(6, At(1, 1));
+        Assert.Equal(9, At(padded, 0, 0));
+        Assert.Equal(6, At(padded, 1, 1));
     }
 
     [Fact]
@@ -133,8 +136,8 @@ public class SurferGridTests
 
         var filled = grid.CloneAndNullFill(true, 2, 2, "pixels", Make(5, 2, (x, y) => 1));
 
-        Assert.Equal(7, filled.Points.Single(p => p.XPos == 1 && p.YPos == 0).Value);
-        Assert.Equal(GridConstants.NullValueFloat, filled.Points.Single(p => p.XPos == 3 && p.YPos == 0).Value);
+        Assert.Equal(7, At(filled, 1, 0));
+        Assert.Equal(GridConstants.NullValueFloat, At(filled, 3, 0));
     }
 
     [Fact]
@@ -149,8 +152,8 @@ public class SurferGridTests
 
         foreach (var g in new[] { merged, merged2 })
         {
-            Assert.Equal(20, g.Points.Single(p => p.XPos == 0 && p.YPos == 0).Value);
-            Assert.Equal(15, g.Points.Single(p => p.XPos == 1 && p.YPos == 1).Value);
+            Assert.Equal(20, At(g, 0, 0));
+            Assert.Equal(15, At(g, 1, 1));
         }
     }
 
