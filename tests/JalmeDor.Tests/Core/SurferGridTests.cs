@@ -102,7 +102,7 @@ public class SurferGridTests
         var values = new double[,] { { GridConstants.NullValueFloat, 5 }, { 5, 6 } };
         var grid = Make(2, 2, (x, y) => values[x, y]);
 
-        var padded = RenraTec.GIS.SurferGrid.GridPadding.CloneAndPadHomogenizedGridByOnePixel(grid, 9);
+        var padded = GridPadding.CloneAndPadHomogenizedGridByOnePixel(grid, 9);
 
         Assert.Equal(9, At(padded, 0, 0));
         Assert.Equal(6, At(padded, 1, 1));
