@@ -1,5 +1,4 @@
 using CropRecordsPCL.GIS.SurferGrid;
-using CropRecordsPCL;
 using CropRecordsPCL.Prescriptions;
 using JalmeDor.Core.GIS.EigenMaps.IO;
 using RenraTec.GIS.SurferGrid;
