@@ -30,7 +30,7 @@ public class SwatMapsGridTests
     {
         var generator = new SwatMapsGenerator(null);
         generator.SetData(new ProcessorInformation { NumLogicalProcessors = 1 }, null, new MessageBoxWrapper_AnswerYes());
-        var original = Square(GridCreator.CreateGrid<Grid>().NullValueFloat, 10, 10, 10);
+        var original = Square(GridConstants.NullValueFloat, 10, 10, 10);
 
         var merged = generator.OverlayOrMerge(original, Square(4, 4, 4, 4), true, true, "merge", 50, 50, false);
 
