@@ -149,8 +149,10 @@ public class WaterModelTests : IDisposable
             (new HydrologyGridType_Dynamic_Volumetric_Water_Content_At_Time__in(), new HydrologyGridType_Dynamic_Volumetric_Water_Content_At_Time__mm())
         })
         {
-            Assert.Equal(mm.GetLegendBoundsFromEvapotranspiration(legend).Item1 / 25.4, inch.GetLegendBoundsFromEvapotranspiration(legend).Item1, 6);
-            Assert.Equal(mm.GetLegendBoundsFromEvapotranspiration(legend).Item2 / 25.4, inch.GetLegendBoundsFromEvapotranspiration(legend).Item2, 6);
+            var (mmLow, mmHigh) = mm.GetLegendBoundsFromEvapotranspiration(legend);
+            var (inchLow, inchHigh) = inch.GetLegendBoundsFromEvapotranspiration(legend);
+            Assert.Equal(mmLow / 25.4, inchLow, 6);
+            Assert.Equal(mmHigh / 25.4, inchHigh, 6);
         }
         var totalRootZone = new GetWaterModelValuesFromEvapotranspirationArgs { HydrologyGridDepth = new TotalRootZoneGridDepth(), Evapotranspiration = et };
         Assert.Equal(127 / 25.4, new HydrologyGridType_Dynamic_Potential_Avail_Water_at_date__in().GetWaterModelValuesFromEvapotranspiration(totalRootZone), 6);
