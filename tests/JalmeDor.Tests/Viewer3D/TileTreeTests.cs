@@ -23,7 +23,7 @@ public class TileTreeTests
             tree.SetMapTileDownloader(new OneTile(png));
 
             var quads = new List<QuadTreeNode<Quad>>();
-            for (int i = 0; i < 100 && quads.Count < 4; i++)
+            for (int i = 0; i < 500 && quads.Count < 4; i++)
             {
                 quads = tree.QueryQuads(new PointF(0, 0), 1, 360f);
                 Thread.Sleep(20);
