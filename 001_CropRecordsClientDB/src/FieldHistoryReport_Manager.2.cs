@@ -1,6 +1,0 @@
-using CropRecordsCore;
-using CropRecordsPCL.Models;
-
-namespace CropRecordsClientDB
-{
-}
