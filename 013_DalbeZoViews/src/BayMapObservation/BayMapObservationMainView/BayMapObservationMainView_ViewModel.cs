@@ -155,9 +155,9 @@ namespace DalbeZo.Views.BayMapObservation.BayMapObservationMainView
                 }
                 else if (args.EventTypeVerb == CREventTypeVerb.Update)  //update BayMap listed
                 {
-                    var swatMap = new BayMap(_CropPlanting.DBInfo, args.BayMapID);
+                    var bayMap = new BayMap(_CropPlanting.DBInfo, args.BayMapID);
                     var id = args.BayMapID;
-                    var dt = new DateTime(swatMap.DateCreatedTicks);
+                    var dt = new DateTime(bayMap.DateCreatedTicks);
                     dt = dt.ToLocalTime();
                     var bdate = dt.ToString("MMM dd yyyy");
                     UpdateHistoryList(id, bdate);
