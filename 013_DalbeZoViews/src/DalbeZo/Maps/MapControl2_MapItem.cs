@@ -42,8 +42,8 @@ public abstract class MapControl2_MapItem : INotifyPropertyChanged
     public void SetTilePosition(double tileX, double tileY)
     {
         _tilePosition = new CRTilePosition(tileX, tileY, _viewPort.Zoom);
-        X = (tileX - _viewPort.TopLeftTilePosition.X) * 256;
-        Y = (tileY - _viewPort.TopLeftTilePosition.Y) * 256;
+        X = (tileX - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth;
+        Y = (tileY - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth;
     }
 
     public virtual void SetLatLon(double latitude, double longitude)
