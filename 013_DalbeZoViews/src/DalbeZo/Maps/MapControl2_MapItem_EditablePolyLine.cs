@@ -48,8 +48,8 @@ public class MapControl2_MapItem_EditablePolyLine : MapControl2_MapItem
         foreach (var mapPoint in Points)
         {
             var tilePosition = CRLatLon_Manager.GetTilePositionAtLatLon(new CRLatLon(mapPoint.Lat, mapPoint.Lon), _viewPort.Zoom);
-            mapPoint.X = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * 256;
-            mapPoint.Y = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * 256;
+            mapPoint.X = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth;
+            mapPoint.Y = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth;
         }
         RefreshImagePoints();
     }
@@ -59,7 +59,7 @@ public class MapControl2_MapItem_EditablePolyLine : MapControl2_MapItem
     /// </summary>
     public void UpdateLatLonForPoint(MapPoint mapPoint)
     {
-        var latLon = CRTilePosition_Manager.GetLatLonFromTilePosition(new CRTilePosition(mapPoint.X / 256 + _viewPort.TopLeftTilePosition.X, mapPoint.Y / 256 + _viewPort.TopLeftTilePosition.Y, _viewPort.Zoom));
+        var latLon = CRTilePosition_Manager.GetLatLonFromTilePosition(new CRTilePosition(mapPoint.X / CRTilePosition.ImageWidth + _viewPort.TopLeftTilePosition.X, mapPoint.Y / CRTilePosition.ImageWidth + _viewPort.TopLeftTilePosition.Y, _viewPort.Zoom));
         mapPoint.Lat = latLon.Lat;
         mapPoint.Lon = latLon.Lon;
         RefreshImagePoints();
