@@ -58,7 +58,7 @@ namespace DalbeZo.Views.YieldPotentialProgram.CropPlantingYieldByZoneEditor
                 record.YieldUnit = yieldByZone.ZoneYieldUnit;
                 if (yieldGoals != null && yieldGoals.Length >= zone)
                     record.YieldGoal = yieldGoals[zone - 1];
-                ((CropPlantingZoneYield)record).Save();
+                record.Save();
             }
         }
     }
