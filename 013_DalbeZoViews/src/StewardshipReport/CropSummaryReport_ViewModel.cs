@@ -57,7 +57,7 @@ namespace DalbeZo.Views.StewardshipReport
 
         public void Initalize(IFarm farm)
         {
-            FarmName = ((IFarmProperties)farm).FarmName;
+            FarmName = farm.FarmName;
         }
 
         /// <summary>
