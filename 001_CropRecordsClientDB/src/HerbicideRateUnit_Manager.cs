@@ -39,14 +39,14 @@ namespace CropRecordsClientDB
         /// </summary>
         private static void Swap(HerbicideRateUnit upper, HerbicideRateUnit lower)
         {
-            Int64 val1 = upper.SortOrder;
-            Int64 val2 = lower.SortOrder;
-            if (val1 == val2)
+            Int64 upperSortOrder = upper.SortOrder;
+            Int64 lowerSortOrder = lower.SortOrder;
+            if (upperSortOrder == lowerSortOrder)
             {
-                val2 = val2 + 1;
+                lowerSortOrder = lowerSortOrder + 1;
             }
-            upper.SortOrder = val2;
-            lower.SortOrder = val1;
+            upper.SortOrder = lowerSortOrder;
+            lower.SortOrder = upperSortOrder;
             upper.Save();
             lower.Save();
         }
