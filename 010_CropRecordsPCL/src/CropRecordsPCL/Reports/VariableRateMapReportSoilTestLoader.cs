@@ -112,7 +112,7 @@ namespace CropRecordsPCL.Reports
                 // like the nutrients above.
                 if (String.Compare(salinity, "") != 0)
                 {
-                    if (double.TryParse(salinity, out salinityDouble) == false) salinityDouble = 0;
+                    if (!double.TryParse(salinity, out salinityDouble)) salinityDouble = 0;
                 }
                 soilTestRow.Salinity = String.Format("{0:0.00}", salinityDouble);
             }
