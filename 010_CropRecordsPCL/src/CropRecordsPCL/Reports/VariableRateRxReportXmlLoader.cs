@@ -71,15 +71,14 @@ public partial class VariableRateRxReportXmlLoader(
    /// </summary>
    private async Task LoadSingleVRMapReportPrescription(VariableRateRxReportXML report, IContact contact, IVariableRatePrescription prescription, IFarm farm, bool showActuals, bool showAnnualActuals, ISoilTestReportFormat soilTestReportFormat, string reportDateString)
    {
-      // A missing or unparsable date falls back to now. The header prints printedDate,
-      // and the soil test load is passed printedDateTime, both taken from this date.
+      // A missing or unparsable date falls back to now. The header prints it as printedDate,
+      // and the soil test load is passed it as well.
       if (!DateTime.TryParse(reportDateString, CultureInfo.CurrentCulture, DateTimeStyles.None, out var reportDate))
       {
          reportDate = DateTime.Now;
       }
 
-      var printedDateTime = reportDate;
-      string printedDate = printedDateTime.ToString("MMMM dd, yyyy");
+      string printedDate = reportDate.ToString("MMMM dd, yyyy");
       var field = prescription.IField;
       var cropPlanting = prescription.ICropPlanting;
       // Annual actuals need both the flag and a positive crop year. ActualsColumnsToShow is 2 when
@@ -249,7 +248,7 @@ public partial class VariableRateRxReportXmlLoader(
 
          // Create rows for each product summary. This must be done last after all product rates/upi's are set.
          VariableRateRxReportProductTotaller.CreateProductSummaries(f1, _blendLazyLoader, _fertilizerLazyLoader);
-         LoadSoilTestDataForVariableRatePrescription(farm, prescription, f1, percentOfFields, field, report, contact, printedDateTime, soilTestReportFormat);
+         LoadSoilTestDataForVariableRatePrescription(farm, prescription, f1, percentOfFields, field, report, contact, reportDate, soilTestReportFormat);
 
       }
       report.ReportProperties.Add(f1);
