@@ -52,12 +52,12 @@ public static class SurferGrdWriter
         // The short cast silently wraps sizes above 32767.
         bw.Write((short)nx);
         bw.Write((short)ny);
-        bw.Write((double)Math.Min(xMin, xMax));
-        bw.Write((double)Math.Max(xMin, xMax));
-        bw.Write((double)Math.Min(yMin, yMax));
-        bw.Write((double)Math.Max(yMin, yMax));
-        bw.Write((double)tmpMinZ);
-        bw.Write((double)tmpMaxZ);
+        bw.Write(Math.Min(xMin, xMax));
+        bw.Write(Math.Max(xMin, xMax));
+        bw.Write(Math.Min(yMin, yMax));
+        bw.Write(Math.Max(yMin, yMax));
+        bw.Write(tmpMinZ);
+        bw.Write(tmpMaxZ);
 
         // Our raster [ny-1] = north, [0] = south.
         // Rows are written north first, down to south, matching the reader.
