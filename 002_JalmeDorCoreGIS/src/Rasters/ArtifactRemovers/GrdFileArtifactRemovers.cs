@@ -52,8 +52,8 @@ namespace JalmeDor.Core.GIS.Rasters.ArtifactRemovers
             int lastIndex = grdFile.ColorGroups.LastIndexOf(color);
             int index = (firstIndex + lastIndex) / 2;
             double percentOfStops = (double)index / ((double)grdFile.ColorGroups.Count - 1);
-            double rangeOfValues = (double)grdFile.Zhi - (double)grdFile.Zlo;
-            return (float)((percentOfStops * rangeOfValues) + (double)grdFile.Zlo);
+            double rangeOfValues = grdFile.Zhi - grdFile.Zlo;
+            return (float)((percentOfStops * rangeOfValues) + grdFile.Zlo);
         }
     }
 }
