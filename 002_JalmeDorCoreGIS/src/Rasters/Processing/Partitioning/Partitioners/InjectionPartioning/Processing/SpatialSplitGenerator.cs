@@ -104,7 +104,7 @@ namespace JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.Injecti
 
             for (var i = 0; i < horizontalCellsPerSample; i++)
             {
-                var currentSplitMax = (double)(currentSplitMin + dividationSize - 1);
+                var currentSplitMax = currentSplitMin + dividationSize - 1;
                 if (i == horizontalCellsPerSample - 1)
                 {
                     // The last band is stretched to the final cell, so rounding never leaves cells
