@@ -78,10 +78,10 @@ public class BlendSolverProduct
     /// </summary>
     public BlendSolverProduct(string name, double price, string priceUnit, double lbsPerImperialGallon, SolverNutrients npksPercent) : this(name, price)
     {
-        Nutrients.N = (double)npksPercent.N / 100;
-        Nutrients.P = (double)npksPercent.P / 100;
-        Nutrients.K = (double)npksPercent.K / 100;
-        Nutrients.S = (double)npksPercent.S / 100;
+        Nutrients.N = npksPercent.N / 100;
+        Nutrients.P = npksPercent.P / 100;
+        Nutrients.K = npksPercent.K / 100;
+        Nutrients.S = npksPercent.S / 100;
         Nutrients.Ca = npksPercent.Ca / 100;
         Nutrients.Mg = npksPercent.Mg / 100;
         Nutrients.Zn = npksPercent.Zn / 100;
