@@ -30,7 +30,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
       if (this._contentLoaded)
         return;
       this._contentLoaded = true;
-      Application.LoadComponent((object) this, new Uri("/JalmeDor;component/views/reports/plantstandreportwpf/plantstandaddobservationtoreport/plantstandaddobservationtoreportview.xaml", UriKind.Relative));
+      Application.LoadComponent(this, new Uri("/JalmeDor;component/views/reports/plantstandreportwpf/plantstandaddobservationtoreport/plantstandaddobservationtoreportview.xaml", UriKind.Relative));
     }
 
     [GeneratedCode("PresentationBuildTasks", "9.0.15.0")]
