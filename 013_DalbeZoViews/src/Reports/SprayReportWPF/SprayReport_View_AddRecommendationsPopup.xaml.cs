@@ -20,7 +20,7 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
     public UIElement PlacementTarget
     {
       get => (UIElement) this.GetValue(SprayReport_View_AddRecommendationsPopup.PlacementTargetProperty);
-      set => this.SetValue(SprayReport_View_AddRecommendationsPopup.PlacementTargetProperty, (object) value);
+      set => this.SetValue(SprayReport_View_AddRecommendationsPopup.PlacementTargetProperty, value);
     }
 
     [GeneratedCode("PresentationBuildTasks", "9.0.15.0")]
@@ -30,14 +30,14 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
       if (this._contentLoaded)
         return;
       this._contentLoaded = true;
-      Application.LoadComponent((object) this, new Uri("/JalmeDor;component/views/reports/sprayreportwpf/sprayreport_view_addrecommendationspopup.xaml", UriKind.Relative));
+      Application.LoadComponent(this, new Uri("/JalmeDor;component/views/reports/sprayreportwpf/sprayreport_view_addrecommendationspopup.xaml", UriKind.Relative));
     }
 
     [GeneratedCode("PresentationBuildTasks", "9.0.15.0")]
     [DebuggerNonUserCode]
     internal Delegate _CreateDelegate(Type delegateType, string handler)
     {
-      return Delegate.CreateDelegate(delegateType, (object) this, handler);
+      return Delegate.CreateDelegate(delegateType, this, handler);
     }
 
     [GeneratedCode("PresentationBuildTasks", "9.0.15.0")]
