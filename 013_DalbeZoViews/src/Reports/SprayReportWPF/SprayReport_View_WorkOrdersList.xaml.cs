@@ -22,14 +22,14 @@ namespace DalbeZo.Views.Reports.SprayReportWPF
       if (this._contentLoaded)
         return;
       this._contentLoaded = true;
-      Application.LoadComponent((object) this, new Uri("/JalmeDor;component/views/reports/sprayreportwpf/sprayreport_view_workorderslist.xaml", UriKind.Relative));
+      Application.LoadComponent(this, new Uri("/JalmeDor;component/views/reports/sprayreportwpf/sprayreport_view_workorderslist.xaml", UriKind.Relative));
     }
 
     [GeneratedCode("PresentationBuildTasks", "9.0.15.0")]
     [DebuggerNonUserCode]
     internal Delegate _CreateDelegate(Type delegateType, string handler)
     {
-      return Delegate.CreateDelegate(delegateType, (object) this, handler);
+      return Delegate.CreateDelegate(delegateType, this, handler);
     }
 
     [GeneratedCode("PresentationBuildTasks", "9.0.15.0")]
