@@ -171,12 +171,12 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
               }
             }
           };
-          row.ReportDetailsList.Add((object) printReportField);
+          row.ReportDetailsList.Add(printReportField);
         }
       }
       StringNaturalComparer comparer = new StringNaturalComparer();
       // Natural ordering puts "Field 2" before "Field 10", which a plain ordinal sort would not.
-      foreach (string str in ((IEnumerable<string>) dictionary.Values).OrderBy<string, object>((Func<string, object>) (x => (object) x), (IComparer<object>) comparer))
+      foreach (string str in dictionary.Values.OrderBy<string, object>(x => x, comparer))
         row.ReportFields.Add(str);
       row.ReportDetailsList.RaiseListChangedEvents = true;
       row.ReportDetailsList.ResetBindings();
@@ -188,8 +188,8 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
     {
       // Clearing the selection first is what makes the popup's Select create a new report instead
       // of appending to the previously selected one.
-      this.ReportRowsSelectedItem = (PrintReport_ReportRow) null;
-      this.plantStandAddNewReportViewModel.LoadPlantStandReportObsCriteria(this.App, this.farm, (PlantStandsWPFMainViewModel) this);
+      this.ReportRowsSelectedItem = null;
+      this.plantStandAddNewReportViewModel.LoadPlantStandReportObsCriteria(this.App, this.farm, this);
       this.App.DisplayWPFWindow((TabbedView_ViewModel) null, "Select Plant Stand Observation", ResizeMode.CanResizeWithGrip, (UserControl) new PlantStandAddNewReportView(), (ViewModelBase) this.plantStandAddNewReportViewModel, 700, 500);
     }
 
@@ -206,7 +206,7 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
         // A new command is built on each get, unlike PrintCommand, which is cached.
         return (ICommand) new DelegateCommand((Action) (() =>
         {
-          this.plantStandAddObservationToReportViewModel.LoadPlantStandObsForMainWindow(this.App, (PlantStandsWPFMainViewModel) this, true, true, this.farm);
+          this.plantStandAddObservationToReportViewModel.LoadPlantStandObsForMainWindow(this.App, this, true, true, this.farm);
           this.App.DisplayWPFWindow((TabbedView_ViewModel) null, "Select Plant Stand Observation", ResizeMode.CanResizeWithGrip, (UserControl) new PlantStandAddObservationToReportView(), (ViewModelBase) this.plantStandAddObservationToReportViewModel, 800, 700);
           // DisplayWPFWindow is expected to block until the popup closes, so the refresh sees the
           // rows Select just saved; with no row selected this call is passed null.
