@@ -391,10 +391,9 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
       FarmContact farmContact = new FarmContact(this.app.NavigationState.dbinfo, farmContactID);
       if (this.plantStandAddNewReportViewModel != null)
       {
-        PlantStandReport row1 = new PlantStandReport(dbinfo);
-        ((ReportBaseRow) row1).FarmID = this.farm1.FarmID;
-        row1.FarmContactID = farmContact.FarmContactID;
-        PlantStandReport plantStandReport = row1;
+        PlantStandReport plantStandReport = new PlantStandReport(dbinfo);
+        ((ReportBaseRow) plantStandReport).FarmID = this.farm1.FarmID;
+        plantStandReport.FarmContactID = farmContact.FarmContactID;
         // Saved before its observations so PlantStandReportID holds the ID the detail rows below
         // point to.
         plantStandReport.ReportDateTicks = System.DateTime.Now.Ticks;
@@ -405,13 +404,12 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
           // checks for an existing link.
           if (standObservationDataViewModel.PlantStandObsIsSelected)
           {
-            PlantStandReportObservation reportObservation1 = new PlantStandReportObservation(dbinfo);
-            reportObservation1.PlantStandReportID = plantStandReport.PlantStandReportID;
-            reportObservation1.PlantStandObservationID = standObservationDataViewModel.plantStandObservation.PlantStandObservationID;
-            reportObservation1.FieldID = standObservationDataViewModel.plantStandObservation.FieldID;
-            reportObservation1.CropPlantingID = standObservationDataViewModel.plantStandObservation.CropPlantingID;
-            PlantStandReportObservation reportObservation2 = reportObservation1;
-            reportObservation2.Save();
+            PlantStandReportObservation reportObservation = new PlantStandReportObservation(dbinfo);
+            reportObservation.PlantStandReportID = plantStandReport.PlantStandReportID;
+            reportObservation.PlantStandObservationID = standObservationDataViewModel.plantStandObservation.PlantStandObservationID;
+            reportObservation.FieldID = standObservationDataViewModel.plantStandObservation.FieldID;
+            reportObservation.CropPlantingID = standObservationDataViewModel.plantStandObservation.CropPlantingID;
+            reportObservation.Save();
           }
         }
       }
@@ -421,14 +419,13 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
         {
           if (standObservationDataViewModel.PlantStandObsIsSelected)
           {
-            PlantStandReportObservation reportObservation3 = new PlantStandReportObservation(dbinfo);
+            PlantStandReportObservation reportObservation = new PlantStandReportObservation(dbinfo);
             // Appends to the parent's selected report and fails if no row is selected there.
-            reportObservation3.PlantStandReportID = ((PlantStandReport) this.parentplantStandsWPFMainViewModel.ReportRowsSelectedItem.Report).PlantStandReportID;
-            reportObservation3.PlantStandObservationID = standObservationDataViewModel.plantStandObservation.PlantStandObservationID;
-            reportObservation3.FieldID = standObservationDataViewModel.plantStandObservation.FieldID;
-            reportObservation3.CropPlantingID = standObservationDataViewModel.plantStandObservation.CropPlantingID;
-            PlantStandReportObservation reportObservation4 = reportObservation3;
-            reportObservation4.Save();
+            reportObservation.PlantStandReportID = ((PlantStandReport) this.parentplantStandsWPFMainViewModel.ReportRowsSelectedItem.Report).PlantStandReportID;
+            reportObservation.PlantStandObservationID = standObservationDataViewModel.plantStandObservation.PlantStandObservationID;
+            reportObservation.FieldID = standObservationDataViewModel.plantStandObservation.FieldID;
+            reportObservation.CropPlantingID = standObservationDataViewModel.plantStandObservation.CropPlantingID;
+            reportObservation.Save();
           }
         }
       }
