@@ -52,24 +52,24 @@ namespace DalbeZo.Views.BlendSolver
 			{
 				return new CropRecordsWPF.DelegateCommand(async () =>
 				{
-						List<double> list = new List<double>();
+						List<double> productAmounts = new List<double>();
 
 					foreach (BlendSolverProduct solverProduct in this.BlendProducts)
 					{
 						// A null product keeps its position as 0 so amounts stay aligned with
 						// BlendProductPercentages; others round to one decimal, 12.34 becoming
 						// 12.3.
-						list.Add(solverProduct == null ? 0 : System.Math.Round(solverProduct.Amount, 1));
+						productAmounts.Add(solverProduct == null ? 0 : System.Math.Round(solverProduct.Amount, 1));
 					}
 
-					List<string> list2 = new List<string>();
+					List<string> productPercentages = new List<string>();
 
-					foreach (string text in BlendProductPercentages)
+					foreach (string percentage in BlendProductPercentages)
 					{
-						list2.Add(text);
+						productPercentages.Add(percentage);
 
 					}
-					setRatesAction.Invoke(list, list2, this.SolutionNutrients.SumDescription + " " + this.SolutionNutrients.MicroNutrientsDescription);
+					setRatesAction.Invoke(productAmounts, productPercentages, this.SolutionNutrients.SumDescription + " " + this.SolutionNutrients.MicroNutrientsDescription);
 				});
 			}
 		}
