@@ -194,45 +194,45 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
             System.ComponentModel.BindingList<CANSISRow> CANSIS)
         {
             double CurMaxSand = double.MinValue;
-            int num = 0;
-            int numIndex = -1;
+            int maxSandCount = 0;
+            int maxSandIndex = -1;
 
             for (int i = 0; i < CANSIS.Count; ++i)
             {
 
                 // The equality test runs before the greater-than test, so the first row seen sets
-                // num to 1 and only later equal values add to it.
+                // maxSandCount to 1 and only later equal values add to it.
                 if (CANSIS[i].TotalSand == CurMaxSand)
                 {
-                    ++num;
+                    ++maxSandCount;
                 }
                 if (CANSIS[i].TotalSand > CurMaxSand)
                 {
                     CurMaxSand = CANSIS[i].TotalSand;
-                    num = 1;
-                    numIndex = i;
+                    maxSandCount = 1;
+                    maxSandIndex = i;
                 }
             }
 
-            if (num == 1)
+            if (maxSandCount == 1)
             {
-                return (CANSIS[numIndex].TotalSand, CANSIS[numIndex].TotalClay, CANSIS[numIndex].OrganicMatter);
+                return (CANSIS[maxSandIndex].TotalSand, CANSIS[maxSandIndex].TotalClay, CANSIS[maxSandIndex].OrganicMatter);
             }
             else
             {
-                // num stays 0 only when the list is empty, because any TotalSand is greater than
+                // maxSandCount stays 0 only when the list is empty, because any TotalSand is greater than
                 // double.MinValue.
-                if (num <= 0)
+                if (maxSandCount <= 0)
                 {
                     throw new System.Exception("Error:79wlrKli4jhx7fF4lJj4. No Sands: This will happen if the field isn't in Canada. Rarely, the field might be in Canda but there's no CANSIS data. More likely is that the field lat/lon in the properties tab hasn't been filled in. Fill in all the properties of the field, making sure to set a latitude and longitude, sync, and try again.");
                 }
                 else
                 {
-                    if (num > 1)
+                    if (maxSandCount > 1)
                     {
                         double CurMinClay = double.MaxValue;
-                        int num2 = 0;
-                        int num2Index = -1;
+                        int minClayCount = 0;
+                        int minClayIndex = -1;
 
                         for (int i = 0; i < CANSIS.Count; ++i)
                         {
@@ -242,40 +242,40 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
                             }
                             if (CANSIS[i].TotalClay == CurMinClay)
                             {
-                                ++num2;
+                                ++minClayCount;
                             }
                             // Clays of zero or below are never chosen as the minimum; if every
-                            // clay is zero or below, num2 stays 0 and the method throws.
+                            // clay is zero or below, minClayCount stays 0 and the method throws.
                             if (CANSIS[i].TotalClay < CurMinClay && CANSIS[i].TotalClay > 0)
                             {
                                 CurMinClay = CANSIS[i].TotalClay;
-                                num2 = 1;
-                                num2Index = i;
+                                minClayCount = 1;
+                                minClayIndex = i;
                             }
                         }
 
-                        if (num2 == 1)
+                        if (minClayCount == 1)
                         {
                             return
                                 (
-                                CANSIS[num2Index].TotalSand,
-                                CANSIS[num2Index].TotalClay,
-                                CANSIS[num2Index].OrganicMatter
+                                CANSIS[minClayIndex].TotalSand,
+                                CANSIS[minClayIndex].TotalClay,
+                                CANSIS[minClayIndex].OrganicMatter
                                 );
                         }
                         else
                         {
-                            if (num2 <= 0)
+                            if (minClayCount <= 0)
                             {
                                 throw new System.Exception("Error:9OL3zr2PhW27QhG6MkL8. Multiple Sands equivalent, no clays.");
                             }
                             else
                             {
-                                if (num2 > 1)
+                                if (minClayCount > 1)
                                 {
                                     double CurMaxPercent = double.MinValue;
-                                    int num3 = 0;
-                                    int num3Index = -1;
+                                    int maxPercentCount = 0;
+                                    int maxPercentIndex = -1;
 
                                     for (int i = 0; i < CANSIS.Count; ++i)
                                     {
@@ -288,28 +288,28 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
                                         // counted.
                                         if (CANSIS[i].TotalClay == CurMaxPercent)
                                         {
-                                            ++num3;
+                                            ++maxPercentCount;
                                         }
                                         if (CANSIS[i].Percentage > CurMaxPercent)
                                         {
                                             CurMaxPercent = CANSIS[i].Percentage;
-                                            num3 = 1;
-                                            num3Index = i;
+                                            maxPercentCount = 1;
+                                            maxPercentIndex = i;
                                         }
                                     }
 
-                                    if (num3 == 1)
+                                    if (maxPercentCount == 1)
                                     {
                                         return
                                             (
-                                            CANSIS[num3Index].TotalSand,
-                                            CANSIS[num3Index].TotalClay,
-                                            CANSIS[num3Index].OrganicMatter
+                                            CANSIS[maxPercentIndex].TotalSand,
+                                            CANSIS[maxPercentIndex].TotalClay,
+                                            CANSIS[maxPercentIndex].OrganicMatter
                                             );
                                     }
                                     else
                                     {
-                                        if (num3 <= 0)
+                                        if (maxPercentCount <= 0)
                                         {
                                             throw new System.Exception("Error:Ww55e9rL3f3bI5xQRQeU. Multiple Sands and clay equivalent, no percentages.");
                                         }
@@ -317,13 +317,13 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
                                         {
                                             // When more than one row is counted, the first row
                                             // holding the highest percentage is returned.
-                                            if (num3 > 1)
+                                            if (maxPercentCount > 1)
                                             {
                                                 return
                                                     (
-                                                    CANSIS[num3Index].TotalSand,
-                                                    CANSIS[num3Index].TotalClay,
-                                                    CANSIS[num3Index].OrganicMatter
+                                                    CANSIS[maxPercentIndex].TotalSand,
+                                                    CANSIS[maxPercentIndex].TotalClay,
+                                                    CANSIS[maxPercentIndex].OrganicMatter
                                                     );
                                             }
                                         }
@@ -348,40 +348,40 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
             FindZone10SandClayOMFromCANSIS(System.ComponentModel.BindingList<CANSISRow> CANSIS)
         {
             double CurMaxClay = double.MinValue;
-            int num = 0;
-            int numIndex = -1;
+            int maxClayCount = 0;
+            int maxClayIndex = -1;
             for (int i = 0; i < CANSIS.Count; ++i)
             {
 
                 if (CANSIS[i].TotalClay == CurMaxClay)
                 {
-                    ++num;
+                    ++maxClayCount;
                 }
                 if (CANSIS[i].TotalClay > CurMaxClay)
                 {
                     CurMaxClay = CANSIS[i].TotalClay;
-                    num = 1;
-                    numIndex = i;
+                    maxClayCount = 1;
+                    maxClayIndex = i;
                 }
             }
 
-            if (num == 1)
+            if (maxClayCount == 1)
             {
-                return (CANSIS[numIndex].TotalSand, CANSIS[numIndex].TotalClay, CANSIS[numIndex].OrganicMatter);
+                return (CANSIS[maxClayIndex].TotalSand, CANSIS[maxClayIndex].TotalClay, CANSIS[maxClayIndex].OrganicMatter);
             }
             else
             {
-                if (num <= 0)
+                if (maxClayCount <= 0)
                 {
                     throw new System.Exception("Error:LiNr6YGDpRrOKPNrPOLm. No Clays.");
                 }
                 else
                 {
-                    if (num > 1)
+                    if (maxClayCount > 1)
                     {
                         double CurMinSand = double.MaxValue;
-                        int num2 = 0;
-                        int num2Index = -1;
+                        int minSandCount = 0;
+                        int minSandIndex = -1;
 
                         for (int i = 0; i < CANSIS.Count; ++i)
                         {
@@ -391,38 +391,38 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
                             }
                             if (CANSIS[i].TotalSand == CurMinSand)
                             {
-                                ++num2;
+                                ++minSandCount;
                             }
                             if (CANSIS[i].TotalSand < CurMinSand && CANSIS[i].TotalSand > 0)
                             {
                                 CurMinSand = CANSIS[i].TotalSand;
-                                num2 = 1;
-                                num2Index = i;
+                                minSandCount = 1;
+                                minSandIndex = i;
                             }
                         }
 
-                        if (num2 == 1)
+                        if (minSandCount == 1)
                         {
                             return
                                 (
-                                CANSIS[num2Index].TotalSand,
-                                CANSIS[num2Index].TotalClay,
-                                CANSIS[num2Index].OrganicMatter
+                                CANSIS[minSandIndex].TotalSand,
+                                CANSIS[minSandIndex].TotalClay,
+                                CANSIS[minSandIndex].OrganicMatter
                                 );
                         }
                         else
                         {
-                            if (num2 <= 0)
+                            if (minSandCount <= 0)
                             {
                                 throw new System.Exception("Error:286n33fTK4m59289H2og. Multiple Clay equivalent, no sands.");
                             }
                             else
                             {
-                                if (num2 > 1)
+                                if (minSandCount > 1)
                                 {
                                     double CurMaxPercent = double.MinValue;
-                                    int num3 = 0;
-                                    int num3Index = -1;
+                                    int maxPercentCount = 0;
+                                    int maxPercentIndex = -1;
 
                                     for (int i = 0; i < CANSIS.Count; ++i)
                                     {
@@ -432,40 +432,40 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
                                         }
                                         if (CANSIS[i].TotalClay == CurMaxPercent)
                                         {
-                                            ++num3;
+                                            ++maxPercentCount;
                                         }
                                         if (CANSIS[i].Percentage > CurMaxPercent)
                                         {
                                             CurMaxPercent = CANSIS[i].Percentage;
-                                            num3 = 1;
-                                            num3Index = i;
+                                            maxPercentCount = 1;
+                                            maxPercentIndex = i;
                                         }
                                     }
 
-                                    if (num3 == 1)
+                                    if (maxPercentCount == 1)
                                     {
                                         return
                                             (
-                                            CANSIS[num3Index].TotalSand,
-                                            CANSIS[num3Index].TotalClay,
-                                            CANSIS[num3Index].OrganicMatter
+                                            CANSIS[maxPercentIndex].TotalSand,
+                                            CANSIS[maxPercentIndex].TotalClay,
+                                            CANSIS[maxPercentIndex].OrganicMatter
                                             );
                                     }
                                     else
                                     {
-                                        if (num3 <= 0)
+                                        if (maxPercentCount <= 0)
                                         {
                                             throw new System.Exception("Error:l648yeuq6iLDVF75a4iP. Multiple Clay and Sands equivalent, no percentages.");
                                         }
                                         else
                                         {
-                                            if (num3 > 1)
+                                            if (maxPercentCount > 1)
                                             {
                                                 return
                                                     (
-                                                    CANSIS[num3Index].TotalSand,
-                                                    CANSIS[num3Index].TotalClay,
-                                                    CANSIS[num3Index].OrganicMatter
+                                                    CANSIS[maxPercentIndex].TotalSand,
+                                                    CANSIS[maxPercentIndex].TotalClay,
+                                                    CANSIS[maxPercentIndex].OrganicMatter
                                                     );
                                             }
                                         }
