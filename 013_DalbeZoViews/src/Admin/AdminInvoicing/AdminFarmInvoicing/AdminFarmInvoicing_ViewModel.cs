@@ -539,19 +539,19 @@ namespace DalbeZo.Views.Admin.AdminInvoicing.AdminFarmInvoicing
                 double? annualSwatArea = null;
                 if (window.AnnualAcres != fieldRow.AnnualSwatArea)
                 {
-                    annualSwatArea = (double)window.AnnualAcres;
+                    annualSwatArea = window.AnnualAcres;
                 }
 
                 double? springSwatMapArea = null;
                 if (window.SpringSwatMapArea != fieldRow.SpringSwatMapArea)
                 {
-                    springSwatMapArea = (double)window.SpringSwatMapArea;
+                    springSwatMapArea = window.SpringSwatMapArea;
                 }
 
                 double? fallSwatMapArea = null;
                 if (window.FallSwatMapArea != fieldRow.FallSwatMapArea)
                 {
-                    fallSwatMapArea = (double)window.FallSwatMapArea;
+                    fallSwatMapArea = window.FallSwatMapArea;
                 }
 
 
