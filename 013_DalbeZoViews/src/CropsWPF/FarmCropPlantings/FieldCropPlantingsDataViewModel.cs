@@ -331,7 +331,7 @@ public class FieldCropPlantingsDataViewModel : ViewModelBase
 
         if (batchEditObj.RowSpacing.HasValue)
         {
-            rowSpacing.RowSpacingValue = (double)batchEditObj.RowSpacing.Value;
+            rowSpacing.RowSpacingValue = batchEditObj.RowSpacing.Value;
         }
 
         if (!string.IsNullOrWhiteSpace(batchEditObj.RowSpacingUnit))
