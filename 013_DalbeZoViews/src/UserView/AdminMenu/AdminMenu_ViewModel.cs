@@ -180,8 +180,8 @@ namespace DalbeZo.Views.UserView.AdminMenu
         /// </summary>
         public ICommand ApproveUserDeletionCommand => new DelegateCommand(async () =>
         {
-            int Width = (int)(App.MainForm.Width) - 50;
-            int Height = (int)(App.MainForm.Height) - 50;
+            int Width = App.MainForm.Width - 50;
+            int Height = App.MainForm.Height - 50;
 
             // A fresh view model is resolved per click, and its deletion statuses are awaited
             // before the window is shown so it opens already filled.
