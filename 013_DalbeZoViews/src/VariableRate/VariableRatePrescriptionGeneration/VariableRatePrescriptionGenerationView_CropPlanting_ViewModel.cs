@@ -226,7 +226,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionGeneration
                 FieldName = cropplanting.Field.FieldName;
             }
 
-            cropPlantingAcres = (double)cropplanting.Acres;
+            cropPlantingAcres = cropplanting.Acres;
             fieldAcresNominal = cropplanting.Field.AcresNominal;
             cropPlantingID = cropplanting.CropPlantingID;
             fieldID = cropplanting.FieldID;
