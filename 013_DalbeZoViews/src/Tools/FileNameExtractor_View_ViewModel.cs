@@ -169,15 +169,15 @@ namespace DalbeZo.Views.Tools
         {
             double degreesNumerator = BitConverter.ToUInt32(propItem.Value, 0);
             double degreesDenominator = BitConverter.ToUInt32(propItem.Value, 4);
-            double degrees = degreesNumerator / (double)degreesDenominator;
+            double degrees = degreesNumerator / degreesDenominator;
 
             double minutesNumerator = BitConverter.ToUInt32(propItem.Value, 8);
             double minutesDenominator = BitConverter.ToUInt32(propItem.Value, 12);
-            double minutes = minutesNumerator / (double)minutesDenominator;
+            double minutes = minutesNumerator / minutesDenominator;
 
             double secondsNumerator = BitConverter.ToUInt32(propItem.Value, 16);
             double secondsDenominator = BitConverter.ToUInt32(propItem.Value, 20);
-            double seconds = secondsNumerator / (double)secondsDenominator;
+            double seconds = secondsNumerator / secondsDenominator;
 
             double coorditate = degrees + (minutes / 60d) + (seconds / 3600d);
             string gpsRef = System.Text.Encoding.ASCII.GetString(new byte[] { propItemRef.Value[0] });
