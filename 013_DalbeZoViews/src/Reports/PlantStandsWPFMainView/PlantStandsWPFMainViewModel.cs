@@ -64,7 +64,7 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
     {
       get
       {
-        return this.printCommand ?? (this.printCommand = (ICommand) new DelegateCommand(new Action(this.PrintReport)));
+        return this.printCommand ?? (this.printCommand = new DelegateCommand(new Action(this.PrintReport)));
       }
     }
 
@@ -190,7 +190,7 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
       // of appending to the previously selected one.
       this.ReportRowsSelectedItem = null;
       this.plantStandAddNewReportViewModel.LoadPlantStandReportObsCriteria(this.App, this.farm, this);
-      this.App.DisplayWPFWindow((TabbedView_ViewModel) null, "Select Plant Stand Observation", ResizeMode.CanResizeWithGrip, (UserControl) new PlantStandAddNewReportView(), (ViewModelBase) this.plantStandAddNewReportViewModel, 700, 500);
+      this.App.DisplayWPFWindow(null, "Select Plant Stand Observation", ResizeMode.CanResizeWithGrip, new PlantStandAddNewReportView(), this.plantStandAddNewReportViewModel, 700, 500);
     }
 
     public override bool IsCopyable => false;
@@ -207,7 +207,7 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
         return (ICommand) new DelegateCommand((Action) (() =>
         {
           this.plantStandAddObservationToReportViewModel.LoadPlantStandObsForMainWindow(this.App, this, true, true, this.farm);
-          this.App.DisplayWPFWindow((TabbedView_ViewModel) null, "Select Plant Stand Observation", ResizeMode.CanResizeWithGrip, (UserControl) new PlantStandAddObservationToReportView(), (ViewModelBase) this.plantStandAddObservationToReportViewModel, 800, 700);
+          this.App.DisplayWPFWindow(null, "Select Plant Stand Observation", ResizeMode.CanResizeWithGrip, new PlantStandAddObservationToReportView(), this.plantStandAddObservationToReportViewModel, 800, 700);
           // DisplayWPFWindow is expected to block until the popup closes, so the refresh sees the
           // rows Select just saved; with no row selected this call is passed null.
           this.RefreshFieldsOnReportRow(this.ReportRowsSelectedItem);
