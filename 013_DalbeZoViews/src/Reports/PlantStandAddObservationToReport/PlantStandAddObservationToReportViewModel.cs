@@ -376,7 +376,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
     {
       get
       {
-        return this.selectCommand ?? (this.selectCommand = (ICommand) new DelegateCommand(new Action(this.SelectCommandPressed)));
+        return this.selectCommand ?? (this.selectCommand = new DelegateCommand(new Action(this.SelectCommandPressed)));
       }
     }
 
@@ -438,7 +438,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
     {
       get
       {
-        return this.cancelCommand ?? (this.cancelCommand = (ICommand) new DelegateCommand(new Action(this.CancelCommandPressed)));
+        return this.cancelCommand ?? (this.cancelCommand = new DelegateCommand(new Action(this.CancelCommandPressed)));
       }
     }
 
