@@ -49,9 +49,9 @@ public class CropPlanting_AddFieldOperationFieldWorkMenu_View : CropPlanting_Use
         // The two completion buttons are mutually exclusive: with no field operations recorded yet
         // only "as recommended" is offered; once any exist only "remaining acres" is, so the whole
         // job is never recorded twice.
-        bool flag = lstFieldOperations.Count <= 0;
-        this.buttonCompletedAsRecommended.Enabled = flag;
-        this.buttonCompletedRemainingAcres.Enabled = !flag;
+        bool hasNoFieldOperations = lstFieldOperations.Count <= 0;
+        this.buttonCompletedAsRecommended.Enabled = hasNoFieldOperations;
+        this.buttonCompletedRemainingAcres.Enabled = !hasNoFieldOperations;
     }
 
     private void buttonCancel_Click(object sender, EventArgs e)
