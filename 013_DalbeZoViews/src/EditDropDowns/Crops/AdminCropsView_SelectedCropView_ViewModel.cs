@@ -330,8 +330,8 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
         set
         {
             plantStands = value;
-            bool flag = CropRecordsClientDB.Crop_Manager.ValidateTargetPlantStandString(plantStands);
-            if (flag && SelectedCrop != null)
+            bool plantStandsAreValid = CropRecordsClientDB.Crop_Manager.ValidateTargetPlantStandString(plantStands);
+            if (plantStandsAreValid && SelectedCrop != null)
             {
                 SelectedCrop.Reload();
                 string newCropTargetPlantStandsString = CropRecordsClientDB.Crop_Manager.GetNewCropTargetPlantStandsString(plantStands);
@@ -343,7 +343,7 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
             }
             // Set on every edit, valid or not, so the error indicator tracks the current text,
             // including when no crop is loaded.
-            PlantStandsValid = flag;
+            PlantStandsValid = plantStandsAreValid;
             RaisePropertyChanged("PlantStands");
         }
     }
@@ -1102,18 +1102,18 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
         if (SelectedCrop != null)
         {
             var readOnlyList = CropRecordsClientDB.Crop_Manager.CropDevelopmentStages(SelectedCrop);
-            long num = -1L;
+            long previousSortOrder = -1L;
             foreach (CropDevelopmentStage item in readOnlyList)
             {
-                if (item.SortOrder <= num)
+                if (item.SortOrder <= previousSortOrder)
                 {
-                    item.SortOrder = num + 1;
+                    item.SortOrder = previousSortOrder + 1;
                     item.Save();
                 }
-                num = item.SortOrder;
-                AdminCropsView_SelectedCropView_CropStage_ViewModel item2 = new AdminCropsView_SelectedCropView_CropStage_ViewModel();
-                item2.SetApp(App, clientDeviceUser, item);
-                CropDevelopmentStages.Add(item2);
+                previousSortOrder = item.SortOrder;
+                AdminCropsView_SelectedCropView_CropStage_ViewModel stageViewModel = new AdminCropsView_SelectedCropView_CropStage_ViewModel();
+                stageViewModel.SetApp(App, clientDeviceUser, item);
+                CropDevelopmentStages.Add(stageViewModel);
             }
         }
     }
@@ -1125,9 +1125,9 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
         {
             foreach (CropVariety item in CropRecordsClientDB.Crop_Manager.CropVarieties(SelectedCrop))
             {
-                AdminCropsView_SelectedCropView_CropVariety_ViewModel item2 = new AdminCropsView_SelectedCropView_CropVariety_ViewModel();
-                item2.SetApp(App, clientDeviceUser, item);
-                CropVarieties.Add(item2);
+                AdminCropsView_SelectedCropView_CropVariety_ViewModel varietyViewModel = new AdminCropsView_SelectedCropView_CropVariety_ViewModel();
+                varietyViewModel.SetApp(App, clientDeviceUser, item);
+                CropVarieties.Add(varietyViewModel);
             }
         }
     }
@@ -1139,9 +1139,9 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
         {
             foreach (CropInsect item in CropRecordsClientDB.Crop_Manager.CropInsects(SelectedCrop))
             {
-                AdminCropsView_SelectedCropView_CropInsect_ViewModel item2 = new AdminCropsView_SelectedCropView_CropInsect_ViewModel();
-                item2.SetApp(App, clientDeviceUser, item);
-                CropInsects.Add(item2);
+                AdminCropsView_SelectedCropView_CropInsect_ViewModel insectViewModel = new AdminCropsView_SelectedCropView_CropInsect_ViewModel();
+                insectViewModel.SetApp(App, clientDeviceUser, item);
+                CropInsects.Add(insectViewModel);
             }
         }
     }
@@ -1153,9 +1153,9 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
         {
             foreach (CropDisease item in CropRecordsClientDB.Crop_Manager.CropDiseases(SelectedCrop))
             {
-                AdminCropsView_SelectedCropView_CropDisease_ViewModel item2 = new AdminCropsView_SelectedCropView_CropDisease_ViewModel();
-                item2.SetApp(App, clientDeviceUser, item);
-                CropDiseases.Add(item2);
+                AdminCropsView_SelectedCropView_CropDisease_ViewModel diseaseViewModel = new AdminCropsView_SelectedCropView_CropDisease_ViewModel();
+                diseaseViewModel.SetApp(App, clientDeviceUser, item);
+                CropDiseases.Add(diseaseViewModel);
             }
         }
     }
@@ -1233,9 +1233,9 @@ public class AdminCropsView_SelectedCropView_ViewModel : ViewModelBase
             CropGroups.Add(new UnLinkedComboBoxTextViewModel(item));
         }
         PlantGroups.Clear();
-        foreach (string item2 in CropRecordsClientDB.Common.PlantGroupNames(dbinfo))
+        foreach (string plantGroupName in CropRecordsClientDB.Common.PlantGroupNames(dbinfo))
         {
-            PlantGroups.Add(new UnLinkedComboBoxTextViewModel(item2));
+            PlantGroups.Add(new UnLinkedComboBoxTextViewModel(plantGroupName));
         }
     }
 
