@@ -204,7 +204,7 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
       get
       {
         // A new command is built on each get, unlike PrintCommand, which is cached.
-        return (ICommand) new DelegateCommand((Action) (() =>
+        return new DelegateCommand((Action) (() =>
         {
           this.plantStandAddObservationToReportViewModel.LoadPlantStandObsForMainWindow(this.App, this, true, true, this.farm);
           this.App.DisplayWPFWindow(null, "Select Plant Stand Observation", ResizeMode.CanResizeWithGrip, new PlantStandAddObservationToReportView(), this.plantStandAddObservationToReportViewModel, 800, 700);
