@@ -955,12 +955,11 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
             };
 
             // An image spacing of 0 from the server is replaced with a default of 65.
-            ElnoRexImageBase elnoRexImage1 = image;
-            if (elnoRexImage1.ImageSpacing == 0)
+            if (image.ImageSpacing == 0)
             {
-                elnoRexImage1.ImageSpacing = 65;
+                image.ImageSpacing = 65;
             }
-            return elnoRexImage1;
+            return image;
         }
 
         /// <summary>
