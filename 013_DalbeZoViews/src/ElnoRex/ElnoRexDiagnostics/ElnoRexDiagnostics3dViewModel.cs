@@ -957,7 +957,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
             // An image spacing of 0 from the server is replaced with a default of 65.
             if (image.ImageSpacing == 0)
             {
-                image.ImageSpacing = 65;
+                image.ImageSpacing = ElnoRexMapGeneration.StandardImageSpacingInFeet;
             }
             return image;
         }
