@@ -413,11 +413,9 @@ namespace DalbeZo.Views.Admin.ElnoRexAdmin
             
             List<ElnoRexOperationDayViewModel> sortedList = ElnoRexOperationDayViewModels.OrderByDescending(day => day.OperationDay).ToList();
 
-            GetElnoRexUnprocessedRequestsResultDTO resultDTO1 = await _elnoRexServerRequestRepository.GetUnprocessedRequestsCountForFieldIdAsync(SelectedField.FieldID);
-            GetElnoRexUnprocessedRequestsResultDTO unprocessedImageCount = resultDTO1;
+            GetElnoRexUnprocessedRequestsResultDTO unprocessedImageCount = await _elnoRexServerRequestRepository.GetUnprocessedRequestsCountForFieldIdAsync(SelectedField.FieldID);
 
-            GetUnprocessedMapCountResultDTO resultDTO2 = await _elnoRexServerRequestRepository.GetUnprocessedMapCountForFieldIdAsync(SelectedField.FieldID);
-            GetUnprocessedMapCountResultDTO unprocessedMapCount = resultDTO2;
+            GetUnprocessedMapCountResultDTO unprocessedMapCount = await _elnoRexServerRequestRepository.GetUnprocessedMapCountForFieldIdAsync(SelectedField.FieldID);
 
             // If the field status comes back null, no days, counts or reallocation entries are
             // shown, and the list stays cleared.
