@@ -804,7 +804,7 @@ namespace DalbeZo.Views
             if (!Directory.Exists(folderPath)) return;
             foreach (var key in imageList1.Images.Keys)
             {
-                var image = imageList1.Images[(string) key];
+                var image = imageList1.Images[key];
 
                 if (image == null)
                 {
@@ -812,7 +812,7 @@ namespace DalbeZo.Views
                 }
                 else
                 {
-                    var fileName = Path.Combine(folderPath, (string) key);
+                    var fileName = Path.Combine(folderPath, key);
 
                     image.Save(fileName);
                 }
