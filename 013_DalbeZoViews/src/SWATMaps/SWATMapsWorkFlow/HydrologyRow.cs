@@ -179,9 +179,9 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
             // Computed before the null check, so the water model runs even when no zone record is
             // attached.
-            var swc = HydrologyWaterModel.CalcSoilWaterCharacteristics((double)(_sand ?? 0), (double)(_clay ?? 0), (double)(_organicMatter ?? 0), Gravels, DensityFactor, Salinity);
+            var swc = HydrologyWaterModel.CalcSoilWaterCharacteristics(_sand ?? 0, _clay ?? 0, _organicMatter ?? 0, Gravels, DensityFactor, Salinity);
 
-            if((object)_fieldSoilPropertiesTableZone==null)
+            if(_fieldSoilPropertiesTableZone==null)
                 return;
 
             _fieldSoilPropertiesTableZone.AvailableWaterHoldingCapacity_InPerFt = CropRecordsPCL.Helper.UnitConversion.ConvertUnits(swc.AvailableWater, "cm/cm", "in/ft");
