@@ -103,17 +103,17 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
         /// Folders sort before files. Within each group, names use logical ordering, so "file2"
         /// comes before "file10".
         /// </summary>
-        public int CompareTo(FileSync_FileBrowser_Row_ViewModel obj2)
+        public int CompareTo(FileSync_FileBrowser_Row_ViewModel other)
         {
             //Always show directory on top of files
-            if(IsDirectory != obj2.IsDirectory)
+            if(IsDirectory != other.IsDirectory)
             {
                 //reverse the sort
-                return (-1) * IsDirectory.CompareTo(obj2.IsDirectory);
+                return (-1) * IsDirectory.CompareTo(other.IsDirectory);
             }
             else
             {
-                return StringLogicalComparer.Compare(_fileName, obj2.FileName);
+                return StringLogicalComparer.Compare(_fileName, other.FileName);
             }
         }
 
