@@ -67,18 +67,18 @@ namespace CropRecordsClientDB
     /// </summary>
     public bool SaveObject(bool AddRevision)
     {
-      bool flag = false;
+      bool saved = false;
       try
       {
         if (this.CropInsectID == Guid.Empty)
           this.CropInsectID = Guid.NewGuid();
         bool ExistsInDatabase = false;
-        using (SQLiteConnection connection1 = new SQLiteConnection(this.DBInfo.ConnectionString))
+        using (SQLiteConnection connection = new SQLiteConnection(this.DBInfo.ConnectionString))
         {
-          connection1.Open();
-          using (SQLiteCommand selectCommand = new SQLiteCommand("Select cropinsectid From cropinsects WHERE cropinsectid=@cropinsectid", connection1))
+          connection.Open();
+          using (SQLiteCommand selectCommand = new SQLiteCommand("Select cropinsectid From cropinsects WHERE cropinsectid=@cropinsectid", connection))
           {
-            selectCommand.Parameters.AddWithValue("@cropinsectid", (object) this.CropInsectID);
+            selectCommand.Parameters.AddWithValue("@cropinsectid", this.CropInsectID);
             using (DataTable dataTable = new DataTable())
             {
               using (SRSQLiteDataAdapter selectCommandWrapper = new SRSQLiteDataAdapter(selectCommand, this.TimingLogger))
@@ -89,15 +89,15 @@ namespace CropRecordsClientDB
               }
             }
           }
-          connection1.Close();
+          connection.Close();
         }
-        flag = !ExistsInDatabase ? this.InsertNew(AddRevision) : this.UpdateSaved(AddRevision);
+        saved = !ExistsInDatabase ? this.InsertNew(AddRevision) : this.UpdateSaved(AddRevision);
       }
       catch (Exception ex)
       {
         LogManager.GetCurrentClassLogger().Error(ex.ToString());
       }
-      return flag;
+      return saved;
     }
 
     public bool Reload()
@@ -107,18 +107,18 @@ namespace CropRecordsClientDB
 
     public bool Load(Guid CropInsectIDToLoad)
     {
-      bool flag = false;
+      bool loaded = false;
       try
       {
         // An empty ID never reaches the database; the object is simply cleared.
         if (CropInsectIDToLoad != Guid.Empty)
         {
-          using (SQLiteConnection connection1 = new SQLiteConnection(this.DBInfo.ConnectionString))
+          using (SQLiteConnection connection = new SQLiteConnection(this.DBInfo.ConnectionString))
           {
-            connection1.Open();
-            using (SQLiteCommand selectCommand = new SQLiteCommand("SELECT * FROM cropinsects WHERE cropinsectid=@cropinsectid", connection1))
+            connection.Open();
+            using (SQLiteCommand selectCommand = new SQLiteCommand("SELECT * FROM cropinsects WHERE cropinsectid=@cropinsectid", connection))
             {
-              selectCommand.Parameters.AddWithValue("@cropinsectid", (object) CropInsectIDToLoad);
+              selectCommand.Parameters.AddWithValue("@cropinsectid", CropInsectIDToLoad);
               using (DataTable dataTable = new DataTable())
               {
                 using (SRSQLiteDataAdapter selectCommandWrapper = new SRSQLiteDataAdapter(selectCommand, this.TimingLogger))
@@ -134,34 +134,32 @@ namespace CropRecordsClientDB
                     this.InsectName = row["insectname"].ToString();
                     // These casts rely on SQLite returning INTEGER columns as Int64; any other
                     // type throws and is logged.
-                    long num1 = (long) row["deleted"];
-                    this.Deleted = num1 != 0L;
-                    long num2 = (long) row["obsolete"];
-                    this.Obsolete = num2 != 0L;
-                    flag = true;
+                    this.Deleted = (long) row["deleted"] != 0L;
+                    this.Obsolete = (long) row["obsolete"] != 0L;
+                    loaded = true;
                     this.ExistsInDatabase = true;
                   }
                 }
               }
             }
-            connection1.Close();
+            connection.Close();
           }
         }
         // Clear does not reset Obsolete or Deleted, so a failed load can leave earlier flag values
         // behind.
-        if (!flag)
+        if (!loaded)
           this.Clear();
       }
       catch (Exception ex)
       {
         LogManager.GetCurrentClassLogger().Error(ex.ToString());
       }
-      return flag;
+      return loaded;
     }
 
     private bool UpdateSaved(bool AddRevision)
     {
-      bool flag;
+      bool saved;
       try
       {
         // The revision is recorded before the write, so it exists even if the UPDATE then fails.
@@ -173,19 +171,17 @@ namespace CropRecordsClientDB
           connection.Open();
           using (SQLiteCommand command = new SQLiteCommand("UPDATE cropinsects SET insectname=@insectname,cropid=@cropid,obsolete=@obsolete,deleted=@deleted  WHERE cropinsectid=@cropinsectid;", connection))
           {
-            command.Parameters.AddWithValue("@insectname", (object) this.InsectName);
-            command.Parameters.AddWithValue("@cropid", (object) this.CropID);
-            command.Parameters.AddWithValue("@cropinsectid", (object) this.CropInsectID);
-            long num1 = this.Deleted ? 1L : 0L;
-            command.Parameters.AddWithValue("@deleted", (object) num1);
-            long num2 = this.Obsolete ? 1L : 0L;
-            command.Parameters.AddWithValue("@obsolete", (object) num2);
+            command.Parameters.AddWithValue("@insectname", this.InsectName);
+            command.Parameters.AddWithValue("@cropid", this.CropID);
+            command.Parameters.AddWithValue("@cropinsectid", this.CropInsectID);
+            command.Parameters.AddWithValue("@deleted", this.Deleted ? 1L : 0L);
+            command.Parameters.AddWithValue("@obsolete", this.Obsolete ? 1L : 0L);
             command.ExecuteNonQuery();
           }
           connection.Close();
         }
         this.ExistsInDatabase = true;
-        flag = true;
+        saved = true;
         // The change event fires only after the row has been written.
         if (this.DBInfo.CREventSource != null)
           this.DBInfo.CREventSource.CropInsect_Changed(this.CropID, this.CropInsectID, CREventTypeVerb.Update);
@@ -193,14 +189,14 @@ namespace CropRecordsClientDB
       catch (Exception ex)
       {
         LogManager.GetCurrentClassLogger().Error(ex.ToString());
-        flag = false;
+        saved = false;
       }
-      return flag;
+      return saved;
     }
 
     private bool InsertNew(bool AddRevision)
     {
-      bool flag = false;
+      bool saved = false;
       try
       {
         if (AddRevision)
@@ -210,28 +206,26 @@ namespace CropRecordsClientDB
           connection.Open();
           using (SQLiteCommand command = new SQLiteCommand("INSERT INTO cropinsects (cropinsectid,insectname,cropid,obsolete,deleted) VALUES (@cropinsectid,@insectname,@cropid,@obsolete,@deleted);", connection))
           {
-            command.Parameters.AddWithValue("@cropinsectid", (object) this.CropInsectID);
-            long num1 = this.Deleted ? 1L : 0L;
-            command.Parameters.AddWithValue("@deleted", (object) num1);
-            long num2 = this.Obsolete ? 1L : 0L;
-            command.Parameters.AddWithValue("@obsolete", (object) num2);
-            command.Parameters.AddWithValue("@insectname", (object) this.InsectName);
-            command.Parameters.AddWithValue("@cropid", (object) this.CropID);
+            command.Parameters.AddWithValue("@cropinsectid", this.CropInsectID);
+            command.Parameters.AddWithValue("@deleted", this.Deleted ? 1L : 0L);
+            command.Parameters.AddWithValue("@obsolete", this.Obsolete ? 1L : 0L);
+            command.Parameters.AddWithValue("@insectname", this.InsectName);
+            command.Parameters.AddWithValue("@cropid", this.CropID);
             command.ExecuteNonQuery();
           }
           connection.Close();
         }
         this.ExistsInDatabase = true;
-        flag = true;
+        saved = true;
         if (this.DBInfo.CREventSource != null)
           this.DBInfo.CREventSource.CropInsect_Changed(this.CropID, this.CropInsectID, CREventTypeVerb.Create);
       }
       catch (Exception ex)
       {
         LogManager.GetCurrentClassLogger().Error(ex.ToString());
-        flag = false;
+        saved = false;
       }
-      return flag;
+      return saved;
     }
 
     private void Clear()
@@ -252,7 +246,7 @@ namespace CropRecordsClientDB
     /// </summary>
     public bool Delete(bool AddRevision)
     {
-      bool flag;
+      bool success;
       try
       {
         if (AddRevision)
@@ -265,23 +259,23 @@ namespace CropRecordsClientDB
           connection.Open();
           using (SQLiteCommand command = new SQLiteCommand("Update cropinsects set deleted=1 WHERE cropinsectid=@cropinsectid", connection))
           {
-            command.Parameters.AddWithValue("@cropinsectid", (object) this.CropInsectID);
+            command.Parameters.AddWithValue("@cropinsectid", this.CropInsectID);
             command.ExecuteNonQuery();
           }
           connection.Close();
         }
         this.Clear();
         this.Deleted = true;
-        flag = true;
+        success = true;
         if (this.DBInfo.CREventSource != null)
           this.DBInfo.CREventSource.CropInsect_Changed(cropID, cropInsectId, CREventTypeVerb.Destroy);
       }
       catch (Exception ex)
       {
         LogManager.GetCurrentClassLogger().Error(ex.ToString());
-        flag = false;
+        success = false;
       }
-      return flag;
+      return success;
     }
   }
 }
