@@ -45,13 +45,11 @@ namespace CropRecordsClientDB
     {
       SQLiteCommand sqLiteCommand = connection.CreateCommand();
       sqLiteCommand.CommandText = "INSERT OR REPLACE INTO cropinsects (cropinsectid,insectname,cropid,obsolete,deleted) VALUES (@cropinsectid,@insectname,@cropid,@obsolete,@deleted);";
-      sqLiteCommand.Parameters.AddWithValue("@cropinsectid", (object) this.CropInsectID);
-      long num1 = this.Deleted ? 1L : 0L;
-      sqLiteCommand.Parameters.AddWithValue("@deleted", (object) num1);
-      long num2 = this.Obsolete ? 1L : 0L;
-      sqLiteCommand.Parameters.AddWithValue("@obsolete", (object) num2);
-      sqLiteCommand.Parameters.AddWithValue("@insectname", (object) this.InsectName);
-      sqLiteCommand.Parameters.AddWithValue("@cropid", (object) this.CropID);
+      sqLiteCommand.Parameters.AddWithValue("@cropinsectid", this.CropInsectID);
+      sqLiteCommand.Parameters.AddWithValue("@deleted", this.Deleted ? 1L : 0L);
+      sqLiteCommand.Parameters.AddWithValue("@obsolete", this.Obsolete ? 1L : 0L);
+      sqLiteCommand.Parameters.AddWithValue("@insectname", this.InsectName);
+      sqLiteCommand.Parameters.AddWithValue("@cropid", this.CropID);
       sqLiteCommand.ExecuteNonQuery();
     }
 
@@ -92,13 +90,11 @@ namespace CropRecordsClientDB
         cmd1.Parameters.Add(sqLiteParameter5);
       }
       // Values are set by index, so they must match the order the parameters were added.
-      cmd1.Parameters[0].Value = (object) this.CropInsectID;
-      cmd1.Parameters[1].Value = (object) this.InsectName;
-      cmd1.Parameters[2].Value = (object) this.CropID;
-      long num1 = this.Obsolete ? 1L : 0L;
-      cmd1.Parameters[3].Value = (object) num1;
-      long num2 = this.Deleted ? 1L : 0L;
-      cmd1.Parameters[4].Value = (object) num2;
+      cmd1.Parameters[0].Value = this.CropInsectID;
+      cmd1.Parameters[1].Value = this.InsectName;
+      cmd1.Parameters[2].Value = this.CropID;
+      cmd1.Parameters[3].Value = this.Obsolete ? 1L : 0L;
+      cmd1.Parameters[4].Value = this.Deleted ? 1L : 0L;
       cmd1.ExecuteNonQuery();
     }
 
