@@ -56,15 +56,13 @@ namespace CropRecordsClientDB
     {
       SQLiteCommand sqLiteCommand = connection.CreateCommand();
       sqLiteCommand.CommandText = "INSERT OR REPLACE INTO cropinsectseverities (cropinsectseverityid,severity,cropinsectid,deleted,obsolete,sortorder) VALUES (@cropinsectseverityid,@severity,@cropinsectid,@deleted,@obsolete,@sortorder);";
-      sqLiteCommand.Parameters.AddWithValue("@cropinsectseverityid", (object) this.CropInsectSeverityID);
+      sqLiteCommand.Parameters.AddWithValue("@cropinsectseverityid", this.CropInsectSeverityID);
       // Booleans are stored as 0 or 1 to match the INTEGER columns.
-      long num1 = this.Deleted ? 1L : 0L;
-      sqLiteCommand.Parameters.AddWithValue("@deleted", (object) num1);
-      sqLiteCommand.Parameters.AddWithValue("@severity", (object) this.Severity);
-      sqLiteCommand.Parameters.AddWithValue("@cropinsectid", (object) this.CropInsectID);
-      long num2 = this.Obsolete ? 1L : 0L;
-      sqLiteCommand.Parameters.AddWithValue("@obsolete", (object) num2);
-      sqLiteCommand.Parameters.AddWithValue("@sortorder", (object) this.SortOrder);
+      sqLiteCommand.Parameters.AddWithValue("@deleted", this.Deleted ? 1L : 0L);
+      sqLiteCommand.Parameters.AddWithValue("@severity", this.Severity);
+      sqLiteCommand.Parameters.AddWithValue("@cropinsectid", this.CropInsectID);
+      sqLiteCommand.Parameters.AddWithValue("@obsolete", this.Obsolete ? 1L : 0L);
+      sqLiteCommand.Parameters.AddWithValue("@sortorder", this.SortOrder);
       sqLiteCommand.ExecuteNonQuery();
     }
 
@@ -111,14 +109,12 @@ namespace CropRecordsClientDB
       }
       // These indexes follow the order the parameters were added above: id, severity,
       // cropinsectid, deleted, obsolete, sortorder.
-      cmd1.Parameters[0].Value = (object) this.CropInsectSeverityID;
-      cmd1.Parameters[1].Value = (object) this.Severity;
-      cmd1.Parameters[2].Value = (object) this.CropInsectID;
-      long num1 = this.Deleted ? 1L : 0L;
-      cmd1.Parameters[3].Value = (object) num1;
-      long num2 = this.Obsolete ? 1L : 0L;
-      cmd1.Parameters[4].Value = (object) num2;
-      cmd1.Parameters[5].Value = (object) this.SortOrder;
+      cmd1.Parameters[0].Value = this.CropInsectSeverityID;
+      cmd1.Parameters[1].Value = this.Severity;
+      cmd1.Parameters[2].Value = this.CropInsectID;
+      cmd1.Parameters[3].Value = this.Deleted ? 1L : 0L;
+      cmd1.Parameters[4].Value = this.Obsolete ? 1L : 0L;
+      cmd1.Parameters[5].Value = this.SortOrder;
       cmd1.ExecuteNonQuery();
     }
 
