@@ -25,7 +25,7 @@ namespace CropRecordsClientDB
           // equal values.
           using (SQLiteCommand selectCommand = new SQLiteCommand("SELECT * FROM cropinsectseverities WHERE cropinsectid=@cropinsectid and (deleted=0) ORDER BY sortorder", connection1))
           {
-            selectCommand.Parameters.AddWithValue("@cropinsectid", (object) cropInsect.CropInsectID);
+            selectCommand.Parameters.AddWithValue("@cropinsectid", cropInsect.CropInsectID);
             using (DataTable dataTable = new DataTable())
             {
               using (SRSQLiteDataAdapter selectCommandWrapper = new SRSQLiteDataAdapter(selectCommand, cropInsect.TimingLogger))
