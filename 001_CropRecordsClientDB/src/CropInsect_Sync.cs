@@ -38,7 +38,7 @@ namespace CropRecordsClientDB
           objCropInsectV1.InsectName = cropinsect.InsectName;
           objCropInsectV1.Obsolete = cropinsect.Obsolete;
         }
-        obj = (object) objCropInsectV1;
+        obj = objCropInsectV1;
       }
       catch
       {
