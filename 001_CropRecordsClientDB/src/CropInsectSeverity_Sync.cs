@@ -45,7 +45,7 @@ namespace CropRecordsClientDB
           // Sort order travels as text; the receiving factory parses it back into a long.
           insectSeverityV1.SortOrder = cropinsectseverity.SortOrder.ToString();
         }
-        obj = (object) insectSeverityV1;
+        obj = insectSeverityV1;
       }
       catch
       {
