@@ -8,15 +8,15 @@ namespace CropRecordsClientDB
     /// </summary>
     public static bool MoveUp(this CropInsectSeverity cropInsectSeverity)
     {
-      bool flag = false;
-      CropInsectSeverity cropInsectSeverity2 = null;
-      foreach (CropInsectSeverity cropInsectSeverity1 in cropInsectSeverity.CropInsect.CropInsectSeverities())
+      bool moved = false;
+      CropInsectSeverity previousSeverity = null;
+      foreach (CropInsectSeverity sibling in cropInsectSeverity.CropInsect.CropInsectSeverities())
       {
-        if (cropInsectSeverity1.CropInsectSeverityID == cropInsectSeverity.CropInsectSeverityID)
+        if (sibling.CropInsectSeverityID == cropInsectSeverity.CropInsectSeverityID)
         {
-          if (cropInsectSeverity2 != null)
+          if (previousSeverity != null)
           {
-            long sortOrder1 = cropInsectSeverity2.SortOrder;
+            long sortOrder1 = previousSeverity.SortOrder;
             long sortOrder2 = cropInsectSeverity.SortOrder;
             // When the two sort orders are equal, a plain swap would change nothing, so the item
             // moving down gets one more. For example, 5 and 5 become 5 for this item and 6 for the
@@ -24,17 +24,17 @@ namespace CropRecordsClientDB
             if (sortOrder1 == sortOrder2)
               ++sortOrder2;
             cropInsectSeverity.SortOrder = sortOrder1;
-            cropInsectSeverity2.SortOrder = sortOrder2;
+            previousSeverity.SortOrder = sortOrder2;
             cropInsectSeverity.Save();
-            cropInsectSeverity2.Save();
-            flag = true;
+            previousSeverity.Save();
+            moved = true;
             break;
           }
           break;
         }
-        cropInsectSeverity2 = cropInsectSeverity1;
+        previousSeverity = sibling;
       }
-      return flag;
+      return moved;
     }
 
     /// <summary>
@@ -43,28 +43,28 @@ namespace CropRecordsClientDB
     /// </summary>
     public static bool MoveDown(this CropInsectSeverity cropInsectSeverity)
     {
-      bool flag1 = false;
-      bool flag2 = false;
-      foreach (CropInsectSeverity cropInsectSeverity1 in cropInsectSeverity.CropInsect.CropInsectSeverities())
+      bool moved = false;
+      bool foundThis = false;
+      foreach (CropInsectSeverity sibling in cropInsectSeverity.CropInsect.CropInsectSeverities())
       {
-        if (flag2)
+        if (foundThis)
         {
-          long sortOrder1 = cropInsectSeverity1.SortOrder;
+          long sortOrder1 = sibling.SortOrder;
           long sortOrder2 = cropInsectSeverity.SortOrder;
           // Breaks a tie the same way: with 7 and 7, this item gets 8 and the one below keeps 7.
           if (sortOrder1 == sortOrder2)
             ++sortOrder1;
-          cropInsectSeverity1.SortOrder = sortOrder2;
+          sibling.SortOrder = sortOrder2;
           cropInsectSeverity.SortOrder = sortOrder1;
-          cropInsectSeverity1.Save();
+          sibling.Save();
           cropInsectSeverity.Save();
-          flag1 = true;
+          moved = true;
           break;
         }
-        if (cropInsectSeverity1.CropInsectSeverityID == cropInsectSeverity.CropInsectSeverityID)
-          flag2 = true;
+        if (sibling.CropInsectSeverityID == cropInsectSeverity.CropInsectSeverityID)
+          foundThis = true;
       }
-      return flag1;
+      return moved;
     }
   }
 }
