@@ -25,64 +25,64 @@ namespace CropRecordsClientDB
  
                 // Loads any existing row for this BlendID first, so fields not assigned below keep
                 // their stored values.
-                Blend obj1 = new Blend(revision.DBInfo, objA.BlendID);
+                Blend blend = new Blend(revision.DBInfo, objA.BlendID);
 
-                obj1.BlendID = objA.BlendID;
-                obj1.FarmID = objA.FarmID;
-                obj1.Description = objA.Description;
-                obj1.FertilizerID1 = objA.FertilizerID1;
-                obj1.FertilizerID2 = objA.FertilizerID2;
-                obj1.FertilizerID3 = objA.FertilizerID3;
-                obj1.FertilizerID4 = objA.FertilizerID4;
-                obj1.FertilizerID5 = objA.FertilizerID5;
-                obj1.FertilizerID6 = objA.FertilizerID6;
+                blend.BlendID = objA.BlendID;
+                blend.FarmID = objA.FarmID;
+                blend.Description = objA.Description;
+                blend.FertilizerID1 = objA.FertilizerID1;
+                blend.FertilizerID2 = objA.FertilizerID2;
+                blend.FertilizerID3 = objA.FertilizerID3;
+                blend.FertilizerID4 = objA.FertilizerID4;
+                blend.FertilizerID5 = objA.FertilizerID5;
+                blend.FertilizerID6 = objA.FertilizerID6;
                 int fertpct1 = 0;
                 // The percentages arrive as strings. When one does not parse (null, empty or
                 // non-numeric), that property is left untouched rather than set to zero.
                 if (int.TryParse(objA.FertilizerPct1, out fertpct1))
                 {
-                    obj1.FertilizerPct1Unscaled = fertpct1;
+                    blend.FertilizerPct1Unscaled = fertpct1;
                 }
                 int fertpct2 = 0;
                 if (int.TryParse(objA.FertilizerPct2, out fertpct2))
                 {
-                    obj1.FertilizerPct2Unscaled = fertpct2;
+                    blend.FertilizerPct2Unscaled = fertpct2;
                 }
                 int fertpct3 = 0;
                 if (int.TryParse(objA.FertilizerPct3, out fertpct3))
                 {
-                    obj1.FertilizerPct3Unscaled = fertpct3;
+                    blend.FertilizerPct3Unscaled = fertpct3;
                 }
                 int fertpct4 = 0;
                 if (int.TryParse(objA.FertilizerPct4, out fertpct4))
                 {
-                    obj1.FertilizerPct4Unscaled = fertpct4;
+                    blend.FertilizerPct4Unscaled = fertpct4;
                 }
                 int fertpct5 = 0;
                 if (int.TryParse(objA.FertilizerPct5, out fertpct5))
                 {
-                    obj1.FertilizerPct5Unscaled = fertpct5;
+                    blend.FertilizerPct5Unscaled = fertpct5;
                 }
                 int fertpct6 = 0;
                 if (int.TryParse(objA.FertilizerPct6, out fertpct6))
                 {
-                    obj1.FertilizerPct6Unscaled = fertpct6;
+                    blend.FertilizerPct6Unscaled = fertpct6;
                 }
-                obj1.ColDescLine1 = objA.ColDescLine1;
-                obj1.ColDescLine2 = objA.ColDescLine2;
-                obj1.DefaultUnits = objA.DefaultUnits;
-                obj1.ApplicationPeriod = objA.ApplicationPeriod;
-                obj1.Obsolete = objA.Obsolete;
+                blend.ColDescLine1 = objA.ColDescLine1;
+                blend.ColDescLine2 = objA.ColDescLine2;
+                blend.DefaultUnits = objA.DefaultUnits;
+                blend.ApplicationPeriod = objA.ApplicationPeriod;
+                blend.Obsolete = objA.Obsolete;
                 // The deleted flag comes from the revision envelope, not from the blend payload.
-                obj1.Deleted = revision.Deleted;
-                obj1.VRShortName = objA.VRShortName;
-                obj1.Liquid = objA.Liquid;
+                blend.Deleted = revision.Deleted;
+                blend.VRShortName = objA.VRShortName;
+                blend.Liquid = objA.Liquid;
 
                 // The database revision is built before Save. Save(Revision) relies on the
                 // revisions already being in place.
-                Revision new_revision = revision.ToDatabaseRevision(objA.BlendID, obj1);
+                Revision new_revision = revision.ToDatabaseRevision(objA.BlendID, blend);
 
-                obj1.Save(new_revision);
+                blend.Save(new_revision);
                 result.Success = true;
             }
             catch (System.Exception e)
@@ -109,62 +109,62 @@ namespace CropRecordsClientDB
 
                 // Starts from a fresh object, not the stored row. Fields that fail to parse keep
                 // the defaults of Blend_FastUpdate instead of the current database values.
-                Blend_FastUpdate obj1 = new Blend_FastUpdate();
-                obj1.BlendID = objA.BlendID;
-                obj1.FarmID = objA.FarmID;
-                obj1.Description = objA.Description;
-                obj1.FertilizerID1 = objA.FertilizerID1;
-                obj1.FertilizerID2 = objA.FertilizerID2;
-                obj1.FertilizerID3 = objA.FertilizerID3;
-                obj1.FertilizerID4 = objA.FertilizerID4;
-                obj1.FertilizerID5 = objA.FertilizerID5;
-                obj1.FertilizerID6 = objA.FertilizerID6;
+                Blend_FastUpdate blend = new Blend_FastUpdate();
+                blend.BlendID = objA.BlendID;
+                blend.FarmID = objA.FarmID;
+                blend.Description = objA.Description;
+                blend.FertilizerID1 = objA.FertilizerID1;
+                blend.FertilizerID2 = objA.FertilizerID2;
+                blend.FertilizerID3 = objA.FertilizerID3;
+                blend.FertilizerID4 = objA.FertilizerID4;
+                blend.FertilizerID5 = objA.FertilizerID5;
+                blend.FertilizerID6 = objA.FertilizerID6;
                 int fertpct1 = 0;
                 if (int.TryParse(objA.FertilizerPct1, out fertpct1))
                 {
                     // Here the parsed value goes into FertilizerPctN rather than the Unscaled
                     // property used by the direct-save path.
-                    obj1.FertilizerPct1 = fertpct1;
+                    blend.FertilizerPct1 = fertpct1;
                 }
                 int fertpct2 = 0;
                 if (int.TryParse(objA.FertilizerPct2, out fertpct2))
                 {
-                    obj1.FertilizerPct2 = fertpct2;
+                    blend.FertilizerPct2 = fertpct2;
                 }
                 int fertpct3 = 0;
                 if (int.TryParse(objA.FertilizerPct3, out fertpct3))
                 {
-                    obj1.FertilizerPct3 = fertpct3;
+                    blend.FertilizerPct3 = fertpct3;
                 }
                 int fertpct4 = 0;
                 if (int.TryParse(objA.FertilizerPct4, out fertpct4))
                 {
-                    obj1.FertilizerPct4 = fertpct4;
+                    blend.FertilizerPct4 = fertpct4;
                 }
                 int fertpct5 = 0;
                 if (int.TryParse(objA.FertilizerPct5, out fertpct5))
                 {
-                    obj1.FertilizerPct5 = fertpct5;
+                    blend.FertilizerPct5 = fertpct5;
                 }
                 int fertpct6 = 0;
                 if (int.TryParse(objA.FertilizerPct6, out fertpct6))
                 {
-                    obj1.FertilizerPct6 = fertpct6;
+                    blend.FertilizerPct6 = fertpct6;
                 }
-                obj1.ColDescLine1 = objA.ColDescLine1;
-                obj1.ColDescLine2 = objA.ColDescLine2;
-                obj1.DefaultUnits = objA.DefaultUnits;
-                obj1.ApplicationPeriod = objA.ApplicationPeriod;
-                obj1.Obsolete = objA.Obsolete;
-                obj1.Deleted = revision.Deleted;
-                obj1.VRShortName = objA.VRShortName;
-                obj1.Liquid = objA.Liquid;
+                blend.ColDescLine1 = objA.ColDescLine1;
+                blend.ColDescLine2 = objA.ColDescLine2;
+                blend.DefaultUnits = objA.DefaultUnits;
+                blend.ApplicationPeriod = objA.ApplicationPeriod;
+                blend.Obsolete = objA.Obsolete;
+                blend.Deleted = revision.Deleted;
+                blend.VRShortName = objA.VRShortName;
+                blend.Liquid = objA.Liquid;
 
-                Revision_FastUpdate new_revision = revision.ToDatabaseRevisionFast(objA.BlendID, obj1.TableName);
+                Revision_FastUpdate new_revision = revision.ToDatabaseRevisionFast(objA.BlendID, blend.TableName);
 
                 // The row is added before its revision, so each revision follows the row it
                 // describes in the list.
-                FastUpdates.Add(obj1);
+                FastUpdates.Add(blend);
                 FastUpdates.Add(new_revision);
 
                 result.Success = true;
