@@ -23,69 +23,69 @@ namespace CropRecordsClientDB
  
                 // Loads the existing row first, so anything not assigned below, including the
                 // scale when it fails to parse, keeps its stored value.
-                Blend obj1 = new Blend(revision.DBInfo, objA.BlendID);
+                Blend blend = new Blend(revision.DBInfo, objA.BlendID);
 
-                obj1.BlendID = objA.BlendID;
-                obj1.FarmID = objA.FarmID;
-                obj1.Description = objA.Description;
-                obj1.FertilizerID1 = objA.FertilizerID1;
-                obj1.FertilizerID2 = objA.FertilizerID2;
-                obj1.FertilizerID3 = objA.FertilizerID3;
-                obj1.FertilizerID4 = objA.FertilizerID4;
-                obj1.FertilizerID5 = objA.FertilizerID5;
-                obj1.FertilizerID6 = objA.FertilizerID6;
+                blend.BlendID = objA.BlendID;
+                blend.FarmID = objA.FarmID;
+                blend.Description = objA.Description;
+                blend.FertilizerID1 = objA.FertilizerID1;
+                blend.FertilizerID2 = objA.FertilizerID2;
+                blend.FertilizerID3 = objA.FertilizerID3;
+                blend.FertilizerID4 = objA.FertilizerID4;
+                blend.FertilizerID5 = objA.FertilizerID5;
+                blend.FertilizerID6 = objA.FertilizerID6;
                 int fertpct1 = 0;
                 // An unparseable or missing percentage string leaves that property as loaded
                 // instead of zeroing it.
                 if (int.TryParse(objA.FertilizerPct1, out fertpct1))
                 {
-                    obj1.FertilizerPct1Unscaled = fertpct1;
+                    blend.FertilizerPct1Unscaled = fertpct1;
                 }
                 int fertpct2 = 0;
                 if (int.TryParse(objA.FertilizerPct2, out fertpct2))
                 {
-                    obj1.FertilizerPct2Unscaled = fertpct2;
+                    blend.FertilizerPct2Unscaled = fertpct2;
                 }
                 int fertpct3 = 0;
                 if (int.TryParse(objA.FertilizerPct3, out fertpct3))
                 {
-                    obj1.FertilizerPct3Unscaled = fertpct3;
+                    blend.FertilizerPct3Unscaled = fertpct3;
                 }
                 int fertpct4 = 0;
                 if (int.TryParse(objA.FertilizerPct4, out fertpct4))
                 {
-                    obj1.FertilizerPct4Unscaled = fertpct4;
+                    blend.FertilizerPct4Unscaled = fertpct4;
                 }
                 int fertpct5 = 0;
                 if (int.TryParse(objA.FertilizerPct5, out fertpct5))
                 {
-                    obj1.FertilizerPct5Unscaled = fertpct5;
+                    blend.FertilizerPct5Unscaled = fertpct5;
                 }
                 int fertpct6 = 0;
                 if (int.TryParse(objA.FertilizerPct6, out fertpct6))
                 {
-                    obj1.FertilizerPct6Unscaled = fertpct6;
+                    blend.FertilizerPct6Unscaled = fertpct6;
                 }
                 int fertpctscale = 0;
                 // The scale is sent as a string too. It is only set when it parses as an int.
                 if (int.TryParse(objA.FertilizerPctScale, out fertpctscale))
                 {
-                    obj1.FertilizerPctScale = fertpctscale;
+                    blend.FertilizerPctScale = fertpctscale;
                 }
-                obj1.ColDescLine1 = objA.ColDescLine1;
-                obj1.ColDescLine2 = objA.ColDescLine2;
-                obj1.DefaultUnits = objA.DefaultUnits;
-                obj1.ApplicationPeriod = objA.ApplicationPeriod;
-                obj1.Obsolete = objA.Obsolete;
+                blend.ColDescLine1 = objA.ColDescLine1;
+                blend.ColDescLine2 = objA.ColDescLine2;
+                blend.DefaultUnits = objA.DefaultUnits;
+                blend.ApplicationPeriod = objA.ApplicationPeriod;
+                blend.Obsolete = objA.Obsolete;
                 // The deleted state comes from the revision envelope, not from the payload.
-                obj1.Deleted = revision.Deleted;
-                obj1.VRShortName = objA.VRShortName;
-                obj1.Liquid = objA.Liquid;
+                blend.Deleted = revision.Deleted;
+                blend.VRShortName = objA.VRShortName;
+                blend.Liquid = objA.Liquid;
 
                 // The revision must exist before Save(Revision), which does not add one itself.
-                Revision new_revision = revision.ToDatabaseRevision(objA.BlendID, obj1);
+                Revision new_revision = revision.ToDatabaseRevision(objA.BlendID, blend);
 
-                obj1.Save(new_revision);
+                blend.Save(new_revision);
                 result.Success = true;
             }
             catch (System.Exception e)
@@ -112,64 +112,64 @@ namespace CropRecordsClientDB
 
                 // A new object, not loaded from the database, so unparsed fields fall back to the
                 // class defaults.
-                Blend_FastUpdate obj1 = new Blend_FastUpdate();
-                obj1.BlendID = objA.BlendID;
-                obj1.FarmID = objA.FarmID;
-                obj1.Description = objA.Description;
-                obj1.FertilizerID1 = objA.FertilizerID1;
-                obj1.FertilizerID2 = objA.FertilizerID2;
-                obj1.FertilizerID3 = objA.FertilizerID3;
-                obj1.FertilizerID4 = objA.FertilizerID4;
-                obj1.FertilizerID5 = objA.FertilizerID5;
-                obj1.FertilizerID6 = objA.FertilizerID6;
+                Blend_FastUpdate blend = new Blend_FastUpdate();
+                blend.BlendID = objA.BlendID;
+                blend.FarmID = objA.FarmID;
+                blend.Description = objA.Description;
+                blend.FertilizerID1 = objA.FertilizerID1;
+                blend.FertilizerID2 = objA.FertilizerID2;
+                blend.FertilizerID3 = objA.FertilizerID3;
+                blend.FertilizerID4 = objA.FertilizerID4;
+                blend.FertilizerID5 = objA.FertilizerID5;
+                blend.FertilizerID6 = objA.FertilizerID6;
                 int fertpct1 = 0;
                 if (int.TryParse(objA.FertilizerPct1, out fertpct1))
                 {
-                    obj1.FertilizerPct1 = fertpct1;
+                    blend.FertilizerPct1 = fertpct1;
                 }
                 int fertpct2 = 0;
                 if (int.TryParse(objA.FertilizerPct2, out fertpct2))
                 {
-                    obj1.FertilizerPct2 = fertpct2;
+                    blend.FertilizerPct2 = fertpct2;
                 }
                 int fertpct3 = 0;
                 if (int.TryParse(objA.FertilizerPct3, out fertpct3))
                 {
-                    obj1.FertilizerPct3 = fertpct3;
+                    blend.FertilizerPct3 = fertpct3;
                 }
                 int fertpct4 = 0;
                 if (int.TryParse(objA.FertilizerPct4, out fertpct4))
                 {
-                    obj1.FertilizerPct4 = fertpct4;
+                    blend.FertilizerPct4 = fertpct4;
                 }
                 int fertpct5 = 0;
                 if (int.TryParse(objA.FertilizerPct5, out fertpct5))
                 {
-                    obj1.FertilizerPct5 = fertpct5;
+                    blend.FertilizerPct5 = fertpct5;
                 }
                 int fertpct6 = 0;
                 if (int.TryParse(objA.FertilizerPct6, out fertpct6))
                 {
-                    obj1.FertilizerPct6 = fertpct6;
+                    blend.FertilizerPct6 = fertpct6;
                 }
                 int fertpctscale = 0;
                 if (int.TryParse(objA.FertilizerPctScale, out fertpctscale))
                 {
-                    obj1.FertilizerPctScale = fertpctscale;
+                    blend.FertilizerPctScale = fertpctscale;
                 }
-                obj1.ColDescLine1 = objA.ColDescLine1;
-                obj1.ColDescLine2 = objA.ColDescLine2;
-                obj1.DefaultUnits = objA.DefaultUnits;
-                obj1.ApplicationPeriod = objA.ApplicationPeriod;
-                obj1.Obsolete = objA.Obsolete;
-                obj1.Deleted = revision.Deleted;
-                obj1.VRShortName = objA.VRShortName;
-                obj1.Liquid = objA.Liquid;
+                blend.ColDescLine1 = objA.ColDescLine1;
+                blend.ColDescLine2 = objA.ColDescLine2;
+                blend.DefaultUnits = objA.DefaultUnits;
+                blend.ApplicationPeriod = objA.ApplicationPeriod;
+                blend.Obsolete = objA.Obsolete;
+                blend.Deleted = revision.Deleted;
+                blend.VRShortName = objA.VRShortName;
+                blend.Liquid = objA.Liquid;
 
-                Revision_FastUpdate new_revision = revision.ToDatabaseRevisionFast(objA.BlendID, obj1.TableName);
+                Revision_FastUpdate new_revision = revision.ToDatabaseRevisionFast(objA.BlendID, blend.TableName);
 
                 // The row and then its revision are queued in that order for the batch writer.
-                FastUpdates.Add(obj1);
+                FastUpdates.Add(blend);
                 FastUpdates.Add(new_revision);
 
                 result.Success = true;
