@@ -19,21 +19,21 @@ namespace CropRecordsClientDB
 
             var obj = JsonConvert.DeserializeObject<Obj_PlantGroup_V1>(revision.ObjectData);
 
-            var obj2 = new PlantGroup(revision.DBInfo, obj.PlantGroupID);
+            var plantGroup = new PlantGroup(revision.DBInfo, obj.PlantGroupID);
 
-            obj2.PlantGroupID = obj.PlantGroupID;
+            plantGroup.PlantGroupID = obj.PlantGroupID;
             
             // A delete revision leaves the stored name as it is and only sets the flag.
             if (revision.Deleted == false)
             {
-                obj2.PlantGroupName = obj.PlantGroupName;
+                plantGroup.PlantGroupName = obj.PlantGroupName;
             }
 
-            obj2.Deleted = revision.Deleted;
+            plantGroup.Deleted = revision.Deleted;
 
-            var rev = revision.ToDatabaseRevision(obj.PlantGroupID, obj2);
+            var rev = revision.ToDatabaseRevision(obj.PlantGroupID, plantGroup);
 
-            obj2.Save(rev);
+            plantGroup.Save(rev);
 
             return processRevisionResult;
         }
@@ -48,23 +48,23 @@ namespace CropRecordsClientDB
 
             var obj = JsonConvert.DeserializeObject<Obj_PlantGroup_V1>(revision.ObjectData);
 
-            var obj2 = new PlantGroup_FastUpdate();
+            var plantGroup = new PlantGroup_FastUpdate();
 
-            obj2.PlantGroupID = obj.PlantGroupID;
+            plantGroup.PlantGroupID = obj.PlantGroupID;
             
             // A delete revision queues an empty name, and INSERT OR REPLACE then overwrites the
             // stored name with it.
             if (revision.Deleted == false)
             {
-                obj2.PlantGroupName = obj.PlantGroupName;
+                plantGroup.PlantGroupName = obj.PlantGroupName;
             }
 
-            obj2.Deleted = revision.Deleted;
+            plantGroup.Deleted = revision.Deleted;
 
-            var rev = revision.ToDatabaseRevisionFast(obj.PlantGroupID, obj2.TableName);
+            var rev = revision.ToDatabaseRevisionFast(obj.PlantGroupID, plantGroup.TableName);
 
             // Row first, revision second; both go into the same batch.
-            FastUpdates.Add(obj2);
+            FastUpdates.Add(plantGroup);
             FastUpdates.Add(rev);
 
 
