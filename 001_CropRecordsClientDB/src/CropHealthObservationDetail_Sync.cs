@@ -36,18 +36,18 @@ namespace CropRecordsClientDB
             Object result = null;
             try
             {
-                Obj_CropHealthObservationDetail_V1 obj1 = new Obj_CropHealthObservationDetail_V1();
-                obj1.CropHealthObservationDetailID = crophealthobservationdetail.CropHealthObservationDetailID;
+                Obj_CropHealthObservationDetail_V1 detailV1 = new Obj_CropHealthObservationDetail_V1();
+                detailV1.CropHealthObservationDetailID = crophealthobservationdetail.CropHealthObservationDetailID;
                 if (crophealthobservationdetail.Deleted == false && revision.Deleted == false)
                 {
-                    obj1.CropHealthObservationDetailID = crophealthobservationdetail.CropHealthObservationDetailID;
-                    obj1.WeedObservationID = crophealthobservationdetail.WeedObservationID;
-                    obj1.DateCreated = crophealthobservationdetail.DateCreated;
-                    obj1.Severity = crophealthobservationdetail.Severity;
-                    obj1.Distribution = crophealthobservationdetail.Distribution;
-                    obj1.CropHealthName = crophealthobservationdetail.CropHealthName;
+                    detailV1.CropHealthObservationDetailID = crophealthobservationdetail.CropHealthObservationDetailID;
+                    detailV1.WeedObservationID = crophealthobservationdetail.WeedObservationID;
+                    detailV1.DateCreated = crophealthobservationdetail.DateCreated;
+                    detailV1.Severity = crophealthobservationdetail.Severity;
+                    detailV1.Distribution = crophealthobservationdetail.Distribution;
+                    detailV1.CropHealthName = crophealthobservationdetail.CropHealthName;
                 }
-                result = obj1;
+                result = detailV1;
             }
             catch { }
             return result;
