@@ -38,16 +38,16 @@ namespace CropRecordsClientDB
             Object result = null;
             try
             {
-                Obj_UserNote_V1 obj1 = new Obj_UserNote_V1();
-                obj1.UserNoteID = usernote.UserNoteID;
+                Obj_UserNote_V1 userNoteV1 = new Obj_UserNote_V1();
+                userNoteV1.UserNoteID = usernote.UserNoteID;
                 if (usernote.Deleted == false && revision.Deleted == false)
                 {
-                    obj1.UserID = usernote.UserID;
-                    obj1.Viewed = usernote.Viewed;
-                    obj1.DateViewed = usernote.DateViewed;
-                    obj1.NoteID = usernote.NoteID;
+                    userNoteV1.UserID = usernote.UserID;
+                    userNoteV1.Viewed = usernote.Viewed;
+                    userNoteV1.DateViewed = usernote.DateViewed;
+                    userNoteV1.NoteID = usernote.NoteID;
                 }
-                result = obj1;
+                result = userNoteV1;
             }
             catch { }
             return result;
