@@ -38,15 +38,15 @@ namespace CropRecordsClientDB
 
             try
             {
-                var obj2 = new Obj_FertilizingUnitTemplate_V1();
-                obj2.FertilizingUnitTemplateID = fertilizingunittemplate.FertilizingUnitTemplateID;
+                var templateV1 = new Obj_FertilizingUnitTemplate_V1();
+                templateV1.FertilizingUnitTemplateID = fertilizingunittemplate.FertilizingUnitTemplateID;
                 if (!fertilizingunittemplate.Deleted && !revision.Deleted)
                 {
-                    obj2.Manufacturer = fertilizingunittemplate.Manufacturer;
-                    obj2.Model = fertilizingunittemplate.Model;
-                    obj2.MeterType = fertilizingunittemplate.MeterType;
+                    templateV1.Manufacturer = fertilizingunittemplate.Manufacturer;
+                    templateV1.Model = fertilizingunittemplate.Model;
+                    templateV1.MeterType = fertilizingunittemplate.MeterType;
                 }
-                syncObj = obj2;
+                syncObj = templateV1;
             }
             catch { }
             return syncObj;
