@@ -22,11 +22,11 @@ namespace CropRecordsClientDB
         {
             // When the row is missing, loading clears the id, so it is put back so the sync object
             // still names the row.
-            var obj1 = new FertilityPlanBlend(revision.DBInfo, revision.RowID);
+            var fertilityPlanBlend = new FertilityPlanBlend(revision.DBInfo, revision.RowID);
 
-            obj1.FertilityPlanBlendID = revision.RowID;
+            fertilityPlanBlend.FertilityPlanBlendID = revision.RowID;
 
-            return ToSyncObject(obj1, revision);
+            return ToSyncObject(fertilityPlanBlend, revision);
         }
 
         /// <summary>
