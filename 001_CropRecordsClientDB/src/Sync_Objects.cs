@@ -35,9 +35,7 @@ namespace CropRecordsClientDB
 
             // A revision for a row that no longer loads still produces an object carrying only its
             // ID.
-            object obj2 = ToSyncObject(obj, revision);
-
-            return obj2;
+            return ToSyncObject(obj, revision);
 
         }
 
@@ -962,9 +960,7 @@ namespace CropRecordsClientDB
             fertilizerrateunit.FertilizerRateUnitID = revision.RowID;
 
 
-            object obj2 = ToSyncObject(fertilizerrateunit, revision);
-
-            return obj2;
+            return ToSyncObject(fertilizerrateunit, revision);
 
         }
 
