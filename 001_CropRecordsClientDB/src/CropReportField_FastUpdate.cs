@@ -74,8 +74,7 @@ namespace CropRecordsClientDB
                 Cmd1.Parameters.Add(param8);
             }
             Cmd1.Parameters[0].Value = CropReportFieldID;
-            long num1 = Deleted ? 1 : 0;
-            Cmd1.Parameters[1].Value = num1;
+            Cmd1.Parameters[1].Value = Deleted ? 1L : 0L;
             Cmd1.Parameters[2].Value = FieldID;
             Cmd1.Parameters[3].Value = Notes;
             Cmd1.Parameters[4].Value = RecroppingRestrictions;
