@@ -56,8 +56,7 @@ namespace CropRecordsClientDB
                 Cmd1.Parameters.Add(param4);
             }
             Cmd1.Parameters[0].Value = CropReportFileID;
-            long num1 = Deleted ? 1 : 0;
-            Cmd1.Parameters[1].Value = num1;
+            Cmd1.Parameters[1].Value = Deleted ? 1L : 0L;
             Cmd1.Parameters[2].Value = FileReferenceID;
             Cmd1.Parameters[3].Value = CropReportID;
             Cmd1.ExecuteNonQuery();
