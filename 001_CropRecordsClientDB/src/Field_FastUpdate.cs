@@ -130,8 +130,7 @@ namespace CropRecordsClientDB
             command.Parameters[5].Value = AcresGPS;
             command.Parameters[6].Value = FileSyncDirectoryName;
             command.Parameters[7].Value = VRWarnings;
-            long num2 = (TestField ? 1 : 0);
-            command.Parameters[8].Value = num2;
+            command.Parameters[8].Value = TestField ? 1L : 0L;
             command.Parameters[9].Value = LandForms;
             command.Parameters[10].Value = SoilSurveyPolygonID;
             command.Parameters[11].Value = AcresUnit;
