@@ -64,8 +64,8 @@ namespace CropRecordsClientDB
             cmd1.Parameters[0].Value = TissueTestSampleNameID; cmd1.Parameters[1].Value = FieldID; cmd1.Parameters[2].Value = TissueTestFieldAreaID;
             // Booleans are stored as 0 or 1 to match the INTEGER columns used in the deleted and
             // obsolete filters.
-            cmd1.Parameters[3].Value = SampleName; long num = Deleted ? 1 : 0; cmd1.Parameters[4].Value = num;
-            long num2 = Obsolete ? 1 : 0; cmd1.Parameters[5].Value = num2;
+            cmd1.Parameters[3].Value = SampleName; cmd1.Parameters[4].Value = Deleted ? 1L : 0L;
+            cmd1.Parameters[5].Value = Obsolete ? 1L : 0L;
             cmd1.Parameters[6].Value = SortOrder;
             cmd1.ExecuteNonQuery();
         }
