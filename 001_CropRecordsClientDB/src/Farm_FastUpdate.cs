@@ -195,11 +195,9 @@ public void FastInsert2(ICommandWrapper commandWrapper, bool ReuseCommand)
             // and the n-th column in the INSERT list; reordering either breaks the mapping without
             // any error.
             cmd.Parameters[0].Value = FarmID;
-                Int64 tmp1;
                 // Booleans are stored as 0 or 1 in a 64-bit integer, for example Deleted true
                 // writes 1.
-                tmp1 = Deleted ? 1 : 0;
-                cmd.Parameters[1].Value = tmp1;
+                cmd.Parameters[1].Value = Deleted ? 1L : 0L;
                 cmd.Parameters[2].Value = FarmName;
                 cmd.Parameters[3].Value = Location;
                 cmd.Parameters[4].Value = Acres;
@@ -209,15 +207,11 @@ public void FastInsert2(ICommandWrapper commandWrapper, bool ReuseCommand)
                 // newfarm flag.
                 cmd.Parameters[7].Value = false;
                 cmd.Parameters[8].Value = FileSyncDirectoryName;
-                Int64 tmp2;
-                tmp2 = TestFarm ? 1 : 0;
-                cmd.Parameters[9].Value = tmp2;
+                cmd.Parameters[9].Value = TestFarm ? 1L : 0L;
                 cmd.Parameters[10].Value = Country;
                 cmd.Parameters[11].Value = Province;
                 cmd.Parameters[12].Value = City;
-                Int64 tmp3;
-                tmp3 = ListInDirectory ? 1 : 0;
-                cmd.Parameters[13].Value = tmp3;
+                cmd.Parameters[13].Value = ListInDirectory ? 1L : 0L;
                 cmd.Parameters[14].Value = UTMZone;
                 cmd.Parameters[15].Value = YardLandLocation;
                 cmd.Parameters[16].Value = RMName;
