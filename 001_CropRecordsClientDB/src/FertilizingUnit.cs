@@ -120,11 +120,9 @@ namespace CropRecordsClientDB
                                     _MeterModel = dr["metermodel"].ToString();
                                     _ApplicatorWidth = (double)dr["applicatorwidth"];
                                     _ApplicatorWidthUnit = dr["applicatorwidthunit"].ToString();
-                                    var tmp = (long)dr["sectionalcontrol"];
-                                    _SectionalControl = tmp == 0 ? false : true;
+                                    _SectionalControl = (long)dr["sectionalcontrol"] == 0 ? false : true;
                                     _FertilizerOperation = dr["fertilizeroperation"].ToString();
-                                    var tmp2 = (long)dr["deleted"];
-                                    Deleted = (tmp2 != 0);
+                                    Deleted = ((long)dr["deleted"] != 0);
 
                                     ExistsInDatabase = true;
                                     loaded = true;
