@@ -495,7 +495,7 @@ cmd.ExecuteNonQuery();
         public static List<CompanyFarmSetting> CompanyFarmSettings(this Company company)
         {
             List<CompanyFarmSetting> list = new List<CompanyFarmSetting>();
-            List<Guid> list1 = new List<Guid>();
+            List<Guid> settingIDs = new List<Guid>();
 
             string SQL = "SELECT companyfarmsettingid FROM companyfarmsettings WHERE companyid=@companyid order by companyfarmsettingid";
 
@@ -515,7 +515,7 @@ cmd.ExecuteNonQuery();
                                 foreach (DataRow dr in dt.Rows)
                                 {
                                     Guid companyfarmsettingid = (Guid)dr["companyfarmsettingid"];
-                                    list1.Add(companyfarmsettingid);
+                                    settingIDs.Add(companyfarmsettingid);
                                 }
                             }
                         }
@@ -526,7 +526,7 @@ cmd.ExecuteNonQuery();
 
             // Records are loaded only after the reading connection is closed, and each load opens
             // its own connection, so N settings cost N+1 queries.
-            foreach(var CompanyFarmSettingID in list1)
+            foreach(var CompanyFarmSettingID in settingIDs)
             {
                 list.Add(new CompanyFarmSetting(company.DBInfo,CompanyFarmSettingID));    
             }
