@@ -25,7 +25,7 @@ namespace CropRecordsClientDB
         public static List<CropDiseaseSeverity> CropDiseaseSeverities(this CropDisease cropDisease)
         {
             List<CropDiseaseSeverity> list = new List<CropDiseaseSeverity>();
-            List<Guid> list2 = new List<Guid>();
+            List<Guid> severityIDs = new List<Guid>();
             string cmdText = "SELECT * FROM cropdiseaseseverities WHERE cropdiseaseid=@cropdiseaseid and (deleted=0) ORDER BY sortorder";
             using (SQLiteConnection sQLiteConnection = new SQLiteConnection(cropDisease.DBInfo.ConnectionString))
             {
@@ -46,7 +46,7 @@ namespace CropRecordsClientDB
                                     // each severity then loads itself on its own connection once
                                     // this one is closed.
                                     Guid item = (Guid)row["cropdiseaseseverityid"];
-                                    list2.Add(item);
+                                    severityIDs.Add(item);
                                 }
                             }
                         }
@@ -54,9 +54,9 @@ namespace CropRecordsClientDB
                 }
                 sQLiteConnection.Close();
             }
-            foreach (Guid item2 in list2)
+            foreach (Guid severityID in severityIDs)
             {
-                list.Add(new CropDiseaseSeverity(cropDisease.DBInfo, item2));
+                list.Add(new CropDiseaseSeverity(cropDisease.DBInfo, severityID));
             }
             return list;
         }
