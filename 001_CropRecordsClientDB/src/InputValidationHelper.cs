@@ -174,17 +174,17 @@ namespace CropRecordsClientDB
 
             t_listOfNumbers.Sort();
 
-            var list1 = new List<string>();
+            var formattedNumbers = new List<string>();
             foreach (var d in t_listOfNumbers)
             {
                 // Rounding to 3 places can make distinct inputs print the same, e.g. 1.0001 and
                 // 1.0002 both print as "1".
-                list1.Add(d.ToString("0.###", CultureInfo.InvariantCulture));
+                formattedNumbers.Add(d.ToString("0.###", CultureInfo.InvariantCulture));
             }
             var t_listOfNumbersString = "";
-            if (list1.Count > 0)
+            if (formattedNumbers.Count > 0)
             {
-                t_listOfNumbersString = string.Join(",", list1.ToArray());
+                t_listOfNumbersString = string.Join(",", formattedNumbers.ToArray());
 
 
             }
