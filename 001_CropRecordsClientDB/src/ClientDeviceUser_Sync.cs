@@ -325,12 +325,12 @@ namespace CropRecordsClientDB
                 try
                 {
 
-                    DateTime temp1 = DateTime.UtcNow;
+                    DateTime pullStart = DateTime.UtcNow;
                     Revision_v1 change = RevisionFactory.GetRevision(ClientDeviceUser.dbinfo, revisionStr);
-                    TimeSpan dif1 = (DateTime.UtcNow - temp1);
-                    pullFromDBms += dif1.TotalMilliseconds;
+                    TimeSpan pullTime = (DateTime.UtcNow - pullStart);
+                    pullFromDBms += pullTime.TotalMilliseconds;
 
-                    DateTime temp2 = DateTime.UtcNow;
+                    DateTime processStart = DateTime.UtcNow;
 
                     var result = new ProcessRevisionResult();
 
@@ -363,8 +363,8 @@ namespace CropRecordsClientDB
                     
 
 
-                    TimeSpan dif2 = DateTime.UtcNow - temp2;
-                    processMsgMs += dif2.TotalMilliseconds;
+                    TimeSpan processTime = DateTime.UtcNow - processStart;
+                    processMsgMs += processTime.TotalMilliseconds;
                 }
                 catch (Exception ex) {
                     this.logger?.LogError(ex.ToString());
