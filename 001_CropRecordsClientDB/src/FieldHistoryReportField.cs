@@ -511,7 +511,7 @@ namespace CropRecordsClientDB
                     syncObject.ReportDataJSON = fieldhistoryreportfield.ReportDataJSON;
                     syncObject.ReportDataVersion = fieldhistoryreportfield.ReportDataVersion;
                 }
-                SynchObject = (object)syncObject;
+                SynchObject = syncObject;
             }
             catch { }
 
