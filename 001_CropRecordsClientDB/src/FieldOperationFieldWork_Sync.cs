@@ -52,7 +52,7 @@ namespace CropRecordsClientDB
                     fieldoperationfieldworkObject.FieldWorkOrderFieldWorkID = fieldoperationfieldwork.FieldWorkOrderFieldWorkID;
                     fieldoperationfieldworkObject.FieldWorkType = fieldoperationfieldwork.FieldWorkType;
                 }
-                SyncObject = (object)fieldoperationfieldworkObject;
+                SyncObject = fieldoperationfieldworkObject;
             }
             catch
             {
