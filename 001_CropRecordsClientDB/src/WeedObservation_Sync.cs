@@ -61,7 +61,7 @@ namespace CropRecordsClientDB
                     obj.WeedObservationRequestID = weedobservation.WeedObservationRequestID;
                     obj.GPSLocationID = weedobservation.GPSLocationID;
                 }
-                returnobj = (object)obj;
+                returnobj = obj;
             }
             catch 
             {
