@@ -252,8 +252,7 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@model", this._Model);
                         cmd.Parameters.AddWithValue("@metertype", this._MeterType);
                         cmd.Parameters.AddWithValue("@fertilizingunittemplateid", this._FertilizingUnitTemplateID);
-                        long lng1 = (long)(this.Deleted == false ? 0 : 1);
-                        cmd.Parameters.AddWithValue("@deleted", lng1);
+                        cmd.Parameters.AddWithValue("@deleted", (long)(this.Deleted == false ? 0 : 1));
                         cmd.ExecuteNonQuery();
                     }
                     conn.Close();
@@ -287,8 +286,7 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@model", this._Model);
                         cmd.Parameters.AddWithValue("@metertype", this._MeterType);
                         cmd.Parameters.AddWithValue("@fertilizingunittemplateid", this._FertilizingUnitTemplateID);
-                        long lng1 = (long)(this.Deleted == false ? 0 : 1);
-                        cmd.Parameters.AddWithValue("@deleted", lng1);
+                        cmd.Parameters.AddWithValue("@deleted", (long)(this.Deleted == false ? 0 : 1));
                         cmd.ExecuteNonQuery();
                     }
                     conn.Close();
