@@ -276,8 +276,7 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@fertilizingunittemplatemachinecontrollerid", this._FertilizingUnitTemplateMachineControllerID);
                         // Stored as the integer 1 for true and 0 for false, matching how Load
                         // reads it.
-                        long lng1 = (long)(this.Deleted == false ? 0 : 1);
-                        cmd.Parameters.AddWithValue("@deleted", lng1);
+                        cmd.Parameters.AddWithValue("@deleted", (long)(this.Deleted == false ? 0 : 1));
                         cmd.ExecuteNonQuery();
                     }
                     conn.Close();
@@ -306,8 +305,7 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@description", this._Description);
                         cmd.Parameters.AddWithValue("@machinecontrollertypeid", this._MachineControllerTypeID);
                         cmd.Parameters.AddWithValue("@fertilizingunittemplatemachinecontrollerid", this._FertilizingUnitTemplateMachineControllerID);
-                        long lng1 = (long)(this.Deleted == false ? 0 : 1);
-                        cmd.Parameters.AddWithValue("@deleted", lng1);
+                        cmd.Parameters.AddWithValue("@deleted", (long)(this.Deleted == false ? 0 : 1));
                         cmd.ExecuteNonQuery();
                     }
                     conn.Close();
