@@ -64,7 +64,7 @@ namespace CropRecordsClientDB
 			}
 			set
 			{
-				_Description = (string)(value);
+				_Description = value;
 			}
 		}
 
