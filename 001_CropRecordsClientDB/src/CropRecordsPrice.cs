@@ -215,11 +215,11 @@ namespace CropRecordsClientDB
                     {
                         cmd.Parameters.AddWithValue("@croprecordspriceid", CropRecordsPriceID);
                                               
-                        cmd.Parameters.AddWithValue("@description", (string)Description);
-                        cmd.Parameters.AddWithValue("@price", (double)Price);
-                        cmd.Parameters.AddWithValue("@priceunit", (string)PriceUnit);
+                        cmd.Parameters.AddWithValue("@description", Description);
+                        cmd.Parameters.AddWithValue("@price", Price);
+                        cmd.Parameters.AddWithValue("@priceunit", PriceUnit);
                         long Deleted2 = this.Deleted == true ? 1 : 0;
-                        cmd.Parameters.AddWithValue("@deleted", (long)Deleted2);
+                        cmd.Parameters.AddWithValue("@deleted", Deleted2);
 
                         cmd.ExecuteNonQuery();
                     }
