@@ -60,7 +60,7 @@ namespace CropRecordsClientDB
             airdrill.Description = airdrillRev.Description;
             
             // The cast throws if the revision's Deleted value is null.
-            airdrill.Deleted = (bool)revision.Deleted;
+            airdrill.Deleted = revision.Deleted;
 
             Revision rev = revision.ToDatabaseRevision(airdrillRev.AirDrillID, airdrill);
             // Saved without a new revision so an applied incoming change is not sent back out as a
@@ -89,7 +89,7 @@ namespace CropRecordsClientDB
             airdrill.RowSpacingUnit = rev.RowSpacingUnit;
             airdrill.Description = rev.Description;
             // The cast throws if revision.Deleted is null.
-            airdrill.Deleted = (bool)revision.Deleted;
+            airdrill.Deleted = revision.Deleted;
 
             Revision_FastUpdate faRev = revision.ToDatabaseRevisionFast(rev.AirDrillID, airdrill.TableName);
 
