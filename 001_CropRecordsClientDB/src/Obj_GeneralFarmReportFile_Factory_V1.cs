@@ -62,7 +62,7 @@ namespace CropRecordsClientDB
 
                 // The cast throws if revision.Deleted is null, so that case ends in the failure
                 // result.
-                generalFarmReportFile.Deleted = (bool)revision.Deleted;
+                generalFarmReportFile.Deleted = revision.Deleted;
 
                 Revision databaseRevision = revision.ToDatabaseRevision(obj_GeneralFarmReportFile_V1.GeneralFarmReportFileID, generalFarmReportFile);
                 generalFarmReportFile.Save(databaseRevision);
@@ -98,7 +98,7 @@ namespace CropRecordsClientDB
                     generalFarmReportFile.FileReferenceID = obj_GeneralFarmReportFile_V1.FileReferenceID;
                 }
 
-                generalFarmReportFile.Deleted = (bool)revision.Deleted;
+                generalFarmReportFile.Deleted = revision.Deleted;
 
                 Revision_FastUpdate revisionFastUpdate = revision.ToDatabaseRevisionFast(obj_GeneralFarmReportFile_V1.GeneralFarmReportFileID, generalFarmReportFile.TableName);
                 // The row is added before its revision, and both or neither are queued.
