@@ -65,7 +65,7 @@ namespace CropRecordsClientDB
                     generalFarmReport.FarmID = obj_GeneralFarmReportPDF_V1.FarmID;
                 }
 
-                generalFarmReport.Deleted = (bool)revision.Deleted;
+                generalFarmReport.Deleted = revision.Deleted;
 
                 Revision databaseRevision = revision.ToDatabaseRevision(obj_GeneralFarmReportPDF_V1.GeneralFarmReportPDFID, generalFarmReport);
                 generalFarmReport.Save(databaseRevision);
@@ -103,7 +103,7 @@ namespace CropRecordsClientDB
                     generalFarmReport.FarmID = obj_GeneralFarmReportPDF_V1.FarmID;
                 }
 
-                generalFarmReport.Deleted = (bool)revision.Deleted;
+                generalFarmReport.Deleted = revision.Deleted;
                 Revision_FastUpdate revisionFastUpdate = revision.ToDatabaseRevisionFast(obj_GeneralFarmReportPDF_V1.GeneralFarmReportPDFID, generalFarmReport.TableName);
                 // The row goes in before its revision, and neither is added if deserializing or
                 // the Deleted cast fails.
