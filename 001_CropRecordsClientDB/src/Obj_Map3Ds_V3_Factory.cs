@@ -67,7 +67,7 @@ namespace CropRecordsClientDB
             map3d.LegendFileReferenceIDb6 = object_map3d.LegendFileReferenceIDb6;
             // The explicit cast throws if the revision's Deleted value is null, so every revision
             // must carry a delete flag.
-            map3d.Deleted = (bool)revision.Deleted;
+            map3d.Deleted = revision.Deleted;
 
             // Save DB Revision Record
             Revision databaseRevision = revision.ToDatabaseRevision(object_map3d.Map3DID, (CropRecordsPCL.Models.IBaseRow)map3d);
@@ -132,7 +132,7 @@ namespace CropRecordsClientDB
             m3.LegendFileReferenceIDb6 = object_map3d.LegendFileReferenceIDb6;
             // Same rule as the direct path: a null Deleted value throws here, before anything is
             // queued.
-            m3.Deleted = (bool)revision.Deleted;
+            m3.Deleted = revision.Deleted;
 
             // Save DB Revision Record
             Revision_FastUpdate databaseRevision = revision.ToDatabaseRevisionFast(object_map3d.Map3DID, m3.TableName);
