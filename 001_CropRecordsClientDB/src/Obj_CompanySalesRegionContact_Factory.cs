@@ -41,7 +41,7 @@ namespace CropRecordsClientDB
             var result = new ProcessRevisionResult();
             try
             {
-                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegionContact_V1>((string)revision.ObjectData);
+                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegionContact_V1>(revision.ObjectData);
                 
                 // Loading first means Save finds an existing row and updates it instead of
                 // inserting.
@@ -75,7 +75,7 @@ namespace CropRecordsClientDB
             var result = new ProcessRevisionResult();
             try
             {
-                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegionContact_V1>((string)revision.ObjectData);
+                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegionContact_V1>(revision.ObjectData);
 
                 var dbcompanysalesregioncontact = new CompanySalesRegionContact_FastUpdate();
 
