@@ -39,7 +39,7 @@ namespace CropRecordsClientDB
             var result = new ProcessRevisionResult();
             try
             {
-                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegion_V1>((string)revision.ObjectData);
+                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegion_V1>(revision.ObjectData);
                 
                 // Loading first makes Save take the update path when the row exists.
                 var dbcompanysalesregion = new CompanySalesRegion(revision.DBInfo, rData.CompanySalesRegionID);
@@ -72,7 +72,7 @@ namespace CropRecordsClientDB
             var result = new ProcessRevisionResult();
             try
             {
-                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegion_V1>((string)revision.ObjectData);
+                var rData = Newtonsoft.Json.JsonConvert.DeserializeObject<Obj_CompanySalesRegion_V1>(revision.ObjectData);
 
                 var dbcompanysalesregion = new CompanySalesRegion_FastUpdate();
 
