@@ -995,34 +995,34 @@ namespace CropRecordsPCL.Models.SoilTest.NutrientsSummary
             (double topSampleDepthInInches, double subSampleDepthInInches) = 
                 SoilTestHelper.GetSampleDepthInInches(SampleDepth, 8, 24);
 
-            // A failed parse leaves num1 at 0, so an unusable topsoil amount contributes nothing
+            // A failed parse leaves topsoilPounds at 0, so an unusable topsoil amount contributes nothing
             // instead of throwing. The topsoil amount is scaled over the top depth down to the
             // subsoil depth.
             double.TryParse(
                 NutrientWeightPerAcreCalculator.GetNutrientInPoundsFromQuantityAndUnit(NO3_Consolidated, NO3_ConsolidatedUnit,
-                    topSampleDepthInInches, subSampleDepthInInches), out double num1);
+                    topSampleDepthInInches, subSampleDepthInInches), out double topsoilPounds);
 
             // The subsoil amount is scaled from the subsoil depth down to 24 inches. It only has a
             // value after the compatibility path has stored a same-date subsoil nitrate. Otherwise
             // it parses as 0.
             double.TryParse(
                 NutrientWeightPerAcreCalculator.GetNutrientInPoundsFromQuantityAndUnit(NO3Subsoil_Consolidated, NO3Subsoil_ConsolidatedUnit,
-                    subSampleDepthInInches, 24), out double num2);
+                    subSampleDepthInInches, 24), out double subsoilPounds);
 
             // Example: 30 lb from the topsoil and 12 lb from the subsoil give 42, stored as "42".
             // With no topsoil nitrate and 12 lb of subsoil nitrate, the total is "12".
-            double num3 = num1 + num2;
+            double totalPounds = topsoilPounds + subsoilPounds;
 
             // A zero total is stored as blank rather than "0". This covers both "no nitrate found"
             // and "nothing parsed". It matches the convention that blank means unset.
-            if (num3 == 0)
+            if (totalPounds == 0)
             {
                 N_Total_Consolidated_lb = string.Empty;
             }
             else
             {
                 // The total is formatted with the current culture's default double formatting.
-                N_Total_Consolidated_lb = num3.ToString();
+                N_Total_Consolidated_lb = totalPounds.ToString();
             }
                
         }
