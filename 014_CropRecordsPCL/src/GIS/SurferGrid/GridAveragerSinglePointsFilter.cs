@@ -34,7 +34,7 @@ namespace CropRecordsPCL.GIS.SurferGrid
 
                         //Note: can't link to XPos and YPos, because their numbering is random, and will frequently ask for something off the grid
 
-                        GridPoint top, bottom, temp, temp2;
+                        GridPoint top, bottom, left, right;
 
                         GridPoint middle;
 
@@ -47,20 +47,20 @@ namespace CropRecordsPCL.GIS.SurferGrid
                         {
                             XPos = x - 1;
                             YPos = y;
-                            temp = map[XPos, YPos];
+                            left = map[XPos, YPos];
                         }
                         else
                         {
-                            temp = null;
+                            left = null;
                         }
 
                         if (x < grid.XCols - 1)
                         {
-                            temp2 = map[x + 1, y];
+                            right = map[x + 1, y];
                         }
                         else
                         {
-                            temp2 = null;
+                            right = null;
                         }
 
                         if (y < grid.YRows - 1)
@@ -84,13 +84,13 @@ namespace CropRecordsPCL.GIS.SurferGrid
 
                         // All four neighbours take priority, then the vertical pair (y ± 1), then
                         // the horizontal pair.
-                        if (top != null && bottom != null && temp != null && temp2 != null) //A point takes away vertical and horizontal singles and it also takes away pixels with all surrounding pixels not being null but it not being null itself, fills this in by averaging.
+                        if (top != null && bottom != null && left != null && right != null) //A point takes away vertical and horizontal singles and it also takes away pixels with all surrounding pixels not being null but it not being null itself, fills this in by averaging.
                         {
                             middle = new GridPoint();
                             middle.XPos = x;
                             middle.YPos = y;
                             replacementMap[x, y] = middle;
-                            replacementMap[x, y].Value = (top.Value + bottom.Value + temp.Value + temp2.Value) / 4;
+                            replacementMap[x, y].Value = (top.Value + bottom.Value + left.Value + right.Value) / 4;
                             foundOne = true; //found a single to get rid of, set to true.
                         }
                         else if (top != null && bottom != null) //Takes away single vertical line
@@ -102,13 +102,13 @@ namespace CropRecordsPCL.GIS.SurferGrid
                             replacementMap[x, y].Value = (top.Value + bottom.Value) / 2;
                             foundOne = true; //found a single to get rid of, set to true.
                         }
-                        else if (temp != null && temp2 != null) //takes away single horizontal line
+                        else if (left != null && right != null) //takes away single horizontal line
                         {
                             middle = new GridPoint();
                             middle.XPos = x;
                             middle.YPos = y;
                             replacementMap[x, y] = middle;
-                            replacementMap[x, y].Value = (temp.Value + temp2.Value) / 2;
+                            replacementMap[x, y].Value = (left.Value + right.Value) / 2;
                             foundOne = true; //found a single to get rid of, set to true.
                         }
                     }
