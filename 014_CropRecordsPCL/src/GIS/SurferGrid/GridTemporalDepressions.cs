@@ -12,14 +12,14 @@ namespace CropRecordsPCL.GIS.SurferGrid
 			// Cells that need more than the rainfall to flood are removed, leaving only cells that
 			// pond. The result is then made full and set to 1 for blob labelling.
 			var tempSparseGrid = GridRemoveGreaterThan.CloneAndRemoveGreaterThan(GridCloner.Clone(MmToFlood), true, Rainfall__mm, true);
-			var temp2 = GridSparseToFullConverter.CloneAndConvertSparseGridToFull(tempSparseGrid);
-			var op = GridHomogenizer.homogenizeGridValues(temp2, 1.0);
+			var fullGrid = GridSparseToFullConverter.CloneAndConvertSparseGridToFull(tempSparseGrid);
+			var op = GridHomogenizer.homogenizeGridValues(fullGrid, 1.0);
 
 			var caclulator = new GridHoshenKopelman();
 			(var listBlobs, var _, var array2D) = caclulator.CalculateBlobsForAGivenZoneUsingHoshenKopelmanAlgorithmWithCoordinatesOfIslandsLessThanXPixelsWithArray(op, 1, 10, 1);
 
 			// Each cell's value becomes its blob number, and 0 means not part of any depression.
-			var clonedGridWithEachValueReplacedWithCorrespondingBlobRegionNumber = GridValueReplacer.CloneAndReplaceGridValuesWithThis2DCRRasterPixelArray(GridCloner.Clone(temp2), array2D);
+			var clonedGridWithEachValueReplacedWithCorrespondingBlobRegionNumber = GridValueReplacer.CloneAndReplaceGridValuesWithThis2DCRRasterPixelArray(GridCloner.Clone(fullGrid), array2D);
 
 			var listAnnotatedBlobs = AnnotateBlobs(
 				clonedGridWithEachValueReplacedWithCorrespondingBlobRegionNumber,
