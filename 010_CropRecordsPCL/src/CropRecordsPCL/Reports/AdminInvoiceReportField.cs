@@ -38,15 +38,15 @@ namespace CropRecordsPCL.Reports
         /// </summary>
         public int CompareTo(AdminInvoiceReportField other)
         {
-            int num = this.FarmName.CompareTo(other.FarmName);
-            if (num != 0)
+            int farmComparison = this.FarmName.CompareTo(other.FarmName);
+            if (farmComparison != 0)
             {
-                return num;
+                return farmComparison;
             }
-            int num2 = StringLogicalComparer.Compare(this.FieldName, other.FieldName);
-            if (num2 != 0)
+            int fieldComparison = StringLogicalComparer.Compare(this.FieldName, other.FieldName);
+            if (fieldComparison != 0)
             {
-                return num2;
+                return fieldComparison;
             }
             return this.ConsultantCompany.CompareTo(other.ConsultantCompany);
         }
