@@ -133,11 +133,11 @@ namespace RenraTec.Reports
       int num;
       for (int index = 0; (num = index) >= 0; ++index)
       {
-        string str1 = num > 0 ? $"({num})" : "";
-        string path1 = pdfFileID + str1;
-        pathsThatDontAlreadyExist.XmlFilePath = Path.Combine(tempDirectoryPath, path1 + ".xml");
-        pathsThatDontAlreadyExist.FoFilePath = Path.Combine(tempDirectoryPath, path1 + ".fo");
-        pathsThatDontAlreadyExist.PdfFilePath = Path.Combine(tempDirectoryPath, path1 + ".pdf");
+        string suffix = num > 0 ? $"({num})" : "";
+        string fileBaseName = pdfFileID + suffix;
+        pathsThatDontAlreadyExist.XmlFilePath = Path.Combine(tempDirectoryPath, fileBaseName + ".xml");
+        pathsThatDontAlreadyExist.FoFilePath = Path.Combine(tempDirectoryPath, fileBaseName + ".fo");
+        pathsThatDontAlreadyExist.PdfFilePath = Path.Combine(tempDirectoryPath, fileBaseName + ".pdf");
         if (!pathsThatDontAlreadyExist.AnyOfThePathsExist())
           break;
       }
@@ -158,7 +158,7 @@ namespace RenraTec.Reports
       }
       catch (Exception ex)
       {
-        Console.WriteLine((object) ex);
+        Console.WriteLine(ex);
       }
     }
 
