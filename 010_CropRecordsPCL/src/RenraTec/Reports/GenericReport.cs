@@ -62,7 +62,7 @@ namespace RenraTec.Reports
         using (XmlWriter xmlWriter = XmlWriter.Create((Stream) memoryStream, settings))
         {
           XmlSerializer xmlSerializer = new XmlSerializer(type);
-          xmlSerializer.Serialize(xmlWriter, (object) this);
+          xmlSerializer.Serialize(xmlWriter, this);
         }
         // The XML declaration says UTF-8 and the bytes may start with a BOM, which LoadPDFStream
         // strips.
