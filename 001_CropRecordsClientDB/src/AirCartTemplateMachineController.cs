@@ -163,7 +163,7 @@ namespace CropRecordsClientDB
 									_AirCartTemplateID = (Guid) dr["aircarttemplateid"];
 									// ToString turns a null description into an empty string
 									// instead of failing the cast.
-									_Description = (string) dr["description"].ToString();
+									_Description = dr["description"].ToString();
 									_SortOrder = (Int64) dr["sortorder"];
 									_MachineControllerTypeID = (Guid) dr["machinecontrollertypeid"];
 
