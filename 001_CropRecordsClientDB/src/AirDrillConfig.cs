@@ -129,23 +129,23 @@ public class AirDrillConfig: BaseRow, IAirDrillConfig {
                         System.Data.DataRow dr = dt.Rows[0];
 
                         //required
-                        _AirDrillConfigID = (Guid)airdrillconfigID;
+                        _AirDrillConfigID = airdrillconfigID;
                         // A NULL in airdrillid, openerwidth or deleted makes these direct casts
                         // throw. The text columns become "" through ToString instead.
                         _AirDrillID = ((Guid)dr["airdrillid"]);
-                        _AirDrillConfigID = (Guid)airdrillconfigID;
+                        _AirDrillConfigID = airdrillconfigID;
                         _Description = dr["description"].ToString();
-                        _AirDrillConfigID = (Guid)airdrillconfigID;
+                        _AirDrillConfigID = airdrillconfigID;
                         _FertPlacement = dr["fertplacement"].ToString();
-                        _AirDrillConfigID = (Guid)airdrillconfigID;
+                        _AirDrillConfigID = airdrillconfigID;
                         _OpenerType = dr["openertype"].ToString();
-                        _AirDrillConfigID = (Guid)airdrillconfigID;
+                        _AirDrillConfigID = airdrillconfigID;
                         // The cast requires the column to come back as a double. A value stored as
                         // an integer would fail the unboxing here.
                         _OpenerWidth = (double)dr["openerwidth"];
-                        _AirDrillConfigID = (Guid)airdrillconfigID;
+                        _AirDrillConfigID = airdrillconfigID;
                         _OpenerWidthUnit = dr["openerwidthunit"].ToString();
-                        _AirDrillConfigID = (Guid)airdrillconfigID;
+                        _AirDrillConfigID = airdrillconfigID;
                         _Packer = dr["packer"].ToString();
                         // optional
                         Int64 dbdeleted = (Int64)dr["deleted"];
