@@ -98,11 +98,11 @@ public class AirDrillFertPlacement: BaseRow, IAirDrillFertPlacement {
                     {
                         System.Data.DataRow dr = dt.Rows[0];
                         //required
-                        _AirDrillFertPlacementID = (Guid)airdrillopenerTypeID;
+                        _AirDrillFertPlacementID = airdrillopenerTypeID;
                         _FertPlacement = dr["fertplacement"].ToString();
-                        _AirDrillFertPlacementID = (Guid)airdrillopenerTypeID;
+                        _AirDrillFertPlacementID = airdrillopenerTypeID;
                         _Description = dr["description"].ToString();
-                        _AirDrillFertPlacementID = (Guid)airdrillopenerTypeID;
+                        _AirDrillFertPlacementID = airdrillopenerTypeID;
                         // The sortorder, obsolete and deleted columns must come back as 64-bit
                         // integers, and a NULL would make these casts throw.
                         _SortOrder = (Int64)dr["sortorder"];
