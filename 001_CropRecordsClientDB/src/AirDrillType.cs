@@ -333,14 +333,14 @@ namespace CropRecordsClientDB
             {
                 if (_commandWrapper.Cmd1 == null)
                 {
-                    _commandWrapper.Cmd1 = (System.Data.SQLite.SQLiteCommand)_commandWrapper.Connection.CreateCommand();
+                    _commandWrapper.Cmd1 = _commandWrapper.Connection.CreateCommand();
                 }
                 else
                 {
                     // Any previous command is disposed and replaced, since it may hold SQL for
                     // another table.
                     _commandWrapper.Cmd1.Dispose();
-                    _commandWrapper.Cmd1 = (System.Data.SQLite.SQLiteCommand)_commandWrapper.Connection.CreateCommand();
+                    _commandWrapper.Cmd1 = _commandWrapper.Connection.CreateCommand();
                 }
 
 
