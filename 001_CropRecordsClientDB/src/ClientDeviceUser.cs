@@ -1289,7 +1289,7 @@ public class ClientDeviceUser :  CropRecordsPCL.Models.IClientDeviceUser
 
     public IContact IContact()
     {
-        return Contact as IContact;
+        return Contact;
     }
 
     public List<IFarm> IFarms(bool onlySubscribedOrNewFarms, bool includeObsolete)
