@@ -958,7 +958,7 @@ namespace CropRecordsClientDB
             };
             // The enum value 0 maps to "AllPossible" and every other value to "All", so adding or
             // reordering SyncAllMode members changes this mapping.
-            if (((Int32)SyncAllMode) == 0)
+            if (SyncAllMode == 0)
             {
                 result.SyncType = "AllPossible";
             }
