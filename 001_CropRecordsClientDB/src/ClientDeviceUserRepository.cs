@@ -62,7 +62,7 @@ public class ClientDeviceUserRepository : IClientDeviceUserRepository
 
             using (var comm = new System.Data.SQLite.SQLiteCommand(sqlStmt, conn))
             {
-                using (var da = new SRSQLiteDataAdapter((System.Data.SQLite.SQLiteCommand)comm, null))
+                using (var da = new SRSQLiteDataAdapter(comm, null))
                 {
                     DataTable dataTable = new DataTable();
                     da.Fill(dataTable);
