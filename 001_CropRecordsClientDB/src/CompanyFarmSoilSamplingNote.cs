@@ -602,7 +602,7 @@ namespace CropRecordsClientDB
 			ProcessRevisionResult ret = new ProcessRevisionResult();
 			try
 			{
-				var syncObject = (CropRecordsPCL.Sync.Obj_CompanyFarmSoilSamplingNote_V1)JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_CompanyFarmSoilSamplingNote_V1>(revision.ObjectData);
+				var syncObject = JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_CompanyFarmSoilSamplingNote_V1>(revision.ObjectData);
 				// Loading first lets Save decide between update and insert; every field is then
 				// overwritten with the received values.
 				CompanyFarmSoilSamplingNote companyfarmsoilsamplingnote = new CompanyFarmSoilSamplingNote(revision.DBInfo, syncObject.CompanyFarmSoilSamplingNoteID);
@@ -632,7 +632,7 @@ namespace CropRecordsClientDB
 			ProcessRevisionResult ret = new ProcessRevisionResult();
 			try
 			{
-				var syncObject = (CropRecordsPCL.Sync.Obj_CompanyFarmSoilSamplingNote_V1)JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_CompanyFarmSoilSamplingNote_V1>(revision.ObjectData);
+				var syncObject = JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_CompanyFarmSoilSamplingNote_V1>(revision.ObjectData);
 				var companyfarmsoilsamplingnote = new CompanyFarmSoilSamplingNote_FastUpdate();
 				companyfarmsoilsamplingnote.CompanyFarmSoilSamplingNoteID = syncObject.CompanyFarmSoilSamplingNoteID;
 				companyfarmsoilsamplingnote.CompanyID = syncObject.CompanyID;
