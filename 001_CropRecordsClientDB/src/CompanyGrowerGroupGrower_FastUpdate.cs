@@ -74,7 +74,7 @@ public class CompanyGrowerGroupGrower_FastUpdate : IBaseRow_FastUpdate, ICompara
     /// across a run.
     /// </summary>
     public int CompareTo(IBaseRow_FastUpdate? baserow2) {
-        return StringLogicalComparer.Compare(TableName, (baserow2 as IBaseRow_FastUpdate).TableName);
+        return StringLogicalComparer.Compare(TableName, baserow2.TableName);
     }
 
 
