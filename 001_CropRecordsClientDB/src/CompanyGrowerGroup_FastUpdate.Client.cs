@@ -87,14 +87,14 @@ namespace CropRecordsClientDB
 			
 			// Values are bound by position, so this order must match the order the parameters were
 			// added above.
-			cmd.Parameters[(int)0].Value = CompanyGrowerGroupID;
+			cmd.Parameters[0].Value = CompanyGrowerGroupID;
 			// Deleted is stored as an integer, 1 or 0.
 			long dval = (Deleted ? 1 : 0);
-			cmd.Parameters[(int)1].Value = dval;
+			cmd.Parameters[1].Value = dval;
 			
-			cmd.Parameters[(int)2].Value = CompanyID;
-			cmd.Parameters[(int)3].Value = GrowerGroupName;
-			cmd.Parameters[(int)4].Value = FileSyncDirectoryName;
+			cmd.Parameters[2].Value = CompanyID;
+			cmd.Parameters[3].Value = GrowerGroupName;
+			cmd.Parameters[4].Value = FileSyncDirectoryName;
 			
 			cmd.ExecuteNonQuery();
 			
