@@ -193,14 +193,14 @@ namespace CropRecordsClientDB
 	        CompanyInvoiceID = (Guid) dr1["companyinvoiceid"];
 	        CompanyID = (Guid) dr1["companyid"];
 	        GrowerID = (Guid) dr1["growerid"];
-	        InvoiceJson = (string) dr1["invoicejson"].ToString();
+	        InvoiceJson = dr1["invoicejson"].ToString();
 	        InvoiceDateTicks = (long) dr1["invoicedateticks"];
-	        InvoiceDescription = (string) dr1["invoicedescription"].ToString();
+	        InvoiceDescription = dr1["invoicedescription"].ToString();
 	        // Flags are stored as integers; any nonzero value reads as true.
 	        long Released_temp = (long) dr1["released"];
             Released = Released_temp != 0;
-	        InvoiceType = (string) dr1["invoicetype"].ToString();
-	        Season = (string) dr1["season"].ToString();
+	        InvoiceType = dr1["invoicetype"].ToString();
+	        Season = dr1["season"].ToString();
 	        long Deleted_temp = (long) dr1["deleted"];
             Deleted = Deleted_temp != 0;
 	
