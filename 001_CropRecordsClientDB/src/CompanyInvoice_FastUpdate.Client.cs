@@ -103,19 +103,19 @@ namespace CropRecordsClientDB
 			
 			// Positional binding: index 0 is the id, 1 is deleted, then the columns in insert
 			// order.
-			cmd.Parameters[(int)0].Value = CompanyInvoiceID;
+			cmd.Parameters[0].Value = CompanyInvoiceID;
 			long dval = (Deleted ? 1 : 0);
-			cmd.Parameters[(int)1].Value = dval;
+			cmd.Parameters[1].Value = dval;
 			
-			cmd.Parameters[(int)2].Value = CompanyID;
-			cmd.Parameters[(int)3].Value = GrowerID;
-			cmd.Parameters[(int)4].Value = InvoiceJson;
-			cmd.Parameters[(int)5].Value = InvoiceDateTicks;
-			cmd.Parameters[(int)6].Value = InvoiceDescription;
+			cmd.Parameters[2].Value = CompanyID;
+			cmd.Parameters[3].Value = GrowerID;
+			cmd.Parameters[4].Value = InvoiceJson;
+			cmd.Parameters[5].Value = InvoiceDateTicks;
+			cmd.Parameters[6].Value = InvoiceDescription;
 			// Released is bound as a bool, while Deleted is bound as a long 1 or 0.
-			cmd.Parameters[(int)7].Value = Released;
-			cmd.Parameters[(int)8].Value = InvoiceType;
-			cmd.Parameters[(int)9].Value = Season;
+			cmd.Parameters[7].Value = Released;
+			cmd.Parameters[8].Value = InvoiceType;
+			cmd.Parameters[9].Value = Season;
 			
 			cmd.ExecuteNonQuery();
 			
