@@ -119,7 +119,7 @@ namespace CropRecordsClientDB
             this.ConversationID = (Guid)dr1["conversationid"];
             this.RowID = (Guid)dr1["rowid"];
             this.RowType = dr1["rowtype"].ToString();
-            this.Description = (string)dr1["description"].ToString();
+            this.Description = dr1["description"].ToString();
             this.DateChangedTicks = (long)dr1["datechangedticks"];
 
             // Flags are stored as 0 or 1 integers; any non-zero value reads as true.
