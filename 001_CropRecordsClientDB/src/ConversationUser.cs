@@ -111,7 +111,7 @@ namespace CropRecordsClientDB
             this.UserID = (Guid)dr1["userid"];
             this.ContactID = (Guid)dr1["contactid"];
 
-            this.FullName = (string)dr1["fullname"].ToString();
+            this.FullName = dr1["fullname"].ToString();
 
             this.DateChangedTicks = (long)dr1["datechangedticks"];
 
