@@ -52,14 +52,14 @@ namespace CropRecordsClientDB
             {
                 if (cw.Cmd1 == null)
                 {
-                    cw.Cmd1 = (SQLiteCommand)cw.Connection.CreateCommand();
+                    cw.Cmd1 = cw.Connection.CreateCommand();
                 }
                 else
                 {
                     // The old command is disposed before a new one is created on the same
                     // connection, so commands do not pile up across batches.
                     cw.Cmd1.Dispose();
-                    cw.Cmd1 = (SQLiteCommand)cw.Connection.CreateCommand();
+                    cw.Cmd1 = cw.Connection.CreateCommand();
                 }
                 cmd = cw.Cmd1;
 
