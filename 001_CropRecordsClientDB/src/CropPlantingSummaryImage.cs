@@ -54,7 +54,7 @@ namespace CropRecordsClientDB {
             // The cast assumes the value also implements IFileReferenceProperties; any other
             // IFileReference throws InvalidCastException here, and null throws
             // NullReferenceException.
-            set { SummaryImageFileReferenceID = ((CropRecordsPCL.Models.IFileReferenceProperties)value).FileReferenceID; }
+            set { SummaryImageFileReferenceID = value.FileReferenceID; }
         }
 
         public Guid CropPlantingSummaryImageID { get; set; } = Guid.Empty;
