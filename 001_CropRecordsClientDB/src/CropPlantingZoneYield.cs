@@ -200,7 +200,7 @@ namespace CropRecordsClientDB
             // allow NULL and read it as 0.
             CropPlantingID = (Guid)dr1["cropplantingid"];
             CropPlantingZoneYieldID = (Guid)dr1["cropplantingzoneyieldid"];
-            Zone = (string)dr1["zone"].ToString();
+            Zone = dr1["zone"].ToString();
             // Backing fields are set directly, so a NaN already stored would load without being
             // turned into 0.
             this._YieldAverage = (double)dr1["yieldaverage"];
