@@ -29,13 +29,13 @@ namespace CropRecordsClientDB
            "VALUES (@cropstageid,@stage,@deleted,@obsolete,@sortorder);";
             SQLiteCommand command = connection.CreateCommand();
             command.CommandText = str;
-            command.Parameters.AddWithValue("@cropstageid", (Guid)CropStageID);
+            command.Parameters.AddWithValue("@cropstageid", CropStageID);
             Int64 delval = (Deleted == true) ? 1 : 0;
             command.Parameters.AddWithValue("@deleted", delval);
-            command.Parameters.AddWithValue("@stage", (String)Stage);
+            command.Parameters.AddWithValue("@stage", Stage);
             Int64 obsoleteval = (Obsolete == true) ? 1 : 0;
             command.Parameters.AddWithValue("@obsolete", obsoleteval);
-            command.Parameters.AddWithValue("@sortorder", (Int64)SortOrder);
+            command.Parameters.AddWithValue("@sortorder", SortOrder);
             command.ExecuteNonQuery();
         }
         /// <summary>
@@ -84,13 +84,13 @@ namespace CropRecordsClientDB
             }
             // The indexes follow the order in which the parameters were added above. Reordering
             // the Add calls breaks these assignments.
-            command.Parameters[0].Value = (Guid)CropStageID;
-            command.Parameters[1].Value = (String)Stage;
+            command.Parameters[0].Value = CropStageID;
+            command.Parameters[1].Value = Stage;
             Int64 delval = (Deleted == true) ? 1 : 0;
             command.Parameters[2].Value = delval;
             Int64 obsoleteval = (Obsolete == true) ? 1 : 0;
             command.Parameters[3].Value = obsoleteval;
-            command.Parameters[4].Value = (Int64)SortOrder;
+            command.Parameters[4].Value = SortOrder;
             command.ExecuteNonQuery();
         }
 
