@@ -229,9 +229,9 @@ namespace CropRecordsClientDB
 						cmd.Parameters.AddWithValue("@cropzoneconfigid", CropZoneConfigID);
 						// The flags are stored as 0 or 1 integers, and Load reads them back with a
 						// long cast.
-						long lDeleted = Deleted ? (long)1 : 0;
+						long lDeleted = Deleted ? 1 : 0;
 						cmd.Parameters.AddWithValue("@deleted", lDeleted);
-						long lObsolete = Obsolete ? (long)1 : 0;
+						long lObsolete = Obsolete ? 1 : 0;
 						cmd.Parameters.AddWithValue("@obsolete", lObsolete);
 						cmd.ExecuteNonQuery();
 					}
@@ -261,9 +261,9 @@ namespace CropRecordsClientDB
 					using (SQLiteCommand cmd = new SQLiteCommand(comm, conn))
 					{
 						cmd.Parameters.AddWithValue("@cropzoneconfigid", CropZoneConfigID);
-						long lDeleted = Deleted ? (long)1 : 0;
+						long lDeleted = Deleted ? 1 : 0;
 						cmd.Parameters.AddWithValue("@deleted", lDeleted);
-						long lObsolete = Obsolete ? (long)1 : 0;
+						long lObsolete = Obsolete ? 1 : 0;
 						cmd.Parameters.AddWithValue("@obsolete", lObsolete);
 						cmd.Parameters.AddWithValue("@zoneconfigid", ZoneConfigID);
 						cmd.Parameters.AddWithValue("@cropid", CropID);
