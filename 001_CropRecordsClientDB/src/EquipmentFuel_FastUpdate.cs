@@ -171,7 +171,7 @@ namespace CropRecordsClientDB
 		/// </summary>
 		public int CompareTo(IBaseRow_FastUpdate baserow2)
 		{
-			return StringLogicalComparer.Compare(TableName, (baserow2 as IBaseRow_FastUpdate).TableName);
+			return StringLogicalComparer.Compare(TableName, baserow2.TableName);
 		}
 	}
 }
