@@ -139,7 +139,7 @@ namespace CropRecordsClientDB
 
       // This will save it, regardless if it is a new row or an updated row,
       // Finally, save and we're done.
-      Revision rev = revision.ToDatabaseRevision(obj.FarmFertilizerRateLimitID, (IBaseRow)transrow);
+      Revision rev = revision.ToDatabaseRevision(obj.FarmFertilizerRateLimitID, transrow);
       // Save(rev) saves without a new revision, so applying a received change does not echo it
       // back as a local change.
       transrow.Save(rev);
