@@ -43,7 +43,7 @@ public class FarmFieldSetting_Sync : IObj_Sync
 				V2.AutoGenerateWaterMaps = farmfieldsetting.AutoGenerateWaterMaps;
             }
 
-            obj_FarmFieldSetting_V2 = V2 as object;
+            obj_FarmFieldSetting_V2 = V2;
         }
         catch
         {
