@@ -63,7 +63,7 @@ namespace CropRecordsClientDB;
 			{
 				if(value != null)
                 {
-					FarmID = ((IFarmProperties)value).FarmID;
+					FarmID = value.FarmID;
                 }
 			}
 
@@ -95,7 +95,7 @@ namespace CropRecordsClientDB;
 			}
 			set
 			{
-				FileReferenceID = ((IFileReferenceProperties)value).FileReferenceID;
+				FileReferenceID = value.FileReferenceID;
 			}
 
 		}
