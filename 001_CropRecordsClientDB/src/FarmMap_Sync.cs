@@ -44,7 +44,7 @@ using CropRecordsPCL.Sync;
 					V1.AcresGPS = farmmap.AcresGPS.ToString();
 				}
 
-				obj_FarmMap_V1 = V1 as object;
+				obj_FarmMap_V1 = V1;
 			}
 			catch
 			{
