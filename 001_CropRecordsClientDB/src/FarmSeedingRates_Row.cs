@@ -131,7 +131,7 @@ namespace CropRecordsClientDB
 
       // This will save it, regardless if it is a new row or an updated row,
       // Finally, save and we're done.
-      Revision rev = revision.ToDatabaseRevision(obj.FarmSeedingRateID, (IBaseRow)transrow);
+      Revision rev = revision.ToDatabaseRevision(obj.FarmSeedingRateID, transrow);
       // Applied without a new revision, so received changes are not sent back out.
       transrow.Save(rev);
 
