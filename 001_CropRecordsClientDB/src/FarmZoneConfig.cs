@@ -217,9 +217,9 @@ namespace CropRecordsClientDB
 						{
 							cmd.Parameters.AddWithValue("@farmid", FarmID);
 							cmd.Parameters.AddWithValue("@zoneconfigid", ZoneConfigID);
-							long lObsolete = Obsolete ? (long)1 : 0;
+							long lObsolete = Obsolete ? 1 : 0;
 							cmd.Parameters.AddWithValue("@obsolete", lObsolete);
-							long lDeleted = Deleted ? (long)1 : 0;
+							long lDeleted = Deleted ? 1 : 0;
 							cmd.Parameters.AddWithValue("@deleted", lDeleted);
 							cmd.Parameters.AddWithValue("@farmzoneconfigid", FarmZoneConfigID);
 							cmd.ExecuteNonQuery();
@@ -256,9 +256,9 @@ namespace CropRecordsClientDB
 						{
 							cmd.Parameters.AddWithValue("@farmid", FarmID);
 							cmd.Parameters.AddWithValue("@zoneconfigid", ZoneConfigID);
-							long lObsolete = Obsolete ? (long)1 : 0;
+							long lObsolete = Obsolete ? 1 : 0;
 							cmd.Parameters.AddWithValue("@obsolete", lObsolete);
-							long lDeleted = Deleted ? (long)1 : 0;
+							long lDeleted = Deleted ? 1 : 0;
 							cmd.Parameters.AddWithValue("@deleted", lDeleted);
 							cmd.Parameters.AddWithValue("@farmzoneconfigid", FarmZoneConfigID);
 							cmd.ExecuteNonQuery();
