@@ -214,7 +214,7 @@ namespace CropRecordsClientDB
         {
             // The other farm is cast to IFarmProperties to read its name, so any IFarm that does
             // not also implement that interface throws InvalidCastException.
-            return this.FarmName.CompareTo(((CropRecordsPCL.Models.IFarmProperties)other).FarmName);
+            return this.FarmName.CompareTo(other.FarmName);
         }
 
         public List<CropRecordsPCL.Models.ICropPlanting> CropPlantingsForCropYear(int CropYear)
