@@ -235,7 +235,7 @@ namespace CropRecordsClientDB
                                 {
                                     if (dt.Rows.Count > 0)
                                     {
-                                        DataRow dr_ = (DataRow)dt.Rows[0];
+                                        DataRow dr_ = dt.Rows[0];
 
                                         returnValue = LoadFromDataRow(dr_);
                                         ExistsInDatabase = true;
