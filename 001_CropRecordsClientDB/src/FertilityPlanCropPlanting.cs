@@ -55,7 +55,7 @@ namespace CropRecordsClientDB
             }
             set
             {
-                if (value != null) { _CropPlantingID = ((ICropPlantingProperties)value).CropPlantingID; }
+                if (value != null) { _CropPlantingID = value.CropPlantingID; }
             }
         }
 
@@ -88,7 +88,7 @@ namespace CropRecordsClientDB
             }
             set
             {
-                if (value != null) { _FertilityPlanID = ((IFertilityPlanProperties)value).FertilityPlanID; }
+                if (value != null) { _FertilityPlanID = value.FertilityPlanID; }
             }
         }
 
@@ -437,7 +437,7 @@ namespace CropRecordsClientDB
 
         public List<IFertilityPlanCropPlantingBlend> IFertilityPlanCropPlantingBlends()
         {
-            return ((IEnumerable)FertilityPlanCropPlanting_Manager.FertilityPlanCropPlantingBlends(this)).Cast<IFertilityPlanCropPlantingBlend>().ToList();
+            return FertilityPlanCropPlanting_Manager.FertilityPlanCropPlantingBlends(this).Cast<IFertilityPlanCropPlantingBlend>().ToList();
         }
 
     }
