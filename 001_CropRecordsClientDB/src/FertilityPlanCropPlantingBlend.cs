@@ -21,14 +21,14 @@ public Guid BlendID { get { return _BlendID; } set { _BlendID = value; } }
 /// Assigning null is ignored and leaves BlendID unchanged.
 /// </summary>
 public Blend? Blend { get { return   new Blend(DBInfo, _BlendID); } set { if (value == null) { return; } _BlendID = value.BlendID; ; } }
-public CropRecordsPCL.Models.IBlend? IBlend { get { return (CropRecordsPCL.Models.IBlend?)new Blend(DBInfo, _BlendID); } set { if (value == null) { return; } _BlendID = value.BlendID; ; } }
+public CropRecordsPCL.Models.IBlend? IBlend { get { return new Blend(DBInfo, _BlendID); } set { if (value == null) { return; } _BlendID = value.BlendID; ; } }
 private Guid _FertilizerID = System.Guid.Empty;
 public Guid FertilizerID { get { return _FertilizerID; } set { _FertilizerID = value; } }
 /// <summary>
 /// The getter loads a new Fertilizer from the database on every read. Assigning null is ignored.
 /// </summary>
 public Fertilizer? Fertilizer { get { return   new Fertilizer(DBInfo, _FertilizerID); } set { if (value == null) { return; } _FertilizerID = value.FertilizerID; ; } }
-public CropRecordsPCL.Models.IFertilizer? IFertilizer { get { return (CropRecordsPCL.Models.IFertilizer?)new Fertilizer(DBInfo, _FertilizerID); } set { if (value == null) { return; } _FertilizerID = value.FertilizerID; ; } }
+public CropRecordsPCL.Models.IFertilizer? IFertilizer { get { return new Fertilizer(DBInfo, _FertilizerID); } set { if (value == null) { return; } _FertilizerID = value.FertilizerID; ; } }
 private string _ApplicationPeriod = "";
 public string ApplicationPeriod { get { return _ApplicationPeriod; } set { _ApplicationPeriod = value; } }
 private double _Rate = 0;
@@ -190,11 +190,11 @@ public long SortOrder { get { return _SortOrder; } set { _SortOrder = value; } }
 		_FertilityPlanCropPlantingID=(System.Guid)dr1["fertilityplancropplantingid"];
 		_BlendID=(System.Guid)dr1["blendid"];
 		_FertilizerID=(System.Guid)dr1["fertilizerid"];
-		_ApplicationPeriod=(string)dr1["applicationperiod"].ToString();
+		_ApplicationPeriod=dr1["applicationperiod"].ToString();
 		_Rate=(double)dr1["rate"];
-		_RateUnit=(string)dr1["rateunit"].ToString();
+		_RateUnit=dr1["rateunit"].ToString();
 		_TotalQuantityOfProduct=(double)dr1["totalquantityofproduct"];
-		_TotalQuantityUnit=(string)dr1["totalquantityunit"].ToString();
+		_TotalQuantityUnit=dr1["totalquantityunit"].ToString();
 		_SortOrder=(long)dr1["sortorder"];
 		// Deleted is stored as an integer, and any non-zero value counts as deleted.
 		long deletedlong = (long)dr1["deleted"];
