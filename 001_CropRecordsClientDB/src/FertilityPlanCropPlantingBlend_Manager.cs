@@ -41,7 +41,7 @@ namespace CropRecordsClientDB
                     }
                 }
 
-                retVal.Add(new CropRecordsPCL.Models.FertilityPlanCropPlantingBlendExtended((CropRecordsPCL.Models.IFertilityPlanCropPlantingBlend)fpcpb, (CropRecordsPCL.Models.IBlend)b, (CropRecordsPCL.Models.IFertilizer)f));
+                retVal.Add(new CropRecordsPCL.Models.FertilityPlanCropPlantingBlendExtended(fpcpb, b, f));
             }
             return retVal;
         }
