@@ -125,7 +125,7 @@ namespace CropRecordsClientDB
                                     {
                                         DataRow dr = dt.Rows[0];
                                         //Read data
-                                        _FertilityPlanReportPDFID = (Guid)fertilityplanreportpdfID;
+                                        _FertilityPlanReportPDFID = fertilityplanreportpdfID;
                         _FertilityPlanID = (Guid)dr["fertilityplanid"];
                         // reportdate holds DateTime ticks and is read back as UTC. For example,
                         // 638000000000000000 ticks is read as a UTC DateTime.
