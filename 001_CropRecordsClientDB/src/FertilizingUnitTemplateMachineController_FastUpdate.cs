@@ -100,7 +100,7 @@ namespace CropRecordsClientDB
             cmd.Parameters[2].Value = this.Description;
             cmd.Parameters[3].Value = this.MachineControllerTypeID;
 
-            long DBDeleted = (long)(this.Deleted == false ? 0 : 1);
+            long DBDeleted = this.Deleted == false ? 0 : 1;
             cmd.Parameters[4].Value = DBDeleted;
 
             // There is no lock here. Any locking and transaction belong to whoever owns the
