@@ -30,7 +30,7 @@ namespace CropRecordsClientDB
         public void FastInsert2(ICommandWrapper commandWrapper, bool ReuseCommand)
         {
             CommandWrapperSQLite cmdWrapper = (CommandWrapperSQLite)commandWrapper;
-            SQLiteCommand cmd = (SQLiteCommand)cmdWrapper.Cmd1;
+            SQLiteCommand cmd = cmdWrapper.Cmd1;
 
 
             // A fresh command is built here, replacing any prepared command from another row type,
@@ -40,14 +40,14 @@ namespace CropRecordsClientDB
 
                 if (cmdWrapper.Cmd1 == null)
                 {
-                    cmdWrapper.Cmd1 = (SQLiteCommand)cmdWrapper.Connection.CreateCommand();
+                    cmdWrapper.Cmd1 = cmdWrapper.Connection.CreateCommand();
                 }
                 else
                 {
                     cmdWrapper.Cmd1.Dispose();
-                    cmdWrapper.Cmd1 = (SQLiteCommand)cmdWrapper.Connection.CreateCommand();
+                    cmdWrapper.Cmd1 = cmdWrapper.Connection.CreateCommand();
                 }
-                cmd = (SQLiteCommand)cmdWrapper.Cmd1;
+                cmd = cmdWrapper.Cmd1;
 
 
                 cmd.Parameters.Clear();
