@@ -42,7 +42,7 @@ namespace CropRecordsClientDB
                             {
                                 // Sorting by fieldname here means each row's name is used only for
                                 // ordering; only the ID is read into the result.
-                                using (DataTable dt2 = CropRecordsPCL.Helper.DataTable_Helper.ToNaturalNumericOrder((DataTable)dt, "fieldname"))
+                                using (DataTable dt2 = CropRecordsPCL.Helper.DataTable_Helper.ToNaturalNumericOrder(dt, "fieldname"))
                                 {
                                     if (dt2.Rows.Count > 0)
                                     {
