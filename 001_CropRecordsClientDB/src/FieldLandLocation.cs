@@ -277,7 +277,7 @@ namespace CropRecordsClientDB
                             cmd.Parameters.AddWithValue("@maxlon", MaxLon);
                             // The deleted flag is written as an integer, 1 or 0, to match how it
                             // is read back.
-                            Int64 idel = (this.Deleted == true ? (Int64)1 : 0L);
+                            Int64 idel = (this.Deleted == true ? 1 : 0L);
                             cmd.Parameters.AddWithValue("@deleted", idel);
                             cmd.Parameters.AddWithValue("@fieldlandlocationid", FieldLandLocationID);
 
@@ -328,7 +328,7 @@ namespace CropRecordsClientDB
                             cmd.Parameters.AddWithValue("@maxlat", MaxLat);
                             cmd.Parameters.AddWithValue("@minlon", MinLon);
                             cmd.Parameters.AddWithValue("@maxlon", MaxLon);
-                            Int64 idel = (this.Deleted == true ? (Int64)1 : 0L);
+                            Int64 idel = (this.Deleted == true ? 1 : 0L);
                             cmd.Parameters.AddWithValue("@deleted", idel);
                             cmd.Parameters.AddWithValue("@fieldlandlocationid", FieldLandLocationID);
 
