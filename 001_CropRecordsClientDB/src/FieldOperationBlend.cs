@@ -268,7 +268,7 @@ namespace CropRecordsClientDB
                                     _BlendID = (Guid)dr1["blendid"];
                                     _FieldWorkOrderBlendID = (Guid)dr1["fieldworkorderblendid"];
                                     _Rate = (double)dr1["rate"];
-                                    _RateUnit = (string)dr1["rateunit"].ToString();
+                                    _RateUnit = dr1["rateunit"].ToString();
                                     _SortOrder = (long)dr1["sortorder"];
                                     long deltmp = (long)dr1["deleted"];
                                     // The deleted flag is stored as an integer, and any nonzero
