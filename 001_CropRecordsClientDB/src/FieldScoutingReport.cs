@@ -169,7 +169,7 @@ namespace CropRecordsClientDB
                                 SQA.Fill(dtRows);
                                 if (dtRows != null && dtRows.Rows.Count > 0)
                                 {
-                                    DataRow dr = (DataRow)dtRows.Rows[0];
+                                    DataRow dr = dtRows.Rows[0];
                                     // These direct casts throw if a column holds NULL. The row
                                     // must have every column filled in.
                                     _FarmID = (Guid)dr["farmid"];
