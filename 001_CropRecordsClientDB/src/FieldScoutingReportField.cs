@@ -198,7 +198,7 @@ namespace CropRecordsClientDB
                                 SQA.Fill(dtRows);
                                 if (dtRows != null && dtRows.Rows.Count > 0)
                                 {
-                                    DataRow dr = (DataRow)dtRows.Rows[0];
+                                    DataRow dr = dtRows.Rows[0];
                                     // These casts throw if a column is NULL. Unused links must be
                                     // stored as Guid.Empty and not as NULL.
                                     _FieldID = (Guid)dr["fieldid"];
