@@ -109,7 +109,7 @@ namespace CropRecordsClientDB
 			get
 			{
 				// Local conversion is done only for display. The stored value stays in UTC.
-				return System.TimeZone.CurrentTimeZone.ToLocalTime((System.DateTime)this._WorkOrderDate);
+				return System.TimeZone.CurrentTimeZone.ToLocalTime(_WorkOrderDate);
 			}
 		}
 
