@@ -174,7 +174,7 @@ namespace CropRecordsClientDB
                                     DataRow obj = dt.Rows[0];
                                     // The ID is taken from the argument and not from the row, so
                                     // the object keeps exactly the GUID that was asked for.
-                                    _FieldWorkOrderFieldWorkID = (Guid)FieldWorkOrderFieldWorkIDToLoad;
+                                    _FieldWorkOrderFieldWorkID = FieldWorkOrderFieldWorkIDToLoad;
                                     _FieldWorkOrderID = (Guid)obj["fieldworkorderid"];
                                     _Notes = obj["notes"].ToString();
                                     _Description = obj["description"].ToString();
