@@ -46,7 +46,7 @@ namespace CropRecordsClientDB
 			 {
 				 // A null value is ignored and the current farm id stays; a non-null value must
 				 // implement IFarmProperties or the cast throws.
-				 if (value != null) { _FarmID = ((IFarmProperties)value).FarmID; }
+				 if (value != null) { _FarmID = value.FarmID; }
 			 }
 		}
 		public Guid FarmContactID
@@ -80,7 +80,7 @@ namespace CropRecordsClientDB
 			 }
 			 set
 			 {
-				 if (value != null) { _FarmContactID = ((IFarmContactProperties)value).FarmContactID; }
+				 if (value != null) { _FarmContactID = value.FarmContactID; }
 			 }
 		}
 		public int CropYear
