@@ -29,8 +29,8 @@ public class MachineControllerType_Sync : IObj_Sync
   {
     // The constructor loads the row by ID. The ID is set again so the outgoing object carries the
     // revision's ID even when no row was found and loading cleared the fields.
-    MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, (Guid)revision.RowID);
-    machinecontrollertype.MachineControllerTypeID = (Guid)revision.RowID;
+    MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, revision.RowID);
+    machinecontrollertype.MachineControllerTypeID = revision.RowID;
 
     return ToSyncObject(machinecontrollertype, revision);
   }
@@ -141,9 +141,9 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 			ProcessRevisionResult result = new ProcessRevisionResult();
 			CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V1 obj = JsonConvert.DeserializeObject<CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V1>(revision.ObjectData);
 
-			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, (Guid)obj.MachineControllerTypeID);
+			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, obj.MachineControllerTypeID);
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 			// On a delete only the ID and the Deleted flag are set. Every other field keeps
 			// whatever the constructor loaded, or cleared values when the row is new.
@@ -176,7 +176,7 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 			// written with the _FastUpdate default, unlike the loading path above.
 			MachineControllerType_FastUpdate machinecontrollertype = new MachineControllerType_FastUpdate();
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 
 			if (!revision.Deleted)
@@ -212,9 +212,9 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 			ProcessRevisionResult result = new ProcessRevisionResult();
 			CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V2 obj = JsonConvert.DeserializeObject<CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V2>(revision.ObjectData);
 
-			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, (Guid)obj.MachineControllerTypeID);
+			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, obj.MachineControllerTypeID);
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 			if (!revision.Deleted)
 			{
@@ -244,7 +244,7 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 
 			MachineControllerType_FastUpdate machinecontrollertype = new MachineControllerType_FastUpdate();
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 
 			if (!revision.Deleted)
@@ -277,9 +277,9 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 			ProcessRevisionResult result = new ProcessRevisionResult();
 			CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V3 obj = JsonConvert.DeserializeObject<CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V3>(revision.ObjectData);
 
-			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, (Guid)obj.MachineControllerTypeID);
+			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, obj.MachineControllerTypeID);
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 			if (!revision.Deleted)
 			{
@@ -313,7 +313,7 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 
 			MachineControllerType_FastUpdate machinecontrollertype = new MachineControllerType_FastUpdate();
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 
 			if (!revision.Deleted)
@@ -350,9 +350,9 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 			ProcessRevisionResult result = new ProcessRevisionResult();
 			CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V4 obj = JsonConvert.DeserializeObject<CropRecordsPCL.Models.MachineControllerType.Obj_MachineControllerType_V4>(revision.ObjectData);
 
-			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, (Guid)obj.MachineControllerTypeID);
+			MachineControllerType machinecontrollertype = new MachineControllerType(revision.DBInfo, obj.MachineControllerTypeID);
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 			if (!revision.Deleted)
 			{
@@ -386,7 +386,7 @@ internal class Obj_MachineControllerType_Factory : IObj_Factory
 
 			MachineControllerType_FastUpdate machinecontrollertype = new MachineControllerType_FastUpdate();
 
-			machinecontrollertype.MachineControllerTypeID = (Guid)obj.MachineControllerTypeID;
+			machinecontrollertype.MachineControllerTypeID = obj.MachineControllerTypeID;
 
 
 			if (!revision.Deleted)
