@@ -47,9 +47,9 @@ internal class Obj_PartCategory_Factory : IObj_Factory
 
 			// The constructor loads any existing row. On a delete, Category, SortOrder and
 			// Obsolete keep the stored values, and the row is marked deleted, not removed.
-			PartCategory partcategory = new PartCategory(revision.DBInfo, (Guid)obj.PartCategoryID);
+			PartCategory partcategory = new PartCategory(revision.DBInfo, obj.PartCategoryID);
 
-			partcategory.PartCategoryID = (Guid)obj.PartCategoryID;
+			partcategory.PartCategoryID = obj.PartCategoryID;
 
 			if (!revision.Deleted)
 			{
@@ -85,7 +85,7 @@ internal class Obj_PartCategory_Factory : IObj_Factory
 			// stored values.
 			PartCategory_FastUpdate partcategory = new PartCategory_FastUpdate();
 
-			partcategory.PartCategoryID = (Guid)obj.PartCategoryID;
+			partcategory.PartCategoryID = obj.PartCategoryID;
 
 
 			if (!revision.Deleted)
@@ -239,7 +239,7 @@ private void init()
 									System.Data.DataRow dr = dt.Rows[0];
 
 			this.PartCategoryID= PartCategoryIDToLoad;
-			this.Category=  (string)dr["category"].ToString();
+			this.Category= dr["category"].ToString();
 			// This cast expects the column to hold an integer. A NULL or text value throws here,
 			// and the catch logs it and returns false.
 			this.SortOrder=  (Int64)dr["sortorder"];
