@@ -50,7 +50,7 @@ namespace CropRecordsClientDB
                     obj.HerbicideGroupName = herbicidegroup.HerbicideGroupName;
                     // SortOrder travels as a decimal string, for example 638000000000000000
                     // becomes "638000000000000000".
-                    obj.SortOrder = ((Int64)herbicidegroup.SortOrder).ToString();
+                    obj.SortOrder = herbicidegroup.SortOrder.ToString();
 
                 }
 
