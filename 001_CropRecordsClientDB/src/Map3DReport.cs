@@ -229,7 +229,7 @@ namespace CropRecordsClientDB
                 {
                     // The Update event is raised only when an event source is configured;
                     // otherwise the change is silent.
-                    DBInfo.CREventSource.Map3DReport_Changed((Guid)this.Map3DReportID, (Guid)this.FarmID, CropRecordsClientDB.CREventTypeVerb.Update);
+                    DBInfo.CREventSource.Map3DReport_Changed(Map3DReportID, FarmID, CropRecordsClientDB.CREventTypeVerb.Update);
                 }
             }
         }
@@ -264,7 +264,7 @@ namespace CropRecordsClientDB
                 this.ExistsInDatabase = true;
                 if (DBInfo.CREventSource != null)
                 {
-                    DBInfo.CREventSource.Map3DReport_Changed((Guid)this.Map3DReportID, (Guid)this.FarmID, CropRecordsClientDB.CREventTypeVerb.Create);
+                    DBInfo.CREventSource.Map3DReport_Changed(Map3DReportID, FarmID, CropRecordsClientDB.CREventTypeVerb.Create);
                 }
             }
         }
@@ -306,7 +306,7 @@ namespace CropRecordsClientDB
             this.Deleted = true;
             if (DBInfo.CREventSource != null)
             {
-                DBInfo.CREventSource.Map3DReport_Changed(oldmap3dreportid, (Guid)oldfarmid, CropRecordsClientDB.CREventTypeVerb.Destroy);
+                DBInfo.CREventSource.Map3DReport_Changed(oldmap3dreportid, oldfarmid, CropRecordsClientDB.CREventTypeVerb.Destroy);
             }
         }
 
