@@ -202,7 +202,7 @@ namespace CropRecordsClientDB
                 this.ExistsInDatabase = true;
                 // The event carries both the report ID and the map ID so listeners can update
                 // either side.
-                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed((Guid)this.Map3DReportFieldID, (Guid)this.Map3DReportID, (Guid)this.Map3DID, CropRecordsClientDB.CREventTypeVerb.Update); }
+                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed(Map3DReportFieldID, Map3DReportID, Map3DID, CropRecordsClientDB.CREventTypeVerb.Update); }
             }
         }
 
@@ -232,7 +232,7 @@ namespace CropRecordsClientDB
                     cnn.Close();
                 }
                 this.ExistsInDatabase = true;
-                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed((Guid)this.Map3DReportFieldID, (Guid)this.Map3DReportID, (Guid)this.Map3DID, CropRecordsClientDB.CREventTypeVerb.Create); }
+                if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed(Map3DReportFieldID, Map3DReportID, Map3DID, CropRecordsClientDB.CREventTypeVerb.Create); }
             }
         }
 
@@ -269,7 +269,7 @@ namespace CropRecordsClientDB
                 }
             }
             this.Deleted = true;
-            if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed(oldmap3dreportfieldid, (Guid)oldmap3dreportid, (Guid)oldmap3did, CropRecordsClientDB.CREventTypeVerb.Destroy); }
+            if (DBInfo.CREventSource != null) { DBInfo.CREventSource.Map3DReportField_Changed(oldmap3dreportfieldid, oldmap3dreportid, oldmap3did, CropRecordsClientDB.CREventTypeVerb.Destroy); }
         }
     }
 
