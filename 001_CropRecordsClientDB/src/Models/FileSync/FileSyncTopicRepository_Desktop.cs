@@ -333,7 +333,7 @@ namespace CropRecordsClientDB.Models.FileSync
                                 {
                                     var data = new FileSyncTopicDesktop(conn);
                                     data.LoadFromDataRow(row);
-                                    retval.Add((CropRecordsPCL.Models.FileSync.IFileSyncTopic)data);
+                                    retval.Add(data);
                                 }
                             };
                         }
@@ -1052,7 +1052,7 @@ namespace CropRecordsClientDB.Models.FileSync
                                 {
                                     var data = new FileSyncTopicDesktop(conn);
                                     data.LoadFromDataRow(row);
-                                    retval.Add((CropRecordsPCL.Models.FileSync.IFileSyncTopic)data);
+                                    retval.Add(data);
                                 }
                             };
                         }
@@ -1110,7 +1110,7 @@ namespace CropRecordsClientDB.Models.FileSync
                                 {
                                     var data = new FileSyncTopicDesktop(conn);
                                     data.LoadFromDataRow(row);
-                                    retval.Add((CropRecordsPCL.Models.FileSync.IFileSyncTopic)data);
+                                    retval.Add(data);
                                 }
                             };
                         }
@@ -1168,7 +1168,7 @@ namespace CropRecordsClientDB.Models.FileSync
                                 {
                                     var data = new FileSyncTopicDesktop(conn);
                                     data.LoadFromDataRow(row);
-                                    retval.Add((CropRecordsPCL.Models.FileSync.IFileSyncTopic)data);
+                                    retval.Add(data);
                                 }
                             };
                         }
