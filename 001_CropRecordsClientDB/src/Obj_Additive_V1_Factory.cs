@@ -47,7 +47,7 @@ namespace CropRecordsClientDB
 
                 // save to database
 
-                Revision newrevision = (Revision)revision.ToDatabaseRevision(obj_Additive.AdditiveID, hhh);
+                Revision newrevision = revision.ToDatabaseRevision(obj_Additive.AdditiveID, hhh);
 
                 hhh.Save(newrevision);
 
@@ -85,7 +85,7 @@ namespace CropRecordsClientDB
 
             // save to database
 
-            Revision_FastUpdate newrevision = (Revision_FastUpdate)revision.ToDatabaseRevisionFast(obj_Additive.AdditiveID, fu.TableName);
+            Revision_FastUpdate newrevision = revision.ToDatabaseRevisionFast(obj_Additive.AdditiveID, fu.TableName);
 
 
             // The data row goes in before its revision row. Both share AdditiveID as the row key.
