@@ -107,7 +107,7 @@ namespace CropRecordsClientDB
 				updateRow.Deleted = revision.Deleted;
 
 
- 				var dbrevision = (Revision_FastUpdate)revision.ToDatabaseRevisionFast(obj.CompanyFarmPermissionID,updateRow.TableName); 
+ 				var dbrevision = revision.ToDatabaseRevisionFast(obj.CompanyFarmPermissionID,updateRow.TableName); 
 
 				// The data row goes in before its revision record, and both are added only if
 				// deserialization succeeded.
