@@ -82,7 +82,7 @@ namespace CropRecordsClientDB
 				updateRow.Deleted = revision.Deleted;
 
 
- 				var dbrevision = (Revision_FastUpdate)revision.ToDatabaseRevisionFast(obj.CompanyFarmResponsibilityID,updateRow.TableName); 
+ 				var dbrevision = revision.ToDatabaseRevisionFast(obj.CompanyFarmResponsibilityID,updateRow.TableName); 
 
 				// The row is queued ahead of its revision, and both are added only when
 				// deserialization succeeds.
