@@ -31,7 +31,7 @@ namespace CropRecordsClientDB
                 // thrown to the sync loop.
                 obj_CompanyInvoice_V1 = JsonConvert.DeserializeObject<Obj_CompanyInvoice_V1>(revision.ObjectData);
                 // Create Common Object
-                CompanyInvoice companyinvoice = new CompanyInvoice(revision.DBInfo, (Guid)obj_CompanyInvoice_V1.CompanyInvoiceID);
+                CompanyInvoice companyinvoice = new CompanyInvoice(revision.DBInfo, obj_CompanyInvoice_V1.CompanyInvoiceID);
 
                     // Add properties
                     companyinvoice.CompanyInvoiceID = obj_CompanyInvoice_V1.CompanyInvoiceID;
