@@ -27,7 +27,7 @@ namespace CropRecordsClientDB
                 // A null payload or missing fields throw here and are reported through the result.
                 obj_CompanyMapSetting_V1 = JsonConvert.DeserializeObject<Obj_CompanyMapSetting_V1>(revision.ObjectData);
                 // Create Common Object
-                CompanyMapSetting companymapsetting = new CompanyMapSetting(revision.DBInfo, (Guid)obj_CompanyMapSetting_V1.CompanyID);
+                CompanyMapSetting companymapsetting = new CompanyMapSetting(revision.DBInfo, obj_CompanyMapSetting_V1.CompanyID);
 
                 // Add properties
                 companymapsetting.MapSettingsJson  =  obj_CompanyMapSetting_V1.MapSettingsJson ;
