@@ -63,8 +63,8 @@ namespace CropRecordsClientDB
       }
       insectSeverityFastUpdate1.Deleted = revision.Deleted;
       Revision_FastUpdate revisionFastUpdate = revision.ToDatabaseRevisionFast(insectSeverityV1.CropInsectSeverityID, insectSeverityFastUpdate1.TableName);
-      FastUpdates.Add((IBaseRow_FastUpdate) insectSeverityFastUpdate1);
-      FastUpdates.Add((IBaseRow_FastUpdate) revisionFastUpdate);
+      FastUpdates.Add(insectSeverityFastUpdate1);
+      FastUpdates.Add(revisionFastUpdate);
       return processRevisionResult;
     }
   }
