@@ -65,8 +65,8 @@ namespace CropRecordsClientDB {
                 };
 
                 Revision_FastUpdate revision1 = revision.ToDatabaseRevisionFast(Item.CropPlantingSummaryImageID, obj.TableName);
-                FastUpdates.Add((CropRecordsPCL.Models.IBaseRow_FastUpdate)obj);
-                FastUpdates.Add((CropRecordsPCL.Models.IBaseRow_FastUpdate)revision1);
+                FastUpdates.Add(obj);
+                FastUpdates.Add(revision1);
 
                 returnValue.Success = true;
             } catch (Exception ex) {
