@@ -21,7 +21,7 @@ namespace CropRecordsClientDB
             ProcessRevisionResult result = new ProcessRevisionResult();
             try
             {
-                Obj_Fertilizer_V5 o = (Obj_Fertilizer_V5)JsonConvert.DeserializeObject<Obj_Fertilizer_V5>(revision.ObjectData);
+                Obj_Fertilizer_V5 o = JsonConvert.DeserializeObject<Obj_Fertilizer_V5>(revision.ObjectData);
 
                 // save fertilizer
 
@@ -112,7 +112,7 @@ namespace CropRecordsClientDB
             ProcessRevisionResult result = new ProcessRevisionResult();
             try
             {
-                Obj_Fertilizer_V5 o = (Obj_Fertilizer_V5)JsonConvert.DeserializeObject<Obj_Fertilizer_V5>(revision.ObjectData);
+                Obj_Fertilizer_V5 o = JsonConvert.DeserializeObject<Obj_Fertilizer_V5>(revision.ObjectData);
 
                 // A fresh object is used here rather than a loaded row, so any field not set
                 // below, including every value field on a delete or an unparsable number, is
