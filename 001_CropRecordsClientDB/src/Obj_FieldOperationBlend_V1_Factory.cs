@@ -19,7 +19,7 @@ namespace CropRecordsClientDB
             ProcessRevisionResult result = new ProcessRevisionResult();
             try
             {
-                Obj_FieldOperationBlend_V1 o = (Obj_FieldOperationBlend_V1)JsonConvert.DeserializeObject<Obj_FieldOperationBlend_V1>(revision.ObjectData);
+                Obj_FieldOperationBlend_V1 o = JsonConvert.DeserializeObject<Obj_FieldOperationBlend_V1>(revision.ObjectData);
 
                 FieldOperationBlend fieldoperationblend = new FieldOperationBlend(revision.DBInfo, o.FieldOperationBlendID);
                 fieldoperationblend.BlendID = o.BlendID;
@@ -60,7 +60,7 @@ namespace CropRecordsClientDB
             ProcessRevisionResult result = new ProcessRevisionResult();
             try
             {
-                Obj_FieldOperationBlend_V1 o = (Obj_FieldOperationBlend_V1)JsonConvert.DeserializeObject<Obj_FieldOperationBlend_V1>(revision.ObjectData);
+                Obj_FieldOperationBlend_V1 o = JsonConvert.DeserializeObject<Obj_FieldOperationBlend_V1>(revision.ObjectData);
 
                 FieldOperationBlend_FastUpdate fieldoperationblend = new FieldOperationBlend_FastUpdate();
                 fieldoperationblend.FieldOperationBlendID = o.FieldOperationBlendID;
