@@ -44,7 +44,7 @@ namespace CropRecordsClientDB
 
             // save to database
 
-            Revision newrevision = (Revision)revision.ToDatabaseRevision(obj_HerbicideGroup.HerbicideGroupID, hhh);
+            Revision newrevision = revision.ToDatabaseRevision(obj_HerbicideGroup.HerbicideGroupID, hhh);
 
             hhh.Save(newrevision);
 
@@ -81,7 +81,7 @@ namespace CropRecordsClientDB
             hhh.Deleted = revision.Deleted;
 
             // save to database
-            Revision_FastUpdate newrevision = (Revision_FastUpdate)revision.ToDatabaseRevisionFast(obj_HerbicideGroup.HerbicideGroupID, hhh.TableName);
+            Revision_FastUpdate newrevision = revision.ToDatabaseRevisionFast(obj_HerbicideGroup.HerbicideGroupID, hhh.TableName);
 
 
             // The data row is queued before its revision row.
