@@ -70,7 +70,7 @@ namespace CropRecordsClientDB
             map3d.Deleted = revision.Deleted;
 
             // Save DB Revision Record
-            Revision databaseRevision = revision.ToDatabaseRevision(object_map3d.Map3DID, (CropRecordsPCL.Models.IBaseRow)map3d);
+            Revision databaseRevision = revision.ToDatabaseRevision(object_map3d.Map3DID, map3d);
 
             // The revision record is passed into Save, so the map row and its revision are written
             // by the same call.
