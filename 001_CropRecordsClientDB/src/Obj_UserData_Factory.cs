@@ -84,7 +84,7 @@ namespace CropRecordsClientDB
 
                 // The revision is built after every field is set, since it receives the populated
                 // userdata object.
-                Revision revisionnew = revision.ToDatabaseRevision((Guid)data.UserID, userdata);
+                Revision revisionnew = revision.ToDatabaseRevision(data.UserID, userdata);
 
                 userdata.Save(revisionnew);
                 processrevisionresult.Success = true;
@@ -121,7 +121,7 @@ namespace CropRecordsClientDB
 
                 // The revision is tied to the user's table through TableName and uses UserID as
                 // the row key; a null UserID throws here, before either item is added.
-                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast((Guid)data.UserID, userdata.TableName);
+                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast(data.UserID, userdata.TableName);
 
                 FastUpdates.Add(userdata);
                 FastUpdates.Add(revisionnew);
@@ -161,7 +161,7 @@ namespace CropRecordsClientDB
                 userdata.AdminHerbicidePermissions = data.AdminHerbicidePermissions;
                 userdata.Deleted = revision.Deleted;
 
-                Revision revisionnew = revision.ToDatabaseRevision((Guid)data.UserID, userdata);
+                Revision revisionnew = revision.ToDatabaseRevision(data.UserID, userdata);
 
                 userdata.Save(revisionnew);
                 processrevisionresult.Success = true;
@@ -196,7 +196,7 @@ namespace CropRecordsClientDB
                 userdata.Deleted = revision.Deleted;
 
 
-                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast((Guid)data.UserID, userdata.TableName);
+                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast(data.UserID, userdata.TableName);
 
                 FastUpdates.Add(userdata);
                 FastUpdates.Add(revisionnew);
@@ -234,7 +234,7 @@ namespace CropRecordsClientDB
                 userdata.SwatMapsGeneration = data.SwatMapsGeneration;
                 userdata.Deleted = revision.Deleted;
                 
-                Revision revisionnew = revision.ToDatabaseRevision((Guid)data.UserID, userdata);
+                Revision revisionnew = revision.ToDatabaseRevision(data.UserID, userdata);
                 userdata.Save(revisionnew);
                 processrevisionresult.Success = true;
             }
@@ -269,7 +269,7 @@ namespace CropRecordsClientDB
                 userdata.Deleted = revision.Deleted;
 
 
-                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast((Guid)data.UserID, userdata.TableName);
+                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast(data.UserID, userdata.TableName);
 
                 FastUpdates.Add(userdata);
                 FastUpdates.Add(revisionnew);
@@ -310,7 +310,7 @@ namespace CropRecordsClientDB
                 userdata.QualeVex = data.QualeVex;
                 userdata.Deleted = revision.Deleted;
 
-                Revision revisionnew = revision.ToDatabaseRevision((Guid)data.UserID, userdata);
+                Revision revisionnew = revision.ToDatabaseRevision(data.UserID, userdata);
 
                 userdata.Save(revisionnew);
                 processrevisionresult.Success = true;
@@ -348,7 +348,7 @@ namespace CropRecordsClientDB
                 userdata.Deleted = revision.Deleted;
 
 
-                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast((Guid)data.UserID, userdata.TableName);
+                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast(data.UserID, userdata.TableName);
 
                 FastUpdates.Add(userdata);
                 FastUpdates.Add(revisionnew);
@@ -389,7 +389,7 @@ namespace CropRecordsClientDB
                 userdata.SwatMapBuilder = data.SwatMapBuilder;
                 userdata.Deleted = revision.Deleted;
 
-                Revision revisionnew = revision.ToDatabaseRevision((Guid)data.UserID, userdata);
+                Revision revisionnew = revision.ToDatabaseRevision(data.UserID, userdata);
 
                 userdata.Save(revisionnew);
                 processrevisionresult.Success = true;
@@ -426,7 +426,7 @@ namespace CropRecordsClientDB
                 userdata.UserID = data.UserID;
                 userdata.Deleted = revision.Deleted;
 
-                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast((Guid)data.UserID, userdata.TableName);
+                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast(data.UserID, userdata.TableName);
 
                 FastUpdates.Add(userdata);
                 FastUpdates.Add(revisionnew);
@@ -472,7 +472,7 @@ namespace CropRecordsClientDB
 
 
 
-                Revision revisionnew = revision.ToDatabaseRevision((Guid)data.UserID, userdata);
+                Revision revisionnew = revision.ToDatabaseRevision(data.UserID, userdata);
 
                 userdata.Save(revisionnew);
                 processrevisionresult.Success = true;
@@ -512,7 +512,7 @@ namespace CropRecordsClientDB
                 userdata.Deleted = revision.Deleted;
 
 
-                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast((Guid)data.UserID, userdata.TableName);
+                Revision_FastUpdate revisionnew = revision.ToDatabaseRevisionFast(data.UserID, userdata.TableName);
 
                 FastUpdates.Add(userdata);
                 FastUpdates.Add(revisionnew);
