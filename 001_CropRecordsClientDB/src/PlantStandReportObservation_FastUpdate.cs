@@ -42,7 +42,7 @@ namespace CropRecordsClientDB
                     commandWrapperSQLite.Cmd1.Dispose();
                     commandWrapperSQLite.Cmd1 = commandWrapperSQLite.Connection.CreateCommand();
                 }
-                cmd = (System.Data.SQLite.SQLiteCommand)commandWrapperSQLite.Cmd1;
+                cmd = commandWrapperSQLite.Cmd1;
                 cmd.Parameters.Clear();
 
                 string InsertCommand = "INSERT OR REPLACE INTO " +
