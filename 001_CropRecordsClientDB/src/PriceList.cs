@@ -73,7 +73,7 @@ namespace CropRecordsClientDB
                                     if ((ds != null) && (ds.Rows.Count > 0))
                                     {
                                         // pricelistid is the key, so only the first row is used.
-                                        var dr = ds.Rows[0] as DataRow;
+                                        var dr = ds.Rows[0];
                                         ret = LoadFromDataRow(dr);
                                     }
                                 }
