@@ -156,12 +156,12 @@ namespace CropRecordsClientDB
             this.RangeMax = (double)dr1["rangemax"];
             // ToString turns a DBNull text column into an empty string, where a direct cast would
             // throw.
-            this.RangeUnits = (string)dr1["rangeunits"].ToString();
+            this.RangeUnits = dr1["rangeunits"].ToString();
             this.Discount = (double)dr1["discount"];
             long iActive = (long)dr1["active"];
             this.Active = (iActive == 0 ? false : true);
-            this.Description = (string)dr1["description"].ToString();
-            this.DiscountGroup = (string)dr1["discountgroup"].ToString();
+            this.Description = dr1["description"].ToString();
+            this.DiscountGroup = dr1["discountgroup"].ToString();
             long iDeleted = (long)dr1["deleted"];
             Deleted = (iDeleted == 0 ? false : true);
             // Always returns true; a missing row is handled by Load before this is called.
