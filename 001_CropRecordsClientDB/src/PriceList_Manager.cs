@@ -219,7 +219,7 @@ namespace CropRecordsClientDB
                                 da.Fill(dt);
                                 if ((dt != null) && (dt.Rows.Count > 0))
                                 {
-                                    var dr = dt.Rows[0] as DataRow;
+                                    var dr = dt.Rows[0];
 
                                     var pl = new PriceList(company.DBInfo);
                                     pl.LoadFromDataRow(dr);
