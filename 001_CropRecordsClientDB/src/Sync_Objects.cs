@@ -804,15 +804,15 @@ namespace CropRecordsClientDB
                 cmd.Parameters.Add(param_deleted);
             }
 
-            (cmd.Parameters[0] as SQLiteParameter).Value = FertilizerRateUnitID;
-            (cmd.Parameters[1] as SQLiteParameter).Value = Unit;
-            (cmd.Parameters[2] as SQLiteParameter).Value = UnitOf;
-            (cmd.Parameters[3] as SQLiteParameter).Value = UnitPer;
-            (cmd.Parameters[4] as SQLiteParameter).Value = SortOrder;
-            (cmd.Parameters[5] as SQLiteParameter).Value = MeasurementSystem;
+            cmd.Parameters[0].Value = FertilizerRateUnitID;
+            cmd.Parameters[1].Value = Unit;
+            cmd.Parameters[2].Value = UnitOf;
+            cmd.Parameters[3].Value = UnitPer;
+            cmd.Parameters[4].Value = SortOrder;
+            cmd.Parameters[5].Value = MeasurementSystem;
 
             long Deleted_TEMP = Deleted ? 1 : 0;
-            (cmd.Parameters[6] as SQLiteParameter).Value = Deleted_TEMP;
+            cmd.Parameters[6].Value = Deleted_TEMP;
 
 
             cmd.ExecuteNonQuery();
