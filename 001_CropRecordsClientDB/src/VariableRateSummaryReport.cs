@@ -54,7 +54,7 @@ namespace CropRecordsClientDB
                 // Setting null is ignored, so the existing FarmID is kept.
                 if (value != null)
                 {
-                    _FarmID = ((IFarmProperties)value).FarmID;
+                    _FarmID = value.FarmID;
                 }
             }
         }
