@@ -42,7 +42,7 @@ namespace CropRecordsClientDB
 variableratesummaryreportfield_V1.VariableRateSummaryReportID=variableratesummaryreportfield.VariableRateSummaryReportID;
 
                 }
-                SyncObject = variableratesummaryreportfield_V1 as object;
+                SyncObject = variableratesummaryreportfield_V1;
             }
             catch
             {
