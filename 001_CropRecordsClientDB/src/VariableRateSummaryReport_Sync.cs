@@ -46,7 +46,7 @@ variableratesummaryreport_V1.FarmID=variableratesummaryreport.FarmID;
 variableratesummaryreport_V1.ReportDate=variableratesummaryreport.ReportDate;
 
                 }
-                SyncObject = variableratesummaryreport_V1 as object;
+                SyncObject = variableratesummaryreport_V1;
             }
             catch
             {
