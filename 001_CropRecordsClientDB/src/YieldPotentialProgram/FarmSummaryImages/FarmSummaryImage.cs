@@ -41,7 +41,7 @@ namespace CropRecordsClientDB.YieldPotentialProgram.FarmSummaryImages
             }
             set
             {
-                SummaryImageFileReferenceId = ((IFileReferenceProperties)value).FileReferenceID;
+                SummaryImageFileReferenceId = value.FileReferenceID;
             }
         }
         public string Description { get; set; } = "";
