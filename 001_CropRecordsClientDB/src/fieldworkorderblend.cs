@@ -419,9 +419,9 @@ namespace CropRecordsClientDB
 			_FieldWorkOrderBlendID = Guid.Empty;
 			_FieldWorkOrderID = Guid.Empty;
 			_BlendID = Guid.Empty;
-			_Rate = (double)0;
+			_Rate = 0;
 			_RateUnit = "";
-			_TotalQuantityOfProduct = (double)0;
+			_TotalQuantityOfProduct = 0;
 			_TotalQuantityUnit = "";
 			// A cleared object gets a fresh tick-based sort order, like a new one.
 			_SortOrder = DateTime.Now.ToUniversalTime().Ticks;
