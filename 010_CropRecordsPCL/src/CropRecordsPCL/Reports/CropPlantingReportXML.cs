@@ -161,8 +161,8 @@ namespace CropRecordsPCL.Reports
 					farmForReport.FarmAcresUnit = ((farm.AcresUnit == "hectares") ? "Hectares" : "Acres" );
 
 
-					double FarmTotalAcres = (double)0;
-					double FarmTotalAcresGPS = (double)0;
+					double FarmTotalAcres = 0;
+					double FarmTotalAcresGPS = 0;
 
 
 					List<ICropPlanting> CropPlantings = farmRepository.CropPlantingsForCropYear(farm, CropYear);
