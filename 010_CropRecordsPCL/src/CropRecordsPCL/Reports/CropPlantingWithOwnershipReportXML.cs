@@ -217,8 +217,8 @@ namespace CropRecordsPCL.Reports
 					farmForReport.FarmName = farm.FarmName;
 					farmForReport.FarmAcresUnit = ( (farm.AcresUnit == "hectares") ? "Hectares" : "Acres" );
 
-					double FarmTotalAcres = (double)0;
-					double FarmTotalAcresGPS = (double)0;
+					double FarmTotalAcres = 0;
+					double FarmTotalAcresGPS = 0;
 
 
 					List<ICropPlanting> CropPlantings = farmRepository.CropPlantingsForCropYear(farm, CropYear);
@@ -239,8 +239,8 @@ namespace CropRecordsPCL.Reports
 
 						cropPlantingXML.CropPlantingAcres = cropplanting.Acres.ToString("0.##");
 
-						double FieldAcresTotal = (double)0;
-						double FieldAcresGPSTotal = (double)0;
+						double FieldAcresTotal = 0;
+						double FieldAcresGPSTotal = 0;
 
 						if (FieldIDList.Contains(cropplanting.FieldID) == false)
 						{
@@ -318,8 +318,8 @@ namespace CropRecordsPCL.Reports
 
 					//Do one last pass for the ownership totals.
 					//catch that extra 'unknown' acreage that was not entered in FieldOwner records
-					double TotalOwnedAcres = (double)0;
-					double TotalOwnedAcresGPS = (double)0;
+					double TotalOwnedAcres = 0;
+					double TotalOwnedAcresGPS = 0;
 
 
 					foreach (CropPlantingWithOwnershipReportOwnerTotal totals in farmForReport.OwnerTotals)
