@@ -53,7 +53,7 @@ public class PlantStandReportXMLLoader
         // unit.
         PlantStandReportObservationXml.AcresUnit = AcresConverter.AcresUnitHeading(iFarm.AcresUnit);
         // Round then "0.##" drops trailing zeros, e.g. 12.50 shows as 12.5 and 40.00 as 40.
-        PlantStandReportObservationXml.Acres = Math.Round(AcresConverter.ConvertUnits((double)iField.AcresNominal, iField.AcresUnit, PlantStandReportObservationXml.AcresUnit), 2).ToString("0.##");
+        PlantStandReportObservationXml.Acres = Math.Round(AcresConverter.ConvertUnits(iField.AcresNominal, iField.AcresUnit, PlantStandReportObservationXml.AcresUnit), 2).ToString("0.##");
         PlantStandReportObservationXml.AcresGPS = Math.Round(AcresConverter.ConvertUnits(iField.AcresGPS, iField.AcresUnit, PlantStandReportObservationXml.AcresUnit), 2).ToString("0.##");
 
         PlantStandReportObservationXml.LandLocation = iField.LandLocation;
