@@ -80,7 +80,7 @@ public class VariableRateRxReport_CustomSoilTestsLoader
         {
             if( column.ColumnWidth > 0 )
             {
-                soilTestTable.Columns.Add(new XSLFO_TableColumn( (int)(column.ColumnWidth) ));
+                soilTestTable.Columns.Add(new XSLFO_TableColumn( column.ColumnWidth ));
             }
         }
     }
