@@ -196,8 +196,8 @@ namespace RenraTec.Reports
     private void GetWeeds(FieldReportField fieldReportField, IWeedObservation weedObservation)
     {
       string b = "";
-      FieldScoutingReportWeedGroup scoutingReportWeedGroup = (FieldScoutingReportWeedGroup) null;
-      FieldScoutingReportWeed scoutingReportWeed = (FieldScoutingReportWeed) null;
+      FieldScoutingReportWeedGroup scoutingReportWeedGroup = null;
+      FieldScoutingReportWeed scoutingReportWeed = null;
       fieldReportField.WeedGroups = new List<FieldScoutingReportWeedGroup>();
       foreach (IWeedObservationDetail detailsSortedByWeedType in weedObservation.IWeedObservationDetailsSortedByWeedType())
       {
@@ -206,7 +206,7 @@ namespace RenraTec.Reports
         if (string.Compare(detailsSortedByWeedType.WeedType, b) != 0)
         {
           b = detailsSortedByWeedType.WeedType;
-          scoutingReportWeedGroup = (FieldScoutingReportWeedGroup) null;
+          scoutingReportWeedGroup = null;
           scoutingReportWeedGroup = new FieldScoutingReportWeedGroup();
           fieldReportField.WeedGroups.Add(scoutingReportWeedGroup);
           scoutingReportWeedGroup.WeedGroupName = detailsSortedByWeedType.WeedType;
@@ -215,13 +215,13 @@ namespace RenraTec.Reports
         else if (scoutingReportWeedGroup == null && b == "")
         {
           b = "";
-          scoutingReportWeedGroup = (FieldScoutingReportWeedGroup) null;
+          scoutingReportWeedGroup = null;
           scoutingReportWeedGroup = new FieldScoutingReportWeedGroup();
           fieldReportField.WeedGroups.Add(scoutingReportWeedGroup);
           scoutingReportWeedGroup.WeedGroupName = "";
           scoutingReportWeedGroup.Weeds = new List<FieldScoutingReportWeed>();
         }
-        scoutingReportWeed = (FieldScoutingReportWeed) null;
+        scoutingReportWeed = null;
         scoutingReportWeed = new FieldScoutingReportWeed();
         scoutingReportWeed.Severity = detailsSortedByWeedType.Severity;
         scoutingReportWeed.Stage = detailsSortedByWeedType.WeedStage;
