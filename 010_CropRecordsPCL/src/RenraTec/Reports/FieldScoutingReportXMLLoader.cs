@@ -75,7 +75,7 @@ namespace RenraTec.Reports
       if (sortMode == "Sort by Field")
         scoutingReportXml.Fields.Sort();
       else
-        scoutingReportXml.Fields.Sort(Comparer<FieldReportField>.Create((Comparison<FieldReportField>) ((object1, object2) => object1.DateScoutedDateTime.CompareTo(object2.DateScoutedDateTime))));
+        scoutingReportXml.Fields.Sort(Comparer<FieldReportField>.Create((object1, object2) => object1.DateScoutedDateTime.CompareTo(object2.DateScoutedDateTime)));
       return scoutingReportXml;
     }
   }
