@@ -59,7 +59,7 @@ namespace RenraTec.Reports
           OmitXmlDeclaration = false,
           Indent = true
         };
-        using (XmlWriter xmlWriter = XmlWriter.Create((Stream) memoryStream, settings))
+        using (XmlWriter xmlWriter = XmlWriter.Create(memoryStream, settings))
         {
           XmlSerializer xmlSerializer = new XmlSerializer(type);
           xmlSerializer.Serialize(xmlWriter, this);
