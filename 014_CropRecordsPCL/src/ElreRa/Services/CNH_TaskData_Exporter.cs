@@ -476,9 +476,9 @@ namespace ElreRa.Services
                     var row0 = (int)(row * scaleHeight);
                     // The upper bound is clamped to the last source index so the inclusive loop
                     // cannot read past the array when (row + 1) * scale reaches originalHeight.
-                    var row1 = (int)Math.Min((row + 1) * scaleHeight, (float)(originalHeight - 1));
+                    var row1 = (int)Math.Min((row + 1) * scaleHeight, originalHeight - 1);
                     var col0 = (int)(col * scaleWidth);
-                    var col1 = (int)Math.Min((col + 1) * scaleWidth, (float)(originalWidth - 1));
+                    var col1 = (int)Math.Min((col + 1) * scaleWidth, originalWidth - 1);
 
                     // Average only the non-zero values
                     // For application maps, we want to preserve areas that have an application
