@@ -183,7 +183,7 @@ namespace ElreRa.Services
         private static void EnsureCellsAvailable(BinaryReader reader, uint totalCells, int bytesPerCell)
         {
             var remaining = reader.BaseStream.Length - reader.BaseStream.Position;
-            if ((long)totalCells * bytesPerCell > remaining)
+            if (totalCells * bytesPerCell > remaining)
             {
                 throw new EndOfStreamException(
                     $"Grid data contains {remaining} bytes but {totalCells} cells of {bytesPerCell} bytes were expected");
