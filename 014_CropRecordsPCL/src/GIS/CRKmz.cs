@@ -367,7 +367,7 @@ public class CRKmz
 		if (styleElement.PolyStyle != null)
 		{
 			polygonColor = SKColor.Parse(styleElement.PolyStyle.color);
-			polygonColor = new SKColor(polygonColor.Blue, polygonColor.Green, polygonColor.Red, (byte)255); // KML format is AABBGGRR, SkiaSharp uses AARRGGBB
+			polygonColor = new SKColor(polygonColor.Blue, polygonColor.Green, polygonColor.Red, 255); // KML format is AABBGGRR, SkiaSharp uses AARRGGBB
 		}
 
 		lineColor = SKColor.Parse(styleElement.LineStyle.color);
