@@ -21,8 +21,8 @@ namespace CropRecordsPCL.GIS
             UTMPoint overlayNorthEast = converter.convertLatLngToUtm(groundOverlay.Latitude_North, groundOverlay.Longitude_East);
             // Example: a 1000 px wide overlay spanning 500 m of easting gives 2 px per metre. The
             // output bitmap reuses this scale.
-            pixelsPerMeterX = (double)groundOverlayBitmap.Width / (overlayNorthEast.Easting - overlaySouthWest.Easting);
-            pixelsPerMeterY = (double)groundOverlayBitmap.Height / (overlayNorthEast.Northing - overlaySouthWest.Northing);
+            pixelsPerMeterX = groundOverlayBitmap.Width / (overlayNorthEast.Easting - overlaySouthWest.Easting);
+            pixelsPerMeterY = groundOverlayBitmap.Height / (overlayNorthEast.Northing - overlaySouthWest.Northing);
 
             UTMPoint boundsSouthWest = converter.convertLatLngToUtm(bounds.MinY, bounds.MinX);
             UTMPoint boundsNorthEast = converter.convertLatLngToUtm(bounds.MaxY, bounds.MaxX);
