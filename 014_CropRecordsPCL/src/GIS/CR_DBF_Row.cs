@@ -111,7 +111,7 @@ namespace CropRecordsPCL.GIS
                     {
                         var ncell = (CR_DBF_Number_Cell)cell;
                         byte[] bytestoadd = GetBytesFromString(ncell.Value);
-                        Array.Copy(bytestoadd, 0, bytes, startposition + currentLocation, Math.Min(bytestoadd.Length, (int)col.FieldLength));
+                        Array.Copy(bytestoadd, 0, bytes, startposition + currentLocation, Math.Min(bytestoadd.Length, col.FieldLength));
                     }
 
                 }
@@ -122,7 +122,7 @@ namespace CropRecordsPCL.GIS
                     {
                         var ncell = (CR_DBF_Character_Cell)cell;
                         byte[] bytestoadd = GetBytesFromString(ncell.Value);
-                        Array.Copy(bytestoadd, 0, bytes, startposition + currentLocation, Math.Min(bytestoadd.Length, (int)col.FieldLength));
+                        Array.Copy(bytestoadd, 0, bytes, startposition + currentLocation, Math.Min(bytestoadd.Length, col.FieldLength));
                     }
                 }
                 currentLocation = currentLocation + col.FieldLength;
