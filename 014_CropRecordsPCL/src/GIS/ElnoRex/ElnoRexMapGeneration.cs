@@ -676,7 +676,7 @@ namespace CropRecordsPCL.GIS.ElnoRex
             // lookup.
             var vertexToTriangles = MeshTriangleFinder.PreprocessMesh(mesh);
 
-            Parallel.For(0, (int)elevationGrid.Ny, new ParallelOptions(),  y =>
+            Parallel.For(0, elevationGrid.Ny, new ParallelOptions(),  y =>
             {
                 // Inner loop
                 for (int x = 0; x < elevationGrid.Nx; x++)
@@ -748,7 +748,7 @@ namespace CropRecordsPCL.GIS.ElnoRex
             // place.
             float[] smoothedMapValues = ClampExtremeOutliers(mapValues, 0.95);
 
-            FloatMap largeMap = new FloatMap((int)elevationGrid.Nx, (int)elevationGrid.Ny, smoothedMapValues);
+            FloatMap largeMap = new FloatMap(elevationGrid.Nx, elevationGrid.Ny, smoothedMapValues);
 
             LatLngUTMConverter converter = new LatLngUTMConverter();
 
