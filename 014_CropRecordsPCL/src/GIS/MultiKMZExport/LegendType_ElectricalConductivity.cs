@@ -89,7 +89,7 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
 									// gives floor(4.51) = 4. Only the last column reaches the
 									// final index.
 									int positionInCOlorTable = Convert.ToInt32(
-										Math.Floor(((double)xPos - (double)left) / (double)range * (double)(ColorMapTable.Colors.Count - 1)));
+										Math.Floor((xPos - (double)left) / range * (ColorMapTable.Colors.Count - 1)));
 
 									var p1 = new SKPoint();
 									var p2 = new SKPoint();
