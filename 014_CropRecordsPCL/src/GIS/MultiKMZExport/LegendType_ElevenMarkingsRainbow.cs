@@ -126,7 +126,7 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
 								for (int xPos = left; xPos <= right; xPos++)
 								{
 									int positionInCOlorTable = Convert.ToInt32(
-										Math.Floor(((double)xPos - (double)left) / (double)range * (double)(ColorMapTable.Colors.Count - 1)));
+										Math.Floor((xPos - (double)left) / range * (ColorMapTable.Colors.Count - 1)));
 
 									var p1 = new SKPoint();
 									var p2 = new SKPoint();
