@@ -660,7 +660,7 @@ namespace CropRecordsPCL.GIS
                     // FileLength in the header counts 16-bit words, so it is doubled to bytes and
                     // capped at the array length so a header that overstates the size cannot push
                     // reads past the buffer.
-                    long EndOfRecords = Math.Min((long)FileLength * 2, (long)Bytes.Length);
+                    long EndOfRecords = Math.Min((long)FileLength * 2, Bytes.Length);
                     while (PosInHeader + 2 < EndOfRecords)
                     {
                         // 12 bytes are needed before reading: the 8-byte record header (number and
