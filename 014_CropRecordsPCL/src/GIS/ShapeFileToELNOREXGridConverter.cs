@@ -116,7 +116,7 @@ public class ShapeFileToElnoRexGridConverter
     // CalculatePercentile divides by 100, so 95 stands for the 95th percentile.
     // NaN cells stay as they are, because a comparison with NaN is false.
     mapValues = ClampExtremeOutliers(mapValues, OutlierPercentile);
-    var floatMap = new FloatMap((int)elevationGrid.Nx, (int)elevationGrid.Ny, mapValues);
+    var floatMap = new FloatMap(elevationGrid.Nx, elevationGrid.Ny, mapValues);
     var latlngUTMConverter = new LatLngUTMConverter();
     // The GPS corners come from the lower left and upper right UTM corners of the elevation grid.
     var saveLatLng = latlngUTMConverter.convertUtmToLatLng(elevationGrid.Xlo, elevationGrid.Ylo, utmZoneNumber, isNorthernHemisphere);
