@@ -110,7 +110,7 @@ public static class GridColTab_Saver
         }
         
         // Entry 256 is fixed white, giving 255 mapped colours plus white in every computed table.
-        gridColTab.Colors.Add(new SKColor ((byte)255, (byte)255, (byte)255));
+        gridColTab.Colors.Add(new SKColor (255, 255, 255));
         
         gridColTab.Save(colTabFileName);
     }
@@ -148,7 +148,7 @@ public static class GridColTab_Saver
             gridColTab.Colors.Add(gridThematicRange.Ranges[(int)(colorIndex / 256.0d * 10)].ThemeColor.FromWebSnapColor());
         }
 
-        gridColTab.Colors.Add(new SKColor((byte)255, (byte)255, (byte)255));
+        gridColTab.Colors.Add(new SKColor(255, 255, 255));
 
         gridColTab.Save(colTabFileName);
     }
@@ -168,7 +168,7 @@ public static class GridColTab_Saver
             gridColTab.Colors.Add(lookupClass.ThemeColor.FromWebSnapColor());
         }
 
-        gridColTab.Colors.Add(new SKColor((byte)255, (byte)255, (byte)255));
+        gridColTab.Colors.Add(new SKColor(255, 255, 255));
 
         gridColTab.Save(colTabFileName);
     }
@@ -216,7 +216,7 @@ public static class GridColTab_Saver
             valueBeingMapped += rangeGrid;
         }
 
-        colTab.Colors.Add(new SKColor((byte)255, (byte)255, (byte)255, (byte)255));
+        colTab.Colors.Add(new SKColor(255, 255, 255, 255));
 
         return colTab;
     }
