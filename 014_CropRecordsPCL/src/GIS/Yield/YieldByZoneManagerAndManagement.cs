@@ -77,7 +77,7 @@ namespace CropRecordsPCL.GIS.Yield
                         .CloneAndRemoveGreaterThan(zone)
                         .CloneAndRemoveLessThan(zone);
                     var overlaidYieldMapforThisZone = GridRasterMask.Mask(overlaidYieldGrid, swatMapforThisZone);
-                    var statsOfYieldMapInThisZone = ((IGridRasterStatisticsCalculator)new GridRasterStatisticsCalculator()).CalculateGridRasterStatistics(overlaidYieldMapforThisZone);
+                    var statsOfYieldMapInThisZone = new GridRasterStatisticsCalculator().CalculateGridRasterStatistics(overlaidYieldMapforThisZone);
                     zoneYield.YieldAvg = statsOfYieldMapInThisZone.AverageValue;
                     // double.MinValue and double.MaxValue are the statistics' starting values when
                     // no cells were seen. An empty zone reports 0 instead.
