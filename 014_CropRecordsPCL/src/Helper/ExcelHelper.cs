@@ -21,7 +21,7 @@ namespace CropRecordsPCL.Helper
                 int modulo = (columnNumber - 1) % 26;
                 char c = Convert.ToChar(65 + modulo);
                 columnName = c + columnName;
-                columnNumber = (int)((columnNumber - modulo) / 26);
+                columnNumber = (columnNumber - modulo) / 26;
             }
             return columnName;
         }
