@@ -180,7 +180,7 @@ namespace CropRecordsPCL.Images
                     {
                         // Each row has one filter-type byte in front of the pixel data. For
                         // example, a 100×50 RGBA image needs 50 × (100×4 + 1) = 20050 bytes.
-                        expectedLength = (long)imageHeight * ((long)imageWidth * bytesPerPixel + 1);
+                        expectedLength = imageHeight * ((long)imageWidth * bytesPerPixel + 1);
                         if (expectedLength > Array.MaxLength)
                             throw new InvalidDataException("PNG image dimensions are too large.");
                     }
