@@ -35,7 +35,7 @@ public static class CompanyFarmPermissionExtensions
     /// </summary>
     public static void FromDto(this ICompanyFarmPermissionProperties target, ICompanyFarmPermissionProperties source, bool includeId = false)
     {
-        IRoleProperties asRole = source as IRoleProperties;
+        IRoleProperties asRole = source;
         RoleExtensions.FromDto(target, asRole);
         target.WholeFarmPermission = source.WholeFarmPermission;
         target.CompanyID = source.CompanyID;
