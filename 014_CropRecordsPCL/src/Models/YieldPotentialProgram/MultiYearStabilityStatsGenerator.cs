@@ -36,7 +36,7 @@ public class MultiYearStabilityStatsGenerator
         MultiYearStabilityStatsForYear multiYear = new()
         {
             CropYear = cropYear,
-            StabilityForZones = AddCropPlantingZoneYieldsAsStabilityForZone(cpZoneYields) as List<StabilityForZone> ?? new()
+            StabilityForZones = AddCropPlantingZoneYieldsAsStabilityForZone(cpZoneYields) ?? new()
         };
         return multiYear;
 
