@@ -100,7 +100,7 @@ public class YieldByVarietyZoneChartGenerator
         }
 
         //draw bars, labels and section separater
-        var barWidth = chartWidth / (float)data.Data.Count;
+        var barWidth = chartWidth / data.Data.Count;
         // Each variety column is split into ten slots, one per zone.
         var boxWidth = barWidth / 10;
         var xPos = chartLeft;
