@@ -109,7 +109,7 @@ public class WeatherFallbackService : WeatherServiceBase, IWeatherService
                 for (int j = 1; j <= 24; j++)
                 {
                     var hourValue = GetPropertyValue(propertyInfo, fallbackData[j]);
-                    hourValue /= (double)rollingCount[j];
+                    hourValue /= rollingCount[j];
                     SetPropertyValue(propertyInfo, fallbackData[j], hourValue);
                     // Marks every hour for this measurement as a fallback value, even when no
                     // source year had data.
