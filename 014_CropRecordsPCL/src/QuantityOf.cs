@@ -27,7 +27,7 @@ public class QuantityOfActualN : QuantityOfProduct
        if (npkTotalPercent == 0 ) return quantity;
        
        // For example 46 of N at an N value of 46 gives 100 lb of product.
-       return new Weight((WeightUnit)new Lbs(), ( quantity.Value * 100d ) / npkTotalPercent);
+       return new Weight(new Lbs(), ( quantity.Value * 100d ) / npkTotalPercent);
     }
     
     public static Quantity ConvertToLbs(Quantity quantity, IFertilizer fertilizer)
@@ -35,7 +35,7 @@ public class QuantityOfActualN : QuantityOfProduct
         if (!(quantity.QuantityUnit.QuantityOf is QuantityOfActualN)) return quantity;
         var npkTotalPercent = fertilizer.ToNpks();
         if (npkTotalPercent.N == 0) return quantity;
-        return new Weight((WeightUnit)new Lbs(), ( quantity.Value * 100d ) / npkTotalPercent.N);
+        return new Weight(new Lbs(), ( quantity.Value * 100d ) / npkTotalPercent.N);
     }
 }
 
