@@ -600,7 +600,7 @@ namespace RenraTec.FileSync
 							debugstepb = 6;
 
 							//Update Database.  
-							retval.Add((IBaseRow_FastUpdate3)fileSyncFile);
+							retval.Add(fileSyncFile);
 							
 						}
 						else
@@ -622,7 +622,7 @@ namespace RenraTec.FileSync
 					fileSyncCachedFile.CopyToDirectoriesError = false;
 					//Update Database (Finished)
 
-					retval.Add((IBaseRow_FastUpdate3)fileSyncCachedFile);
+					retval.Add(fileSyncCachedFile);
 					
 
 				}
@@ -677,7 +677,7 @@ namespace RenraTec.FileSync
 				fileSyncCachedFile.Uploading = false;
 
 				//Update Database (Finished)
-				retval.Add((IBaseRow_FastUpdate3)fileSyncCachedFile);
+				retval.Add(fileSyncCachedFile);
 
 			}
 			else
@@ -699,7 +699,7 @@ namespace RenraTec.FileSync
 
 						//Update Database (Finished)
 
-						retval.Add((IBaseRow_FastUpdate3)fileSyncCachedFile);
+						retval.Add(fileSyncCachedFile);
 						// One successful copy into the cache is enough, since every downloaded
 						// entry shares the same checksum; the rest are not copied.
 						break;
