@@ -47,7 +47,7 @@ namespace RenraTec.GIS.SurferGrid
                             // is left null.
                             if (numberOfPoints > 0)
                             {
-                                var mean = runningSum / (double)numberOfPoints;
+                                var mean = runningSum / numberOfPoints;
                                 lookupTableWorking[p.XPos, p.YPos].Value = mean;
                             }
                         }
