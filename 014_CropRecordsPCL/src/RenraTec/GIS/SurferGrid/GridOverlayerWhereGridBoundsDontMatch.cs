@@ -72,7 +72,7 @@ namespace RenraTec.GIS.SurferGrid
             if(x > sourceGrid.Xhi)
                 return -1;
             //important: (XCols -1) and (YRows-1) because of zero-based index.
-            return (int) Math.Round(  (double)(sourceGrid.XCols - 1) * (x - sourceGrid.Xlo) / (sourceGrid.Xhi - sourceGrid.Xlo));
+            return (int) Math.Round((sourceGrid.XCols - 1) * (x - sourceGrid.Xlo) / (sourceGrid.Xhi - sourceGrid.Xlo));
         }
         /// <summary>
         /// Rows count down from Yhi, so y equal to Yhi is row 0 and y equal to Ylo is the last row.
@@ -84,7 +84,7 @@ namespace RenraTec.GIS.SurferGrid
             if (y > sourceGrid.Yhi)
                 return -1;
             //Y declines, so have to flip the equation to get a positive number
-            return (int) Math.Round((double) (sourceGrid.YRows - 1) * (sourceGrid.Yhi - y) / (sourceGrid.Yhi - sourceGrid.Ylo));
+            return (int) Math.Round((sourceGrid.YRows - 1) * (sourceGrid.Yhi - y) / (sourceGrid.Yhi - sourceGrid.Ylo));
         }
    }
 }
