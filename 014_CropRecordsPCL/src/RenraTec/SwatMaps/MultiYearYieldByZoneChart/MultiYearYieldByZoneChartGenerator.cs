@@ -73,7 +73,7 @@ namespace RenraTec.SwatMaps.MultiYearYieldByZoneChart
             // The x coordinate is the centre of the image because the title paint uses centre
             // alignment; 30 is the text baseline.
             float titleTotalWidth = ((float)totalWidth / 2);
-            float titleTotalHeight = (float)30;
+            float titleTotalHeight = 30;
             canvas.DrawText("Multi Year Yield by Zone (%)", titleTotalWidth, titleTotalHeight, paint);
         }
 
@@ -157,7 +157,7 @@ namespace RenraTec.SwatMaps.MultiYearYieldByZoneChart
                 using (var paint = getZoneBoxLabelSKPaint())
                 {
                     var text = (zoneNum + 1).ToString();
-                    canvas.DrawText(text, (float)labelCenterX, (float)labelBottom, paint);//centered below the bar
+                    canvas.DrawText(text, labelCenterX, labelBottom, paint);//centered below the bar
                 }
             }
         }
