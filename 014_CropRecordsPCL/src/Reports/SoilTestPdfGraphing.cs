@@ -197,7 +197,7 @@ namespace CropRecordsPCL.Reports
 
             var width = 580 * 2;
             // See notes below.
-            var imageInfo = new SKImageInfo((int)width, 708);
+            var imageInfo = new SKImageInfo(width, 708);
 
             float y = 0;
             var bitmap = new SKBitmap(imageInfo);
