@@ -22,7 +22,7 @@ namespace CropRecordsPCL.ServerConnection
             if (!result.Success)
                 return null;
             // The as cast gives null rather than throwing when the type does not match.
-            return result.Result as AddElnoRexAIModel_ResultDTO;
+            return result.Result;
         }
     }
 }
