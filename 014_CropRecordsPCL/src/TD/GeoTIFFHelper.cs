@@ -113,7 +113,7 @@ namespace CropRecordsPCL.TD
 
                         // Each pixel index is the row offset plus the sample index divided by
                         // samples per pixel.
-                        pixels[y * width + (int)(dataIndex / samplesPerPixel)] = pixelColor;
+                        pixels[y * width + dataIndex / samplesPerPixel] = pixelColor;
                         dataIndex += samplesPerPixel;
                     }
                 }
