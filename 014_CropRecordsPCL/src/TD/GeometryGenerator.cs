@@ -106,10 +106,10 @@ namespace CropRecordsPCL.TD {
             }
             // The one-cell margin keeps a ring of empty cells around the data, so the wall test in
             // GenerateTriangles has an empty neighbour to compare against at the border.
-            realWorldBoundingBox.Min.X -= (float)grid.Xres;
-            realWorldBoundingBox.Min.Z -= (float)grid.Yres;
-            realWorldBoundingBox.Max.X += (float)grid.Xres;
-            realWorldBoundingBox.Max.Z += (float)grid.Yres;
+            realWorldBoundingBox.Min.X -= grid.Xres;
+            realWorldBoundingBox.Min.Z -= grid.Yres;
+            realWorldBoundingBox.Max.X += grid.Xres;
+            realWorldBoundingBox.Max.Z += grid.Yres;
             // With Xres 2 and a padded Min.X 6 m past Xlo, xOffset is 3. Rounding absorbs float
             // error from the repeated multiply.
             xOffset = (int)Math.Round((realWorldBoundingBox.Min.X - gridMin.X) / grid.Xres);
