@@ -202,7 +202,7 @@ namespace CropRecordsPCL.TD
                                 {
                                     byte[] candidatePixel = layers[k].GetPixelAtRealWorldPosition(lonScale, latScale, TopLayer.IsUTM, FarmUTMZone, FarmIsNorthernHemisphere);
 
-                                    float layerOpacity = ((float)layers[k].Opacity / 100.0f);
+                                    float layerOpacity = (layers[k].Opacity / 100.0f);
                                     float candidateAlpha = candidatePixel[3] / 255.0f;
                                     float candidateOpacity = layerOpacity * candidateAlpha;
 
@@ -225,7 +225,7 @@ namespace CropRecordsPCL.TD
                             }
 
                             float topOpacity = topLayerPixel[3] / 255.0f;
-                            float topLayerOpacity = ((float)TopLayer.Opacity / 100.0f) * topOpacity;
+                            float topLayerOpacity = (TopLayer.Opacity / 100.0f) * topOpacity;
 
                             // Where nothing has drawn yet and the top pixel is fully transparent,
                             // the result is transparent or opaque white depending on
