@@ -18,7 +18,7 @@ namespace CropRecordsPCL.TD
 
             // The top-left corner is truncated to whole pixels, so the overlay lands on pixel
             // boundaries.
-            drawOffset = new SKPoint((float)(int)(offset.X - (scaleFactor.X / 2.0)), (float)(int)(offset.Y - (scaleFactor.Y / 2.0)));
+            drawOffset = new SKPoint((int)(offset.X - (scaleFactor.X / 2.0)), (int)(offset.Y - (scaleFactor.Y / 2.0)));
             SKRect quadSKRect = new SKRect(drawOffset.X, drawOffset.Y, drawOffset.X + destImageInfo.Width, drawOffset.Y + destImageInfo.Height);
 
             // Draws nothing useful until Model has been set.
