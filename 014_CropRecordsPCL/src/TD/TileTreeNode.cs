@@ -285,10 +285,10 @@ namespace CropRecordsPCL.TD
         private void CreateEmptySubNodes()
         {
             // Child order: top-left, top-right, bottom-left, bottom-right.
-            SubNodes.Add(new TileTreeNode<T>(initializationOptions, (int)X * 2, (int)Y * 2, (int)Level + 1));
-            SubNodes.Add(new TileTreeNode<T>(initializationOptions, (int)X * 2 + 1, (int)Y * 2, (int)Level + 1));
-            SubNodes.Add(new TileTreeNode<T>(initializationOptions, (int)X * 2, (int)Y * 2 + 1, (int)Level + 1));
-            SubNodes.Add(new TileTreeNode<T>(initializationOptions, (int)X * 2 + 1, (int)Y * 2 + 1, (int)Level + 1));
+            SubNodes.Add(new TileTreeNode<T>(initializationOptions, X * 2, Y * 2, Level + 1));
+            SubNodes.Add(new TileTreeNode<T>(initializationOptions, X * 2 + 1, Y * 2, Level + 1));
+            SubNodes.Add(new TileTreeNode<T>(initializationOptions, X * 2, Y * 2 + 1, Level + 1));
+            SubNodes.Add(new TileTreeNode<T>(initializationOptions, X * 2 + 1, Y * 2 + 1, Level + 1));
             SetMapTileDownloader(_mapTileDownloader);
         }
     }
