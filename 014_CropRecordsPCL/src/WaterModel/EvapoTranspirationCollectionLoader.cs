@@ -142,7 +142,7 @@ public class EvapoTranspirationCollectionLoader
     {
         List<double> layerDepths = new();
 
-        int numRecords = (int)hydrologyDepthsInInches.Count;
+        int numRecords = hydrologyDepthsInInches.Count;
 
         for (int i = 0; i < numRecords; i++)
         {
