@@ -43,7 +43,7 @@ namespace RenraTec.Reports
         // Scripts stay off; the document() function is allowed only on .NET Framework.
         XsltSettings settings = !RuntimeInformation.FrameworkDescription.StartsWith(".NET Framework") ? new XsltSettings(false, false) : new XsltSettings(false, true);
         XmlUrlResolver stylesheetResolver = new XmlUrlResolver();
-        xslCompiledTransform.Load(xslFilePath, settings, (XmlResolver) stylesheetResolver);
+        xslCompiledTransform.Load(xslFilePath, settings, stylesheetResolver);
         // The intermediate .xml and .fo files are left in the temp folder next to the PDF.
         xslCompiledTransform.Transform(paths.XmlFilePath, paths.FoFilePath);
         FonetDriver.Make().Render(paths.FoFilePath, paths.PdfFilePath);
@@ -71,19 +71,19 @@ namespace RenraTec.Reports
       fonetDriver.CloseOnExit = false;
       XsltSettings settings = !description.StartsWith(".NET Framework") ? new XsltSettings(false, false) : new XsltSettings(false, true);
       XmlUrlResolver stylesheetResolver = new XmlUrlResolver();
-      xslCompiledTransform.Load(xslFilePath, settings, (XmlResolver) stylesheetResolver);
+      xslCompiledTransform.Load(xslFilePath, settings, stylesheetResolver);
       // A leading BOM character left by UTF-8 decoding would make XmlReader reject the text.
       using (StringReader input = new StringReader(xmlReportData.TrimStart('\uFEFF')))
       {
-        using (XmlReader inputDocument = XmlReader.Create((TextReader) input))
+        using (XmlReader inputDocument = XmlReader.Create(input))
         {
           using (MemoryStream memoryStream = new MemoryStream())
           {
-            xslCompiledTransform.Transform(inputDocument, (XsltArgumentList) null, (Stream) memoryStream);
+            xslCompiledTransform.Transform(inputDocument, null, memoryStream);
             // The stream is rewound so Fonet reads the FO from the start, and the target is
             // rewound so the caller reads the PDF from the start.
             memoryStream.Seek(0L, SeekOrigin.Begin);
-            fonetDriver.Render((Stream) memoryStream, (Stream) targetStream);
+            fonetDriver.Render(memoryStream, targetStream);
             targetStream.Seek(0L, SeekOrigin.Begin);
           }
         }
@@ -113,7 +113,7 @@ namespace RenraTec.Reports
       if (File.Exists(path))
         File.Delete(path);
       FileStream stream1 = new FileStream(path, FileMode.OpenOrCreate);
-      StreamWriter streamWriter = new StreamWriter((Stream) stream1);
+      StreamWriter streamWriter = new StreamWriter(stream1);
       streamWriter.Write(XMLString);
       streamWriter.Flush();
       streamWriter.Close();
