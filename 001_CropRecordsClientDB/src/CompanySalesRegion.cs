@@ -211,7 +211,7 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@salesregionname", this.SalesRegionName );
                         cmd.Parameters.AddWithValue("@salesregionboundary", this.SalesRegionBoundary );
                         cmd.Parameters.AddWithValue("@companysalesregionid", this.CompanySalesRegionID );
-                        var iDeleted = this.Deleted ? 1 : (long)0;
+                        var iDeleted = this.Deleted ? 1L : 0L;
                         cmd.Parameters.AddWithValue("@deleted", iDeleted);
                         cmd.ExecuteNonQuery();
                     }
@@ -247,7 +247,7 @@ namespace CropRecordsClientDB
                         cmd.Parameters.AddWithValue("@salesregionname", this.SalesRegionName );
                         cmd.Parameters.AddWithValue("@salesregionboundary", this.SalesRegionBoundary );
                         cmd.Parameters.AddWithValue("@companysalesregionid", this.CompanySalesRegionID );
-                        var iDeleted = this.Deleted ? 1 : (long)0;
+                        var iDeleted = this.Deleted ? 1L : 0L;
                         cmd.Parameters.AddWithValue("@deleted", iDeleted);
                     
                         cmd.ExecuteNonQuery();
