@@ -87,7 +87,7 @@ namespace CropRecordsClientDB
             cmd.Parameters[0].Value = CompanySalesRegionContactID;
             // The deleted flag is stored as an integer, 1 or 0, matching what the loaders read
             // back as a long.
-            var iDeleted = Deleted ? 1 : (long)0;
+            var iDeleted = Deleted ? 1L : 0L;
             cmd.Parameters[1].Value = iDeleted;
             cmd.Parameters[2].Value = CompanySalesRegionID;
             cmd.Parameters[3].Value = ContactID;
