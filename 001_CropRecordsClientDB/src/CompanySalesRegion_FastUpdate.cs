@@ -83,7 +83,7 @@ namespace CropRecordsClientDB
             // Positional values: the order must stay id, deleted, company, name, boundary, as the
             // parameters were added.
             cmd.Parameters[0].Value = CompanySalesRegionID;
-            var iDeleted = Deleted ? 1 : (long)0;
+            var iDeleted = Deleted ? 1L : 0L;
             cmd.Parameters[1].Value = iDeleted;
             cmd.Parameters[2].Value = CompanyID;
             cmd.Parameters[3].Value = SalesRegionName;
