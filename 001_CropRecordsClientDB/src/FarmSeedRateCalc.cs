@@ -300,7 +300,7 @@ namespace CropRecordsClientDB
 						cmd.Parameters.AddWithValue("@altseedingrate", AltSeedingRate);
 						cmd.Parameters.AddWithValue("@altseedingrateunit", AltSeedingRateUnit);
 						cmd.Parameters.AddWithValue("@farmseedratecalcid", FarmSeedRateCalcID);
-						var deleted = Deleted ? 1 : (Int64)(0);
+						var deleted = Deleted ? 1L : 0L;
 						cmd.Parameters.AddWithValue("@deleted", deleted);
 						cmd.ExecuteNonQuery();
 					}
@@ -339,7 +339,7 @@ namespace CropRecordsClientDB
 						cmd.Parameters.AddWithValue("@altseedingrate", AltSeedingRate);
 						cmd.Parameters.AddWithValue("@altseedingrateunit", AltSeedingRateUnit);
 						cmd.Parameters.AddWithValue("@farmseedratecalcid", FarmSeedRateCalcID);
-						var deletedint = Deleted ? 1 : (Int64)(0);
+						var deletedint = Deleted ? 1L : 0L;
 						cmd.Parameters.AddWithValue("@deleted", deletedint);
 						cmd.ExecuteNonQuery();
 					}
