@@ -125,7 +125,7 @@ namespace CropRecordsClientDB
 			// parameter1 to parameter17 were added: the ID first, then deleted, then the column
 			// list.
 			cmd.Parameters[0].Value = FarmSeedRateCalcID;
-			var deleted = Deleted ? 1 : (Int64)(0);
+			var deleted = Deleted ? 1L : 0L;
 			cmd.Parameters[1].Value = deleted;
 			  cmd.Parameters[2].Value = FarmID;
 			  cmd.Parameters[3].Value = CropYear;
