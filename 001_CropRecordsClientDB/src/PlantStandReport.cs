@@ -294,7 +294,7 @@ namespace CropRecordsClientDB
                             cmd.Parameters.AddWithValue("@farmcontactid", _FarmContactID);
                             cmd.Parameters.AddWithValue("@description", _Description);
                             cmd.Parameters.AddWithValue("@reportdateticks", _ReportDateTicks);
-                            var dl = Deleted == true ? 1 : (long)0;
+                            var dl = Deleted == true ? 1L : 0L;
                             cmd.Parameters.AddWithValue("@deleted", dl);
                             cmd.Parameters.AddWithValue("@plantstandreportid", PlantStandReportID);
                             cmd.ExecuteNonQuery();
@@ -342,7 +342,7 @@ namespace CropRecordsClientDB
                             cmd.Parameters.AddWithValue("@farmcontactid", _FarmContactID);
                             cmd.Parameters.AddWithValue("@description", _Description);
                             cmd.Parameters.AddWithValue("@reportdateticks", _ReportDateTicks);
-                            var dl = Deleted == true ? 1 : (long)0;
+                            var dl = Deleted == true ? 1L : 0L;
                             cmd.Parameters.AddWithValue("@deleted", dl);
                             cmd.Parameters.AddWithValue("@plantstandreportid", PlantStandReportID);
                             cmd.ExecuteNonQuery();
