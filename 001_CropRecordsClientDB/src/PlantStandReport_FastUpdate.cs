@@ -75,7 +75,7 @@ namespace CropRecordsClientDB
 
             cmd.Parameters[0].Value = this.PlantStandReportID;
                           
-            var dl = Deleted == true ? 1 : (long)0;
+            var dl = Deleted == true ? 1L : 0L;
             cmd.Parameters[1].Value = dl;
             cmd.Parameters[2].Value = this.FarmID;
             cmd.Parameters[3].Value = this.FarmContactID;
