@@ -466,7 +466,7 @@ namespace CropRecordsClientDB
                 }
 
                 sqliteCmd.Parameters[0].Value = VariableRateYieldDefaultID;
-                var b = Deleted ? 1 : (Int64)0;
+                var b = Deleted ? 1L : 0L;
                 sqliteCmd.Parameters[1].Value = b;
                 sqliteCmd.Parameters[2].Value = ContactID;
                 sqliteCmd.Parameters[3].Value = SortOrder;
