@@ -1,4 +1,5 @@
 using System.Globalization;
+using CropRecordsPCL.Helper;
 
 namespace CropRecordsPCL;
 
@@ -113,13 +114,13 @@ public class QuantityWithUnits
         {
             case "kg":
             case "Kg":
-                quantity.Quantity = quantity1.Quantity * 2.20462;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerKg;
                 break;
             case "tonne":
-                quantity.Quantity = quantity1.Quantity * 2204.62;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerTonne;
                 break;
             case "ton":
-                quantity.Quantity = quantity1.Quantity * 2000;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerTon;
                 break;
             case "gal IMP":
                 quantity.Quantity = quantity1.Quantity * quantity1.LbsPerImperialGallon;
@@ -131,7 +132,7 @@ public class QuantityWithUnits
                 break;
             case "L":
                 // 4.54609 litres per imperial gallon.
-                quantity.Quantity = quantity1.Quantity / 4.54609 * quantity1.LbsPerImperialGallon;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.L_PER_IMP_GAL * quantity1.LbsPerImperialGallon;
                 break;
         }
         return quantity;
@@ -152,22 +153,22 @@ public class QuantityWithUnits
                 quantity.Quantity = quantity1.Quantity;
                 break;
             case "lb":
-                quantity.Quantity = quantity1.Quantity / 2.20462;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.LbsPerKg;
                 break;
             case "tonne":
-                quantity.Quantity = quantity1.Quantity * 1000;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.KgPerTonne;
                 break;
             case "ton":
-                quantity.Quantity = quantity1.Quantity * 907.185;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.KgPerTon;
                 break;
             case "gal IMP":
-                quantity.Quantity = quantity1.Quantity * quantity1.LbsPerImperialGallon / 2.20462;
+                quantity.Quantity = quantity1.Quantity * quantity1.LbsPerImperialGallon / UnitConversion.LbsPerKg;
                 break;
             case "gal US":
-                quantity.Quantity = quantity1.Quantity * 0.832674 * quantity1.LbsPerImperialGallon / 2.20462;
+                quantity.Quantity = quantity1.Quantity * 0.832674 * quantity1.LbsPerImperialGallon / UnitConversion.LbsPerKg;
                 break;
             case "L":
-                quantity.Quantity = quantity1.Quantity / 4.54609 * quantity1.LbsPerImperialGallon / 2.20462;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.L_PER_IMP_GAL * quantity1.LbsPerImperialGallon / UnitConversion.LbsPerKg;
                 break;
         }
         return quantity;
@@ -185,22 +186,22 @@ public class QuantityWithUnits
         {
             case "kg":
             case "Kg":
-                quantity.Quantity = quantity1.Quantity / 1000;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.KgPerTonne;
                 break;
             case "lb":
-                quantity.Quantity = quantity1.Quantity / 2204.62;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.LbsPerTonne;
                 break;
             case "ton":
-                quantity.Quantity = quantity1.Quantity * 2000 / 2204.62;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerTon / UnitConversion.LbsPerTonne;
                 break;
             case "gal IMP":
-                quantity.Quantity = quantity1.Quantity * quantity1.LbsPerImperialGallon / 2204.62;
+                quantity.Quantity = quantity1.Quantity * quantity1.LbsPerImperialGallon / UnitConversion.LbsPerTonne;
                 break;
             case "gal US":
-                quantity.Quantity = quantity1.Quantity * 0.832674 * quantity1.LbsPerImperialGallon / 2204.62;
+                quantity.Quantity = quantity1.Quantity * 0.832674 * quantity1.LbsPerImperialGallon / UnitConversion.LbsPerTonne;
                 break;
             case "L":
-                quantity.Quantity = quantity1.Quantity / 4.54609 * quantity1.LbsPerImperialGallon / 2204.62;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.L_PER_IMP_GAL * quantity1.LbsPerImperialGallon / UnitConversion.LbsPerTonne;
                 break;
         }
         return quantity;
@@ -220,16 +221,16 @@ public class QuantityWithUnits
             case "Kg":
                 // Divides by the density, so a weight to gallons conversion needs
                 // LbsPerImperialGallon set to a nonzero value.
-                quantity.Quantity = quantity1.Quantity * 2.20462 / quantity.LbsPerImperialGallon;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerKg / quantity.LbsPerImperialGallon;
                 break;
             case "lb":
                 quantity.Quantity = quantity1.Quantity / quantity.LbsPerImperialGallon;
                 break;
             case "tonne":
-                quantity.Quantity = quantity1.Quantity * 2204.62 / quantity.LbsPerImperialGallon;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerTonne / quantity.LbsPerImperialGallon;
                 break;
             case "ton":
-                quantity.Quantity = quantity1.Quantity * 2000 / quantity.LbsPerImperialGallon;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerTon / quantity.LbsPerImperialGallon;
                 break;
             case "gal US":
                 quantity.Quantity = quantity1.Quantity * 0.832674;
@@ -238,7 +239,7 @@ public class QuantityWithUnits
                 quantity.Quantity = quantity1.Quantity;
                 break;
             case "L":
-                quantity.Quantity = quantity1.Quantity / 4.54609;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.L_PER_IMP_GAL;
                 break;
         }
         return quantity;
@@ -257,22 +258,22 @@ public class QuantityWithUnits
         {
             case "kg":
             case "Kg":
-                quantity.Quantity = (quantity1.Quantity * 2.20462 / quantity.LbsPerImperialGallon) / 0.832674;
+                quantity.Quantity = (quantity1.Quantity * UnitConversion.LbsPerKg / quantity.LbsPerImperialGallon) / 0.832674;
                 break;
             case "lb":
                 quantity.Quantity = (quantity1.Quantity / quantity.LbsPerImperialGallon) / 0.832674;
                 break;
             case "tonne":
-                quantity.Quantity = (quantity1.Quantity * 2204.62 / quantity.LbsPerImperialGallon) / 0.832674;
+                quantity.Quantity = (quantity1.Quantity * UnitConversion.LbsPerTonne / quantity.LbsPerImperialGallon) / 0.832674;
                 break;
             case "ton":
-                quantity.Quantity = (quantity1.Quantity * 2000 / quantity.LbsPerImperialGallon) / 0.8326741881485;
+                quantity.Quantity = (quantity1.Quantity * UnitConversion.LbsPerTon / quantity.LbsPerImperialGallon) / UnitConversion.ImperialGallonsPerUSGallon;
                 break;
             case "gal IMP":
                 quantity.Quantity = quantity1.Quantity / 0.832674;
                 break;
             case "L":
-                quantity.Quantity = quantity1.Quantity / 3.78541;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.LPerGalUs;
                 break;
         }
         return quantity;
@@ -290,22 +291,22 @@ public class QuantityWithUnits
         switch (quantity1.Unit.ToLower())
         {
             case "kg":
-                quantity.Quantity = quantity1.Quantity / 907.185;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.KgPerTon;
                 break;
             case "lb":
-                quantity.Quantity = quantity1.Quantity / 2000;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.LbsPerTon;
                 break;
             case "tonne":
-                quantity.Quantity = quantity1.Quantity * 2204.62 / 2000;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.LbsPerTonne / UnitConversion.LbsPerTon;
                 break;
             case "gal imp":
-                quantity.Quantity = quantity1.Quantity * quantity.LbsPerImperialGallon / 2000;
+                quantity.Quantity = quantity1.Quantity * quantity.LbsPerImperialGallon / UnitConversion.LbsPerTon;
                 break;
             case "gal us":
-                quantity.Quantity = quantity1.Quantity * 0.8326741881485 * quantity.LbsPerImperialGallon / 2000;
+                quantity.Quantity = quantity1.Quantity * UnitConversion.ImperialGallonsPerUSGallon * quantity.LbsPerImperialGallon / UnitConversion.LbsPerTon;
                 break;
             case "l":
-                quantity.Quantity = quantity1.Quantity / 4.54609 * quantity.LbsPerImperialGallon / 2000;
+                quantity.Quantity = quantity1.Quantity / UnitConversion.L_PER_IMP_GAL * quantity.LbsPerImperialGallon / UnitConversion.LbsPerTon;
                 break;
         }
 
@@ -322,7 +323,7 @@ public class QuantityWithUnits
 
         // Reuses the imperial gallon converter, so litres share its density rules; converting L to
         // L never reaches here because ConvertUnits returns a copy first.
-        quantity.Quantity = convertToGalIMP(quantity1).Quantity * 4.54609;
+        quantity.Quantity = convertToGalIMP(quantity1).Quantity * UnitConversion.L_PER_IMP_GAL;
         return quantity;
     }
 
