@@ -340,7 +340,7 @@ public class CropFertilityPlanProductTotal
                 {
                     // Stored as $/lb; in hectare farms it becomes $/kg by multiplying by 2.20462
                     // lb/kg, e.g. 0.50 $/lb -> 1.10 $/kg.
-                    double pricePerKgActualN = DollarsPerLbActualN * 2.20462;
+                    double pricePerKgActualN = DollarsPerLbActualN * UnitConversion.LbsPerKg;
                     return $"{pricePerKgActualN:#,##0.00}";
                 }
                 else
@@ -411,8 +411,8 @@ public class CropFertilityPlanProductTotal
             {
                 if (AreaUom is AreaUOMHectare)
                 {
-                    double num = this.DollarsPerLbActualP * 2.20462;
-                    return $"{num:#,##0.00}";
+                    double pricePerKgActualP = this.DollarsPerLbActualP * UnitConversion.LbsPerKg;
+                    return $"{pricePerKgActualP:#,##0.00}";
                 }
                 return $"{this.DollarsPerLbActualP:#,##0.00}";
             }
@@ -459,8 +459,8 @@ public class CropFertilityPlanProductTotal
             {
                 if (AreaUom is AreaUOMHectare)
                 {
-                    double num = this.DollarsPerLbActualK * 2.20462;
-                    return $"{num:#,##0.00}";
+                    double pricePerKgActualK = this.DollarsPerLbActualK * UnitConversion.LbsPerKg;
+                    return $"{pricePerKgActualK:#,##0.00}";
                 }
                 else
                 {
@@ -510,8 +510,8 @@ public class CropFertilityPlanProductTotal
             {
                 if (AreaUom is AreaUOMHectare)
                 {
-                    double num = this.DollarsPerLbActualS * 2.20462;
-                    return $"{num:#,##0.00}";
+                    double pricePerKgActualS = this.DollarsPerLbActualS * UnitConversion.LbsPerKg;
+                    return $"{pricePerKgActualS:#,##0.00}";
                 }
                 return $"{this.DollarsPerLbActualS:#,##0.00}";
             }
