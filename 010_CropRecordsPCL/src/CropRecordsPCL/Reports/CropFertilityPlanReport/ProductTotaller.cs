@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.Fertilizer.BlendFertilizer;
 using System;
@@ -163,7 +164,7 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
                         productValuePerTonne = price.Price;
                         break;
                     case ("$/tonne"):
-                        productValuePerTonne = price.Price / 2204.62;
+                        productValuePerTonne = price.Price / UnitConversion.LbsPerTonne;
                         break;
                     case ("$/gal US"):
                         // 1.201 scales a US-gallon price to imperial gallons before dividing by
@@ -174,7 +175,7 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
                         productValuePerTonne = price.Price / fertilizer.LbsPerImperialGallon();
                         break;
                     case ("$/kg"):
-                        productValuePerTonne = price.Price / 2.20462;
+                        productValuePerTonne = price.Price / UnitConversion.LbsPerKg;
                         break;
                 }
             }
@@ -267,7 +268,7 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
                         productValuePerTonne = price.Price;
                         break;
                     case ("$/tonne"):
-                        productValuePerTonne = price.Price / 2204.62;
+                        productValuePerTonne = price.Price / UnitConversion.LbsPerTonne;
                         break;
                     case ("$/gal US"):
                         productValuePerTonne = price.Price * 1.201 / IBlendFertilizer_Manager.LbsPerImperialGallon(blendFertilizer);
@@ -276,7 +277,7 @@ namespace CropRecordsPCL.Reports.CropFertilityPlanReport
                         productValuePerTonne = price.Price / IBlendFertilizer_Manager.LbsPerImperialGallon(blendFertilizer);
                         break;
                     case ("$/kg"):
-                        productValuePerTonne = price.Price / 2.20462;
+                        productValuePerTonne = price.Price / UnitConversion.LbsPerKg;
                         break;
                 }
             }
