@@ -240,11 +240,11 @@ namespace CropRecordsClientDB
                     var b = targetPlantStandsString.Split(',');
                     foreach (string s1 in b)
                     {
-                        double num = 0.0;
-                        if (double.TryParse(s1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num))
+                        double plantStand = 0.0;
+                        if (double.TryParse(s1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out plantStand))
                         {
-                            if (!plantStandDoubleList.Contains(num))
-                                plantStandDoubleList.Add(num);
+                            if (!plantStandDoubleList.Contains(plantStand))
+                                plantStandDoubleList.Add(plantStand);
                         }
                     }
                 }
@@ -258,11 +258,11 @@ namespace CropRecordsClientDB
 
             plantStandDoubleList.Sort();
             List<string> plantStandStringList = new List<string>();
-            foreach (double num in plantStandDoubleList)
+            foreach (double plantStand in plantStandDoubleList)
             {
                 // Rounding to three places can make two distinct values print the same, such as
                 // 1.0001 and 1.0002, both giving "1".
-                plantStandStringList.Add(num.ToString("0.###", CultureInfo.InvariantCulture));
+                plantStandStringList.Add(plantStand.ToString("0.###", CultureInfo.InvariantCulture));
             }
             string plantStandStrings = "";
             if (plantStandStringList.Count > 0)
@@ -307,11 +307,11 @@ namespace CropRecordsClientDB
                     var splitPlantStandStrings = targetPlantStandsString.Split(',');
                     foreach (string s1 in splitPlantStandStrings)
                     {
-                        double num = 0.0;
-                        if (double.TryParse(s1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out num))
+                        double plantStand = 0.0;
+                        if (double.TryParse(s1, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out plantStand))
                         {
-                            if (!plantStandDoubleList.Contains(num))
-                                plantStandDoubleList.Add(num);
+                            if (!plantStandDoubleList.Contains(plantStand))
+                                plantStandDoubleList.Add(plantStand);
                         }
                     }
                 }
