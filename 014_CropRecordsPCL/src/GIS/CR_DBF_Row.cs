@@ -27,16 +27,16 @@ namespace CropRecordsPCL.GIS
             {
                 if (col.ColumnType == CR_DBF_ColumnType.Number)
                 {
-                    string num = this.GetStringFromBytes(ref bytes, currentLocation, col.FieldLength);
+                    string cellText = this.GetStringFromBytes(ref bytes, currentLocation, col.FieldLength);
                     var nextCell = new CR_DBF_Number_Cell();
-                    nextCell.Value = num;
+                    nextCell.Value = cellText;
                     this.Cells.Add(nextCell);
                 }
                 else if (col.ColumnType == CR_DBF_ColumnType.Character)
                 {
-                    string num = this.GetStringFromBytes(ref bytes, currentLocation, col.FieldLength);
+                    string cellText = this.GetStringFromBytes(ref bytes, currentLocation, col.FieldLength);
                     var nextCell = new CR_DBF_Character_Cell();
-                    nextCell.Value = num;
+                    nextCell.Value = cellText;
                     this.Cells.Add(nextCell);
                 }
                 else
