@@ -25,13 +25,13 @@ namespace CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap
                 // A flat grid (low equal to high) paints every cell white and avoids a divide by
                 // zero.
                 if (_gridMaxValue == _gridMinValue) return new SKColor(255, 255, 255, 255);
-                int num = 0;
+                int colorIndex = 0;
                 // Only a 256-colour table is scaled, and it uses entries 0..254. Any other size
                 // always uses entry 0. Values outside ValueLow..ValueHigh give an index out of
                 // range.
                 if (_gridColTab.Colors.Count == 256)
-                    num = Convert.ToInt32(Math.Round(254.0 * (value - _gridMinValue) / (_gridMaxValue - _gridMinValue)));
-                return _gridColTab.Colors[num];
+                    colorIndex = Convert.ToInt32(Math.Round(254.0 * (value - _gridMinValue) / (_gridMaxValue - _gridMinValue)));
+                return _gridColTab.Colors[colorIndex];
             }
             catch (Exception e)
             {
@@ -57,10 +57,10 @@ namespace CropRecordsPCL.GIS.SurferGrid.SurferGridToBitmap
         public SKColor GetSKColorForValue(double value)
         {
             if (_gridMaxValue == _gridMinValue) return new SKColor(255, 255, 255, 255);
-            int num = 0;
+            int colorIndex = 0;
             if (_gridColTab.Colors.Count == 256)
-                num = Convert.ToInt32(Math.Round(254.0 * (value - _gridMinValue) / (_gridMaxValue - _gridMinValue)));
-            return _gridColTab.Colors[num];
+                colorIndex = Convert.ToInt32(Math.Round(254.0 * (value - _gridMinValue) / (_gridMaxValue - _gridMinValue)));
+            return _gridColTab.Colors[colorIndex];
         }
     }
 
