@@ -15,8 +15,8 @@ public static class DataUrlUtil
         if (url.IndexOf(prefix, StringComparison.Ordinal) == 0)
         {
             string s = url;
-            int num = prefix.Length;
-            return Convert.FromBase64String(s.Substring(num, s.Length - num));
+            int prefixLength = prefix.Length;
+            return Convert.FromBase64String(s.Substring(prefixLength, s.Length - prefixLength));
         }
 
         throw new ArgumentException("Invalid data URL format", "url");
