@@ -23,10 +23,10 @@ namespace CropRecordsPCL.Helper
                 return null;
             }
 
-            int num = hexColors.Length;
-            var results = new SKColor[num];
+            int colorCount = hexColors.Length;
+            var results = new SKColor[colorCount];
 
-            for (var i = 0; i < num; i++)
+            for (var i = 0; i < colorCount; i++)
             {
                 results[i] = SKColor.Parse(hexColors[i]);
             }
