@@ -626,11 +626,11 @@ namespace CropRecordsPCL.FileSync
                 if (oldFileSyncPath == newFileSyncPath)
                 {
                     var newOldFileSyncPath = new FilePathApp($"{oldFileSyncPath.ToString()}_backup");
-                    int num = 1;
+                    int backupNumber = 1;
                     while (_crio.Directory.Exists(newOldFileSyncPath))
                     {
-                        newOldFileSyncPath = new FilePathApp($"{oldFileSyncPath.ToString()}_backup{num}");
-                        num++;
+                        newOldFileSyncPath = new FilePathApp($"{oldFileSyncPath.ToString()}_backup{backupNumber}");
+                        backupNumber++;
                     }
                     // The result of the move is discarded, but the backup name is still saved as
                     // OldFileSyncDirectoryName.
