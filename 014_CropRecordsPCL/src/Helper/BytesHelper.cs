@@ -73,8 +73,8 @@ namespace CropRecordsPCL.Helper
 				return "0" + suf[0];
 			long bytes = Math.Abs(byteCount);
 			int place = System.Convert.ToInt32(Math.Floor(Math.Log(bytes, 1024)));
-			double num = Math.Round(bytes / Math.Pow(1024, place), 1);
-			return (Math.Sign(byteCount) * num).ToString() + suf[place];
+			double scaledSize = Math.Round(bytes / Math.Pow(1024, place), 1);
+			return (Math.Sign(byteCount) * scaledSize).ToString() + suf[place];
 		}
 
 		/// <summary>
