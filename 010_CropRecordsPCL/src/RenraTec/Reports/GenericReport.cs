@@ -82,15 +82,15 @@ namespace RenraTec.Reports
     /// </summary>
     public string WriteOutXSLFileResources()
     {
-      string str = "";
+      string firstXslFilePath = "";
       for (int index = 0; index < this.xslFileResources.Count; ++index)
       {
         string xslFileResource = this.xslFileResources[index];
         string xslFilePath = this.ExtractResourceToFile(xslFileResource);
         if (index == 0)
-          str = xslFilePath;
+          firstXslFilePath = xslFilePath;
       }
-      return str;
+      return firstXslFilePath;
     }
 
     private string ExtractResourceToFile(string resourcePath)
