@@ -134,10 +134,10 @@ namespace RenraTec.Reports
             {
               // The attachment is scaled uniformly to fit a 150 by 80 box at 96 DPI before it is
               // placed in the report.
-              string str = IFileReference_Manager.CopyToTemporaryFileResized2(this._fileReferenceRepository.GetByID(iAttachment.FileReferenceID), tempDirectoryPath, ReportsHelper.getFOPImageSize(150.0, 80.0, 96.0), CRImageResizeMode.Uniform);
-              if (!File.Exists(str))
-                str = this._reportsHelper.GetPlaceholderJPG(new FilePathApp(tempDirectoryPath));
-              string imagePath = str.Replace("\\", "/");
+              string resizedImagePath = IFileReference_Manager.CopyToTemporaryFileResized2(this._fileReferenceRepository.GetByID(iAttachment.FileReferenceID), tempDirectoryPath, ReportsHelper.getFOPImageSize(150.0, 80.0, 96.0), CRImageResizeMode.Uniform);
+              if (!File.Exists(resizedImagePath))
+                resizedImagePath = this._reportsHelper.GetPlaceholderJPG(new FilePathApp(tempDirectoryPath));
+              string imagePath = resizedImagePath.Replace("\\", "/");
               FieldScoutingReportNoteFile scoutingReportNoteFile = new FieldScoutingReportNoteFile()
               {
                 ImagePath = imagePath
