@@ -122,8 +122,7 @@ namespace CropRecordsClientDB
 
             command.Parameters[0].Value = FieldID;
             // Booleans are stored as integers 1 and 0.
-            long num = (Deleted ? 1 : 0);
-            command.Parameters[1].Value = num;
+            command.Parameters[1].Value = Deleted ? 1L : 0L;
             command.Parameters[2].Value = FieldName;
             command.Parameters[3].Value = LandLocation;
             command.Parameters[4].Value = AcresNominal;
