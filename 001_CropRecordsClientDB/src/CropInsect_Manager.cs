@@ -18,12 +18,12 @@ namespace CropRecordsClientDB
       List<Guid> guidList = new List<Guid>();
       if (cropInsect.CropInsectID != Guid.Empty)
       {
-        using (SQLiteConnection connection1 = new SQLiteConnection(cropInsect.DBInfo.ConnectionString))
+        using (SQLiteConnection connection = new SQLiteConnection(cropInsect.DBInfo.ConnectionString))
         {
-          connection1.Open();
+          connection.Open();
           // Ties in sortorder come back in no guaranteed order, which is why the move methods bump
           // equal values.
-          using (SQLiteCommand selectCommand = new SQLiteCommand("SELECT * FROM cropinsectseverities WHERE cropinsectid=@cropinsectid and (deleted=0) ORDER BY sortorder", connection1))
+          using (SQLiteCommand selectCommand = new SQLiteCommand("SELECT * FROM cropinsectseverities WHERE cropinsectid=@cropinsectid and (deleted=0) ORDER BY sortorder", connection))
           {
             selectCommand.Parameters.AddWithValue("@cropinsectid", cropInsect.CropInsectID);
             using (DataTable dataTable = new DataTable())
@@ -43,7 +43,7 @@ namespace CropRecordsClientDB
               }
             }
           }
-          connection1.Close();
+          connection.Close();
         }
       }
       // Each severity is loaded only after the connection has closed, one query per row.
