@@ -130,10 +130,10 @@ namespace RenraTec.Reports
       string tempDirectoryPath)
     {
       FOPReportPrinter.FopPDFPaths pathsThatDontAlreadyExist = new FOPReportPrinter.FopPDFPaths();
-      int num;
-      for (int index = 0; (num = index) >= 0; ++index)
+      int copyNumber;
+      for (int index = 0; (copyNumber = index) >= 0; ++index)
       {
-        string suffix = num > 0 ? $"({num})" : "";
+        string suffix = copyNumber > 0 ? $"({copyNumber})" : "";
         string fileBaseName = pdfFileID + suffix;
         pathsThatDontAlreadyExist.XmlFilePath = Path.Combine(tempDirectoryPath, fileBaseName + ".xml");
         pathsThatDontAlreadyExist.FoFilePath = Path.Combine(tempDirectoryPath, fileBaseName + ".fo");
