@@ -462,7 +462,7 @@ namespace CropRecordsPCL.GIS
 
         public static bool operator ==(CR_RGBA rgba1, CR_RGBA rgba2)
         {
-            if (rgba1 == (object)rgba2)
+            if ((object)rgba1 == (object)rgba2)
             {
                 return true;
             }
