@@ -1,117 +1,60 @@
-using System;
-using System.Collections.Generic;
-using CropRecordsPCL;
-
-using System.Data.SQLite;
 using Newtonsoft.Json;
-using CropRecordsPCL.Models;
+using Microsoft.Extensions.Logging;
+using CropRecordsPCL;
 using CropRecordsPCL.Sync;
+using CropRecordsPCL.Models;
 
 namespace CropRecordsClientDB
 {
-    /// <summary>
-    /// Entry point for received weedobservationdetail revisions; it hands them to the version 1
-    /// factory.
-    /// </summary>
-    [Attribute_SyncObjectName_Received("weedobservationdetail")]
-    [SRDISingleton]
-    class Obj_WeedObservationDetail_Factory : IObj_Factory
+    [Attribute_SyncObjectName_Revision("weedobservationdetails")]
+    public class WeedObservationDetail_Sync : IObj_Sync
     {
-        Obj_WeedObservationDetail_V1_Factory amf;
-        public Obj_WeedObservationDetail_Factory(Obj_WeedObservationDetail_V1_Factory obj_WeedObservationDetail_V1_Factory)
+        public WeedObservationDetail_Sync()
         {
-            amf = obj_WeedObservationDetail_V1_Factory;
+            ObjectName = "weedobservationdetail";
+            ObjectNamePlural = "weedobservationdetails";
+            LatestVersion = 1;
         }
-
-        public ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
-        {
-            return amf.ProcessRevision(revision, clientDeviceUser, ref FastUpdates);
-        }
-    }
-
-    [SRDISingleton]
-    class Obj_WeedObservationDetail_V1_Factory
-    {
-        /// <summary>
-        /// Writes the received detail straight to the database. Loading first means a row that
-        /// already exists is updated instead of inserted.
-        /// </summary>
-        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser)
-        {
-            ProcessRevisionResult returnval = new ProcessRevisionResult();
-            try
-            {
-                var sweedobservationdetail = JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_WeedObservationDetail_V1>(revision.ObjectData);
-
-                var weedobservationdetail = new WeedObservationDetail(revision.DBInfo, sweedobservationdetail.WeedObservationDetailID);
-                weedobservationdetail.WeedObservationDetailID = sweedobservationdetail.WeedObservationDetailID;
-                weedobservationdetail.WeedObservationID = sweedobservationdetail.WeedObservationID;
-                // Received times are marked as UTC without conversion, so the sender must already
-                // send UTC values.
-                weedobservationdetail.DateCreated = DateTime.SpecifyKind(sweedobservationdetail.DateCreated, DateTimeKind.Utc);
-                weedobservationdetail.WeedStage = sweedobservationdetail.WeedStage;
-                weedobservationdetail.Severity = sweedobservationdetail.Severity;
-                weedobservationdetail.WeedID = sweedobservationdetail.WeedID;
-                weedobservationdetail.Distribution = sweedobservationdetail.Distribution;
-                weedobservationdetail.WeedName = sweedobservationdetail.WeedName;
-                weedobservationdetail.WeedType = sweedobservationdetail.WeedType;
-                // Deletion comes from the revision, not from the object data.
-                weedobservationdetail.Deleted = revision.Deleted;
-
-                var r = revision.ToDatabaseRevision(sweedobservationdetail.WeedObservationDetailID, weedobservationdetail);
-                weedobservationdetail.Save(r);
-                returnval.Success = true;
-            }
-            catch (Exception ex)
-            {
-                returnval.Success = false;
-                returnval.ErrorMessage = "Obj_WeedObservationDetail_V1_Factory.ProcessRevision Failed: " + ex.ToString();
-            }
-
-            return returnval;
-        }
-
 
         /// <summary>
-        /// Adds rows to FastUpdates instead of writing them, so nothing reaches the database until
-        /// the caller flushes the list.
+        /// Loads the row by the ID in the revision; if the row is missing, the fields stay empty
+        /// but the ID is still set from the revision.
         /// </summary>
-        internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<IBaseRow_FastUpdate> FastUpdates)
+        protected override object GetSyncObject(Revision revision)
         {
-            ProcessRevisionResult returnval = new ProcessRevisionResult();
+            WeedObservationDetail weedobservationdetail = new WeedObservationDetail(revision.DBInfo, revision.RowID);
+            weedobservationdetail.WeedObservationDetailID = revision.RowID;
+            object toreturn = ToSyncObject(weedobservationdetail, revision);
+            return toreturn;
+        }
+
+        public object ToSyncObject(WeedObservationDetail weedobservationdetail, Revision revision)
+        {
+            object toreturn = null;
             try
             {
-                var sweedobservationdetail = JsonConvert.DeserializeObject<CropRecordsPCL.Sync.Obj_WeedObservationDetail_V1>(revision.ObjectData);
-
-                var weedobservationdetail = new WeedObservationDetail_FastUpdate();
-                weedobservationdetail.WeedObservationDetailID = sweedobservationdetail.WeedObservationDetailID;
-                weedobservationdetail.WeedObservationID = sweedobservationdetail.WeedObservationID;
-                weedobservationdetail.DateCreated = DateTime.SpecifyKind(sweedobservationdetail.DateCreated, DateTimeKind.Utc);
-                weedobservationdetail.WeedStage = sweedobservationdetail.WeedStage;
-                weedobservationdetail.Severity = sweedobservationdetail.Severity;
-                weedobservationdetail.WeedID = sweedobservationdetail.WeedID;
-                weedobservationdetail.Distribution = sweedobservationdetail.Distribution;
-                weedobservationdetail.WeedName = sweedobservationdetail.WeedName;
-                weedobservationdetail.WeedType = sweedobservationdetail.WeedType;
-                weedobservationdetail.Deleted = revision.Deleted;
-
-                var r = revision.ToDatabaseRevisionFast(sweedobservationdetail.WeedObservationDetailID, weedobservationdetail.TableName);
-
-                // The detail row goes in before its revision record, so both are written together
-                // when the list is applied.
-                FastUpdates.Add(weedobservationdetail);
-                FastUpdates.Add(r);
-                returnval.Success = true;
+                Obj_WeedObservationDetail_V1 obj = new Obj_WeedObservationDetail_V1();
+                obj.WeedObservationDetailID = weedobservationdetail.WeedObservationDetailID;
+                // For a deleted row only the ID is sent; the other fields are left at the defaults
+                // of Obj_WeedObservationDetail_V1.
+                if (!(weedobservationdetail.Deleted || revision.Deleted))
+                {
+                    obj.WeedObservationDetailID = weedobservationdetail.WeedObservationDetailID;
+                    obj.WeedObservationID = weedobservationdetail.WeedObservationID;
+                    obj.DateCreated = weedobservationdetail.DateCreated;
+                    obj.WeedStage = weedobservationdetail.WeedStage;
+                    obj.Severity = weedobservationdetail.Severity;
+                    obj.WeedID = weedobservationdetail.WeedID;
+                    obj.Distribution = weedobservationdetail.Distribution;
+                    obj.WeedName = weedobservationdetail.WeedName;
+                    obj.WeedType = weedobservationdetail.WeedType;
+                }
+                toreturn = obj;
             }
-            catch(Exception ex)
-            {
-                // Failures are returned as a result instead of thrown, so one bad revision does
-                // not stop the rest of the batch.
-                returnval.Success = false;
-                returnval.ErrorMessage = "Obj_WeedObservationDetail_V1_Factory.ProcessRevision Failed: " + ex.ToString();
-            }
-            
-            return returnval;
+            catch { }
+            return toreturn;
         }
+
+
     }
 }
