@@ -1,422 +1,423 @@
-using System;
 using System.Collections.Generic;
+using CropRecordsPCL.Helper;
+using CropRecordsPCL.Models.SoilTest;
+using CropRecordsPCL.Models.SoilTest.NutrientsSummary;
+using CropRecordsPCL.Models.SoilTest.SoilTestSampleName;
 using System.Linq;
-using System.Xml.Serialization;
+using System;
+using System.Collections.Concurrent;
+using CropRecordsPCL.Models.SoilTest.SoilTestFieldArea;
 
 namespace CropRecordsPCL.Models.SoilTest.SoilTestsConsolidator
 {
-    //Describes the data that will be returned from the SoilTestsConsolidator
-    [XmlType("FieldSoilTestResult")]
-	public class FieldConsolidatedSoilTestResult
-	{
-		#region Public Properties
+    /// <summary>
+    /// Registered as a single shared instance, so it must hold no per-report state; everything per
+    /// call lives in locals and the passed-in result object.
+    /// </summary>
+    [SRDISingleton]
+    public class SoilTestsConsolidator  
+    {
+        IFieldRepository _fieldRepository;
+        ISoilTestFieldAreaRepository _soilTestFieldAreaRepository;
+        ISoilTest_Manager _soilTest_Manager;
+        CropRecordsPCL.Models.SoilTest.NutrientsSummary.INutrientsSummaryListGenerator _nutrientsSummaryListGenerator;
 
-		public string FieldName { get; set; } = "";
-		public string Crop { get; set; } = "";
-		public string Acres { get; set; } = "";
-
-		// Sample Date Year 1
-		public string NYear1 { get; set; } = "";
-
-		// Sample Date Year 2
-		public string NYear2 { get; set; } = "";
-
-		// Sample Date Year 3
-		public string NYear3 { get; set; } = "";
-
-		// Most Recent Sample Date
-		public string MostRecentSoilTestDate { get; set; } = "";
-
-		// Graphs
-		public List<GraphConsolidatedSoilTestResult> Graphs { get; set; } = new List<GraphConsolidatedSoilTestResult>();
-
-		// Zones Legend
-		public string ZonesLegend { get; set; } = string.Empty;
-
-		// Consolidated Soil Test Results
-		public List<ConsolidatedSoilTestResult> FieldAreas { get; set; } = new List<ConsolidatedSoilTestResult>();
-
-		#endregion
-	}
-
-    [XmlType("Graph")]
-	public class GraphConsolidatedSoilTestResult
-	{
-		#region Public Properties
-        [XmlElement("Path")]
-		public string Path { get; set; } = "";
-
-    	#endregion
-	}
-
-	/// <summary>
-	/// The graph generator uses shared consolidator and repository instances that are passed in
-	/// through the constructor.
-	/// </summary>
-	[SRDISingleton]
-	public class SoilTestGraphGenerator
-	{
-		private SoilTestsConsolidator _soilTestsConsolidator;
-		private IFieldRepository _fieldRepository;
-		
-		#region Public Constructors
-		public SoilTestGraphGenerator(SoilTestsConsolidator soilTestsConsolidator, IFieldRepository fieldRepository)
-		{
-			_soilTestsConsolidator = soilTestsConsolidator;
-			_fieldRepository = fieldRepository;
-        }
-
-        #endregion
-
-        #region Public Methods
-
-        public void GetSoilTestsForFieldAndGenerateGraphs(IFarm farm, IField field, FieldConsolidatedSoilTestResult f1,
-            DateTime ReportDate1,
-            CropRecordsPCL.Reports.SoilTestSampleType soilTestSampleType, List<string> VariableRateSampleNames,
-            ISoilTestReportFormat soilTestReportFormat,
-            string FieldAreaFilter,
-            long defaultSoilTestDepth0,
-            long defaultSoilTestDepth1, string defaultSoilTestDepthUnit,
-            bool useSubSoilCompatability, List<string> subSoilExclusions,
-            Dictionary<string, string> columnDisplayFormatLookup)
+        public SoilTestsConsolidator(IFieldRepository fieldRepository, ISoilTestFieldAreaRepository soilTestFieldAreaRepository, ISoilTest_Manager soilTest_Manager, CropRecordsPCL.Models.SoilTest.NutrientsSummary.INutrientsSummaryListGenerator nutrientsSummaryListGenerator)
         {
-            // Get FieldAreas
-            var fieldAreas = GetFieldAreas(field, soilTestSampleType, VariableRateSampleNames, FieldAreaFilter);
-
-            //calculate these up front so we don't have to query it multiple times
-            var sortedFormattedSampleDepths = _soilTestsConsolidator.GetFormattedSampleDepths(field, defaultSoilTestDepth0, defaultSoilTestDepth1,
-                defaultSoilTestDepthUnit, fieldAreas).ToArray();
-            // Sorting makes index 0 the depth shown under the plain column name, and keeps the
-            // graph order stable.
-            Array.Sort(sortedFormattedSampleDepths);
-
-            //report n years (1,2,3 years/time)
-            int maxSoilTestNYear = _fieldRepository.GetMaxSoilTestNYear(field, ReportDate1, fieldAreas);
-            // This takes the NYears counting back from the maximum found at the report date. Zero
-            // entries are skipped later.
-            List<int> mostRecentThreeNYears = _fieldRepository.GetMostRecentThreeSoilTestNYears(field, maxSoilTestNYear);
-
-            // Set Report Fields
-            _soilTestsConsolidator.SetReportFieldNDetails(f1, mostRecentThreeNYears);
-
-            // Generate graphs
-            GenerateGraphs(farm, field, f1,
-                ReportDate1, soilTestReportFormat, defaultSoilTestDepth0,
-                defaultSoilTestDepth1, defaultSoilTestDepthUnit, fieldAreas, sortedFormattedSampleDepths,
-                maxSoilTestNYear, mostRecentThreeNYears, subSoilExclusions, columnDisplayFormatLookup);
-
-            // Get Soil Tests for Field Areas and set them
-            _soilTestsConsolidator.GetSoilTestsForFieldAreas(farm, field, f1,
-                                        ReportDate1,
-                                        defaultSoilTestDepth0, defaultSoilTestDepth1,
-                                        defaultSoilTestDepthUnit, useSubSoilCompatability,
-                                            fieldAreas, sortedFormattedSampleDepths, maxSoilTestNYear, mostRecentThreeNYears,
-                                            columnDisplayFormatLookup);
-        }
-        #endregion
-
-        #region Private Methods
-
-        private List<string> GetFieldAreas(IField field,
-            CropRecordsPCL.Reports.SoilTestSampleType soilTestSampleType,
-            List<string> VariableRateSampleNames,
-            string FieldAreaFilter)
-        {
-            // For the Uniform and Both types this list is changed in place with Remove.
-            var fieldAreas = _fieldRepository.GetActiveFieldAreas(field);
-            if (soilTestSampleType == CropRecordsPCL.Reports.SoilTestSampleType.VariableRate)
-            {
-                //field areas are all the same as variable rate.
-                fieldAreas = VariableRateSampleNames;
-            }
-            else if (soilTestSampleType == CropRecordsPCL.Reports.SoilTestSampleType.Regular)
-            {
-                // get all the field areas that are not variable rate samples
-                foreach (var sample in VariableRateSampleNames)
-                {
-                    // Remove drops only the first match. If a name appears more than once, later
-                    // copies remain.
-                    if (fieldAreas.Contains(sample))
-                    {
-                        fieldAreas.Remove(sample);
-                    }
-                }
-
-                // A blank field area is not a real zone for uniform reporting. It is removed so it
-                // gets no graph column.
-                if (fieldAreas.Contains(""))
-                {
-                    fieldAreas.Remove("");
-                }
-            }
-            else if (soilTestSampleType == CropRecordsPCL.Reports.SoilTestSampleType.FieldArea)
-            {
-                // get uniform field areas specified in the filter
-                var fieldAreaFilters = FieldAreaFilter.Split(';').ToList();
-                var faFilters = new List<string>();
-                foreach (var fa in fieldAreaFilters)
-                {
-                    if (fieldAreas.Contains(fa))
-                    {
-                        faFilters.Add(fa);
-                    }
-                }
-
-                fieldAreas = faFilters;
-            }
-            else if (soilTestSampleType == CropRecordsPCL.Reports.SoilTestSampleType.All)
-            {
-                //all field areas, nothing to remove.
-            }
-            else if (soilTestSampleType == CropRecordsPCL.Reports.SoilTestSampleType.Both)
-            {
-                //remove a blank field area if there is one, but include everything else.
-                if (fieldAreas.Contains(""))
-                {
-                    fieldAreas.Remove("");
-                }
-            }
-
-            return fieldAreas;
-        }
-
-        private void GenerateGraphs
-            (IFarm farm,
-            IField field,
-            FieldConsolidatedSoilTestResult f1,
-            DateTime reportDate,
-            ISoilTestReportFormat soilTestReportFormat,
-            long defaultSoilTestDepth0,
-            long defaultSoilTestDepth1, string defaultSoilTestDepthUnit, List<string> fieldAreas, string[] sortedFormattedSampleDepths,
-            int maxSoilTestNYear, List<int> mostRecentThreeNYears, List<string> subSoilExclusions,
-            Dictionary<string, string> columnDisplayFormatLookup)
-        {
-            // Keys have the form "-{nYear}-{column}" or "-{nYear}-{column} ({depth})". Each set
-            // holds one result per field area.
-            Dictionary<string, CropRecordsPCL.Reports.NutrientSet> nutrientSets =
-                new Dictionary<string, CropRecordsPCL.Reports.NutrientSet>();
-
-            // Group NutrientSets into NutrientSet by Nutrient
-            if (soilTestReportFormat != null)
-            {
-                // Create a nutrient set for each graphed column, nyear and sample depth
-                if (sortedFormattedSampleDepths.Length > 0)
-                {
-                    foreach (var n in mostRecentThreeNYears)
-                    {
-                        // An NYear of 0 marks a missing year and produces no sets. The same test
-                        // guards the filling loops so their keys line up.
-                        if (n != 0)
-                        {
-                            foreach (var c in ISoilTestReportFormat_Manager.ReportColumns(soilTestReportFormat))
-                            {
-                                if (c.ColumnGraphStyle == "Show Graph")
-                                {
-                                    // The bare column name is also added under the first depth in
-                                    // the loop below, with a different key. That set receives no
-                                    // values there, because the first depth is written only to the
-                                    // bare-name key.
-                                    nutrientSets.Add(GetNutrientSetKey("", n, c.ColumnName),
-                                        new CropRecordsPCL.Reports.NutrientSet("", n, sortedFormattedSampleDepths[0]));
-
-                                    foreach (var depth in sortedFormattedSampleDepths)
-                                    {
-                                        // Dictionary.Add throws on a duplicate key. This happens
-                                        // if two graphed columns share a name ignoring case, or if
-                                        // the sample depths contain a repeat.
-                                        nutrientSets.Add(GetNutrientSetKey("", n, c.ColumnName + " (" + depth + ")"),
-                                            new CropRecordsPCL.Reports.NutrientSet("", n, depth));
-                                    }
-                                }
-                            }
-                        }
-                    }
-                }
-
-                // With no depths or no graphed columns there is nothing to fill. In that case the
-                // zones legend is also left unset.
-                if (nutrientSets.Count > 0 && sortedFormattedSampleDepths.Length > 0)
-                {
-                    foreach (var fieldArea in fieldAreas)
-                    {
-                        //we'll always do the first sample depth for each nyear
-                        foreach (var n in mostRecentThreeNYears)
-                        {
-                            if (n != 0)
-                            {
-                                // The first depth is queried separately so its values land under
-                                // the bare column name.
-                                var soilTest = _soilTestsConsolidator.GetConsolidatedSoilTest(fieldArea, field, farm, true, maxSoilTestNYear, mostRecentThreeNYears, reportDate,
-                                    defaultSoilTestDepth0,
-                                    defaultSoilTestDepth1, defaultSoilTestDepthUnit, false, sortedFormattedSampleDepths[0],
-                                    columnDisplayFormatLookup, n.ToString());
-                                var sampleDepth = soilTest.SampleDepth;
-
-                                foreach (var c in ISoilTestReportFormat_Manager.ReportColumns(soilTestReportFormat))
-                                {
-                                    if (c.ColumnGraphStyle == "Show Graph")
-                                    {
-                                        // Reflection looks up a property whose name equals the
-                                        // column name, matched case-sensitively. If the property
-                                        // is missing or its value is null, the chained call throws
-                                        // and stops graph generation for the whole field.
-                                        var cColumnName = typeof(ConsolidatedSoilTestResult)
-                                            .GetProperty(c.ColumnName)
-                                            .GetValue(soilTest)
-                                            .ToString();
-
-                                        // The first depth's values go into the set keyed by the
-                                        // bare column name, which was seeded with
-                                        // sortedFormattedSampleDepths[0].
-                                        UpdateNutrientSet(nutrientSets, n, c.ColumnName, cColumnName, columnDisplayFormatLookup);
-                                    }
-                                }
-                            }
-                        }
-
-                        //we already did the first, so skip it now.
-                        for (int i = 1; i < sortedFormattedSampleDepths.Length; i++)
-                        {
-                            foreach (var n in mostRecentThreeNYears)
-                            {
-                                if (n != 0)
-                                {
-                                    var soilTest = _soilTestsConsolidator.GetConsolidatedSoilTest(fieldArea, field, farm, true, maxSoilTestNYear, mostRecentThreeNYears, reportDate,
-                                        defaultSoilTestDepth0,
-                                        defaultSoilTestDepth1, defaultSoilTestDepthUnit, false, sortedFormattedSampleDepths[i],
-                                        columnDisplayFormatLookup, n.ToString());
-                                    var sampleDepth = soilTest.SampleDepth;
-
-                                    foreach (var c in ISoilTestReportFormat_Manager.ReportColumns(soilTestReportFormat))
-                                    {
-                                        if (c.ColumnGraphStyle == "Show Graph")
-                                        {
-                                            var cColumnName = typeof(ConsolidatedSoilTestResult)
-                                                .GetProperty(c.ColumnName)
-                                                .GetValue(soilTest)
-                                                .ToString();
-
-                                            // The key is built the same way as the per-depth sets
-                                            // created above. If the depth label or the spacing
-                                            // around the parentheses differs, no set is found and
-                                            // the value is silently dropped.
-                                            UpdateNutrientSet(nutrientSets, n, c.ColumnName + " (" + sortedFormattedSampleDepths[i] + ")",
-                                                cColumnName, columnDisplayFormatLookup);
-                                        }
-                                    }
-                                }
-                            }
-                        }
-                    }
-
-                    // Generate Graphs
-                    foreach (var c in ISoilTestReportFormat_Manager.ReportColumns(soilTestReportFormat))
-                    {
-                        //Only draw graphs on configured columns and not subsoil columns 
-                        if (c.ColumnGraphStyle == "Show Graph" && !subSoilExclusions.Contains(c.ColumnName))
-                        {
-                            GraphConsolidatedSoilTestResult graph = new GraphConsolidatedSoilTestResult();
-                            graph.Path = DrawNutrient(fieldAreas, nutrientSets, c.ColumnName, c.ColumnDescription);
-                            // Only graphs that were actually drawn are added. A column with no
-                            // data adds nothing, not an empty entry.
-                            if (!string.IsNullOrWhiteSpace(graph.Path))
-                            {
-                                f1.Graphs.Add(graph);
-                            }
-
-                            // Index 0 was already drawn under the bare column name, so the extra
-                            // depths start at 1.
-                            for (int i = 1; i < sortedFormattedSampleDepths.Length; i++)
-                            {
-                                graph = new GraphConsolidatedSoilTestResult();
-                                graph.Path = DrawNutrient(fieldAreas, nutrientSets, c.ColumnName + " (" + sortedFormattedSampleDepths[i] + ")", c.ColumnDescription + " (" + sortedFormattedSampleDepths[i] + ")");
-                                if (!string.IsNullOrWhiteSpace(graph.Path))
-                                {
-                                    f1.Graphs.Add(graph);
-                                }
-                            }
-                        }
-                    }
-
-                    // Generate Zones Legend
-                    f1.ZonesLegend = CropRecordsPCL.Reports.SoilTestGraphing.DrawZonesLegend(fieldAreas);
-                }
-            }
+            _fieldRepository = fieldRepository;
+            _soilTestFieldAreaRepository = soilTestFieldAreaRepository;
+            _soilTest_Manager = soilTest_Manager;
+            _nutrientsSummaryListGenerator = nutrientsSummaryListGenerator;
         }
 
         /// <summary>
-        /// Draw the nutrient's graph
+        /// Returns results keyed by sample-name ID; one ID can map to several results, one per
+        /// sampling depth kept.
         /// </summary>
-        /// <param name="zoneTitles">List of all the zones</param>
-        /// <param name="nutrientSets">All the nutrient sets</param>
-        /// <param name="nutrientName">The nitrient's name</param>
-        /// <param name="nutrientDescription">The nutrient's description, formally known as title</param>
-        /// <returns>path to the graph that was generated</returns>
-        private static string DrawNutrient(List<string> zoneTitles, Dictionary<string, CropRecordsPCL.Reports.NutrientSet> nutrientSets,
-            string nutrientName, string nutrientDescription)
+        public Dictionary<Guid, List<ConsolidatedSoilTestResult>> GetConsolidatedSoilTests(List<(Guid, string)> sampleNames, ICompany company, IFarm farm, IField field, Dictionary<string, string> columnDisplayFormatLookup)
         {
-            // Sets for this one column and depth label are ordered by year, so the graph reads
-            // oldest to newest.
-            var nutrients = nutrientSets
-                .Where(n => n.Value.NutrientName == nutrientName)
-                .OrderBy(n => n.Value.Year)
-                .Select(n => n.Value)
-                .ToList();
+            FieldConsolidatedSoilTestResult f1 = new FieldConsolidatedSoilTestResult { FieldName = field.FieldName };
+            (long soilDepth0, long soilDepth1, string soilDepthUnit) = _soilTest_Manager.GetDefaultSoilTestSampleDepths(company, farm.FarmID);
+            var sampleNameIds = sampleNames.Select(x => x.Item1).ToList();
+            var sortedFormattedSampleDepths = GetFormattedSampleDepths(field, soilDepth0, soilDepth1, soilDepthUnit, sampleNameIds).ToArray();
 
-            string path = string.Empty;
+            // Sorting puts the shallowest depth first, which the depth-grouping step relies on:
+            // index 0 must be the surface layer starting at 0.
+            Array.Sort(sortedFormattedSampleDepths);
+            // One timestamp is taken and reused so every lookup and the 30-day window compare
+            // against the same report date.
+            DateTime ReportDate1 = DateTime.UtcNow;
+            //soil test NYear
+            var MaxSoilTestNYear = _fieldRepository.GetMaxSoilTestNYear(field, ReportDate1, sampleNameIds);
+            //set the top 3 soil test years
+            var MostRecentThreeNYears = _fieldRepository.GetMostRecentThreeSoilTestNYears(field, MaxSoilTestNYear);
+            //fill out the field areas
 
-            // Make sure there is at least one zone with a result
-            var nonEmptyResult = false;
-            // The break only leaves the inner loop. Every nutrient set is still scanned, which is
-            // harmless but not early-exit.
-            foreach (var nutrient in nutrients)
+            SetReportFieldNDetails(f1, MostRecentThreeNYears);
+            GetSoilTestsForSampleNames(
+                farm,
+                field,
+                f1,
+                ReportDate1,
+                soilDepth0,
+                soilDepth1,
+                soilDepthUnit,
+                false,
+                sampleNames,
+                sortedFormattedSampleDepths,
+                MaxSoilTestNYear,
+                MostRecentThreeNYears,
+                columnDisplayFormatLookup
+                );
+
+            Dictionary<Guid, List<ConsolidatedSoilTestResult>> consolidatedSoilTests = new Dictionary<Guid, List<ConsolidatedSoilTestResult>>();
+            var stringComparer = new Helper.StringNaturalComparer();
+            // OrderID is assigned after the natural sort by name then depth, so it runs 1, 2, 3…
+            // in display order across all groups.
+            var id = 1;
+            foreach (var consolidatedSoilTest in f1.FieldAreas.OrderBy(x => x.Name, stringComparer).ThenBy(x => x.SampleDepth, stringComparer))
             {
-                foreach (var zoneResult in nutrient.ZoneResults)
+                consolidatedSoilTest.OrderID = id++;
+                if (!consolidatedSoilTests.TryGetValue(consolidatedSoilTest.ID, out var consolidatedSoilTestsForID))
                 {
-                    if (!string.IsNullOrWhiteSpace(zoneResult))
+                    consolidatedSoilTestsForID = new List<ConsolidatedSoilTestResult>();
+                    consolidatedSoilTests.Add(consolidatedSoilTest.ID, consolidatedSoilTestsForID);
+                }
+
+                consolidatedSoilTestsForID.Add(consolidatedSoilTest);
+            }
+            return consolidatedSoilTests;
+        }
+        /// <summary>
+        /// Keys are zone numbers taken from the area name, not area IDs; one result can be filed
+        /// under several keys.
+        /// </summary>
+        public Dictionary<string, List<ConsolidatedSoilTestResult>> GetConsolidatedSoilTests(List<string> fieldAreas, ICompany company, IFarm farm, IField field, Dictionary<string, string> columnDisplayFormatLookup)
+        {
+            FieldConsolidatedSoilTestResult f1 = new FieldConsolidatedSoilTestResult { FieldName = field.FieldName };
+            (long soilDepth0, long soilDepth1, string soilDepthUnit) = _soilTest_Manager.GetDefaultSoilTestSampleDepths(company, farm.FarmID);
+            var sortedFormattedSampleDepths = GetFormattedSampleDepths(field, soilDepth0, soilDepth1, soilDepthUnit, fieldAreas).ToArray();
+
+            Array.Sort(sortedFormattedSampleDepths);
+            DateTime ReportDate1 = DateTime.UtcNow;
+            //soil test NYear
+            var MaxSoilTestNYear = _fieldRepository.GetMaxSoilTestNYear(field, ReportDate1, fieldAreas);
+            //set the top 3 soil test years
+            var MostRecentThreeNYears = _fieldRepository.GetMostRecentThreeSoilTestNYears(field, MaxSoilTestNYear);
+            //fill out the field areas
+
+            SetReportFieldNDetails(f1, MostRecentThreeNYears);
+            GetSoilTestsForFieldAreas(
+                farm,
+                field,
+                f1,
+                ReportDate1,
+                soilDepth0,
+                soilDepth1,
+                soilDepthUnit,
+                false,
+                fieldAreas,
+                sortedFormattedSampleDepths,
+                MaxSoilTestNYear,
+                MostRecentThreeNYears,
+                columnDisplayFormatLookup
+                );
+
+            Dictionary<string, List<ConsolidatedSoilTestResult>> consolidatedSoilTests = new Dictionary<string, List<ConsolidatedSoilTestResult>>();
+            var stringComparer =  new Helper.StringNaturalComparer();
+            foreach (var consolidatedSoilTest in f1.FieldAreas.OrderBy(x => x.Name, stringComparer).ThenBy(x => x.SampleDepth, stringComparer))
+            {
+                // A name like "zone 1,2" splits into "zone 1" and "2"; numeric parts are kept as
+                // they are, others keep their trailing digits (or last character when there are
+                // none), giving keys "1" and "2"; empty parts add no key.
+                var fieldKeys = consolidatedSoilTest.Name.Split(',');
+                var newKeys = new List<string>();
+                foreach (var fieldKey in fieldKeys)
+                {
+                    if (int.TryParse(fieldKey, out _))
                     {
-                        nonEmptyResult = true;
+                        newKeys.Add(fieldKey);
+                    }
+                    else
+                    {
+                        // All trailing digits are kept, so "zone 10" yields "10".
+                        int start = fieldKey.Length;
+                        while (start > 0 && char.IsDigit(fieldKey[start - 1])) start--;
+                        if (start < fieldKey.Length) newKeys.Add(fieldKey.Substring(start));
+                        else if (fieldKey.Length > 0) newKeys.Add(fieldKey.Substring((fieldKey.Length-1)));
+                    }
+                }
+                foreach (var newKey in newKeys)
+                {
+                    if (!consolidatedSoilTests.TryGetValue(newKey, out var consolidatedSoilTestsForID))
+                    {
+                        consolidatedSoilTestsForID = new List<ConsolidatedSoilTestResult>();
+                        consolidatedSoilTests.Add(newKey, consolidatedSoilTestsForID);
+                    }
+
+                    consolidatedSoilTestsForID.Add(consolidatedSoilTest);
+                }
+
+            }
+            return consolidatedSoilTests;
+        }
+
+        /// <summary>
+        /// The Use_P_Olsen and MaxSoilTestNYear arguments are not read here.
+        /// </summary>
+        public ConsolidatedSoilTestResult GetConsolidatedSoilTest(string soilTestFieldAreaName, IField field, IFarm farm, Boolean Use_P_Olsen, int MaxSoilTestNYear, List<int> MostRecentThreeNYears, DateTime ReportDate, long defaultSoilTestDepth0, long defaultSoilTestDepth1, string defaultSoilTestDepthUnit, bool useBlended, string targetSampleDepth, Dictionary<string, string> columnDisplayFormatLookup, string NYear = "")
+        {
+            Guid soilTestFieldAreaId = Guid.Empty;
+            if (soilTestFieldAreaId == Guid.Empty)
+            {
+                soilTestFieldAreaId = _soilTestFieldAreaRepository.GetSoilTestFieldAreaIDByName(soilTestFieldAreaName);
+            }
+            ISoilTest mostRecentSoilTest = _fieldRepository.MostRecentSoilTestForFieldAreaAtDate(field, soilTestFieldAreaId, ReportDate);
+            // Falls back to the latest test of any kind when no complete test exists, so the date
+            // below is null-checked through mostRecentSoilTest only.
+            ISoilTest mostRecentCompleteSoilTest = _fieldRepository.MostRecentCompleteSoilTestForFieldAreaAtDate(field, soilTestFieldAreaId, ReportDate) ?? mostRecentSoilTest;
+
+            var formattedDateString = string.Empty;
+            if (mostRecentSoilTest != null)
+            {
+                var farmLocalTime = IFarm_Manager.ToFarmLocalTime(mostRecentCompleteSoilTest.ReportDate, farm);
+                // The date is shown in the farm's local time, not UTC.
+                formattedDateString = $"{farmLocalTime:MMM dd, yyyy}";
+            }
+            CropRecordsPCL.Models.SoilTest.NutrientsSummary.NutrientsSummaryList nutrientsSummary;
+            // Blended mode ignores the target depth and default depths; otherwise the summary is
+            // limited to targetSampleDepth.
+            if (useBlended)
+            {
+                nutrientsSummary = _nutrientsSummaryListGenerator.GetMostRecentNutrientsForFieldArea_SubSoilCompatibility(field, ReportDate, soilTestFieldAreaId, NYear);
+            }
+            else
+            {
+                nutrientsSummary = _nutrientsSummaryListGenerator.GetMostRecentNutrientsForFieldArea(field, ReportDate, soilTestFieldAreaId, NYear, targetSampleDepth, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit);
+            }
+            var soilTests = _fieldRepository.SoilTestsForFieldArea(field, soilTestFieldAreaId).ToList();
+            return new ConsolidatedSoilTestResult(_fieldRepository, soilTestFieldAreaName, soilTestFieldAreaId, field, MostRecentThreeNYears, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, columnDisplayFormatLookup, soilTests, formattedDateString, nutrientsSummary);
+        }
+
+        /// <summary>
+        /// Same as the field-area overload but looks tests up by sample-name ID, with no name-to-ID
+        /// lookup.
+        /// </summary>
+        public ConsolidatedSoilTestResult GetConsolidatedSoilTest(Guid soilTestSampleNameID, string soilTestSampleName, IField field, IFarm farm, Boolean Use_P_Olsen, int MaxSoilTestNYear, List<int> MostRecentThreeNYears, DateTime ReportDate, long defaultSoilTestDepth0, long defaultSoilTestDepth1, string defaultSoilTestDepthUnit, bool useBlended, string targetSampleDepth, Dictionary<string, string> columnDisplayFormatLookup, string NYear = "")
+        {
+            ISoilTest mostRecentSoilTest = _fieldRepository.MostRecentSoilTestForSampleNameAtDate(field, soilTestSampleNameID, ReportDate);
+            ISoilTest mostRecentCompleteSoilTest = _fieldRepository.MostRecentCompleteSoilTestForSampleNameAtDate(field, soilTestSampleNameID, ReportDate) ?? mostRecentSoilTest;
+            var formattedDateString = string.Empty;
+            if (mostRecentSoilTest != null)
+            {
+                var farmLocalTime = IFarm_Manager.ToFarmLocalTime(mostRecentCompleteSoilTest.ReportDate, farm);
+                formattedDateString = $"{farmLocalTime:MMM dd, yyyy}";
+            }
+            CropRecordsPCL.Models.SoilTest.NutrientsSummary.NutrientsSummaryList nutrientsSummary;
+            if (useBlended)
+            {
+                nutrientsSummary = _nutrientsSummaryListGenerator.GetMostRecentNutrientsForSampleName_SubSoilCompatibility(field, ReportDate, soilTestSampleNameID, NYear);
+            }
+            else
+            {
+                nutrientsSummary = _nutrientsSummaryListGenerator.GetMostRecentNutrientsForSampleName(field, ReportDate, soilTestSampleNameID, targetSampleDepth, NYear, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit);
+            }
+            var soilTests = _fieldRepository.SoilTestsForSampleName(field, soilTestSampleNameID).ToList();
+            return new ConsolidatedSoilTestResult(_fieldRepository, soilTestSampleName, soilTestSampleNameID, field, MostRecentThreeNYears, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, columnDisplayFormatLookup, soilTests, formattedDateString, nutrientsSummary);
+        }
+
+        public List<string> GetFormattedSampleDepths(IField field, long defaultSoilTestDepth0, long defaultSoilTestDepth1, string defaultSoilTestDepthUnit, List<Guid> sampleNameIDs)
+        {
+            List<string> formattedSampleDepths = [];
+            foreach (var sampleNameID in sampleNameIDs)
+            {
+                var soilTests = _fieldRepository.SoilTestsForSampleName(field, sampleNameID);
+                AddFormattedSampleDepths(defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, formattedSampleDepths, soilTests);
+            }
+
+            return formattedSampleDepths;
+        }
+
+        /// <summary>
+        /// When a cutoff is given, tests reported after it are left out of the depth list.
+        /// </summary>
+        public List<string> GetFormattedSampleDepths(IField field, long defaultSoilTestDepth0, long defaultSoilTestDepth1, string defaultSoilTestDepthUnit, List<string> fieldAreas, DateTime? testDateCutoff = null)
+        {
+            List<string> formattedSampleDepths = [];
+            foreach (var areaName in fieldAreas)
+            {
+                var soilTestFieldAreaId = _soilTestFieldAreaRepository.GetSoilTestFieldAreaIDByName(areaName);
+                var soilTests = _fieldRepository.SoilTestsForFieldArea(field, soilTestFieldAreaId);
+                if (testDateCutoff.HasValue)
+                {
+                    soilTests = soilTests.Where(x => x.ReportDate <= testDateCutoff.Value).ToList();
+                }
+                AddFormattedSampleDepths(defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, formattedSampleDepths, soilTests);
+            }
+
+            return formattedSampleDepths;
+        }
+
+        /// <summary>
+        /// Appends each distinct formatted depth once; depths judged equal by AreDepthsEqual are
+        /// not added twice even if their text differs.
+        /// </summary>
+        private void AddFormattedSampleDepths(long defaultSoilTestDepth0, long defaultSoilTestDepth1, string defaultSoilTestDepthUnit, List<string> formattedSampleDepths, List<ISoilTest> soilTests)
+        {
+            foreach (var soilTest in soilTests)
+            {
+                // Tests imported as "vrmr" never contribute a depth.
+                if (soilTest.ImportType.ToLowerInvariant() == "vrmr")
+                    continue;
+
+                var formattedSampleDepth = SoilTestHelper.CreateFormattedSampleDepth(soilTest.SampleDepth, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit);
+                bool add = true;
+                foreach (var cfsd in formattedSampleDepths)
+                {
+                    if (SoilTestHelper.AreDepthsEqual(formattedSampleDepth, cfsd))
+                    {
+                        add = false;
                         break;
                     }
                 }
+                if (add) formattedSampleDepths.Add(formattedSampleDepth);
             }
-
-            // If every zone is blank, the path stays empty and the caller leaves that graph out.
-            if (nonEmptyResult)
-            {
-                path = CropRecordsPCL.Reports.SoilTestGraphing.DrawNutrient(zoneTitles, nutrientName, nutrientDescription, nutrients);
-            }
-
-            return path;
         }
-        #endregion
 
-        #region Private Methods
-        private static string GetNutrientSetKey(string soilTestSampleName, int nYear, string nutrientName)
-		{
-			// Keys are case-insensitive on the nutrient part only. For example, ("", 2, "Ph
-			// (0-6)") gives "-2-ph (0-6)".
-			return soilTestSampleName + "-" + nYear + "-" + nutrientName.ToLowerInvariant();
-    	}
+        void GetSoilTestsForSampleNames(
+            IFarm farm,
+            IField field,
+            FieldConsolidatedSoilTestResult f1,
+            DateTime ReportDate1,
+            long defaultSoilTestDepth0,
+            long defaultSoilTestDepth1,
+            string defaultSoilTestDepthUnit,
+            bool useSubSoilCompatability,
+            List<(Guid, string)> sampleNames,
+            string[] sortedFormattedSampleDepths,
+            int MaxSoilTestNYear,
+            List<int> MostRecentThreeNYears,
+            Dictionary<string, string> columnDisplayFormatLookup
+            )
+        {
+            DateTime mostRecentReportDate = DateTime.MinValue;
+            foreach (var sampleName in sampleNames)
+            {
+                if (useSubSoilCompatability)
+                {
+                    var csst = GetConsolidatedSoilTest(sampleName.Item1, sampleName.Item2, field, farm, true, MaxSoilTestNYear, MostRecentThreeNYears, ReportDate1, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, true, string.Empty, columnDisplayFormatLookup);
+                    f1.FieldAreas.Add(csst);
+                    if (csst.ReportDate > mostRecentReportDate) mostRecentReportDate = csst.ReportDate;
+                }
+                else
+                {
+                    // Depth results are built only when the shallowest depth starts at 0;
+                    // otherwise this sample name adds nothing to the report.
+                    if (sortedFormattedSampleDepths.Length > 0 && SoilTestHelper.TryParseSoilTestSampleDepth(sortedFormattedSampleDepths[0], defaultSoilTestDepthUnit, out var depth0, out var _, out var _) && depth0 == 0)
+                    {
+                        var csst0 = GetConsolidatedSoilTest(sampleName.Item1, sampleName.Item2, field, farm, true, MaxSoilTestNYear, MostRecentThreeNYears, ReportDate1, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, false, sortedFormattedSampleDepths[0], columnDisplayFormatLookup);
+                        if (csst0.ReportDate > mostRecentReportDate) mostRecentReportDate = csst0.ReportDate;
 
-		private static void UpdateNutrientSet(Dictionary<string, CropRecordsPCL.Reports.NutrientSet> nutrientSets,
-			int nyear, string nutrientName, string nutrientValue, Dictionary<string, string> columnDisplayFormatLookup)
-		{
-			CropRecordsPCL.Reports.NutrientSet nutrientSet;
-			string key = GetNutrientSetKey("", nyear, nutrientName.ToLowerInvariant());
-			if (nutrientSets.TryGetValue(key, out nutrientSet))
-			{
-				// Zone results are appended in the order fieldAreas is walked. Drawing matches
-				// them to zone titles by position, so every set must receive exactly one value per
-				// field area, in the same order.
-				nutrientSet.ZoneResults.Add(ConsolidatedSoilTestResult.FormatNutrient(nutrientValue, nutrientName, columnDisplayFormatLookup));
+                        // A MinValue date means no test was found at the surface depth, so deeper
+                        // layers are skipped too.
+                        if (csst0.ReportDate != DateTime.MinValue)
+                        {
+                            f1.FieldAreas.Add(csst0);
 
-                // The name is overwritten with the caller's spelling rather than the lower-cased
-                // key. DrawNutrient matches on this exact string, so the sets are found only if
-                // they were updated at least once.
-                nutrientSet.NutrientName = nutrientName;
+                            for (int j = 1; j < sortedFormattedSampleDepths.Length; j++)
+                            {
+                                var csstj = GetConsolidatedSoilTest(sampleName.Item1, sampleName.Item2, field, farm, true, MaxSoilTestNYear, MostRecentThreeNYears, ReportDate1, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, false, sortedFormattedSampleDepths[j], columnDisplayFormatLookup);
+                                // A deeper layer is kept only if its test is within 30 days of the
+                                // surface test and not after the report date, e.g. surface Apr 1
+                                // keeps a subsoil test from Apr 25 but not May 5.
+                                if ((Math.Abs((csstj.ReportDate.Date - csst0.ReportDate.Date).TotalDays) <= 30) && (csstj.ReportDate.Date <= ReportDate1.Date))
+                                {
+                                    f1.FieldAreas.Add(csstj);
+                                }
+                            }
+                        }
+                    }
+                }
             }
-		}
-#endregion
+            // Empty when no surface test was found for any sample; this date is formatted in UTC,
+            // unlike the per-result date.
+            f1.MostRecentSoilTestDate = mostRecentReportDate == DateTime.MinValue ? string.Empty :  mostRecentReportDate.ToString("MMMM dd, yyyy");
+        }
+
+        public void GetSoilTestsForFieldAreas(
+            IFarm farm,
+            IField field,
+            FieldConsolidatedSoilTestResult f1,
+            DateTime ReportDate1,
+            long defaultSoilTestDepth0,
+            long defaultSoilTestDepth1,
+            string defaultSoilTestDepthUnit,
+            bool useSubSoilCompatability,
+            List<string> fieldAreas,
+            string[] sortedFormattedSampleDepths,
+            int MaxSoilTestNYear,
+            List<int> MostRecentThreeNYears,
+            Dictionary<string, string> columnDisplayFormatLookup 
+            )
+        {
+            DateTime mostRecentReportDate = DateTime.MinValue;
+            foreach (var fieldArea in fieldAreas)
+            {
+                if (useSubSoilCompatability)
+                {
+                    var csst = GetConsolidatedSoilTest(fieldArea, field, farm, true, MaxSoilTestNYear, MostRecentThreeNYears, ReportDate1, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, true, string.Empty, columnDisplayFormatLookup);
+                    f1.FieldAreas.Add(csst);
+                    if (csst.ReportDate > mostRecentReportDate) mostRecentReportDate = csst.ReportDate;
+                }
+                else
+                {
+                    // Same rule as for sample names: only a depth list starting at 0 produces
+                    // rows.
+                    if (sortedFormattedSampleDepths.Length > 0 && SoilTestHelper.TryParseSoilTestSampleDepth(sortedFormattedSampleDepths[0], defaultSoilTestDepthUnit, out var depth0, out var _, out var _) && depth0 == 0)
+                    {
+                        var csst0 = GetConsolidatedSoilTest(fieldArea, field, farm, true, MaxSoilTestNYear, MostRecentThreeNYears, ReportDate1, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, false, sortedFormattedSampleDepths[0], columnDisplayFormatLookup);
+                        if (csst0.ReportDate > mostRecentReportDate) mostRecentReportDate = csst0.ReportDate;
+
+                        if (csst0.ReportDate != DateTime.MinValue)
+                        {
+                            f1.FieldAreas.Add(csst0);
+
+                            for (int j = 1; j < sortedFormattedSampleDepths.Length; j++)
+                            {
+                                var csstj = GetConsolidatedSoilTest(fieldArea, field, farm, true, MaxSoilTestNYear, MostRecentThreeNYears, ReportDate1, defaultSoilTestDepth0, defaultSoilTestDepth1, defaultSoilTestDepthUnit, false, sortedFormattedSampleDepths[j], columnDisplayFormatLookup);
+                                if ((Math.Abs((csstj.ReportDate.Date - csst0.ReportDate.Date).TotalDays) <= 30) && (csstj.ReportDate.Date <= ReportDate1.Date))
+                                {
+                                    f1.FieldAreas.Add(csstj);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            f1.MostRecentSoilTestDate = mostRecentReportDate == DateTime.MinValue ? string.Empty : mostRecentReportDate.ToString("MMMM dd, yyyy");
+        }
+
+        /// <summary>
+        /// Only four-digit years get a label, e.g. 2023 becomes "N(23)"; others give an empty
+        /// label. Years past the third are ignored.
+        /// </summary>
+        public void SetReportFieldNDetails(FieldConsolidatedSoilTestResult f1, List<int> MostRecentThreeNYears)
+        {
+            int i = 0;
+            foreach (var n in MostRecentThreeNYears)
+            {
+                string ns = n.ToString();
+                string nsDisplayString = "";
+                if (ns.Length == 4)
+                {
+                    nsDisplayString = "N(" + ns.Substring(2, 2) + ")";
+                }
+
+                if (i == 0) f1.NYear1 = nsDisplayString;
+                if (i == 1) f1.NYear2 = nsDisplayString;
+                if (i == 2) f1.NYear3 = nsDisplayString;
+                i += 1;
+            }
+        }
     }
 }
