@@ -114,8 +114,8 @@ namespace CropRecordsClientDB
                 using (var cmd = new SQLiteCommand(baseSQLStatement, db))
                 {
                     cmd.Parameters.AddWithValue("@farmid", farm.FarmID);
-                    cmd.Parameters.AddWithValue("@summaryimagetype", (object)summaryImageType);
-                    cmd.Parameters.AddWithValue("@summaryimagename", (object)summaryImageName);
+                    cmd.Parameters.AddWithValue("@summaryimagetype", summaryImageType);
+                    cmd.Parameters.AddWithValue("@summaryimagename", summaryImageName);
                     cmd.Parameters.AddWithValue("@cropyear", cropYear);
 
                     // The connection is opened after the parameters are bound. Fill needs it open.
@@ -170,7 +170,7 @@ namespace CropRecordsClientDB
                 using (var cmd = new SQLiteCommand(baseSQLStatement, db))
                 {
                     cmd.Parameters.AddWithValue("@farmid", farm.FarmID);
-                    cmd.Parameters.AddWithValue("@summaryimagetype", (object)summaryImageType);
+                    cmd.Parameters.AddWithValue("@summaryimagetype", summaryImageType);
                     cmd.Parameters.AddWithValue("@cropyear", cropYear);
 
                     db.Open();
