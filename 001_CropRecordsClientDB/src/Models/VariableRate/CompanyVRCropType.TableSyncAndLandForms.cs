@@ -292,7 +292,7 @@ namespace CropRecordsClientDB.Models.VariableRate
           // Each mod scales the rate by Pct/100, and mods multiply together: a base of 200 with
           // landforms at 90 and 110 in a zone gives 200 × 0.9 × 1.1 = 198. A missing entry reads
           // as 100, which leaves the rate unchanged.
-          double p = ((double)mod.Percentage[i]) / 100.0;
+          double p = mod.Percentage[i] / 100.0;
           rates.Rates[i] = rates.Rates[i] * p;
         }
       }
