@@ -11,23 +11,23 @@ namespace CropRecordsClientDB
             // Declared dynamic so members can be added by name.
             dynamic doc = new System.Dynamic.ExpandoObject();
             doc.FMISProfile = new System.Dynamic.ExpandoObject();
-            ((dynamic)doc.FMISProfile).Grower = new System.Dynamic.ExpandoObject();
+            doc.FMISProfile.Grower = new System.Dynamic.ExpandoObject();
             // Sets the GrowerID
-            SetAttribute(((dynamic)doc.FMISProfile).Grower, "@ID", "null");
+            SetAttribute(doc.FMISProfile.Grower, "@ID", "null");
             // A null grower still sets "#text", so the key exists with a null value.
-            SetAttribute(((dynamic)doc.FMISProfile).Grower, "#text", grower);
+            SetAttribute(doc.FMISProfile.Grower, "#text", grower);
 
             //Done like this becaues you can't set an Attribute on a property in a System.Dynamic.ExpandleObject
-            ((dynamic)doc.FMISProfile).Farm = new System.Dynamic.ExpandoObject();
+            doc.FMISProfile.Farm = new System.Dynamic.ExpandoObject();
             // Sets the FarmID 
-            SetAttribute(((dynamic)doc.FMISProfile).Farm, "@ID", "null");
-            SetAttribute(((dynamic)doc.FMISProfile).Farm, "#text", farm);
+            SetAttribute(doc.FMISProfile.Farm, "@ID", "null");
+            SetAttribute(doc.FMISProfile.Farm, "#text", farm);
 
             //Done like this becaues you can't set an Attribute on a property in a System.Dynamic.ExpandleObject
-            ((dynamic)doc.FMISProfile).Field = new System.Dynamic.ExpandoObject();
+            doc.FMISProfile.Field = new System.Dynamic.ExpandoObject();
             // Sets the FieldID
-            SetAttribute(((dynamic)doc.FMISProfile).Field, "@ID", "null");
-            SetAttribute(((dynamic)doc.FMISProfile).Field, "#text", field);
+            SetAttribute(doc.FMISProfile.Field, "@ID", "null");
+            SetAttribute(doc.FMISProfile.Field, "#text", field);
 
             // Returned as the untyped ExpandoObject.
             return doc;
