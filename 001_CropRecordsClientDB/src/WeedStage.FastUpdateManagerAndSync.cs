@@ -79,10 +79,10 @@ namespace CropRecordsClientDB
             cmd.Parameters[2].Value = this.WeedID;
 
             // Convert booleans to integers
-            long l1 = this.Deleted ? (long)1 : 0;
+            long l1 = this.Deleted ? 1 : 0;
             cmd.Parameters[3].Value = l1;
 
-            long l2 = this.Obsolete ? (long)1 : 0;
+            long l2 = this.Obsolete ? 1 : 0;
             cmd.Parameters[4].Value = l2;
 
             cmd.Parameters[5].Value = this.SortOrder;
