@@ -1024,7 +1024,7 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
             {
                 // This takes the first attribute value as the numeric land code. It throws if that
                 // value is not an integer.
-                int lmCode = int.Parse(((object[])feature.Attributes.GetValues())[0].ToString());
+                int lmCode = int.Parse(feature.Attributes.GetValues()[0].ToString());
                 var centroid = VisualCentroid.PoleOfInaccessibility(feature.Geometry);
                 var utmPoint = utmConverter.convertLatLngToUtm(centroid.Y, centroid.X);
 
