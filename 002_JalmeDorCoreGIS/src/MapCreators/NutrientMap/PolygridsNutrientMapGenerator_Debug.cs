@@ -242,7 +242,7 @@ namespace JalmeDor.Core.GIS.MapCreators.NutrientMap
                             newAttrs.Add("final_valu", 0.0);
                         }
 
-                        valuedFeatures.Add(new Feature(geom, (IAttributesTable?)newAttrs));
+                        valuedFeatures.Add(new Feature(geom, newAttrs));
                     }
                 }
             }
