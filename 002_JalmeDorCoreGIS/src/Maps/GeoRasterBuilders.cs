@@ -49,7 +49,7 @@ public static class GeoRasterBuilders
 
     // Bounds are passed north (Yhi), south (Ylo), west (Xlo), east (Xhi), the same order the other
     // builders use.
-    return new GeoRaster<uint>(new Raster<uint>(swatMapCellsArray, (int) swatGrdFile.Nx, (int) swatGrdFile.Ny), swatGrdFile.Yhi, swatGrdFile.Ylo, swatGrdFile.Xlo, swatGrdFile.Xhi);
+    return new GeoRaster<uint>(new Raster<uint>(swatMapCellsArray, swatGrdFile.Nx, swatGrdFile.Ny), swatGrdFile.Yhi, swatGrdFile.Ylo, swatGrdFile.Xlo, swatGrdFile.Xhi);
 
   }
 
