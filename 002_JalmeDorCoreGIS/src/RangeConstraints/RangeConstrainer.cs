@@ -30,8 +30,8 @@ namespace JalmeDor.Core.GIS.RangeConstraints
 
         internal override bool IsInRange(Point originPosition, Point destinationPosition, CRBoundsPoint injectionBounds)
         {
-            SRVectorD3 originPoint = new SRVectorD3((double)originPosition.X, (double)originPosition.Y, 0.0);
-            SRVectorD3 destinationPoint = new SRVectorD3((double)destinationPosition.X, (double)destinationPosition.Y, 0.0);
+            SRVectorD3 originPoint = new SRVectorD3(originPosition.X, originPosition.Y, 0.0);
+            SRVectorD3 destinationPoint = new SRVectorD3(destinationPosition.X, destinationPosition.Y, 0.0);
             // The test is strict, so a point exactly at the radius is out of range.
             return originPoint.DistanceToSquared(destinationPoint) < radiusSquared;
         }
