@@ -16,7 +16,7 @@ namespace JalmeDor.Core.GIS.Rasters.ArtifactRemovers
         public static void RemoveColorIslands(this CropRecordsPCL.GIS.MultiKMZExport.GrdFile grdFile, int cellSquareRemovalSize, SKColor colorKey)
         {
             float[] grdMapValues = grdFile.Map.GetMapValues();
-            SKBitmap bitmap = new SKBitmap((int)grdFile.Nx, (int)grdFile.Ny);
+            SKBitmap bitmap = new SKBitmap(grdFile.Nx, grdFile.Ny);
             SKColor[] pixels = bitmap.Pixels;
             for (int i = 0; i < grdMapValues.Length; i++)
             {
@@ -51,7 +51,7 @@ namespace JalmeDor.Core.GIS.Rasters.ArtifactRemovers
             int firstIndex = grdFile.ColorGroups.IndexOf(color);
             int lastIndex = grdFile.ColorGroups.LastIndexOf(color);
             int index = (firstIndex + lastIndex) / 2;
-            double percentOfStops = (double)index / ((double)grdFile.ColorGroups.Count - 1);
+            double percentOfStops = index / ((double)grdFile.ColorGroups.Count - 1);
             double rangeOfValues = grdFile.Zhi - grdFile.Zlo;
             return (float)((percentOfStops * rangeOfValues) + grdFile.Zlo);
         }
