@@ -103,7 +103,7 @@ namespace JalmeDor.Core.GIS.Rasters
 
             // Bounds are passed as Yhi, Ylo, Xlo, Xhi in that order; every builder in this class
             // follows the same order.
-            return new GeoRaster<PolygridCell>(new Raster<PolygridCell>(cells, (int)grdFile.Nx, (int)grdFile.Ny),
+            return new GeoRaster<PolygridCell>(new Raster<PolygridCell>(cells, grdFile.Nx, grdFile.Ny),
                                                grdFile.Yhi, grdFile.Ylo, grdFile.Xlo, grdFile.Xhi);
         }
 
@@ -122,7 +122,7 @@ namespace JalmeDor.Core.GIS.Rasters
                 }
             }
 
-            return new GeoRaster<HydrogridCell>(new Raster<HydrogridCell>(cells, (int)grdFile.Nx, (int)grdFile.Ny),
+            return new GeoRaster<HydrogridCell>(new Raster<HydrogridCell>(cells, grdFile.Nx, grdFile.Ny),
                                                 grdFile.Yhi, grdFile.Ylo, grdFile.Xlo, grdFile.Xhi);
 
         }
@@ -147,7 +147,7 @@ namespace JalmeDor.Core.GIS.Rasters
                 }
             }
 
-            return new GeoRaster<uint>(new Raster<uint>(cells, (int)grdFile.Nx, (int)grdFile.Ny),
+            return new GeoRaster<uint>(new Raster<uint>(cells, grdFile.Nx, grdFile.Ny),
                                                grdFile.Yhi, grdFile.Ylo, grdFile.Xlo, grdFile.Xhi);
 		}
 
@@ -189,7 +189,7 @@ namespace JalmeDor.Core.GIS.Rasters
                 }
             }
 
-            return new GeoRaster<float>(new Raster<float>(cells, (int)grdFile.Nx, (int)grdFile.Ny),
+            return new GeoRaster<float>(new Raster<float>(cells, grdFile.Nx, grdFile.Ny),
                                                grdFile.Yhi, grdFile.Ylo, grdFile.Xlo, grdFile.Xhi);
 
         }
@@ -209,7 +209,7 @@ namespace JalmeDor.Core.GIS.Rasters
                 }
             }
 
-            return new GeoRaster<float>(new Raster<float>(cells, (int)grdFile.Nx, (int)grdFile.Ny),
+            return new GeoRaster<float>(new Raster<float>(cells, grdFile.Nx, grdFile.Ny),
                                                grdFile.Yhi, grdFile.Ylo, grdFile.Xlo, grdFile.Xhi);
 
         }
@@ -222,8 +222,8 @@ namespace JalmeDor.Core.GIS.Rasters
         public static GeoRaster<float> ToGeoRaster(this GrdFile grdFile)
         {
             // make a copy of the flat array of data
-            int width = (int)grdFile.Nx;
-            int height = (int)grdFile.Ny;
+            int width = grdFile.Nx;
+            int height = grdFile.Ny;
 
             float[] flat = grdFile.Map.GetMapValues();
             float[] mapData = new float[flat.Length];
