@@ -39,7 +39,7 @@ namespace JalmeDor.Core.GIS.SamplePointsCreators.Polygrids
             // Grid spacing that would spread all wanted points evenly: 1000 candidates, target 5
             // and 2 landforms give sqrt(1000 / 10) = 10. The Max guard keeps the divisor at least
             // 1 when the landform list is empty or the target is 0.
-            double fishNetSpacing = Math.Sqrt((double)allCandidates.Count / Math.Max(1.0, targetCellCount * landformsToSampleIDs.Count));
+            double fishNetSpacing = Math.Sqrt(allCandidates.Count / Math.Max(1.0, targetCellCount * landformsToSampleIDs.Count));
 
             // With a spacing of 10 this is 7. It never goes below 3 cells.
             double intraLandformMinDistance = Math.Max(3.0, fishNetSpacing * 0.7);
