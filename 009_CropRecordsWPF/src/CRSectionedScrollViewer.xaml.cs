@@ -45,7 +45,7 @@ namespace CropRecordsWPF
             {
                 // ScrollViewer1.Content is the ContentControl from the XAML, and its Content is
                 // InnerContent.
-                StackPanel headerStackPanel = (StackPanel)((ContentControl)((ContentControl)this.ScrollViewer1.Content)).Content;
+                StackPanel headerStackPanel = (StackPanel)((ContentControl)this.ScrollViewer1.Content).Content;
                 bool floatingMarginApplied = false;
                 foreach (FrameworkElement item in (headerStackPanel.Children))
                 {
@@ -128,7 +128,7 @@ namespace CropRecordsWPF
                 if (originalTop < 0)
                 {
                     double top = originalTop * -1; //dlzka velkosti presahu hore
-                    FrameworkElement sectionContent = (FrameworkElement)((StackPanel)(((Grid)(crSection.Content)).Children[0]));
+                    FrameworkElement sectionContent = (StackPanel)(((Grid)(crSection.Content)).Children[0]);
                     double headerHeight = sectionContent.ActualHeight;
                     double freeHeight = bounds.Height - headerHeight;
 
