@@ -58,7 +58,7 @@ namespace CropRecordsWPF
 			List<ViewModelBaseWPF> itemsToRemove = new List<ViewModelBaseWPF>();
 			foreach (T vr in viewModelList)
 			{
-				ViewModelBaseWPF vm = (ViewModelBaseWPF)vr;
+				ViewModelBaseWPF vm = vr;
 				if (vm.ID == ID)
 					itemsToRemove.Add(vm);
 			}
@@ -74,7 +74,7 @@ namespace CropRecordsWPF
 		{
 			foreach (T vr in viewModelList)
 			{
-				ViewModelBaseWPF vm = (ViewModelBaseWPF)vr;
+				ViewModelBaseWPF vm = vr;
 				if (vm.ID == ID)
 					vm.Refresh();
 			}
@@ -88,7 +88,7 @@ namespace CropRecordsWPF
 		{
 			foreach (T vr in viewModelList)
 			{
-				ViewModelBaseWPF vm = (ViewModelBaseWPF)vr;
+				ViewModelBaseWPF vm = vr;
 				object prop = vm.GetType().GetProperty(idPropName).GetValue(vm);
 				if (prop is Guid && (Guid)prop == ID)
 					vm.Refresh();
