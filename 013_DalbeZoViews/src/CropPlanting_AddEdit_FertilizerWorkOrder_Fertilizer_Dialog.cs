@@ -225,7 +225,7 @@ namespace DalbeZo.Views
                     int nItem = listViewPickFertilizer.SelectedItems[0].Index;
                     // FertilizerIDs is filled in the same order as the list items, so a list index
                     // maps straight to the fertilizer's ID.
-                    _FertilizerID = (Guid)FertilizerIDs[nItem];
+                    _FertilizerID = FertilizerIDs[nItem];
                     textBoxFertilizer.Text = listViewPickFertilizer.Items[nItem].Text;
                 }
                 UpdateButtonStates();
