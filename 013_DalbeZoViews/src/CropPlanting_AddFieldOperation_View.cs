@@ -290,7 +290,7 @@ namespace DalbeZo.Views
                 // the planting is saved only if it was not already 100.
                 if (planting.SeedingPercentComplete != 100)
                 {
-                    planting.SeedingPercentComplete = (short)100;
+                    planting.SeedingPercentComplete = 100;
                     planting.Save();
                 }
             }
