@@ -907,7 +907,7 @@ namespace DalbeZo.Views
                 ListViewItem previousitem = null;
                 foreach (ListViewItem item in listViewProducts.Items)
                 {
-                    FieldWorkOrderProduct fieldworkorderproduct = (FieldWorkOrderProduct)((ListViewItem)item).Tag;
+                    FieldWorkOrderProduct fieldworkorderproduct = (FieldWorkOrderProduct)item.Tag;
 
                     if (fieldworkorderproduct.FieldWorkOrderProductID == selectedproduct.FieldWorkOrderProductID)
                     {
@@ -917,7 +917,7 @@ namespace DalbeZo.Views
                         }
                         else
                         {
-                            FieldWorkOrderProduct previousfieldworkorderproduct = (FieldWorkOrderProduct)((ListViewItem)previousitem).Tag;
+                            FieldWorkOrderProduct previousfieldworkorderproduct = (FieldWorkOrderProduct)previousitem.Tag;
                             //  Swap sort order
                             long newsortorder = previousfieldworkorderproduct.SortOrder;
                             previousfieldworkorderproduct.SortOrder = fieldworkorderproduct.SortOrder;
@@ -958,7 +958,7 @@ namespace DalbeZo.Views
             {
                 foreach (ListViewItem item in this.listViewProducts.Items)
                 {
-                    FieldWorkOrderProduct fieldworkorderproduct = (FieldWorkOrderProduct)((ListViewItem)item).Tag;
+                    FieldWorkOrderProduct fieldworkorderproduct = (FieldWorkOrderProduct)item.Tag;
 
                     if (fieldworkorderproduct.FieldWorkOrderProductID == selectedproduct.FieldWorkOrderProductID)
                     {
@@ -976,7 +976,7 @@ namespace DalbeZo.Views
                         }
                         else
                         {
-                            FieldWorkOrderProduct nextfieldworkorderproduct = (FieldWorkOrderProduct)((ListViewItem)nextitem).Tag;
+                            FieldWorkOrderProduct nextfieldworkorderproduct = (FieldWorkOrderProduct)nextitem.Tag;
 
                             //  Swap sort order
                             long newsortorder = nextfieldworkorderproduct.SortOrder;
