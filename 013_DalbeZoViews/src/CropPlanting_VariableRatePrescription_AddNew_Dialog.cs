@@ -309,7 +309,7 @@ namespace DalbeZo.Views
                 else if (this.listViewExistingJobs.SelectedItems.Count > 0)
                 {
                     // Takes the first item only; the list does not turn MultiSelect off.
-                    ListViewItem item = (ListViewItem)listViewExistingJobs.SelectedItems[0];
+                    ListViewItem item = listViewExistingJobs.SelectedItems[0];
                     this._SelectedFieldWorkOrder = (CropRecordsClientDB.FieldWorkOrder)item.Tag;
 
                     this.DialogResult = DialogResult.OK;
