@@ -167,7 +167,7 @@ public class FieldCropPlantingsDataViewModel : ViewModelBase
         // A collapsed field keeps one planting, so it takes the whole nominal area.
         if (!updateAll)
         {
-            cropPlanting.Acres = (double) _field.AcresNominal;
+            cropPlanting.Acres = _field.AcresNominal;
         }
 
         if (batchEditObj.SeedingDate.HasValue)
@@ -239,7 +239,7 @@ public class FieldCropPlantingsDataViewModel : ViewModelBase
             totalPlantingArea += viewModel.Area;
         }
 
-        var remainingArea = (double) _field.AcresNominal - totalPlantingArea;
+        var remainingArea = _field.AcresNominal - totalPlantingArea;
         if (remainingArea < 0)
         {
             return 0;
