@@ -21,7 +21,7 @@ namespace DalbeZo.Helper
                 if (Clipboard.ContainsImage())
                 {
                     // The GetImage result is cast straight to BitmapSource.
-                    BitmapSource source = (BitmapSource)Clipboard.GetImage();
+                    BitmapSource source = Clipboard.GetImage();
 
                     var wrkDir = dbinfo.TempDirectoryDaily;
 
