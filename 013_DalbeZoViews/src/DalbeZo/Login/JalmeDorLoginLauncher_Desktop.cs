@@ -43,7 +43,7 @@ namespace DalbeZo.Login
         private bool Ask(System.Func<bool> question)
         {
             if (_app.MainForm != null && _app.MainForm.InvokeRequired)
-                return (bool)_app.MainForm.Invoke(question);
+                return _app.MainForm.Invoke(question);
             return question();
         }
     }
