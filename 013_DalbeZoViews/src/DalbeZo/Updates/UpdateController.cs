@@ -25,7 +25,7 @@ namespace DalbeZo.Updates
         {
             get
             {
-                return _request as WebRequest;
+                return _request;
             }
             set
             {
@@ -37,7 +37,7 @@ namespace DalbeZo.Updates
         {
             get
             {
-                return _response as WebResponse;
+                return _response;
             }
             set
             {
