@@ -340,7 +340,7 @@ namespace DalbeZo.Views
                 {
                     // Linking copies the field's nominal acres onto the planting; unlinking keeps
                     // the last acres value.
-                    cp.Acres = (double)cp.Field.AcresNominal;
+                    cp.Acres = cp.Field.AcresNominal;
                 }
 
                 cp.Save();
