@@ -255,7 +255,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerRateUnits {
             // The guard stops a repeat call from adding the handler twice, which would reload once
             // per copy.
             if (this.SubscribedToEvents == false) {
-                WeakEventManager<CropRecordsClientDB.CREventSource, FertilizerRateUnit_EventArgs>.AddHandler((CropRecordsClientDB.CREventSource)App.crNotificationSource, "FertilizerRateUnit_Event", On_FertilizerRateUnit_Event);
+                WeakEventManager<CropRecordsClientDB.CREventSource, FertilizerRateUnit_EventArgs>.AddHandler(App.crNotificationSource, "FertilizerRateUnit_Event", On_FertilizerRateUnit_Event);
             }
             base.SubscribeEvents();
         }
@@ -263,7 +263,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizerRateUnits {
         public override void UnsubscribeEvents() {
 
             if (this.SubscribedToEvents == true) {
-                WeakEventManager<CropRecordsClientDB.CREventSource, FertilizerRateUnit_EventArgs>.RemoveHandler((CropRecordsClientDB.CREventSource)App.crNotificationSource, "FertilizerRateUnit_Event", On_FertilizerRateUnit_Event);
+                WeakEventManager<CropRecordsClientDB.CREventSource, FertilizerRateUnit_EventArgs>.RemoveHandler(App.crNotificationSource, "FertilizerRateUnit_Event", On_FertilizerRateUnit_Event);
             }
             base.UnsubscribeEvents();
 
