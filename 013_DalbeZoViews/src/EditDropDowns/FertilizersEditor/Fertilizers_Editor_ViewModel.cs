@@ -84,7 +84,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             if (SubscribedToEvents == false) {
                 // A weak handler lets this view model be collected even if the notification source
                 // outlives it.
-                WeakEventManager<CropRecordsClientDB.CREventSource, CropRecordsClientDB.Fertilizer_EventArgs>.AddHandler((CropRecordsClientDB.CREventSource)App.crNotificationSource, "Fertilizer_Event", On_Fertilizer_Event);
+                WeakEventManager<CropRecordsClientDB.CREventSource, CropRecordsClientDB.Fertilizer_EventArgs>.AddHandler(App.crNotificationSource, "Fertilizer_Event", On_Fertilizer_Event);
 
             }
             base.SubscribeEvents();
@@ -93,7 +93,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
         public override void UnsubscribeEvents() {
 
             if (SubscribedToEvents == true) {
-                WeakEventManager<CropRecordsClientDB.CREventSource, CropRecordsClientDB.Fertilizer_EventArgs>.RemoveHandler((CropRecordsClientDB.CREventSource)App.crNotificationSource, "Fertilizer_Event", On_Fertilizer_Event);
+                WeakEventManager<CropRecordsClientDB.CREventSource, CropRecordsClientDB.Fertilizer_EventArgs>.RemoveHandler(App.crNotificationSource, "Fertilizer_Event", On_Fertilizer_Event);
 
             }
             base.UnsubscribeEvents();
