@@ -799,7 +799,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         
          private int? TryParseNullableInt(string value)
         {
-            return int.TryParse(value, out int result) ? (int?)result : null;
+            return int.TryParse(value, out int result) ? result : null;
         }
 
         /// <summary>
