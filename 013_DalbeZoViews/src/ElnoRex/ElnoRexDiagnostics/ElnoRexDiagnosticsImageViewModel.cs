@@ -542,7 +542,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexDiagnostics
         /// </summary>
         public BitmapSource CreateOverlayedImage(BitmapSource image, List<BitmapSource> overlayImages)
         {
-            SKColor ElnoRexCropAndWeedsDebugColor = new SKColor((byte)20, (byte)215, (byte)198, (byte)255);
+            SKColor ElnoRexCropAndWeedsDebugColor = new SKColor(20, 215, 198, 255);
 
             // Stride is the byte length of one pixel row, rounded up to whole bytes. Example: 1000
             // pixels wide at 32 bits per pixel gives (32000 + 7) / 8 = 4000 bytes.
