@@ -87,7 +87,7 @@ namespace DalbeZo.Views.FarmList
             {
                 // Deleted farms are skipped but not removed from Farms if they are already listed,
                 // since the removal below checks only FarmID.
-                if (((BaseRow)farmListItem.Farm).Deleted == false)
+                if (farmListItem.Farm.Deleted == false)
                 {
                     if(Farms.Any(t => t.FarmID == farmListItem.Farm.FarmID) == false)
                     {
