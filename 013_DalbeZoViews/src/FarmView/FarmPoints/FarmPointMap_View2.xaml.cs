@@ -134,7 +134,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
             
             double latitude = farmPoint.Latitude;
             double longitude = farmPoint.Longitude;
-            short zoom = (short)10;
+            short zoom = 10;
 
             // if we don't have a lat/lon...
             if (latitude == 0 && longitude == 0)
@@ -144,7 +144,7 @@ namespace DalbeZo.Views.FarmView.FarmPoints
 
                 latitude = lalo.Item1; 
                 longitude = lalo.Item2;
-                zoom = (short)6;
+                zoom = 6;
                 NeedsSaved = true;
                 CancelButtonVisible = false;
             }
