@@ -96,7 +96,7 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
                 Line1 = _fertilizer.ColDescLine1;
                 // For a fertilizer, the second line depends on the area unit given to the
                 // constructor.
-                var line2 = IFertilizer_Manager.HandleColumnDescriptionLine2((IFertilizerProperties)_fertilizer, _areaUnit);
+                var line2 = IFertilizer_Manager.HandleColumnDescriptionLine2(_fertilizer, _areaUnit);
                 Line2 = line2;
             }
         }
