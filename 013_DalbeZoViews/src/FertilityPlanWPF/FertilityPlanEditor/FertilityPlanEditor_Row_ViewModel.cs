@@ -393,12 +393,12 @@ namespace DalbeZo.Views.FertilityPlanWPF.FertilityPlanEditor
                     if (fertilizerOrgBlend.BlendID != Guid.Empty)
                     {
                         blendProduct.Name = fertilizerOrgBlend.Blend.ColDescLine1 + " " + fertilizerOrgBlend.Blend.ColDescLine2;
-                        blendProduct.Blend = (IBlend)fertilizerOrgBlend.Blend;
+                        blendProduct.Blend = fertilizerOrgBlend.Blend;
                     }
                     else if (fertilizerOrgBlend.FertilizerID != Guid.Empty)
                     {
                         blendProduct.Name = fertilizerOrgBlend.Fertilizer.ColDescLine1 + " " + fertilizerOrgBlend.Fertilizer.ColDescLine2;
-                        blendProduct.Fertilizer = (IFertilizer)fertilizerOrgBlend.Fertilizer;
+                        blendProduct.Fertilizer = fertilizerOrgBlend.Fertilizer;
                     }
                     else
                     {
