@@ -69,7 +69,7 @@ namespace DalbeZo.Views.Invoices.ChargePayments
             // The request sends IsBillable as edited, and the new date as DateTime ticks.
             var updateControllerRequestDTO =
                 new ModifyDeferredAndDelayedChargesRequestDTO(_chargePayment.InvoiceId,
-                    ((HiddenChargePaymentProperties)_chargePayment.HiddenChargePaymentDto).InvoiceChargePaymentId, _isBillable,
+                    _chargePayment.HiddenChargePaymentDto.InvoiceChargePaymentId, _isBillable,
                     _updatedPaymentDate.Ticks, _chargePayment.ChargeAcresUnit, _chargePayment.IsBeldavioInvoice);
 
             var updateChargePaymentRequestResponse = await ChargePayment_ServerRequests.UpdateDeferredAndDelayedCharges(_srServer, updateControllerRequestDTO);
