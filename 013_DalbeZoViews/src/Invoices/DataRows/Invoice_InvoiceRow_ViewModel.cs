@@ -159,7 +159,7 @@ public sealed class Invoice_InvoiceRow_ViewModel : ViewModelBase, IInvoice_Invoi
         _observableDisposables = _farms.Select(x => x.IsSelectedObservable.Subscribe(y =>
         {
             Total = _farms.Where(f => f.IsSelected != false).Sum(g => g.TotalAmount);
-            _isSelected = _farms.All(f => f.IsSelected == true) ? true : _farms.All(f => f.IsSelected == false) ? false : (bool?)null;
+            _isSelected = _farms.All(f => f.IsSelected == true) ? true : _farms.All(f => f.IsSelected == false) ? false : null;
             RaisePropertyChanged(nameof(IsSelected));
         })).ToList();
 
