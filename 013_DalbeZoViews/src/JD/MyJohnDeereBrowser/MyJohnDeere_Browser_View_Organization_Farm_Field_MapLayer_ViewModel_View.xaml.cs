@@ -141,7 +141,7 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
                 {
                     // Images are cached under the company temp folder in a "MapLayers" subfolder
                     // that is created on first use.
-                    var tempdir = System.IO.Path.Combine(((CropRecordsClientDB.BaseRow)_company).DBInfo.TempDirectory, "MapLayers");
+                    var tempdir = System.IO.Path.Combine(_company.DBInfo.TempDirectory, "MapLayers");
                     if (!Directory.Exists(tempdir))
                     {
                         Directory.CreateDirectory(tempdir);
