@@ -53,7 +53,7 @@ namespace DalbeZo.Views.MainWPF.TabbedView
 					TabbedView_ViewModel tabbedView = this.TabbedViews[0];
 					// The cast throws if the view model is a ViewModelBase but not a
 					// ViewModelBaseWPF.
-					tabbedView.Documents.Add((ViewModelBaseWPF)viewModel);
+					tabbedView.Documents.Add(viewModel);
 					// Selects the tab that was just appended, because it is always the last one.
 					tabbedView.TabControlSelectedIndex = tabbedView.Documents.Count - 1;
 				}
@@ -74,7 +74,7 @@ namespace DalbeZo.Views.MainWPF.TabbedView
                 viewModel.TabbedView = tabbedView;
                 if (this.TabbedViews.Contains(tabbedView))
 				{
-					tabbedView.Documents.Add((ViewModelBaseWPF)viewModel);
+					tabbedView.Documents.Add(viewModel);
 					tabbedView.TabControlSelectedIndex = tabbedView.Documents.Count - 1;
 				}
 			}
