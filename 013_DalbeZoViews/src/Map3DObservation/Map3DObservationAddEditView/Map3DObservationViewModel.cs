@@ -236,14 +236,14 @@ namespace DalbeZo.Views.Map3DObservation.Map3DObservationAddEditView
         private void AttachImageAction(SwatmapImageType swatMapImageType)
         {
             OpenFileDialog openFileDialog = new OpenFileDialog();
-            (openFileDialog as FileDialog).Filter = "Image Files|*.bmp;*.jpg;*.jpeg;*.png;*.shp;*.kmz|All Files(*.*)|*.*";
+            openFileDialog.Filter = "Image Files|*.bmp;*.jpg;*.jpeg;*.png;*.shp;*.kmz|All Files(*.*)|*.*";
             
-            (openFileDialog as FileDialog).FileName = "";
+            openFileDialog.FileName = "";
             // ShowDialog returns a nullable bool, so a cancelled or closed dialog is not true and
             // nothing changes.
             if (openFileDialog.ShowDialog() == true)
             {
-                string localFileFullpath = (openFileDialog as FileDialog).FileName;
+                string localFileFullpath = openFileDialog.FileName;
 
                 FileInfo fileInfo = new FileInfo(localFileFullpath);
 
