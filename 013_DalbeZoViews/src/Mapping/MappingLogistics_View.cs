@@ -62,7 +62,7 @@ namespace DalbeZo.Views.Mapping
                                             object childRowControl = row.FindName("FloatingFieldControls");
                                             if (childRowControl != null && childRowControl is StackPanel freeFloatCtrl)
                                             {
-                                                FrameworkElement frameworkElement1 = (FrameworkElement)freeFloatCtrl;
+                                                FrameworkElement frameworkElement1 = freeFloatCtrl;
                                                 Thickness u = frameworkElement1.Margin;
                                                 u.Left = xoffset;
                                                 frameworkElement1.Margin = u;
