@@ -147,7 +147,7 @@ namespace DalbeZo.Views.Observations.WeedObservationEditorWPF
             // picks up the stored changes.
             weedEditorViewModel.SetWeedObservationDetail(this.WeedObservationDetail);
 
-            App.DisplayWPFWindow((TabbedView_ViewModel)null, true, "Edit Weed", ResizeMode.CanResizeWithGrip, new WeedObservation_WeedEditor_Control(), weedEditorViewModel, preferredWidth, preferredHeight);
+            App.DisplayWPFWindow(null, true, "Edit Weed", ResizeMode.CanResizeWithGrip, new WeedObservation_WeedEditor_Control(), weedEditorViewModel, preferredWidth, preferredHeight);
         }
         #endregion
 
