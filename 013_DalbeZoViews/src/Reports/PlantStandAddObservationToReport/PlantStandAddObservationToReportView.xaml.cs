@@ -20,7 +20,7 @@ namespace DalbeZo.Views.Reports.PlantStandAddObservationToReport
     {
       this.InitializeComponent();
       InterfaceColourHelper.EnsureAccentColorInitialized();
-      ApplicationThemeManager.Apply((FrameworkElement) this);
+      ApplicationThemeManager.Apply(this);
     }
 
     [GeneratedCode("PresentationBuildTasks", "9.0.15.0")]
