@@ -40,7 +40,7 @@ namespace DalbeZo.Views.Reports
 
         public object CommandParameter
         {
-            get { return (object)GetValue(CommandParameterProperty); }
+            get { return GetValue(CommandParameterProperty); }
             set { SetValue(CommandParameterProperty, value); }
 
         }
