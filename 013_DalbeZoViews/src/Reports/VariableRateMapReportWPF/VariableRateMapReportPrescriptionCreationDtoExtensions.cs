@@ -135,7 +135,7 @@ namespace DalbeZo.Views.Reports.VariableRateMapReportWPF
             var swatMapSelectedAdapter = new CropRecordsCore.FieldWorkOrder.Adapter.FieldWorkOrder_SwatMapSelectedAdapter(
                 fieldRepository, groundTruthRepository);
 
-            swatMapSelectedAdapter.SetField((IField)field);
+            swatMapSelectedAdapter.SetField(field);
 
             return swatMapSelectedAdapter.SelectedMap;
         }
