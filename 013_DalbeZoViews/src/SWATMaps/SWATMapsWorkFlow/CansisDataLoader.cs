@@ -83,7 +83,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 totalSilt = component.SoilName.Layers[indexWeWant].TSilt;
                 totalClay = component.SoilName.Layers[indexWeWant].TClay;
                 totalOrganicCarbon = component.SoilName.Layers[indexWeWant].Orgcarb;
-                texture = SoilTextureCalculator.getTexture((double)component.SoilName.Layers[indexWeWant].TSand, (double)component.SoilName.Layers[indexWeWant].TClay);
+                texture = SoilTextureCalculator.getTexture(component.SoilName.Layers[indexWeWant].TSand, component.SoilName.Layers[indexWeWant].TClay);
             }
 
             cansysBindingList.Add(new CANSISRow(
