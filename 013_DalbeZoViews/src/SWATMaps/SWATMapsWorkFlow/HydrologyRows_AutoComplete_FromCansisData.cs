@@ -44,21 +44,21 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             // 8, then rounded to two decimals.
             if (HydrologyRows[0].Sand < 2)
             {
-                HydrologyRows[0].Sand = (double)2;
+                HydrologyRows[0].Sand = 2;
             }
             if (HydrologyRows[0].Sand > 96)
             {
-                HydrologyRows[0].Sand = (double)96;
+                HydrologyRows[0].Sand = 96;
             }
             HydrologyRows[0].Sand = System.Math.Round((double)HydrologyRows[0].Sand, 2);
 
             if (HydrologyRows[0].Clay < 2)
             {
-                HydrologyRows[0].Clay = (double)2;
+                HydrologyRows[0].Clay = 2;
             }
             if (HydrologyRows[0].Clay > 60)
             {
-                HydrologyRows[0].Clay = (double)60;
+                HydrologyRows[0].Clay = 60;
             }
             HydrologyRows[0].Clay = System.Math.Round((double)HydrologyRows[0].Clay, 2);
 
@@ -68,27 +68,27 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             }
             if (HydrologyRows[0].OrganicMatter > 8)
             {
-                HydrologyRows[0].OrganicMatter = (double)8;
+                HydrologyRows[0].OrganicMatter = 8;
             }
             HydrologyRows[0].OrganicMatter = System.Math.Round((double)HydrologyRows[0].OrganicMatter, 2);
 
             if (HydrologyRows[9].Sand < 2)
             {
-                HydrologyRows[9].Sand = (double)2;
+                HydrologyRows[9].Sand = 2;
             }
             if (HydrologyRows[9].Sand > 96)
             {
-                HydrologyRows[9].Sand = (double)96;
+                HydrologyRows[9].Sand = 96;
             }
             HydrologyRows[9].Sand = System.Math.Round((double)HydrologyRows[9].Sand, 2);
 
             if (HydrologyRows[9].Clay < 2)
             {
-                HydrologyRows[9].Clay = (double)2;
+                HydrologyRows[9].Clay = 2;
             }
             if (HydrologyRows[9].Clay > 60)
             {
-                HydrologyRows[9].Clay = (double)60;
+                HydrologyRows[9].Clay = 60;
             }
             HydrologyRows[9].Clay = System.Math.Round((double)HydrologyRows[9].Clay, 2);
 
@@ -98,7 +98,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             }
             if (HydrologyRows[9].OrganicMatter > 8)
             {
-                HydrologyRows[9].OrganicMatter = (double)8;
+                HydrologyRows[9].OrganicMatter = 8;
             }
             HydrologyRows[9].OrganicMatter = System.Math.Round((double)HydrologyRows[9].OrganicMatter, 2);
 
@@ -131,11 +131,11 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                     {
                         if (HydrologyRows[i].Sand < 2)
                         {
-                            HydrologyRows[i].Sand = (double)2;
+                            HydrologyRows[i].Sand = 2;
                         }
                         if (HydrologyRows[i].Sand > 96)
                         {
-                            HydrologyRows[i].Sand = (double)96;
+                            HydrologyRows[i].Sand = 96;
                         }
                         HydrologyRows[i].Sand = System.Math.Round((double)HydrologyRows[i].Sand, 2);
                     }
@@ -153,11 +153,11 @@ HydrologyRows[i].ClayMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.Interpola
                     {
                         if (HydrologyRows[i].Clay < 2)
                         {
-                            HydrologyRows[i].Clay = (double)2;
+                            HydrologyRows[i].Clay = 2;
                         }
                         if (HydrologyRows[i].Clay > 60)
                         {
-                            HydrologyRows[i].Clay = (double)60;
+                            HydrologyRows[i].Clay = 60;
                         }
                         HydrologyRows[i].Clay = System.Math.Round((double)HydrologyRows[i].Clay, 2);
                     }
@@ -176,7 +176,7 @@ HydrologyRows[i].OrganicMatterMethodOfEntry == HydrologyRow.HowThisWasEnteredIs.
                         }
                         if (HydrologyRows[i].OrganicMatter > 8)
                         {
-                            HydrologyRows[i].OrganicMatter = (double)8;
+                            HydrologyRows[i].OrganicMatter = 8;
                         }
                         HydrologyRows[i].OrganicMatter = System.Math.Round((double)HydrologyRows[i].OrganicMatter, 2);
                     }
