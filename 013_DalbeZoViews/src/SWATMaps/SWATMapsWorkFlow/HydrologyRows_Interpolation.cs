@@ -25,7 +25,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 if (HydrologyRows[lowPosition].Sand != null)
                 {
                     double? difference = HydrologyRows[highPosition].Sand - HydrologyRows[lowPosition].Sand;
-                    slope = difference.Value / (double)totalPositions;
+                    slope = difference.Value / totalPositions;
                 }
             }
 
@@ -57,7 +57,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 if (HydrologyRows[low].Clay != null)
                 {
                     double? difference = HydrologyRows[high].Clay - HydrologyRows[low].Clay;
-                    slope = difference.Value / (double)totalPositions;
+                    slope = difference.Value / totalPositions;
                 }
             }
 
@@ -86,7 +86,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                 if (HydrologyRows[low].OrganicMatter != null)
                 {
                     double? difference = HydrologyRows[high].OrganicMatter - HydrologyRows[low].OrganicMatter;
-                    slope = difference.Value / (double)totalPositions;
+                    slope = difference.Value / totalPositions;
                 }
             }
 
