@@ -45,7 +45,7 @@ public static class LayerPrepDtoMapper
 
         layerPrepDto.Field = layerPrepViewModel.State.FieldSelectorViewModel.SelectedField;
         // A direct cast, so the selected farm must implement IFarm or this throws.
-        layerPrepDto.Farm = (IFarm)layerPrepViewModel.State.FieldSelectorViewModel.SelectedFarm;
+        layerPrepDto.Farm = layerPrepViewModel.State.FieldSelectorViewModel.SelectedFarm;
 
         layerPrepDto.SelectedLidarTopographyExportLandformGridClassification = layerPrepViewModel.SelectedLidarTopographyExportLandformGridClassification;
         layerPrepDto.ShallowAndDeepGridBlendChosen = layerPrepViewModel.SelectedEMCShallowEmcDeepMergeGrid;
