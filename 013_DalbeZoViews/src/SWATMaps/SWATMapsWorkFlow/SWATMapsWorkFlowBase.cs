@@ -35,7 +35,7 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
             var cpNew = new CropRecordsClientDB.CropPlanting(field.DBInfo);
             cpNew.FieldID = field.FieldID;
             cpNew.FarmID = farm.FarmID;
-            cpNew.Acres = (double)field.AcresNominal;
+            cpNew.Acres = field.AcresNominal;
             cpNew.AcresLinkedToField = true;
             cpNew.CropYear = year;
             cpNew.StartDate = new DateOnly(year, 01, 01);
