@@ -45,7 +45,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestFormatDetails
             var soilTestImporter = _serviceProvider.GetRequiredService<SoilTestImporter>();
             // A null queue, a null company and empty strings are passed because this screen only
             // reads column layouts and imports nothing.
-            soilTestImporter.SetImportDetails((ConcurrentQueue<string>)null, (Company)null, "", "", "", DateTime.UtcNow, DateTime.Now);
+            soilTestImporter.SetImportDetails(null, null, "", "", "", DateTime.UtcNow, DateTime.Now);
 
             SoilTestFormat soilTestFormat = null;
 
