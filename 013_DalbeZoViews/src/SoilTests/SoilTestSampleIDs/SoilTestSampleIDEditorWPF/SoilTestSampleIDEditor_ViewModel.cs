@@ -213,7 +213,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestSampleIDs.SoilTestSampleIDEditorWPF
 			get
 			{
 				// Builds a new command on every get. This is harmless because it holds no state.
-				return new DelegateCommand((Action)(() => { _soilTestSampleIDSearchScreenTabNavigator.DisplaySoilTestSampleIDSearchScreen(TabbedView); }));
+				return new DelegateCommand(() => { _soilTestSampleIDSearchScreenTabNavigator.DisplaySoilTestSampleIDSearchScreen(TabbedView); });
 			}
 		}
 		#endregion FindSampleIDsCommand
