@@ -624,7 +624,7 @@ If you wish to keep the soil tests on the Variable Rate Rx report limited to one
             return;
         }
         //Sample Data for formatting.
-        (long topSoilStartInt, long topSoilEndInt, string sampleDepthUnits) = _soilTestManager.GetDefaultSoilTestSampleDepths((CropRecordsPCL.Models.ICompany)clientDeviceUser.Contact.Company, farm.FarmID);
+        (long topSoilStartInt, long topSoilEndInt, string sampleDepthUnits) = _soilTestManager.GetDefaultSoilTestSampleDepths(clientDeviceUser.Contact.Company, farm.FarmID);
         string sampleDepth = SoilTestHelper.CreateFormattedSampleDepth(0, topSoilStartInt,
             sampleDepthUnits);
 
