@@ -116,7 +116,7 @@ namespace DalbeZo.Views.SoilTests.SoilTestsEditorWPF
 					// the shared cache again, and may reload, on every read.
 					if (!SampleNameCache.TryGetValue(soilTest.SoilTestSampleNameID, out soilTestSampleName))
 					{
-						var soilTestSampleNameObj = new SoilTestSampleName(((CropRecordsClientDB.BaseRow)soilTest).DBInfo, soilTest.SoilTestSampleNameID);
+						var soilTestSampleNameObj = new SoilTestSampleName(soilTest.DBInfo, soilTest.SoilTestSampleNameID);
 						soilTestSampleName = soilTestSampleNameObj.SampleName;
 						// TryAdd keeps the first value when rows race to fill the same key. Any
 						// row that loses gets the same loaded name either way.
