@@ -201,8 +201,8 @@ namespace DalbeZo.Views.StewardshipReport
         /// </summary>
         public void Initalize(CropRecordsPCL.Models.IFarm farm)
         {
-            FarmName = ((CropRecordsPCL.Models.IFarmProperties)farm).FarmName;
-            FarmAreaUnits = ((CropRecordsPCL.Models.IFarmProperties)farm).AcresUnit;
+            FarmName = farm.FarmName;
+            FarmAreaUnits = farm.AcresUnit;
             WelsaRexLogoSource = @"pack://application:,,,/JalmeDor;component/Resources/JalmeDorLogo2021_128x128.png";
          }
 
