@@ -571,7 +571,7 @@ namespace DalbeZo.Views.SwatMapObservation.SwatMapObservationAddEditView
                     using (var fileStream = new FileStream(tempfilePath, FileMode.Create))
                     {
                         var encoder = new PngBitmapEncoder();
-                        encoder.Frames.Add(BitmapFrame.Create((BitmapSource)img));
+                        encoder.Frames.Add(BitmapFrame.Create(img));
                         encoder.Save(fileStream);
                     }
                     SaveImage(swatMapImageType, tempfilePath);
