@@ -278,7 +278,7 @@ public partial class FieldViewer3DControlWPF : UserControl, IAsyncDisposable
 
     public object CaptureScreenCommandParameter
     {
-        get => (object)GetValue(CaptureScreenCommandParameterProperty);
+        get => GetValue(CaptureScreenCommandParameterProperty);
         set => SetValue(CaptureScreenCommandParameterProperty, value);
     }
 
