@@ -72,7 +72,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
                     if (imageRecord.Deleted == true && _showDeletedItems == false)
                         continue;
 
-                    FileSync_FileBrowser_Row_ViewModel fileRow = (FileSync_FileBrowser_Row_ViewModel)_serviceProvider.GetRequiredService<FileSync_FileBrowser_Row_ViewModel>();
+                    FileSync_FileBrowser_Row_ViewModel fileRow = _serviceProvider.GetRequiredService<FileSync_FileBrowser_Row_ViewModel>();
                     fileRow.SetParent(this);
 
                     fileRow.FileName = imageRecord.FileName;
@@ -91,7 +91,7 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
                     if (fileBrowserRows.Any(t => t.FileName.ToLower() == dir.Name.ToLower()) == true)
                         continue;
 
-                    FileSync_FileBrowser_Row_ViewModel fileRow = (FileSync_FileBrowser_Row_ViewModel)_serviceProvider.GetRequiredService<FileSync_FileBrowser_Row_ViewModel>();
+                    FileSync_FileBrowser_Row_ViewModel fileRow = _serviceProvider.GetRequiredService<FileSync_FileBrowser_Row_ViewModel>();
                     fileRow.SetParent(this);
 
                     fileRow.FileName = dir.Name;
