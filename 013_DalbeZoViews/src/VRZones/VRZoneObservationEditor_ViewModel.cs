@@ -689,7 +689,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowDatePopupCommand ?? (_ShowDatePopupCommand = new DelegateCommand((Action)ToggleShowDatePopup, null));
+            return _ShowDatePopupCommand ?? (_ShowDatePopupCommand = new DelegateCommand(ToggleShowDatePopup, null));
         }
     }
     private void ToggleShowDatePopup()
@@ -702,7 +702,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowNotesPopupCommand ?? (_ShowNotesPopupCommand = new DelegateCommand((Action)ToggleShowNotesPopup, null));
+            return _ShowNotesPopupCommand ?? (_ShowNotesPopupCommand = new DelegateCommand(ToggleShowNotesPopup, null));
         }
     }
     private void ToggleShowNotesPopup()
@@ -716,7 +716,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowFieldImagePopupCommand ?? (_ShowFieldImagePopupCommand = new DelegateCommand((Action)ToggleShowFieldImagePopup, null));
+            return _ShowFieldImagePopupCommand ?? (_ShowFieldImagePopupCommand = new DelegateCommand(ToggleShowFieldImagePopup, null));
         }
     }
     /// <summary>
@@ -738,7 +738,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _attachFieldImageCommand ?? (_attachFieldImageCommand = new DelegateCommand((Action)AttachFieldImageAction, null));
+            return _attachFieldImageCommand ?? (_attachFieldImageCommand = new DelegateCommand(AttachFieldImageAction, null));
         }
     }
     private void AttachFieldImageAction()
@@ -754,7 +754,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowZone1ImagePopupCommand ?? (_ShowZone1ImagePopupCommand = new DelegateCommand((Action)ToggleShowZone1ImagePopup, null));
+            return _ShowZone1ImagePopupCommand ?? (_ShowZone1ImagePopupCommand = new DelegateCommand(ToggleShowZone1ImagePopup, null));
         }
     }
     private void ToggleShowZone1ImagePopup()
@@ -770,7 +770,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _attachZone1ImageCommand ?? (_attachZone1ImageCommand = new DelegateCommand((Action)AttachZone1ImageAction, null));
+            return _attachZone1ImageCommand ?? (_attachZone1ImageCommand = new DelegateCommand(AttachZone1ImageAction, null));
         }
     }
     private void AttachZone1ImageAction()
@@ -784,7 +784,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowZone2ImagePopupCommand ?? (_ShowZone2ImagePopupCommand = new DelegateCommand((Action)ToggleShowZone2ImagePopup, null));
+            return _ShowZone2ImagePopupCommand ?? (_ShowZone2ImagePopupCommand = new DelegateCommand(ToggleShowZone2ImagePopup, null));
         }
     }
     private void ToggleShowZone2ImagePopup()
@@ -800,7 +800,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _attachZone2ImageCommand ?? (_attachZone2ImageCommand = new DelegateCommand((Action)AttachZone2ImageAction, null));
+            return _attachZone2ImageCommand ?? (_attachZone2ImageCommand = new DelegateCommand(AttachZone2ImageAction, null));
         }
     }
     private void AttachZone2ImageAction()
@@ -814,7 +814,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowZone3ImagePopupCommand ?? (_ShowZone3ImagePopupCommand = new DelegateCommand((Action)ToggleShowZone3ImagePopup, null));
+            return _ShowZone3ImagePopupCommand ?? (_ShowZone3ImagePopupCommand = new DelegateCommand(ToggleShowZone3ImagePopup, null));
         }
     }
     private void ToggleShowZone3ImagePopup()
@@ -830,7 +830,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _attachZone3ImageCommand ?? (_attachZone3ImageCommand = new DelegateCommand((Action)AttachZone3ImageAction, null));
+            return _attachZone3ImageCommand ?? (_attachZone3ImageCommand = new DelegateCommand(AttachZone3ImageAction, null));
         }
     }
     private void AttachZone3ImageAction()
@@ -844,7 +844,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowZone4ImagePopupCommand ?? (_ShowZone4ImagePopupCommand = new DelegateCommand((Action)ToggleShowZone4ImagePopup, null));
+            return _ShowZone4ImagePopupCommand ?? (_ShowZone4ImagePopupCommand = new DelegateCommand(ToggleShowZone4ImagePopup, null));
         }
     }
     private void ToggleShowZone4ImagePopup()
@@ -860,7 +860,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _attachZone4ImageCommand ?? (_attachZone4ImageCommand = new DelegateCommand((Action)AttachZone4ImageAction, null));
+            return _attachZone4ImageCommand ?? (_attachZone4ImageCommand = new DelegateCommand(AttachZone4ImageAction, null));
         }
     }
     private void AttachZone4ImageAction()
@@ -874,7 +874,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowZone5ImagePopupCommand ?? (_ShowZone5ImagePopupCommand = new DelegateCommand((Action)ToggleShowZone5ImagePopup, null));
+            return _ShowZone5ImagePopupCommand ?? (_ShowZone5ImagePopupCommand = new DelegateCommand(ToggleShowZone5ImagePopup, null));
         }
     }
     private void ToggleShowZone5ImagePopup()
@@ -890,7 +890,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _attachZone5ImageCommand ?? (_attachZone5ImageCommand = new DelegateCommand((Action)AttachZone5ImageAction, null));
+            return _attachZone5ImageCommand ?? (_attachZone5ImageCommand = new DelegateCommand(AttachZone5ImageAction, null));
         }
     }
     private void AttachZone5ImageAction()
@@ -1072,7 +1072,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _addCommentCommand ?? (_addCommentCommand = new DelegateCommand((Action)AddComment, null));
+            return _addCommentCommand ?? (_addCommentCommand = new DelegateCommand(AddComment, null));
         }
     }
     /// <summary>
@@ -1116,7 +1116,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _ShowCommentPopupCommand ?? (_ShowCommentPopupCommand = new DelegateCommand((Action)ToggleShowCommentPopup, null));
+            return _ShowCommentPopupCommand ?? (_ShowCommentPopupCommand = new DelegateCommand(ToggleShowCommentPopup, null));
         }
     }
     private void ToggleShowCommentPopup()
@@ -1131,7 +1131,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _GetGPSLocationCommand ?? (_GetGPSLocationCommand = new DelegateCommand((Action)GetGPSLocation, null));
+            return _GetGPSLocationCommand ?? (_GetGPSLocationCommand = new DelegateCommand(GetGPSLocation, null));
         }
     }
     /// <summary>
@@ -1186,7 +1186,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return _CloseCommand ?? (_CloseCommand = new DelegateCommand((Action)CloseAction, null));
+            return _CloseCommand ?? (_CloseCommand = new DelegateCommand(CloseAction, null));
         }
     }
     private void CloseAction()
@@ -1217,10 +1217,10 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return new DelegateCommand((Action)delegate
+            return new DelegateCommand(delegate
             {
                 ResizableImagePopupShow = false;
-            }, (Func<bool>)null);
+            }, null);
         }
     }
 
@@ -1228,7 +1228,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
     {
         get
         {
-            return new DelegateCommand((Action)delegate
+            return new DelegateCommand(delegate
             {
                 // The popup is hidden while the save dialog is open and shown again afterwards,
                 // whether the copy succeeded, failed or was cancelled.
@@ -1258,7 +1258,7 @@ public class VRZoneObservationEditor_ViewModel : ViewModelBase
                 }
 
                 ResizableImagePopupShow = true;
-            }, (Func<bool>)null);
+            }, null);
         }
     }
 
