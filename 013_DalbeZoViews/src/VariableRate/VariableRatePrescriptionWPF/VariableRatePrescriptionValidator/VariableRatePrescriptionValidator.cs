@@ -612,7 +612,7 @@ public class VariableRatePrescriptionWPFView_Validator
     public void ValidateModNames()
     {
         (bool isValid, string? message) = VariableRatePrescriptionValidationRules.ValidateModNames(
-            (System.Collections.Generic.IEnumerable<string>)_dataProvider.ModNames);
+            _dataProvider.ModNames);
 
         _dataProvider.ModNamesAlertStatus = UpdateAlertStatus(message,
             showWarning: !isValid, showCaution: false, showLockout: false);
