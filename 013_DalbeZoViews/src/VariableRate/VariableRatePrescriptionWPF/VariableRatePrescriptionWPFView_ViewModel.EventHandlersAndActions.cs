@@ -119,7 +119,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                 }
                 else if (args.EventTypeVerb == CREventTypeVerb.Update)
                 {
-                    IVariableRatePrescription_Data prescription_Data = (IVariableRatePrescription_Data)prescription.ToData();
+                    IVariableRatePrescription_Data prescription_Data = prescription.ToData();
                     RefreshNPKSAverages((VariableRatePrescription_Data_V1)prescription_Data, null);
 
                     List<VariableRatePrescription> prescriptions = FieldManager.VariableRatePrescriptions(_field);
@@ -227,7 +227,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
         {
             // Only events for the fertility plan attached to this crop planting are handled.
             // Without a plan, or with a different one, nothing changes.
-            IFertilityPlanCropPlanting fertilityplancp = (IFertilityPlanCropPlanting)cropPlanting.GetFertilityPlanCropPlanting();
+            IFertilityPlanCropPlanting fertilityplancp = cropPlanting.GetFertilityPlanCropPlanting();
             if (fertilityplancp != null)
             {
                 FertilityPlan fp = ((FertilityPlanCropPlanting)fertilityplancp).FertilityPlan;
@@ -447,7 +447,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                     {
                         VariableRatePrescriptionExportType_View_ViewModel viewModel = new VariableRatePrescriptionExportType_View_ViewModel();
                         viewModel.SetApp(App);
-                        App.DisplayWPFWindow((TabbedView_ViewModel)null, true, "Export Type", ResizeMode.NoResize, new VariableRatePrescriptionExportType_View(), viewModel, 400, 100);
+                        App.DisplayWPFWindow(null, true, "Export Type", ResizeMode.NoResize, new VariableRatePrescriptionExportType_View(), viewModel, 400, 100);
                         vrpt.PrescriptionType = viewModel.ExportType;
                     }
                     vrpt.Description = "";
