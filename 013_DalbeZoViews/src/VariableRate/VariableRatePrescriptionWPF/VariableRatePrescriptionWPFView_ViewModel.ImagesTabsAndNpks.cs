@@ -49,7 +49,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
         private void GetMachineControllerTypes()
         {
             MachineControllerTypes.Clear();
-            var machineControllerTypes = MachineControllerType_Manager.MachineControllerTypes(_clientDeviceUser.dbinfo, false).Select<MachineControllerType, string>((Func<MachineControllerType, string>)(x => x.MachineControllerName)).Order().ToList();
+            var machineControllerTypes = MachineControllerType_Manager.MachineControllerTypes(_clientDeviceUser.dbinfo, false).Select<MachineControllerType, string>(x => x.MachineControllerName).Order().ToList();
             if (!machineControllerTypes.Any())
                 MachineControllerTypes.Add(new UnLinkedComboBoxTextViewModel(None));
             foreach (string str in machineControllerTypes)
@@ -339,7 +339,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                         VRMapImagePath2 = FileReference_Manager.GetLocalFilePath(SelectedMapFileFeference);
                     }
 
-                    ((IVariableRatePrescriptionProperties)this.prescription).SetMapSHA1Checksum((string)null);
+                    prescription.SetMapSHA1Checksum(null);
                     prescription.Save();
                     CheckIfDefaultMapIsValid();
                 }
@@ -398,7 +398,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
                     if (prescription.MapFileReferenceID2 != System.Guid.Empty)
                     {
                         prescription.MapFileReferenceID2 = System.Guid.Empty;
-                        ((IVariableRatePrescriptionProperties)this.prescription).SetMapSHA1Checksum((string)null);
+                        prescription.SetMapSHA1Checksum(null);
                         prescription.Save();
                     }
 
@@ -660,18 +660,18 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
         /// </summary>
         private ValueTuple<NPKS_lbsPerAcre[], NPKS_lbsPerAcre> CalculateZoneWeightedNPKSAverages(VariableRatePrescription_Data_V1 prescriptionData, bool isFertilizerUnitsMetric)
         {
-            var zoneWeightedTotals = Enumerable.Range(0, 5).Select(_ => new NutrientQuantitySet((WeightUnit) new UnknownWeightUnit())).ToArray();
-            var weightedTotals = new NutrientQuantitySet((WeightUnit) new UnknownWeightUnit());
+            var zoneWeightedTotals = Enumerable.Range(0, 5).Select(_ => new NutrientQuantitySet(new UnknownWeightUnit())).ToArray();
+            var weightedTotals = new NutrientQuantitySet(new UnknownWeightUnit());
             double totalAcres = 0.0;
             for (int index = 0; index < prescriptionData.NumberOfZones; ++index)
             {
                 double zoneAcres = prescriptionData.ZoneAcres[index];
                 totalAcres += zoneAcres;
-                var zoneTotals = new NutrientQuantitySet((WeightUnit) new UnknownWeightUnit());
+                var zoneTotals = new NutrientQuantitySet(new UnknownWeightUnit());
                 for (int productIndex = 0; productIndex < prescriptionData.Products.Length; ++productIndex)
                 {
                     var productQuantities = this._vrmrProductCalculator.GetNutrientQuantitySet_AtRate(prescriptionData.Products[productIndex], index + 1, isFertilizerUnitsMetric, _fertilizerLazyLoader, _blendLazyLoader);
-                    var weightedQuantities = new NutrientQuantitySet((WeightUnit) new UnknownWeightUnit());
+                    var weightedQuantities = new NutrientQuantitySet(new UnknownWeightUnit());
                     weightedQuantities.AddNutrientQuantitySet(productQuantities);
                     weightedQuantities.MultiplyBy(zoneAcres);
                     zoneWeightedTotals[productIndex].AddNutrientQuantitySet(weightedQuantities);
