@@ -124,24 +124,24 @@ public class CropPlantingZoneYieldViewOnly_Row_ViewModel : ViewModelBase
 
         // Backing fields are set directly, with one notice per property; the order does not
         // matter.
-        _zone = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).Zone;
+        _zone = _cropPlantingZoneYield.Zone;
         RaisePropertyChanged("Zone");
-        _yieldAverage = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).YieldAverage.ToString("0.###");
+        _yieldAverage = _cropPlantingZoneYield.YieldAverage.ToString("0.###");
         RaisePropertyChanged("YieldAverage");
-        _yieldStdDev = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).YieldStdDev.ToString("0.###");
+        _yieldStdDev = _cropPlantingZoneYield.YieldStdDev.ToString("0.###");
         RaisePropertyChanged("YieldStdDev");
-        _yieldMin = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).YieldMin.ToString("0.###");
+        _yieldMin = _cropPlantingZoneYield.YieldMin.ToString("0.###");
         RaisePropertyChanged("YieldMin");
-        _yieldMax = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).YieldMax.ToString("0.###");
+        _yieldMax = _cropPlantingZoneYield.YieldMax.ToString("0.###");
         RaisePropertyChanged("YieldMax");
-        _percentOfFieldAverage = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).PercentOfFieldAverage.ToString("0.###");
+        _percentOfFieldAverage = _cropPlantingZoneYield.PercentOfFieldAverage.ToString("0.###");
         RaisePropertyChanged("PercentOfFieldAverage");
-        _zoneAcres = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).ZoneAcres.ToString("0.###");
+        _zoneAcres = _cropPlantingZoneYield.ZoneAcres.ToString("0.###");
         RaisePropertyChanged("ZoneAcres");
-        _yieldGoal = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).YieldGoal.ToString("0.###");
+        _yieldGoal = _cropPlantingZoneYield.YieldGoal.ToString("0.###");
         RaisePropertyChanged("YieldGoal");
         // YieldUnit goes through its setter, so it raises two notices here.
-        YieldUnit = (_cropPlantingZoneYield as ICropPlantingZoneYieldProperties).YieldUnit;
+        YieldUnit = _cropPlantingZoneYield.YieldUnit;
         RaisePropertyChanged("YieldUnit");
     }
 }
