@@ -371,7 +371,7 @@ namespace DalbeZo.Maps
         {
             // Mouse pixels are converted to fractional tile units by dividing by the 256 pixel
             // tile size, then added to the top-left tile. For example, x=384 adds 1.5 tiles.
-            CRTilePosition tilePosition = new CRTilePosition(viewPort.TopLeftTilePosition.X + mousePoint.X / 256.0, viewPort.TopLeftTilePosition.Y + mousePoint.Y / 256.0, viewPort.Zoom);
+            CRTilePosition tilePosition = new CRTilePosition(viewPort.TopLeftTilePosition.X + mousePoint.X / CRTilePosition.ImageWidth, viewPort.TopLeftTilePosition.Y + mousePoint.Y / CRTilePosition.ImageWidth, viewPort.Zoom);
             CRLatLon centerLatLon = CRTilePosition_Manager.GetLatLonFromTilePosition(tilePosition);
             CursorLatLon = $"{centerLatLon.Lat:0.000000} {centerLatLon.Lon:0.000000}";
         }
