@@ -1,3 +1,4 @@
+using CropRecordsPCL.GIS;
 using CropRecordsPCL.GIS.WKT;
 using CropRecordsWPF;
 
@@ -136,8 +137,8 @@ public class MapControl2_MapItem_LandLocation : MapControl2_MapItem
             foreach (System.Windows.Point llPolygonPoint in llPolygon)
             {
                 var tilePosition = CropRecordsPCL.GIS.CRLatLon_Manager.GetTilePositionAtLatLon(new(llPolygonPoint.Y, llPolygonPoint.X), _viewPort.Zoom);
-                var absXPos = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * 256;
-                var absYPos = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * 256;
+                var absXPos = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth;
+                var absYPos = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth;
                 pointCollection.Add(new(absXPos, absYPos));
             }
             ImagePolygons.Add(pointCollection);
@@ -147,8 +148,8 @@ public class MapControl2_MapItem_LandLocation : MapControl2_MapItem
         var centerTilePos = CropRecordsPCL.GIS.CRLatLon_Manager.GetTilePositionAtLatLon(_centerLatLon, _viewPort.Zoom);
         // The offsets of 100 and 20 place the label box so the center point falls inside it rather
         // than at its corner.
-        CenterX = ((centerTilePos.X - _viewPort.TopLeftTilePosition.X) * 256) - 100;
-        CenterY = ((centerTilePos.Y - _viewPort.TopLeftTilePosition.Y) * 256) - 20;
+        CenterX = ((centerTilePos.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth) - 100;
+        CenterY = ((centerTilePos.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth) - 20;
 
     }
 
