@@ -85,8 +85,8 @@ public class MapControl2_MapItem_Marker : MapControl2_MapItem
         var tilePosition = CRLatLon_Manager.GetTilePositionAtLatLon(new(this.Latitude, this.Longitude), _viewPort.Zoom);
         // Subtracting 16 and 32 makes the marker's anchor the bottom-center of its image, assuming
         // a 32-pixel-wide icon, rather than the top-left.
-        this.X = ((tilePosition.X - _viewPort.TopLeftTilePosition.X) * 256) - 16;
-        this.Y = ((tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * 256) - 32;
+        this.X = ((tilePosition.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth) - 16;
+        this.Y = ((tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth) - 32;
     }
 
     /// <summary>
@@ -108,8 +108,8 @@ public class MapControl2_MapItem_Marker : MapControl2_MapItem
         var viewY = this.Y + 32;
         // Pixels are divided by 256 to get tiles. For example, viewX 384 with a top-left of 10
         // gives tile X 11.5.
-        var centerX = viewX / 256 + _viewPort.TopLeftTilePosition.X;
-        var centerY = viewY / 256 + _viewPort.TopLeftTilePosition.Y;
+        var centerX = viewX / CRTilePosition.ImageWidth + _viewPort.TopLeftTilePosition.X;
+        var centerY = viewY / CRTilePosition.ImageWidth + _viewPort.TopLeftTilePosition.Y;
         var newCenterPoint = CropRecordsPCL.GIS.CRTilePosition_Manager.GetLatLonFromTilePosition(new(centerX, centerY, _viewPort.Zoom));
         this.Latitude = newCenterPoint.Lat;
         this.Longitude = newCenterPoint.Lon;
