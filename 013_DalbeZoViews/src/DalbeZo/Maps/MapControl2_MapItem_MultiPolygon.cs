@@ -128,8 +128,8 @@ public class MapControl2_MapItem_MultiPolygon : MapControl2_MapItem
             {
                 // Stored points are swapped back to latitude, longitude order for the tile lookup.
                 var tilePosition = CropRecordsPCL.GIS.CRLatLon_Manager.GetTilePositionAtLatLon(new(llPolygonPoint.Y, llPolygonPoint.X), _viewPort.Zoom);
-                var absXPos = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * 256;
-                var absYPos = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * 256;
+                var absXPos = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth;
+                var absYPos = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth;
                 pointCollection.Add(new(absXPos, absYPos));
             }
             ImagePolygons.Add(pointCollection);
@@ -140,8 +140,8 @@ public class MapControl2_MapItem_MultiPolygon : MapControl2_MapItem
         var centerTilePos = CropRecordsPCL.GIS.CRLatLon_Manager.GetTilePositionAtLatLon(this.CenterLatLon, _viewPort.Zoom);
         // These offsets match the land location label's, so both kinds of caption line up the same
         // way.
-        this.CenterX = (centerTilePos.X - _viewPort.TopLeftTilePosition.X) * 256 - 100;
-        this.CenterY = (centerTilePos.Y - _viewPort.TopLeftTilePosition.Y) * 256 - 20;
+        this.CenterX = (centerTilePos.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth - 100;
+        this.CenterY = (centerTilePos.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth - 20;
 
     }
     #endregion
