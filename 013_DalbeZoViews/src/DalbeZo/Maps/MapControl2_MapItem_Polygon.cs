@@ -80,8 +80,8 @@ public class MapControl2_MapItem_Polygon : MapControl2_MapItem
         foreach (System.Windows.Point llPoint in LatLonPoints)
         {
             var tilePosition = CRLatLon_Manager.GetTilePositionAtLatLon(new(llPoint.Y, llPoint.X), _viewPort.Zoom);
-            var absXPos = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * 256;
-            var absYPos = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * 256;
+            var absXPos = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth;
+            var absYPos = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth;
             pointCollection.Add(new(absXPos, absYPos));
         }
 
