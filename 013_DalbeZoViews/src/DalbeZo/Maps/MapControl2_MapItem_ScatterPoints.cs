@@ -45,8 +45,8 @@ namespace DalbeZo.Maps
                 // The stored Point keeps longitude in X and latitude in Y, so the order is swapped
                 // when building the CRLatLon.
                 CRTilePosition tilePosition = CRLatLon_Manager.GetTilePositionAtLatLon(new CRLatLon(currPoint.Y, currPoint.X), _viewPort.Zoom);
-                double x = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * 256;
-                double y = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * 256;
+                double x = (tilePosition.X - _viewPort.TopLeftTilePosition.X) * CRTilePosition.ImageWidth;
+                double y = (tilePosition.Y - _viewPort.TopLeftTilePosition.Y) * CRTilePosition.ImageWidth;
                 tempPoints.Add(new Point(x, y));
             }
 
