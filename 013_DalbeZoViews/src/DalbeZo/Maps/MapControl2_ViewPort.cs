@@ -200,8 +200,8 @@ namespace DalbeZo.Maps
                  // Get position at current mouse position
                  CRLatLon latLonNewCenter = CRTilePosition_Manager.GetLatLonFromTilePosition(
                      new CRTilePosition(
-                         TopLeftTilePosition.X + mouseX / 256.0,
-                         TopLeftTilePosition.Y + mouseY / 256.0,
+                         TopLeftTilePosition.X + mouseX / CRTilePosition.ImageWidth,
+                         TopLeftTilePosition.Y + mouseY / CRTilePosition.ImageWidth,
                          previousZoom)
                      );
 
@@ -214,12 +214,12 @@ namespace DalbeZo.Maps
                                         zoom);
 
                  // Get the center position of the mouse relative to the new center
-                 double centerOffsetX = centerTilePosition.X * 256 - mouseX;
-                 double centerOffsetY = centerTilePosition.Y * 256 - mouseY;
+                 double centerOffsetX = centerTilePosition.X * CRTilePosition.ImageWidth - mouseX;
+                 double centerOffsetY = centerTilePosition.Y * CRTilePosition.ImageWidth - mouseY;
                  CRLatLon latLonPositionAtMouse = CRTilePosition_Manager.GetLatLonFromTilePosition(
                                          new CRTilePosition(
-                                             (_canvasWidth / 2 + centerOffsetX) / 256.0,
-                                             (_canvasHeight / 2 + centerOffsetY) / 256.0,
+                                             (_canvasWidth / 2 + centerOffsetX) / CRTilePosition.ImageWidth,
+                                             (_canvasHeight / 2 + centerOffsetY) / CRTilePosition.ImageWidth,
                                              _zoom
                                          )
                                      );
@@ -255,9 +255,9 @@ namespace DalbeZo.Maps
                 CRTilePosition tilePosition1 = CRLatLon_Manager.GetTilePositionAtLatLon(position2, zoom);
                 CRTilePosition tilePosition2 = CRLatLon_Manager.GetTilePositionAtLatLon(position, zoom);
 
-                double x = (tilePosition2.X - tilePosition1.X) * 256;
+                double x = (tilePosition2.X - tilePosition1.X) * CRTilePosition.ImageWidth;
                 bool tilePositionCenterX = CanvasWidth / 2 - x > 0;
-                double y = (tilePosition2.Y - tilePosition1.Y) * 256;
+                double y = (tilePosition2.Y - tilePosition1.Y) * CRTilePosition.ImageWidth;
                 bool tilePositionCenterY = CanvasHeight / 2 - y > 0;
 
                 if (tilePositionCenterX && tilePositionCenterY)
