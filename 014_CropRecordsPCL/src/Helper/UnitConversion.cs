@@ -24,14 +24,13 @@ namespace CropRecordsPCL.Helper
         public const double KgPerTon = 907.185;      // kg per 2000lb.
         public const double KgPerTonne = 1000;
         /// <summary>
-        /// Despite its name, HA_PER_AC holds acres per hectare (2.47105), the inverse of hectares
-        /// per acre.
+        /// AC_PER_HA holds acres per hectare (2.47105), the inverse of hectares per acre.
         /// </summary>
         public const double
             L_PER_IMP_GAL = 4.54609,             // litres per Imperial (UK) gallon
             LPerGalUs = 3.78541,
             KG_PER_LB = 0.453592,              // kg per Pound
-            HA_PER_AC = 2.47105;
+            AC_PER_HA = 2.47105;
         /// <summary>
         /// Units where zero is a real reading that still needs converting, e.g. 0 °C is 32 °F, so
         /// the zero shortcut in ConvertUnits must not apply to them.
