@@ -1,4 +1,5 @@
 using JalmeDor.Core.Domain.BlendSolver;
+using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 using System;
 
@@ -60,16 +61,16 @@ namespace JalmeDor.Core.Domain.BlendCalculatorViewModelSupport
                     case "gal/ac IMP":
                         // Example: 100 kg/ha at 10 lb/gal gives 100 × 2.20462 / 10 × 0.404686 ≈
                         // 8.9 gal/ac.
-                        outputRate = (inputRate * 2.20462 / lbsPerGallon) * 0.404686;   // Convert Kg to Gal then /ha to /ac
+                        outputRate = (inputRate * UnitConversion.LbsPerKg / lbsPerGallon) * 0.404686;   // Convert Kg to Gal then /ha to /ac
                         break;
                     case "gal/ac US":
-                        outputRate = (inputRate * 2.20462 / (lbsPerGallon * 0.832674)) * 0.404686;  // Kg per Gal IMP divided by 0.832674 then /gal USA then /ha to /ac
+                        outputRate = (inputRate * UnitConversion.LbsPerKg / (lbsPerGallon * 0.832674)) * 0.404686;  // Kg per Gal IMP divided by 0.832674 then /gal USA then /ha to /ac
                         break;
                     case "L/ha":
-                        outputRate = (inputRate * 2.20462 / lbsPerGallon) * 4.54609;   // Convert Kg to Gal then Gal to L
+                        outputRate = (inputRate * UnitConversion.LbsPerKg / lbsPerGallon) * UnitConversion.L_PER_IMP_GAL;   // Convert Kg to Gal then Gal to L
                         break;
                     case "L/ac":
-                        outputRate = (inputRate * 2.20462 / lbsPerGallon) * 4.54609 * 0.404686;
+                        outputRate = (inputRate * UnitConversion.LbsPerKg / lbsPerGallon) * UnitConversion.L_PER_IMP_GAL * 0.404686;
                         break;
                     default:
                         break;
@@ -98,10 +99,10 @@ namespace JalmeDor.Core.Domain.BlendCalculatorViewModelSupport
                     case "L/ha":
                         // 4.54609 L per imperial gallon, and 2.47105 ac per hectare turns a
                         // per-acre rate into per-hectare.
-                        outputRate = (inputRate / lbsPerGallon) * 4.54609 * 2.47105; // Convert ac to ha
+                        outputRate = (inputRate / lbsPerGallon) * UnitConversion.L_PER_IMP_GAL * UnitConversion.AC_PER_HA; // Convert ac to ha
                         break;
                     case "L/ac":
-                        outputRate = (inputRate / lbsPerGallon) * 4.54609;
+                        outputRate = (inputRate / lbsPerGallon) * UnitConversion.L_PER_IMP_GAL;
                         break;
                     default:
                         break;
