@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
+using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models;
 
 namespace JalmeDor.Core.Domain.BlendSolver.BlendSolverCore
@@ -79,7 +80,7 @@ namespace JalmeDor.Core.Domain.BlendSolver.BlendSolverCore
                 blendProduct.Amount = blendProduct.Amount / lbsPerImperialGallon;
                 // One US gallon is 0.8326741881485 imperial gallons, so dividing turns imperial
                 // gallons into US gallons.
-                blendProduct.Amount = blendProduct.Amount / 0.8326741881485;
+                blendProduct.Amount = blendProduct.Amount / UnitConversion.ImperialGallonsPerUSGallon;
             }
         }
     }
