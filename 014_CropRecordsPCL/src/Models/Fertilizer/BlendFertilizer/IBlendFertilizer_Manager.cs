@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper;
 
 namespace CropRecordsPCL.Models.Fertilizer.BlendFertilizer;
 
@@ -36,7 +37,7 @@ public static class IBlendFertilizer_Manager
 		{
 			return 0;
 		}
-		return 1 / blendFertilizer.GallonsUSPerTonne * 2204.62 / 0.8327;
+		return 1 / blendFertilizer.GallonsUSPerTonne * UnitConversion.LbsPerTonne / 0.8327;
 	}
 
 	public static double GetImperialGallons(this IBlendFertilizer blendFertilizer)
@@ -143,7 +144,7 @@ public static class IBlendFertilizer_Manager
 				returnValue = price.Price;
 				break;
 			case "$/tonne":
-				returnValue = price.Price / 2204.62;
+				returnValue = price.Price / UnitConversion.LbsPerTonne;
 				break;
 			case "$/gal US":
 				// A zero density gives infinity here.
