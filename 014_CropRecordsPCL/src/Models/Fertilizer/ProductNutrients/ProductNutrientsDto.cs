@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper;
 
 namespace CropRecordsPCL.Models.Fertilizer.ProductNutrients;
 
@@ -23,7 +24,7 @@ public class ProductNutrientsDto
     /// 0.8326741881485 is the ratio of US to imperial gallon volume. Example: 10 lbs/US gal gives
     /// about 12.01 lbs per imperial gallon. Solids give 0.
     /// </summary>
-    public double LbsPerImperialGallon => IsLiquid ? LbsUSGallon / 0.8326741881485 : 0;
+    public double LbsPerImperialGallon => IsLiquid ? LbsUSGallon / UnitConversion.ImperialGallonsPerUSGallon : 0;
 
     /// <summary>
     /// Deep copy: the nutrient sets and the product item are copied, not shared.
