@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.Fertilizer.BlendFertilizer;
 using CropRecordsPCL.Nutrients;
 using System.Collections.Generic;
@@ -64,11 +65,11 @@ public static class IBlend_NPKS_Manager
                 case "L/ha":
                     // 4.54609 litres make one imperial gallon and 0.453592 kg make one pound, so
                     // this gives pounds per litre scaled by kilograms per pound.
-                    rateAsLbsAcre = rate / 4.54609 * blend.LbsPerImperialGallon() * 0.453592;
+                    rateAsLbsAcre = rate / UnitConversion.L_PER_IMP_GAL * blend.LbsPerImperialGallon() * UnitConversion.KilogramsPerPound;
                     break;
 
                 case "L/ac":
-                    rateAsLbsAcre = rate * (blend.LbsPerImperialGallon() / 4.54609) * 1.12085;
+                    rateAsLbsAcre = rate * (blend.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) * 1.12085;
                     break;
 
                 case "t/ha":
@@ -108,11 +109,11 @@ public static class IBlend_NPKS_Manager
                 case "L/ha":
                     // 2.47105 acres make one hectare, so a per-hectare volume is spread over that
                     // many acres.
-                    rateAsLbsAcre = rate * (blend.LbsPerImperialGallon() / 4.54609) / 2.47105;
+                    rateAsLbsAcre = rate * (blend.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) / UnitConversion.AC_PER_HA;
                     break;
 
                 case "L/ac":
-                    rateAsLbsAcre = rate * (blend.LbsPerImperialGallon() / 4.54609);
+                    rateAsLbsAcre = rate * (blend.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL);
                     break;
 
                 case "t/ha":
