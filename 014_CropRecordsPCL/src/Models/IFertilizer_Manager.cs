@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper;
 using CropRecordsPCL.Models.Farm;
 using CropRecordsPCL.Models.Farm.Farm;
 using CropRecordsPCL.Nutrients;
@@ -113,7 +114,7 @@ namespace CropRecordsPCL.Models
                     break;
                 case "$/tonne":
                     // 2204.62 lb per tonne, so 441 $/tonne is about 0.20 $/lb.
-                    retval = price.Price / 2204.62;
+                    retval = price.Price / UnitConversion.LbsPerTonne;
                     break;
                 case "$/gal US":
                     // Scales US gallons to the imperial-gallon weight by 1.201; 4.00 $/gal US at
@@ -165,10 +166,10 @@ namespace CropRecordsPCL.Models
                         break;
                     case "L/ha":
                         // 4.54609 litres per imperial gallon and 0.453592 kg per lb.
-                        lbsPerAcre = (rate / 4.54609) * fertilizer.LbsPerImperialGallon() * 0.453592;
+                        lbsPerAcre = (rate / UnitConversion.L_PER_IMP_GAL) * fertilizer.LbsPerImperialGallon() * UnitConversion.KilogramsPerPound;
                         break;
                     case "L/ac":
-                        lbsPerAcre = rate * (fertilizer.LbsPerImperialGallon() / 4.54609) * 1.12085;
+                        lbsPerAcre = rate * (fertilizer.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) * 1.12085;
                         break;
                     case "t/ha":
                         lbsPerAcre = rate * 1000.0;
@@ -200,10 +201,10 @@ namespace CropRecordsPCL.Models
                         break;
                     case "L/ha":
                         // 2.47105 acres per hectare.
-                        lbsPerAcre = rate * (fertilizer.LbsPerImperialGallon() / 4.54609) / 2.47105;
+                        lbsPerAcre = rate * (fertilizer.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) / UnitConversion.AC_PER_HA;
                         break;
                     case "L/ac":
-                        lbsPerAcre = rate * (fertilizer.LbsPerImperialGallon() / 4.54609);
+                        lbsPerAcre = rate * (fertilizer.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL);
                         break;
                     case "t/ha":
                         lbsPerAcre = rate * 892.179;
