@@ -1,3 +1,4 @@
+using CropRecordsPCL.Helper;
 using CropRecordsPCL.Nutrients;
 using CropRecordsPCL.ZoneModel;
 
@@ -285,10 +286,10 @@ namespace CropRecordsPCL.Models
 					case "L/ha":
 						// Litres are turned into imperial gallons (4.54609 L), then pounds, then
 						// kilograms (0.453592).
-						retVal = rate / 4.54609 * fertilizer.LbsPerImperialGallon() * 0.453592;   // ha -> imp gal -> lbs
+						retVal = rate / UnitConversion.L_PER_IMP_GAL * fertilizer.LbsPerImperialGallon() * UnitConversion.KilogramsPerPound;   // ha -> imp gal -> lbs
 						break;
 					case "L/ac":
-						retVal = rate * (fertilizer.LbsPerImperialGallon() / 4.54609) * 1.12085;  // ac -> imp gal -> lbs
+						retVal = rate * (fertilizer.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) * 1.12085;  // ac -> imp gal -> lbs
 						break;
 					case "t/ha":
 						retVal = rate * 1000.0;     // metric tonne
@@ -320,10 +321,10 @@ namespace CropRecordsPCL.Models
 					case "L/ha":
 						// 2.47105 acres make a hectare, so the per-hectare amount is divided down
 						// to per-acre.
-						retVal = rate * (fertilizer.LbsPerImperialGallon() / 4.54609) / 2.47105;  // ha -> imp gal -> lbs
+						retVal = rate * (fertilizer.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) / UnitConversion.AC_PER_HA;  // ha -> imp gal -> lbs
 						break;
 					case "L/ac":
-						retVal = rate * (fertilizer.LbsPerImperialGallon() / 4.54609);  // ac -> imp gal -> lbs
+						retVal = rate * (fertilizer.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL);  // ac -> imp gal -> lbs
 						break;
 					case "t/ha":
 						// 1000 kg per tonne times 0.892179 gives lbs/ac for each t/ha.
@@ -370,10 +371,10 @@ namespace CropRecordsPCL.Models
 						retVal = rate * blend.LbsPerImperialGallon() * 0.832674 * 1.12085;    // ac -> US gal
 						break;
 					case "L/ha":
-						retVal = rate / 4.54609 * blend.LbsPerImperialGallon() * 0.453592;   // ha -> imp gal -> lbs
+						retVal = rate / UnitConversion.L_PER_IMP_GAL * blend.LbsPerImperialGallon() * UnitConversion.KilogramsPerPound;   // ha -> imp gal -> lbs
 						break;
 					case "L/ac":
-						retVal = rate * (blend.LbsPerImperialGallon() / 4.54609) * 1.12085;  // ac -> imp gal -> lbs
+						retVal = rate * (blend.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) * 1.12085;  // ac -> imp gal -> lbs
 						break;
 					case "t/ha": retVal = rate * 1000.0;     // metric tonne
 						break;
@@ -404,10 +405,10 @@ namespace CropRecordsPCL.Models
 						retVal = rate * blend.LbsPerImperialGallon() * 0.832674;    // ac -> US gal
 						break;
 					case "L/ha":
-						retVal = rate * (blend.LbsPerImperialGallon() / 4.54609) / 2.47105;  // ha -> imp gal -> lbs
+						retVal = rate * (blend.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL) / UnitConversion.AC_PER_HA;  // ha -> imp gal -> lbs
 						break;
 					case "L/ac":
-						retVal = rate * (blend.LbsPerImperialGallon() / 4.54609);  // ac -> imp gal -> lbs
+						retVal = rate * (blend.LbsPerImperialGallon() / UnitConversion.L_PER_IMP_GAL);  // ac -> imp gal -> lbs
 						break;
 					case "t/ha":
 						retVal = rate * 892.179;     // metric tonne
