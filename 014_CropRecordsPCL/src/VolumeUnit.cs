@@ -1,3 +1,5 @@
+using CropRecordsPCL.Helper;
+
 namespace CropRecordsPCL;
 
 public class GallonsIMP : VolumeUnit
@@ -16,7 +18,7 @@ public class GallonsIMP : VolumeUnit
     {
         double newValue;
         if (newVolumeUnit is Litres)
-            newValue = volume.Value * 4.54609;
+            newValue = volume.Value * UnitConversion.L_PER_IMP_GAL;
         else if (newVolumeUnit is GallonsIMP)
             newValue = volume.Value;
         else if (newVolumeUnit is GallonsUS)
@@ -42,7 +44,7 @@ public class GallonsUS : VolumeUnit
     {
         double newValue;
         if (newVolumeUnit is Litres)
-            newValue = volume.Value * 3.78541;
+            newValue = volume.Value * UnitConversion.LPerGalUs;
         else if (newVolumeUnit is GallonsIMP)
             newValue = volume.Value * 0.832674;
         else if (newVolumeUnit is GallonsUS)
