@@ -1,3 +1,5 @@
+using CropRecordsPCL.Helper;
+
 namespace CropRecordsPCL;
 
 public class Kilograms : WeightUnit
@@ -20,7 +22,7 @@ public class Kilograms : WeightUnit
         else if (newWeightUnit is Ounces)
             newValue = weight.Value * 35.274;
         else if (newWeightUnit is Tons)
-            newValue = weight.Value / 907.185;
+            newValue = weight.Value / UnitConversion.KgPerTon;
         else if (newWeightUnit is Tonnes)
             newValue = weight.Value / 1000;
         else if (newWeightUnit is Kilograms)
@@ -54,9 +56,9 @@ public class Lbs : WeightUnit
         else if (newWeightUnit is Tons)
             newValue = weight.Value / 2000;
         else if (newWeightUnit is Tonnes)
-            newValue = weight.Value / 2204.62;
+            newValue = weight.Value / UnitConversion.LbsPerTonne;
         else if (newWeightUnit is Kilograms)
-            newValue = weight.Value * 0.453592;
+            newValue = weight.Value * UnitConversion.KilogramsPerPound;
         else
             newValue = 0;
 
@@ -113,7 +115,7 @@ public class Tonnes : WeightUnit
     {
         double newValue;
         if (newWeightUnit is Lbs)
-            newValue = weight.Value * 2204.62;
+            newValue = weight.Value * UnitConversion.LbsPerTonne;
         else if (newWeightUnit is Ounces)
             newValue = weight.Value * 35274;
         else if (newWeightUnit is Tons)
@@ -152,7 +154,7 @@ public class Tons : WeightUnit
         else if (newWeightUnit is Tonnes)
             newValue = weight.Value * 0.907185;
         else if (newWeightUnit is Kilograms)
-            newValue = weight.Value * 907.185;
+            newValue = weight.Value * UnitConversion.KgPerTon;
         else
             newValue = 0;
 
