@@ -128,9 +128,9 @@ namespace JalmeDor.Core.GIS.PolygridsCatena.Services
                 {
                     int idx = j * elevationGrid.Nx + i;
                     var elevation = elevationValues[idx];
-                    // 1.70141e+38 is compared exactly as the grid's no-data marker. Those cells
+                    // The grid's no-data marker is compared exactly. Those cells
                     // are skipped and keep the value they had when cloned.
-                    if (elevation == 1.70141e+38f)
+                    if (elevation == NullNormalizer.StandardNull)
                     {
                         continue;
                     }
