@@ -37,7 +37,7 @@ public static class RasterIntersectionApplierFloat
 
                 if (isEmpty(cell)) continue;
                 // Cells that hold this sentinel value are left unchanged.
-                if (existing == 1.70141e+38f) continue;
+                if (existing == NullNormalizer.StandardNull) continue;
                 if (!TrySampleOverlay(x, y, target, overlay, out var overlayValue)) continue;
 
                 target.Raster.Cells[idx] = overlayValue;
