@@ -552,7 +552,7 @@ namespace DalbeZo.Views.FieldMapsBlazor3D
                 {
                     float value = cachedLayer.GridImage![pixelPositionX, pixelPositionY];
                     // Cells holding this float are treated as no data and show no value.
-                    if (value != 1.70141e+38f)
+                    if (value != CropRecordsPCL.GIS.SurferGrid.GridConstants.NullValueFloat)
                     {
                         // One decimal place, for example 12.345 displayed as "12.3 t/ha" when the
                         // units are t/ha.
