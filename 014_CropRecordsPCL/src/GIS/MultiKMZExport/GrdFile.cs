@@ -386,7 +386,7 @@ public class GrdFile : RasterFileSet
     {
         int colorGroupIndex;
         // NaN and the grid null value 1.70141e+38 both map to the last colour group.
-        if (!float.IsNaN(point) && point != 1.70141e+38f)
+        if (!float.IsNaN(point) && point != GridConstants.NullValueFloat)
         {
             if (Zhi == Zlo)
             {
@@ -416,7 +416,7 @@ public class GrdFile : RasterFileSet
         for (var i = 0; i < map_values.Length; i++)
         {
             var value = map_values[i];
-            if (!float.IsNaN(value) && value != 1.70141e+38f)
+            if (!float.IsNaN(value) && value != GridConstants.NullValueFloat)
             {
                 // Values are rescaled linearly into the integer range. For example, with Zlo 0,
                 // Zhi 10 and range 1 to 5, a value of 5 becomes round(0.5 * 4 + 1) = 3.
@@ -436,7 +436,7 @@ public class GrdFile : RasterFileSet
         Zhi = double.MinValue;
         var map_values = Map.GetMapValues();
         for (var i = 0; i < map_values.Length; i++)
-            if (map_values[i] != 1.70141e+38f)
+            if (map_values[i] != GridConstants.NullValueFloat)
             {
                 if (map_values[i] < Zlo) Zlo = map_values[i];
                 if (map_values[i] > Zhi) Zhi = map_values[i];
@@ -452,7 +452,7 @@ public class GrdFile : RasterFileSet
         var map_values = Map.GetMapValues();
         var HASDATA = 0;
         for (var i = 0; i < map_values.Length; i++)
-            if (map_values[i] != 1.70141e+38f)
+            if (map_values[i] != GridConstants.NullValueFloat)
                 HASDATA += 1;
         var pixel_area = Xres * Yres;
         return HASDATA * pixel_area;
