@@ -993,23 +993,23 @@ namespace CropRecordsClientDB
             }
 
             // A successful response with a null LorbeBexes collection throws here.
-            foreach (var item1 in result.LorbeBexes)
+            foreach (var receivedLorbeBex in result.LorbeBexes)
             {
-                var item2 = new LorbeBex();
-                item2.City = item1.City;
-                item2.Country = item1.Country;
-                item2.Latitude = item1.Latitude;
-                item2.Longitude = item1.Longitude;
-                item2.LandLocation = item1.LandLocation;
-                item2.LastKnownDateTicks = item1.LastKnownDateTicks;
+                var lorbeBex = new LorbeBex();
+                lorbeBex.City = receivedLorbeBex.City;
+                lorbeBex.Country = receivedLorbeBex.Country;
+                lorbeBex.Latitude = receivedLorbeBex.Latitude;
+                lorbeBex.Longitude = receivedLorbeBex.Longitude;
+                lorbeBex.LandLocation = receivedLorbeBex.LandLocation;
+                lorbeBex.LastKnownDateTicks = receivedLorbeBex.LastKnownDateTicks;
                 // The property names differ in spelling between the two types (Boundry and
                 // Boundary); the value is copied unchanged.
-                item2.LegalFieldBoundryWKT = item1.LegalFieldBoundaryWKT;
-                item2.Notes = item1.Notes;
-                item2.State = item1.State;
-                item2.LorbeBexName = item1.LorbeBexName;
+                lorbeBex.LegalFieldBoundryWKT = receivedLorbeBex.LegalFieldBoundaryWKT;
+                lorbeBex.Notes = receivedLorbeBex.Notes;
+                lorbeBex.State = receivedLorbeBex.State;
+                lorbeBex.LorbeBexName = receivedLorbeBex.LorbeBexName;
 
-                lorbeBexes.Add(item2);
+                lorbeBexes.Add(lorbeBex);
             }
             return lorbeBexes;
         }
