@@ -158,8 +158,7 @@ namespace CropRecordsClientDB
             // Reordering either list silently shifts values into the wrong columns.
             cmd.Parameters[0].Value = VRZoneObservationID;
             // Booleans are stored as 0 or 1 integers. Deleted=true writes 1L.
-            long num = Deleted ? 1L : 0L;
-            cmd.Parameters[1].Value = num;
+            cmd.Parameters[1].Value = Deleted ? 1L : 0L;
             cmd.Parameters[2].Value = CropPlantingID;
             cmd.Parameters[3].Value = FieldID;
             cmd.Parameters[4].Value = FileReferenceIDZone1;
@@ -176,8 +175,7 @@ namespace CropRecordsClientDB
             cmd.Parameters[13].Value = FieldWorkOrderID;
             cmd.Parameters[14].Value = FieldOperationID;
             cmd.Parameters[15].Value = GPSLocationID;
-            long num2 = Complete ? 1L : 0L;
-            cmd.Parameters[16].Value = num2;
+            cmd.Parameters[16].Value = Complete ? 1L : 0L;
             // Rotations are stored as doubles exactly as given. No range is enforced here.
             cmd.Parameters[17].Value = FileRefRotZone1;
             cmd.Parameters[18].Value = FileRefRotZone2;
