@@ -144,7 +144,7 @@ namespace DalbeZo.Views.Reports.PlantStandsWPFMainView
       // ResetBindings instead of per item.
       row.ReportDetailsList.RaiseListChangedEvents = false;
       row.ReportFields.RaiseListChangedEvents = false;
-      ViewModelBase_Manager.ClearBindingList<object>((BindingList<object>) row.ReportDetailsList);
+      ViewModelBase_Manager.ClearBindingList<object>(row.ReportDetailsList);
       ViewModelBase_Manager.ClearBindingList<string>(row.ReportFields);
       if (row.Report != null)
       {
