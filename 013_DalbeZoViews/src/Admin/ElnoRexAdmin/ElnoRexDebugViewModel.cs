@@ -390,8 +390,7 @@ namespace DalbeZo.Views.Admin.ElnoRexAdmin
 
 
             //First, ask the server when the Field was last planted
-            GetElnorexFieldStatusResultDTO resultDTO = await FarmAdminGetFieldCropDetailsRequestDTO_ServerRequest.GetElnorexFieldStatus(_serverConnection, SelectedField.FieldID, SelectedFarm.FarmID, DateTime.Now.Year);
-            GetElnorexFieldStatusResultDTO cropInfo = resultDTO;
+            GetElnorexFieldStatusResultDTO cropInfo = await FarmAdminGetFieldCropDetailsRequestDTO_ServerRequest.GetElnorexFieldStatus(_serverConnection, SelectedField.FieldID, SelectedFarm.FarmID, DateTime.Now.Year);
 
             //Then, ask the server what dates of Operator data are available for our field.
             Dictionary<DateTime, long> ElnoRexOperationDayList = await _elnoRexHelperRepository.GetElnoRexImageDays(field, true);
