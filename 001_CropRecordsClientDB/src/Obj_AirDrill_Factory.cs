@@ -59,7 +59,6 @@ namespace CropRecordsClientDB
             airdrill.RowSpacingUnit = airdrillRev.RowSpacingUnit;
             airdrill.Description = airdrillRev.Description;
             
-            // The cast throws if the revision's Deleted value is null.
             airdrill.Deleted = revision.Deleted;
 
             Revision rev = revision.ToDatabaseRevision(airdrillRev.AirDrillID, airdrill);
@@ -88,7 +87,6 @@ namespace CropRecordsClientDB
             airdrill.RowSpacing = rev.RowSpacing;
             airdrill.RowSpacingUnit = rev.RowSpacingUnit;
             airdrill.Description = rev.Description;
-            // The cast throws if revision.Deleted is null.
             airdrill.Deleted = revision.Deleted;
 
             Revision_FastUpdate faRev = revision.ToDatabaseRevisionFast(rev.AirDrillID, airdrill.TableName);
