@@ -60,8 +60,6 @@ namespace CropRecordsClientDB
                     generalFarmReportFile.FileReferenceID = obj_GeneralFarmReportFile_V1.FileReferenceID;
                 }
 
-                // The cast throws if revision.Deleted is null, so that case ends in the failure
-                // result.
                 generalFarmReportFile.Deleted = revision.Deleted;
 
                 Revision databaseRevision = revision.ToDatabaseRevision(obj_GeneralFarmReportFile_V1.GeneralFarmReportFileID, generalFarmReportFile);
