@@ -105,8 +105,7 @@ namespace CropRecordsClientDB
 
                 generalFarmReport.Deleted = revision.Deleted;
                 Revision_FastUpdate revisionFastUpdate = revision.ToDatabaseRevisionFast(obj_GeneralFarmReportPDF_V1.GeneralFarmReportPDFID, generalFarmReport.TableName);
-                // The row goes in before its revision, and neither is added if deserializing or
-                // the Deleted cast fails.
+                // The row goes in before its revision, and neither is added if deserializing fails.
                 FastUpdates.Add(generalFarmReport);
                 FastUpdates.Add(revisionFastUpdate);
 
