@@ -65,8 +65,6 @@ namespace CropRecordsClientDB
             map3d.LegendFileReferenceIDb4 = object_map3d.LegendFileReferenceIDb4;
             map3d.LegendFileReferenceIDb5 = object_map3d.LegendFileReferenceIDb5;
             map3d.LegendFileReferenceIDb6 = object_map3d.LegendFileReferenceIDb6;
-            // The explicit cast throws if the revision's Deleted value is null, so every revision
-            // must carry a delete flag.
             map3d.Deleted = revision.Deleted;
 
             // Save DB Revision Record
@@ -130,8 +128,6 @@ namespace CropRecordsClientDB
             m3.LegendFileReferenceIDb4 = object_map3d.LegendFileReferenceIDb4;
             m3.LegendFileReferenceIDb5 = object_map3d.LegendFileReferenceIDb5;
             m3.LegendFileReferenceIDb6 = object_map3d.LegendFileReferenceIDb6;
-            // Same rule as the direct path: a null Deleted value throws here, before anything is
-            // queued.
             m3.Deleted = revision.Deleted;
 
             // Save DB Revision Record
