@@ -72,7 +72,7 @@ public partial class VariableRateRxReportXmlLoader(
    private async Task LoadSingleVRMapReportPrescription(VariableRateRxReportXML report, IContact contact, IVariableRatePrescription prescription, IFarm farm, bool showActuals, bool showAnnualActuals, ISoilTestReportFormat soilTestReportFormat, string reportDateString)
    {
       // A missing or unparsable date falls back to now. The header prints it as printedDate,
-      // and the soil test load is passed it as well.
+      // and the soil test load gets the same date.
       if (!DateTime.TryParse(reportDateString, CultureInfo.CurrentCulture, DateTimeStyles.None, out var reportDate))
       {
          reportDate = DateTime.Now;
