@@ -145,7 +145,7 @@ namespace DalbeZo.Views.FarmView.FarmCropPlantingsReport
                             List<CropRecordsPCL.Models.IFarm> farms = new List<CropRecordsPCL.Models.IFarm>();
                             // Both loaders take a list of farms; this screen always passes just
                             // its own farm.
-                            farms.Add(farm);
+                            farms.Add(this.farm);
 
                             if (this.IncludeFieldOwnership) {
                                 CropPlantingWithOwnershipReportXML cropPlantingWithOwnershipReportXML = _cropPlantingWithOwnershipReportLoader.LoadReport(farms, this.cropYear);

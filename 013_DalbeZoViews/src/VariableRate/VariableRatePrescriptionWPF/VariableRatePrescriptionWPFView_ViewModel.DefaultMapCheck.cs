@@ -64,7 +64,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionWPF
             // reference comes from the prescription's second map reference, so the two can differ.
             var validationRequest = new PrescriptionValidationRequestDesktopDto
             {
-                Prescription = prescription.ToDto(),
+                Prescription = this.prescription.ToDto(),
                 VrWarningsText = _field.VRWarnings ?? string.Empty,
                 VrDefaultMapFileReference = CropRecordsClientDB.FieldManager.FieldVRDefault(_field).MapFileReference,
                 RxSourceMapFileReference = this.prescription.MapFileReference2,

@@ -20,6 +20,6 @@ namespace DalbeZo.Views.SoilSampling.CompanySoilSamplingStatsScreen.SampledBySta
 		/// DonePercentage is rounded to one decimal, for example 7 of 9 gives 77.8; with no fields
 		/// assigned it is 0, which avoids dividing by zero.
 		/// </summary>
-		public double DonePercentage => this.FieldsAssigned > 0 ? Math.Round((FieldsSampled / (double)this.FieldsAssigned) * 100.0, 1) : 0;
+		public double DonePercentage => this.FieldsAssigned > 0 ? Math.Round((this.FieldsSampled / (double)this.FieldsAssigned) * 100.0, 1) : 0;
 	}
 }
