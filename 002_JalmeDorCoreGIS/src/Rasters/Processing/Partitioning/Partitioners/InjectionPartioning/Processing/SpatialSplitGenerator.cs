@@ -136,7 +136,7 @@ namespace JalmeDor.Core.GIS.Rasters.Processing.Partitioning.Partitioners.Injecti
             if (!currentCellValue.IsEmpty) // ... - on a sample
             {
                 // A border next to the edge of the field does not count toward a run.
-                if (raster.Cells[cellID + 1].IsEmpty) // ... - on a sample next to a feature boundary
+                if (raster.Cells[cellID + nextCellIDOffset].IsEmpty) // ... - on a sample next to a feature boundary
                 {
                     edgeLength = 0; // As the sample to sample boundary is interrupted at a feauture boundary, this sample isn't extending to the line
                 }
