@@ -52,9 +52,8 @@ namespace JalmeDor.Core.Domain.BlendCalculatorViewModelSupport
                     // weight nor price.
                     if (b.BlendFertilizerID != Guid.Empty && b.FertilizerName != "")
                     {
-                        // Adds to the blend-level figures already read above, so both totals
-                        // include each valid component row.
-                        poundsPerGallon += IBlendFertilizer_Manager.LbsPerImperialGallon(b);
+                        // Adds each valid component row's price share to the slot total read
+                        // above; the blend's density read above already counts these rows.
                         amount += IBlendFertilizer_Manager.GetPriceForBlendFertilizer(b, farm);
                     }
                 }

@@ -130,6 +130,37 @@ public class BlendCalculatorSupportTests
     }
 
     [Fact]
+    public void SolverProductManager_MakesABlendIntoAProduct_WithTheBlendsDensity()
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "jalmedor-blend-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        try
+        {
+            var userDB = new UserDB(Path.Combine(folder, "user.db"), null);
+            var dbinfo = userDB.dbinfo;
+            dbinfo.UserID = Guid.NewGuid();
+            dbinfo.ClientDeviceID = Guid.NewGuid();
+
+            var farm = new Farm_Desktop(dbinfo) { FarmName = "North Farm" };
+            farm.Save();
+            var blend = new Blend(dbinfo) { FarmID = farm.FarmID, ColDescLine1 = "UAN blend" };
+            blend.Save();
+            // 300 US gal per tonne is 8.825 lb per imperial gallon; the whole blend is this product.
+            new BlendFertilizer(dbinfo) { BlendID = blend.BlendID, FertilizerName = "UAN 28", BlendPercent = 100, GallonsUSPerTonne = 300 }.Save();
+
+            var product = BlendCalculatorSolverProductManager.GetBlendSolverProduct(farm, null, blend);
+
+            Assert.Equal("UAN blend", product.Name);
+            Assert.Equal(8.825, product.LbsPerImperialGallon, 3);
+        }
+        finally
+        {
+            SQLiteConnection.ClearAllPools();
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+    }
+
+    [Fact]
     public void Converters_TurnConstraintsIntoPounds_AndSolvedPoundsIntoTheFertilizersRateUnit()
     {
         Assert.Equal(10, BlendCalculatorConverters.GetConstraintInPounds(new BlendSolverNutrientConstraint(20, BlendSolverConstaintType.Percent), 50));
