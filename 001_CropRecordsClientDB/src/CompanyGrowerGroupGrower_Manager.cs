@@ -7,8 +7,8 @@ namespace CropRecordsClientDB
 
         public static bool UserHasWriteAccess(this CompanyGrowerGroupGrower companygrowergroupgrower, Contact contact)
         {
-            // Access is decided by Company_Manager for the Company built from this row's DBInfo.
-            return Company_Manager.UserHasWriteAccess(new Company(companygrowergroupgrower.DBInfo, companygrowergroupgrower.CompanyGrowerGroupID), contact);
+            // Access is decided by Company_Manager for the Company that owns this row's grower group.
+            return Company_Manager.UserHasWriteAccess(new CompanyGrowerGroup(companygrowergroupgrower.DBInfo, companygrowergroupgrower.CompanyGrowerGroupID).Company, contact);
         }
 
         #endregion

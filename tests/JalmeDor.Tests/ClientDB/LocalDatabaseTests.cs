@@ -107,6 +107,22 @@ public class LocalDatabaseTests : IDisposable
     }
 
     [Fact]
+    public void GrowerGroupLink_WriteAccess_IsGivenToTheAdministratorOfTheGroupsCompany()
+    {
+        var dbinfo = userDB.dbinfo;
+        var company = new Company(dbinfo) { CompanyName = "Retail Agro" };
+        company.Save();
+        var contact = new Contact(dbinfo) { FirstName = "Lee", LastName = "Agronomist" };
+        contact.Save();
+        new CompanyContactRole(dbinfo) { CompanyID = company.CompanyID, ContactID = contact.ContactID, IsCompanyAdministrator = true }.Save();
+        var group = new CompanyGrowerGroup(dbinfo) { CompanyID = company.CompanyID };
+        group.Save();
+
+        var link = new CompanyGrowerGroupGrower(dbinfo) { CompanyGrowerGroupID = group.CompanyGrowerGroupID, GrowerID = Guid.NewGuid() };
+        Assert.True(link.UserHasWriteAccess(contact));
+    }
+
+    [Fact]
     public void UserData_ChangedSwatMapsGeneration_IsSavedForAStoredUser()
     {
         var userData = new UserData(userDB.dbinfo) { UserID = Guid.NewGuid(), SwatMapsGeneration = "granted" };
