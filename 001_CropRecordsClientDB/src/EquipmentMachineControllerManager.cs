@@ -8,13 +8,13 @@ namespace CropRecordsClientDB
     {
         /// <summary>
         /// Returns null when nothing matches, and only the first match when several rows do. The
-        /// query filters on a machinecontrollerid column, not on machinecontrollertypeid.
+        /// query filters on the machinecontrollertypeid column.
         /// </summary>
         public static EquipmentMachineController GetEquipmentMachineController(DBInfo dbinfo, Guid MachineControllerID)
         {
             EquipmentMachineController equipmentmachinecontroller = null;
 
-            String sql = "SELECT equipmentmachinecontrollerid FROM equipmentmachinecontrollers WHERE machinecontrollerid=@machinecontrollerid";
+            String sql = "SELECT equipmentmachinecontrollerid FROM equipmentmachinecontrollers WHERE machinecontrollertypeid=@machinecontrollerid";
 
             using (SQLiteConnection cn = new SQLiteConnection(dbinfo.ConnectionString))
             {

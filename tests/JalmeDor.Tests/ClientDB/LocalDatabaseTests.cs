@@ -123,6 +123,17 @@ public class LocalDatabaseTests : IDisposable
     }
 
     [Fact]
+    public void EquipmentMachineController_IsFoundByItsMachineControllerType()
+    {
+        var controllerTypeID = Guid.NewGuid();
+        var controller = new EquipmentMachineController(userDB.dbinfo) { EquipmentID = Guid.NewGuid(), MachineControllerTypeID = controllerTypeID };
+        controller.Save();
+
+        var found = EquipmentMachineControllerManager.GetEquipmentMachineController(userDB.dbinfo, controllerTypeID);
+        Assert.Equal(controller.EquipmentMachineControllerID, found.EquipmentMachineControllerID);
+    }
+
+    [Fact]
     public void UserData_ChangedSwatMapsGeneration_IsSavedForAStoredUser()
     {
         var userData = new UserData(userDB.dbinfo) { UserID = Guid.NewGuid(), SwatMapsGeneration = "granted" };
