@@ -275,21 +275,21 @@ namespace CropRecordsClientDB
 
 
         /// <summary>
-        /// A new object is loaded from the database on every get; the ID is read as a
-        /// FieldWorkOrderFieldWork ID. Setting null leaves the link unchanged.
+        /// A new object is loaded from the database on every get. Setting null leaves the link
+        /// unchanged.
         /// </summary>
-        public FieldWorkOrderFieldWork FieldWorkOrderFieldWork
+        public FieldWorkOrderHarvest FieldWorkOrderHarvest
         {
             get
             {
-                FieldWorkOrderFieldWork retval = new FieldWorkOrderFieldWork(DBInfo, FieldWorkOrderHarvestID);
+                FieldWorkOrderHarvest retval = new FieldWorkOrderHarvest(DBInfo, FieldWorkOrderHarvestID);
                 return retval;
             }
             set
             {
                 {
                     if (value != null)
-                        this.FieldWorkOrderHarvestID = value.FieldWorkOrderFieldWorkID;
+                        this.FieldWorkOrderHarvestID = value.FieldWorkOrderHarvestID;
                 }
 
             }

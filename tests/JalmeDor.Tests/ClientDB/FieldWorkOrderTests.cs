@@ -121,6 +121,16 @@ public class FieldWorkOrderTests : IDisposable
     }
 
     [Fact]
+    public void HarvestOperation_ReadsItsHarvestWorkOrderLink()
+    {
+        var link = new FieldWorkOrderHarvest(dbinfo) { FieldWorkOrderID = workOrder.FieldWorkOrderID, HarvestOperationType = "Straight cut" };
+        link.Save();
+
+        var harvest = new FieldOperationHarvest(dbinfo) { FieldWorkOrderHarvestID = link.FieldWorkOrderHarvestID };
+        Assert.Equal("Straight cut", harvest.FieldWorkOrderHarvest.HarvestOperationType);
+    }
+
+    [Fact]
     public void RecommendedHerbicide_ListsThePlantingsSprayWorkOrders()
     {
         var spray = new FieldWorkOrder(dbinfo) { CropPlantingID = workOrder.CropPlantingID, FieldID = workOrder.FieldID, FarmContactID = farmer.FarmContactID, IsSprayWorkOrder = true };
