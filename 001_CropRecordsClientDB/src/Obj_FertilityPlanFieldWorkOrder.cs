@@ -10,7 +10,7 @@ namespace CropRecordsClientDB
     public static class FertilityPlanFieldWorkOrder_Manager
     {
         /// <summary>
-        /// Edit rights for this record come from a Field loaded with the record's FieldWorkOrderID
+        /// Edit rights for this record come from the Field of the record's field work order, loaded
         /// from the same database.
         /// </summary>
         public static bool UserHasWriteAccess(this FertilityPlanFieldWorkOrder fertilityplanfieldworkorder, Contact contact)
@@ -19,7 +19,7 @@ namespace CropRecordsClientDB
 
             // The answer is whatever FieldManager returns for that Field and contact, with no
             // existence check made here first.
-            if (FieldManager.UserHasWriteAccess(new Field(fertilityplanfieldworkorder.DBInfo, fertilityplanfieldworkorder.FieldWorkOrderID), contact)) //contact has write access    
+            if (FieldManager.UserHasWriteAccess(new Field(fertilityplanfieldworkorder.DBInfo, fertilityplanfieldworkorder.FieldWorkOrder.FieldID), contact)) //contact has write access    
             {
                 returnValue_Result = true;
             }

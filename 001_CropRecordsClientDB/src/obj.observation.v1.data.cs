@@ -8,12 +8,12 @@ namespace CropRecordsClientDB
     public static class CropHealthObservationDetail_Manager
     {
         /// <summary>
-        /// Write access is decided by the CropPlanting that is loaded using this row's
-        /// WeedObservationID, so the contact must be able to write that planting.
+        /// Write access is decided by the CropPlanting of this row's weed observation, so the
+        /// contact must be able to write that planting.
         /// </summary>
         public static bool UserHasWriteAccess(this CropHealthObservationDetail crophealthobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(crophealthobservationdetail.DBInfo, crophealthobservationdetail.WeedObservationID);
+            CropPlanting cp = new CropPlanting(crophealthobservationdetail.DBInfo, new WeedObservation(crophealthobservationdetail.DBInfo, crophealthobservationdetail.WeedObservationID).CropPlantingID);
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -25,12 +25,12 @@ namespace CropRecordsClientDB
     public static class DiseaseObservationDetail_Manager
     {
         /// <summary>
-        /// Same rule as the other observation details: the CropPlanting keyed by WeedObservationID
+        /// Same rule as the other observation details: the CropPlanting of the weed observation
         /// decides access.
         /// </summary>
         public static bool UserHasWriteAccess(this DiseaseObservationDetail diseaseobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(diseaseobservationdetail.DBInfo, diseaseobservationdetail.WeedObservationID);
+            CropPlanting cp = new CropPlanting(diseaseobservationdetail.DBInfo, new WeedObservation(diseaseobservationdetail.DBInfo, diseaseobservationdetail.WeedObservationID).CropPlantingID);
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -42,11 +42,11 @@ namespace CropRecordsClientDB
     public static class InsectObservationDetail_Manager
     {
         /// <summary>
-        /// Access follows the CropPlanting loaded from WeedObservationID.
+        /// Access follows the CropPlanting of the weed observation.
         /// </summary>
         public static bool UserHasWriteAccess(this InsectObservationDetail insectobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(insectobservationdetail.DBInfo, insectobservationdetail.WeedObservationID);
+            CropPlanting cp = new CropPlanting(insectobservationdetail.DBInfo, new WeedObservation(insectobservationdetail.DBInfo, insectobservationdetail.WeedObservationID).CropPlantingID);
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -57,11 +57,11 @@ namespace CropRecordsClientDB
     public static class WeedObservationCropStage_Manager
     {
         /// <summary>
-        /// Access follows the CropPlanting loaded from WeedObservationID.
+        /// Access follows the CropPlanting of the weed observation.
         /// </summary>
         public static bool UserHasWriteAccess(this WeedObservationCropStage weedobservationcropstage, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(weedobservationcropstage.DBInfo, weedobservationcropstage.WeedObservationID);
+            CropPlanting cp = new CropPlanting(weedobservationcropstage.DBInfo, new WeedObservation(weedobservationcropstage.DBInfo, weedobservationcropstage.WeedObservationID).CropPlantingID);
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -72,11 +72,11 @@ namespace CropRecordsClientDB
     public static class WeedObservationDetail_Manager
     {
         /// <summary>
-        /// Access follows the CropPlanting loaded from WeedObservationID.
+        /// Access follows the CropPlanting of the weed observation.
         /// </summary>
         public static bool UserHasWriteAccess(this WeedObservationDetail weedobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(weedobservationdetail.DBInfo, weedobservationdetail.WeedObservationID);
+            CropPlanting cp = new CropPlanting(weedobservationdetail.DBInfo, new WeedObservation(weedobservationdetail.DBInfo, weedobservationdetail.WeedObservationID).CropPlantingID);
             return cp.UserHasWriteAccess(contact);
         }
     }

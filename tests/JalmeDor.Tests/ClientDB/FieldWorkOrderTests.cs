@@ -121,6 +121,16 @@ public class FieldWorkOrderTests : IDisposable
     }
 
     [Fact]
+    public void ObservationDetail_WriteAccess_FollowsThePlantingOfItsObservation()
+    {
+        var observation = new WeedObservation(dbinfo) { CropPlantingID = workOrder.CropPlantingID, FieldID = workOrder.FieldID };
+        observation.Save();
+
+        var detail = new WeedObservationDetail(dbinfo) { WeedObservationID = observation.WeedObservationID };
+        Assert.True(detail.UserHasWriteAccess(farmer.Contact));
+    }
+
+    [Fact]
     public void HarvestOperation_ReadsItsHarvestWorkOrderLink()
     {
         var link = new FieldWorkOrderHarvest(dbinfo) { FieldWorkOrderID = workOrder.FieldWorkOrderID, HarvestOperationType = "Straight cut" };
