@@ -29,9 +29,8 @@ namespace CropRecordsClientDB
         public static bool UserHasWriteAccess(this PriceListPermission pricelistpermission, Contact contact)
         {
             bool ret = false;
-            // PriceListID is passed as the farm ID when the Farm_Desktop is built, so the
-            // FarmContact lookup uses the price list's ID.
-            FarmContact fc = Farm_Manager.GetFarmContact(new Farm_Desktop(pricelistpermission.DBInfo, pricelistpermission.PriceListID), contact);
+            // The FarmContact is looked up on the farm that holds this permission (its PartyID).
+            FarmContact fc = Farm_Manager.GetFarmContact(new Farm_Desktop(pricelistpermission.DBInfo, pricelistpermission.PartyID), contact);
             if (fc != null && fc.ExistsInDatabase)
             {
                 if (fc.IsConsultant || fc.IsFarmer)

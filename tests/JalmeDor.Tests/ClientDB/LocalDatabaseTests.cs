@@ -123,6 +123,21 @@ public class LocalDatabaseTests : IDisposable
     }
 
     [Fact]
+    public void PriceListPermission_WriteAccess_IsGivenToTheFarmerOfItsFarm()
+    {
+        var dbinfo = userDB.dbinfo;
+        var farm = new Farm_Desktop(dbinfo) { FarmName = "Price Farm" };
+        farm.Save();
+        var contact = new Contact(dbinfo) { FirstName = "Kim", LastName = "Grower" };
+        contact.Save();
+        new FarmContact(dbinfo) { FarmID = farm.FarmID, ContactID = contact.ContactID, IsFarmer = true }.Save();
+        var priceList = new PriceList(dbinfo) { Description = "Spring prices" };
+        priceList.Save();
+
+        Assert.True(priceList.AddFarmPermission(farm).UserHasWriteAccess(contact));
+    }
+
+    [Fact]
     public void EquipmentMachineController_IsFoundByItsMachineControllerType()
     {
         var controllerTypeID = Guid.NewGuid();
