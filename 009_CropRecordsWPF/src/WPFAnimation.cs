@@ -6,21 +6,22 @@ namespace CropRecordsWPF
     public static class WPFAnimation
     {
         /// <summary>
-        /// Sets the flag true and starts a DispatcherTimer of 3000 ms (3 s) whose tick sets it
-        /// false.
+        /// Returns true for the caller's flag and starts a DispatcherTimer of 3000 ms (3 s) whose
+        /// tick stops it and sets the flag false through the given setter.
         /// </summary>
-        public static Boolean TextAnimations(Boolean TextAnimationVisible)
+        public static Boolean TextAnimations(Action<Boolean> setTextAnimationVisible)
         {
             DispatcherTimer _animationTimer = new DispatcherTimer()
             {
                 Interval = TimeSpan.FromMilliseconds(3000)
             };
 
-            TextAnimationVisible = true;
+            Boolean TextAnimationVisible = true;
 
             _animationTimer.Tick += (object sender, EventArgs args) => {
 
-                TextAnimationVisible = false;
+                _animationTimer.Stop();
+                setTextAnimationVisible(false);
 
             };
 
