@@ -128,8 +128,8 @@ namespace CropRecordsClientDB
             MigraDocCore.DocumentObjectModel.Font output = new MigraDocCore.DocumentObjectModel.Font(FontName, font.Size);
             output.Bold = font.Bold;
             output.Italic = font.Italic;
-            // The first component is 0, and the colour's own alpha is not used.
-            output.Color = new MigraDocCore.DocumentObjectModel.Color(0, fontcolor.R, fontcolor.G, fontcolor.B);
+            // The colour's own alpha is carried over, so an opaque colour gives visible text.
+            output.Color = new MigraDocCore.DocumentObjectModel.Color(fontcolor.A, fontcolor.R, fontcolor.G, fontcolor.B);
 
 
 
