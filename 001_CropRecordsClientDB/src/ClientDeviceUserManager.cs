@@ -135,10 +135,9 @@ namespace CropRecordsClientDB
                 SQLText = "SELECT farms.* FROM farms inner join farmcontacts on farmcontacts.farmid = farms.farmid where farms.deleted=0 and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
                 if (OnlySubscribedOrNewFarms)
                 {
-                    // Filtering on farmsubscribers.deleted=0 in the WHERE clause drops rows where
-                    // the left join found no subscriber, since NULL=0 is not true. A new farm with
-                    // no subscriber row is therefore excluded here, unlike in the query above.
-                    SQLText = "SELECT farms.* from farms inner join farmcontacts on farmcontacts.farmid = farms.farmid left join farmsubscribers on farms.farmid=farmsubscribers.farmid where ((farmsubscribers.initialized=1) or (farms.newfarm=1)) and farmsubscribers.deleted=0 and farms.deleted=0 and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
+                    // Deleted subscriber rows are left out in the join itself, so a new farm with
+                    // no live subscriber row is kept here, as in the query above.
+                    SQLText = "SELECT farms.* from farms inner join farmcontacts on farmcontacts.farmid = farms.farmid left join farmsubscribers on farms.farmid=farmsubscribers.farmid and farmsubscribers.deleted=0 where ((farmsubscribers.initialized=1) or (farms.newfarm=1)) and farms.deleted=0 and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
                 }
             }
 
@@ -232,9 +231,9 @@ namespace CropRecordsClientDB
                 SQLText = "SELECT farms.*, companies.companyname as primaryserviceprovidername, companies.companyid as primaryserviceproviderid, COALESCE(companysalesregions.salesregionname,'') as salesregionname FROM farms inner join farmcontacts on farmcontacts.farmid = farms.farmid left join companies on farms.primaryserviceproviderid = companies.companyid left join companyfarmsettings on companyfarmsettings.farmid = farms.farmid and companyfarmsettings.deleted=false and companyfarmsettings.companyid=@userscompanyid left join companysalesregions on companyfarmsettings.companysalesregionid = companysalesregions.companysalesregionid and companysalesregions.deleted=false where farms.deleted=0 and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
                 if (OnlySubscribedOrNewFarms)
                 {
-                    // As in Farms, the farmsubscribers.deleted filter in WHERE drops new farms
-                    // that have no subscriber row.
-                    SQLText = "SELECT farms.*, companies.companyname as primaryserviceprovidername, companies.companyid as primaryserviceproviderid, COALESCE(companysalesregions.salesregionname,'') as salesregionname from farms inner join farmcontacts on farmcontacts.farmid = farms.farmid left join farmsubscribers on farms.farmid=farmsubscribers.farmid left join companies on farms.primaryserviceproviderid = companies.companyid left join companyfarmsettings on companyfarmsettings.farmid = farms.farmid and companyfarmsettings.deleted=0 and companyfarmsettings.companyid=@userscompanyid left join companysalesregions on companyfarmsettings.companysalesregionid = companysalesregions.companysalesregionid and companysalesregions.deleted=false where ((farmsubscribers.initialized=1) or (farms.newfarm=1)) and farmsubscribers.deleted=false and farms.deleted=0 and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
+                    // As in Farms, deleted subscriber rows are left out in the join, so new farms
+                    // without a subscriber row are kept.
+                    SQLText = "SELECT farms.*, companies.companyname as primaryserviceprovidername, companies.companyid as primaryserviceproviderid, COALESCE(companysalesregions.salesregionname,'') as salesregionname from farms inner join farmcontacts on farmcontacts.farmid = farms.farmid left join farmsubscribers on farms.farmid=farmsubscribers.farmid and farmsubscribers.deleted=false left join companies on farms.primaryserviceproviderid = companies.companyid left join companyfarmsettings on companyfarmsettings.farmid = farms.farmid and companyfarmsettings.deleted=0 and companyfarmsettings.companyid=@userscompanyid left join companysalesregions on companyfarmsettings.companysalesregionid = companysalesregions.companysalesregionid and companysalesregions.deleted=false where ((farmsubscribers.initialized=1) or (farms.newfarm=1)) and farms.deleted=0 and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
                 }
             }
 
@@ -440,7 +439,7 @@ namespace CropRecordsClientDB
                 SQLText = "SELECT * FROM farms inner join farmcontacts on farmcontacts.farmid = farms.farmid where farms.deleted=0 and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid and ownedbycompanyid=@ownedbycompanyid order by farmname";
                 if (OnlySubscribedOrNewFarms)
                 {
-                    SQLText = "SELECT farms.farmid from farms inner join farmcontacts on farmcontacts.farmid = farms.farmid left join farmsubscribers on farms.farmid=farmsubscribers.farmid where ((farmsubscribers.initialized=1) or (farms.newfarm=1)) and farmsubscribers.deleted=0 and farms.deleted=0 and ownedbycompanyid=@ownedbycompanyid and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
+                    SQLText = "SELECT farms.farmid from farms inner join farmcontacts on farmcontacts.farmid = farms.farmid left join farmsubscribers on farms.farmid=farmsubscribers.farmid and farmsubscribers.deleted=0 where ((farmsubscribers.initialized=1) or (farms.newfarm=1)) and farms.deleted=0 and ownedbycompanyid=@ownedbycompanyid and farmcontacts.deleted=0 and farmcontacts.obsolete=0 and farmcontacts.contactid=@contactid order by farmname";
                 }
             }
             using (SQLiteConnection sqlconn = new SQLiteConnection(clientDeviceUser.dbinfo.ConnectionString))

@@ -149,6 +149,23 @@ public class LocalDatabaseTests : IDisposable
     }
 
     [Fact]
+    public void NewFarmWithoutASubscriber_IsListedAmongTheUsersSubscribedOrNewFarms()
+    {
+        var user = new ClientDeviceUser(new LoginDB(Path.Combine(folder, "login"), null).dbinfo, new ClientDeviceUserLoginSettings()) { ClientDeviceUserID = Guid.NewGuid() };
+        var contact = new Contact(user.dbinfo) { FirstName = "Ann", LastName = "Grower" };
+        contact.Save();
+        user.ContactID = contact.ContactID;
+        var grower = new Company(user.dbinfo) { CompanyID = Guid.NewGuid() };
+        var farm = new Farm_Desktop(user.dbinfo) { FarmName = "New Farm", NewFarm = true, OwnedByCompanyID = grower.CompanyID };
+        farm.Save();
+        new FarmContact(user.dbinfo) { FarmID = farm.FarmID, ContactID = contact.ContactID, IsFarmer = true }.Save();
+
+        Assert.Contains(ClientDeviceUserManager.Farms(user, true, false, true), f => f.FarmID == farm.FarmID);
+        Assert.Contains(ClientDeviceUserManager.FarmListItems(user, true, false), f => f.Farm.FarmID == farm.FarmID);
+        Assert.Contains(ClientDeviceUserManager.GrowerFarms(user, grower, true, false), f => f.FarmID == farm.FarmID);
+    }
+
+    [Fact]
     public void UserData_ChangedSwatMapsGeneration_IsSavedForAStoredUser()
     {
         var userData = new UserData(userDB.dbinfo) { UserID = Guid.NewGuid(), SwatMapsGeneration = "granted" };
