@@ -4,6 +4,8 @@ using System.Data.SQLite;
 using System.Globalization;
 using System.IO;
 using CropRecordsClientDB;
+using CropRecordsClientDB_Standard.Database;
+using CropRecordsClientDB_Standard.Models.UserDeletion;
 using CropRecordsPCL.GIS;
 using Microsoft.Extensions.Logging.Abstractions;
 using SoldaNex;
@@ -163,6 +165,18 @@ public class LocalDatabaseTests : IDisposable
         Assert.Contains(ClientDeviceUserManager.Farms(user, true, false, true), f => f.FarmID == farm.FarmID);
         Assert.Contains(ClientDeviceUserManager.FarmListItems(user, true, false), f => f.Farm.FarmID == farm.FarmID);
         Assert.Contains(ClientDeviceUserManager.GrowerFarms(user, grower, true, false), f => f.FarmID == farm.FarmID);
+    }
+
+    [Fact]
+    public void UserFolderAlreadyGone_IsNoLongerListedForDeletion()
+    {
+        var loginDB = new LoginDB(Path.Combine(folder, "login"), null);
+        UserDirectoryDeletion_Manager.AddFilePathToDelete(loginDB.dbinfo, Path.Combine(folder, "UserDBGone"));
+        var deleter = new UserDirectoryDeleter(loginDB.dbinfo);
+
+        deleter.DeleteAnyDirectoriesThatNeedDeleted();
+
+        Assert.False(deleter.CheckIfAnyDirectoriesNeedDeleted());
     }
 
     [Fact]

@@ -6,7 +6,7 @@ namespace CropRecordsClientDB_Standard.Database
 {
     /// <summary>
     /// Deletes user folders listed in the login database, removing each entry only after its folder
-    /// has been deleted.
+    /// has been deleted or found missing.
     /// </summary>
     public class UserDirectoryDeleter
     {
@@ -46,11 +46,10 @@ namespace CropRecordsClientDB_Standard.Database
                     // Recursive delete. The record is removed after this call, so if the delete
                     // throws, the path stays listed for a later attempt.
                     Directory.Delete(directoryThatNeedsToBeDeleted, true);
-                    UserDirectoryDeletion_Manager.DeleteFilePathToDelete(_loginDBInfo, directoryThatNeedsToBeDeleted);
                 }
+                UserDirectoryDeletion_Manager.DeleteFilePathToDelete(_loginDBInfo, directoryThatNeedsToBeDeleted);
 
-                // Logged whenever no exception is thrown, including when the folder did not exist
-                // and its record was left in place.
+                // Logged whenever no exception is thrown, including when the folder did not exist.
                 _logger.Error("UserDirectoryDeleter Deleted " + directoryThatNeedsToBeDeleted);
             }
             catch (Exception e)
