@@ -360,7 +360,7 @@ public class FertilityPlanCropPlantingBlend_FastUpdate: CropRecordsPCL.Models.IB
     public long SortOrder = 0;
     public bool Deleted;
 	public Guid UniqueRowID { get { return FertilityPlanCropPlantingBlendID; } }
-	public string TableName { get; set; }
+	public string TableName { get; set; } = "fertilityplancropplantingblends";
     
     /// <summary>
     /// With ReuseCommand true, Cmd1 must already hold this table's statement from an earlier call.

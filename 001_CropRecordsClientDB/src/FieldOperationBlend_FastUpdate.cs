@@ -32,7 +32,7 @@ namespace CropRecordsClientDB
         {
             get;
             set;
-        }
+        } = "fieldoperationblends";
 
         /// <summary>
         /// When ReuseCommand is true, Cmd1 must already hold this class's INSERT and its eight

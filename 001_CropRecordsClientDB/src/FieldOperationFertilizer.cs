@@ -481,7 +481,7 @@ namespace CropRecordsClientDB
                 return FieldOperationFertilizerID;
             }
         }
-        public string TableName { get; set; }
+        public string TableName { get; set; } = "fieldoperationfertilizers";
 
         /// <summary>
         /// With ReuseCommand true, the caller must already have prepared Cmd1 for this same table,

@@ -106,7 +106,7 @@ namespace CropRecordsClientDB
                 fieldoperationfertilizer.Deleted = revision.Deleted;
                 
 
-                // TableName is never set on this object, so the value passed here is null.
+                // The fast row carries its table name, so the revision names the same table.
                 Revision_FastUpdate rev_FastUpdate = revision.ToDatabaseRevisionFast(obj_FieldOperationFertilizer.FieldOperationFertilizerID, fieldoperationfertilizer.TableName);
 
                 // The row goes into the list before its revision, keeping the two together for the

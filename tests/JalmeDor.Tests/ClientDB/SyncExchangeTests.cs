@@ -92,6 +92,26 @@ public class SyncExchangeTests : IDisposable
         Assert.True(new VRCalcBatch(received, batchID).Deleted);
     }
 
+    [Fact]
+    public void FieldOperationProductsAndPlanBlend_ReceivedBesideAWorkOrderFertilizer_AreAllStored()
+    {
+        Guid operationBlendID = Guid.NewGuid(), operationFertilizerID = Guid.NewGuid(), planBlendID = Guid.NewGuid(), workOrderFertilizerID = Guid.NewGuid();
+
+        Assert.True(receiver.GetRequiredService<ClientDeviceUser_Sync>().ProcessChanges(new(), new List<string>
+        {
+            Change("fieldoperationblend", false, new { FieldOperationBlendID = operationBlendID, Rate = "110" }),
+            Change("fieldoperationfertilizer", false, new { FieldOperationFertilizerID = operationFertilizerID, Rate = "85" }),
+            Change("fertilityplancropplantingblend", false, new { FertilityPlanCropPlantingBlendID = planBlendID, Rate = "120" }),
+            Change("fieldworkorderfertilizer", false, new { FieldWorkOrderFertilizerID = workOrderFertilizerID, Rate = "75" }),
+        }));
+
+        var received = receiver.GetRequiredService<ClientDeviceUser>().dbinfo;
+        Assert.Equal(110, new FieldOperationBlend(received, operationBlendID).Rate);
+        Assert.Equal(85, new FieldOperationFertilizer(received, operationFertilizerID).Rate);
+        Assert.Equal(120, new FertilityPlanCropPlantingBlend(received, planBlendID).Rate);
+        Assert.Equal(75, new FieldWorkOrderFertilizer(received, workOrderFertilizerID).Rate);
+    }
+
     static string Change(string objectType, bool deleted, object data) => JsonConvert.SerializeObject(new
     {
         Version = new { ObjectType = objectType, ObjectVersion = 1, UserID = Guid.NewGuid(), ClientDeviceID = Guid.NewGuid(), DateChanged = 0, PreviousDateChanged = 0, Deleted = deleted },
