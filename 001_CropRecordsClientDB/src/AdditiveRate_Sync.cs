@@ -1,6 +1,7 @@
 using System.Data.SQLite;
 using Newtonsoft.Json;
 using CropRecordsPCL.Models;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -39,8 +40,8 @@ namespace CropRecordsClientDB
                 {
                     NewObj.AdditiveID = additiverate.AdditiveID;
                     // The format keeps at most three decimals, so 2.12345 becomes "2.123". It uses
-                    // the current culture's decimal separator.
-                    NewObj.HerbicideRate= additiverate.Rate.ToString("0.###");
+                    // the invariant culture's decimal separator, as the receiver reads it.
+                    NewObj.HerbicideRate= additiverate.Rate.ToString("0.###", CultureInfo.InvariantCulture);
                     NewObj.HerbicideRateUnit = additiverate.HerbicideRateUnit;
                     NewObj.Formulation = additiverate.Formulation;
                     NewObj.Description = additiverate.Description;

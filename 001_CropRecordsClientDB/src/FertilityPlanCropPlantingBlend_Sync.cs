@@ -1,5 +1,6 @@
 using CropRecordsPCL;
 using Newtonsoft.Json;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -40,13 +41,13 @@ namespace CropRecordsClientDB
                     v1.BlendID = fertilityplancropplantingblend.BlendID;
                     v1.FertilizerID = fertilityplancropplantingblend.FertilizerID;
                     v1.ApplicationPeriod = fertilityplancropplantingblend.ApplicationPeriod;
-                    v1.Rate = fertilityplancropplantingblend.Rate.ToString();
+                    v1.Rate = fertilityplancropplantingblend.Rate.ToString(CultureInfo.InvariantCulture);
                     v1.RateUnit = fertilityplancropplantingblend.RateUnit;
                     v1.SortOrder = fertilityplancropplantingblend.SortOrder;
                     v1.FertilityPlanCropPlantingID = fertilityplancropplantingblend.FertilityPlanCropPlantingID;
                     // The "0.#####" format keeps at most five decimals and drops trailing zeros,
-                    // e.g. 12.5 gives "12.5" and 0.1234567 gives "0.12346".
-                    v1.TotalQuantityOfProduct = fertilityplancropplantingblend.TotalQuantityOfProduct.ToString("0.#####");
+                    // e.g. 12.5 gives "12.5" and 0.1234567 gives "0.12346", in the invariant culture.
+                    v1.TotalQuantityOfProduct = fertilityplancropplantingblend.TotalQuantityOfProduct.ToString("0.#####", CultureInfo.InvariantCulture);
                     v1.TotalQuantityUnit = fertilityplancropplantingblend.TotalQuantityUnit;
                 }
                 retVal = v1;

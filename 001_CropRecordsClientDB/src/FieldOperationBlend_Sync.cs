@@ -1,4 +1,5 @@
 using CropRecordsPCL.Sync;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -40,9 +41,9 @@ namespace CropRecordsClientDB
                 {
                     o.BlendID = fieldoperationblend.BlendID;
                     o.FieldWorkOrderBlendID = fieldoperationblend.FieldWorkOrderBlendID;
-                    // Rate is sent as text formatted with the current culture, and the receiver
-                    // parses it back with the same kind of call.
-                    o.Rate = fieldoperationblend.Rate.ToString();
+                    // Rate is sent as text formatted with the invariant culture, and the receiver
+                    // parses it back with the same culture.
+                    o.Rate = fieldoperationblend.Rate.ToString(CultureInfo.InvariantCulture);
                     o.RateUnit = fieldoperationblend.RateUnit;
                     o.SortOrder = fieldoperationblend.SortOrder;
                     o.FieldOperationID = fieldoperationblend.FieldOperationID;

@@ -7,6 +7,7 @@ using CropRecordsPCL.Models.Fertilizer.FieldOperationFertilizer;
 using CropRecordsPCL.Helper;
 using Newtonsoft.Json;
 using Microsoft.Extensions.DependencyInjection;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -46,9 +47,9 @@ namespace CropRecordsClientDB
                 {
                     obj_fieldoperationfertilizer.FertilizerID = fieldoperationfertilizer.FertilizerID;
                     obj_fieldoperationfertilizer.FieldWorkOrderFertilizerID = fieldoperationfertilizer.FieldWorkOrderFertilizerID;
-                    // Rate goes out as text in the current culture, and the receiver parses it the
-                    // same way, so both sides must share decimal-separator rules.
-                    obj_fieldoperationfertilizer.Rate = fieldoperationfertilizer.Rate.ToString();
+                    // Rate goes out as text in the invariant culture, and the receiver parses it
+                    // back with the same culture.
+                    obj_fieldoperationfertilizer.Rate = fieldoperationfertilizer.Rate.ToString(CultureInfo.InvariantCulture);
                     obj_fieldoperationfertilizer.RateUnit = fieldoperationfertilizer.RateUnit;
                     obj_fieldoperationfertilizer.SortOrder = fieldoperationfertilizer.SortOrder;
                     obj_fieldoperationfertilizer.FieldOperationID = fieldoperationfertilizer.FieldOperationID;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CropRecordsPCL;
 using CropRecordsPCL.Models.Seed;
 using CropRecordsPCL.Sync;
@@ -46,7 +47,7 @@ namespace CropRecordsClientDB
                 // Rate comes as text. Unparseable or null text gives 0 and does not fail the
                 // revision.
                 double rate = 0;
-                double.TryParse(pObj.Rate, out rate);
+                double.TryParse(pObj.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out rate);
                 data.Rate = rate;
                 data.RateUnit = pObj.RateUnit;
                 data.FieldOperationID = pObj.FieldOperationID;
@@ -78,7 +79,7 @@ namespace CropRecordsClientDB
                 Obj_FieldOperationSeedRate_V1 pObj = JsonConvert.DeserializeObject<Obj_FieldOperationSeedRate_V1>(revision.ObjectData); 
                 var data = new FieldOperationSeedRate_FastUpdate();
                 double rate = 0;
-                double.TryParse(pObj.Rate, out rate);
+                double.TryParse(pObj.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out rate);
                 data.Rate = rate;
                 data.RateUnit = pObj.RateUnit;
                 data.FieldOperationID = pObj.FieldOperationID;

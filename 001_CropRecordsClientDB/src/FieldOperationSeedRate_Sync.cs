@@ -1,5 +1,6 @@
 using CropRecordsPCL.Sync;
 using CropRecordsClientDB.Database;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -38,9 +39,9 @@ public class FieldOperationSeedRate_Sync : IObj_Sync
     
     if(!fieldoperationseedrate.Deleted && !revision.Deleted)
     {
-        // Rate goes out as text in the current culture; the receiving factory parses it back with
-        // double.TryParse.
-        p.Rate = fieldoperationseedrate.Rate.ToString();
+        // Rate goes out as text in the invariant culture; the receiving factory parses it back with
+        // double.TryParse in the same culture.
+        p.Rate = fieldoperationseedrate.Rate.ToString(CultureInfo.InvariantCulture);
         p.RateUnit = fieldoperationseedrate.RateUnit;
         p.FieldOperationID = fieldoperationseedrate.FieldOperationID;
         p.FieldWorkOrderSeedRateID = fieldoperationseedrate.FieldWorkOrderSeedRateID;

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using JalmeDor.Core.Login;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -47,7 +48,7 @@ namespace CropRecordsClientDB
             double rate = 0;
             // An unparsable or null HerbicideRate keeps the rate loaded from the database, or 0
             // for a new row.
-            if(Double.TryParse(jsonObj.HerbicideRate, out rate))
+            if(Double.TryParse(jsonObj.HerbicideRate, NumberStyles.Float, CultureInfo.InvariantCulture, out rate))
                 additiveRate.Rate = rate;
             additiveRate.HerbicideRateUnit = jsonObj.HerbicideRateUnit;
             additiveRate.Formulation = jsonObj.Formulation;
@@ -78,7 +79,7 @@ namespace CropRecordsClientDB
             double rate = 0;
             // On a parse failure Rate stays at 0, because the fast path never reads the existing
             // row.
-            if (Double.TryParse(jsonObj.HerbicideRate, out rate))
+            if (Double.TryParse(jsonObj.HerbicideRate, NumberStyles.Float, CultureInfo.InvariantCulture, out rate))
                 additiveRate.Rate = rate;
             additiveRate.RateUnit= jsonObj.HerbicideRateUnit;
             additiveRate.Formulation = jsonObj.Formulation;

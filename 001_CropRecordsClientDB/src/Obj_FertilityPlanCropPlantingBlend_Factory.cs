@@ -2,6 +2,7 @@ using CropRecordsPCL;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace CropRecordsClientDB
 {
@@ -57,7 +58,7 @@ namespace CropRecordsClientDB
                 double tempRate = 0;
                 // If Rate fails to parse, the stored or default rate is kept rather than set to
                 // zero.
-                if (double.TryParse(schema.Rate, out tempRate))
+                if (double.TryParse(schema.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out tempRate))
                 {
                     fertilityplancropplantingblend.Rate = tempRate;
                 }
@@ -68,7 +69,7 @@ namespace CropRecordsClientDB
                 fertilityplancropplantingblend.FertilityPlanCropPlantingBlendID = schema.FertilityPlanCropPlantingBlendID;
 
                 double tempTotalQuantityOfProduct = 0;
-                if (double.TryParse(schema.TotalQuantityOfProduct, out tempTotalQuantityOfProduct))
+                if (double.TryParse(schema.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out tempTotalQuantityOfProduct))
                 {
                     fertilityplancropplantingblend.TotalQuantityOfProduct = tempTotalQuantityOfProduct;
                 }
@@ -108,7 +109,7 @@ namespace CropRecordsClientDB
                 fertilityplancropplantingblend.BlendID = schema.BlendID;
                 double tempRate = 0;
                 // An unparsable Rate leaves the field at its type default.
-                if (double.TryParse(schema.Rate, out tempRate))
+                if (double.TryParse(schema.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out tempRate))
                 {
                     fertilityplancropplantingblend.Rate = tempRate;
                 }
@@ -117,7 +118,7 @@ namespace CropRecordsClientDB
                 fertilityplancropplantingblend.SortOrder = schema.SortOrder;
                 fertilityplancropplantingblend.FertilityPlanCropPlantingID = schema.FertilityPlanCropPlantingID;
                 double tempTotalQuantityOfProduct = 0;
-                if (double.TryParse(schema.TotalQuantityOfProduct, out tempTotalQuantityOfProduct))
+                if (double.TryParse(schema.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out tempTotalQuantityOfProduct))
                 {
                     fertilityplancropplantingblend.TotalQuantityOfProduct = tempTotalQuantityOfProduct;
                 }
@@ -160,7 +161,7 @@ namespace CropRecordsClientDB
                 fertilityplancropplantingblend.FertilizerID  = schema.FertilizerID;
                 fertilityplancropplantingblend.ApplicationPeriod = schema.ApplicationPeriod;
                 double tempRate = 0;
-                if (double.TryParse(schema.Rate, out tempRate))
+                if (double.TryParse(schema.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out tempRate))
                 {
                     fertilityplancropplantingblend.Rate = tempRate;
                 }
@@ -171,7 +172,7 @@ namespace CropRecordsClientDB
                 fertilityplancropplantingblend.FertilityPlanCropPlantingBlendID = schema.FertilityPlanCropPlantingBlendID;
 
                 double tempTotalQuantityOfProduct = 0;
-                if (double.TryParse(schema.TotalQuantityOfProduct, out tempTotalQuantityOfProduct))
+                if (double.TryParse(schema.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out tempTotalQuantityOfProduct))
                 {
                     fertilityplancropplantingblend.TotalQuantityOfProduct = tempTotalQuantityOfProduct;
                 }
@@ -207,7 +208,7 @@ namespace CropRecordsClientDB
                 fertilityplancropplantingblend.FertilizerID = schema.FertilizerID;
                 fertilityplancropplantingblend.ApplicationPeriod = schema.ApplicationPeriod;
                 double tempRate = 0;
-                if (double.TryParse(schema.Rate, out tempRate))
+                if (double.TryParse(schema.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out tempRate))
                 {
                     fertilityplancropplantingblend.Rate = tempRate;
                 }
@@ -216,7 +217,7 @@ namespace CropRecordsClientDB
                 fertilityplancropplantingblend.SortOrder = schema.SortOrder;
                 fertilityplancropplantingblend.FertilityPlanCropPlantingID = schema.FertilityPlanCropPlantingID;
                 double tempTotalQuantityOfProduct = 0;
-                if (double.TryParse(schema.TotalQuantityOfProduct, out tempTotalQuantityOfProduct))
+                if (double.TryParse(schema.TotalQuantityOfProduct, NumberStyles.Float, CultureInfo.InvariantCulture, out tempTotalQuantityOfProduct))
                 {
                     fertilityplancropplantingblend.TotalQuantityOfProduct = tempTotalQuantityOfProduct;
                 }

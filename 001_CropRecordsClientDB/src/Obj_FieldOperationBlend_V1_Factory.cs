@@ -2,6 +2,7 @@ using CropRecordsPCL.Models;
 using CropRecordsPCL.Sync;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CropRecordsPCL;
 using Newtonsoft.Json;
 
@@ -25,8 +26,9 @@ namespace CropRecordsClientDB
                 fieldoperationblend.BlendID = o.BlendID;
                 fieldoperationblend.FieldWorkOrderBlendID = o.FieldWorkOrderBlendID;
                 double rate;
-                // If Rate does not parse, the value already loaded from the existing row is kept.
-                if (double.TryParse(o.Rate, out rate))
+                // Rate is written with the invariant culture, so it is read back with it. If it does
+                // not parse, the value already loaded from the existing row is kept.
+                if (double.TryParse(o.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out rate))
                 {
                     fieldoperationblend.Rate = rate;
                 }
@@ -66,7 +68,7 @@ namespace CropRecordsClientDB
                 fieldoperationblend.FieldOperationBlendID = o.FieldOperationBlendID;
                 fieldoperationblend.BlendID = o.BlendID;
                 double rate;
-                if (double.TryParse(o.Rate, out rate))
+                if (double.TryParse(o.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out rate))
                 {
                     fieldoperationblend.Rate = rate;
                 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Microsoft.Extensions.Logging;
 using CropRecordsClientDB;
 using CropRecordsPCL;
@@ -48,7 +49,7 @@ namespace CropRecordsClientDB
                 // If Rate does not parse, the previously stored rate is kept. With no stored row
                 // that means 0.
                 double d_rate = 0;
-                if (double.TryParse(obj_FieldOperationFertilizer.Rate, out d_rate))
+                if (double.TryParse(obj_FieldOperationFertilizer.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out d_rate))
                 {
                     fieldoperationfertilizer.Rate = d_rate;
                 }
@@ -95,7 +96,7 @@ namespace CropRecordsClientDB
                 double d_rate = 0;
                 // If Rate does not parse, the value stays at the default of 0, since no stored row
                 // is read.
-                if (double.TryParse(obj_FieldOperationFertilizer.Rate, out d_rate))
+                if (double.TryParse(obj_FieldOperationFertilizer.Rate, NumberStyles.Float, CultureInfo.InvariantCulture, out d_rate))
                 {
                     fieldoperationfertilizer.Rate = d_rate;
                 }

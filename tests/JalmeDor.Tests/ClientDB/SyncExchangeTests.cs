@@ -58,6 +58,16 @@ public class SyncExchangeTests : IDisposable
         workOrder.Save();
         var product = new Fertilizer(dbinfo) { FertilizerName = "UAN 28", GallonsUSPerTonne = 205.5 };
         product.Save();
+        var operationBlend = new FieldOperationBlend(dbinfo) { FieldOperationID = operation.FieldOperationID, Rate = 110.5 };
+        operationBlend.Save();
+        var operationFertilizer = new FieldOperationFertilizer(dbinfo) { FieldOperationID = operation.FieldOperationID, Rate = 85.25 };
+        operationFertilizer.Save();
+        var operationSeedRate = new FieldOperationSeedRate(dbinfo) { FieldOperationID = operation.FieldOperationID, Rate = 1.75 };
+        operationSeedRate.Save();
+        var planBlend = new FertilityPlanCropPlantingBlend(dbinfo) { Rate = 95.5, TotalQuantityOfProduct = 4.25 };
+        planBlend.Save();
+        var additiveRate = new AdditiveRate(dbinfo) { AdditiveID = Guid.NewGuid(), Rate = 0.5 };
+        additiveRate.Save();
 
         Exchange(senderCulture, receiverCulture);
 
@@ -74,6 +84,12 @@ public class SyncExchangeTests : IDisposable
         Assert.Equal(2.5, new CropPlantingVariety(received, variety.CropPlantingVarietyID).Rate);
         Assert.Equal(80.5, new FieldWorkOrder(received, workOrder.FieldWorkOrderID).Acres);
         Assert.Equal(205.5, new Fertilizer(received, product.FertilizerID).GallonsUSPerTonne);
+        Assert.Equal(110.5, new FieldOperationBlend(received, operationBlend.FieldOperationBlendID).Rate);
+        Assert.Equal(85.25, new FieldOperationFertilizer(received, operationFertilizer.FieldOperationFertilizerID).Rate);
+        Assert.Equal(1.75, new FieldOperationSeedRate(received, operationSeedRate.FieldOperationSeedRateID).Rate);
+        var planBlendIn = new FertilityPlanCropPlantingBlend(received, planBlend.FertilityPlanCropPlantingBlendID);
+        Assert.Equal((95.5, 4.25), (planBlendIn.Rate, planBlendIn.TotalQuantityOfProduct));
+        Assert.Equal(0.5, new AdditiveRate(received, additiveRate.AdditiveRateID).Rate);
     }
 
     [Fact]
