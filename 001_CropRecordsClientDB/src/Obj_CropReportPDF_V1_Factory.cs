@@ -52,6 +52,7 @@ namespace CropRecordsClientDB
                 CropReport.Deleted = revision.Deleted;
                 Revision databaserevision = revision.ToDatabaseRevision(syncobj.CropReportPDFID, CropReport);
                 // DO NOT save the CropReport with the same revision, triggers Forwarding
+                CropReport.Save(databaserevision);
 
                 r.Success = true;
             }
