@@ -174,20 +174,20 @@ namespace CropRecordsClientDB
                     BlendFertilizer_fastUpdate.DefaultUnits = sync_BlendFertilizer.DefaultUnits;
                     BlendFertilizer_fastUpdate.VRShortName = sync_BlendFertilizer.VRShortName;
                     BlendFertilizer_fastUpdate.Packaging = sync_BlendFertilizer.Packaging;
-
-                    BlendFertilizer_fastUpdate.Deleted = revision.Deleted;
-                    // The revision is linked by table name instead of by a row object, because no
-                    // row is loaded on this path.
-                    var dbRevison = revision.ToDatabaseRevisionFast(sync_BlendFertilizer.BlendFertilizerID, BlendFertilizer_fastUpdate.TableName);
-
-                    // The row is added before its revision, so each revision follows the row it
-                    // belongs to in the list.
-                    FastUpdates.Add(BlendFertilizer_fastUpdate);
-                    FastUpdates.Add(dbRevison);
-                    // Success is set only after both entries are queued. If the deserialization or
-                    // the mapping throws, nothing is added to the list.
-                    processRevisionResult.Success = true;
                 }
+
+                BlendFertilizer_fastUpdate.Deleted = revision.Deleted;
+                // The revision is linked by table name instead of by a row object, because no
+                // row is loaded on this path.
+                var dbRevison = revision.ToDatabaseRevisionFast(sync_BlendFertilizer.BlendFertilizerID, BlendFertilizer_fastUpdate.TableName);
+
+                // The row is added before its revision, so each revision follows the row it
+                // belongs to in the list.
+                FastUpdates.Add(BlendFertilizer_fastUpdate);
+                FastUpdates.Add(dbRevison);
+                // Success is set only after both entries are queued. If the deserialization or
+                // the mapping throws, nothing is added to the list.
+                processRevisionResult.Success = true;
             }
             catch (Exception ex)
             {

@@ -80,7 +80,7 @@ namespace CropRecordsClientDB
 
 		/// <summary>
 		/// Batched variant that adds the row and then its revision to FastUpdates for a later
-		/// write. A deleted revision adds nothing and leaves Success false.
+		/// write. A deleted revision queues the row with only its ID and the Deleted flag.
 		/// </summary>
 		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
 		{
@@ -129,15 +129,16 @@ namespace CropRecordsClientDB
 					}
 
 					core.Obsolete = obj.Obsolete;
-					core.Deleted = revision.Deleted;
-
-					Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
-					// The row is added before its revision, and both are added together or neither
-					// is.
-					FastUpdates.Add(core);
-					FastUpdates.Add(DBRevision);
-					pr.Success = true;
 				}
+
+				core.Deleted = revision.Deleted;
+
+				Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
+				// The row is added before its revision, and both are added together or neither
+				// is.
+				FastUpdates.Add(core);
+				FastUpdates.Add(DBRevision);
+				pr.Success = true;
 			}
 			catch (Exception ex)
 			{

@@ -77,7 +77,7 @@ namespace CropRecordsClientDB
 		}
 
 		/// <summary>
-		/// Batched form. A deleted revision yields no updates and Success stays false.
+		/// Batched form. A deleted revision queues the row with only its ID and the Deleted flag.
 		/// </summary>
 		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
 		{
@@ -125,14 +125,14 @@ namespace CropRecordsClientDB
 
 					core.Obsolete = obj.Obsolete;
 					core.Liquid = obj.Liquid;
-					// Set inside the non-deleted branch, so the value is always false here.
-					core.Deleted = revision.Deleted;
-
-					Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
-					FastUpdates.Add(core);
-					FastUpdates.Add(DBRevision);
-					pr.Success = true;
 				}
+
+				core.Deleted = revision.Deleted;
+
+				Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
+				FastUpdates.Add(core);
+				FastUpdates.Add(DBRevision);
+				pr.Success = true;
 			}
 			catch (Exception ex)
 			{

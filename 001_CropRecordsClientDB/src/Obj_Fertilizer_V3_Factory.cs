@@ -82,8 +82,7 @@ namespace CropRecordsClientDB
 		}
 
 		/// <summary>
-		/// Batched form. The update pair is produced only for non-deleted revisions, so deletions
-		/// report no success.
+		/// Batched form. A deleted revision queues the row with only its ID and the Deleted flag.
 		/// </summary>
 		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
 		{
@@ -135,15 +134,15 @@ namespace CropRecordsClientDB
 					core.ColDescLine2 = obj.ColDescLine2;
 					core.DefaultUnits = obj.DefaultUnits;
 					core.VRShortName = obj.VRShortName;
-
-					core.Deleted = revision.Deleted;
-
-					Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
-					// The row and its revision are queued as a pair, with the row first.
-					FastUpdates.Add(core);
-					FastUpdates.Add(DBRevision);
-					pr.Success = true;
 				}
+
+				core.Deleted = revision.Deleted;
+
+				Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
+				// The row and its revision are queued as a pair, with the row first.
+				FastUpdates.Add(core);
+				FastUpdates.Add(DBRevision);
+				pr.Success = true;
 			}
 			catch (Exception ex)
 			{

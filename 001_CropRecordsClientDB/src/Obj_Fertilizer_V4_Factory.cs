@@ -91,7 +91,8 @@ namespace CropRecordsClientDB
 		}
 
 		/// <summary>
-		/// Batched form of version 4. A deleted revision queues nothing and leaves Success false.
+		/// Batched form of version 4. A deleted revision queues the row with only its ID and the
+		/// Deleted flag.
 		/// </summary>
 		internal ProcessRevisionResult ProcessRevision(Revision_v1 revision, ClientDeviceUser clientDeviceUser, ref List<CropRecordsPCL.Models.IBaseRow_FastUpdate> FastUpdates)
 		{
@@ -153,15 +154,14 @@ namespace CropRecordsClientDB
 					core.DefaultUnits = obj.DefaultUnits;
 					core.VRShortName = obj.VRShortName;
 					core.Packaging = obj.Packaging;
-
-					// Inside the non-deleted branch, so this always stores false.
-					core.Deleted = revision.Deleted;
-
-					Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
-					FastUpdates.Add(core);
-					FastUpdates.Add(DBRevision);
-					pr.Success = true;
 				}
+
+				core.Deleted = revision.Deleted;
+
+				Revision_FastUpdate DBRevision = revision.ToDatabaseRevisionFast(obj.FertilizerID, core.TableName);
+				FastUpdates.Add(core);
+				FastUpdates.Add(DBRevision);
+				pr.Success = true;
 			}
 			catch (Exception ex)
 			{

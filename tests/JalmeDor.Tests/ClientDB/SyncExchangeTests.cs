@@ -128,9 +128,33 @@ public class SyncExchangeTests : IDisposable
         Assert.Equal(75, new FieldWorkOrderFertilizer(received, workOrderFertilizerID).Rate);
     }
 
-    static string Change(string objectType, bool deleted, object data) => JsonConvert.SerializeObject(new
+    [Theory]
+    [InlineData("fertilizer", 1)]
+    [InlineData("fertilizer", 2)]
+    [InlineData("fertilizer", 3)]
+    [InlineData("fertilizer", 4)]
+    [InlineData("blendfertilizer", 1)]
+    public void DeletedFertilizer_ReceivedOnTheBatchPath_IsStoredAsDeleted(string objectType, int version)
     {
-        Version = new { ObjectType = objectType, ObjectVersion = 1, UserID = Guid.NewGuid(), ClientDeviceID = Guid.NewGuid(), DateChanged = 0, PreviousDateChanged = 0, Deleted = deleted },
+        var received = receiver.GetRequiredService<ClientDeviceUser>().dbinfo;
+        var product = new Fertilizer(received) { FertilizerName = "MAP 11-52-0" };
+        product.Save();
+        var blended = new BlendFertilizer(received) { FertilizerName = "MAP 11-52-0" };
+        blended.Save();
+
+        Assert.True(receiver.GetRequiredService<ClientDeviceUser_Sync>().ProcessChanges(new(), new List<string>
+        {
+            objectType == "fertilizer"
+                ? Change(objectType, true, new { product.FertilizerID }, version)
+                : Change(objectType, true, new { blended.BlendFertilizerID }, version),
+        }));
+
+        Assert.True(objectType == "fertilizer" ? new Fertilizer(received, product.FertilizerID).Deleted : new BlendFertilizer(received, blended.BlendFertilizerID).Deleted);
+    }
+
+    static string Change(string objectType, bool deleted, object data, int version = 1) => JsonConvert.SerializeObject(new
+    {
+        Version = new { ObjectType = objectType, ObjectVersion = version, UserID = Guid.NewGuid(), ClientDeviceID = Guid.NewGuid(), DateChanged = 0, PreviousDateChanged = 0, Deleted = deleted },
         VersionedObject = data,
     });
 
