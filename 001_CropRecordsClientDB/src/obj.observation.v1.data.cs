@@ -13,7 +13,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static bool UserHasWriteAccess(this CropHealthObservationDetail crophealthobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(crophealthobservationdetail.DBInfo, new WeedObservation(crophealthobservationdetail.DBInfo, crophealthobservationdetail.WeedObservationID).CropPlantingID);
+            CropPlanting cp = new WeedObservation(crophealthobservationdetail.DBInfo, crophealthobservationdetail.WeedObservationID).CropPlanting;
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -30,7 +30,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static bool UserHasWriteAccess(this DiseaseObservationDetail diseaseobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(diseaseobservationdetail.DBInfo, new WeedObservation(diseaseobservationdetail.DBInfo, diseaseobservationdetail.WeedObservationID).CropPlantingID);
+            CropPlanting cp = new WeedObservation(diseaseobservationdetail.DBInfo, diseaseobservationdetail.WeedObservationID).CropPlanting;
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -46,7 +46,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static bool UserHasWriteAccess(this InsectObservationDetail insectobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(insectobservationdetail.DBInfo, new WeedObservation(insectobservationdetail.DBInfo, insectobservationdetail.WeedObservationID).CropPlantingID);
+            CropPlanting cp = new WeedObservation(insectobservationdetail.DBInfo, insectobservationdetail.WeedObservationID).CropPlanting;
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -61,7 +61,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static bool UserHasWriteAccess(this WeedObservationCropStage weedobservationcropstage, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(weedobservationcropstage.DBInfo, new WeedObservation(weedobservationcropstage.DBInfo, weedobservationcropstage.WeedObservationID).CropPlantingID);
+            CropPlanting cp = new WeedObservation(weedobservationcropstage.DBInfo, weedobservationcropstage.WeedObservationID).CropPlanting;
             return cp.UserHasWriteAccess(contact);
         }
     }
@@ -76,7 +76,7 @@ namespace CropRecordsClientDB
         /// </summary>
         public static bool UserHasWriteAccess(this WeedObservationDetail weedobservationdetail, Contact contact)
         {
-            CropPlanting cp = new CropPlanting(weedobservationdetail.DBInfo, new WeedObservation(weedobservationdetail.DBInfo, weedobservationdetail.WeedObservationID).CropPlantingID);
+            CropPlanting cp = new WeedObservation(weedobservationdetail.DBInfo, weedobservationdetail.WeedObservationID).CropPlanting;
             return cp.UserHasWriteAccess(contact);
         }
     }
