@@ -612,9 +612,9 @@ namespace DalbeZo.Views.BlendSolver
 				if (targetProperty != null)
 				{
 					String targetMatchValue = targetProperty.GetValue(this) as String;
-					// Double.Parse throws on text that is not a number, so a target field holding
-					// invalid input will throw here.
-					Double currentConstraintValue = String.IsNullOrEmpty(targetMatchValue) ? 0.0 : Double.Parse(targetMatchValue);
+					// The target text is read as the nutrient setters read it, so a range such as
+					// ">=50" gives its minimum; text that is not a target counts as blank.
+					Double currentConstraintValue = String.IsNullOrEmpty(targetMatchValue) ? 0.0 : Math.Max(0.0, BlendCalculatorInputParser.ParseNutrientInput(targetMatchValue).Minimum);
 					double totalConstraint = percentageTotal + relativeTotal;
 					// The target is only raised, never lowered, so constraints can increase a
 					// typed target but not shrink it.
