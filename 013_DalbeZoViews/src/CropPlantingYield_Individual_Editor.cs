@@ -317,9 +317,9 @@ namespace DalbeZo.Views
                 return;
             }
             int selectedIndex = comboBoxCropName.SelectedIndex;
-            // SelectedIndex is -1 when nothing is selected, which passes this test; the check only
-            // guards against an index past the end of the list.
-            if (selectedIndex < _CropPlantingVarietyIDSelections.Count())
+            // SelectedIndex is -1 when nothing is selected, such as after the crop text is edited;
+            // the variety ID is then left as it was.
+            if (selectedIndex >= 0 && selectedIndex < _CropPlantingVarietyIDSelections.Count())
             {
                 _CropPlantingYield.CropPlantingVarietyID = _CropPlantingVarietyIDSelections[selectedIndex];
             }
