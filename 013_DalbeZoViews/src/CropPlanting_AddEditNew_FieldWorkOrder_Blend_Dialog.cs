@@ -39,10 +39,8 @@ namespace DalbeZo.Views
 
         public void RefreshData()
         {
-            // LoadData runs before the rate units are listed, so comboBoxRateUnit.Text is set
-            // while the list is still empty; the saved unit shows as text but SelectedIndex stays
-            // -1.
-            LoadData();
+            // LoadData runs after the rate units are listed, so a saved rate unit is matched
+            // against the list and selected.
             comboBoxRateUnit.Items.Clear();
             
             foreach (var unit in CropRecordsClientDB.Common.FertilizerRateUnits(_App.NavigationState.dbinfo))
@@ -50,6 +48,7 @@ namespace DalbeZo.Views
                 comboBoxRateUnit.Items.Add(unit.Unit);
 
             }
+            LoadData();
                         
             // LoadBlends reselects the row matching blend.BlendID, so it needs the ID set by the
             // caller before this point.
