@@ -767,11 +767,11 @@ namespace DalbeZo.Views
 		{
 			if (listViewFieldOperationFieldWorks.SelectedItems.Count > 0)
 			{
-				FieldWorkOrder fo = (FieldWorkOrder)listViewFieldOperationFieldWorks.SelectedItems[0].Tag;
+				FieldOperation fo = (FieldOperation)listViewFieldOperationFieldWorks.SelectedItems[0].Tag;
 
 				Guid farmcontactid = _App.NavigationState.FarmContactID;
 
-				if (FieldWorkOrder_Manager.CancelByFarmContact(fo, farmcontactid) == true)
+				if (FieldOperation_Manager.DeleteByFarmContact(fo, farmcontactid) == true)
 				{
 					this.RefreshData();
 				}
