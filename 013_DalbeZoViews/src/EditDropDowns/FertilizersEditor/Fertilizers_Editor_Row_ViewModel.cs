@@ -91,11 +91,11 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             set
             {
                 n = value;
-                // The current value is only a placeholder: TryParse sets the out value to 0 when
-                // parsing fails, so empty or non-numeric text saves 0, and a decimal such as 10.5
-                // also saves 0.
+                // The current value is only a placeholder: empty or non-numeric text saves 0, and
+                // a decimal such as 10.4 saves the nearest whole number, 10, as the record holds
+                // whole numbers.
                 int nValue = this.fertilizer.N;
-                int.TryParse(n, out nValue);
+                nValue = double.TryParse(n, out double nNumber) ? (int)Math.Round(nNumber) : 0;
                 if (this.fertilizer.N != nValue)
                 {
                     this.fertilizer.N = nValue;
@@ -115,7 +115,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             {
                 p = value;
                 int pValue = this.fertilizer.P;
-                int.TryParse(p, out pValue);
+                pValue = double.TryParse(p, out double pNumber) ? (int)Math.Round(pNumber) : 0;
                 if (this.fertilizer.P != pValue)
                 {
                     this.fertilizer.P = pValue;
@@ -135,7 +135,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             {
                 k = value;
                 int kValue = this.fertilizer.K;
-                int.TryParse(k, out kValue);
+                kValue = double.TryParse(k, out double kNumber) ? (int)Math.Round(kNumber) : 0;
                 if (this.fertilizer.K != kValue)
                 {
                     this.fertilizer.K = kValue;
@@ -155,7 +155,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             {
                 s = value;
                 int sValue = this.fertilizer.S;
-                int.TryParse(s, out sValue);
+                sValue = double.TryParse(s, out double sNumber) ? (int)Math.Round(sNumber) : 0;
                 if (this.fertilizer.S != sValue)
                 {
                     this.fertilizer.S = sValue;
