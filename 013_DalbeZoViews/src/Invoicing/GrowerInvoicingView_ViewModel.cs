@@ -216,7 +216,7 @@ namespace DalbeZo.Views.Invoicing
                     companyInvoice.CompanyID = _company.CompanyID;
                     companyInvoice.GrowerID = _grower.CompanyID;
                     companyInvoice.InvoiceType = "MapsAndSampling";
-                    companyInvoice.Season = "Fall 2019";
+                    companyInvoice.Season = ViewModelHelpers.GetCurrentSeason();
 
                     CropRecordsPCL.Models.Invoicing.CompanyInvoice.CompanyInvoiceData invoiceData = new CropRecordsPCL.Models.Invoicing.CompanyInvoice.CompanyInvoiceData();
                     invoiceData.GrowerName = _grower.CompanyName;
@@ -225,7 +225,7 @@ namespace DalbeZo.Views.Invoicing
                     // on when it touches view-model state.
                     GetCompanyInvoicingPriceListsResultDTO priceLists = await GetCompanyMappingPriceLists().ConfigureAwait(true);
 
-                    string seasonToUse = "Fall 2019";
+                    string seasonToUse = companyInvoice.Season;
                     GetCompanyGrowerNewMapsAndSamplingInvoiceResultDTO response2 = await GetCompanyGrowerNewMapsAndSamplingInvoice(seasonToUse);
 
                     // Both fetches return null on any error, so the command quietly does nothing
