@@ -73,11 +73,10 @@ namespace DalbeZo.Views.BayMapObservation
                 _ObservationDate = value;
                 OnPropertyChanged(nameof(ObservationDate));
                 // Comparing ticks first means a date the record already has is not saved again.
-                // The record is stored in UTC, yet here the local-kind ticks are written back
-                // without conversion.
-                if (bayMap.DateCreatedTicks != this._ObservationDate.Ticks)
+                // The record is stored in UTC, so the shown local date is converted back first.
+                if (bayMap.DateCreatedTicks != this._ObservationDate.ToUniversalTime().Ticks)
                 {
-                    bayMap.DateCreatedTicks = this._ObservationDate.Ticks;
+                    bayMap.DateCreatedTicks = this._ObservationDate.ToUniversalTime().Ticks;
                     bayMap.Save();
                 }
             }
