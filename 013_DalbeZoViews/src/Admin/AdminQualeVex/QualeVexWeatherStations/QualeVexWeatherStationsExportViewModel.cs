@@ -80,7 +80,7 @@ public class QualeVexWeatherStationsExportViewModel : ViewModelBase
 
     public override Type WPFViewType()
     {
-        return typeof(QualeVexWeatherStationsExportViewModel);
+        return typeof(QualeVexWeatherStationsExportView);
     }
 
     public void AddSerialNumbers(List<int> serialNumbrs)
