@@ -51,18 +51,18 @@ namespace DalbeZo.Views.EditDropDowns.Crops
 
                 if (isActiveRow == true)
                 {
-                    ChangeBackGround = System.Drawing.Brushes.LightSkyBlue;
+                    ChangeBackGround = System.Windows.Media.Brushes.LightSkyBlue;
                 }
                 else
                 {
-                    ChangeBackGround = System.Drawing.Brushes.Transparent;
+                    ChangeBackGround = System.Windows.Media.Brushes.Transparent;
                 }
             }
         }
 
-        private System.Drawing.Brush changeBackGround;
+        private System.Windows.Media.Brush changeBackGround;
 
-        public System.Drawing.Brush ChangeBackGround
+        public System.Windows.Media.Brush ChangeBackGround
         {
             get { return changeBackGround; }
             set
