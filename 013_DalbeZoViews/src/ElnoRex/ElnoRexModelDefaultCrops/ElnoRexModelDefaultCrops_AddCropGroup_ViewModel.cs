@@ -65,7 +65,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexModelDefaultCrops
 
         public override Type WPFViewType()
         {
-            return typeof(ElnoRexModelDefaultCrops_AddCrop_ViewModel);
+            return typeof(ElnoRexModelDefaultCrops_AddCropGroup_PopoverView);
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexModelDefaultCrops
 
         public override Type WPFViewType()
         {
-            return typeof(ElnoRexModelDefaultCrops_AddCrop_ViewModel);
+            return typeof(ElnoRexModelDefaultCrops_AddCrop_PopoverView);
         }
 
         public void OpenPopover(ElnoRexModelDefaultCrops_ViewModel parent)

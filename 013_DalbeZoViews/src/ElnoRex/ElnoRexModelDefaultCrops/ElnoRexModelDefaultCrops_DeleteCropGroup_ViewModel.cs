@@ -69,7 +69,7 @@ namespace DalbeZo.Views.ElnoRex.ElnoRexModelDefaultCrops
         #region Methods
         public override Type WPFViewType()
         {
-            return typeof(ElnoRexModelDefaultCrops_AddCrop_ViewModel);
+            return typeof(ElnoRexModelDefaultCrops_DeleteCropGroup_PopoverView);
         }
 
         /// <summary>
