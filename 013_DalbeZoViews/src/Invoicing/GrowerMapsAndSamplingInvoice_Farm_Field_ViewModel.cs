@@ -311,11 +311,11 @@ namespace DalbeZo.Views.Invoicing
         public GrowerMapsAndSamplingInvoice_Farm_Field_ViewModel() : base() { }
 
         /// <summary>
-        /// Returns GrowerInvoicing_Invoice_View as the view type for this row.
+        /// Returns GrowerMapsAndSamplingInvoice_Farm_Field_View as the view type for this row.
         /// </summary>
         public override Type WPFViewType()
         {
-            return typeof(GrowerInvoicing_Invoice_View);
+            return typeof(GrowerMapsAndSamplingInvoice_Farm_Field_View);
         }
 
         /// <summary>

@@ -21,11 +21,11 @@ namespace DalbeZo.Views.Invoicing
         private CompanyInvoiceData_Farm farm;
 
         /// <summary>
-        /// The view type returned here is the whole-invoice view, not a farm-specific one.
+        /// The view type returned here is the farm's own view, GrowerMapsAndSamplingInvoice_Farm_View.
         /// </summary>
         public override Type WPFViewType()
         {
-            return typeof(GrowerInvoicing_Invoice_View);
+            return typeof(GrowerMapsAndSamplingInvoice_Farm_View);
         }
         /// <summary>
         /// Each setter raises PropertyChanged with the literal property name, so renaming a
