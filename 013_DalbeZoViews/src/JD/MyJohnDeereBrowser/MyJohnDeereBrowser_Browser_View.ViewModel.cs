@@ -168,8 +168,7 @@ namespace DalbeZo.Views.JD.MyJohnDeereBrowser
             _vin = mjd_machine.VIN;
             _machineName = mjd_machine.MachineName;
             _modelYear = mjd_machine.ModelYear;
-            // MachineGuid is filled from ModelYear here, so both properties show the same text.
-            _machineGuid = mjd_machine.ModelYear;
+            _machineGuid = mjd_machine.MachineGuid.ToString();
             _visualizationCategory = mjd_machine.VisualizationCategory;
             _engineSerialNumber = mjd_machine.EngineSerialNumber;
             _productKey = mjd_machine.ProductKey;
