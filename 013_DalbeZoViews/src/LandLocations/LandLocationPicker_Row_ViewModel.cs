@@ -38,8 +38,8 @@ namespace DalbeZo.Views.LandLocations
             set
             {
                 this.landLocation = value;
-                // _field is never assigned in this class, so this setter needs a field set before
-                // it runs; Load fills the backing field directly and skips this path.
+                // _field is the location's field, set by Load; Load fills the backing field
+                // directly and skips this path.
                 if (_field.LandLocation != landLocation)
                 {
                     _field.LandLocation = landLocation;
@@ -114,6 +114,7 @@ namespace DalbeZo.Views.LandLocations
         public void Load(FieldLandLocation fieldLandLocation)
         {
             this.fieldLandLocation = fieldLandLocation;
+            _field = fieldLandLocation.Field;
             this.landLocation = fieldLandLocation.LandLocation;
             RaisePropertyChanged(nameof(this.LandLocation));
 
