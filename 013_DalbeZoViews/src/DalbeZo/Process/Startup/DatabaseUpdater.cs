@@ -1568,11 +1568,8 @@ namespace DalbeZo.Process.Startup
                     foreach (var ClientDeviceUser in LoginDBManager.ClientDeviceUsers(_App.Data.LoginDB, ClientDeviceUserLoginSettings))
                     {
                         ClientDeviceUser.UserDB.UserDbUpdates.Update131_FieldHydrology(ClientDeviceUser);
-                        // Here the version is written inside the loop, after the first user, not
-                        // after all users. If a later user throws, the next start does not rerun
-                        // this step. The next two blocks work the same way.
-                        _App.Data.DeviceSettingsDB.SetVersion("1154");
                     }
+                    _App.Data.DeviceSettingsDB.SetVersion("1154");
                     Thread.Sleep(1000);
                 }
                 if (_App.Data.DeviceSettingsDB.Version == "1154")
@@ -1581,8 +1578,8 @@ namespace DalbeZo.Process.Startup
                     foreach (var ClientDeviceUser in LoginDBManager.ClientDeviceUsers(_App.Data.LoginDB, ClientDeviceUserLoginSettings))
                     {
                         ClientDeviceUser.UserDB.UserDbUpdates.Update132_CropPlantingHydrology(ClientDeviceUser);
-                        _App.Data.DeviceSettingsDB.SetVersion("1155");
                     }
+                    _App.Data.DeviceSettingsDB.SetVersion("1155");
                     Thread.Sleep(1000);
                 }
                 if (_App.Data.DeviceSettingsDB.Version == "1155")
@@ -1591,8 +1588,8 @@ namespace DalbeZo.Process.Startup
                     foreach (var ClientDeviceUser in LoginDBManager.ClientDeviceUsers(_App.Data.LoginDB, ClientDeviceUserLoginSettings))
                     {
                         ClientDeviceUser.UserDB.UserDbUpdates.Update133_FieldHydrology(ClientDeviceUser);
-                        _App.Data.DeviceSettingsDB.SetVersion("1156");
                     }
+                    _App.Data.DeviceSettingsDB.SetVersion("1156");
                     Thread.Sleep(1000);
                 }
                 if (_App.Data.DeviceSettingsDB.Version == "1156")
