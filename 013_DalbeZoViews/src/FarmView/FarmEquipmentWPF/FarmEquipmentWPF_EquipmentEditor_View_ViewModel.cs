@@ -785,7 +785,10 @@ namespace DalbeZo.Views.FarmView.FarmEquipmentWPF
 			else if (_fertilizingEquipmentViewModel != null)
 			{
 				_fertilizingEquipmentViewModel = null;
-				_equipment.Delete();
+				foreach (var fertilizingUnit in Equipment_Manager.FertilizingUnits(_equipment))
+				{
+					fertilizingUnit.Delete();
+				}
 			}
 
 			RaisePropertyChanged(nameof(IsFertilizerEquipment));
@@ -808,7 +811,14 @@ namespace DalbeZo.Views.FarmView.FarmEquipmentWPF
 			}
 			else if (_seedingEquipmnetViewModel != null)
 			{
-				_equipment.Delete();
+				foreach (var airCart in Equipment_Manager.AirCarts(_equipment))
+				{
+					airCart.Delete();
+				}
+				foreach (var airDrill in Equipment_Manager.AirDrills(_equipment))
+				{
+					airDrill.Delete();
+				}
 				_seedingEquipmnetViewModel = null;
 			}
 			
