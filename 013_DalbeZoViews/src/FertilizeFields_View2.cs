@@ -114,7 +114,7 @@ namespace DalbeZo.Views
 			int cropyear = System.DateTime.Now.Year;
 			int.TryParse(toolStripComboBoxCropYear.Text, out cropyear);
 
-			foreach (CropPlantingFertilizingStatusStruct fieldworkStatus in Farm_Manager.GetCropPlantingsForCropYearWithFertilizingStatus(_Farm, cropyear))
+			foreach (CropPlantingFertilizingStatusStruct fieldworkStatus in Farm_Manager.GetCropPlantingsForCropYearWithFertilizingStatus(_Farm, cropyear).Where(s => ShowAllFields || s.NumberOfOpenWorkOrders > 0))
 			{
 				ListViewItem item = new ListViewItem();
 
