@@ -123,7 +123,7 @@ public class FieldWork_View2 : Farm_UserControl
 		// rather than keeping the current year.
 		int.TryParse(toolStripComboBoxCropYear.Text, out cropYear);
 		List<CropPlantingFieldWorkStatusStruct> cropPlantingsForCropYearWithFieldWorkStatus = Farm_Manager.GetCropPlantingsForCropYearWithFieldWorkStatus(_Farm, cropYear);
-		foreach (CropPlantingFieldWorkStatusStruct fieldWorkStatus in cropPlantingsForCropYearWithFieldWorkStatus)
+		foreach (CropPlantingFieldWorkStatusStruct fieldWorkStatus in cropPlantingsForCropYearWithFieldWorkStatus.Where(s => ShowAllFields || s.NumberOfOpenWorkOrders > 0))
 		{
 			ListViewItem listViewItem = new ListViewItem();
 			// The first column is the year; field, crop and status follow as subitems in the

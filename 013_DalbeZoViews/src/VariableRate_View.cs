@@ -84,7 +84,7 @@ public class VariableRate_View2 : Farm_UserControl
        
         List<CropPlantingVariableRateStatusStruct> cropPlantingVrPercentageStructs = Farm_Manager.GetCropPlantingsForCropYearWithVariableRateStatus(farm,CropYear);
 
-        foreach (var cropPlantingVrPercentageStruct in cropPlantingVrPercentageStructs)
+        foreach (var cropPlantingVrPercentageStruct in cropPlantingVrPercentageStructs.Where(s => ShowAllFields || s.NumberOfOpenWorkOrders > 0))
         {
             // The item text fills the Year column, and the sub-items that follow must be added in
             // column order: Field, Crop, Status.
