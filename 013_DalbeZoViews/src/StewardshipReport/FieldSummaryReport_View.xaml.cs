@@ -41,15 +41,15 @@ namespace DalbeZo.Views.StewardshipReport
         /// </summary>
         System.Collections.ObjectModel.ObservableCollection<FieldSummaryReportRow_ViewModel> _fieldSummaryRows = new();
 
-        private int _nitrogenNotQualifiedAcresTotal;
-        private int _nitrogenBasicAcresTotal;
-        private int _nitrogenIntermediateAcresTotal;
-        private int _nitrogenAdvancedAcresTotal;
+        private double _nitrogenNotQualifiedAcresTotal;
+        private double _nitrogenBasicAcresTotal;
+        private double _nitrogenIntermediateAcresTotal;
+        private double _nitrogenAdvancedAcresTotal;
 
-        private int _phosphateNotQualifiedAcresTotal;
-        private int _phosphateBasicAcresTotal;
-        private int _phosphateIntermediateAcresTotal;
-        private int _phosphateAdvancedAcresTotal;
+        private double _phosphateNotQualifiedAcresTotal;
+        private double _phosphateBasicAcresTotal;
+        private double _phosphateIntermediateAcresTotal;
+        private double _phosphateAdvancedAcresTotal;
 
         public string FarmName
         {
@@ -234,9 +234,8 @@ namespace DalbeZo.Views.StewardshipReport
                     PhosphateQualification = res.PhosphateQualification
                 });
 
-                // The area is cast to int, so the fraction is dropped before it is added: 12.7 and
-                // 3.6 give a total of 15, while the rows still show 12.7 and 3.6.
-                UpdateTotals(res.NitrogenQualification, res.PhosphateQualification, (int)res.Acres);
+                // The exact area is added, so 12.7 and 3.6 give a total of 16.3, shown as 16.
+                UpdateTotals(res.NitrogenQualification, res.PhosphateQualification, res.Acres);
             }
 
             // Totals are published only after every row has been counted, so the view never shows
@@ -250,7 +249,7 @@ namespace DalbeZo.Views.StewardshipReport
         /// Each field adds its area once under its nitrogen level and once under its phosphate
         /// level; a level outside the four cases is left out of every total.
         /// </summary>
-        private void UpdateTotals(CropRecordsPCL.Models.StewardshipQualification nitrogenQualification, CropRecordsPCL.Models.StewardshipQualification phosphateQualification, int acres)
+        private void UpdateTotals(CropRecordsPCL.Models.StewardshipQualification nitrogenQualification, CropRecordsPCL.Models.StewardshipQualification phosphateQualification, double acres)
         {
             switch (nitrogenQualification)
             {
@@ -292,20 +291,20 @@ namespace DalbeZo.Views.StewardshipReport
         }
 
         /// <summary>
-        /// Turns the running integer totals into the strings the view binds to; each setter raises
-        /// its own change notification.
+        /// Turns the running totals, rounded to whole numbers, into the strings the view binds to;
+        /// each setter raises its own change notification.
         /// </summary>
         private void SetTotals()
         {
-            NitrogenNotQualifiedAcres = _nitrogenNotQualifiedAcresTotal.ToString();
-            NitrogenBasicAcres = _nitrogenBasicAcresTotal.ToString();
-            NitrogenIntermediateAcres = _nitrogenIntermediateAcresTotal.ToString();
-            NitrogenAdvancedAcres = _nitrogenAdvancedAcresTotal.ToString();
+            NitrogenNotQualifiedAcres = Convert.ToInt32(_nitrogenNotQualifiedAcresTotal).ToString();
+            NitrogenBasicAcres = Convert.ToInt32(_nitrogenBasicAcresTotal).ToString();
+            NitrogenIntermediateAcres = Convert.ToInt32(_nitrogenIntermediateAcresTotal).ToString();
+            NitrogenAdvancedAcres = Convert.ToInt32(_nitrogenAdvancedAcresTotal).ToString();
 
-            PhosphateNotQualifiedAcres = _phosphateNotQualifiedAcresTotal.ToString();
-            PhosphateBasicAcres = _phosphateBasicAcresTotal.ToString();
-            PhosphateIntermediateAcres = _phosphateIntermediateAcresTotal.ToString();
-            PhosphateAdvancedAcres = _phosphateAdvancedAcresTotal.ToString();
+            PhosphateNotQualifiedAcres = Convert.ToInt32(_phosphateNotQualifiedAcresTotal).ToString();
+            PhosphateBasicAcres = Convert.ToInt32(_phosphateBasicAcresTotal).ToString();
+            PhosphateIntermediateAcres = Convert.ToInt32(_phosphateIntermediateAcresTotal).ToString();
+            PhosphateAdvancedAcres = Convert.ToInt32(_phosphateAdvancedAcresTotal).ToString();
         }
 
         /// <summary>

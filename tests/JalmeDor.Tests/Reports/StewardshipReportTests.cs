@@ -50,6 +50,18 @@ public class StewardshipReportTests
     }
 
     [Fact]
+    public void StewardshipFieldSummary_FractionalPlantings_AddTheirWholeAcresToTheLevelTotals()
+    {
+        var report = new StewardshipReportXML();
+        var plantings = new[] { 10.7, 5.6 }.Select(acres => new StewardshipCropPlanting { FieldName = "Slough Field", DistinctCrops = "Canola", Acres = acres,
+            NitrogenQualification = StewardshipQualification.Advanced, PhosphateQualification = StewardshipQualification.Basic }).ToList();
+
+        new StewardshipReport_Loader(null, null).UpdateFieldSummary(report, plantings, false);
+
+        Assert.Equal(("16", "16", "16"), (report.TotalAcres, report.NitrogenAdvancedAcres, report.PhosphateBasicAcres));
+    }
+
+    [Fact]
     public void CreatePDF_WithAMissingStylesheet_ReturnsNoPathAndLogsTheError()
     {
         using var provider = Services();

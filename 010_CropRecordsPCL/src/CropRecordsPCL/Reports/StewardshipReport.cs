@@ -37,14 +37,14 @@ namespace CropRecordsPCL.Reports
         /// XmlSerializer also writes public fields, so these appear in the XML as well.
         /// </summary>
         public double TotalAcresDouble;
-        public int NitrogenNotQualifiedAcresTotal;
-        public int NitrogenBasicAcresTotal;
-        public int NitrogenIntermediateAcresTotal;
-        public int NitrogenAdvancedAcresTotal;
-        public int PhosphateNotQualifiedAcresTotal;
-        public int PhosphateBasicAcresTotal;
-        public int PhosphateIntermediateAcresTotal;
-        public int PhosphateAdvancedAcresTotal;
+        public double NitrogenNotQualifiedAcresTotal;
+        public double NitrogenBasicAcresTotal;
+        public double NitrogenIntermediateAcresTotal;
+        public double NitrogenAdvancedAcresTotal;
+        public double PhosphateNotQualifiedAcresTotal;
+        public double PhosphateBasicAcresTotal;
+        public double PhosphateIntermediateAcresTotal;
+        public double PhosphateAdvancedAcresTotal;
 
         public string TotalAcres { get; set; }
         public string NitrogenNotQualifiedAcres { get; set; }

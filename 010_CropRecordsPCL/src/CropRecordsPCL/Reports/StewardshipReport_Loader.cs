@@ -251,14 +251,12 @@ namespace CropRecordsPCL.Reports
                     PhosphateQualification = cropPlanting.PhosphateQualification,
                 });
 
-                // The overall total adds the exact acreage. The per-level totals below add a
-                // truncated whole number instead.
+                // The overall total and the per-level totals below both add the exact acreage.
                 report.TotalAcresDouble += cropPlanting.Acres;
 
-                // The cast to int truncates toward zero. For example, plantings of 10.7 and 5.6
-                // acres give TotalAcresDouble 16.3 (shown as "16"), but they add 10 and 5 to the
-                // level totals. The level totals can therefore sum to less than the total shown.
-                UpdateTotals(report, cropPlanting.NitrogenQualification, cropPlanting.PhosphateQualification, (int)cropPlanting.Acres);
+                // For example, plantings of 10.7 and 5.6 acres at one level add 16.3 to that
+                // level's total, as to TotalAcresDouble, and both are shown as "16".
+                UpdateTotals(report, cropPlanting.NitrogenQualification, cropPlanting.PhosphateQualification, cropPlanting.Acres);
             }
             // Formatting runs once, after every planting has been added, so the strings reflect
             // the complete totals.
@@ -282,7 +280,7 @@ namespace CropRecordsPCL.Reports
         /// This method accumulates acreage-based nutrient qualification totals for both nitrogen and phosphate level based on the qualification level received. 
         /// Updates the appropriate total field (NotQualified, Basic, Intermediate, Advanced) by adding the acreage to the existing total.
         /// </remarks>
-        private void UpdateTotals(StewardshipReportXML report, StewardshipQualification nitrogenQualification, StewardshipQualification phosphateQualification, int acres)
+        private void UpdateTotals(StewardshipReportXML report, StewardshipQualification nitrogenQualification, StewardshipQualification phosphateQualification, double acres)
         {
             // Each qualification is counted in exactly one nitrogen bucket and one phosphate
             // bucket. A value outside the four listed cases matches no case and adds nothing. Such
@@ -333,20 +331,20 @@ namespace CropRecordsPCL.Reports
         {
             // Convert.ToInt32 rounds to the nearest whole number, with halves going to the even
             // neighbour. For example, 16.5 becomes "16" and 17.5 becomes "18". The level totals
-            // are already whole numbers because each planting was truncated when it was added.
+            // are rounded the same way.
             report.TotalAcres = Convert.ToInt32(report.TotalAcresDouble).ToString();
 
-            // The level totals are integers, so the strings carry no decimal part and use no
-            // culture-specific separators.
-            report.NitrogenNotQualifiedAcres = report.NitrogenNotQualifiedAcresTotal.ToString();
-            report.NitrogenBasicAcres = report.NitrogenBasicAcresTotal.ToString();
-            report.NitrogenIntermediateAcres = report.NitrogenIntermediateAcresTotal.ToString();
-            report.NitrogenAdvancedAcres = report.NitrogenAdvancedAcresTotal.ToString();
+            // The rounded level totals are integers, so the strings carry no decimal part and use
+            // no culture-specific separators.
+            report.NitrogenNotQualifiedAcres = Convert.ToInt32(report.NitrogenNotQualifiedAcresTotal).ToString();
+            report.NitrogenBasicAcres = Convert.ToInt32(report.NitrogenBasicAcresTotal).ToString();
+            report.NitrogenIntermediateAcres = Convert.ToInt32(report.NitrogenIntermediateAcresTotal).ToString();
+            report.NitrogenAdvancedAcres = Convert.ToInt32(report.NitrogenAdvancedAcresTotal).ToString();
 
-            report.PhosphateNotQualifiedAcres = report.PhosphateNotQualifiedAcresTotal.ToString();
-            report.PhosphateBasicAcres = report.PhosphateBasicAcresTotal.ToString();
-            report.PhosphateIntermediateAcres = report.PhosphateIntermediateAcresTotal.ToString();
-            report.PhosphateAdvancedAcres = report.PhosphateAdvancedAcresTotal.ToString();
+            report.PhosphateNotQualifiedAcres = Convert.ToInt32(report.PhosphateNotQualifiedAcresTotal).ToString();
+            report.PhosphateBasicAcres = Convert.ToInt32(report.PhosphateBasicAcresTotal).ToString();
+            report.PhosphateIntermediateAcres = Convert.ToInt32(report.PhosphateIntermediateAcresTotal).ToString();
+            report.PhosphateAdvancedAcres = Convert.ToInt32(report.PhosphateAdvancedAcresTotal).ToString();
         }
 
         /// <summary>
