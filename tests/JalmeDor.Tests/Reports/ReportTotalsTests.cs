@@ -9,7 +9,7 @@ using Microsoft.Extensions.Logging.Abstractions;
 namespace JalmeDor.Tests.Reports;
 
 /// <summary>
-/// The totals that the crop fertility plan and farm spraying reports print.
+/// The totals that the crop, crop fertility plan and farm spraying reports print.
 /// </summary>
 public class ReportTotalsTests : IDisposable
 {
@@ -93,6 +93,21 @@ public class ReportTotalsTests : IDisposable
 
         Assert.Equal(new[] { "Cereal,Oilseed", "Cereal" }, totals.Select(t => t.CropGroup));
         Assert.Equal(new[] { 160.0, 80.0 }, totals.Select(t => t.TotalAcres));
+    }
+
+    [Fact]
+    public void CropReportLentilsSummary_AnExtraSmallRedVariety_GetsItsOwnRow()
+    {
+        var lentils = new Crop(dbinfo) { CropName = "Lentils", CropGroup = "Lentils", PlantGroup = "Pulse" };
+        lentils.Save();
+        var variety = new CropVariety(dbinfo) { CropID = lentils.CropID, Description = "CDC Impala ESR" };
+        variety.Save();
+        var dataContext = new CRDataContext(NullLogger<CRDataContext>.Instance, dbinfo, dbinfo, dbinfo);
+        var totalAcres = new CropReportTotalAcres(new CropRepository(dataContext), new CropVarietyRepository(dataContext));
+
+        totalAcres.AddAcres(lentils.CropID, variety.CropVarietyID, 160, 158, "");
+
+        Assert.Equal("Extra Small Red", Assert.Single(totalAcres.GetLentilsSummary().Rows).Description);
     }
 
     [Fact]

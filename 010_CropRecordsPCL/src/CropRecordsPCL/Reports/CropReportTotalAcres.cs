@@ -214,14 +214,13 @@ namespace CropRecordsPCL.Reports
         private string GetLentilsCategory(string cropVarietyName)
         {
             string lentilCategory = "Other";
-            // Suffix order matters: "ESG" is tested before "SG" and "ESR" before "SR" would be
-            // reached, so "XESG" maps to Extra Small Green. Note "SR" is tested before "ESR", so a
-            // name ending "ESR" lands on Small Red.
+            // Suffix order matters: "ESG" is tested before "SG" and "ESR" before "SR", so "XESG"
+            // maps to Extra Small Green and "XESR" to Extra Small Red.
             if (cropVarietyName.EndsWith("ESG")) { lentilCategory = "Extra Small Green"; }
-            else if (cropVarietyName.EndsWith("SR")) { lentilCategory = "Small Red"; }
+            else if (cropVarietyName.EndsWith("ESR")) { lentilCategory = "Extra Small Red"; }
             else if (cropVarietyName.EndsWith("LG")) { lentilCategory = "Large Green"; }
             else if (cropVarietyName.EndsWith("MG")) { lentilCategory = "Medium Green"; }
-            else if (cropVarietyName.EndsWith("ESR")) { lentilCategory = "Extra Small Red"; }
+            else if (cropVarietyName.EndsWith("SR")) { lentilCategory = "Small Red"; }
             else if (cropVarietyName.EndsWith("FG")) { lentilCategory = "French Green"; }
             else if (cropVarietyName.EndsWith("SG")) { lentilCategory = "Small Green"; }
             else if (cropVarietyName.EndsWith("LR")) { lentilCategory = "Large Red"; }
