@@ -4,12 +4,16 @@ using CropRecordsPCL;
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Reports;
 using CropRecordsPCL.Reports.CropFertilityPlanReport;
+using CropRecordsPCL.Reports.YieldPotentialProgramReport;
+using CropRecordsPCL.Models.YieldPotentialProgram.CropPlantingSummaryImages;
+using CropRecordsPCL.TalreVans;
 using Microsoft.Extensions.Logging.Abstractions;
 
 namespace JalmeDor.Tests.Reports;
 
 /// <summary>
-/// The totals that the crop, crop fertility plan and farm spraying reports print.
+/// The totals and images that the crop, crop fertility plan, farm spraying and yield potential
+/// reports print.
 /// </summary>
 public class ReportTotalsTests : IDisposable
 {
@@ -108,6 +112,21 @@ public class ReportTotalsTests : IDisposable
         totalAcres.AddAcres(lentils.CropID, variety.CropVarietyID, 160, 158, "");
 
         Assert.Equal("Extra Small Red", Assert.Single(totalAcres.GetLentilsSummary().Rows).Description);
+    }
+
+    [Fact]
+    public void ActualVsTargetYieldPage_ATargetYieldAchievedMap_GetsItsOwnLegend()
+    {
+        var planting = new CropPlanting(dbinfo) { FarmID = farm.FarmID, CropYear = 2024 };
+        planting.Save();
+        string legendPath = Path.Combine(folder, "achieved-legend.jpg");
+        new TargetYieldAchievedLegendGenerator().Generate(legendPath);
+        planting.YPPTargetYieldAchievedMapLegend().SetFilePathAndSave(legendPath);
+        var page = new ActualYieldvsTargetYieldPage();
+
+        ActualYieldvsTargetYieldPage_Loader.Load(planting, page, folder, "placeholder.jpg");
+
+        Assert.NotEqual("placeholder.jpg", page.TargetYieldAchievedMapLegendPath);
     }
 
     [Fact]

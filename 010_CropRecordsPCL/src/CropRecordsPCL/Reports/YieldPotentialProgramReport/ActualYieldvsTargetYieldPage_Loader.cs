@@ -37,9 +37,8 @@ public class ActualYieldvsTargetYieldPage_Loader
             ICropPlantingSummaryImagesManager.YPPActualVsTargetYieldChart(cropPlanting).GetReportImagePath(
                 tempDirectoryPath, defaultImagePath, width: 50, height: 80, dpi: 96);
 
-        // This uses the same target yield legend as above, at a 49 width for the achieved map
-        // column. When that legend is missing, both slots get the placeholder.
-        page.TargetYieldAchievedMapLegendPath = ICropPlantingSummaryImagesManager.YPPTargetYieldMapLegend(cropPlanting)
+        // The achieved map's own legend, at a 49 width for the achieved map column.
+        page.TargetYieldAchievedMapLegendPath = ICropPlantingSummaryImagesManager.YPPTargetYieldAchievedMapLegend(cropPlanting)
             .GetReportImagePath(
                 tempDirectoryPath, defaultImagePath, width: 49, height: 80, dpi: 96);
 
@@ -51,8 +50,7 @@ public class ActualYieldvsTargetYieldPage_Loader
             ICropPlantingSummaryImagesManager.YPPTargetYieldAchievedByAcresChart(cropPlanting).GetReportImagePath(
                 tempDirectoryPath, defaultImagePath, width: 69, height: 80, dpi: 96);
 
-        // Any one of the eight images being real is enough to show the page. Since the two legend
-        // checks read the same source, they agree.
+        // Any one of the eight images being real is enough to show the page.
         page.ShowPage = page.ActualYieldLegendPath != defaultImagePath ||
                         page.ActualYieldMapPath != defaultImagePath ||
                         page.TargetYieldLegendPath != defaultImagePath ||
