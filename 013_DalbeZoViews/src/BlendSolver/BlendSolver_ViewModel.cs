@@ -613,8 +613,8 @@ namespace DalbeZo.Views.BlendSolver
 				{
 					String targetMatchValue = targetProperty.GetValue(this) as String;
 					// The target text is read as the nutrient setters read it, so a range such as
-					// ">=50" gives its minimum; text that is not a target counts as blank.
-					Double currentConstraintValue = String.IsNullOrEmpty(targetMatchValue) ? 0.0 : Math.Max(0.0, BlendCalculatorInputParser.ParseNutrientInput(targetMatchValue).Minimum);
+					// ">=50" gives its minimum; blank text, or text that is not a target, counts as 0.
+					Double currentConstraintValue = Math.Max(0.0, BlendCalculatorInputParser.ParseNutrientInput(targetMatchValue).Minimum);
 					double totalConstraint = percentageTotal + relativeTotal;
 					// The target is only raised, never lowered, so constraints can increase a
 					// typed target but not shrink it.

@@ -91,11 +91,9 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             set
             {
                 n = value;
-                // The current value is only a placeholder: empty or non-numeric text saves 0, and
-                // a decimal such as 10.4 saves the nearest whole number, 10, as the record holds
-                // whole numbers.
-                int nValue = this.fertilizer.N;
-                nValue = double.TryParse(n, out double nNumber) ? (int)Math.Round(nNumber) : 0;
+                // Empty or non-numeric text saves 0, and a decimal such as 10.4 saves the nearest
+                // whole number, 10, as the record holds whole numbers.
+                int nValue = double.TryParse(n, out double nNumber) ? (int)Math.Round(nNumber) : 0;
                 if (this.fertilizer.N != nValue)
                 {
                     this.fertilizer.N = nValue;
@@ -114,8 +112,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             set
             {
                 p = value;
-                int pValue = this.fertilizer.P;
-                pValue = double.TryParse(p, out double pNumber) ? (int)Math.Round(pNumber) : 0;
+                int pValue = double.TryParse(p, out double pNumber) ? (int)Math.Round(pNumber) : 0;
                 if (this.fertilizer.P != pValue)
                 {
                     this.fertilizer.P = pValue;
@@ -134,8 +131,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             set
             {
                 k = value;
-                int kValue = this.fertilizer.K;
-                kValue = double.TryParse(k, out double kNumber) ? (int)Math.Round(kNumber) : 0;
+                int kValue = double.TryParse(k, out double kNumber) ? (int)Math.Round(kNumber) : 0;
                 if (this.fertilizer.K != kValue)
                 {
                     this.fertilizer.K = kValue;
@@ -154,8 +150,7 @@ namespace DalbeZo.Views.EditDropDowns.FertilizersEditor
             set
             {
                 s = value;
-                int sValue = this.fertilizer.S;
-                sValue = double.TryParse(s, out double sNumber) ? (int)Math.Round(sNumber) : 0;
+                int sValue = double.TryParse(s, out double sNumber) ? (int)Math.Round(sNumber) : 0;
                 if (this.fertilizer.S != sValue)
                 {
                     this.fertilizer.S = sValue;
