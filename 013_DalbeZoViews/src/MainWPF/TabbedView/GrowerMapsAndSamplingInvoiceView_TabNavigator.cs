@@ -13,9 +13,8 @@ public class GrowerMapsAndSamplingInvoiceView_TabNavigator(
     public void DisplayGrowerMapsAndSamplingInvoice(TabbedView_ViewModel tabbedView, Company grower,
         CompanyInvoice companyInvoice)
     {
-        // Keyed by device user and grower only. Opening another invoice for the same grower
-        // focuses the existing tab, and its companyInvoice is ignored.
-        var screenID = $"GrowerMapsAndSamplingInvoiceView {clientDeviceUser.ClientDeviceUserID} {grower.CompanyID}";
+        // Keyed by device user, grower and invoice, so each invoice opens in its own tab.
+        var screenID = $"GrowerMapsAndSamplingInvoiceView {clientDeviceUser.ClientDeviceUserID} {grower.CompanyID} {companyInvoice.CompanyInvoiceID}";
 
         if (tabbedView.ScreenAlreadyExists(screenID))
         {
