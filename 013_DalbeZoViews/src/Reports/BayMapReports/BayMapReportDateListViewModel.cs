@@ -1,6 +1,7 @@
 using System;
 using System;
 using CropRecordsClientDB;
+using CropRecordsPCL.Models;
 using CropRecordsWPF;
 
 namespace DalbeZo.Views.Reports.BayMapReports
@@ -62,7 +63,8 @@ namespace DalbeZo.Views.Reports.BayMapReports
         public void Reload()
         {
             BayMapReportID = bayMapReport.BayMapReportID;
-            DateTime reportDate = new DateTime(bayMapReport.ReportDateTicks);
+            // Stored ticks are UTC; shown in the farm's local time, as the detail view shows them.
+            DateTime reportDate = IFarm_Manager.ToFarmLocalTime(new DateTime(bayMapReport.ReportDateTicks, DateTimeKind.Utc), new Farm_Desktop(bayMapReport.DBInfo, bayMapReport.FarmID));
             ReportDate = reportDate.ToString("ddd MMM dd, yyyy");
             FarmContact reportCreator = bayMapReport.FarmContact;
             CreatedBy = reportCreator.Contact.FullName;
