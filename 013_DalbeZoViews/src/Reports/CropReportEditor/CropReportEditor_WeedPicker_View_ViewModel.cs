@@ -94,6 +94,7 @@ namespace DalbeZo.Views.Reports.CropReportEditor {
             RaisePropertyChanged("Weeds");
 
             _field = field;
+            fieldName = field.FieldName;
             RaisePropertyChanged("FieldName");
 
             this.weedSelectionType = weedSelectionType;
