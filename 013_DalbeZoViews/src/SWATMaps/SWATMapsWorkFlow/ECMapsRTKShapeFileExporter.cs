@@ -36,12 +36,15 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
             int noteLength = 0;
             int emailLength = 0;
-            // Only the email width is measured. noteLength stays 0, so the Note column has width 0
-            // and every note cell is written empty.
+            // The widest note and email among working points set the Note and Email column widths.
             foreach (LorbebexFieldPoint point in masterPoints)
             {
                 if (point.workWithThisPoint)
                 {
+                    if (point.note.Length > noteLength)
+                    {
+                        noteLength = point.note.Length;
+                    }
                     if (point.email.Length > emailLength)
                     {
                         emailLength = point.email.Length;
@@ -293,8 +296,8 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
                         cr_dbf_row.Cells.Add(cr_dbf_cell_Fix);
 
                         CR_DBF_Character_Cell cr_dbf_cell_note = new CR_DBF_Character_Cell();
-                        // Left empty to match the zero-width Note column.
-                        cr_dbf_cell_note.Value = "";
+                        // Cut at 250 to match the capped Note width.
+                        cr_dbf_cell_note.Value = CropRecordsPCL.Helper.String_Helper.Truncate(point.note, 250, "");
                         cr_dbf_row.Cells.Add(cr_dbf_cell_note);
 
                         CR_DBF_Character_Cell cr_dbf_cell_BorderOffsetMeasured = new CR_DBF_Character_Cell();
