@@ -37,9 +37,9 @@ namespace DalbeZo.Views.SWATMaps.SWATMapsWorkFlow
 
             if (!string.IsNullOrWhiteSpace(path))
             {
-                // The path counts as a directory-backed path only when its directory part is
-                // non-empty and already exists.
-                bool isDir = !string.IsNullOrWhiteSpace(Path.GetDirectoryName(path)) && Directory.Exists(Path.GetDirectoryName(path));
+                // The path counts as a directory-backed path only when it is fully qualified and
+                // its directory part already exists; a relative path is joined with basePath below.
+                bool isDir = Path.IsPathFullyQualified(path) && !string.IsNullOrWhiteSpace(Path.GetDirectoryName(path)) && Directory.Exists(Path.GetDirectoryName(path));
 
                 // A file that exists as given wins over the base path.
                 if (File.Exists(path))
