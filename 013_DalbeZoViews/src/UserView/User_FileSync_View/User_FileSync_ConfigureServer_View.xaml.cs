@@ -69,11 +69,16 @@ namespace DalbeZo.Views.UserView.User_FileSync_View
         {
             if (farm != null)
             {
-                // For a farm row, the farm is reloaded and the name is read again. For a company
-                // row, farm is null, so the reload is skipped.
+                // For a farm row, the farm is reloaded and the name is read again; a company row
+                // reloads its company and stays a company row.
                 farm.Reload();
+                SetFarm(farm, parentviewModel);
             }
-            SetFarm(farm, parentviewModel);
+            else
+            {
+                company.Reload();
+                SetCompany(company, parentviewModel);
+            }
         }
 
         public string RowName { get { return _rowName; } set { _rowName = value; OnPropertyChanged("RowName"); } }
