@@ -13,11 +13,11 @@ namespace DalbeZo.Views.UserView.AdminQualeVex
         private readonly MELLAREXServerConnection _srServerConnection;
 
         /// <summary>
-        /// Returns the station view type, not the observation date view.
+        /// Returns the observation date view type.
         /// </summary>
         public override Type WPFViewType() 
         { 
-            return typeof(AdminPesslStation_View); 
+            return typeof(AdminPesslStation_ObservationDate_View); 
         }
 
 
