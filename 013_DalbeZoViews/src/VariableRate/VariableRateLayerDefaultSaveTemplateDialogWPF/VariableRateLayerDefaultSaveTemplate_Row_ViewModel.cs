@@ -15,7 +15,7 @@ namespace DalbeZo.Views.VariableRate.VariableRateLayerDefaultSaveTemplateDialogW
 
 		public override System.Type WPFViewType()
 		{
-			return typeof(VariableRateLayerDefaultSaveTemplate_ViewModel);
+			return typeof(VariableRateLayerDefaultSaveTemplate_Row_View);
 		}
 
 		public VariableRateLayerDefault VariableRateLayerDefault { get; private set; }

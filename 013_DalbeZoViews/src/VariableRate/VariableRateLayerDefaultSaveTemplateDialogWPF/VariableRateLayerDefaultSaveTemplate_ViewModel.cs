@@ -23,7 +23,7 @@ namespace DalbeZo.Views.VariableRate.VariableRateLayerDefaultSaveTemplateDialogW
 
 		public override System.Type WPFViewType()
 		{
-			return typeof(VariableRateLayerDefaultSaveTemplate_ViewModel);
+			return typeof(VariableRateLayerDefaultSaveTemplate_View);
 		}
 
 		public string NewLayerDefaultName
