@@ -82,7 +82,7 @@ namespace DalbeZo.Views.VariableRate
         }
         public override Type WPFViewType()
         {
-            return typeof(VariableRatePrescriptionControlAssignToJob_Job_ViewModel);
+            return typeof(VariableRatePrescriptionControlAssignToJob_Job_View);
         }
 
         public override void Dispose()
