@@ -16,7 +16,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionExportTypeView
 		public VariableRateLayerDefault VariableRateLayerDefault;
 		public override System.Type WPFViewType()
 		{
-			return typeof(VariableRateLayerDefaultPicker_ViewModel);
+			return typeof(VariableRateLayerDefaultPickerView.VariableRateLayerDefaultPicker_Row_View);
 		}
 
 		public string LayerDefault

@@ -11,7 +11,7 @@ namespace DalbeZo.Views.VariableRate.VariableRatePrescriptionExportTypeView
 
 		public override System.Type WPFViewType()
 		{
-			return typeof(VariableRateLayerDefaultPicker_ViewModel);
+			return typeof(VariableRateLayerDefaultPickerView.VariableRateLayerDefaultPicker_View);
 		}
 
 		public VariableRateLayerDefault SelectedVariableRateLayerDefault { get; set; }
