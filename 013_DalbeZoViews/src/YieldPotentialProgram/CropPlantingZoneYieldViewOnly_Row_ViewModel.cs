@@ -14,7 +14,7 @@ public class CropPlantingZoneYieldViewOnly_Row_ViewModel : ViewModelBase
 
     public override Type WPFViewType()
     {
-        return typeof(CropPlantingZoneYield_Row_View);
+        return typeof(CropPlantingZoneYieldViewOnly_Row_View);
     }
 
     private string _zone = "";
