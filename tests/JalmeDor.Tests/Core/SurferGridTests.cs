@@ -1,5 +1,6 @@
 using CropRecordsPCL.GIS.SurferGrid;
 using CropRecordsPCL.Prescriptions;
+using CropRecordsPCL.SwatMaps;
 using JalmeDor.Core.GIS.EigenMaps.IO;
 using RenraTec.GIS.SurferGrid;
 using RenraTec.Prescriptions;
@@ -168,6 +169,17 @@ public class SurferGridTests
         var gdw = group.Prescriptions[0].PrescriptionFieldSwatMapGrid.GridGdw;
         Assert.Equal(10, gdw.Xres, 4);
         Assert.Equal(10, gdw.Yres, 4);
+    }
+
+    [Fact]
+    public void ZoneSubtractionFromASmallerZoneGridReachesEveryCell()
+    {
+        var zones = Make(2, 2, (x, y) => 1);
+        zones.GridColTab.Colors = SwatMapColors.Standard10ZoneSkColors().ToList();
+
+        var result = Make(4, 2, (x, y) => 10).SubtractPixelWiseSomeParticularZoneValue(new double[] { 3 }, zones);
+
+        Assert.All(result.Points, p => Assert.Equal(7, p.Value));
     }
 
     [Fact]

@@ -26,14 +26,14 @@ public static class GridPixelWiseSubtraction
                 GridMakers.MakeGridWithThisManyRowsAndColumnsFromThisOtherOne(grid, gridOfZones)
             );
         }
-        // Loop bounds are the smaller of the two grids in each direction, so cells outside the
-        // overlap keep their original value.
+        // Loop bounds are the smaller of this grid and the zone raster (resampled above to this
+        // grid's size) in each direction, so every cell of this grid is reached.
         var xdim = grid.XCols;
-        if (gridOfZones.XCols < xdim) { xdim = gridOfZones.XCols; }
+        if (lookupTableZoneGrid.XCols < xdim) { xdim = lookupTableZoneGrid.XCols; }
         var ydim = grid.YRows;
-        if (gridOfZones.YRows < ydim)
+        if (lookupTableZoneGrid.YRows < ydim)
         {
-            ydim = gridOfZones.YRows;
+            ydim = lookupTableZoneGrid.YRows;
         }
         for (int xi = 0; xi < xdim; xi++)
         {
