@@ -183,6 +183,15 @@ public class SurferGridTests
     }
 
     [Fact]
+    public void AveragedGridsRangeIsThatOfTheAverages()
+    {
+        var averaged = GridsAverager.AverageGrids(new List<Grid> { Make(2, 2, (x, y) => x), Make(2, 2, (x, y) => x + 2) }, true);
+
+        Assert.Equal(1, averaged.ValueLow);
+        Assert.Equal(2, averaged.ValueHigh);
+    }
+
+    [Fact]
     public void GridTransformedOntoItsOwnBoundsKeepsEachCellsValue()
     {
         var grid = Make(4, 3, (x, y) => x * 10 + y);

@@ -44,12 +44,11 @@ namespace CropRecordsPCL.GIS.SurferGrid
             T averagedGrid = GridCloner.Clone<T>(gridsToAverage[0]);
             List<GridPoint> averagedPoints = averagedGrid.Points;
             int points = allPoints[0].Count();
-            // The value low and high are not refreshed after averaging, unlike in the coefficient
-            // of variation result.
             for (int pointNumber = 0; pointNumber < points; pointNumber++)
             {
                 averagedPoints[pointNumber].Value = CalculateAverageValueOfSinglePixel<T>(allPoints, pointNumber, onlyAddIfPointIsInAllLayers);
             }
+            GridUpdateXYZLoAndHi.UpdateValueLowAndValueHigh(averagedGrid);
             return averagedGrid;
         }
 
