@@ -44,9 +44,8 @@ namespace CropRecordsPCL.ClimateFieldView
                 if (result.Errors == true)
                     return false;
 
-                // Unlike the organisation and field setters, Success false does not stop here: the
-                // name and ID stay as they were, but the field lists below are still rebuilt and
-                // true is returned.
+                // Like the organisation and field setters, Success false returns false with the
+                // name, ID and field lists unchanged.
                 if (result.Success == true)
                 {
                     // An empty farm name from the server means no link, and is shown as
@@ -54,8 +53,8 @@ namespace CropRecordsPCL.ClimateFieldView
                     FarmName = result.Farm.FarmName != "" ? result.Farm.FarmName : "(Unlinked)";
                     FarmID = result.Farm.FarmID;
                 }
-                // result.Farm is used even when Success is false; a null Farm throws and is
-                // caught, returning false.
+                else
+                    return false;
                 Fields.Clear();
                 foreach (var field in result.Farm.Fields)
                 {
@@ -65,8 +64,7 @@ namespace CropRecordsPCL.ClimateFieldView
                     apiField.CFVFieldID = field.CFVFieldID;
                     apiField.CFVFieldName = field.CFVFieldName;
                     apiField.CFVFarmID = field.CFVFarmID;
-                    // Fields take the farm's current FarmID, which is the new ID only when Success
-                    // was true.
+                    // Fields take the farm's new FarmID.
                     apiField.FarmID = FarmID;
                     apiField.FieldName = field.FieldName;
                     apiField.FieldID = field.FieldID;

@@ -146,8 +146,8 @@ namespace CropRecordsPCL.JohnDeere
 
 
 		/// <summary>
-		/// Unlike its siblings, a reply with Success false still rebuilds the field lists from
-		/// response.Farm; only name and ID are left unchanged.
+		/// Like its siblings, a reply with Success false returns false and leaves the name, ID and
+		/// field lists unchanged.
 		/// </summary>
 		public async Task<bool> SetNewFarmID(Guid newFarmID)
 		{
@@ -172,6 +172,10 @@ namespace CropRecordsPCL.JohnDeere
 					// A farm name of "" from the server is shown as "(Unlinked)".
 					FarmName = response.Farm.FarmName != "" ? response.Farm.FarmName : "(Unlinked)";
 					FarmID = response.Farm.FarmID;
+				}
+				else
+				{
+					return false;
 				}
 
 				Fields.Clear();
