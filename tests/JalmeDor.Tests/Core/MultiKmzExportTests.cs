@@ -97,4 +97,18 @@ public class MultiKmzExportTests
             Directory.Delete(folder, true);
         }
     }
+
+    [Fact]
+    public void YieldGoalGridGetsTheYieldGoalRainbowLegend()
+    {
+        var legend = LegendType_Factory.CreateLegendType(new CreateLegendTypeArgs
+        {
+            RasterFileSet = new RasterFileSet("") { units = "" },
+            LegendSettings = new GridLegendSettings(),
+            FileName = "Yield Goal_30-november-2023_m_vgerm3de1708.grd",
+        });
+
+        Assert.IsType<LegendType_FiveMarkingsRainbow>(legend);
+        Assert.Equal("Yield Goal", legend.TitleOfLegend);
+    }
 }

@@ -107,7 +107,7 @@ namespace CropRecordsPCL.GIS.MultiKMZExport
             else if (args.FileName.ToLower().Contains("vmc-fc")) return new LegendType_FiveMarkingsRainbowManuallyPaintColorSchemeFromGDWFiveAnnotations(args, "Field Capacity", false); //VMC-FC_m_juxksmmmo7.grd
             else if (args.FileName.ToLower().Contains("vmc-wp")) return new LegendType_FiveMarkingsRainbowManuallyPaintColorSchemeFromGDWFiveAnnotations(args, "Wilting Point", false); //VMC-WP_m_juxksmmmo7.grd
             else if (args.FileName.ToLower().Contains("vmc-asatdate")) return new LegendType_VMCasatdate(args);
-            else if (args.FileName.ToLower().Contains("yield")) return new LegendType_ManuallyPaintColorSchemeFromGDWWithThreeAnnotations(args, "Yield", false);
+            else if (args.FileName.ToLower().Contains("yield") && !args.FileName.ToLower().StartsWith("Yield Goal_".ToLower())) return new LegendType_ManuallyPaintColorSchemeFromGDWWithThreeAnnotations(args, "Yield", false);
             else if (args.FileName.ToLower().Contains("as applied"))
             {
                 // Any file name containing "as applied" gets this title and a plain five-marking
