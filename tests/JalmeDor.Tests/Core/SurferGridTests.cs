@@ -200,4 +200,12 @@ public class SurferGridTests
 
         Assert.All(moved.Points, p => Assert.Equal(p.XPos * 10 + p.YPos, p.Value));
     }
+
+    [Fact]
+    public void InvertingAFlatGridLeavesItsValues()
+    {
+        var inverted = Make(2, 2, (x, y) => 5).CloneAndInvertRange(true);
+
+        Assert.All(inverted.Points, p => Assert.Equal(5, p.Value));
+    }
 }

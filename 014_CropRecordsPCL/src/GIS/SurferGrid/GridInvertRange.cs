@@ -23,11 +23,11 @@ namespace CropRecordsPCL.GIS.SurferGrid
 
                 foreach (var myPoint in destinationGrid.Points)
                 {
-                    if (myPoint.Value != destinationGrid.NullValueFloat)
+                    if (myPoint.Value != destinationGrid.NullValueFloat && valueHighAndLowRangeDistance != 0)
                     {
                         // This works out to high + low - value, a mirror image inside the same
                         // range. Example: range 1..10, value 3 becomes 8. If high equals low, the
-                        // distance is 0 and the result is not a number.
+                        // distance is 0 and every value is already its own mirror, so it is left.
                         myPoint.Value = (1 - (myPoint.Value - destinationGrid.ValueLow) / valueHighAndLowRangeDistance) * valueHighAndLowRangeDistance + destinationGrid.ValueLow;
                     }
                 }
