@@ -208,4 +208,17 @@ public class SurferGridTests
 
         Assert.All(inverted.Points, p => Assert.Equal(5, p.Value));
     }
+
+    [Fact]
+    public void CircularClassifyingASmallOneZoneGridMarksItsBlob()
+    {
+        var grid = Make(20, 20, (x, y) => 1);
+        grid.KMeansStats.KMeansMin.Add(1);
+        grid.KMeansStats.KMeansMax.Add(1);
+        grid.GridColTab.Colors.Add(new SkiaSharp.SKColor(236, 52, 0));
+
+        var (zones, _) = GridCircularClassifier.CircularlyClassifyGrid(grid, 1, 0, 1, 25);
+
+        Assert.All(zones.Points, p => Assert.Equal(1.01, p.Value, 6));
+    }
 }

@@ -281,15 +281,18 @@ namespace CropRecordsPCL.GIS.SurferGrid
 								TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
 									System.Reflection.MethodBase.GetCurrentMethod().Name + ": index is " +
 									x.ToString());
-								TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
-									System.Reflection.MethodBase.GetCurrentMethod().Name + ": [198,99] is " +
-									answer2DArray[198, 99].ToString());
-								TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
-									System.Reflection.MethodBase.GetCurrentMethod().Name + ": [198,100] is " +
-									answer2DArray[198, 100].ToString());
-								TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
-									System.Reflection.MethodBase.GetCurrentMethod().Name + ": [198,107] is " +
-									answer2DArray[198, 107].ToString());
+								if (GridPointArrayIndexValidityChecker.IsValid2DLookupReference(answer2DArray, 198, 107))
+								{
+									TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
+										System.Reflection.MethodBase.GetCurrentMethod().Name + ": [198,99] is " +
+										answer2DArray[198, 99].ToString());
+									TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
+										System.Reflection.MethodBase.GetCurrentMethod().Name + ": [198,100] is " +
+										answer2DArray[198, 100].ToString());
+									TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
+										System.Reflection.MethodBase.GetCurrentMethod().Name + ": [198,107] is " +
+										answer2DArray[198, 107].ToString());
+								}
 
 								answer2DArray = MarkUpDestinationArrayValuesWhenValueMatchesOnSourceArray(zoneGrid,
 									answer2DArray,
