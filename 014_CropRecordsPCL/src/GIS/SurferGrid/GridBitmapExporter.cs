@@ -77,9 +77,10 @@ public static class GridBitmapExporter
         );
 
         //color the image
-        // Lock the bitmap's bits.  
+        // Lock the bitmap's bits as 24bpp, the layout written below; MakeTransparent has made the
+        // bitmap itself 32bpp ARGB, and GDI+ converts the bits back to that on unlock.
         Rectangle rect = new Rectangle(0, 0, width, height);
-        BitmapData bmpData = bmp.LockBits(rect, ImageLockMode.WriteOnly, bmp.PixelFormat);
+        BitmapData bmpData = bmp.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
         // Rows are padded to the stride, so the pointer skips the padding after each row.
         int padding = bmpData.Stride - (3 * width);
         byte* ptr = (byte*)bmpData.Scan0;
