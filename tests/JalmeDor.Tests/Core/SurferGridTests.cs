@@ -221,4 +221,18 @@ public class SurferGridTests
 
         Assert.All(zones.Points, p => Assert.Equal(1.01, p.Value, 6));
     }
+
+    [Fact]
+    public void CircularClassifyingTwoBlobsOfEqualSizeMarksBoth()
+    {
+        var grid = Make(20, 5, (x, y) => x < 5 || x >= 15 ? 1 : GridConstants.NullValueFloat);
+        grid.KMeansStats.KMeansMin.Add(1);
+        grid.KMeansStats.KMeansMax.Add(1);
+        grid.GridColTab.Colors.Add(new SkiaSharp.SKColor(236, 52, 0));
+
+        var (zones, _) = GridCircularClassifier.CircularlyClassifyGrid(grid, 2, 0, 2, 25);
+
+        Assert.Equal(1.01, At(zones, 0, 0), 6);
+        Assert.Equal(1.02, At(zones, 19, 0), 6);
+    }
 }

@@ -193,8 +193,8 @@ namespace CropRecordsPCL.GIS.SurferGrid
 		}
 
 		/// <summary>
-		/// Finds the largest unprocessed blob size, then processes the first blob in list order
-		/// with that exact size. If nothing is left unprocessed the size stays 0, no blob matches,
+		/// Finds the largest unprocessed blob size, then processes the first unprocessed blob in
+		/// list order with that exact size. If nothing is left unprocessed the size stays 0, no blob matches,
 		/// and the method throws.
 		/// </summary>
 		private static (GridRaster updatedTarget2DArray, GridRaster updatedSample2DArray) processNextLargestBlob(
@@ -230,9 +230,9 @@ namespace CropRecordsPCL.GIS.SurferGrid
 			{
 				foreach (var blob in cd.blobs)
 				{
-					// Matching is by size only, with no Processed check, so a processed blob of
-					// equal size found earlier in the list is the one taken.
-					if (blob.BlobSize == largestRemainingBlobSize)
+					// Only an unprocessed blob is taken, so a processed blob of equal size found
+					// earlier in the list is passed over.
+					if (blob.BlobSize == largestRemainingBlobSize && !blob.Processed)
 					{
 						cd.subZone = cd.subZone + cd.subZoneResolution;
 						TimeStamped.WriteLine(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName + "." +
