@@ -564,6 +564,7 @@ public class ElnoRexReportViewModel : ViewModelBase
         IsLoading = false;
         IsRunnable = true;
       });
+      return;
     }
     RunOnUIThread(delegate
     {
