@@ -1,6 +1,7 @@
 using CropRecordsPCL.Models;
 using CropRecordsPCL.Models.SoilTest.Formats;
 using CropRecordsPCL.Models.SoilTest.ImportSoftCoded;
+using CropRecordsPCL.Models.SoilTest.SoilTest;
 using LabFormat = CropRecordsPCL.Models.SoilTest.ImportSoftCoded.Models.SoilTestFormat;
 
 namespace JalmeDor.Tests.Core;
@@ -36,6 +37,28 @@ public class SoilTestFormatTests
         Assert.Equal("500", Assert.Single(sample.Results).Value);
 
         Assert.False(SoilTestHelper.TryParseSoilTestSampleDepth("6.5", "in", out _, out _, out _));
+    }
+
+    [Fact]
+    public void AnApal2ChlorideInMgPerKg_IsStoredAsPpm()
+    {
+        Assert.Equal("12", Read(new SoilTestFormat_APAL2(), "Chloride", "12").Cl_ppm);
+    }
+
+    /// <summary>
+    /// A header line in the layout's own columns and one data row that is empty but for the given
+    /// cell, pre-processed, matched and read into a soil test as the import does it.
+    /// </summary>
+    static SoilTestDto Read(SoilTestFormat layout, string column, string value)
+    {
+        var columns = layout.ColumnHeaderList.Select(c => c.ColumnName).ToList();
+        var lines = new List<string> { string.Join(",", columns), string.Join(",", columns.Select(c => c == column ? value : "")) };
+        if (layout.PreProcessInput != null) lines = layout.PreProcessInput(lines);
+
+        Assert.True(layout.VerifyFormat(lines[0].Split(',').ToList()));
+        var soilTest = new SoilTestDto();
+        Assert.True(SoilTestHelper.TrySetNutrients(soilTest, layout.ColumnHeaderList, lines[1].Split(',').ToList()));
+        return soilTest;
     }
 
     /// <summary>

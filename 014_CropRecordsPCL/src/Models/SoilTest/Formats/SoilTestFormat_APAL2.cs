@@ -66,7 +66,7 @@ public class SoilTestFormat_APAL2 : SoilTestFormat
             new SoilTestFormatColumnHeader("Sodium", SoilTestDBColumn.BaseSatNa_UNK_Percent),
             new SoilTestFormatColumnHeader("Aluminium", SoilTestDBColumn.BaseSatAl_UNK_Percent),
             new SoilTestFormatColumnHeader("Hydrogen", SoilTestDBColumn.BaseSatH_UNK_Percent),
-            new SoilTestFormatColumnHeader("Chloride", SoilTestDBColumn.Cl_UNK_lbs),
+            new SoilTestFormatColumnHeader("Chloride", SoilTestDBColumn.Cl_UNK_ppm),
             new SoilTestFormatColumnHeader("Salinity EC 1:5", SoilTestDBColumn.EC_UNK_UNK),
             new SoilTestFormatColumnHeader("Ece", SoilTestDBColumn.ECe_UNK_meq),
             new SoilTestFormatColumnHeader("Boron", SoilTestDBColumn.B_UNK_ppm),
