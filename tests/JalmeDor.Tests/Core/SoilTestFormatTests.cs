@@ -45,6 +45,14 @@ public class SoilTestFormatTests
         Assert.Equal("12", Read(new SoilTestFormat_APAL2(), "Chloride", "12").Cl_ppm);
     }
 
+    [Fact]
+    public void AnAgSource2LimeIndex_IsStoredAsTheBufferPh_NotAsALimeRate()
+    {
+        var soilTest = Read(new SoilTestFormat_AgSource2(), "Lime_Index", "6.8");
+        Assert.Equal("6.8", soilTest.pH_Buffer);
+        Assert.Null(soilTest.Recommended_Lime);
+    }
+
     /// <summary>
     /// A header line in the layout's own columns and one data row that is empty but for the given
     /// cell, pre-processed, matched and read into a soil test as the import does it.

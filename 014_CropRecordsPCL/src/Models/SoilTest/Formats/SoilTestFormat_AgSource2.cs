@@ -15,7 +15,7 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
                 new SoilTestFormatColumnHeader("Field_ID", SoilTestDBColumn.NotImported),
                 new SoilTestFormatColumnHeader("Sample_No", SoilTestDBColumn.SampleName),
                 new SoilTestFormatColumnHeader("pH", SoilTestDBColumn.pH_1to1Water_pH),
-                new SoilTestFormatColumnHeader("Lime_Index", SoilTestDBColumn.Recommended_Lime),
+                new SoilTestFormatColumnHeader("Lime_Index", SoilTestDBColumn.pH_Buffer_pH),
                 new SoilTestFormatColumnHeader("%_OM", SoilTestDBColumn.OM_UNK_Percent),
 
                 new SoilTestFormatColumnHeader("Phos_PPM", SoilTestDBColumn.P_UNK_ppm),
