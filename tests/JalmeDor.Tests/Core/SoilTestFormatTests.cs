@@ -53,6 +53,15 @@ public class SoilTestFormatTests
         Assert.Null(soilTest.Recommended_Lime);
     }
 
+    [Fact]
+    public void AnEvdaRa4ExportHeadedAsTheLabPrintsIt_IsRecognised()
+    {
+        // The lab's headings: the third layout's, with the columns the fourth adds.
+        var headings = new SoilTestFormat_EvdaRa3().ColumnHeaderList.Select(c => c.ColumnName)
+            .Concat(["Mehlich Phosphorus", "Mo", "Mg H3A", "KCl Nitrate", "KCl Ammoniacal"]).ToList();
+        Assert.True(new SoilTestFormat_EvdaRa4().VerifyFormat(headings));
+    }
+
     /// <summary>
     /// A header line in the layout's own columns and one data row that is empty but for the given
     /// cell, pre-processed, matched and read into a soil test as the import does it.

@@ -102,7 +102,7 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
                 new SoilTestFormatColumnHeader("Yield Goal", SoilTestDBColumn.NotImported),
                 new SoilTestFormatColumnHeader("Nitrogen Recommendation", SoilTestDBColumn.NotImported),
                 new SoilTestFormatColumnHeader("Sulfur Recommendation", SoilTestDBColumn.NotImported),
-                new SoilTestFormatColumnHeader("Phosphorus Recommendation", SoilTestDBColumn.NotImported),
+                new SoilTestFormatColumnHeader("Phosphorus Recomendation", SoilTestDBColumn.NotImported),
                 new SoilTestFormatColumnHeader("Potassium Recommendation", SoilTestDBColumn.NotImported),
                 new SoilTestFormatColumnHeader("Zinc Recommendation", SoilTestDBColumn.NotImported)
             });
