@@ -62,6 +62,12 @@ public class SoilTestFormatTests
         Assert.True(new SoilTestFormat_EvdaRa4().VerifyFormat(headings));
     }
 
+    [Fact]
+    public void ANutriScan2TotalIronInGPerKg_IsStoredInPpm()
+    {
+        Assert.Equal("1500.0", Read(new SoilTestFormat_NutriScan2(), "Total Iron", "1.5").Total_Iron);
+    }
+
     /// <summary>
     /// A header line in the layout's own columns and one data row that is empty but for the given
     /// cell, pre-processed, matched and read into a soil test as the import does it.

@@ -218,7 +218,16 @@ namespace CropRecordsPCL.Models.SoilTest.Formats
 			var cleanedFile = new List<string>();
 			foreach (var line in importFileLines)
 			{
-				cleanedFile.Add(RemoveJsonObjects(line));
+				// Total iron and aluminium come in g/kg (see _expectedUnits) but fill ppm columns,
+				// so their values are scaled by 1000 here.
+				var cells = RemoveJsonObjects(line).Split(",");
+				foreach (var column in new[] { "Total Iron", "Total Aluminium" })
+				{
+					var index = ColumnHeaderList.FindIndex(x => x.ColumnName == column);
+					if (index < cells.Length && decimal.TryParse(cells[index], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var gPerKg))
+						cells[index] = (gPerKg * 1000).ToString(System.Globalization.CultureInfo.InvariantCulture);
+				}
+				cleanedFile.Add(string.Join(",", cells));
 			}
 			return cleanedFile;
 		}
