@@ -26,6 +26,14 @@ public class SoilTestFormatTests
     }
 
     [Fact]
+    public void AWardLaboratoriesV2FileWithoutTopAndBottomSuffixes_KeepsItsSamples()
+    {
+        var v2 = Detect(new SoilTestFormat_WardLaboratories_V2(), "Sample ID 1", "5");
+        var parsed = SoilTestCsvToConsolidatedParser.ParseWithFormat(v2.ProcessedLines, v2.Format, v2.HeaderLineNumber);
+        Assert.Equal("5", Assert.Single(parsed!.SampleNameToGuidMap).Key);
+    }
+
+    [Fact]
     public void ASoftCodedLabCellAboveTheLimit_KeepsTheLimit_AndAFractionalDepthIsNotADepth()
     {
         var format = new LabFormat

@@ -80,9 +80,9 @@ public class SoilTestFormat_WardLaboratories_V2 : SoilTestFormat
     }
 
     /// <summary>
-    /// Always emits the header with "Sample Depth" appended. Data rows are copied into the result
-    /// only when every row passes the SamplesHaveDepths check. If the sample ID header is missing,
-    /// or the check fails, only the header line is returned.
+    /// Always emits the header with "Sample Depth" appended. When the sample ID header is found and
+    /// every row passes the SamplesHaveDepths check, the data rows get their depth from the suffix;
+    /// otherwise they are copied unchanged with an empty depth.
     /// </summary>
     private List<string> PreProcess(List<string> importFileLines)
     {
@@ -90,13 +90,16 @@ public class SoilTestFormat_WardLaboratories_V2 : SoilTestFormat
         var headerArray = AddSampleDepthHeader(importFileLines, result);
 
         var indexOfSampleId = Array.IndexOf(headerArray, sampleIdColumnName);
-        if (indexOfSampleId == -1) { return result; }
 
         // The rewrite is all or nothing. Either every data row gets a depth and a trimmed ID, or
-        // no rows are added at all.
-        if (SamplesHaveDepths(importFileLines, indexOfSampleId))
+        // every row is kept as it is, with an empty depth.
+        if (indexOfSampleId != -1 && SamplesHaveDepths(importFileLines, indexOfSampleId))
         {
             AddSampleDepthValues(importFileLines, indexOfSampleId, result);
+        }
+        else
+        {
+            result.AddRange(importFileLines.Skip(1).Select(line => line + ","));
         }
 
         return result;
