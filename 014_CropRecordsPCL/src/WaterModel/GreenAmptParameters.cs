@@ -170,10 +170,10 @@ namespace CropRecordsPCL.WaterModel
 
 			var sandyClay = new GreenAmphParameter(
 				"Sandy Clay",
-				0.464, 0.309, 208.8, 20.88,
-				1.0, 0.1,
-				0.146, 0.263886, 17.2697324279946, 5.93079464358336,
-				366);
+				0.43, 0.321, 239, 23.9,
+				0.6, 0.06,
+				0.091, 0.291789, 14.8662476944755, 4.98038508021825,
+				45);
 
 			greenAmphParameters.Add(sand);
 			greenAmphParameters.Add(loamySand);

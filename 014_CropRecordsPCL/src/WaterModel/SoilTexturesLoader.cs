@@ -45,9 +45,9 @@ public class SoilTexturesLoader
         var SILTY_CLAY_LOAM = new SoilTexture("Silty Clay Loam", 0.34, 0.21, 10.0, 0.255, 1.45, 0.546431672864824, 0.382742508704318, 0.204294878527317, 0.178447630177000, 0.466234155127142, 1.20195606690822, 11.3998798365929, 0.430, 0.321, 239.0, 23.90, 0.091, 0.291789, 45.0);
         var SILTY_CLAY = new SoilTexture("Silty Clay", 0.36, 0.23, 11.0, 0.27, 1.45, 0.542607280439756, 0.412372951512766, 0.275626448780057, 0.136746502732709, 0.331608807588041, 1.21209070683465, 5.28665379807472, 0.479, 0.423, 292.0, 29.20, 0.092, 0.384084, 127.0);
         var CLAY = new SoilTexture("Clay", 0.36, 0.22, 11.0, 0.27, 1.35, 0.531142490456572, 0.434551698498247, 0.318628926195682, 0.115922772302566, 0.266764052938187, 1.24247240029008, 2.10322766354567, 0.475, 0.385, 316.3, 31.63, 0.079, 0.354585, 291.0);
-        // Every value after the name is identical to Sandy Clay Loam, so the two names give the
-        // same numbers.
-        var SANDY_CLAY = new SoilTexture("Sandy Clay", 0.33, 0.19, 10.0, 0.25, 1.5, 0.437898995168495, 0.282575014142893, 0.170869377209909, 0.111705636932984, 0.395313213632174, 1.48956766280349, 9.24417200858804, 0.464, 0.309, 208.8, 20.88, 0.146, 0.263886, 366.0);
+        // The values before the Green-Ampt porosity are identical to Sandy Clay Loam, so the two
+        // names give the same field capacity, wilting point, REW and Saxton numbers.
+        var SANDY_CLAY = new SoilTexture("Sandy Clay", 0.33, 0.19, 10.0, 0.25, 1.5, 0.437898995168495, 0.282575014142893, 0.170869377209909, 0.111705636932984, 0.395313213632174, 1.48956766280349, 9.24417200858804, 0.430, 0.321, 239.0, 23.90, 0.091, 0.291789, 45.0);
 
         // The list order only matters when two entries share a name, because FirstOrDefault
         // returns the earliest one.

@@ -160,6 +160,15 @@ public class WaterModelTests : IDisposable
         Assert.Equal(20, new HydrologyGridType_Dynamic_Moisture_Deficit_at_date__percent().GetLegendBoundsFromEvapotranspiration(legend).Item2, 6);
     }
 
+    /// <summary>
+    /// Sandy clay has its own Green-Ampt wetting-front suction, 239 mm (Rawls et al. 1983).
+    /// </summary>
+    [Fact]
+    public void SandyClayGetsItsOwnGreenAmptSuctionHead()
+    {
+        Assert.Equal(239, SoilTexturesLoader.GetSoilTextureFromSoilTypeName("Sandy Clay").GetGreenAmphParameter().SuctionHead__mm);
+    }
+
     private async Task<List<Evapotranspiration>> Run(ServiceProvider provider, HydrologyMap_FieldInfo fieldInfo, HydrologyMaps_Generator_ProcessGrid_Args args)
     {
         await provider.GetRequiredService<HydrologyMaps_Generator_WeatherDetailsLoader>().LoadWeatherDetailsIfTheyArentAlreadyLoaded(args, fieldInfo);
