@@ -135,24 +135,24 @@ namespace CropRecordsPCL.WaterModel
 
 			var sandyClayLoam = new GreenAmphParameter(
 				"Sandy Clay Loam",
+				0.398, 0.33, 218.5, 21.85,
+				1.5, 0.15,
+				0.143, 0.28281, 22.5366017792544, 7.83423499292748,
+				98);
+
+			var clayLoam = new GreenAmphParameter(
+				"Clay Loam",
 				0.464, 0.309, 208.8, 20.88,
 				1.0, 0.1,
 				0.146, 0.263886, 17.2697324279946, 5.93079464358336,
 				366);
 
-			var clayLoam = new GreenAmphParameter(
-				"Clay Loam",
+			var siltyClayLoam = new GreenAmphParameter(
+				"Silty Clay Loam",
 				0.471, 0.432, 273, 27.3,
 				1, 0.1,
 				0.105, 0.38664, 23.6433821284371, 7.94259393756141,
 				689);
-
-			var siltyClayLoam = new GreenAmphParameter(
-				"Silty Clay Loam",
-				0.43, 0.321, 239, 23.9,
-				0.6, 0.06,
-				0.091, 0.291789, 14.8662476944755, 4.98038508021825,
-				45);
 
 			var siltyClay = new GreenAmphParameter(
 				"Silty Clay",

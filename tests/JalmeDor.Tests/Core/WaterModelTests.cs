@@ -161,12 +161,14 @@ public class WaterModelTests : IDisposable
     }
 
     /// <summary>
-    /// Sandy clay has its own Green-Ampt wetting-front suction, 239 mm (Rawls et al. 1983).
+    /// Each clay texture has its own Green-Ampt wetting-front suction, in mm (Rawls et al. 1983).
     /// </summary>
     [Fact]
-    public void SandyClayGetsItsOwnGreenAmptSuctionHead()
+    public void EachClayTextureGetsItsOwnGreenAmptSuctionHead()
     {
-        Assert.Equal(239, SoilTexturesLoader.GetSoilTextureFromSoilTypeName("Sandy Clay").GetGreenAmphParameter().SuctionHead__mm);
+        var suction__mm = new[] { "Sandy Clay Loam", "Clay Loam", "Silty Clay Loam", "Sandy Clay" }
+            .Select(t => SoilTexturesLoader.GetSoilTextureFromSoilTypeName(t).GetGreenAmphParameter().SuctionHead__mm);
+        Assert.Equal(new[] { 218.5, 208.8, 273, 239 }, suction__mm);
     }
 
     private async Task<List<Evapotranspiration>> Run(ServiceProvider provider, HydrologyMap_FieldInfo fieldInfo, HydrologyMaps_Generator_ProcessGrid_Args args)
