@@ -21,10 +21,15 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
 
         /// <summary>
         /// The all-years chart is built first, then the selected-year chart. Each one is skipped on
-        /// its own if it already exists or its data is invalid.
+        /// its own if it already exists or its data is invalid. A dry run draws and saves nothing.
         /// </summary>
         public AutoGenerateYPPResult Generate(IFarm farm, int selectedYear, AutoGenerateYPPSettings settings)
         {
+            if (settings.DryRun)
+            {
+                return new AutoGenerateYPPResult();
+            }
+
             GenerateAllYearsChart(farm, selectedYear, settings);
             GenerateSelectedYearChart(farm, selectedYear, settings);
 
