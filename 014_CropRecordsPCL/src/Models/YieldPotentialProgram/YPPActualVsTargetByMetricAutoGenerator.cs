@@ -21,6 +21,11 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
       /// </summary>
       public AutoGenerateYPPResult Generate(IFarm farm, int selectedYear, AutoGenerateYPPSettings settings)
       {
+         if (settings.DryRun)
+         {
+            return new AutoGenerateYPPResult();
+         }
+
          GenerateAverageYieldVsYieldGoal(farm, selectedYear, settings);
          GenerateAverageProfitByCrop(farm, selectedYear, settings);
          GenerateAverageProfitByZone(farm, selectedYear, settings);

@@ -23,6 +23,10 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
         public AutoGenerateYPPResult Generate(IFarm farm, int selectedYear, AutoGenerateYPPSettings settings)
         {
             AutoGenerateYPPResult result = new AutoGenerateYPPResult();
+            if (settings.DryRun)
+            {
+                return result;
+            }
 
             // The chart is always drawn when allowed, but its result object is discarded and an
             // empty result is returned.

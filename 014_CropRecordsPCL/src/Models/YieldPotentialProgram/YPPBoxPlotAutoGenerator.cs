@@ -93,6 +93,10 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
         public AutoGenerateYPPResult Generate(IFarm farm, int selectedYear, AutoGenerateYPPSettings settings)
         {
             AutoGenerateYPPResult result = new AutoGenerateYPPResult();
+            if (settings.DryRun)
+            {
+                return result;
+            }
 
             List<ICropPlanting> cropPlantings = farm.IGetCropPlantingsForCropYear(selectedYear);
             Dictionary<string, YPPFarmBoxPlotNutrientData> nutrientData = GetNutrientData(cropPlantings);

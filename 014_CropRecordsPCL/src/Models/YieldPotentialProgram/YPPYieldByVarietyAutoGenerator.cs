@@ -26,6 +26,11 @@ namespace CropRecordsPCL.Models.YieldPotentialProgram
         public AutoGenerateYPPResult Generate(IFarm farm, int selectedYear, List<string> selectedCrops,
             AutoGenerateYPPSettings settings)
         {
+            if (settings.DryRun)
+            {
+                return new AutoGenerateYPPResult();
+            }
+
             var plantings = farm.CropPlantingsForCropYear(selectedYear);
             var plantingsByCropName = new Dictionary<string, List<ICropPlanting>>();
 
