@@ -29,7 +29,7 @@ namespace RenraTec.GIS.SurferGrid
             Grid d2T1DEMClone = GridCloner.Clone(grid);
             GridRaster cm = maskAsFull.MakeGridRaster();
             Grid d2T1DEMCloneAsFull;
-            if (d2T1DEMClone.GridTypeSparse)
+            if (d2T1DEMClone.GridTypeFull)
                 d2T1DEMCloneAsFull = d2T1DEMClone;
             else
                 d2T1DEMCloneAsFull = d2T1DEMClone.CloneAndConvertSparseGridToFull();
