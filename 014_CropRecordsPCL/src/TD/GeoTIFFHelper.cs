@@ -86,8 +86,7 @@ namespace CropRecordsPCL.TD
             byte[] scanline = new byte[width * samplesPerPixel];
             for (int y = 0; y < height; y++)
             {
-                // Rows that fail to read are left at the bitmap's initial pixels instead of
-                // aborting.
+                // A row that fails to read, as in a tiled image or a damaged strip, throws.
                 if (tiff.ReadScanline(scanline, y))
                 {
                     int dataIndex = 0;
@@ -116,6 +115,10 @@ namespace CropRecordsPCL.TD
                         pixels[y * width + dataIndex / samplesPerPixel] = pixelColor;
                         dataIndex += samplesPerPixel;
                     }
+                }
+                else
+                {
+                    throw new Exception("Unsupported format - Tiff scanline " + y + " could not be read");
                 }
             }
 
