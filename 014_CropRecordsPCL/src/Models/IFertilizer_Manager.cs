@@ -230,13 +230,14 @@ namespace CropRecordsPCL.Models
             // Fertilizers defined by Actual Nitrogen have 'derived' default values. So lbsPerAcre starts out
             // proportionally for the amount of Nitrogen available.  Scale that back to the total NPKS representation,
             // from the nutrient Nitrogen representation percentage.
+            // Worked out in a local, so the caller's RatePerArea keeps its Rate. An N of 0 gives
+            // Infinity.
+            var rate = convertedRate.Rate;
             if (convertedRate.RatePerAreaUnitOfMeasure is LbsPerAcreActualN)
             {
-                // Mutates convertedRate, which is the caller's RatePerArea object when no volume
-                // conversion happened, so the caller's Rate changes too. An N of 0 gives Infinity.
-                convertedRate.Rate /= (nutrientset.N / 100.0);
+                rate /= (nutrientset.N / 100.0);
             }
-            Weight weight = new Weight(convertedRate.RatePerAreaUnitOfMeasure.QuantityUnit as WeightUnit, convertedRate.Rate);
+            Weight weight = new Weight(convertedRate.RatePerAreaUnitOfMeasure.QuantityUnit as WeightUnit, rate);
 
             return new NutrientQuantitySet(weight, nutrientset);
         }

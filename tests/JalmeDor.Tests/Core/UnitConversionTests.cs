@@ -1,4 +1,7 @@
+using CropRecordsClientDB;
 using CropRecordsPCL;
+using CropRecordsPCL.Models;
+using CropRecordsPCL.Nutrients;
 using CropRecordsPCL.NutrientPPM;
 
 namespace JalmeDor.Tests.Core;
@@ -20,6 +23,17 @@ public class UnitConversionTests
 
         Assert.Equal(247.1054, perHectare.Rate, 3);
         Assert.Equal(100, perHectare.ConvertToAreaUOM(new AreaUOMAcre()).Rate, 6);
+    }
+
+    [Fact]
+    public void ActualNRateGivesTheSameNitrogenEachTimeItIsWorkedOut()
+    {
+        var urea = new Fertilizer(null) { N = 46, DefaultUnits = "lbs/ac" };
+        var rate = new RatePerArea(46, new LbsPerAcreActualN());
+
+        urea.NutrientQuantitySet_AtRate(rate);
+
+        Assert.Equal(46, urea.NutrientQuantitySet_AtRate(rate).GetNutrientQuantity(new Nutrient_N()).Quantity.Value, 6);
     }
 
     [Fact]
