@@ -147,19 +147,21 @@ public static class IBlend_NPKS_Manager
         var npkTmp = blend.NPKS_Total_PercentDouble(adjustedratePerArea.RatePerAreaUnitOfMeasure.QuantityUnit as WeightUnit, fertilizerLazyLoader);
 
         // An Actual N rate is turned into a product rate by dividing by the N fraction. For
-        // example, 46 at 46 percent N becomes 100.
+        // example, 46 at 46 percent N becomes 100. This is done in a local, so the caller's
+        // RatePerArea keeps its Rate.
+        var rate = adjustedratePerArea.Rate;
         if (adjustedratePerArea.RatePerAreaUnitOfMeasure is LbsPerAcreActualN)
         {
             // npkTmp.NutrientN / 100) is the standardized N percentage for adjusting LbsPerAcreActualN rate to standard LbsPerAcre rate
-            adjustedratePerArea.Rate /= npkTmp.GetNutrientQuantity(new Nutrient_N()).Quantity!.Value / 100.0;
+            rate /= npkTmp.GetNutrientQuantity(new Nutrient_N()).Quantity!.Value / 100.0;
         }
 
-        var rateWeight = new Weight(adjustedratePerArea.RatePerAreaUnitOfMeasure.QuantityUnit as WeightUnit, adjustedratePerArea.Rate);
+        var rateWeight = new Weight(adjustedratePerArea.RatePerAreaUnitOfMeasure.QuantityUnit as WeightUnit, rate);
 
         npkTmp.WeightUnit = rateWeight.Unit;
         // The percentages are proportions scaled by 100, so a 100 lbs rate with 46 percent N gives
         // 46.
-        npkTmp.MultiplyBy(adjustedratePerArea.Rate / 100.0);
+        npkTmp.MultiplyBy(rate / 100.0);
 
         return npkTmp;
     }
