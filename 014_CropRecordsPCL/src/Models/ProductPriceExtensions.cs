@@ -72,8 +72,8 @@ namespace CropRecordsPCL.Models
         /// unit (or units of the same name) the lower price wins, ties going to
         /// <paramref name="price1"/>. When one unit is unknown, the other price wins.
         /// Otherwise the price of <paramref name="price1"/> is converted into the unit of
-        /// <paramref name="price2"/>, and <paramref name="price1"/> wins unless its
-        /// converted value is lower.
+        /// <paramref name="price2"/>, and the lower price wins, ties going to
+        /// <paramref name="price1"/>.
         /// </summary>
         public static IProductPriceProperties GetPreferredPriceForBlendCalculation(IProductPriceProperties price1, IProductPriceProperties price2)
         {
@@ -108,13 +108,14 @@ namespace CropRecordsPCL.Models
                 return price1;
             }
 
-            var q1 = QuantityFactory.CreateQuantity(price1.Price, unit1);
+            var q1 = QuantityFactory.CreateQuantity(1, unit1);
             var q2 = QuantityFactory.CreateQuantity(price2.Price, unit2);
 
-            // Converts price1 into price2's unit. If price1's converted value is equal or higher,
-            // price1 is returned; otherwise price2 is returned.
+            // A price converts opposite to a quantity: one of price1's units is converted into
+            // price2's unit, and price1 over that amount is price1 in price2's unit. The lower
+            // price wins and a tie goes to price1, as above.
             var converted = QuantityManager.ConvertToNewUnits(q1, unit2);
-            return converted.Value >= q2.Value ? price1 : price2;
+            return price1.Price / converted.Value <= q2.Value ? price1 : price2;
         }
     }
 }

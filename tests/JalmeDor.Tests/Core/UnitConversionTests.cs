@@ -37,6 +37,16 @@ public class UnitConversionTests
     }
 
     [Fact]
+    public void TheCheaperOfTwoPricesInDifferentUnitsIsPreferredForBlends()
+    {
+        var perTonne = new ProductPriceDto { Price = 300, PriceUnit = "$/tonne" };
+        var perLb = new ProductPriceDto { Price = 0.10, PriceUnit = "$/lb" };
+
+        // $300 a tonne is about $0.136 a lb.
+        Assert.Same(perLb, ProductPriceExtensions.GetPreferredPriceForBlendCalculation(perTonne, perLb));
+    }
+
+    [Fact]
     public void BlankPpmNutrientGivesNoPounds()
     {
         Assert.Equal("", NutrientWeightPerAcreCalculator.GetNutrientInPoundsFromQuantityAndUnit("", "ppm", 0, 6));
