@@ -33,10 +33,9 @@ namespace CropRecordsPCL.ServerConnection
     public static class GetCompanySoilSamplingResponsibilitiesRequest
     {
         /// <summary>
-        /// The response is deserialized as GetCompanySoilSampledByStatisticsResultDTO, so callers
-        /// receive a Consultants list rather than FarmAndResponsibilities. Returns null on failure.
+        /// Returns null on failure.
         /// </summary>
-        public static async Task<GetCompanySoilSampledByStatisticsResultDTO> GetCompanySoilSamplingResponsibilities(this MELLAREXServerConnection serverConnection, string season)
+        public static async Task<GetCompanySoilSamplingResponsibilitiesResultDTO> GetCompanySoilSamplingResponsibilities(this MELLAREXServerConnection serverConnection, string season)
         {
 
             var requestDTO = new GetCompanySoilSamplingResponsibilitiesRequestDTO()
@@ -44,7 +43,7 @@ namespace CropRecordsPCL.ServerConnection
                 Season = season
             };
 
-            var requestResult = await serverConnection.SimpleServerRequest<GetCompanySoilSamplingResponsibilitiesRequestDTO, GetCompanySoilSampledByStatisticsResultDTO>(requestDTO, System.Threading.CancellationToken.None).ConfigureAwait(false);
+            var requestResult = await serverConnection.SimpleServerRequest<GetCompanySoilSamplingResponsibilitiesRequestDTO, GetCompanySoilSamplingResponsibilitiesResultDTO>(requestDTO, System.Threading.CancellationToken.None).ConfigureAwait(false);
 
             if (requestResult.Success == false) { return null; }
 
