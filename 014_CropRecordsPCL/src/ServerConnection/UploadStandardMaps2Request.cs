@@ -7,8 +7,8 @@ namespace CropRecordsPCL.ServerConnection
     public static class UploadStandardMaps2Request
     {
         /// <summary>
-        /// Takes both local and linked IDs for the farm and field. AllFields is false, yet no field
-        /// entry is added to the request here.
+        /// Takes both local and linked IDs for the farm and field. AllFields is false, so the one
+        /// field is added to the request.
         /// </summary>
         public static async Task<JDUploadStandardMaps2ResultDTO?> UploadStandardMaps2(
             this MELLAREXServerConnection serverConnection,
@@ -28,6 +28,11 @@ namespace CropRecordsPCL.ServerConnection
                 JDFarmID = jdFarmID,
                 JDOrgID = jdOrgID
             };
+            request.Fields.Add(new ServerSync_JohnDeere_UploadStandardMaps_Field_Request_V1()
+            {
+                FieldID = fieldID,
+                JDFieldID = jdFieldID
+            });
 
             var result = await serverConnection.SimpleServerRequest<JDUploadStandardMaps2RequestDTO,JDUploadStandardMaps2ResultDTO>(request).ConfigureAwait(false);
 
