@@ -215,6 +215,12 @@ namespace CropRecordsPCL.FileSync
             catch (Exception e)
             {
                 _logger?.LogError($"Error: CRFileSyncClient StartFileSync at step {FileSyncStatus.CurrentDiagnosticStep} : {e}");
+                // A throw between setting Starting and FileSync would leave the stage Starting, and
+                // every later start would then return at once.
+                if (FileSyncStatus.FileSyncStage == FileSyncStage.Starting)
+                {
+                    FileSyncStatus.FileSyncStage = FileSyncStage.Stopped;
+                }
             }
         }
 
