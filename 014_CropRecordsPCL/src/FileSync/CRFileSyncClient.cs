@@ -211,6 +211,11 @@ namespace CropRecordsPCL.FileSync
                 {
                     CropRecordsCoreTrace.FileSyncTrace($"CRFileSyncClient StartFileSync Finished currentStep={FileSyncStatus.CurrentDiagnosticStep}");
                 }
+                else
+                {
+                    // A stop request before FileSync returns false with the stage still Starting.
+                    FileSyncStatus.FileSyncStage = FileSyncStage.Stopped;
+                }
             }
             catch (Exception e)
             {
@@ -282,7 +287,7 @@ namespace CropRecordsPCL.FileSync
                 {
                     FileSyncStatus.FileSyncStageCode = "4";
                     // Cancellation is checked between each gate, so a stop request before FileSync
-                    // returns false without marking the status Stopped.
+                    // returns false, and StartFileSync then marks the status Stopped.
                     if (_cancellationSource.IsCancellationRequested)
                     {
                         return false;

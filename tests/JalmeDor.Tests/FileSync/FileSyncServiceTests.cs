@@ -1,7 +1,9 @@
 using System.Data.SQLite;
 using System.Net.Http.Json;
+using CropRecordsClientDB_Standard.DependencyInjection;
 using CropRecordsClientDB_Standard.FileSyncService;
 using CropRecordsPCL;
+using CropRecordsPCL.FileSync;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;
@@ -85,6 +87,19 @@ public class FileSyncServiceTests : IAsyncLifetime
         Assert.Contains(s3.Objects.Values, o => System.Text.Encoding.UTF8.GetString(o) == "sprayed on the 3rd");
         var histories = _standIn.Services.GetRequiredService<FileSyncStandIn>().Histories;
         Assert.Contains(histories, h => h.FileName == "yield 2024.csv");
+    }
+
+    [Fact]
+    public async Task ASyncStoppedAsItStarts_EndsStopped()
+    {
+        var client = FileSyncGlobalDependencyInjection.SetupDependencyInjectionForClientDeviceUser(_desktop.User).GetRequiredService<CRFileSyncClient>();
+        await client.Setup(null);
+        var stop = new CancellationTokenSource();
+        stop.Cancel();
+
+        await client.StartFileSync(null, stop);
+
+        Assert.Equal(FileSyncStage.Stopped, client.FileSyncStatus.FileSyncStage);
     }
 
     [Fact]
